@@ -1,0 +1,51 @@
+namespace CyraVex.Document.Template.ExternalDataSpace
+{
+  /// <summary>
+  /// Shared base for external fields holding the numeric id, display name and contract flag bits.
+  /// </summary>
+  public class ExternalElement
+  {
+    private int id;
+    private int unifiedSettings;
+
+    public int Id
+    {
+      get
+      {
+        return this.id;
+      }
+
+      set
+      {
+        this.id = value;
+      }
+    }
+
+    public string Name { get; set; }
+
+    public int UnifiedSettings
+    {
+      get
+      {
+        return this.unifiedSettings;
+      }
+      
+      // Only code in this assembly may change the unified settings.
+      internal set
+      {
+        this.unifiedSettings = value;
+      }
+    }
+
+    public string Specification { get; set; }
+
+    public string TechName { get; set; }
+
+    public int ContractFlag { get; set; }
+
+    public override string ToString()
+    {
+      return this.Name;
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace CyraVex.Explorer.PlugIn
+{
+	/// <summary>
+	/// Takes no arguments, so handlers must query the host for the new connection state.
+	/// </summary>
+	public delegate void ConnectionStateChanged();
+}

@@ -1,0 +1,10 @@
+namespace CyraVex.Explorer.PlugIn
+{
+	public enum StreamState
+	{
+		/// <summary>
+		/// Current is the default value of the enum.
+		/// </summary>
+		Current, Changed
+	}
+}
