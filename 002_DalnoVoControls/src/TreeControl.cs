@@ -868,7 +868,7 @@ namespace DalnoVo.Controls
                     normalSize[t]=textwidth=(int)g.MeasureString(item.ToString(),fon).Width;
                     // Linked items show their first child's label after their own, as a link in
                     // brackets.
-                    if((item.ItemFlags&TreeItem.TreeItemFlag.Linked)>0 && (item2=item.internalChild)!=null)
+                    if((item.ItemFlags&TreeItem.TreeItemFlag.IsLinked)>0 && (item2=item.internalChild)!=null)
                         linkedSize[t]=g.MeasureString(item2.ToString(),linkedFont).ToSize().Width;
                     else
                         linkedSize[t]=0;

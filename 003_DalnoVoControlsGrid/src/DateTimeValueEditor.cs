@@ -39,7 +39,7 @@ namespace DalnoVo.Controls.Grid
 				get
 				{
 					// Returns null while the control shows the blank format.
-					return (flag == true) ? null : base.Value;
+					return (flag == true) ? null : (object)base.Value;
 				}
 				set
 				{
