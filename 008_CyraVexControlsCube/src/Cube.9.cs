@@ -18,6 +18,7 @@ using CyraVex.Types;
 
 namespace CyraVex.Controls.Cube
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public partial class Cube : Control, IChartDataModel, IChartLevelOrder
     {
         public partial class BubbleCrossEventArgs : EventArgs

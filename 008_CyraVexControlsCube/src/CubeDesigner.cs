@@ -15,6 +15,7 @@ using CyraVex.Controls.Cube.Debug;
 
 namespace CyraVex.Controls.Cube
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     /// <summary>
     /// Designer shell around a Cube view: owns the measure selector, the design panels (composer
     /// lists, column and summary props), the toolbar and the calculation log, and keeps them in

@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 
 namespace CyraVex.Controls.Cube {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	public class CubeDocument : CubeDocumentBase {
 
 		class ColumnStatsDescriptor {

@@ -12,6 +12,7 @@ using System.Drawing;
 
 namespace CyraVex.Controls.Cube
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class CubeDocumentBase : IDisposable
     {
         private const int VIEW_LEGEND_FLAG = 0x0001;

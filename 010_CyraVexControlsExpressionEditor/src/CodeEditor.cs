@@ -15,6 +15,7 @@ using System.Drawing;
 
 namespace CyraVex.Controls.ExpressionEditor
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	public partial class CodeEditor : Form, ILocalizable
 	{
 		string txtConfirm;

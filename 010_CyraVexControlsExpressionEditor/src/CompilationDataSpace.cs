@@ -7,6 +7,7 @@ using CyraVex.Types.Data;
 
 namespace CyraVex.Controls.ExpressionEditor
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     // CompilationDataSpace is used for compiling sample formulas/conditions
     // during formula design.
     public class CompilationDataSpace : DataSpace

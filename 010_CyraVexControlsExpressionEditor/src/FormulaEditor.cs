@@ -16,6 +16,7 @@ using DalnoVo.Controls;
 
 namespace CyraVex.Controls.ExpressionEditor
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	public class FormulaEditor: Control, ILocalizable
 	{
 		#region Visual Editor

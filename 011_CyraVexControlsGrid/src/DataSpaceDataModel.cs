@@ -7,6 +7,7 @@ using CyraVex.Types;
 
 namespace CyraVex.Controls.Grid
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// Grid model over a MeasureSpace: grid column c maps through columnModel to a cube column, and
 	/// grid row r maps through measureSpace.Index unless the caller passes index=false.

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Xml;
 using System.IO;
 using CyraVex.Types;
+using CyraVex.Types.Data;
 using CyraVex.Types.Compare;
 using StringComparer = CyraVex.Types.Compare.StringComparer;
 
@@ -1195,7 +1196,7 @@ namespace CyraVex.DataEngine
             CacheElement c = new CacheElement(lIndex, uIndex, (int)aggregatorFunction | (level << 8) | 0x10000);
             if (cache != null && cache.Contains(c)) return c.Value;
 
-            CyraVex.Types.doubleType result = -1E307;
+            double result = -1E307;
             double square = 0;
             int counter = 0;
             // The upper bound becomes inclusive for GetSequence. Each pass aggregates one run of
@@ -1274,7 +1275,7 @@ namespace CyraVex.DataEngine
                     break;
             }
             // A result still at the sentinel is reported as NaN.
-            c.Value = (result.Value == -1E307) ? double.NaN : result.Value;
+            c.Value = (result == -1E307) ? double.NaN : result;
             if ((uIndex - lIndex) > CACHE_LIMIT)
             {
                 if (cache == null) cache = new HashSet<CacheElement>();
@@ -1306,7 +1307,7 @@ namespace CyraVex.DataEngine
 						if ( (result = doubleData[index[lIndex]].Value) != -1E307) { lIndex++; break; }
 					}
                     for (;lIndex < uIndex; lIndex++) {
-						CyraVex.Types.doubleType val;
+						double val;
                         if ((val = doubleData[index[lIndex]].Value) != -1E307)
                             result += val;
                     }
@@ -1320,7 +1321,7 @@ namespace CyraVex.DataEngine
                     // Count is the number of rows in the range, empties included. A reversed range
                     // gives 0.
                     counter = uIndex - lIndex;
-                    result = (doubleType)(counter < 0 ? 0 : counter);
+                    result = (double)(counter < 0 ? 0 : counter);
                     break;
                 case AggregateFunction.Average:
                     // The divisor is taken before the loops and includes empty rows. For example,
@@ -1330,7 +1331,7 @@ namespace CyraVex.DataEngine
 						if ( (result = doubleData[index[lIndex]].Value) != -1E307) { lIndex++; break; }
 					}
                     for (;lIndex < uIndex; lIndex++) {
-						CyraVex.Types.doubleType val;
+						double val;
                         if ((val = doubleData[index[lIndex]].Value) != -1E307)
                             result += val;
 					}
@@ -1340,7 +1341,7 @@ namespace CyraVex.DataEngine
                     // No seeding is needed, since -1E307 is below every real value and an
                     // all-empty range stays at the sentinel.
                     for (;lIndex < uIndex; lIndex++) {
-						CyraVex.Types.doubleType val = doubleData[index[lIndex]].Value;
+						double val = doubleData[index[lIndex]].Value;
                         if (val > result)
                             result = val;
 					}
@@ -1350,7 +1351,7 @@ namespace CyraVex.DataEngine
 						if ( (result = doubleData[index[lIndex]].Value) != -1E307) { lIndex++; break; }
 					}
                     for (;lIndex < uIndex; lIndex++) {
-						CyraVex.Types.doubleType val = doubleData[index[lIndex]].Value;
+						double val = doubleData[index[lIndex]].Value;
                         if (val != -1E307 && val < result)
                             result = val;
 					}
@@ -1358,7 +1359,7 @@ namespace CyraVex.DataEngine
                 case AggregateFunction.ExpectedValue:
                     result = 0;
                     for (;lIndex < uIndex; lIndex++) {
-						CyraVex.Types.doubleType val;
+						double val;
                         if ((val = doubleData[index[lIndex]].Value) != -1E307)
                         {
                             result += val;
@@ -1374,7 +1375,7 @@ namespace CyraVex.DataEngine
                     // and mean square 10, so sqrt(10 - 9) = 1.
                     double square = result = 0;
                     for (;lIndex < uIndex; lIndex++) {
-						CyraVex.Types.doubleType val;
+						double val;
                         if ((val = doubleData[index[lIndex]].Value) != -1E307)
                         {
                             result += val;
@@ -1411,7 +1412,7 @@ namespace CyraVex.DataEngine
             if (decimalData == null) return double.NaN;
             int count = 0;
             decimal val;
-            CyraVex.Types.decimalType result = (decimalType)decimal.MinValue;
+            decimalType result = (decimalType)decimal.MinValue;
             switch (function) {
                  case AggregateFunction.Sum:
                     for (; lIndex < uIndex; lIndex++) {
@@ -1470,7 +1471,7 @@ namespace CyraVex.DataEngine
                     if (uIndex - lIndex > 1 && count > 0) return double.PositiveInfinity;
                     break;
             }
-            return result;
+            return (double)result;
         }
         
         /// <summary>
@@ -1566,7 +1567,7 @@ namespace CyraVex.DataEngine
 						if (distinctArray[s] != distinctSequencer)
 						{
                             distinctArray[s] = distinctSequencer;
-							CyraVex.Types.doubleType val1;
+							double val1;
 							if ((val1 = refdata[s].Value) != -1E307)
 							{
 								result += val1;
@@ -1604,7 +1605,7 @@ namespace CyraVex.DataEngine
                         if (distinctArray[s] != distinctSequencer)
                         {
                             distinctArray[s] = distinctSequencer;
-							CyraVex.Types.doubleType val1;
+							double val1;
                             if ((val1 = refdata[s].Value) != -1E307)
                             {
                                 result += val1;
@@ -1654,7 +1655,7 @@ namespace CyraVex.DataEngine
                     break;
                 case AggregateFunction.StandardDeviation:
                     result = 0;
-					CyraVex.Types.doubleType square = 0;
+					double square = 0;
                     for (; lIndex < uIndex; lIndex++)
                     {
                         int s = integerData[index[lIndex]];
@@ -2069,7 +2070,7 @@ namespace CyraVex.DataEngine
                 // following the low 27 bits until a row points to itself.
                 if (branch < 0x10000000) { // element has parent
                     uint current = (uint)i;
-                    CyraVex.Types.doubleType val = (doubleData != null) ? doubleData[current] : (CyraVex.Types.doubleType)decimalData[current];
+                    doubleType val = (doubleData != null) ? doubleData[current] : (doubleType)decimalData[current];
                     // Empty rows contribute nothing and are skipped.
                     if (val.Value == -1E307) continue;
                     while ((branch = model[current] & 0x07ffffff) != current) {

@@ -190,22 +190,22 @@ namespace CyraVex.DataEngine
         /// </summary>
         public int Year
         {
-            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Day, (int)Value).Year : -1; }
+            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Daily, (int)Value).Year : -1; }
         }
 
         public int Quarter
         {
-            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Day, (int)Value).Quarter : -1; }
+            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Daily, (int)Value).Quarter : -1; }
         }
 
         public int Month
         {
-            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Day, (int)Value).Month : -1; }
+            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Daily, (int)Value).Month : -1; }
         }
 
         public int Day
         {
-            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Day, (int)Value).Day : -1; }
+            get { return Value != NULL_DOUBLE ? new DatePoint(Granularity.Daily, (int)Value).Day : -1; }
         }
 
         public doubleType AddDate(int years, int weeks)
@@ -213,7 +213,7 @@ namespace CyraVex.DataEngine
             // A missing date yields -1 rather than the missing value.
             if (Value == NULL_DOUBLE)
                 return (doubleType)(-1);
-            DatePoint point = new DatePoint(Granularity.Day, (int)Value);
+            DatePoint point = new DatePoint(Granularity.Daily, (int)Value);
             // Shifts by whole years and ISO-style week numbers, keeping the weekday position as
             // DatePoint decides.
             return (doubleType)point.SetDate(point.Year + years, point.WeekNumber + weeks);
@@ -223,7 +223,7 @@ namespace CyraVex.DataEngine
         {
             if (Value == NULL_DOUBLE)
                 return (doubleType)(-1);
-            DatePoint point = new DatePoint(Granularity.Day, (int)Value); 
+            DatePoint point = new DatePoint(Granularity.Daily, (int)Value); 
             // NaN components count as no shift; fractional parts are truncated toward zero, so 1.9
             // months adds 1.
             int yearNum = double.IsNaN(years) ? 0 : (int)years;

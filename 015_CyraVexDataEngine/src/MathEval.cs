@@ -978,8 +978,8 @@ namespace CyraVex.DataEngine
             // sentinel -1e+307.
             if (start.Value <= 0 || stop.Value <= 0 || start.Value > stop.Value) return -1e+307;
             // The fractional part is cut off, so only whole days are compared.
-            DatePoint dpStart = new DatePoint(Granularity.Day, (int)(double)start);
-            DatePoint dpStop = new DatePoint(Granularity.Day, (int)(double)stop);
+            DatePoint dpStart = new DatePoint(Granularity.Daily, (int)(double)start);
+            DatePoint dpStop = new DatePoint(Granularity.Daily, (int)(double)stop);
             return DatePoint.DateDiff(dpStart, dpStop, type);
         }
 

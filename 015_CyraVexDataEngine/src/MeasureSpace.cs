@@ -1,5 +1,6 @@
 using System;
 using CyraVex.Types;
+using CyraVex.Types.Data;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
@@ -794,7 +795,7 @@ namespace CyraVex.DataEngine
     internal void FilterSpaceByDimensions()
     {
       for (int column = this.LoadedColumns - 1; column >= 0; column--)
-        if (Columns[column].DataType == DataType.integerType && Columns[column].ReferenceSpace is DimensionSpace)
+        if (Columns[column].DataType == ColumnBase.ColumnType.type_Int32 && Columns[column].ReferenceSpace is DimensionSpace)
         {
           byte[] rights = (Columns[column].ReferenceSpace as DimensionSpace).Rights;
           int[] columnData = Columns[column].integerData;
@@ -850,7 +851,7 @@ namespace CyraVex.DataEngine
       for (int i = 0; i < LoadedColumns; i++)
       {
         ColumnBase column = Columns[i];
-        if ((column.Type & ColumnBase.ColumnType.isDimension) > 0)
+        if ((column.Type & ColumnBase.ColumnType.reference_Dimension) > 0)
         {
           int dimNumber = DataSpace.ConvertNameToIndex(column.ReferenceName);
           if (dimNumber >= 0 && column.integerData != null) {

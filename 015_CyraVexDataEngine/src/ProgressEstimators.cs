@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CyraVex.Types.Data;
 
 namespace CyraVex.DataEngine
 {

@@ -27,6 +27,7 @@ using CyraVex.Client;
 
 namespace CyraVex.Designer.ExternalDataSpace
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// DesignerDataSpaceLayout - visual editor for the Data Space object
 	/// </summary>

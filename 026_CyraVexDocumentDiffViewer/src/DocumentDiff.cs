@@ -8,6 +8,7 @@ using CyraVex.Client;
 
 namespace CyraVex.Document.DiffViewer
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// This class implements Differences viewer for Document Management System.
 	/// </summary>

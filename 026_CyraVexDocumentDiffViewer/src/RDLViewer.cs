@@ -4,6 +4,7 @@ using CyraVex.Rdl.Engine;
 using CyraVex.DataEngine;
 
 namespace CyraVex.Document.DiffViewer {
+  using DataSpace = CyraVex.DataEngine.DataSpace;
   /// <summary>
   /// Form that hosts a report viewer filling the whole window and shows one of two embedded report
   /// definitions.

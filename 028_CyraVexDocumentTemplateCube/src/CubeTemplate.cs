@@ -20,6 +20,7 @@ using System.ComponentModel.Design.Serialization;
 
 namespace CyraVex.Document.Template.Cube
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     /// <summary>
     /// A cube report template stored as a document. The content is a UTF-8 XML block, then two zero
     /// bytes, then the processed data space when SaveWithData is on.

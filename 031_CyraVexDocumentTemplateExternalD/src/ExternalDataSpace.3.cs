@@ -10,6 +10,7 @@ using System.Reflection;
 
 namespace CyraVex.Document.Template.ExternalDataSpace
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public partial class ExternalDataSpace : IDisposable
     {
         /// <summary>

@@ -21,6 +21,7 @@ using CyraVex.Controls.Grid;
 using CyraVex.Rendering.FontMetric;
 
 namespace CyraVex.Controls.Cube.Debug {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	partial class DebugTool : Form {
 		#region Nested Classes - DebugLineControl, ColunmTreeItem, RibbonControl, DataTableSpanModel
 

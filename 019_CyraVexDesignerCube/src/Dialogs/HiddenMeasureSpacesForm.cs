@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 namespace CyraVex.Designer.Cube.Dialogs
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     /// <summary>
     /// Checked items are visible measures. Callers read the unchecked ones back through
     /// HiddenMeasureSpaces.

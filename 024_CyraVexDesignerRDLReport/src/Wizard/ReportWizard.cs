@@ -20,6 +20,7 @@ using System.Drawing;
 
 namespace CyraVex.Designer.RDLReport.Wizard
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public partial class ReportWizard : Form
     {
         /// <summary>

@@ -29,6 +29,7 @@ using CyraVex.Document.Template.Dashboard.Util;
 
 namespace CyraVex.Document.Template.Dashboard.Item
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// Dashboard item that represents a DataSpace in a tabular view.
 	/// </summary>

@@ -9,11 +9,11 @@ using CyraVex.DataEngine;
 using CyraVex.Document.Template.Dashboard.Data;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Types.Data;
-using DataSpace = CyraVex.DataEngine.DataSpace;
 using DimensionSpace = CyraVex.DataEngine.DimensionSpace;
 
 namespace CyraVex.Document.Template.Dashboard.Util
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class DataSpaceOperation
     {
         private static HashSet<string> hashSet;

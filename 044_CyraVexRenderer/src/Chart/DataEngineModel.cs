@@ -7,6 +7,7 @@ using CyraVex.DataEngine;
 
 namespace CyraVex.Renderer.Chart
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class DataEngineSortElement
     {
         /// <summary>

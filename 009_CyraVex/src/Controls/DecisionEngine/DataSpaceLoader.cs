@@ -11,6 +11,7 @@ using CyraVex.Resources;
 
 namespace CyraVex.Controls.DecisionEngine
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     /// <summary>
     /// Loads a DataSpace on a worker task and shows a modal progress window meanwhile.
     /// </summary>

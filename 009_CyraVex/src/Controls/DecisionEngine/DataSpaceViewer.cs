@@ -11,6 +11,7 @@ using CyraVex.Document.Template.ExternalDataSpace;
 
 namespace CyraVex.Controls.DecisionEngine
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class DataSpaceViewer : Form
     {
         private const string YAML_PREFIX_NAME = "Model";

@@ -6,6 +6,7 @@ using CyraVex.DataEngine;
 
 namespace CyraVex.Controls.DecisionEngine
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     internal class JSONFormater : BaseFormatter
     {
         /// <summary>

@@ -9,6 +9,7 @@ using CyraVex.Document.Template.Dashboard.Data.Def;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {
+	using DataSpace = CyraVex.DataEngine.DataSpace;
 	// DataSpaceDimensionConverter 클래스
 	public class DataSpaceDimensionConverter : TypeConverter
 	{

@@ -15,6 +15,7 @@ using System.Linq;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public partial class DataSpaceTableValueDialog : Form, ILocalizable
     {
         #region class ColumnTreeItem

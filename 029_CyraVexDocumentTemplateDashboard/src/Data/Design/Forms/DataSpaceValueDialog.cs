@@ -12,6 +12,7 @@ using CyraVex.Document.Template.Dashboard.Util;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class DataSpaceValueDialog : Form, ILocalizable
     {
         private bool editableOnly;
