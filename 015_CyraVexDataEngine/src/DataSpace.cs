@@ -33,6 +33,7 @@ namespace CyraVex.DataEngine
 
         public delegate bool CompilationErrorDelegate(ColumnBase column, int row, string errorMessage);
         public delegate void ExtendedCompilationErrorDelegate(object sender, ColumnBase column, int line, string errorNumber, string message);
+        public delegate string ExtendedMacroValueDelegate(DataSpace dataSpace, string macroName);
 
         /// <summary>Raised for each row a formula fails on; false stops the calculation</summary>
         public event CompilationErrorDelegate CalculationError;
@@ -65,6 +66,8 @@ namespace CyraVex.DataEngine
         public int CompressionMethod;
         public string HiddenConnectionString;
         public object Tag;
+        /// <summary>Gives the value of a macro the formulas name</summary>
+        public ExtendedMacroValueDelegate ExtendedMacroValue;
         public MultiDescription Descriptions = new MultiDescription();
         public VersionCollection Versions = new VersionCollection();
         public List<MultiDictionary> Dictionaries = new List<MultiDictionary>();
@@ -212,7 +215,14 @@ namespace CyraVex.DataEngine
             values[mainKey + "\n" + subKey] = value;
         }
 
-        /// <summary>Binary content (e.g. an embedded image) stored under that name</summary>
+        /// <summary>Keeps binary content (e.g. an image of a cell) and gives the key that GetBinary takes</summary>
+        public string PutBinary(byte[] data)
+        {
+            string key = "#BINARY" + values.Count;
+            SetValue(key, null, data);
+            return key;
+        }
+
         public byte[] GetBinary(string source)
         {
             return GetValue(source, null) as byte[];
@@ -267,8 +277,13 @@ namespace CyraVex.DataEngine
         public void ConvertColumnsToRegularDimension()
         {
             for (int i = 0; i < LoadedColumns; i++)
-                if ((Columns[i].Type & ColumnBase.ColumnType.convertToDimension) != 0 && Columns[i].ReferenceSpace is DimensionSpace)
-                    Columns[i].Type |= ColumnBase.ColumnType.isConvertedToRegularDimension;
+                if ((Columns[i].Type & ColumnBase.ColumnType.convertToDimension) != 0) ConvertColumnToRegularDimension(Columns[i]);
+        }
+
+        /// <summary>A column pointing at a dimension holds the member rows, like a dimension column</summary>
+        public void ConvertColumnToRegularDimension(ColumnBase column)
+        {
+            if (column.ReferenceSpace is DimensionSpace) column.Type |= ColumnBase.ColumnType.isConvertedToRegularDimension;
         }
 
         public void CreateParentChildModel()

@@ -97,7 +97,7 @@ namespace CyraVex.Document.Template.Portfolio
             CollectDescriptions();
             
             // Open the scheme
-            LoadScheme(null);
+            LoadScheme(null as XmlReader);
         }
 
         #endregion
