@@ -376,12 +376,12 @@ namespace CyraVex.DataEngine
                 code.Append("private int F").Append(k).AppendLine("() { int errors = 0;");
                 code.Append("MeasureSpace m = ts.Measures[").Append(ConvertNameToIndex(ms.Name)).AppendLine("];");
                 DeclareColumns(code, ms, column.Formula.Expression + column.Formula.InitialValue + column.Formula.FinalizeBlock);
-                code.Append(Type(column)).Append(" R = ").Append(NullValue(column)).AppendLine(";");
-                ranges.Add(new KeyValuePair<int, ColumnBase>(Lines(code) + 1, column));
+                code.Append(Type(column)).Append(" tluser = ").Append(NullValue(column)).AppendLine(";");
                 code.AppendLine(Rows(column.Formula.InitialValue, ms, column) + ";");
-                code.AppendLine("for (int r = 0; r < m.LoadedRows; r++) { try { R = " + Data(column, "r") + ";");
+                code.AppendLine("for (int r = 0; r < m.LoadedRows; r++) { try { tluser = " + Data(column, "r") + ";");
+                ranges.Add(new KeyValuePair<int, ColumnBase>(Lines(code) + 1, column));
                 code.AppendLine(Rows(column.Formula.Expression, ms, column) + ";");
-                code.Append(Data(column, "r")).AppendLine(" = R; }");
+                code.Append(Data(column, "r")).AppendLine(" = tluser; }");
                 code.AppendLine("catch (Exception ex) { errors++; if (!ts.OnCalculationError(ts.Columns[" + k + "], r, ex.Message)) break; } }");
                 code.AppendLine(Rows(column.Formula.FinalizeBlock, ms, column) + ";");
                 code.AppendLine("return errors; }");
@@ -497,11 +497,11 @@ namespace CyraVex.DataEngine
             }
         }
 
-        /// <summary>[Result] becomes R, [Name] of a column of the space its value on row r</summary>
+        /// <summary>[Result] becomes tluser, [Name] of a column of the space its value on row r</summary>
         private string Rows(string text, MeasureSpace ms, ColumnBase column)
         {
             if (string.IsNullOrEmpty(text)) return string.Empty;
-            if (column != null) text = text.Replace("[Result]", "R");
+            if (column != null) text = text.Replace("[Result]", "tluser");
             return Regex.Replace(text, @"\[([^\[\]]+)\]", match =>
             {
                 int j = ConvertNameToIndex(match.Groups[1].Value);
@@ -706,6 +706,7 @@ namespace CyraVex.DataEngine
                 for (int i = Measures[m].CoreLoadedColumns; i < Measures[m].LoadedColumns; i++) Measures[m].Columns[i].Realloc(Measures[m].LoadedRows);
                 Measures[m].AssignDimensions();
             }
+            if (Eval != null) Eval.CalculateAll();
             ApplyFilter();
         }
 
