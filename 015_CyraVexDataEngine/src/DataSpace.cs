@@ -246,7 +246,7 @@ namespace CyraVex.DataEngine
                 for (int i = 0; i < LoadedColumns; i++)
                 {
                     ColumnBase c = Columns[i];
-                    if (c.Variable != null && c.Variable.Id == d.Variable && (string.IsNullOrEmpty(d.Field) || c.Variable.Field == d.Field))
+                    if (c.Variable != null && c.Variable.VariableStr == d.Variable && (string.IsNullOrEmpty(d.Field) || c.Variable.FieldExpression == d.Field))
                         c.Dictionary = d;
                 }
             }
