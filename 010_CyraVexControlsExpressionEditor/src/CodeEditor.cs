@@ -204,7 +204,7 @@ namespace CyraVex.Controls.ExpressionEditor
 		{
 			// Steps back to the character before the caret, then over the token; member completion
 			// applies only when a '.' sits at a position above 0.
-			position = --position > 0 ? FormulaEditor.ReadTokenName(text, position) : position;
+			position = --position > 0 ? FormulaEditor.ReadTokenName(text, position, null) : position;
 			
             if (position > 0 && text[position] == '.')
 			{
@@ -232,7 +232,7 @@ namespace CyraVex.Controls.ExpressionEditor
 					// count are ignored.
 					if (m.Groups.Count == 4)
 					{
-						res.Add(new PriorityCompletionData(m.Groups[3].Value, "Method\n" + m.Groups[0].Value + "\nType: " + m.Groups[1].Value, 2));
+						res.Add(new PriorityCompletionData(m.Groups[3].Value, "Method\n" + m.Groups[0].Value + "\nType: " + m.Groups[1].Value, 2, 0));
 					}
 				}
 				MatchCollection matches = FormulaEditor.regexVariables.Matches(code);
@@ -243,7 +243,7 @@ namespace CyraVex.Controls.ExpressionEditor
 					if (m.Groups.Count == 4 && !light.Contains(m.Groups[3].Value))
 					{
 						light.Add(m.Groups[3].Value);
-						res.Add(new PriorityCompletionData(m.Groups[3].Value, "Variable\n" + "Type: " + m.Groups[1].Value, 2));
+						res.Add(new PriorityCompletionData(m.Groups[3].Value, "Variable\n" + "Type: " + m.Groups[1].Value, 2, 0));
 					}
 				}
 			}

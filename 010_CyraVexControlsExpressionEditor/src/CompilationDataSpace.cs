@@ -174,7 +174,7 @@ namespace CyraVex.Controls.ExpressionEditor
             MeasureSpace mSpace = new MeasureSpace(16) { Name = "M1", Text = "Compilation" };
             base.AddMeasure(mSpace);
 
-            ColumnBase art_formula = AddColumn(ART_FORMULA_COLUMN_NAME, ColumnBase.ColumnType.Number);
+            ColumnBase art_formula = AddColumn(ART_FORMULA_COLUMN_NAME, ColumnBase.ColumnType.type_Double);
             art_formula.Formula = new FormulaDescriptor() { Expression = "" };
         }
 
@@ -269,7 +269,7 @@ namespace CyraVex.Controls.ExpressionEditor
                     varValue = "1.0";
                     break;
 
-                case EditorContext.DataType.Bool:
+                case EditorContext.DataType.Boolean:
                     varType = "bool";
                     varValue = "true";
                     break;
@@ -353,11 +353,11 @@ namespace CyraVex.Controls.ExpressionEditor
             switch (type)
             {
                 case EditorContext.DataType.Double:
-                case EditorContext.DataType.Bool:
-                    return ColumnBase.ColumnType.Number;
+                case EditorContext.DataType.Boolean:
+                    return ColumnBase.ColumnType.type_Double;
 
                 default:
-                    return ColumnBase.ColumnType.String;
+                    return ColumnBase.ColumnType.type_String;
             }
         }
     }

@@ -112,7 +112,7 @@ namespace CyraVex.Controls.ExpressionEditor
 					c.Name + typesInCode,
 					c.Name,
 					c.Description,
-					c.Type == 0 ? EditorContext.DataType.String : EditorContext.DataType.Number));
+					c.Type == 0 ? EditorContext.DataType.String : EditorContext.DataType.Double));
 				}
 			}
 		}
@@ -142,7 +142,7 @@ namespace CyraVex.Controls.ExpressionEditor
 
 					// The extra ".Id" variable is added only for a non-aggregate reference column
 					// whose basic type is Dimension.
-					if ((column.Type & (ColumnBase.ColumnType.Aggregate | ColumnBase.ColumnType.IsReference)) == ColumnBase.ColumnType.IsReference && column.BasicDataType == ColumnBase.ColumnType.Dimension)
+					if ((column.Type & (ColumnBase.ColumnType.isAgregate | ColumnBase.ColumnType.reference_Dimension)) == ColumnBase.ColumnType.reference_Dimension && column.BasicDataType == ColumnBase.ColumnType.type_Int32)
 					{
 						variables.Add(new EditorContext.VariableStatement(column.Name + ".Id",
 						descriptorColumn.BracketName + ".Id",
@@ -193,7 +193,7 @@ namespace CyraVex.Controls.ExpressionEditor
 			String prevEditorContent = FromToReplace(editor.Text, true);
 
 			if (editorControl.FromSource(prevEditorContent) !=
-						EditorControl.FromSourceInfo.OK)
+						EditorControl.FromSourceInfo.Ok)
 			{
 				if (MessageBox.Show(
 					CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "FormulaEditor.ExecutionOfEditorWillEraseAllUserChanges"),
@@ -745,7 +745,7 @@ namespace CyraVex.Controls.ExpressionEditor
 			editorContext1.Syntax = EditorContext.SyntaxType.CSharp;
 			this.editorControl.Context = editorContext1;
 			this.editorControl.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.editorControl.EventType = EditorControl.EditorEventType.Change;
+			this.editorControl.EventType = EditorControl.EditorEventType.SingleClick;
 			this.editorControl.Location = new System.Drawing.Point(0, 91);
 			this.editorControl.Size = new System.Drawing.Size(923, 403);
 			this.editorControl.TabIndex = 16;
@@ -1065,20 +1065,20 @@ namespace CyraVex.Controls.ExpressionEditor
 						else
 						{
 							list.Add(new PriorityCompletionData("Column", "Column", 6, 0));
-							// For external columns the Dimension bits are tested, otherwise the
-							// IsAggregate bits.
-							switch (cdes.Column.Type & ((cdes.Column.Type & ColumnBase.ColumnType.IsExternal) == ColumnBase.ColumnType.IsExternal ? ColumnBase.ColumnType.Dimension : ColumnBase.ColumnType.IsAggregate))
+							// The column's storage type picks the completion type; dimension columns hold
+							// member rows (int).
+							switch (cdes.Column.Type & ColumnBase.ColumnType.mask_Type)
 							{
-								case ColumnBase.ColumnType.Dimension:
+								case ColumnBase.ColumnType.type_Int32:
 									typ = typeof(DimensionAtrapa);
 									break;
-								case ColumnBase.ColumnType.String:
+								case ColumnBase.ColumnType.type_String:
 									typ = typeof(string);
 									break;
-								case ColumnBase.ColumnType.Double:
+								case ColumnBase.ColumnType.type_Double:
 									typ = typeof(doubleType);
 									break;
-								case ColumnBase.ColumnType.Decimal:
+								case ColumnBase.ColumnType.type_Decimal:
 									typ = typeof(decimalType);
 									break;
 							}
@@ -1165,7 +1165,7 @@ namespace CyraVex.Controls.ExpressionEditor
 			String source = FromToReplace(editor.Text, true);
 			EditorControl.FromSourceInfo sourceInfo = editorControl.FromSource(source);
 
-			if (sourceInfo == EditorControl.FromSourceInfo.OK)
+			if (sourceInfo == EditorControl.FromSourceInfo.Ok)
 			{
 				// A formula that parses and is empty opens the code editor only when the saved
 				// preference is the code editor. Every other formula that parses opens the visual
@@ -1175,11 +1175,11 @@ namespace CyraVex.Controls.ExpressionEditor
 				else
 					SwitchToVisualEditor();
 			}
-			else if ((sourceInfo & (EditorControl.FromSourceInfo.Empty | EditorControl.FromSourceInfo.Partial)) != 0)
+			else if ((sourceInfo & (EditorControl.FromSourceInfo.ResultTypeDifferent | EditorControl.FromSourceInfo.VariableToConstant)) != 0)
 			{
 				SwitchToVisualEditor();
 			}
-			else if ((sourceInfo & EditorControl.FromSourceInfo.Unsupported) == EditorControl.FromSourceInfo.Unsupported)
+			else if ((sourceInfo & EditorControl.FromSourceInfo.SourceError) == EditorControl.FromSourceInfo.SourceError)
 			{
 				if (MessageBox.Show(
 					CyraVex.Resources.Text.GetLocal(a, "FormulaEditor.ExecutionOfEditorWillEraseAllUserChanges"),
@@ -1320,7 +1320,7 @@ namespace CyraVex.Controls.ExpressionEditor
 		{
 			foreach(ColumnBase dimCol in measure.Columns)
 			{
-				if(dimCol!=null && (dimCol.Type & (ColumnBase.ColumnType.Aggregate | ColumnBase.ColumnType.IsReference)) == ColumnBase.ColumnType.IsReference)
+				if(dimCol!=null && (dimCol.Type & (ColumnBase.ColumnType.isAgregate | ColumnBase.ColumnType.reference_Dimension)) == ColumnBase.ColumnType.reference_Dimension)
 				{
 					yield return (DimensionSpace)dimCol.ReferenceSpace;
 				}
@@ -1332,7 +1332,7 @@ namespace CyraVex.Controls.ExpressionEditor
 		{
 			foreach (ColumnBase aggrCol in measure.Columns)
 			{
-				if (aggrCol != null && (aggrCol.Type & (ColumnBase.ColumnType.Aggregate | ColumnBase.ColumnType.IsReference)) == ColumnBase.ColumnType.Aggregate)
+				if (aggrCol != null && (aggrCol.Type & (ColumnBase.ColumnType.isAgregate | ColumnBase.ColumnType.reference_Dimension)) == ColumnBase.ColumnType.isAgregate)
 				{
 					yield return (MeasureSpace)aggrCol.ReferenceSpace;
 				}
@@ -1530,7 +1530,7 @@ namespace CyraVex.Controls.ExpressionEditor
 				
 				if (measure.Columns != null)
 				{
-					ColumnBase.ColumnType ignoreType = ColumnBase.ColumnType.Aggregate;
+					ColumnBase.ColumnType ignoreType = ColumnBase.ColumnType.isAgregate;
 
 					HashSet<String> seenTexts = new HashSet<string>();
 					HashSet<String> duplicateTexts = new HashSet<String>();
@@ -1714,7 +1714,7 @@ namespace CyraVex.Controls.ExpressionEditor
 		{
 			StringBuilder sbColumn = new StringBuilder();
 
-			if (col.BasicDataType == ColumnBase.ColumnType.Dimension)
+			if (col.BasicDataType == ColumnBase.ColumnType.type_Int32)
 			{
 				typeColumn = 1;
 				sbColumn.Append(col.Name).Append("\n");
@@ -1904,14 +1904,14 @@ namespace CyraVex.Controls.ExpressionEditor
 		{
 			switch (col.BasicDataType)
 			{
-				case ColumnBase.ColumnType.Dimension:
+				case ColumnBase.ColumnType.type_Int32:
 					DimensionSpace space = col.ReferenceSpace as DimensionSpace;
 					if (space != null && space.GroupIdStr == "Date")
-						return EditorContext.DataType.Number;
+						return EditorContext.DataType.Double;
 					break;
-				case ColumnBase.ColumnType.Double:
-				case ColumnBase.ColumnType.Decimal:
-					return EditorContext.DataType.Number;
+				case ColumnBase.ColumnType.type_Double:
+				case ColumnBase.ColumnType.type_Decimal:
+					return EditorContext.DataType.Double;
 			}
 			return EditorContext.DataType.String;
 		}
@@ -2030,13 +2030,13 @@ namespace CyraVex.Controls.ExpressionEditor
 		{
 			switch (column.ExternalType)
 			{
-				case ColumnBase.ExternalTypeEnum.Date:
+				case ColumnBase.ExternalTypeEnum.typeDate:
 					return CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Enums_ColumnEditorType_Date");
-				case ColumnBase.ExternalTypeEnum.String:
+				case ColumnBase.ExternalTypeEnum.typeString:
 					return CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Enums_ColumnEditorType_String");
-				case ColumnBase.ExternalTypeEnum.Double:
+				case ColumnBase.ExternalTypeEnum.typeDouble:
 					return CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Enums_ColumnEditorType_Double");
-				case ColumnBase.ExternalTypeEnum.Decimal:
+				case ColumnBase.ExternalTypeEnum.typeDecimal:
 					return CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Enums_ColumnEditorType_Decimal");
 				default:
 					return column.ExternalType.ToString();
@@ -2218,7 +2218,7 @@ namespace CyraVex.Controls.ExpressionEditor
 
 				bool mantainPreVisualEditorContent = true;
 
-				if (editorControl.FromSource(text) != EditorControl.FromSourceInfo.OK)
+				if (editorControl.FromSource(text) != EditorControl.FromSourceInfo.Ok)
 				{
 					if (System.Windows.Forms.MessageBox.Show(
 						CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "FormulaEditor.ExecutionOfEditorWillEraseAllUserChanges"),

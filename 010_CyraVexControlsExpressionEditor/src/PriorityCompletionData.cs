@@ -12,6 +12,8 @@ namespace CyraVex.Controls.ExpressionEditor
     /// </summary>
     public class PriorityCompletionData : ICompletionData
     {
+        /// <summary>Image of an entry in the selection editor's list: keywords, then fields</summary>
+        public enum Priorities { Keyword, Low }
         public delegate void InsertedTextDelegate(TextArea textArea, ref string text);
         public event InsertedTextDelegate OnInsertedText;
         string text;

@@ -186,7 +186,7 @@ namespace CyraVex.Controls.ExpressionEditor
 			/// <summary>
 			/// Determines syntax of editor source
 			/// </summary>
-			/// <remarks><see cref="EditorContext.SyntaxType.Visual"/> is default which let use visual code editor</remarks>
+			/// <remarks><see cref="EditorContext.SyntaxType.Sql"/> is default which let use visual code editor</remarks>
 			public EditorContext.SyntaxType Syntax
 			{
 				get;
@@ -202,7 +202,7 @@ namespace CyraVex.Controls.ExpressionEditor
 				this.ResultEqualSign = string.Empty;
 				this.ResultLineEnd = string.Empty;
 				this.ReturnType = EditorContext.DataType.None;
-				this.Syntax = EditorContext.SyntaxType.Visual;
+				this.Syntax = EditorContext.SyntaxType.Sql;
 			}
 		}
         #endregion Editor Options
@@ -267,7 +267,7 @@ namespace CyraVex.Controls.ExpressionEditor
             editor.ArrayCompletion.ImageList.Images.Add(Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "String.ico"));
             editor.ArrayCompletion.OnGetCompletionData += new Editor.DynamicCompletionData.GetCompletionDataDelegate(EditorDialog_OnGetCompletionData);
             editor.ArrayCompletion.UpdateCompletionData(_expression, _expression.Length);
-            bool doCSEditor = showOptions.Syntax == EditorContext.SyntaxType.Queries;
+            bool doCSEditor = showOptions.Syntax == EditorContext.SyntaxType.CSharp;
 
             if (doCSEditor)
             {
@@ -305,7 +305,7 @@ namespace CyraVex.Controls.ExpressionEditor
             editor.MarkAllErrors();
             editor.DotCallsCompletionWindow = true;
             // This overrides the Queries default set in InitializeComponent.
-            editorControl.Context.Syntax = doCSEditor ? EditorContext.SyntaxType.Queries : EditorContext.SyntaxType.Visual;
+            editorControl.Context.Syntax = doCSEditor ? EditorContext.SyntaxType.CSharp : EditorContext.SyntaxType.Sql;
 
             this.KeyDown += new KeyEventHandler(editorControl_KeyDown);
             editorControl.KeyDown += new KeyEventHandler(editorControl_KeyDown);
@@ -354,7 +354,7 @@ namespace CyraVex.Controls.ExpressionEditor
 
             // Both flags together are taken to mean the formula names columns by Name rather than
             // by IdStr. The names are remapped to ids and the conversion is tried again.
-            if ((fsi & (EditorControl.FromSourceInfo.Partial | EditorControl.FromSourceInfo.UnsupportedNames)) == (EditorControl.FromSourceInfo.Partial | EditorControl.FromSourceInfo.UnsupportedNames))
+            if ((fsi & (EditorControl.FromSourceInfo.ResultTypeDifferent | EditorControl.FromSourceInfo.VariableToConstant)) == (EditorControl.FromSourceInfo.ResultTypeDifferent | EditorControl.FromSourceInfo.VariableToConstant))
             {
                 // zkusit konvertovat zdroj
                 EditorSource es = new EditorSource();
@@ -397,7 +397,7 @@ namespace CyraVex.Controls.ExpressionEditor
                 // On failure the original is loaded again, so fsi describes the unmodified
                 // expression. On success the remapped source, still in id form, replaces the text
                 // editor content without conversion back to names.
-                if (fsi != EditorControl.FromSourceInfo.OK)
+                if (fsi != EditorControl.FromSourceInfo.Ok)
                 {
                     // pokus o opravu se nezdařil
                     // přese všechno se pokusit uvést obdobu původního výrazu v editru
@@ -415,7 +415,7 @@ namespace CyraVex.Controls.ExpressionEditor
             // before erasing, and anything else keeps the text editor. CSEditor starts true, so
             // the SwitchToCSEditor calls here leave the text editor and its current text as they
             // are.
-            if (fsi == EditorControl.FromSourceInfo.OK)
+            if (fsi == EditorControl.FromSourceInfo.Ok)
 			{ 
                 // lze akceptovat
                 if (doCSEditor)
@@ -429,11 +429,11 @@ namespace CyraVex.Controls.ExpressionEditor
             }
             else
             {
-                if ((fsi & EditorControl.FromSourceInfo.Partial) == EditorControl.FromSourceInfo.Partial)
+                if ((fsi & EditorControl.FromSourceInfo.ResultTypeDifferent) == EditorControl.FromSourceInfo.ResultTypeDifferent)
                 {
                     SwitchToVisualEditor();
                 }
-                else if ((fsi & EditorControl.FromSourceInfo.NotSupported) == EditorControl.FromSourceInfo.NotSupported)
+                else if ((fsi & EditorControl.FromSourceInfo.SourceError) == EditorControl.FromSourceInfo.SourceError)
                 {
                     // OK clears the text and opens an empty visual editor. Cancel keeps the text
                     // editor.
@@ -1006,7 +1006,7 @@ namespace CyraVex.Controls.ExpressionEditor
             }
             else
             {
-                return EditorContext.DataType.Numeric;
+                return EditorContext.DataType.Double;
             }
         }
 
@@ -1101,7 +1101,7 @@ namespace CyraVex.Controls.ExpressionEditor
 
                     // Confirming switches despite the failed conversion. Cancel stays in the text
                     // editor.
-                    if (editorControl.FromSource(str) != EditorControl.FromSourceInfo.OK)
+                    if (editorControl.FromSource(str) != EditorControl.FromSourceInfo.Ok)
                     {
                         if (MessageBox.Show(Editor.GetLocalText("FormulaEditor.ExecutionOfEditorWillEraseAllUserChanges"), string.Empty, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                         {
@@ -1479,12 +1479,12 @@ namespace CyraVex.Controls.ExpressionEditor
             // 
             editorContext1.ResultEqualSign = "=";
             editorContext1.ResultLineEnd = ";";
-            editorContext1.ReturnType = EditorContext.DataType.Numeric;
+            editorContext1.ReturnType = EditorContext.DataType.Double;
             editorContext1.ReturnVariable = "this";
-            editorContext1.Syntax = EditorContext.SyntaxType.Queries;
+            editorContext1.Syntax = EditorContext.SyntaxType.CSharp;
             this.editorControl.Context = editorContext1;
             this.editorControl.Dock = DockStyle.Fill;
-            this.editorControl.EventType = EditorControl.EditorEventType.None;
+            this.editorControl.EventType = EditorControl.EditorEventType.DoubleClick;
             this.editorControl.Location = new Point(0, 25);
             this.editorControl.Name = "editorControl";
             this.editorControl.Size = new Size(549, 340);

@@ -45,6 +45,14 @@ namespace ICSharpCode.TextEditor.Gui.CompletionWindow
             control.ActiveTextAreaControl.TextArea.KeyEventHandler += ProcessTextAreaKey;
         }
 
+        public void ShowCompletionWindow()
+        {
+            Owner = parentForm;
+            SetLocation();
+            Show();
+            control.Focus();
+        }
+
         /// <summary>Puts the window under the caret, drawingSize big</summary>
         protected virtual void SetLocation()
         {

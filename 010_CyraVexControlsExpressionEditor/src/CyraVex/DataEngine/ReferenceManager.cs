@@ -25,7 +25,7 @@ namespace CyraVex.DataEngine {
 			references = new Dictionary<ColumnBase, Int32>();
 			for (Int32 i = 0; i < ds.LoadedColumns; i++) {
 				ColumnBase cb = ds.Columns[i];
-				if ((cb.Type & ColumnType.DataMask) == ColumnType.Reference) references.Add(cb, i);
+				if ((cb.Type & ColumnBase.ColumnType.mask_Reference) == ColumnBase.ColumnType.reference_Measure) references.Add(cb, i);
 			}
 
 			relations = new Dictionary<ColumnSpace, Dictionary<ColumnSpace, Int32>>();
@@ -35,7 +35,7 @@ namespace CyraVex.DataEngine {
 				relations.Add(ms, linkRel);
 				// Measures that ignore filters, or are neither global-filtered nor have
 				// dimensions, get an empty map here and are treated as globals below.
-				if ((ms.Settings & ColumnSetting.IgnoreFilter) > 0 || (ms.Settings& ColumnSetting.GlobalFilter) == 0 && ms.DimensionCount == 0) continue;
+				if ((ms.Settings & (ColumnSettings.FLAG_SINGLE_ROW << 11)) > 0 || (ms.Settings& UnifiedSettings.CARDINALITY) == 0 && ms.DimensionCount == 0) continue;
 				LinkSpace(linkRel, ms, ms, 1);
 			}
 
@@ -43,7 +43,7 @@ namespace CyraVex.DataEngine {
 			// the global's own map.
 			for (Int32 i = 0; i < ds.LoadedMeasures; i++) {
 				MeasureSpace ms = ds.Measures[i];
-				if ((ms.Settings & ColumnSetting.IgnoreFilter) == 0 && ((ms.Settings & ColumnSetting.GlobalFilter) > 0 || ms.DimensionCount > 0)) continue;
+				if ((ms.Settings & (ColumnSettings.FLAG_SINGLE_ROW << 11)) == 0 && ((ms.Settings & UnifiedSettings.CARDINALITY) > 0 || ms.DimensionCount > 0)) continue;
 				AddGlobal(ms);
 			}
 		}
