@@ -198,24 +198,24 @@ namespace CyraVex.Controls.Grid
 
 			switch (column.DataType)
 			{
-				case ColumnBase.ColumnType.DecimalType: d = (double)column.decimalData[r];
+				case ColumnBase.ColumnType.type_Decimal: d = (double)column.decimalData[r];
 					if (double.IsNaN(d)) return null;
 					// Stored dates are kept 2 days behind OADate, so 2 is added back on read and
 					// subtracted on write. For example, a stored 0 reads as OADate 2, which is
 					// 1900-01-01.
-					if (column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime) return DoubleToDateTime(d + 2.0);
+					if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) return DoubleToDateTime(d + 2.0);
 					return (column.Dictionary != null) ? column.Dictionary.GetDescription(d) :
 						(object)d;
-				case ColumnBase.ColumnType.DoubleType: d = (double)column.doubleData[r];
+				case ColumnBase.ColumnType.type_Double: d = (double)column.doubleData[r];
 					if (double.IsNaN(d)) return null;
-					if (column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime) return DoubleToDateTime(d + 2.0);
+					if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) return DoubleToDateTime(d + 2.0);
 					return (column.Dictionary != null) ? column.Dictionary.GetDescription(d) :
 						(object)d;
-				case ColumnBase.ColumnType.IntegerType:
+				case ColumnBase.ColumnType.type_Int32:
 					DimensionSpace dim = column.ReferenceSpace as DimensionSpace;
 					return dim != null ? dim.Caption[column.integerData[r]] :
 						(object)column.integerData[r];
-				case ColumnBase.ColumnType.StringType: string s = column.stringData[r];
+				case ColumnBase.ColumnType.type_String: string s = column.stringData[r];
 					return (column.Dictionary != null) ? column.Dictionary.GetDescription(s) :
 						(object)s;
 			}
@@ -246,8 +246,8 @@ namespace CyraVex.Controls.Grid
 				ColumnBase column = measureSpace.Columns[c];
 				switch (column.DataType)
 				{
-					case ColumnBase.ColumnType.DecimalType:
-						if (column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime)
+					case ColumnBase.ColumnType.type_Decimal:
+						if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
 						{
 							if (value != null)
 							{
@@ -263,8 +263,8 @@ namespace CyraVex.Controls.Grid
 						// null.
 						column.decimalData[r] = (decimalType)((value is double) ? (double)value : (value is int) ? (int)value : double.NaN);
 					return true;
-					case ColumnBase.ColumnType.DoubleType:
-						if (column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime)
+					case ColumnBase.ColumnType.type_Double:
+						if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
 						{
 							if (value != null)
 							{
@@ -278,7 +278,7 @@ namespace CyraVex.Controls.Grid
 						}
 						column.doubleData[r] = (doubleType)((value is double) ? (double)value : (value is int) ? (int)value : double.NaN);
 						return true;
-					case ColumnBase.ColumnType.IntegerType:
+					case ColumnBase.ColumnType.type_Int32:
 						if (value is int)
 							{ column.integerData[r] = (int)value; return true; }
 						else if (column.ReferenceSpace is DimensionSpace)
@@ -292,7 +292,7 @@ namespace CyraVex.Controls.Grid
 									{ column.integerData[r] = i; return true; }
 						}
 						column.integerData[r] = 0; return true;
-					case ColumnBase.ColumnType.StringType:
+					case ColumnBase.ColumnType.type_String:
 						string s0 = (value != null) ? value.ToString() : null;
 						// The start values are inverted so that "dateStart < dateStop" only holds
 						// if ComputeDateRange found at least two matching date rows.
@@ -388,13 +388,13 @@ namespace CyraVex.Controls.Grid
 			if (column.Dictionary == null)
 				switch (column.DataType)
 				{
-					case CyraVex.DataEngine.ColumnBase.ColumnType.DecimalType:
-						return (column.ExternalType == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.DateTime) ? typeof(DateTime) : typeof(double);
-					case CyraVex.DataEngine.ColumnBase.ColumnType.DoubleType:
-						return (column.ExternalType == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.DateTime) ? typeof(DateTime) : typeof(double);
-					case CyraVex.DataEngine.ColumnBase.ColumnType.IntegerType:
+					case CyraVex.DataEngine.ColumnBase.ColumnType.type_Decimal:
+						return (column.ExternalType == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.typeDate) ? typeof(DateTime) : typeof(double);
+					case CyraVex.DataEngine.ColumnBase.ColumnType.type_Double:
+						return (column.ExternalType == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.typeDate) ? typeof(DateTime) : typeof(double);
+					case CyraVex.DataEngine.ColumnBase.ColumnType.type_Int32:
 						return (column.ReferenceSpace is CyraVex.DataEngine.DimensionSpace) ? typeof(string) : typeof(int);
-					case CyraVex.DataEngine.ColumnBase.ColumnType.StringType:
+					case CyraVex.DataEngine.ColumnBase.ColumnType.type_String:
 						return typeof(string);
 				}
 			else
@@ -463,7 +463,7 @@ namespace CyraVex.Controls.Grid
 
 				if (d != null && d.FilteredDirectly != 0)
 					for (int j = 0; j < d.LoadedRows; j++)
-						d.SetDisableState(j, CyraVex.DataEngine.DimensionSpace.Disable.None);
+						d.SetDisableState(j, CyraVex.DataEngine.DimensionSpace.OBJECT_ENABLED);
 			}
 
 			// Gera a string de filtragem
@@ -493,9 +493,9 @@ namespace CyraVex.Controls.Grid
 				case DalnoVo.Controls.Grid.FilterConditionType.NotEqual:				filter.Operator = FilterOperatorEnum.NotEqual;			break;
 				case DalnoVo.Controls.Grid.FilterConditionType.Greater:					filter.Operator = FilterOperatorEnum.Greater;			break;
 				case DalnoVo.Controls.Grid.FilterConditionType.GreaterOrEqual:			filter.Operator = FilterOperatorEnum.GreaterOrEqual;	break;
-				case DalnoVo.Controls.Grid.FilterConditionType.Less:					filter.Operator = FilterOperatorEnum.Less;				break;
-				case DalnoVo.Controls.Grid.FilterConditionType.LessOrEqual:				filter.Operator = FilterOperatorEnum.LessOrEqual;		break;
-				case DalnoVo.Controls.Grid.FilterConditionType.Contains:				filter.Operator = FilterOperatorEnum.Contains;			break;
+				case DalnoVo.Controls.Grid.FilterConditionType.Smaller:					filter.Operator = FilterOperatorEnum.Less;				break;
+				case DalnoVo.Controls.Grid.FilterConditionType.SmallerOrEqual:				filter.Operator = FilterOperatorEnum.LessOrEqual;		break;
+				case DalnoVo.Controls.Grid.FilterConditionType.Like:				filter.Operator = FilterOperatorEnum.Contains;			break;
 			}
 
 			filter.Arguments = new object[] { fc.ConditionValue };
@@ -518,16 +518,16 @@ namespace CyraVex.Controls.Grid
 
 				// delete filter
 				for (int i = 0; i < currentD.LoadedRows; i++)
-					currentD.SetDisableState(i, DimensionSpace.Disable.Hidden);
+					currentD.SetDisableState(i, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
 
 				for (int j = 0; j < currentD.LoadedRows; j++)
 				{
 					switch (fc.ConditionType)
 					{
-						case DalnoVo.Controls.Grid.FilterConditionType.Less:
+						case DalnoVo.Controls.Grid.FilterConditionType.Smaller:
 							if (currentD.Caption[j].CompareTo(condition) >= 0) continue;
 							break;
-						case DalnoVo.Controls.Grid.FilterConditionType.LessOrEqual:
+						case DalnoVo.Controls.Grid.FilterConditionType.SmallerOrEqual:
 							if (currentD.Caption[j].CompareTo(condition) > 0) continue;
 							break;
 						case DalnoVo.Controls.Grid.FilterConditionType.Equal:
@@ -543,13 +543,13 @@ namespace CyraVex.Controls.Grid
 						case DalnoVo.Controls.Grid.FilterConditionType.GreaterOrEqual:
 							if (currentD.Caption[j].CompareTo(condition) < 0) continue;
 							break;
-						case DalnoVo.Controls.Grid.FilterConditionType.Contains:
+						case DalnoVo.Controls.Grid.FilterConditionType.Like:
 							if (currentD.Caption[j].IndexOf(condition, StringComparison.OrdinalIgnoreCase) < 0) continue;
 							break;
 						default: continue;
 					}
 
-					currentD.SetDisableState(j, DimensionSpace.Disable.None);
+					currentD.SetDisableState(j, DimensionSpace.OBJECT_ENABLED);
 				}
 			}
 		}

@@ -186,7 +186,7 @@ namespace CyraVex.Controls.Grid
 					// Pesquisa
 					switch (fc.ConditionType)
 					{
-						case FilterConditionType.Less:
+						case FilterConditionType.Smaller:
 							if (value != null)
 							{
 								filter.Append((numeric ? "<" : "<'") + value + (numeric ? "" : "'"));
@@ -196,7 +196,7 @@ namespace CyraVex.Controls.Grid
 							// reduces to just IS NOT NULL.
 							filter.Append(" IS NOT NULL");
 							break;
-						case FilterConditionType.LessOrEqual:
+						case FilterConditionType.SmallerOrEqual:
 							if (value != null)
 							{
 								filter.Append((numeric ? "<=" : "<='") + value + (numeric ? "" : "'"));
@@ -237,7 +237,7 @@ namespace CyraVex.Controls.Grid
 							}
 							filter.Append(" IS NOT NULL");
 							break;
-						case FilterConditionType.Contains:
+						case FilterConditionType.Like:
 							if (value != null)
 							{
 								// Value is embedded directly in the LIKE pattern; only quotes are
