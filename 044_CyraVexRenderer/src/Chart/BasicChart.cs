@@ -8,7 +8,6 @@ using CyraVex.Renderer.Chart.Mixed;
 using System.Xml;
 using CyraVex.Types.Util;
 using CyraVex.Rendering;
-using CyraVex.Rendering.Svg;
 namespace CyraVex.Renderer.Chart {
 	/// <summary>
 	/// Holds every chart setting and hands drawing to the renderer that matches ChartType.
@@ -298,7 +297,7 @@ namespace CyraVex.Renderer.Chart {
 				this.BubbleProperties.MaximalCircleSize = double.Parse(a);
 			a = reader.GetAttribute("BubbleCircleEntireSize");
 			if (a != null)
-				this.BubbleProperties.AxisCorrection = bool.Parse(a) ? BubbleProperties.AxiscorrectionEnum.X_RANGE_CORRECTION | BubbleProperties.AxiscorrectionEnum.Y_RANGE_CORRECTION : BubbleProperties.AxiscorrectionEnum.NONE;
+				this.BubbleProperties.AxisCorrection = bool.Parse(a) ? BubbleProperties.AxiscorrectionEnum.AxisAll : BubbleProperties.AxiscorrectionEnum.None;
 			a = reader.GetAttribute("PieDisplacement");
 			this.PieProperties.Displacement = (a == null) ? 0.12f : float.Parse(a);
 			a = reader.GetAttribute("PieMerging");

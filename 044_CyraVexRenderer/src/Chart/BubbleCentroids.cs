@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using CyraVex.Renderer.Chart.Base;
-using CyraVex.Renderer.Core;
 using CyraVex.Rendering;
 
 namespace CyraVex.Renderer.Chart {

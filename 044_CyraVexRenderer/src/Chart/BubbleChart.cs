@@ -402,7 +402,7 @@ namespace CyraVex.Renderer.Chart
 					realArea = Rectangle.Empty;
 			}
 
-			if (settings.BubbleBackground != null && settings.BubbleBackground.Type != BackgroundProperties.BackgroundTypeEnum.None)
+			if (settings.BubbleBackground != null && settings.BubbleBackground.Type != BubbleBackground.BubbleBackgroundEnum.None)
 				settings.BubbleBackground.Draw(canvas, realArea);
 			else
 				BasicChart.FillRectangle(canvas, settings.AreaColor, realArea);

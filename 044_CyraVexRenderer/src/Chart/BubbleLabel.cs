@@ -21,7 +21,7 @@ namespace CyraVex.Renderer.Chart
 		/// </summary>
 		public void Draw(MetaGraphics canvas, float fX, float fY, float width, IChartDataModel dataModel, int category, int detail)
 		{
-			if (LabelMode == LabelModeEnum.Off)
+			if (LabelMode == LabelModeEnum.None)
 				return;
 
 			string sz;

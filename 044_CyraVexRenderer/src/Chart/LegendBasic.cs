@@ -249,7 +249,7 @@ namespace CyraVex.Renderer.Chart
                     max = 0;
                     foreach (var serie in chart.MixedProperties.Series)
                     {
-                        if (serie.ShowDetail != SerieDetailTypeEnum.None)
+                        if (serie.ShowDetail != SerieValueEnum.Value)
                         {
                             max++;
                         }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using CyraVex.Renderer.Chart.Base;
-using CyraVex.Types.DataLocation;
 
 namespace CyraVex.Renderer.Chart.Base
 {
