@@ -2,10 +2,8 @@ using System;
 using System.Windows.Forms;
 
 using CyraVex.Objects;
-using CyraVex.Interfaces;
 using CyraVex.Types.Objects;
 
-using ObjectsForm = CyraVex.Data.Interface.ObjectsForm;
 
 namespace CyraVex.Controls.Data
 {
@@ -156,7 +154,7 @@ namespace CyraVex.Controls.Data
 							break;
 					}
 
-					if (selection.Cycle.Daily.Type == CyraVexTime.CycleDailyType.Every)
+					if (selection.Cycle.Daily.Type == CyraVexTime.CycleDailyType.EveryNDays)
 					{
 						this.rbCycleDailyEvery.Checked = true;
 					}
@@ -193,7 +191,7 @@ namespace CyraVex.Controls.Data
 					if (!selection.Cycle.Weekly.Saturday) this.cbCycleWeeklySaturday.Checked = false;
 					if (!selection.Cycle.Weekly.Sunday) this.cbCycleWeeklySunday.Checked = false;
 
-					if (selection.Cycle.Monthly.Type == CyraVexTime.CycleDetailsType.Every)
+					if (selection.Cycle.Monthly.Type == CyraVexTime.CycleDetailsType.EveryNDay)
 					{
 						this.rbCycleMonthlyEvery.Checked = true;
 					}
@@ -210,7 +208,7 @@ namespace CyraVex.Controls.Data
 					this.cbCycleMonthlyInDay.SelectedIndex = (int)selection.Cycle.Monthly.DayType;
 					this.nudCycleMonthlyInDayEveryMonth.Value = selection.Cycle.Monthly.Period;
 
-					if (selection.Cycle.Quarterly.Type == CyraVexTime.CycleDetailsType.Every)
+					if (selection.Cycle.Quarterly.Type == CyraVexTime.CycleDetailsType.EveryNDay)
 					{
 						this.rbCycleQuarterlyEvery.Checked = true;
 					}
@@ -227,7 +225,7 @@ namespace CyraVex.Controls.Data
 					this.nudCycleQuarterlyInQuarter.Value = selection.Cycle.Quarterly.Period;
 
 					
-					if (selection.Cycle.HalfAnually.Type == CyraVexTime.CycleDetailsType.Every)
+					if (selection.Cycle.HalfAnually.Type == CyraVexTime.CycleDetailsType.EveryNDay)
 					{
 						this.rbCycleHalfAnuallyEvery.Checked = true;
 					}
@@ -244,7 +242,7 @@ namespace CyraVex.Controls.Data
 					this.nudCycleHalfAnuallyInHalfYear.Value = selection.Cycle.HalfAnually.Period;
 					
 					
-					if (selection.Cycle.Yearly.Type == CyraVexTime.CycleDetailsType.Every)
+					if (selection.Cycle.Yearly.Type == CyraVexTime.CycleDetailsType.EveryNDay)
 					{
 						this.rbCycleYearlyEvery.Checked = true;
 					}
@@ -379,11 +377,11 @@ namespace CyraVex.Controls.Data
 			//	Denní opakování
 			if (rbCycleDailyEvery.Checked)
 			{
-				selection.Cycle.Daily.Type = CyraVexTime.CycleDailyType.Every;
+				selection.Cycle.Daily.Type = CyraVexTime.CycleDailyType.EveryNDays;
 			}
 			else
 			{
-				selection.Cycle.Daily.Type = CyraVexTime.CycleDailyType.EveryWorkingDay;
+				selection.Cycle.Daily.Type = CyraVexTime.CycleDailyType.EveryOrdinaryDay;
 			}
 
 			selection.Cycle.Daily.Period = Convert.ToInt32(this.nudCycleDailyEvery.Value);
@@ -404,12 +402,12 @@ namespace CyraVex.Controls.Data
 			// Měsíční opakování
 			if (this.rbCycleMonthlyEvery.Checked)
 			{
-				selection.Cycle.Monthly.Type = CyraVexTime.CycleDetailsType.Every;
+				selection.Cycle.Monthly.Type = CyraVexTime.CycleDetailsType.EveryNDay;
 				selection.Cycle.Monthly.Period = Convert.ToInt32(this.nudCycleMonthlyEveryMonth.Value);
 			}
 			else
 			{
-				selection.Cycle.Monthly.Type = CyraVexTime.CycleDetailsType.In;
+				selection.Cycle.Monthly.Type = CyraVexTime.CycleDetailsType.InDay;
 				selection.Cycle.Monthly.Period = Convert.ToInt32(this.nudCycleMonthlyInDayEveryMonth.Value);
 			}
 			// DayNumber, Ordinal and DayType are saved whichever variant is selected, so the
@@ -422,13 +420,13 @@ namespace CyraVex.Controls.Data
 			// Čtvrtletné opakování
 			if (this.rbCycleQuarterlyEvery.Checked)
 			{
-				selection.Cycle.Quarterly.Type = CyraVexTime.CycleDetailsType.Every;
+				selection.Cycle.Quarterly.Type = CyraVexTime.CycleDetailsType.EveryNDay;
 				selection.Cycle.Quarterly.MonthNumber = Convert.ToInt32(this.nudCycleQuarterlyEveryMonth.Value);
 				selection.Cycle.Quarterly.Period = Convert.ToInt32(this.nudCycleQuarterlyEveryQuarter.Value);
 			}
 			else
 			{
-				selection.Cycle.Quarterly.Type = CyraVexTime.CycleDetailsType.In;
+				selection.Cycle.Quarterly.Type = CyraVexTime.CycleDetailsType.InDay;
 				selection.Cycle.Quarterly.MonthNumber = Convert.ToInt32(this.nudCycleQuarterlyInMonth.Value);
 				selection.Cycle.Quarterly.Period = Convert.ToInt32(this.nudCycleQuarterlyInQuarter.Value);
 			}
@@ -439,13 +437,13 @@ namespace CyraVex.Controls.Data
 			//	Pololetní opakování
 			if (this.rbCycleHalfAnuallyEvery.Checked)
 			{
-				selection.Cycle.HalfAnually.Type = CyraVexTime.CycleDetailsType.Every;
+				selection.Cycle.HalfAnually.Type = CyraVexTime.CycleDetailsType.EveryNDay;
 				selection.Cycle.HalfAnually.MonthNumber = Convert.ToInt32(this.nudCycleHalfAnuallyEveryMonth.Value);
 				selection.Cycle.HalfAnually.Period = Convert.ToInt32(this.nudCycleHalfAnuallyEveryHalfYear.Value);
 			}
 			else
 			{
-				selection.Cycle.HalfAnually.Type = CyraVexTime.CycleDetailsType.In;
+				selection.Cycle.HalfAnually.Type = CyraVexTime.CycleDetailsType.InDay;
 				selection.Cycle.HalfAnually.MonthNumber = Convert.ToInt32(this.nudCycleHalfAnuallyInMonth.Value);
 				selection.Cycle.HalfAnually.Period = Convert.ToInt32(this.nudCycleHalfAnuallyInHalfYear.Value);
 			}
@@ -456,14 +454,14 @@ namespace CyraVex.Controls.Data
 			//	Roční opakování
 			if (this.rbCycleYearlyEvery.Checked)
 			{
-				selection.Cycle.Yearly.Type = CyraVexTime.CycleDetailsType.Every;
+				selection.Cycle.Yearly.Type = CyraVexTime.CycleDetailsType.EveryNDay;
 				// The month is taken from the combo of the selected variant. Apply fills both
 				// month combos from the single MonthNumber.
 				selection.Cycle.Yearly.MonthNumber = this.cbCycleYearlyEveryMonth.SelectedIndex + 1;
 			}
 			else
 			{
-				selection.Cycle.Yearly.Type = CyraVexTime.CycleDetailsType.In;
+				selection.Cycle.Yearly.Type = CyraVexTime.CycleDetailsType.InDay;
 				selection.Cycle.Yearly.MonthNumber = this.cbCycleYearlyInMonth.SelectedIndex + 1;
 			}
 			selection.Cycle.Yearly.DayNumber	= Convert.ToInt32(this.nudCycleYearlyEvery.Value);

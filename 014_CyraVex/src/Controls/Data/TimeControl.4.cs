@@ -123,18 +123,6 @@ namespace CyraVex.Controls.Data
     }
     #endregion
 
-    #region Disposing
-
-    protected override void Dispose(bool disposing)
-    {
-      if (disposing && (components != null))
-      {
-        components.Dispose();
-      }
-      base.Dispose(disposing);
-    }
-
-    #endregion
 
   }
 

@@ -12,7 +12,6 @@ namespace CyraVex.Controls.Data {
         /// </summary>
         private static StringFormat CENTER_FORMAT = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };
         private CyraVexTime selection;
-        private IContainer components;
         private DateTimePicker dtpStartBaseTime;
         private Label lblStartAdjustYear;
         private NumericUpDown nudStartAdjustYear;

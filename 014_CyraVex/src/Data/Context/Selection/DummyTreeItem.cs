@@ -3,7 +3,6 @@
 
 using DalnoVo.Controls;
 
-using CyraVex.Definitions.Tables;
 using CyraVex.Objects;
 
 #endregion

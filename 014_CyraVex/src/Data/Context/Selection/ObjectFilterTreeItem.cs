@@ -4,7 +4,6 @@ using System;
 
 using DalnoVo.Controls;
 
-using CyraVex.Definitions.Tables;
 using CyraVex.Objects;
 
 #endregion

@@ -5,7 +5,6 @@ using System.Drawing;
 
 using DalnoVo.Controls;
 
-using CyraVex.Definitions.Tables;
 using CyraVex.Objects;
 
 #endregion

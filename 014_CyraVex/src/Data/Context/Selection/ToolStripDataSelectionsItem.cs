@@ -10,6 +10,8 @@ using CyraVex.Data.Context.Controls;
 using CyraVex.Resources;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
+using EditorStrip = CyraVex.Designer.Editor.Controls.EditorStrip;
+using EditorStripItem = CyraVex.Designer.Editor.Controls.EditorStripItem;
 
 namespace CyraVex.Data.Context.Selection
 {
