@@ -68,6 +68,8 @@ namespace CyraVex.DataEngine
             isMultiplex         = 0x4000000,
             /// <include file='Doc.xml' path='TypeDoc/Columns/class[@name="ColumnBase"]/member[@name="ColumnType"]/field[@name="isconverted"]/doc/*'/>
             isConvertedToRegularDimension = 0x8000000,
+            /// <summary>Key column of a preloaded measure whose variable has one object selected</summary>
+            isSingleSelected = 0x10000000,
         }
            
         public enum ExternalTypeEnum

@@ -1627,7 +1627,7 @@ namespace CyraVex.DataEngine
 				for (int i = 0; i < dataSpace.LoadedColumns; i++)
 				{
 					ColumnBase column = dataSpace.Columns[i];
-					if (((int)column.Type & (int)ColumnBase.ColumnType.type_Dictionary) > 0)
+					if (((int)column.Type & (int)ColumnBase.ColumnType.mask_DBType) > 0)
 						dataSpace.ConvertColumnToDictionary(column);
 				}
 				// Cleared so that the next load or save reads the groups again.
@@ -2501,7 +2501,7 @@ namespace CyraVex.DataEngine
 					if (a != null && b != null && a.Dimension < b.Dimension)
 					{
 						ColumnSpace temp = b;
-						b = tab[j] = a;
+						b = (DimensionSpace)(tab[j] = a);
 						tab[j - 1] = temp;
 						int[] ib = tabMapper[j];
 						tabMapper[j] = tabMapper[j - 1];

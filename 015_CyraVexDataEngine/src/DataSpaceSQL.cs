@@ -466,7 +466,7 @@ internal class DataSpaceSQL : DataSpaceDBManager
         query.Append(query2).Append(query3);
 		int conditionType = 0;
         if (variable.FieldCondition != null && variable.Granularity != Granularity.unlimited)
-			conditionType = ((variable.FieldCondition.IndexOf("Sum([")>=0 || variable.FieldCondition.IndexOf("Count(["))>=0) ? 2 : 1;
+			conditionType = (variable.FieldCondition.IndexOf("Sum([")>=0 || variable.FieldCondition.IndexOf("Count([")>=0) ? 2 : 1;
 		if (conditionType == 1)
 			query.Append(" AND (").Append(variable.FieldCondition).Append(")");
         if (variable.SQLForDirectObjects != null)
@@ -479,7 +479,7 @@ internal class DataSpaceSQL : DataSpaceDBManager
         if (conditionType == 2)
 			query.Append(" HAVING ").Append(variable.FieldCondition);
 
-		if (measure.Sort != DataSpaceDBManager.SortFactOrder.noSortCondition)
+		if (measure.Sort != ColumnSpace.ServerSortEnum.SortNone)
 			{
 			query.Append(" ORDER BY 1");
 			for (int loop = 2; loop <= measure.DimensionCount; loop++)
@@ -665,7 +665,7 @@ internal class DataSpaceSQL : DataSpaceDBManager
         query.Append(query2).Append(query21).Append(query3);
 		int conditionType = 0;
         if (variable.FieldCondition != null && variable.Granularity != Granularity.unlimited)
-			conditionType = ((variable.FieldCondition.IndexOf("Sum([")>=0 || variable.FieldCondition.IndexOf("Count(["))>=0) ? 2 : 1;
+			conditionType = (variable.FieldCondition.IndexOf("Sum([")>=0 || variable.FieldCondition.IndexOf("Count([")>=0) ? 2 : 1;
 		if (conditionType == 1)
 			query.Append(" AND (").Append(variable.FieldCondition).Append(")");
         if (variable.SQLForDirectObjects != null)
@@ -678,7 +678,7 @@ internal class DataSpaceSQL : DataSpaceDBManager
         if (conditionType == 2)
 			query.Append(" HAVING ").Append(variable.FieldCondition);
 
-		if (measure.Sort != DataSpaceDBManager.SortFactOrder.noSortCondition)
+		if (measure.Sort != ColumnSpace.ServerSortEnum.SortNone)
 			{
 			query.Append(" ORDER BY 1");
 			for (int loop = 2; loop <= measure.DimensionCount; loop++)
