@@ -72,7 +72,7 @@ namespace CyraVex.DataEngine
 
 			DbParameter prm = cmd.CreateParameter();
 			prm.ParameterName = ":Zmienna";
-			prm.DbType = DbType.StringFixedLength;
+			prm.DbType = System.Data.DbType.StringFixedLength;
 			prm.Size = 128;
 			cmd.Parameters.Add(prm);
 			cmd.Prepare();
@@ -446,7 +446,7 @@ namespace CyraVex.DataEngine
                 bd.Append(" HAVING ").Append(variable.FieldCondition);
             }
 
-            if (measure.Sort != SortingType.None)
+            if (measure.Sort != ColumnSpace.ServerSortEnum.SortNone)
             {
                 bd.Append(" ORDER BY 1");
                 for (int j = 2; j <= measure.DimensionCount; j++)
