@@ -52,6 +52,102 @@ namespace CyraVex.Types.Data {
       VariancePopulation
     }
 
+    /// <summary>
+    /// How a dimension of the variable's values relates to the group the data space shows it in;
+    /// flags, so unlinked can be combined with below.
+    /// </summary>
+    [Flags]
+    public enum GroupRelation {
+      none = 0,
+      equal = 1,
+      above = 2,
+      below = 4,
+      unlinked = 8
+    }
+
+    /// <summary>
+    /// Load state of the column the variable belongs to.
+    /// </summary>
+    public enum VariableDescryptorStatus {
+      variableIsReady,
+      variableIsSent,
+      variableIsReadOnly
+    }
+
+    #endregion
+
+    #region Database Members
+
+    // Set by the data engine from the database when the variable is loaded; not part of the XML.
+    public VariableDescryptorStatus Status;
+    public int VariableId;
+    public int Version;
+    public Granularity Granularity;
+    /// <summary>Language flags (bit n: values in language n+1).</summary>
+    public int LanguageAttrib;
+    public int AuditFlag;
+    public byte[] Dimensions;
+    public int[] Groups;
+    public GroupRelation[] DirectGroupRelation;
+    public string SQLForDirectObjects;
+    public int[] SingleSelectedObject;
+    public ParentChildDescriptor[] ParentChildReference;
+
+    #endregion
+
+    #region Names of the XML values used by callers
+
+    /// <summary>The variable (group) IdStr: the "Id" attribute; its values are in V_IdStr.</summary>
+    public string VariableStr {
+      get { return id; }
+      set { id = value; }
+    }
+
+    public string VariableGroup {
+      get { return id; }
+      set { id = value; }
+    }
+
+    public string FieldExpression {
+      get { return Expression; }
+      set { Expression = value; }
+    }
+
+    public string FieldCondition {
+      get { return Condition; }
+      set { Condition = value; }
+    }
+
+    /// <summary>The data set (version) name: the "Version" attribute.</summary>
+    public string VersionName {
+      get { return versionId; }
+      set { versionId = value; }
+    }
+
+    public string DataSetName {
+      get { return versionId; }
+      set { versionId = value; }
+    }
+
+    public VariableAggregation Aggregate {
+      get { return Aggregation; }
+      set { Aggregation = value; }
+    }
+
+    /// <summary>The object context as a flat list (see ReadObjContext).</summary>
+    public List<string> DirectObjects {
+      get { return objComponents; }
+      set { objComponents = value; }
+    }
+
+    public List<string> ListOfDirectObjects {
+      get { return objComponents; }
+    }
+
+    public ParentChildList ParentChildDefinition {
+      get { return ParentChilds; }
+    }
+
     #endregion
 
     #region Protected Members
@@ -66,7 +162,7 @@ namespace CyraVex.Types.Data {
     protected string Condition;
     protected VariableAggregation Aggregation;
     protected List<string> objComponents;
-    protected DateRangeDescriptor DateDescription = new DateRangeDescriptor();
+    public DateRangeDescriptor DateDescription = new DateRangeDescriptor();
     protected ParentChildList ParentChilds;
 
     #endregion
@@ -341,6 +437,37 @@ namespace CyraVex.Types.Data {
       return GetHashCode() - obj.GetHashCode();
     } 
     
+    #endregion
+
+    #region VariableIsSimilar
+
+    /// <summary>
+    /// True when the other variable's values can be read in the same query as this one's: the
+    /// same date range, dimension relations and parent-child relations.
+    /// </summary>
+    public bool VariableIsSimilar(VariableDescriptor other) {
+      if (!DateDescription.Equals(other.DateDescription)) {
+        return false;
+      }
+      return SameItems(DirectGroupRelation, other.DirectGroupRelation)
+        && SameItems(ParentChildReference, other.ParentChildReference);
+    }
+
+    private static bool SameItems<T>(T[] a, T[] b) {
+      if (a == null || b == null) {
+        return a == b;
+      }
+      if (a.Length != b.Length) {
+        return false;
+      }
+      for (int i = 0; i < a.Length; i++) {
+        if (!Equals(a[i], b[i])) {
+          return false;
+        }
+      }
+      return true;
+    }
+
     #endregion
 
     #region IsValid

@@ -21,7 +21,11 @@ namespace CyraVex.Types.Objects
         public enum TimeType
         {
             Today = 0,
-            Constant = 2
+            Constant = 2,
+            // Other names callers use: Macro for the start that follows the current date, Absolute
+            // for a fixed base time.
+            Macro = Today,
+            Absolute = Constant
         };
 
         public enum PeriodType
@@ -61,7 +65,10 @@ namespace CyraVex.Types.Objects
         public enum CycleDailyType
         {
             EveryNDays,
-            EveryOrdinaryDay
+            EveryOrdinaryDay,
+            // Names the time control uses.
+            Every = EveryNDays,
+            EveryWorkingDay = EveryOrdinaryDay
         };
 
         /// <summary>
@@ -86,6 +93,9 @@ namespace CyraVex.Types.Objects
         {
             EveryNDay = 0,
             InDay = 1,
+            // Names the time control uses.
+            Every = EveryNDay,
+            In = InDay
         }
 
         /// <summary>

@@ -28,6 +28,26 @@ namespace CyraVex.Types.Time {
     [SimpleEnumLocalize("Granularity.Quarterly")]
     Quarterly,
     [SimpleEnumLocalize("Granularity.HalfAnnual")]
-    HalfAnnual
+    HalfAnnual,
+    // Appended (values 8..12): no granularity, the undated values of an anonymous variable, raw
+    // date-time values (not saved back), interval data and a granularity taken from the variable.
+    [SimpleEnumLocalize("Granularity.None")]
+    None,
+    [SimpleEnumLocalize("Granularity.Anonymous")]
+    Anonymous,
+    [SimpleEnumLocalize("Granularity.DateTime")]
+    DateTime,
+    [SimpleEnumLocalize("Granularity.Interval")]
+    Interval,
+    [SimpleEnumLocalize("Granularity.Dynamic")]
+    DYNAMIC,
+    // Other names the callers use for the same values.
+    Day = Daily,
+    DAY = Daily,
+    Month = Monthly,
+    Year = Yearly,
+    GranularityNone = None,
+    unlimited = Anonymous,
+    GranularityString = DateTime
   }
 }
