@@ -27,8 +27,11 @@ namespace ReportingPlus.Tests
         static DataSelection Selection()
         {
             ObjectSelection objects = new ObjectSelection();
+            // empty elements (a dimension, a group without objects) must not swallow what follows
+            objects.Dimensions.Add(new ObjectSelection.DimensionSelection("Empty"));
             ObjectSelection.DimensionSelection dimension = new ObjectSelection.DimensionSelection("Customer");
             dimension.ExecutionLevel = "G1";
+            dimension.Groups.Add(new ObjectSelection.GroupSelection { IdStr = "G0" });
             ObjectSelection.GroupSelection group = new ObjectSelection.GroupSelection();
             group.IdStr = "G2";
             group.Objects.Add("C7");
@@ -63,6 +66,7 @@ namespace ReportingPlus.Tests
             Assert.Equal("Mine", read.Name);
             ObjectSelection.DimensionSelection dimension = read.Object.Dimensions["Customer"];
             Assert.Equal("G1", dimension.ExecutionLevel);
+            Assert.Equal(2, dimension.Groups.Count);
             ObjectSelection.GroupSelection group = dimension.Groups["G2"];
             Assert.True(group.Negative);
             Assert.Equal(new[] { "C7" }, group.Objects);
