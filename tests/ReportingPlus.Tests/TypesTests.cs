@@ -162,5 +162,15 @@ namespace ReportingPlus.Tests
             b.DateDescription.Start.YearDescriptor = -1;
             Assert.False(a.VariableIsSimilar(b));
         }
+
+        [Fact]
+        public void GranularityShowsItsTextWhicheverOfItsNamesItComesUnder()
+        {
+            var converter = new CyraVex.Types.Attribute.Specialized.SimpleEnumLocalizeConverter(typeof(Granularity));
+
+            Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Daily"), converter.ConvertTo(null, null, Granularity.DAY, typeof(string)));
+            Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Monthly"), converter.ConvertTo(null, null, Granularity.Month, typeof(string)));
+            Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Anonymous"), converter.ConvertTo(null, null, Granularity.unlimited, typeof(string)));
+        }
     }
 }

@@ -41,13 +41,21 @@ namespace CyraVex.Types.Time {
     Interval,
     [SimpleEnumLocalize("Granularity.Dynamic")]
     DYNAMIC,
-    // Other names the callers use for the same values.
+    // Other names the callers use for the same values. Each carries its value's text, since a
+    // value's name (ToString) may come out as any of its names, and is left out of pick lists.
+    [SimpleEnumLocalize("Granularity.Daily"), Browsable(false)]
     Day = Daily,
+    [SimpleEnumLocalize("Granularity.Daily"), Browsable(false)]
     DAY = Daily,
+    [SimpleEnumLocalize("Granularity.Monthly"), Browsable(false)]
     Month = Monthly,
+    [SimpleEnumLocalize("Granularity.Yearly"), Browsable(false)]
     Year = Yearly,
+    [SimpleEnumLocalize("Granularity.None"), Browsable(false)]
     GranularityNone = None,
+    [SimpleEnumLocalize("Granularity.Anonymous"), Browsable(false)]
     unlimited = Anonymous,
+    [SimpleEnumLocalize("Granularity.DateTime"), Browsable(false)]
     GranularityString = DateTime
   }
 }
