@@ -92,6 +92,9 @@ namespace CyraVex.Types.Data {
     public string SQLForDirectObjects;
     public int[] SingleSelectedObject;
     public ParentChildDescriptor[] ParentChildReference;
+    /// <summary>Size and nullability of the variable's value column in the fact table (its schema).</summary>
+    public int VariableLength;
+    public bool AllowNull;
 
     #endregion
 
