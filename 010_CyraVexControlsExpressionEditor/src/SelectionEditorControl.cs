@@ -10,6 +10,7 @@ using System.IO;
 using ICSharpCode.TextEditor;
 using System.Xml;
 using CyraVex.Resources;
+using CyraVex.Types.Data;
 using ICSharpCode.TextEditor.Actions;
 using ICSharpCode.TextEditor.Document;
 
