@@ -61,7 +61,7 @@ namespace ICSharpCode.TextEditor.Document
         internal DefaultDocument(TextArea area)
         {
             this.area = area;
-            MarkerStrategy = new MarkerStrategy(this);
+            MarkerStrategy = new MarkerStrategy(this) { Changed = area.Colorize };
             area.TextChanged += delegate { OnChanged(); };
         }
 
@@ -152,12 +152,13 @@ namespace ICSharpCode.TextEditor.Document
     public class MarkerStrategy
     {
         readonly List<TextMarker> markers = new List<TextMarker>();
+        internal Action Changed;
         internal MarkerStrategy(IDocument document) { Document = document; }
         public IDocument Document { get; private set; }
         public IEnumerable<TextMarker> TextMarker { get { return markers; } }
-        public void AddMarker(TextMarker marker) { markers.Add(marker); }
-        public void RemoveMarker(TextMarker marker) { markers.Remove(marker); }
-        public void RemoveAll(Predicate<TextMarker> match) { markers.RemoveAll(match); }
+        public void AddMarker(TextMarker marker) { markers.Add(marker); Changed(); }
+        public void RemoveMarker(TextMarker marker) { markers.Remove(marker); Changed(); }
+        public void RemoveAll(Predicate<TextMarker> match) { markers.RemoveAll(match); Changed(); }
     }
 
     public interface ISelection
@@ -346,10 +347,13 @@ namespace ICSharpCode.TextEditor.Document
 
         public void AddHighlightingStrategy(IHighlightingStrategy strategy) { strategies[strategy.Name] = strategy; }
 
+        /// <summary>The definition of that name, else the plain "Default" one (no colours)</summary>
         public IHighlightingStrategy FindHighlighter(string name)
         {
             IHighlightingStrategy strategy;
-            return name != null && strategies.TryGetValue(name, out strategy) ? strategy : null;
+            return name != null && strategies.TryGetValue(name, out strategy) ? strategy : DefaultHighlighting;
         }
+
+        public DefaultHighlightingStrategy DefaultHighlighting { get; } = new DefaultHighlightingStrategy("Default");
     }
 }

@@ -167,7 +167,7 @@ namespace ICSharpCode.TextEditor
         internal void Colorize()
         {
             DefaultHighlightingStrategy strategy = Document == null ? null : Document.HighlightingStrategy as DefaultHighlightingStrategy;
-            if (colorizing || updating > 0 || (strategy == null && !HasMarkers())) return;
+            if (colorizing || updating > 0) return;
             colorizing = true;
             int start = SelectionStart, length = SelectionLength;
             try
@@ -194,12 +194,6 @@ namespace ICSharpCode.TextEditor
                 Select(start, length);
                 colorizing = false;
             }
-        }
-
-        bool HasMarkers()
-        {
-            foreach (TextMarker marker in Document.MarkerStrategy.TextMarker) return true;
-            return false;
         }
     }
 
