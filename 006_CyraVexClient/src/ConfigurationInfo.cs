@@ -20,7 +20,11 @@ namespace CyraVex.Client
 		{
 			SqlServer,
 			Oracle,
-			SqlCE
+			SqlCE,
+			// Read by 039 (WinCC, Other: no warehouse tables) and 016 (OLAP: client-side provider)
+			WinCC,
+			OLAP,
+			Other
 		}
 		#endregion
 

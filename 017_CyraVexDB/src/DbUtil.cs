@@ -22,7 +22,7 @@ namespace CyraVex.DB
 
                 // SQL Server Compact gets no temporary table name, so callers must handle a null
                 // result.
-                case DatabaseType.SQLCE:
+                case DatabaseType.SqlCE:
                     return null;
 
                 default:

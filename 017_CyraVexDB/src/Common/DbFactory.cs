@@ -19,7 +19,7 @@ namespace CyraVex.DB.Common
         /// </summary>
         public static DbCommon GetInstance(CyraVexConnection connection)
 		{
-            if (connection.ConfigurationInfo.Connection.Type == ConnectionType.Web)
+            if (connection.ConfigurationInfo.Connection.Type == ConnectionType.Uri)
             {
                 return new WebCommon(connection);
             }
@@ -29,7 +29,7 @@ namespace CyraVex.DB.Common
                 case DatabaseType.Oracle:
                     return new OracleCommon(connection);
 
-                case DatabaseType.SQLCE:
+                case DatabaseType.SqlCE:
                     return new SqlCE(connection);
 
                 default:

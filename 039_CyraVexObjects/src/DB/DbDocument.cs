@@ -23,7 +23,7 @@ namespace CyraVex.Objects.DB
             {
                 case ConfigurationInfo.DatabaseType.Oracle:
                     return new OracleDocument(connection);
-                case ConfigurationInfo.DatabaseType.SqlCe:
+                case ConfigurationInfo.DatabaseType.SqlCE:
                     return new SqlCEDocument(connection);
                 default:
                     return new SqlDocument(connection);

@@ -25,7 +25,7 @@ namespace CyraVex.Objects.DB
 					return new OracleObject(connection);
 				case DatabaseType.Other:
 					return null;
-				case DatabaseType.Sql:
+				case DatabaseType.SqlServer:
 				default:
 					return new SqlObject(connection);
 			}

@@ -26,7 +26,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 case ConfigurationInfo.DatabaseType.Oracle:
                     return new OracleUserSettingsManager(connection);
-                case ConfigurationInfo.DatabaseType.SQLServer:
+                case ConfigurationInfo.DatabaseType.SqlServer:
                     return new SqlUserSettingsManager(connection);
                 default:
                     return new SqlUserSettingsManager(connection);
