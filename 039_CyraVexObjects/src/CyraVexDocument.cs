@@ -398,7 +398,15 @@ namespace CyraVex.Objects
             /// <summary>
             /// A decision flow.
             /// </summary>
-            DecisionFlow = 23
+            DecisionFlow = 23,
+
+            // Other names the designers use for the same types
+            DataSpace = DataSpaceTemplate,
+            Dashboard = DashboardTemplate,
+            Report = RDLReportTemplate,
+            BCC_RDL = RDLReportTemplate,
+            WiseCube = Cube,
+            DESIGN_ETL = ExternalDataSpace
 
 
         }
@@ -990,8 +998,8 @@ namespace CyraVex.Objects
 
             // System.Version throws for a non-blank string it cannot parse, or for one with fewer
             // than two parts such as "3".
-            Version version = new Version(versionNumber);
-            Version newVersion = new Version(version.Major, version.Minor + 1);
+            System.Version version = new System.Version(versionNumber);
+            System.Version newVersion = new System.Version(version.Major, version.Minor + 1);
             versionNumber = newVersion.ToString();
         }    
 

@@ -8,6 +8,7 @@ using CyraVex.Client;
 using CyraVex.Portal.Client;
 using CyraVex.Types.Data;
 using CyraVex.Types.Data.Service;
+using CyraVex.Types.Util;
 using DbType = CyraVex.Types.Data.DbType;
 
 namespace CyraVex.DB.Common

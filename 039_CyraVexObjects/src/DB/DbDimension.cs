@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.Common;
 using CyraVex.Client;
-using CyraVex.Client.ConfigurationInfo;
+using static CyraVex.Client.ConfigurationInfo;
 using CyraVex.DB.Common;
 using CyraVex.Log;
 

@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Data;
 
 using CyraVex.Client;
-using CyraVex.Client.ConfigurationInfo;
+using static CyraVex.Client.ConfigurationInfo;
 using CyraVex.DB.Common;
 using CyraVex.Log;
 using CyraVex.Types.Data;

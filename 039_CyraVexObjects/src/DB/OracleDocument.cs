@@ -2,7 +2,7 @@ using System;
 
 
 using CyraVex.Client;
-using CyraVex.Client.ConfigurationInfo;
+using static CyraVex.Client.ConfigurationInfo;
 
 namespace CyraVex.Objects.DB
 {
@@ -12,6 +12,8 @@ namespace CyraVex.Objects.DB
 	internal class OracleDocument : DbDocument
 	{
 		internal OracleDocument(CyraVexConnection connection) : base(connection) { }
+		private const int whiteRightsValue = CyraVex.DB.DbCode.DOCUMENT_DEFAULT_RIGHTS_VALUE;
+		private const int CanReadRightFlag = CyraVex.DB.DbCode.DOCUMENT_RIGHT_READ;
 		#region SELECT
 		/// <summary>
 		/// A user with no DocumentRights row gets whiteRightsValue through NVL, so readability of

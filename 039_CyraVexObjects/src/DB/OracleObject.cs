@@ -1,7 +1,6 @@
 using System;
 using CyraVex.Client;
 using CyraVex.Types.Data;
-using CyraVex.Types.Mapper;
 using CyraVex.DB.Common;
 using CyraVex.Log;
 using System.Data.Common;

@@ -1,7 +1,7 @@
 using System.Data.Common;
 
 using CyraVex.Client;
-using CyraVex.Client.ConfigurationInfo;
+using static CyraVex.Client.ConfigurationInfo;
 
 namespace CyraVex.Objects.DB
 {

@@ -1,5 +1,5 @@
 using CyraVex.Client;
-using CyraVex.Client.ConfigurationInfo;
+using static CyraVex.Client.ConfigurationInfo;
 
 namespace CyraVex.Objects.DB
 {

@@ -1,5 +1,4 @@
 using CyraVex.Types.Data;
-using CyraVex.Types.Mapper;
 using CyraVex.Client;
 using CyraVex.Log;
 using CyraVex.Types;
