@@ -2,7 +2,7 @@ namespace CyraVex.Service.Client.Manager {
     using CyraVex.ApplicationSettings;
     using CyraVex.Certificate.Licenses.Enums;
     using CyraVex.Client;
-    using CyraVex.Client.ConfigurationInfo;
+    using static CyraVex.Client.ConfigurationInfo;
     using CyraVex.Forms.Messages;
     using CyraVex.Log;
     using CyraVex.Service.Client.Certificate;
