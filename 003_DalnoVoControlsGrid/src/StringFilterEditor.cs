@@ -23,8 +23,8 @@ namespace DalnoVo.Controls.Grid {
       cb.Items.Add(new ComboBoxItem("<=", FilterConditionType.SmallerOrEqual));
       cb.Items.Add(new ComboBoxItem("=", FilterConditionType.Equal));
       cb.Items.Add(new ComboBoxItem("<>", FilterConditionType.NotEqual));
-      cb.Items.Add(new ComboBoxItem(">", FilterConditionType.GreaterOrEqual));
-      cb.Items.Add(new ComboBoxItem(">=", FilterConditionType.Greater));
+      cb.Items.Add(new ComboBoxItem(">", FilterConditionType.Greater));
+      cb.Items.Add(new ComboBoxItem(">=", FilterConditionType.GreaterOrEqual));
       cb.Items.Add(new ComboBoxItem("~", FilterConditionType.Like));
       // Index 7 selects "~". The change handler is attached after this line, so the initial
       // selection raises no event.

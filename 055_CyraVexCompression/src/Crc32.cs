@@ -14,7 +14,7 @@ namespace CyraVex.Compression
 
         public int CrcValue
         {
-            get { return (int)crc.Value; }
+            get { return System.BitConverter.ToInt32(HashValue, 0); }
         }
 
         public override void Initialize()
