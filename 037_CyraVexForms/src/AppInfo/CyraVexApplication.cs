@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using CyraVex.Client;
-using CyraVex.Controls.DateRangeControl;
 using CyraVex.Forms.AppInfo;
 
 namespace CyraVex.Forms.AppInfo

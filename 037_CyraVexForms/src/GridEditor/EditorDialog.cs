@@ -153,13 +153,13 @@ namespace CyraVex.Forms.GridEditor
 
 			public EditorGrid(IEditDataModel editModel, List<IEditDataElement> elements)
 			{
-				doubleFormat = new DecimalValueFormat(DecimalValueFormat.DataType.DOUBLE, "G");
+				doubleFormat = new DecimalValueFormat(DecimalValueFormat.DataType.Double, "G");
 
 				if(editModel == null) {
 					throw new ArgumentNullException("editModel", "Edit model cannot be null.");
 				}
 
-				SelectionMode = SelectMode.CELLS | SelectMode.AUTOINCREMENT | SelectMode.HEADER;
+				SelectionMode = SelectMode.ActivePresent | SelectMode.CanSelectCell | SelectMode.SelectionFollowActive | SelectMode.CanSelectColumn;
 
 				// A null element list becomes an empty one, so AddRow and the row count never see
 				// null.
@@ -502,7 +502,7 @@ namespace CyraVex.Forms.GridEditor
 						if(compareFunction != null) {
 							value = compareFunction(el1, el2);
 						}
-						return direction != SortType.ASC ? -value : value;
+						return direction != SortType.Ascending ? -value : value;
 					}
 				}
 			}

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text;
 
-using CyraVex.Certificate.Licenses.Enums;
+using static CyraVex.Certificate.Licenses.Enums;
 using CyraVex.Client;
 using CyraVex.Certificate;
 using CyraVex.Service.Client.Certificate;

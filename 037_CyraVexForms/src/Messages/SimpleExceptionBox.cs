@@ -197,6 +197,21 @@ namespace CyraVex.Forms.Messages
 			this.lDetailInfo.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "SimpleExceptionBox.Detail");
 			this.pbPoint.Image = CyraVex.Resources.Graphic.GetLocalImage(Assembly.GetExecutingAssembly(), "Messages.PointDetail.png");
 		}
+
+		/// <summary>
+		/// A box with one OK button (result 0) that a subclass shows itself, as ExceptionDialog does.
+		/// </summary>
+		protected SimpleExceptionBox(string text, string detail, string caption, MessageBoxImage icon)
+			: this()
+		{
+			Button b = DoButton(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "SimpleExceptionBox.Ok"), 0);
+			CancelButton = b;
+			AcceptButton = b;
+			Tag = 0;
+			DoSize();
+			DoText(text, detail, caption);
+			DoImage(icon);
+		}
 		#endregion
 
 		#region 公共函数

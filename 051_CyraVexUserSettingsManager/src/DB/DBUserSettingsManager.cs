@@ -68,7 +68,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(GetExistsUserSettingForUserIdParameterAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("parameterName", DbType.String, parameterName));
                 // A null document key is bound as an empty string.
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr == null ? string.Empty : docIdStr));
@@ -105,7 +105,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(GetUserSettingForUserIdParameterAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("parameterName", DbType.String, parameterName));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
@@ -138,7 +138,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(GetAllUserSettingsForUserIdAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
                 dr = cmd.ExecuteReader();
@@ -171,7 +171,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(GetAllUserSettingsForUserIdPatternAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("pattern", DbType.String, pattern));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
@@ -211,7 +211,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(GetAllSettingsNameForUserIdPatternAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("pattern", DbType.String, pattern));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
@@ -243,7 +243,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(InsertUserSettingForUserIdParameterAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("parameterName", DbType.String, parameterName));
                 cmd.Parameters.Add(dbCommon.CreateParameter("value", DbType.Text, value));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
@@ -268,7 +268,7 @@ namespace CyraVex.UserSettings.Manager.DB
                 cmd = dbCommon.CreateCommand(UpdateUserSettingForUserIdParameterAndDocIdStr);
 
                 cmd.Parameters.Add(dbCommon.CreateParameter("value", DbType.Text, value));
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("parameterName", DbType.String, parameterName));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
@@ -295,8 +295,8 @@ namespace CyraVex.UserSettings.Manager.DB
 
                 // Examples: rights 7 with the setting present gives 6. No rights row and no
                 // setting gives 6 + 1024 = 1030. Rights 2 with no setting gives 1026.
-                cmd.Parameters.Add(dbCommon.CreateParameter("realUser", DbType.Int, realUserId));
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("realUser", DbType.Int32, realUserId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("parameterName", DbType.String, parameterName));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
@@ -334,7 +334,7 @@ namespace CyraVex.UserSettings.Manager.DB
                 // is used.
                 if (userId >= 0)
                 {
-                    cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                    cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 }
 
                 cmd.ExecuteNonQuery();
@@ -355,7 +355,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(DeleteUserSettingsForUserAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
                 cmd.ExecuteNonQuery();
@@ -377,7 +377,7 @@ namespace CyraVex.UserSettings.Manager.DB
                 cmd = dbCommon.CreateCommand(DeleteUserSettingsForUserParameterAndDocIdStr);
 
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("parameterName", DbType.String, parameterName));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
@@ -399,7 +399,7 @@ namespace CyraVex.UserSettings.Manager.DB
             {
                 cmd = dbCommon.CreateCommand(DeleteUserSettingsForUserPatternAndDocIdStr);
 
-                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int, userId));
+                cmd.Parameters.Add(dbCommon.CreateParameter("userId", DbType.Int32, userId));
                 cmd.Parameters.Add(dbCommon.CreateParameter("pattern", DbType.String, pattern));
                 cmd.Parameters.Add(dbCommon.CreateParameter("docIdStr", DbType.String, docIdStr));
 
