@@ -8,10 +8,9 @@ using System.Windows.Forms;
 using ICSharpCode.TextEditor.Gui.CompletionWindow;
 using System.IO;
 using ICSharpCode.TextEditor;
-using CyraVex.Controls.ExpressionEditor.Windows;
 using System.Xml;
-using CyraVex.Controls.Editor.Common;
 using CyraVex.Resources;
+using CyraVex.Types.Data;
 using ICSharpCode.TextEditor.Actions;
 using ICSharpCode.TextEditor.Document;
 
