@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using CyraVex;
-using CyraVex.Designer.Controls.Design;
 using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.Controls.Util;
 using CyraVex.Types.Attribute.Strict;

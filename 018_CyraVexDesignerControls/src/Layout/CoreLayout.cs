@@ -8,7 +8,6 @@ using System.Drawing.Drawing2D;
 using System.Reflection;
 using System.Windows.Forms;
 using CyraVex;
-using CyraVex.Drawing;
 using CyraVex.Resources;
 using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.Controls.Util;
@@ -943,7 +942,7 @@ namespace CyraVex.Designer.Controls.Layout
 		/// </summary>
 		protected virtual void PropertyChanged(PropertyValueChangedEventArgs e)
 		{
-			this.reUndo.AddItem(UndoItem.FromGrid());
+			this.reUndo.AddItem(UndoItem.FromGrid(this.propertyGrid.SelectedObjects, e.ChangedItem, e.OldValue));
 			//
 			this.LayoutChanged();
 			// Only selected elements receive the change, through the single-argument overload.
@@ -2046,7 +2045,7 @@ namespace CyraVex.Designer.Controls.Layout
 				Point p = Point.Empty;
 				// A Main item is placed below the surface, one snap cell down, and the view
 				// scrolls to the bottom-left to show it.
-				if (item.Item.Type == LayoutItemType.Main)
+				if (item.Item.Type == ContentType.Main)
 				{
 					p = new Point(0, this.surfaceSize.Height + this.surfaceSnapSize.Height);
 					//

@@ -68,6 +68,10 @@ namespace CyraVex.Designer.Controls.Layout
     public enum ContentType
     {
         Control,
-        Data
+        Data,
+        /// <summary>
+        /// Dropped below the surface (CoreLayout.OnDragDrop).
+        /// </summary>
+        Main
     }
 }

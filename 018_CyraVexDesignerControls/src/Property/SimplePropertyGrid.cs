@@ -338,8 +338,8 @@ namespace CyraVex.Designer.Controls.Property
 
 		public void Localize()
 		{
-			menuUp.Text = Text.GetLocal(Assembly.GetExecutingAssembly(),  "SimplePropertyGrid.Menu.Up");
-			menuDown.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "SimplePropertyGrid.Menu.Down");
+			menuUp.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(),  "SimplePropertyGrid.Menu.Up");
+			menuDown.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "SimplePropertyGrid.Menu.Down");
 			// Assigning the selection again rebuilds the grid after the text changes. Expansion
 			// state is still kept when keepState is on.
 			if(SelectedObject != null) {

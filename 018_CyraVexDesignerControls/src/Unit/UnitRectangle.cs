@@ -5,10 +5,8 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Resources;
 
-using SimpleTypeSystem = CyraVex.Types.Attribute.SimpleTypeSystem;
 using SimpleTypeConverter = CyraVex.Types.Attribute.SimpleTypeConverter;
 using SimpleLocalizeAttribute = CyraVex.Types.Attribute.SimpleLocalizeAttribute;
-using SimpleColorType = CyraVex.Types.Attribute.SimpleColorType;
 using SimpleOrderAttribute = CyraVex.Types.Attribute.SimpleOrderAttribute;
 
 namespace CyraVex.Designer.Controls.Unit
