@@ -26,7 +26,7 @@ namespace CyraVex.Designer.Cube {
 		}
 
 		public BindingType BoxBindingType {
-			get {return BindingType.Cube;}
+			get {return BindingType.Instance;}
 		}
 
 		/// <summary>

@@ -2479,7 +2479,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 		
 		void loopback_OnStateChanged()
 		{
-			if(loopback.State == CyraVex.Designer.PlugIn.StreamState.Loaded)
+			if(loopback.State == CyraVex.Designer.PlugIn.StreamState.Saved)
 			{
 				// loading of data sets and web service calls when document is loaded
 				contexts.LoadContexts(loopback.Document != null && loopback.Document.Id > 0 ? loopback.Document.IdStr : null);
@@ -2714,7 +2714,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 		/// </summary>
 		internal void NotifyChange(int elementId)
 		{
-			loopback.State = StreamState.Unsaved;
+			loopback.State = StreamState.Changed;
 			propertyGrid.Refresh();
 			// Every change pushes a full document state onto the undo stack and disables redo. A
 			// new edit drops the redo branch, as far as the buttons show.

@@ -196,7 +196,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
         }
 
         private void btnReportPath_Click(object sender, EventArgs e) {
-            OpenSave.OpenSaveDialog dlg = new OpenSave.OpenSaveDialog(PlugIn.Context.Client);
+            OpenSave.OpenSaveDialog dlg = new OpenSave.OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
             dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.eCyraVexPrintDSG }, false);
             // Tag holds the document id and Text holds the display name. Only the id is used to
             // reselect the file.

@@ -42,7 +42,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 		
 		public BindingType BoxBindingType
 		{
-			get { return BindingType.NoBinding; }
+			get { return BindingType.Static; }
 		}
 
 		public void Init(IPlugInContext context)

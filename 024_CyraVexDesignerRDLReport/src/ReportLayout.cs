@@ -99,14 +99,14 @@ namespace CyraVex.Designer.RDLReport
 
 		private bool active;
 
-		private PlugIn.ILoopBack loopBack;
+		private CyraVex.Designer.PlugIn.ILoopBack loopBack;
 
 		private ReportDocumentLayout document;
 
 		/// <summary>
 		/// Sets loopback for designer.
 		/// </summary>
-		public override PlugIn.ILoopBack LoopBack
+		public override CyraVex.Designer.PlugIn.ILoopBack LoopBack
 		{
 			get
 			{
@@ -117,12 +117,12 @@ namespace CyraVex.Designer.RDLReport
 			set
 			{
 				if (this.loopBack != null)
-					this.loopBack.OnConnectionStateChanged -= new PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
+					this.loopBack.OnConnectionStateChanged -= new CyraVex.Designer.PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
 
 				this.loopBack = value;
 
 				if (this.loopBack != null)
-					this.loopBack.OnConnectionStateChanged += new PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
+					this.loopBack.OnConnectionStateChanged += new CyraVex.Designer.PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
 			}
 		}
 
@@ -603,7 +603,7 @@ namespace CyraVex.Designer.RDLReport
 
 		private void layoutData_OnSelectionsChanged(object sender, ToolStripDataSelectionsItem.SelectionsEventArgs args)
 		{
-			this.LoopBack.State = PlugIn.StreamState.NeedToSave;
+			this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 		}
 
 		private void layoutData_OnSelectionSelected(object sender, ToolStripDataSelectionsItem.SelectionEventArgs args)
@@ -966,7 +966,7 @@ namespace CyraVex.Designer.RDLReport
 			this.Document.Version = myVersion;
 
 			this.loopBack.OpenLayout(doc);
-			IEnumerator<PlugIn.ILayout> layouts = this.loopBack.GetLayoutEnumerator();
+			IEnumerator<CyraVex.Designer.PlugIn.ILayout> layouts = this.loopBack.GetLayoutEnumerator();
 			// Finds the layout just opened for the copy and flags it as unsaved, since the copy
 			// exists only in memory.
 			while (layouts.MoveNext())
@@ -976,7 +976,7 @@ namespace CyraVex.Designer.RDLReport
 				{
 					if (myLayout.loopBack.Document == doc)
 					{
-						myLayout.LoopBack.State = PlugIn.StreamState.NeedToSave;
+						myLayout.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 						break;
 					}
 				}
@@ -1007,7 +1007,7 @@ namespace CyraVex.Designer.RDLReport
 
 			if (this.CheckStreamChanged(oldStream, newStream))
 			{
-				if (this.LoopBack != null) this.LoopBack.State = PlugIn.StreamState.NeedToSave;
+				if (this.LoopBack != null) this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 
 				// Entries are removed from the end back to UndoPosition + 1, so the indexes still
 				// to be removed stay valid.
@@ -1988,7 +1988,7 @@ namespace CyraVex.Designer.RDLReport
 
 			if (this.document.Filters != null && this.document.Filters.Count != oldFilterCount)
 			{
-				this.loopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+				this.loopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 
 			this.document.PreviewDisposeEvents(viewer);
@@ -2253,7 +2253,7 @@ namespace CyraVex.Designer.RDLReport
 				RestoreDocument(stream);
 
 				if (this.LoopBack != null)
-					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 			this.DoClickState("Undo", (this.UndoPosition > 0));
 			this.DoClickState("Redo", (this.UndoPosition < this.UndoList.Count - 1));
@@ -2322,7 +2322,7 @@ namespace CyraVex.Designer.RDLReport
 				RestoreDocument(stream);
 
 				if (this.LoopBack != null)
-					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 			this.DoClickState("Undo", (this.UndoPosition > 0));
 			this.DoClickState("Redo", (this.UndoPosition < this.UndoList.Count - 1));

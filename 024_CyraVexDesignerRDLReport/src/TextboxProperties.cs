@@ -431,7 +431,7 @@ namespace CyraVex.Designer.RDLReport
             {
                 try
                 {
-                    CyraVexDocument doc = CyraVexDocument.GetDocument(PlugIn.Context.Client.Connection, IdStr, false, true, false);
+                    CyraVexDocument doc = CyraVexDocument.GetDocument(CyraVex.Designer.PlugIn.Context.Client.Connection, IdStr, false, true, false);
                     if (doc != null)
                         return doc.Name;
                 }

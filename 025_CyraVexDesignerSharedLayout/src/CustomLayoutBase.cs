@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
-using CyraVex.Designer.Controls.Design;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Objects;
 
@@ -71,7 +70,7 @@ namespace CyraVex.Designer.Shared.Layout
         /// </summary>
         protected override void LayoutChanged()
         {
-            this.DoLoopBackState( StreamState.Null );
+            this.DoLoopBackState( StreamState.Changed );
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
-using CyraVex.Designer.Controls.Design;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Attribute.Strict;
@@ -74,7 +73,7 @@ namespace CyraVex.Designer.Shared.Layout
 
         protected override void LayoutChanged()
         {
-            this.DoLoopBackState( StreamState.Null );
+            this.DoLoopBackState( StreamState.Changed );
         }
 
         /// <summary>

@@ -220,7 +220,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
         /// <param name="e"></param>
         private void btnDataspace_Click(object sender, EventArgs e)
         {
-          OpenSaveDialog dialog=new OpenSaveDialog(PlugIn.Context.Client);
+          OpenSaveDialog dialog=new OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
           dialog.Mode=OpenSaveDialog.DialogMode.Open;
           dialog.MultiSelect=false;
 
@@ -305,11 +305,11 @@ namespace CyraVex.Designer.RDLReport.Wizard
           Report report=reportLayout.Document.Report;//shortcut
 
           //set author
-          if(PlugIn.Context.Client!=null && PlugIn.Context.Client.Connection!=null && PlugIn.Context.Client.Connection.UserInfo!=null)
+          if(CyraVex.Designer.PlugIn.Context.Client!=null && CyraVex.Designer.PlugIn.Context.Client.Connection!=null && CyraVex.Designer.PlugIn.Context.Client.Connection.UserInfo!=null)
           {
             // Author is set only when client, connection and user info all exist; otherwise the
             // previous Author value stays.
-            report.Author=PlugIn.Context.Client.Connection.UserInfo.FullName;
+            report.Author=CyraVex.Designer.PlugIn.Context.Client.Connection.UserInfo.FullName;
           }
           
           // The preview is rebuilt from nothing on every call. All generated items are deleted

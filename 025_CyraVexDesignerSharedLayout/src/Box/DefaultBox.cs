@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.ComponentModel.Design;
 
 using CyraVex.Designer.Controls;
-using CyraVex.Designer.Controls.Design;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Designer.Controls.Layout.Box;
