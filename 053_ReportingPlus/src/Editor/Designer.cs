@@ -97,9 +97,9 @@ namespace ReportingPlus.Editor
             }
         }
 
-        internal ILayout ActiveLayout
+        internal Site ActiveSite
         {
-            get { return active == null ? null : active.Layout; }
+            get { return active; }
         }
 
         internal ILayout CreateLayout(IPlugIn plugIn, CyraVexDocument.DocumentType type)
@@ -249,13 +249,13 @@ namespace ReportingPlus.Editor
                     fileName = dlg.FileName;
                 }
             }
-            site.Layout.Save(document);
             SaveFile(site, fileName);
             return true;
         }
 
         internal void SaveFile(Site site, string fileName)
         {
+            site.Layout.Save(site.Document);
             string extension = CyraVexDocument.GetExtension(site.Document.Type);
             site.Document.Name = Path.GetFullPath(fileName.EndsWith(extension) ? fileName : fileName + extension);
             CyraVex.OpenSave.OpenSaveDialog.SaveDocument(site.Document, site.Document.Name);
