@@ -6,7 +6,6 @@ namespace CyraVex.Document.Template.DataSpace
 	using System.Xml;
 	using System.Xml.Schema;
 	using System.Xml.Serialization;
-	using Strings = CyraVex.Document.Template.DataSpace.Strings;
 
 	/// <summary>
 	/// Base for data space columns stored as a "Column" element with optional Name and Text
