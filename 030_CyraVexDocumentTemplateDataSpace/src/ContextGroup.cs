@@ -1,5 +1,4 @@
 using System;
-using CyraVex.IO;
 using CyraVex.Types;
 using System.Xml ;
 using System.Xml.Serialization ;

@@ -507,7 +507,7 @@ namespace CyraVex.Document.Template.DataSpace {
 		/// <summary>
 		/// Veřejná vlastnost - definice odvozeného sloupce.
 		/// </summary>
-		[Editor(typeof(FormulaEditor), typeof(UITypeEditor))]
+		[Editor(typeof(CyraVex.Designer.Editor.FormulaEditor), typeof(UITypeEditor))]
 		[SimpleLocalize("Column_Formula_DisplayName", "Column_Formula_Description", "Property.Category.Values")]
 		[MergableProperty(false)]
 		public FormulaDescriptor Formula { get { return formula; } set { formula = value; } }
@@ -804,7 +804,7 @@ namespace CyraVex.Document.Template.DataSpace {
 		private bool IsMatch {
 			get {
 				DataColumnMatchPower match = OnRequestMatchPower();
-				if (match == DataColumnMatchPower.Same || match == DataColumnMatchPower.More) {
+				if (match == DataColumnMatchPower.Excellent || match == DataColumnMatchPower.Good) {
 					return true;
 				}
 				return false;

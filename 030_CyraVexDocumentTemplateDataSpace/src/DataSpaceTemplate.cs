@@ -367,7 +367,7 @@ namespace CyraVex.Document.Template.DataSpace
         int compression;
         int version;
 
-        [Editor(typeof(FormulaEditor), typeof(UITypeEditor))]
+        [Editor(typeof(CyraVex.Designer.Editor.FormulaEditor), typeof(UITypeEditor))]
         [Attribute.SimpleLocalize("DataSpaceTemplate_Code_DisplayName", "DataSpaceTemplate_Code_Description", "Category.Common")]
         /// <summary>
         /// Macro-expression available for the generation templates
@@ -378,7 +378,7 @@ namespace CyraVex.Document.Template.DataSpace
             set { this.code = value; }
         }
 
-        [Editor(typeof(FormulaEditor), typeof(UITypeEditor))]
+        [Editor(typeof(CyraVex.Designer.Editor.FormulaEditor), typeof(UITypeEditor))]
         [Attribute.SimpleLocalize("DataSpaceTemplate_InitCode_DisplayName", "DataSpaceTemplate_InitCode_Description", "Category.Common")]
         [Attribute.SimpleMethod("InitCodeController")]
         /// <summary>
@@ -2917,7 +2917,7 @@ namespace CyraVex.Document.Template.DataSpace
                         DimensionSpaceDef dimension = rc.RefObject as DimensionSpaceDef;
                         if (dimension != null && !String.IsNullOrEmpty(dimension.Group))
                         {
-                            metaData.AddGroupRelation(dimension.Group, rc.IsBaseReference ? CyraVex.Objects.CyraVexDocument.DocumentMetaData.GroupRelationType.IsBase : CyraVex.Objects.CyraVexDocument.DocumentMetaData.GroupRelationType.NotBase);
+                            metaData.AddGroupRelation(dimension.Group, rc.IsBaseReference ? CyraVex.Objects.CyraVexDocument.DocumentMetaData.GroupRelationType.Inclusion : CyraVex.Objects.CyraVexDocument.DocumentMetaData.GroupRelationType.Context);
                         }
                     }
                 }
@@ -2925,7 +2925,7 @@ namespace CyraVex.Document.Template.DataSpace
                 {
                     if (!String.IsNullOrEmpty(v.Id))
                     {
-                        metaData.AddVariableRelation(v.Id, CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType.Preload);
+                        metaData.AddVariableRelation(v.Id, CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType.Inclusion);
                     }
                 }
             }
@@ -2934,7 +2934,7 @@ namespace CyraVex.Document.Template.DataSpace
                 VariableGroupSettings opt = varTypes[id];
                 // Every variable used by a data column is reported as Fact, with Editable and
                 // Saveable added as flags.
-                CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType t = CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType.Fact;
+                CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType t = CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType.Inclusion;
                 if (opt.Editable)
                 {
                     t |= CyraVex.Objects.CyraVexDocument.DocumentMetaData.VariableRelationType.Editable;

@@ -114,7 +114,7 @@ namespace CyraVex.Document.Template.DataSpace
 										
 			foreach ( Designer.Editor.EditorSource.Source item in es.Items )
 			{
-				if ( item.Type == Designer.Editor.EditorContext.Type.DataSpaceColumn )
+				if ( item.Type == Designer.Editor.EditorContext.Type.Variable )
 				{
 					Designer.Editor.EditorSource.VariableSource variable = ( Designer.Editor.EditorSource.VariableSource ) item ;
 					if ( oldAndNew.ContainsKey(variable.Id) )

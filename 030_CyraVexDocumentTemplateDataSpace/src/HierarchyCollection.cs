@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml ;
 using CyraVex.Types;
-using CyraVex.IO;
 using System.Xml.Serialization;
 
 namespace CyraVex.Document.Template.DataSpace

@@ -348,13 +348,13 @@ namespace CyraVex.Document.Template.DataSpace
         internal ColumnEffectiveSettingEnum GetEffectiveAdditiveModel()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.AdditiveModel & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.AdditiveModel & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
-                blank |= ((this.DataSpace.AdditiveModel & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
+                blank |= ((this.DataSpace.AdditiveModel & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.AdditiveModel & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.AdditiveModel & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         [System.ComponentModel.Browsable(false)]
@@ -373,13 +373,13 @@ namespace CyraVex.Document.Template.DataSpace
         internal ColumnEffectiveSettingEnum GetEffectiveAdditiveModelFirst()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.AdditiveModelFirst & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.AdditiveModelFirst & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
-                blank |= ((this.DataSpace.AdditiveModelFirst & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
+                blank |= ((this.DataSpace.AdditiveModelFirst & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.AdditiveModelFirst & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.AdditiveModelFirst & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         [System.ComponentModel.Browsable(false)]
@@ -398,13 +398,13 @@ namespace CyraVex.Document.Template.DataSpace
         internal ColumnEffectiveSettingEnum GetEffectiveAdditiveModelRange()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.AdditiveModelRange & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.AdditiveModelRange & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
-                blank |= ((this.DataSpace.AdditiveModelRange & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
+                blank |= ((this.DataSpace.AdditiveModelRange & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.AdditiveModelRange & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.AdditiveModelRange & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         [System.ComponentModel.DefaultValue(ColumnSettingsValueEnum.Inherit), SimpleLocalize("Column_ParentChildModel_DisplayName", "Column_ParentChildModel_Description", "Property.Category.Edit")]
@@ -423,7 +423,7 @@ namespace CyraVex.Document.Template.DataSpace
         internal ColumnEffectiveSettingEnum GetEffectiveParentChildModel()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.ParentChildModel & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.ParentChildModel & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
                 // ParentChildModel, ReadOnly, AllowSaveData and ExpandSpace inherit from a plain
@@ -431,19 +431,19 @@ namespace CyraVex.Document.Template.DataSpace
                 blank |= this.DataSpace.ParentChildModel ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.ParentChildModel & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.ParentChildModel & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         internal ColumnEffectiveSettingEnum GetEffectiveReadOnly()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.ReadOnly & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.ReadOnly & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
                 blank |= this.DataSpace.ReadOnly ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.ReadOnly & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.ReadOnly & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         [System.ComponentModel.DefaultValue(ColumnSettingsValueEnum.Inherit), SimpleLocalize("MeasureSpaceDef_AllowSaveData_DisplayName", "MeasureSpaceDef_AllowSaveData_Description", "Category.Edit")]
@@ -462,13 +462,13 @@ namespace CyraVex.Document.Template.DataSpace
         internal ColumnEffectiveSettingEnum GetEffectiveAllowSaveData()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.AllowSaveData & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.AllowSaveData & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
                 blank |= this.DataSpace.AllowSaveData ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.AllowSaveData & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.AllowSaveData & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         [System.ComponentModel.DefaultValue(ColumnSettingsValueEnum.Inherit), SimpleLocalize("MeasureSpaceDef_ExpandSpace_DisplayName", "MeasureSpaceDef_ExpandSpace_Description", "Category.Filter")]
@@ -487,13 +487,13 @@ namespace CyraVex.Document.Template.DataSpace
         internal ColumnEffectiveSettingEnum GetEffectiveExpandSpace()
         {
             ColumnEffectiveSettingEnum blank = ColumnEffectiveSettingEnum.Blank;
-            if ((this.ExpandSpace & ColumnSettingsValueEnum.Inherit) != ColumnSettingsValueEnum.Undefined)
+            if ((this.ExpandSpace & ColumnSettingsValueEnum.Inherit) != 0)
             {
                 blank |= ColumnEffectiveSettingEnum.Inherit;
                 blank |= this.DataSpace.ExpandSpace ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No;
                 return blank;
             }
-            return (blank | (((this.ExpandSpace & ColumnSettingsValueEnum.Yes) != ColumnSettingsValueEnum.Undefined) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
+            return (blank | (((this.ExpandSpace & ColumnSettingsValueEnum.Yes) != 0) ? ColumnEffectiveSettingEnum.Yes : ColumnEffectiveSettingEnum.No));
         }
 
         [System.ComponentModel.DefaultValue(ColumnSettingsValueEnum.Inherit), SimpleLocalize("MeasureSpaceDef_CartesianProduct_DisplayName", "MeasureSpaceDef_CartesianProduct_Description", "Category.Common"), System.ComponentModel.Browsable(false)]
@@ -711,7 +711,7 @@ namespace CyraVex.Document.Template.DataSpace
             // save and load.
             foreach (ReferenceColumn column in this.refColumns)
             {
-                if (column.RefObjectType != DataSpaceObjectTypeEnum.Undefined)
+                if (column.RefObjectType != DataSpaceObjectTypeEnum.Unknown)
                 {
                     column.WriteXml(xml);
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using CyraVex.Document.Template.DataSpace.Strings;
-using CyraVex.IO;
 using System.Xml ;
 using CyraVex.Types;
 using CyraVex.Types.Data;

@@ -85,6 +85,15 @@ namespace CyraVex.Document.Template.DataSpace
 			return result;
 		}
 
+		/// <summary>
+		/// Gives a reference of a copied space this reference's settings.
+		/// </summary>
+		public void CopyTo(ReferenceColumn target)
+		{
+			target.isBaseReference = isBaseReference;
+			target.Description = Description;
+		}
+
 		protected override void ReadEndElement(XmlReader xml)
 		{
 			reference = xml.GetAttribute(XML_ATTR_REFERENCE);
