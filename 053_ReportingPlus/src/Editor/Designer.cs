@@ -132,7 +132,12 @@ namespace ReportingPlus.Editor
                     fileName = dlg.FileName;
                 }
             }
-            OpenLayout(CyraVex.OpenSave.OpenSaveDialog.LoadDocument(Path.GetFullPath(fileName), new CyraVexDocument(null)));
+            // A local file: what OpenSaveDialog.LoadDocument (040, not in the build yet) reads.
+            CyraVexDocument document = new CyraVexDocument(null);
+            document.Name = Path.GetFullPath(fileName);
+            document.Type = CyraVexDocument.GetType(document.Name);
+            document.Content = File.ReadAllBytes(document.Name);
+            OpenLayout(document);
         }
 
         private string Filter()
@@ -258,7 +263,7 @@ namespace ReportingPlus.Editor
             site.Layout.Save(site.Document);
             string extension = CyraVexDocument.GetExtension(site.Document.Type);
             site.Document.Name = Path.GetFullPath(fileName.EndsWith(extension) ? fileName : fileName + extension);
-            CyraVex.OpenSave.OpenSaveDialog.SaveDocument(site.Document, site.Document.Name);
+            File.WriteAllBytes(site.Document.Name, site.Document.Content);
             site.Tab.Text = Path.GetFileName(site.Document.Name);
             site.State = StreamState.Saved;
             tabs.Refresh();
