@@ -1,17 +1,22 @@
 using System;
 
-namespace CyraVex.Types {
-  /// <summary>
-  /// An error of the CyraVex data model: wraps the exception that caused it, or carries a code
-  /// with a message.
-  /// </summary>
-  [Serializable]
-  public class CyraVexException : Exception {
-    public CyraVexException(Exception inner) : base(inner.Message, inner) {
-    }
+namespace CyraVex.Types
+{
+    /// <summary>
+    /// The project's own exception: wraps a failure (keeping its message) or reports a rule
+    /// broken, with the rule's code as HResult.
+    /// </summary>
+    public class CyraVexException : Exception
+    {
+        public CyraVexException(Exception inner)
+            : base(inner.Message, inner)
+        {
+        }
 
-    public CyraVexException(int code, string message) : base(message) {
-      HResult = code;
+        public CyraVexException(int code, string message)
+            : base(message)
+        {
+            HResult = code;
+        }
     }
-  }
 }
