@@ -124,7 +124,6 @@ namespace CyraVex.Designer.Editor
           }
           if (!crc)
             info |= FromSourceInfo.CrcFail;
-          info |= FromSourceInfo.Expression;
         }
         else if (!string.IsNullOrEmpty(buffer))
           info = FromSourceInfo.SourceError;
@@ -341,20 +340,11 @@ namespace CyraVex.Designer.Editor
     {
       Ok = 0,
       CrcFail = 1,
-      /// <summary>
-      /// The text carries the editor's token payload, so its ids can be changed token by token.
-      /// </summary>
-      Expression = 2,
       Error = 1024,
       /// <summary>
       /// 3072 is 2048 | 1024, so a value holding SourceError also tests true for the Error bit.
       /// </summary>
-      SourceError = 3072,
-      /// <summary>
-      /// Text the editor cannot read as tokens, such as code with blocks: the same value as
-      /// SourceError.
-      /// </summary>
-      ExpressionWithBlocks = SourceError
+      SourceError = 3072
     }
   }
 }

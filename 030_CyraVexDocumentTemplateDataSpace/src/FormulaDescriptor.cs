@@ -86,8 +86,8 @@ namespace CyraVex.Document.Template.DataSpace
 			Designer.Editor.EditorSource es = new Designer.Editor.EditorSource () ;
 			Designer.Editor.EditorSource.FromSourceInfo fromSource = es.FromSource ( text ) ;
 
-			// For expressions with blocks, only a plain "[old]" to "[new]" text swap is done.
-			if ( ( fromSource & Designer.Editor.EditorSource.FromSourceInfo.ExpressionWithBlocks ) == Designer.Editor.EditorSource.FromSourceInfo.ExpressionWithBlocks )
+			// For expressions with blocks (text the editor cannot read as tokens), only a plain "[old]" to "[new]" text swap is done.
+			if ( ( fromSource & Designer.Editor.EditorSource.FromSourceInfo.SourceError ) == Designer.Editor.EditorSource.FromSourceInfo.SourceError )
 			{
 				System.Text.StringBuilder builder = new System.Text.StringBuilder ( text ) ;
 				foreach ( string s in oldAndNew.Keys )
@@ -97,7 +97,8 @@ namespace CyraVex.Document.Template.DataSpace
 				return builder.ToString() ;
 			}
 			
-			bool isExpression = ( fromSource & Designer.Editor.EditorSource.FromSourceInfo.Expression ) == Designer.Editor.EditorSource.FromSourceInfo.Expression ;
+			// A token payload whose checksum fails no longer matches its text (edited by hand).
+			bool isExpression = ( fromSource & Designer.Editor.EditorSource.FromSourceInfo.CrcFail ) != Designer.Editor.EditorSource.FromSourceInfo.CrcFail ;
 			
 			// For text that is not an expression, the bracketed ids are swapped first and the text
 			// is parsed again, so the column ids are then changed on the new parse.
