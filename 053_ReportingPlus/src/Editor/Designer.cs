@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.PlugIn;
@@ -93,7 +94,7 @@ namespace ReportingPlus.Editor
             foreach (CyraVexDocument.DocumentType type in plugIn.Type)
             {
                 CyraVexDocument.DocumentType t = type;
-                newMenu.DropDownItems.Add(type.ToString(), null, delegate { CreateLayout(plugIn, t); });
+                newMenu.DropDownItems.Add(TypeName(type), null, delegate { CreateLayout(plugIn, t); });
             }
         }
 
@@ -140,6 +141,22 @@ namespace ReportingPlus.Editor
             OpenLayout(document);
         }
 
+        /// <summary>
+        /// A document type's name as declared first: the type has other names for the same value
+        /// (Report, DESIGN_ETL, ...), any of which ToString may give.
+        /// </summary>
+        private static string TypeName(CyraVexDocument.DocumentType type)
+        {
+            foreach (FieldInfo field in typeof(CyraVexDocument.DocumentType).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if ((CyraVexDocument.DocumentType)field.GetValue(null) == type)
+                {
+                    return field.Name;
+                }
+            }
+            return type.ToString();
+        }
+
         private string Filter()
         {
             List<string> filter = new List<string>();
@@ -147,7 +164,7 @@ namespace ReportingPlus.Editor
             {
                 foreach (CyraVexDocument.DocumentType type in plugIn.OpenType)
                 {
-                    filter.Add(type + "|*" + CyraVexDocument.GetExtension(type));
+                    filter.Add(TypeName(type) + "|*" + CyraVexDocument.GetExtension(type));
                 }
             }
             return string.Join("|", filter.ToArray());
@@ -179,7 +196,7 @@ namespace ReportingPlus.Editor
                     staticBoxes[plugIn] = box;
                 }
             }
-            return Add(new Site(this, plugIn, (ILayout)Activator.CreateInstance(plugIn.LayoutType), box, document), document.Name == null ? type.ToString() : Path.GetFileName(document.Name));
+            return Add(new Site(this, plugIn, (ILayout)Activator.CreateInstance(plugIn.LayoutType), box, document), document.Name == null ? TypeName(type) : Path.GetFileName(document.Name));
         }
 
         private Site Add(Site site, string text)
@@ -246,7 +263,7 @@ namespace ReportingPlus.Editor
             {
                 using (SaveFileDialog dlg = new SaveFileDialog())
                 {
-                    dlg.Filter = document.Type + "|*" + CyraVexDocument.GetExtension(document.Type);
+                    dlg.Filter = TypeName(document.Type) + "|*" + CyraVexDocument.GetExtension(document.Type);
                     if (dlg.ShowDialog(this) != DialogResult.OK)
                     {
                         return false;
@@ -344,7 +361,7 @@ namespace ReportingPlus.Editor
             IPlugIn plugIn = plugIns.Find(delegate (IPlugIn p) { return Array.IndexOf(p.OpenType, document.Type) >= 0; });
             if (plugIn == null)
             {
-                MessageBox.Show(this, "No designer opens documents of type " + document.Type + ".", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, "No designer opens documents of type " + TypeName(document.Type) + ".", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             Site site = AddSite(plugIn, document, document.Type);
