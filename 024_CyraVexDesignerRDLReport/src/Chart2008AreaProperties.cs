@@ -257,12 +257,12 @@ namespace CyraVex.Designer.RDLReport
 					nud3DEffectVerticalRotation.Value = Convert.ToDecimal (currentChartArea.ChartThreeDProperties.Inclination);
 
 				cb3DEffectProjectionMode.Items.Clear ();
-				cb3DEffectProjectionMode.Items.Add (ProjectionMode.Orthogonal);
+				cb3DEffectProjectionMode.Items.Add (ProjectionMode.Oblique);
 				cb3DEffectProjectionMode.Items.Add (ProjectionMode.Perspective);
 				// Every mode other than Orthogonal selects the second entry, Perspective. The item
 				// order must match the index test in
 				// cb3DEffectProjectionMode_SelectedIndexChanged.
-				if (currentChartArea.ChartThreeDProperties.ProjectionMode == ProjectionMode.Orthogonal)
+				if (currentChartArea.ChartThreeDProperties.ProjectionMode == ProjectionMode.Oblique)
 					cb3DEffectProjectionMode.SelectedIndex = 0;
 				else
 					cb3DEffectProjectionMode.SelectedIndex = 1;
@@ -504,7 +504,7 @@ namespace CyraVex.Designer.RDLReport
 			nud3dEffectHorizontalRotation.Value = 30;
 			nud3DEffectVerticalRotation.Value = 30;
 			cb3DEffectProjectionMode.Items.Clear ();
-			cb3DEffectProjectionMode.Items.Add (ProjectionMode.Orthogonal);
+			cb3DEffectProjectionMode.Items.Add (ProjectionMode.Oblique);
 			cb3DEffectProjectionMode.Items.Add (ProjectionMode.Perspective);
 			cb3DEffectProjectionMode.SelectedIndex = 0;
 			nud3DEffectPerspective.Value = 0;

@@ -75,7 +75,7 @@ namespace CyraVex.Document.Template.RDLReport
                 writer.WriteElementString("MIMEType", EmbeddedImage.GetMimeTypeName(this.MIMEType));
                 // The 2005 format takes only Repeat-style values, while the later format uses Clip
                 // in place of NoRepeat and adds TransparentColor and Position.
-                if (version == RDLVersion.Version.V2005)
+                if (version == RDLVersion.Version.RDL2005)
                 {
                     // Default, Fit and Clip are written as Repeat in the 2005 format; any other
                     // value is written by its enum name.

@@ -60,7 +60,7 @@ namespace CyraVex.Document.Template.RDLReport
 			writer.WriteElementString("Height", Height.ToStringType(CultureInfo.InvariantCulture));
 			// Columns are written only for the 2003 format and only when a page exists. Other
 			// versions drop them even if they were loaded.
-			if (page != null && version == RDLVersion.Version.RDL2003)		// RDL2003에서는 Column 사용 가능
+			if (page != null && version == RDLVersion.Version.RDL2005)		// RDL2003에서는 Column 사용 가능
 			{
 				writer.WriteElementString("Columns", Columns.ToString());
 				writer.WriteElementString("ColumnSpacing", ColumnSpacing.ToStringType(CultureInfo.InvariantCulture));

@@ -210,7 +210,7 @@ namespace CyraVex.Document.Template.RDLReport
 			bool flag = false;
 			switch (chartType)
 			{
-			case ChartTypeEn.VerticalColumn:
+			case ChartTypeEn.Column:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Stacked || subtype == SubtypeEn.PercentStacked)
 				{
 					flag = true;
@@ -282,7 +282,7 @@ namespace CyraVex.Document.Template.RDLReport
 		{
 			// Only the older format is written here. For any other version the chart is converted
 			// and the converted object writes itself.
-			if (version == RDLVersion.Version._2003)
+			if (version == RDLVersion.Version.RDL2005)
 			{
 				writer.WriteStartElement(XmlName);
 				base.Write(writer, version);

@@ -126,7 +126,7 @@ namespace CyraVex.Document.Template.RDLReport
 
 			// Default orientation is left out of the output, which keeps files that never set it
 			// unchanged.
-			if (alignOrientation != CyraVex.Document.Template.RDLReport.AlignOrientation.Default)
+			if (alignOrientation != CyraVex.Document.Template.RDLReport.AlignOrientation.None)
 				writer.WriteElementString ("AlignOrientation", alignOrientation.ToString());
 
 			if (chartAlignType != null)

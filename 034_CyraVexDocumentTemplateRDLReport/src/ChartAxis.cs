@@ -6,55 +6,6 @@ using System.Globalization;
 
 namespace CyraVex.Document.Template.RDLReport
 {
-    public enum ChartAxisArrows
-    {
-        None,
-        Start,
-        End,
-        Both
-    }
-
-    public enum AllowLabelRotation
-    {
-        True,
-        ShowAllLabels,
-        False
-    }
-    public enum ChartAxisLocation
-    {
-        Default,
-        Opposite
-    }
-
-    public enum ChartAxisVisible
-    {
-        True,
-        False,
-        Reports,
-        Authoring
-    }
-
-    public enum ChartAxisMargin
-    {
-        True,
-        False
-    }
-
-    public enum IntervalType
-    {
-        Auto,
-        Number,
-        Percentage,
-        Days,
-        Hours,
-        Minutes,
-        Months,
-        Quarters,
-        Seconds,
-        Weeks,
-        Years
-    }
-
     /// <summary>
     /// Settings of one chart axis, read from and written back to a ChartAxis element. Optional
     /// values are left out on write when they hold their default, so a loaded axis writes back only
@@ -558,7 +509,7 @@ namespace CyraVex.Document.Template.RDLReport
             writer.WriteElementString("PreventLabelOffset", preventLabelOffset.ToString().ToLower());//default value is "false"
             writer.WriteElementString("PreventWordWrap", preventWordWrap.ToString().ToLower());//default value is "false"
             // True is the default rotation setting and is left out.
-            if (allowLabelRotation != AllowLabelRotation.True)
+            if (allowLabelRotation != AllowLabelRotation.None)
             {
                 writer.WriteElementString("AllowLabelRotation", allowLabelRotation.ToString());
             }

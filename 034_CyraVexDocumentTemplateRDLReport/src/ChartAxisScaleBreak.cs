@@ -4,27 +4,6 @@ using System.Xml;
 namespace CyraVex.Document.Template.RDLReport
 {
     /// <summary>
-    /// Line drawn where an axis scale break cuts the axis; None is the default and is not written.
-    /// </summary>
-    public enum BreakLineType
-    {
-        None,
-        Ragged,
-        Straight
-    }
-
-    /// <summary>
-    /// Where zero is kept on a broken scale; None is the default and is not written.
-    /// </summary>
-    public enum IncludeZero
-    {
-        None,
-        Minimum,
-        Maximum,
-        Both
-    }
-
-    /// <summary>
     /// Scale break settings of an axis, read from and written to a ChartAxisScaleBreak element.
     /// </summary>
     public class ChartAxisScaleBreak
@@ -115,7 +94,7 @@ namespace CyraVex.Document.Template.RDLReport
             {
                 writer.WriteElementString("Spacing", spacing);
             }
-            if (includeZero != IncludeZero.None)
+            if (includeZero != IncludeZero.Auto)
             {
                 writer.WriteElementString("IncludeZero", includeZero.ToString());
             }

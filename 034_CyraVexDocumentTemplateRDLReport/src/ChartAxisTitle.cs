@@ -3,23 +3,6 @@ using System.Xml;
 
 namespace CyraVex.Document.Template.RDLReport
 {
-    public enum ChartAxisTitlePosition
-    {
-        Left,
-        Center,
-        Right,
-        Top,
-        Bottom
-    }
-    public enum TextOrientation
-    {
-        Auto,
-        Horizontal,
-        Vertical,
-        Rotated90,
-        Rotated270
-    };
-
     /// <summary>
     /// Title of an axis, written as a ChartAxisTitle element.
     /// </summary>

@@ -3,17 +3,6 @@ using System.Xml;
 
 namespace CyraVex.Document.Template.RDLReport
 {
-    public enum ChartBorderSkinType
-    {
-        None,
-        CrossHatch,
-        DashedLine,
-        DotLine,
-        DoubleLine,
-        Emboss,
-        LightingEffect,
-        Outline3D
-    }
     /// <summary>
     /// Border skin of a chart, written as a ChartBorderSkin element.
     /// </summary>

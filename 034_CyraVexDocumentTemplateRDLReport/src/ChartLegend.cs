@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using CyraVex.Document.Template.Dashboard.Extensions;
 using CyraVex.Designer.Controls.Unit;
 using System.Globalization;
 

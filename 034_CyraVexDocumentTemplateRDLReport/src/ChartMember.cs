@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using CyraVex.Document.Template.Dashboard.Extensions;
 
 namespace CyraVex.Document.Template.RDLReport
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using CyraVex.Document.Template.Dashboard.Extensions;
 
 namespace CyraVex.Document.Template.RDLReport
 {

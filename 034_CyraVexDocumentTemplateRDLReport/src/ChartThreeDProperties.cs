@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using CyraVex.Document.Template.Dashboard.Extensions;
 
 namespace CyraVex.Document.Template.RDLReport
 {
@@ -53,7 +52,7 @@ namespace CyraVex.Document.Template.RDLReport
 
             // Orthogonal is taken as the default projection and None as the default shading, so
             // neither is written.
-            if (projectionMode != ProjectionMode.Orthogonal)
+            if (projectionMode != ProjectionMode.Oblique)
                 writer.WriteElementString("ProjectionMode", projectionMode.ToString());
 
             if (!string.IsNullOrEmpty(perspective))

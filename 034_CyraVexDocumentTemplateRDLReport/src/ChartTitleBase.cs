@@ -1,5 +1,4 @@
 using System;
-using CyraVex.Document.Template.Dashboard.Extensions;
 using System.Xml;
 
 namespace CyraVex.Document.Template.RDLReport
@@ -53,7 +52,7 @@ namespace CyraVex.Document.Template.RDLReport
             if (style != null)
                 style.Write(writer, version);
 
-            if (position != ChartTitlePosition.Header)
+            if (position != ChartTitlePosition.TopCenter)
                 writer.WriteElementString("Position", position.ToString());
 
             if (!string.IsNullOrEmpty(dockToChartArea))

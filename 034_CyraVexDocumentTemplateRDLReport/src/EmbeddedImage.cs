@@ -174,7 +174,7 @@ namespace CyraVex.Document.Template.RDLReport
       return Convert.ToBase64String(imageBytes, 0, imageBytes.Length);
     }
 
-    public static Image GetImageFromBase64(string base64)
+    public static System.Drawing.Image GetImageFromBase64(string base64)
     {
       // Throws FormatException for text that is not valid base64.
       byte[] imageBytes = Convert.FromBase64String(base64);
@@ -183,7 +183,7 @@ namespace CyraVex.Document.Template.RDLReport
       // The stream is rewound so Image.FromStream decodes from the first byte. It stays open
       // because GDI+ may read from it for as long as the image lives.
       ms.Position = 0;
-      return Image.FromStream(ms);
+      return System.Drawing.Image.FromStream(ms);
     }
 
     public static EmbeddedImage CreateEmbeddedImage(string name, MimeTypeEn mimeType, string filePath)
@@ -193,14 +193,14 @@ namespace CyraVex.Document.Template.RDLReport
       {
         // Image.FromFile keeps the file locked until the image is disposed, and this image is not
         // disposed here.
-        Image image = Image.FromFile(filePath);
+        System.Drawing.Image image = System.Drawing.Image.FromFile(filePath);
 
         return CreateEmbeddedImage(name, mimeType, image);
       }
       return null;
     }
 
-    public static EmbeddedImage CreateEmbeddedImage(string name, MimeTypeEn mimeType, Image image)
+    public static EmbeddedImage CreateEmbeddedImage(string name, MimeTypeEn mimeType, System.Drawing.Image image)
     {
       if (image == null)
         return null;

@@ -194,7 +194,7 @@ namespace CyraVex.Document.Template.RDLReport
 		/// The name is spelled ToogleImageState. It is a separate type from the RDL2005 enum of the
 		/// same name, so values must be cast or mapped between the two.
 		/// </summary>
-		Collapsed,Expanded,Expression
+		Collapsed,Expanded,Expression,None
 	}
 	public enum UnicodeBiDiEnum
 	{

@@ -16,7 +16,8 @@ namespace CyraVex.Document.Template.RDLReport
     public enum DataElementOutputEnum
     {
         Output,
-        NoOutput
+        NoOutput,
+        Auto
     }
     public enum DataElementStyleEnum
     {
@@ -264,6 +265,64 @@ namespace CyraVex.Document.Template.RDLReport
         None,
         Simple,
         Edged
+    }
+    /// <summary>
+    /// Outline of a gauge's back frame (RDL 2008 FrameShape values).
+    /// </summary>
+    public enum FrameShape
+    {
+        Default,
+        Circular,
+        Rectangular,
+        RoundedRectangular,
+        AutoShape,
+        CustomCircular1,
+        CustomCircular2,
+        CustomCircular3,
+        CustomCircular4,
+        CustomCircular5,
+        CustomCircular6,
+        CustomCircular7,
+        CustomCircular8,
+        CustomCircular9,
+        CustomCircular10,
+        CustomCircular11,
+        CustomCircular12,
+        CustomCircular13,
+        CustomCircular14,
+        CustomCircular15,
+        CustomSemiCircularN1,
+        CustomSemiCircularN2,
+        CustomSemiCircularN3,
+        CustomSemiCircularN4,
+        CustomSemiCircularS1,
+        CustomSemiCircularS2,
+        CustomSemiCircularS3,
+        CustomSemiCircularS4,
+        CustomSemiCircularE1,
+        CustomSemiCircularE2,
+        CustomSemiCircularE3,
+        CustomSemiCircularE4,
+        CustomSemiCircularW1,
+        CustomSemiCircularW2,
+        CustomSemiCircularW3,
+        CustomSemiCircularW4,
+        CustomQuarterCircularNE1,
+        CustomQuarterCircularNE2,
+        CustomQuarterCircularNE3,
+        CustomQuarterCircularNE4,
+        CustomQuarterCircularNW1,
+        CustomQuarterCircularNW2,
+        CustomQuarterCircularNW3,
+        CustomQuarterCircularNW4,
+        CustomQuarterCircularSE1,
+        CustomQuarterCircularSE2,
+        CustomQuarterCircularSE3,
+        CustomQuarterCircularSE4,
+        CustomQuarterCircularSW1,
+        CustomQuarterCircularSW2,
+        CustomQuarterCircularSW3,
+        CustomQuarterCircularSW4
     }
     /// <summary>
     /// Perspective is 1 here but 0 in ProjectionModeEnum.

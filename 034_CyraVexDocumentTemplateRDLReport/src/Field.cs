@@ -39,6 +39,12 @@ namespace CyraVex.Document.Template.RDLReport
       this.internalXmlNode = internalXmlNode;
     }
 
+    public Field(string name, string dataFieldOrValue)
+    {
+      this.name = name;
+      this.dataFieldOrValue = dataFieldOrValue;
+    }
+
     /// <summary>
     /// Field
     /// </summary>

@@ -3,13 +3,12 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using RDLVersion;
-using Version = RDLVersion.Version;
 
 #endregion
 
 namespace CyraVex.Document.Template.RDLReport
 {
+	using Version = RDLVersion.Version;
 
     #region GroupExpressionCollection
 

@@ -26,8 +26,8 @@ namespace CyraVex.Document.Template.RDLReport
     private PageHeader pageHeader;
     private PageFooter pageFooter;
 
-    private Unit pageHeight = new Unit(DefaultPageHeight, Unit.UnitType.Centimeter);
-    private Unit pageWidth = new Unit(DefaultPageWidth, Unit.UnitType.Centimeter);
+    private Unit pageHeight = new Unit(DefaultPageHeight, Unit.UnitType.Cm);
+    private Unit pageWidth = new Unit(DefaultPageWidth, Unit.UnitType.Cm);
 
     /// <summary>
     /// Zero interactive size is the default, and it is still written out as a value.
@@ -35,10 +35,10 @@ namespace CyraVex.Document.Template.RDLReport
     private Unit interactiveHeight = new Unit(0f, Unit.UnitType.Inch);
     private Unit interactiveWidth = new Unit(0f, Unit.UnitType.Inch);
 
-    private Unit leftMargin = new Unit(DefaultMargin, Unit.UnitType.Centimeter);
-    private Unit rightMargin = new Unit(DefaultMargin, Unit.UnitType.Centimeter);
-    private Unit topMargin = new Unit(DefaultMargin, Unit.UnitType.Centimeter);
-    private Unit bottomMargin = new Unit(DefaultMargin, Unit.UnitType.Centimeter);
+    private Unit leftMargin = new Unit(DefaultMargin, Unit.UnitType.Cm);
+    private Unit rightMargin = new Unit(DefaultMargin, Unit.UnitType.Cm);
+    private Unit topMargin = new Unit(DefaultMargin, Unit.UnitType.Cm);
+    private Unit bottomMargin = new Unit(DefaultMargin, Unit.UnitType.Cm);
 
     private int columns = 1;
     /// <summary>

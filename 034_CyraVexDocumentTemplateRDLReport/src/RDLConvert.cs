@@ -934,7 +934,7 @@ namespace CyraVex.Document.Template.RDLReport
             tablix.ToolTip = matrix.ToolTip;
             tablix.Style = matrix.Style;
 
-            tablix.LayoutDirection = matrix.LayoutDirection == LayoutDirectionEnum.LTR ? LayoutDirection.LTR : LayoutDirection.RTL;
+            tablix.LayoutDirection = matrix.LayoutDirection == TextDirectionEnum.LTR ? LayoutDirection.LTR : LayoutDirection.RTL;
             tablix.GroupsBeforeRowHeaders = matrix.GroupsBeforeRowHeaders;
             // The matrix keeps fixed headers per grouping, but the grid has one flag per side. If
             // any grouping has a fixed header, the whole side is fixed.

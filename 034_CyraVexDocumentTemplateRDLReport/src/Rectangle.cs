@@ -2,13 +2,12 @@
 
 using System;
 using System.Xml;
-using RDLVersion;
-using Version = RDLVersion.Version;
 
 #endregion
 
 namespace CyraVex.Document.Template.RDLReport
 {
+	using Version = RDLVersion.Version;
 	/// <summary>
 	/// Box item that holds its own child items and page-break settings, written out in either the
 	/// 2005 or the 2008 definition format.

@@ -18,6 +18,7 @@ namespace CyraVex.Document.Template.RDLReport
 
 		const string XML_ELEMENT_PAGE_COLOR = "PageColor";
 
+		const string XML_URL_REPORT_DESIGNER = "http://schemas.microsoft.com/SQLServer/reporting/reportdesigner";
 		new const string XML_CYRAVEX_NAMESPACE = "http://schemas.vendor.example/cyravex/reportdesigner";
 
         DataTable dataTable;
@@ -243,9 +244,9 @@ namespace CyraVex.Document.Template.RDLReport
             // with no namespace inherits it, so a mismatch here makes the whole file read as the
             // other schema.
             if (version == RDLVersion.Version.RDL2005)
-                writer.WriteStartElement(XmlName, RDLReport.XML_URL2005);
+                writer.WriteStartElement(XmlName, RDLVersion.RDL2005);
             else
-                writer.WriteStartElement(XmlName, RDLReport.XML_URL2008);
+                writer.WriteStartElement(XmlName, RDLVersion.RDL2008);
 
 			writer.WriteAttributeString("xmlns", "rd", null, XML_URL_REPORT_DESIGNER);
 			writer.WriteAttributeString("xmlns", "cyravex", null, XML_CYRAVEX_NAMESPACE );
@@ -702,7 +703,7 @@ namespace CyraVex.Document.Template.RDLReport
                 if (source == null)
                     throw new Exception("Incorrect data source name");
 
-                if (source.ConnectionProperties.DataProvider == DataProvider.SQL)
+                if (source.ConnectionProperties.DataProvider == DataProviderEn.SQL)
                 {
                     System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(source.ConnectionString);
 

@@ -2,8 +2,6 @@
 
 using System;
 using System.Xml;
-using RDLVersion;
-using Version = RDLVersion.Version;
 using CyraVex.Designer.Controls.Unit;
 using System.Reflection;
 using System.Drawing;
@@ -17,6 +15,7 @@ using System.Collections.Generic;
 
 namespace CyraVex.Document.Template.RDLReport
 {
+	using Version = RDLVersion.Version;
 	/// <summary>
 	/// Base for every positioned report item. It holds the shared layout, action, visibility and
 	/// style data, and reads and writes the elements common to all items.

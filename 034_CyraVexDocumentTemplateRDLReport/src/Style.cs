@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Xml;
 using CyraVex.Designer.Controls;
-using CyraVex.Designer.Controls.Draw;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.Controls.ctrl;
-using DPIForm = CyraVex.Designer.Controls.DPIForm;
 
 namespace CyraVex.Document.Template.RDLReport
 {
@@ -519,22 +516,22 @@ namespace CyraVex.Document.Template.RDLReport
         {
             FontFamily = font.FontFamily.Name;
 
-            Unit.UnitType unit = Unit.UnitType.pt;
+            Unit.UnitType unit = Unit.UnitType.Point;
             if (font.Unit == GraphicsUnit.Millimeter)
             {
-                unit = Unit.UnitType.mm;
+                unit = Unit.UnitType.Mm;
             }
             else if (font.Unit == GraphicsUnit.Inch)
             {
-                unit = Unit.UnitType.In;
+                unit = Unit.UnitType.Inch;
             }
             else if (font.Unit == GraphicsUnit.Point)
             {
-                unit = Unit.UnitType.pt;
+                unit = Unit.UnitType.Point;
             }
             else if (font.Unit == GraphicsUnit.Pixel)
             {
-                unit = Unit.UnitType.px;
+                unit = Unit.UnitType.Pixel;
             }
             else
                 throw new Exception("Unsupported type of font-size");

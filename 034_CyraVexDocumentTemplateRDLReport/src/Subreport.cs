@@ -2,14 +2,13 @@
 
 using System;
 using System.Xml;
-using RDLVersion;
-using Version = RDLVersion.Version;
 using CyraVex.Designer.Controls.Unit;
 
 #endregion
 
 namespace CyraVex.Document.Template.RDLReport
 {
+	using Version = RDLVersion.Version;
 	/// <summary>
 	/// Item that embeds another report by name and passes parameters to it.
 	/// </summary>

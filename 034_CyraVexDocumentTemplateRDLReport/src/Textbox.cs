@@ -201,7 +201,7 @@ namespace CyraVex.Document.Template.RDLReport
 
 			// The 2003 format holds a single value, so only the first text run's text is written
 			// and any other paragraphs or runs are dropped.
-			if (version == RDLVersion.Version.RDL2003)
+			if (version == RDLVersion.Version.RDL2005)
 			{
 				writer.WriteElementString("Value", Value);
 			}

@@ -3,11 +3,8 @@ using System.Xml;
 using System.Globalization;
 using System.Data.SqlClient;
 
-using DPIForm = CyraVex.Designer.Controls.DPIForm;
 using CyraVex.Designer.Controls;
-using CyraVex.Designer.Controls.Draw;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.Controls.ctrl;
 
 namespace CyraVex.Document.Template.RDLReport.RDL2005
 {

@@ -3,11 +3,7 @@ using System.Xml;
 
 using CyraVex.Designer.Controls;
 using System.Collections.Generic;
-using CyraVex.Designer.Controls.ctrl;
-using DPIForm = CyraVex.Designer.Controls.DPIForm;
-using CyraVex.Designer.Controls.Draw;
 using CyraVex.Designer.Controls.Unit;
-using ui = CyraVex.Dashboard.App.ui;
 using System.Data.SqlClient;
 
 namespace CyraVex.Document.Template.RDLReport.RDL2005

@@ -143,7 +143,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         /// Encodes the image in the format given by type. XPNG and other unlisted values are saved
         /// as BMP, so the bytes can differ from the MIME type that is recorded.
         /// </summary>
-        public static string GetBase64Image(Image image, MimeTypeEn type)
+        public static string GetBase64Image(System.Drawing.Image image, MimeTypeEn type)
         {
             if (image == null)
                 return null;
@@ -172,7 +172,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             return base64string;
         }
 
-        public static Image GetImageFromBase64(string base64)
+        public static System.Drawing.Image GetImageFromBase64(string base64)
         {
             // Throws FormatException on text that is not valid Base64, and ArgumentNullException
             // on null.
@@ -181,7 +181,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             stream.Write(buffer, 0, buffer.Length);
             // The stream is kept open because Image.FromStream needs it for as long as the image
             // is used.
-            return Image.FromStream(stream);
+            return System.Drawing.Image.FromStream(stream);
         }
 
         public static EmbeddedImage CreateEmbeddedImage(string name, MimeTypeEn mimeType, string filePath)
@@ -191,12 +191,12 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             {
                 // Image.FromFile keeps the file locked until the image is disposed, and this
                 // method does not dispose it.
-                Image image = Image.FromFile(filePath);
+                System.Drawing.Image image = System.Drawing.Image.FromFile(filePath);
                 return CreateEmbeddedImage(name, mimeType, image);
             }
             return null;
         }
-        public static EmbeddedImage CreateEmbeddedImage(string name, MimeTypeEn mimeType, Image image)
+        public static EmbeddedImage CreateEmbeddedImage(string name, MimeTypeEn mimeType, System.Drawing.Image image)
         {
             // Returns null for a null image, which matches GetBase64Image returning null.
             if (image == null)

@@ -647,7 +647,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 		/// <summary>
 		/// The name is spelled ToogleImageState. Uses elsewhere must match that spelling.
 		/// </summary>
-		Collapsed,Expanded,Expression
+		Collapsed,Expanded,Expression,None
 	}
 	public enum UnicodeBiDiEnum
 	{

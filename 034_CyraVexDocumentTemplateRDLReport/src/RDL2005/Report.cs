@@ -11,7 +11,6 @@ using Microsoft.Reporting.WinForms;
 
 using CyraVex.Designer.Controls.Unit;
 
-using CyraVex.Document.Template.DashboardDlg;
 
 namespace CyraVex.Document.Template.RDLReport.RDL2005
 {
@@ -699,7 +698,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 				{
 					throw new Exception( "Incorrect data source name" );
 				}
-                if (dataSource.ConnectionProperties.DataProvider == DataProvider.SQL)
+                if (dataSource.ConnectionProperties.DataProvider == DataProviderEn.SQL)
                 {
                     // let's get the data
                     SqlConnection conn = new SqlConnection(dataSource.ConnectionString);

@@ -195,10 +195,10 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 writer.WriteElementString("RepeatWith", this.RepeatWith);
             // Units are formatted with the invariant culture, so decimal separators survive a
             // round trip on any machine locale.
-            writer.WriteElementString("Top", this.Top.ToStringType((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture));
-            writer.WriteElementString("Left", this.Left.ToStringType((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture));
-            writer.WriteElementString("Height", this.Height.ToStringType((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture));
-            writer.WriteElementString("Width", this.Width.ToStringType((IFormatProvider)System.Globalization.CultureInfo.InvariantCulture));
+            writer.WriteElementString("Top", this.Top.ToStringType(System.Globalization.CultureInfo.InvariantCulture));
+            writer.WriteElementString("Left", this.Left.ToStringType(System.Globalization.CultureInfo.InvariantCulture));
+            writer.WriteElementString("Height", this.Height.ToStringType(System.Globalization.CultureInfo.InvariantCulture));
+            writer.WriteElementString("Width", this.Width.ToStringType(System.Globalization.CultureInfo.InvariantCulture));
             writer.WriteElementString("ZIndex", this.ZIndex.ToString());
             this.Visibility.Write(writer);
             if (!string.IsNullOrEmpty(this.Bookmark))

@@ -597,7 +597,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 
             if (font.Unit == GraphicsUnit.Millimeter)
             {
-                unitType = Unit.UnitType.Millimeter;
+                unitType = Unit.UnitType.Mm;
             }
             else if (font.Unit == GraphicsUnit.Inch)
             {
