@@ -5,10 +5,8 @@ using System.ComponentModel;
 using CyraVex.Resources;
 
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Designer.Controls.ExpressionEdit;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.RDLReport.Localization;
 
 namespace CyraVex.Designer.RDLReport
 {

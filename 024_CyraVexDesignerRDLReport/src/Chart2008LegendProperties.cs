@@ -13,7 +13,6 @@ using CyraVex.Forms;
 using CyraVex.Types;
 using System.Reflection;
 using CyraVex.Types.Design;
-using CyraVex.Types.Rule;
 using CyraVex.Designer.RDLReport.Element;
 
 #endregion

@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Client.Report;
 using CyraVex.Designer.RDLReport.Element;
 
 namespace CyraVex.Designer.RDLReport

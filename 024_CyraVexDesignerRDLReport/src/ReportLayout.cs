@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.IO;
 using System.ComponentModel;
-using CyraVex.Designer.Controls.Association;
 using CyraVex.Data.Context.Selection;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;

@@ -11,8 +11,6 @@ using System.Windows.Forms;
 using DalnoVo.Controls;
 using CyraVex.Client;
 using CyraVex.Controls;
-using CyraVex.Controls.CustomComboBox;
-using CyraVex.Designer.RDLReport.Controls;
 using CyraVex.Designer.RDLReport.Types;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Log;

@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 
 using System.Collections.Generic;
-using CyraVex.Objects.Controls;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Document.Template;
 using System.Text.RegularExpressions;

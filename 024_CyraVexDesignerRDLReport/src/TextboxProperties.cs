@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Forms.Exceptions;
-using CyraVex.Designer.Controls.Text;
 using CyraVex.Designer.RDLReport.Editors;
 using CyraVex.Log;
 using CyraVex.Objects;

@@ -8,7 +8,6 @@ using System.Xml;
 using DalnoVo.Controls;
 
 using CyraVex.Designer.Shared;
-using CyraVex.Designer.Shared.Shapes;
 using CyraVex.Designer.Controls.Unit;
 
 using System.Reflection;
@@ -19,7 +18,6 @@ namespace CyraVex.Designer.RDLReport.Editors
 {
     using CyraVex.Designer.PlugIn;
     using CyraVex.Designer.RDLReport.Element;
-    using CyraVex.Designer.RDLReport.PlugIn;
 
     /// <summary>
     /// Dialog formatki

@@ -13,7 +13,6 @@ using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
 using CyraVex.Rendering;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.DataEngine.Serializer;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.RDLReport.TypeEditors;

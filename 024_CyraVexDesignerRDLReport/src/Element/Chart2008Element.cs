@@ -11,19 +11,14 @@ using CyraVex.Types.Attribute;
 using CyraVex.Resources;
 using CyraVex.Types.Design;
 using CyraVex.Designer.Shared;
-using CyraVex.Designer.Controls.Design;
 using System.Windows.Forms;
-using CyraVex.Document.Data;
-using CyraVex.Window;
 using CyraVex.Data;
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.Designer.PlugIn;
-using CyraVex.Designer.RDLReport.Security;
 using System.Xml;
 using CyraVex.Log;
-using CyraVex.Exception;
 using CyraVex.DataSpace;
 using Microsoft.Reporting.WinForms;
 using System.IO;
@@ -31,7 +26,6 @@ using CyraVex.Renderer;
 using CyraVex.Renderer.Chart;
 using CyraVex.Rdl.Engine;
 using System.Data;
-using CyraVex.Data.Type;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

@@ -3,9 +3,6 @@ namespace CyraVex.Designer.RDLReport.Element
     using System.ComponentModel;
     using System.Drawing.Design;
     using System.Windows.Forms;
-    using CyraVex.Client.Edit;
-    using CyraVex.Designer.Constant;
-    using CyraVex.Designer.RDLReport.Shared;
     using CyraVex.Designer.RDLReport.TypeEditors;
     using CyraVex.Designer.Shared;
     using CyraVex.DataEngine;

@@ -10,9 +10,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DalnoVo.Controls.Wizard;
-using CyraVex.DataEngine.Report;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.RDLReport.ToolContexts;
 using CyraVex.Designer.RDLReport.TypeConverters;
 using CyraVex.Designer.RDLReport.TypeEditors;
 using CyraVex.Designer.Shared;
@@ -22,7 +20,6 @@ using CyraVex.Log;
 using CyraVex.Renderer.Chart;
 using CyraVex.Resources;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Logging;
 using Line=CyraVex.Document.Template.RDLReport.Line;
 
 namespace CyraVex.Designer.RDLReport.Element

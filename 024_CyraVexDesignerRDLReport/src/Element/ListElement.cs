@@ -16,7 +16,6 @@ using CyraVex.Types;
 using CyraVex.Objects;
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
-using CyraVex.PlugIns;
 using CyraVex.Controls.Grid;
 
 namespace CyraVex.Designer.RDLReport.Element

@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.RDLReport.Design;
 using CyraVex.Designer.RDLReport.Editors;
 using CyraVex.Designer.RDLReport.Wizard;
 using CyraVex.Document.Template.RDLReport;

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Drawing;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls;
-using CyraVex.UI.Controls;
 using CyraVex.Types.Attribute;
 
 namespace CyraVex.Designer.RDLReport.Element

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CyraVex.Rdl.Viewer.Runtime;
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;

@@ -1,7 +1,5 @@
 using System;
 
-using CyraVex.Designer.Controls.Log;
-using CyraVex.Designer.RDLReport.Property;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 

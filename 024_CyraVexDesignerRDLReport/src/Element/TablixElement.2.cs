@@ -12,10 +12,7 @@ using CyraVex.Forms;
 using CyraVex.Rendering;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Types;
-using CyraVex.Types.RDLReport;
 using CyraVex.Document.Template.Dashboard;
-using CyraVex.Designer.RDLReport.Dialog;
-using CyraVex.Rdl.Engine.Common;
 using CyraVex.Rdl.Engine;
 using CyraVex.Rdl.Viewer;
 
@@ -435,7 +432,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 _Child.Click += mi_AddParentColumnGroup;
                 // Adding groups depends only on the wizard type, not on the selection. Even an
                 // empty selection allows it unless the wizard type is None.
-                _Child.Enabled = (wizard != Wizard.Type.None);
+                _Child.Enabled = (wizard != TablixWizardType.None);
                 _Child.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.InsertGroup.ico").ToBitmap();
                 _Parent.DropDownItems.Add(_Child);
 
@@ -444,7 +441,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 _Child.Size = new Size(Width, Height);
                 _Child.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.AddChildGroup");
                 _Child.Click += mi_AddChildColumnGroup;
-                _Child.Enabled = (wizard != Wizard.Type.None);
+                _Child.Enabled = (wizard != TablixWizardType.None);
                 _Child.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.InsertGroup.ico").ToBitmap();
                 _Parent.DropDownItems.Add(_Child);
 
@@ -472,7 +469,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 _Child.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.DeleteGroup");
                 _Child.Click += mi_DeleteColumnGroup;
                 // Deletion needs both a group for the cell and a wizard type other than None.
-                _Child.Enabled = ColumnGroupDelete && (wizard != Wizard.Type.None);
+                _Child.Enabled = ColumnGroupDelete && (wizard != TablixWizardType.None);
                 _Child.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.DeleteGroup.ico").ToBitmap();
                 _Parent.DropDownItems.Add(_Child);
 
@@ -525,7 +522,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 _Child.Size = new Size(Width, Height);
                 _Child.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.AddParentGroup");
                 _Child.Click += mi_AddParentRowGroup;
-                _Child.Enabled = (wizard != Wizard.Type.None);
+                _Child.Enabled = (wizard != TablixWizardType.None);
                 _Child.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.InsertGroup.ico").ToBitmap();
                 _Parent.DropDownItems.Add(_Child);
 
@@ -534,7 +531,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 _Child.Size = new Size(Width, Height);
                 _Child.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.AddChildGroup");
                 _Child.Click += mi_AddChildRowGroup;
-                _Child.Enabled = (wizard != Wizard.Type.None);
+                _Child.Enabled = (wizard != TablixWizardType.None);
                 _Child.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.InsertGroup.ico").ToBitmap();
                 _Parent.DropDownItems.Add(_Child);
 
@@ -561,7 +558,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 _Child.Size = new Size(Width, Height);
                 _Child.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.DeleteGroup");
                 _Child.Click += mi_DeleteRowGroup;
-                _Child.Enabled = RowGroupDelete && (wizard != Wizard.Type.None);
+                _Child.Enabled = RowGroupDelete && (wizard != TablixWizardType.None);
                 _Child.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.DeleteGroup.ico").ToBitmap();
                 _Parent.DropDownItems.Add(_Child);
 

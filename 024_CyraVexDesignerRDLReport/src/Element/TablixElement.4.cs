@@ -7,12 +7,8 @@ namespace CyraVex.Designer.RDLReport.Element
     using System.Drawing.Design;
     using System.Windows.Forms;
     using CyraVex.Data.Context;
-    using CyraVex.Designer.Controls.Chart;
-    using CyraVex.Designer.Controls.Parameters;
-    using CyraVex.Designer.DataSource;
     using CyraVex.Designer.RDLReport.Wizard;
     using CyraVex.Designer.Shared;
-    using CyraVex.Document.Manager.Service;
     using CyraVex.Document.Template.RDLReport;
     using CyraVex.Log;
     using CyraVex.Renderer.Chart;

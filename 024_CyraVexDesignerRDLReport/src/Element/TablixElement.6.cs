@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using CyraVex.Forms;
 using CyraVex.Resources;
-using CyraVex.Forms.UIControls;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.Document.Template.RDLReport;
 

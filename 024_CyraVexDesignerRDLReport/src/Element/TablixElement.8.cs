@@ -1,12 +1,6 @@
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.Controls;
-using CyraVex.Designer.Controls.CommandToolStrip;
-using CyraVex.Designer.Controls.PropertyGrid;
-using CyraVex.Designer.Controls.PropertyGrid.Editor;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.RDLReport.DataSet;
-using CyraVex.Designer.RDLReport.Document;
-using CyraVex.Designer.RDLReport.Element.Control;
 using CyraVex.Designer.RDLReport.Wizard;
 using CyraVex.Types.Attribute;
 using System;

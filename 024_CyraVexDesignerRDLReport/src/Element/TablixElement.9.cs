@@ -6,42 +6,12 @@ using System.Windows.Forms;
 using CyraVex.Designer.Controls.Unit;
 
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Designer.Controls.Tablix;
 using CyraVex.Designer.RDLReportLayout;
-using CyraVex.Document.Template.RDLReport.ReportParameter;
-using CyraVex.Document.Template.RDLReport.DataSet;
-using CyraVex.Designer.RDLReport.UndoRedo.Actions;
-using CyraVex.Document.Template.RDLReport.Layout;
 
 namespace CyraVex.Designer.RDLReport.Element
 {
-	public class TablixElement : StyleElement
+	public partial class TablixElement : StyleElement
 	{
-		private Tablix item;
-		private ReportItem SelectedCell;
-		private Unit InsertedRowHeight;
-		private Unit InsertedColWidth;
-
-		public static string TypeName = "Tablix";
-
-		public override string DataSetName
-		{
-			get
-			{
-				return item.DataSetName;
-			}
-			set
-			{
-				if (item.DataSetName != value)
-				{
-					item.DataSetName = value;
-					UpdatePropertyGrid();
-					((Control)ReportLayout).Invalidate();
-					ReportLayout.SetStreamChanged();
-				}
-			}
-		}
-
 		/// <summary>
 		/// Find in hierarchy header's size, where offset > actOffset and increase size
 		/// </summary>

@@ -7,7 +7,6 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.RDLReport.TypeConverters;
 using System.ComponentModel;
-using CyraVex.Designer.Controls.Design;
 
 namespace CyraVex.Designer.RDLReport.Element
 {
@@ -32,10 +31,17 @@ namespace CyraVex.Designer.RDLReport.Element
             }
             set
             {
+                bool changed = this.item.DataSetName != value;
                 this.item.DataSetName = value;
                 // The value goes both to the stored Tablix and to the base element so both report
                 // the same data set.
                 base.DataSetName = value;
+                if (changed)
+                {
+                    UpdatePropertyGrid();
+                    ((System.Windows.Forms.Control)ReportLayout).Invalidate();
+                    ReportLayout.SetStreamChanged();
+                }
             }
         }
 

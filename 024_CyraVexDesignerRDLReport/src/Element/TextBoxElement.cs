@@ -7,24 +7,15 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using CyraVex.Designer.Controls.Layout;
-using CyraVex.Designer.Controls.Log;
-using CyraVex.Designer.Properties;
-using CyraVex.Designer.RDLReport.Property;
 using CyraVex.Designer.RDLReport.TypeConverters;
-using CyraVex.Document.DataSpace.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Objects;
 using CyraVex.Types;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Reflector;
-using CyraVex.Types.Utils;
-using CyraVex.Controls.GridView;
-using CyraVex.Types.Exceptions;
 using CyraVex.Document.Template;
 using System.Text;
 using System.Reflection;
 using CyraVex.Resources;
-using CyraVex.Types.Forms;
 using CyraVex.Forms;
 
 namespace CyraVex.Designer.RDLReport.Element

@@ -6,7 +6,6 @@ using CyraVex.Types.Data;
 using CyraVex.Types.Attribute;
 using CyraVex.Types;
 using System.Globalization;
-using CyraVex.Designer.RDLReport.Option;
 using System.Windows.Forms;
 
 namespace CyraVex.Designer.RDLReport.TypeConverters

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Collections.Generic;
 
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Designer.RDLReport.Constants;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.RDLReport.Types;
 

@@ -8,8 +8,6 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.RDLReport;
 using CyraVex.Designer.RDLReport.Element;
 using System.Drawing;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
-using CyraVex.Designer.RDLReport.Element.ImageElement;
 using CyraVex.Designer.RDLReport.Types;
 
 

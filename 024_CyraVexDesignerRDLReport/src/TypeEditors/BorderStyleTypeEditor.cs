@@ -6,7 +6,6 @@ using System.Windows.Forms.Design;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.RDLReport.Types;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
 using CyraVex.Document.Template.RDLReport;
 
 

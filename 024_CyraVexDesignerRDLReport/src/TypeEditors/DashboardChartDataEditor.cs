@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using CyraVex.Types.Attribute;
 using System.Windows.Forms;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
 
 namespace CyraVex.Designer.RDLReport.TypeEditors
 {

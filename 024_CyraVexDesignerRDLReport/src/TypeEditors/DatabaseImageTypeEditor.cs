@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Designer.RDLReport.Element.ImageElement;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Types;
 using CyraVex.Objects;

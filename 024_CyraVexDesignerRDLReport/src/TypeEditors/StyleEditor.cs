@@ -4,7 +4,6 @@ using CyraVex.Types.Attribute;
 using System.ComponentModel;
 using System.Windows.Forms;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
 
 namespace CyraVex.Designer.RDLReport.TypeEditors
 {

@@ -6,11 +6,9 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Reflection;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Serialize;
 using CyraVex.DataEngine;
 using CyraVex.Resources;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Designer.RDLReport.Serialize;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.OpenSave;
 
