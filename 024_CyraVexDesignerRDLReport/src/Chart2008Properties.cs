@@ -20,6 +20,8 @@ using CyraVex.Forms;
 using CyraVex.Data.Context;
 using CyraVex.Designer.RDLReport.Element;
 using SkinType = CyraVex.Document.Template.RDLReport.ChartBorderSkinType;
+using BorderStyle = System.Windows.Forms.BorderStyle;
+using Rectangle = System.Drawing.Rectangle;
 #endregion
 
 namespace CyraVex.Designer.RDLReport

@@ -254,7 +254,7 @@ namespace CyraVex.Designer.RDLReport
 		{
 			// The stored name is the normalized form of the text box, while the uniqueness check
 			// in FormClosing compares the raw text.
-			this.Grouping.Name = CyraVex.Document.Template.RDLReport.ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(this.textBoxName.Text,true);
+			this.Grouping.Name = CyraVex.Designer.RDLReport.ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(this.textBoxName.Text,true);
 			this.Grouping.Parent = this.comboBoxParentGroup.Text;
 			// Group expressions are rebuilt from the grid in row order; the rows always hold a
 			// value because the expression handlers remove a row when its expression is emptied.

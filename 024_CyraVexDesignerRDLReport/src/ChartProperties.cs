@@ -275,7 +275,7 @@ namespace CyraVex.Designer.RDLReport
 		{
 			// In the CyraVex render mode only the Data and Filters tabs stay visible. The
 			// settings on the other tabs can't be edited there.
-			if (ReportLayout.Document.RenderType == CyraVex.Document.Template.RDLReport.ReportDocumentLayout.RenderTypeEnum.CyraVex)
+			if (ReportLayout.Document.RenderType == CyraVex.Designer.RDLReport.ReportDocumentLayout.RenderTypeEnum.CyraVex)
 			{
 				// These tabs are removed from the tab control each time the dialog is built. The
 				// page objects remain as fields and are not disposed here.

@@ -20,6 +20,7 @@ using CyraVex.Resources;
 using DataSet = CyraVex.Document.Template.RDLReport.DataSet;
 using Report = CyraVex.Document.Template.RDLReport.Report;
 using ReportParameter = Microsoft.Reporting.WinForms.ReportParameter;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport {
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
@@ -205,7 +206,7 @@ namespace CyraVex.Designer.RDLReport
 				// if the list does not contain it.
 				this.cbVisibilityReportItem.Text = this.member.Visibility.ToggleItem;
 			}
-			string[] toggleList = this.reportLayout.Document.GetVisibilityToggleItems(this.member);
+			List<string> toggleList = this.reportLayout.Document.GetVisibilityToggleItems(this.member);
 			foreach (string item in toggleList)
 			{
 				this.cbVisibilityReportItem.Items.Add(item);

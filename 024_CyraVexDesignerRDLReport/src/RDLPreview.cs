@@ -6,6 +6,7 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 using CyraVex.Rdl.Viewer;
 using CyraVex.Rdl.Engine;
+using Report = CyraVex.Rdl.Engine.Report;
 
 namespace CyraVex.Designer.RDLReport
 {

@@ -16,6 +16,7 @@ using CyraVex.Types;
 using CyraVex.Types.Design;
 using CyraVex.Document.Manager;
 using CyraVex.Designer.PlugIn;
+using Image = System.Drawing.Image;
 
 namespace CyraVex.Designer.RDLReport
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.DataSpace.Manager;
 using Unit = CyraVex.Designer.Controls.Unit;
+using Image = System.Drawing.Image;
 
 namespace CyraVex.Designer.RDLReport
 {

@@ -11,6 +11,7 @@ using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 using System.Globalization;
+using Rectangle = System.Drawing.Rectangle;
 
 #endregion
 

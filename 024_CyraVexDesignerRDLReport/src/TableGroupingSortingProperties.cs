@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using CyraVex.Document.Template.RDLReport;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 
 namespace CyraVex.Designer.RDLReport
 {

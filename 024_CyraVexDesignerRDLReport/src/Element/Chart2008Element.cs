@@ -26,6 +26,7 @@ using CyraVex.Renderer;
 using CyraVex.Renderer.Chart;
 using CyraVex.Rdl.Engine;
 using System.Data;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

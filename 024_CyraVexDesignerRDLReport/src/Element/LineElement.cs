@@ -21,6 +21,7 @@ using CyraVex.Renderer.Chart;
 using CyraVex.Resources;
 using CyraVex.Types.Attribute;
 using Line=CyraVex.Document.Template.RDLReport.Line;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

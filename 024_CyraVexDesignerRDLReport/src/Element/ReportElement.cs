@@ -16,6 +16,7 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.RDLReport.Editors;
 using CyraVex.Resources;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

@@ -19,6 +19,9 @@ using Padding = CyraVex.Designer.RDLReport.Types.Padding;
 using CyraVex.Designer.RDLReport;
 using CyraVex.Designer.RDLReport.Types;
 using System.Drawing.Design;
+using Border = CyraVex.Designer.RDLReport.Types.Border;
+using Image = System.Drawing.Image;
+using Rectangle = System.Drawing.Rectangle;
 
 #endregion
 

@@ -7,6 +7,7 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.RDLReport.TypeConverters;
 using System.ComponentModel;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

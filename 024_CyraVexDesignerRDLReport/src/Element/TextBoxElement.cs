@@ -17,6 +17,7 @@ using System.Text;
 using System.Reflection;
 using CyraVex.Resources;
 using CyraVex.Forms;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

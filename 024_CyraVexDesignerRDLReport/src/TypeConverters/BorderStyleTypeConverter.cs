@@ -6,6 +6,7 @@ using System.Reflection;
 
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.RDLReport.Types;
+using Border = CyraVex.Designer.RDLReport.Types.Border;
 
 namespace CyraVex.Designer.RDLReport.TypeConverters
 {

@@ -9,6 +9,7 @@ using CyraVex.Designer.RDLReport;
 using CyraVex.Designer.RDLReport.Element;
 using System.Drawing;
 using CyraVex.Designer.RDLReport.Types;
+using Border = CyraVex.Designer.RDLReport.Types.Border;
 
 
 namespace CyraVex.Designer.RDLReport.TypeEditors

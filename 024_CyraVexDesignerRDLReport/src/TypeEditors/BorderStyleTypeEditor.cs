@@ -7,6 +7,8 @@ using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.RDLReport.Types;
 using CyraVex.Document.Template.RDLReport;
+using Border = CyraVex.Designer.RDLReport.Types.Border;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 
 
 namespace CyraVex.Designer.RDLReport.TypeEditors

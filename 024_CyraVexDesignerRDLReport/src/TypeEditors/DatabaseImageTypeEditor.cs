@@ -13,6 +13,7 @@ using System.Drawing;
 using System.IO;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.RDLReport.Types;
+using Image = System.Drawing.Image;
 
 namespace CyraVex.Designer.RDLReport.TypeEditors
 {

@@ -8,6 +8,7 @@ using CyraVex.Designer.RDLReport.TypeEditors;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.RDLReport.Element;
+using Image = System.Drawing.Image;
 
 namespace CyraVex.Designer.RDLReport.Types
 {

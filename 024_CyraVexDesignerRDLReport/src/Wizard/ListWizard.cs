@@ -16,6 +16,7 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 using CyraVex.Types;
 using System.Linq;
+using Rectangle = System.Drawing.Rectangle;
 
 #endregion Using Directives
 

@@ -11,6 +11,7 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.DataEngine;
 using Unit = CyraVex.Designer.Controls.Unit.Unit;
 using Matrix = CyraVex.Document.Template.RDLReport.Matrix;
+using Rectangle = System.Drawing.Rectangle;
 
 
 namespace CyraVex.Designer.RDLReport.Wizard

@@ -11,6 +11,7 @@ using CyraVex.Resources;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.OpenSave;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Wizard
 {
