@@ -76,6 +76,12 @@ namespace CyraVex.Designer.RDLReport
 			Open(document);
 		}
 
+		public ReportDocumentLayout(Stream stream, CyraVexClient client)
+			: this(client)
+		{
+			Deserialize(stream);
+		}
+
 		#region Properties
 
 		public Report Report
@@ -558,6 +564,11 @@ namespace CyraVex.Designer.RDLReport
 			while (dict.ContainsKey(typeName + i))
 				i++;
 			return typeName + i;
+		}
+
+		public string CreateUniqueElementName(BaseElement element)
+		{
+			return CreateUniqueElementName(element.ToString());
 		}
 
 		public bool CheckReportItemNameIsUnique(string name, object item)

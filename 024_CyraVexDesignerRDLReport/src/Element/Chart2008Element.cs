@@ -199,15 +199,15 @@ namespace CyraVex.Designer.RDLReport.Element
 
 
                 DataTable zrodlo = new DataTable();
-                zrodlo.Columns.Add("A", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("B", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("C", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("D", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("E", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("F", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("G", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("H", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("I", Type.GetType("System.Double"));
+                zrodlo.Columns.Add("A", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("B", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("C", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("D", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("E", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("F", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("G", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("H", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("I", System.Type.GetType("System.Double"));
                 zrodlo.Rows.Add(new object[] { 1, 3, 1, 4.0, 5.0, 1, 1, 4.0, 5.0 });
                 zrodlo.Rows.Add(new object[] { 2, 4, 1, 4.1, 5.1, 2, 1, 4.1, 5.1 });
                 zrodlo.Rows.Add(new object[] { 3, 5, 1, 4.2, 5.2, 3, 1, 4.2, 5.2 });

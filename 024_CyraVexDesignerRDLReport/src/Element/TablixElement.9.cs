@@ -142,7 +142,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
 				TablixGroupingSortingProperties dlg = new TablixGroupingSortingProperties(ReportLayout,
 					DataSetName, newMember, false, true,
-					Context as ReportTemplateElementContext);
+					Context as ReportTemplateElementContext, null);
 
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{
@@ -252,7 +252,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
 				TablixGroupingSortingProperties dlg = new TablixGroupingSortingProperties(ReportLayout,
 					DataSetName, newMember, false, true,
-					Context as ReportTemplateElementContext);
+					Context as ReportTemplateElementContext, null);
 
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{
@@ -573,7 +573,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				TablixGroupingSortingProperties dlg = new TablixGroupingSortingProperties(ReportLayout,
 					DataSetName, member, true, false,
-					Context as ReportTemplateElementContext);
+					Context as ReportTemplateElementContext, null);
 
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{

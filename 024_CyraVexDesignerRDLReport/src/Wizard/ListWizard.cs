@@ -393,7 +393,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                 }
                 // This uses the same money-measure or data-row test as the drop-down button and
                 // the aggregation menu. Those columns get a two-decimal number format.
-                if (((column.ColumnType & ColumnBase.ColumnTypeEnum.HIERARHY) == ColumnBase.ColumnTypeEnum.MEASURE && column.ExternalType == ColumnBase.ExternalTypeEnum.MONEY) || ((column.ColumnType & ColumnBase.ColumnTypeEnum.HIERARHY) == ColumnBase.ColumnTypeEnum.DATAROW))
+                if (((((int)column.ColumnType & 3) == 1 && column.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)column.ColumnType & 3) == 3))
                 {
                     textBox.Style.Format = "#,0.00";
                 }
@@ -556,7 +556,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
 
                     // Only money measures and data-row columns show an aggregate, a drop-down
                     // button and the right-hand offset for level dots.
-                    if ((co.ColumnType & ColumnBase.ColumnTypeEnum.HIERARHY) == ColumnBase.ColumnTypeEnum.MEASURE && co.ExternalType == ColumnBase.ExternalTypeEnum.MONEY || (co.ColumnType & ColumnBase.ColumnTypeEnum.HIERARHY) == ColumnBase.ColumnTypeEnum.DATAROW)
+                    if (((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3))
                     {
                         isMeasure = true;
                     }
@@ -673,7 +673,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                 // aggregation menu. Tag carries the column to tsValue_Click.
                 if (e.X > lb.Width - dropDownButtonWidth)
                 {
-                    if ((co.ColumnType & ColumnBase.ColumnTypeEnum.HIERARHY) == ColumnBase.ColumnTypeEnum.MEASURE && co.ExternalType == ColumnBase.ExternalTypeEnum.MONEY || (co.ColumnType & ColumnBase.ColumnTypeEnum.HIERARHY) == ColumnBase.ColumnTypeEnum.DATAROW)
+                    if (((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3))
                     {
                         contextMenuStrip.Tag = co;
                         contextMenuStrip.Show(lb, e.Location);

@@ -484,8 +484,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     // A value is aggregated when it is a measure column with only the Measure bit
                     // of Measure|Dimension set, or has both bits set, and it has no dictionary.
                     // Any other column is shown as the raw field.
-                    if (((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                        || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension))
+                    if (((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3)
                         && !co.HasDictionary)
                     {
                         string aggTxt = AggregationText(co.Aggregation);
@@ -537,8 +536,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     ret.MatrixColumns.Add(new MatrixColumn(new Unit(cellWidth)));
 
                     Textbox tb = CreateTextBox(this.reportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", ReportWizard.CreateStyle(style, ReportElementType.Details, 0));
-                    if (((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                        || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension))
+                    if (((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3)
                         && !co.HasDictionary)
                     {
                         string aggTxt = AggregationText(co.Aggregation);
@@ -712,8 +710,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
 
                 bool isMeasure = false;
 
-                if ((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                    || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension))
+                if ((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3)
                 {
                     isMeasure = true;
                 }
@@ -837,8 +834,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                 // item travels in the menu's Tag for tsValue_Click.
                 if (e.X > lb.Width - dropDownButtonWidth)
                 {
-                    if ((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                        || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)
+                    if ((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3
                         )
                     {
                         this.contextMenuStrip.Tag = co;

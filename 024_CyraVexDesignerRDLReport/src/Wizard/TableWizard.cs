@@ -1076,7 +1076,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
             // field; kind 1 counts only when the external type is Double. For example, ColumnType
             // 7 gives 7 & 3 = 3.
             int columnKind = (int)co.ColumnType & 3;
-            return (columnKind == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.Double) || columnKind == 3;
+            return (columnKind == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || columnKind == 3;
         }
 
         private void tsValue_Click(object sender, EventArgs e)
