@@ -283,7 +283,7 @@ namespace CyraVex.Designer.RDLReport
 					case Shading.Simple:
 						rb3DEffectShadingSimple.Checked = true;
 						break;
-					case Shading.Realistic:
+					case Shading.Real:
 						rb3DEffectShadingRealistic.Checked = true;
 						break;
 				}
@@ -401,7 +401,7 @@ namespace CyraVex.Designer.RDLReport
 				if (rb3DEffectShadingNone.Checked)
 					currentChartArea.ChartThreeDProperties.Shading = Shading.None;
 				else if (rb3DEffectShadingRealistic.Checked)
-					currentChartArea.ChartThreeDProperties.Shading = Shading.Realistic;
+					currentChartArea.ChartThreeDProperties.Shading = Shading.Real;
 				else if (rb3DEffectShadingSimple.Checked)
 					currentChartArea.ChartThreeDProperties.Shading = Shading.Simple;
 			}

@@ -140,7 +140,7 @@ namespace CyraVex.Designer.RDLReport
                 case ChartTitlePosition.TopLeft:
                     rbTopLeft.Checked = true;
                     break;
-                case ChartTitlePosition.Top:
+                case ChartTitlePosition.TopCenter:
                     rbTopCenter.Checked = true;
                     break;
                 case ChartTitlePosition.TopRight:
@@ -158,7 +158,7 @@ namespace CyraVex.Designer.RDLReport
                 case ChartTitlePosition.BottomRight:
                     rbBottomRight.Checked = true;
                     break;
-                case ChartTitlePosition.Bottom:
+                case ChartTitlePosition.BottomCenter:
                     rbBottomCenter.Checked = true;
                     break;
                 case ChartTitlePosition.BottomLeft:
@@ -229,7 +229,7 @@ namespace CyraVex.Designer.RDLReport
             if (rbTopLeft.Checked)
                 title.Position = ChartTitlePosition.TopLeft;
             else if (rbTopCenter.Checked)
-                title.Position = ChartTitlePosition.Top;
+                title.Position = ChartTitlePosition.TopCenter;
             else if (rbTopRight.Checked)
                 title.Position = ChartTitlePosition.TopRight;
             else if (rbRightTop.Checked)
@@ -241,7 +241,7 @@ namespace CyraVex.Designer.RDLReport
             else if (rbBottomRight.Checked)
                 title.Position = ChartTitlePosition.BottomRight;
             else if (rbBottomCenter.Checked)
-                title.Position = ChartTitlePosition.Bottom;
+                title.Position = ChartTitlePosition.BottomCenter;
             else if (rbBottomLeft.Checked)
                 title.Position = ChartTitlePosition.BottomLeft;
             else if (rbLeftBottom.Checked)

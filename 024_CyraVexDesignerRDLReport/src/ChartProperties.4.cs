@@ -46,7 +46,7 @@ namespace CyraVex.Designer.RDLReport
 			Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Center;
 			if (rbXAxisTitleAlignLeft.Checked)
 			{
-				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Left;
+				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Near;
 			}
 			else if (rbXAxisTitleAlignCenter.Checked)
 			{
@@ -54,7 +54,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else if (rbXAxisTitleAlignRight.Checked)
 			{
-				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Right;
+				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Far;
 			}
 			Chart.CategoryAxis.Axis.Min = tbXAxisScaleMinimum.Text;
 			Chart.CategoryAxis.Axis.Max = tbXAxisScaleMaximum.Text;
@@ -81,7 +81,7 @@ namespace CyraVex.Designer.RDLReport
 			// as Left.
 			if (rbYAxisTitleAlignTop.Checked)
 			{
-				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Right;
+				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Far;
 			}
 			else if (rbYAxisTitleAlignCenter.Checked)
 			{
@@ -89,7 +89,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else if (rbYAxisTitleAlignBottom.Checked)
 			{
-				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Left;
+				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Near;
 			}
 			Chart.ValueAxis.Axis.Min = tbYAxisScaleMinimum.Text;
 			Chart.ValueAxis.Axis.Max = tbYAxisScaleMaximum.Text;

@@ -825,7 +825,7 @@ namespace CyraVex.Designer.RDLReport
 
 				try
 				{
-					string descrip = d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.ReportDescription];
+					string descrip = d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription];
 					if (!string.IsNullOrEmpty(descrip)) this.document.Description = descrip;
 				}
 				catch { }
@@ -901,7 +901,7 @@ namespace CyraVex.Designer.RDLReport
 			// disabled. A null document is ignored.
 			if (d != null)
 			{
-				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.ReportDescription] = this.document.Description;
+				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription] = this.document.Description;
 				this.document.Save(d);
 				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
 

@@ -145,11 +145,11 @@ namespace CyraVex.Designer.RDLReport
 			{
 				foreach (CyraVex.Document.Template.DataSpace.ReferenceColumn refCol in msp.RefColumns)
 				{
-					if (refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.Dimension)
+					if (refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.DimensionSpace)
 					{
 						baseReferenceColumns.Add(((CyraVex.Document.Template.DataSpace.ReferenceBaseColumn) refCol).Reference);
 					}
-					else if (!refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.Dimension)
+					else if (!refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.DimensionSpace)
 					{
 						otherReferenceColumns.Add(((CyraVex.Document.Template.DataSpace.ReferenceBaseColumn) refCol).Reference);
 					}
@@ -187,7 +187,7 @@ namespace CyraVex.Designer.RDLReport
 			foreach (SimpleDataType.SimpleDataTypeEnum dt in Enum.GetValues(typeof(SimpleDataType.SimpleDataTypeEnum)))
 			{
 				
-				if (all || dt == SimpleDataType.SimpleDataTypeEnum.DateTime || dt == SimpleDataType.SimpleDataTypeEnum.Text)
+				if (all || dt == SimpleDataType.SimpleDataTypeEnum.DateTime || dt == SimpleDataType.SimpleDataTypeEnum.String)
 					cbDataType.Items.Add(new SimpleDataType(dt));
 				
 			}
@@ -241,7 +241,7 @@ namespace CyraVex.Designer.RDLReport
 		private void AddParameter()
 		{
 			
-			ReportParameter param = new ReportParameter(GetNewParameterName(), DataTypeEnum.Text);
+			ReportParameter param = new ReportParameter(GetNewParameterName(), DataTypeEnum.String);
 			param.Prompt = param.Name;
 			param.AllowBlank = true;
 			param.Nullable = false;
@@ -555,7 +555,7 @@ namespace CyraVex.Designer.RDLReport
 				{
 					
 					// SimpleDataType == compares the wrapped enum value, not the instance.
-					if (dt == SimpleDataType.SimpleDataTypeEnum.Text)
+					if (dt == SimpleDataType.SimpleDataTypeEnum.String)
 						cbDataType.SelectedItem = dt;
 					
 				}
@@ -659,7 +659,7 @@ namespace CyraVex.Designer.RDLReport
 				
 				// Only Text parameters use the selection group. Its state is parsed back out of
 				// the prompt string written by the selection handlers.
-				if (parameter.UsedInQuery == BooleanEnum.True && parameter.DataType == DataTypeEnum.Text)
+				if (parameter.UsedInQuery == BooleanEnum.True && parameter.DataType == DataTypeEnum.String)
 				{
 					
 					selectionGroup = new ParameterSelectionGroup(parameter.Prompt);
@@ -814,7 +814,7 @@ namespace CyraVex.Designer.RDLReport
 			
 			if (parameter != null)
 			{
-			    pUsedInLoadingDataspace.Visible = (!normal && (cbDataType.SelectedItem != null) && (((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.Text));
+			    pUsedInLoadingDataspace.Visible = (!normal && (cbDataType.SelectedItem != null) && (((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.String));
             }
             else
             {
@@ -994,7 +994,7 @@ namespace CyraVex.Designer.RDLReport
 		{
 			
 			// Blank values apply only to Text; other types also clear the checkbox.
-			chbAllowBlankValue.Enabled = ((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.Text;
+			chbAllowBlankValue.Enabled = ((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.String;
 			chbAllowBlankValue.Checked = chbAllowBlankValue.Checked && chbAllowBlankValue.Enabled;
 			
 			if (parameter != null)
@@ -1702,10 +1702,10 @@ namespace CyraVex.Designer.RDLReport
 			{
 				
 				// Empty and Integer have no entry of their own and are shown as Numeric.
-				if ((d == DataTypeEnum.Empty) || (d == DataTypeEnum.Integer))
+				if ((d == DataTypeEnum.Boolean) || (d == DataTypeEnum.Integer))
 				{
 					
-					this.value = SimpleDataTypeEnum.Numeric;
+					this.value = SimpleDataTypeEnum.Float;
 					
 				}
 				else
@@ -1728,8 +1728,8 @@ namespace CyraVex.Designer.RDLReport
 			{
 				
 				DateTime = (int)DataTypeEnum.DateTime,
-				Numeric = (int)DataTypeEnum.Numeric,
-				Text = (int)DataTypeEnum.Text
+				Numeric = (int)DataTypeEnum.Float,
+				Text = (int)DataTypeEnum.String
 				
 			}
 			
@@ -1751,7 +1751,7 @@ namespace CyraVex.Designer.RDLReport
 					case SimpleDataTypeEnum.DateTime:
 						return CyraVex.Resources.Text.GetLocal(asm, "Parameter_Type_Date");
 						
-					case SimpleDataTypeEnum.Numeric:
+					case SimpleDataTypeEnum.Float:
 						return CyraVex.Resources.Text.GetLocal(asm, "Parameter_Type_Numeric");
 						
 					default:

@@ -917,7 +917,7 @@ namespace CyraVex.Designer.RDLReport
 				}
 				else
 				{
-					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Filter)
+					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Name)
 					{
 						gsel.ObjectFilter = value;
 					}
@@ -934,7 +934,7 @@ namespace CyraVex.Designer.RDLReport
 				}
 				else
 				{
-					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Filter)
+					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Name)
 					{
 						gsel.ObjectFilter = value;
 					}

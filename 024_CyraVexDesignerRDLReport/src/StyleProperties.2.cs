@@ -540,7 +540,7 @@ namespace CyraVex.Designer.RDLReport
 						// WritingMode
 						if(cStyle.WritingMode != element.WritingMode)
 						{
-							cStyle.WritingMode = WritingModeEnum.lr_tb;
+							cStyle.WritingMode = WritingModeEnum.LrTb;
 						}
 					}
 				}

@@ -677,7 +677,7 @@ namespace CyraVex.Designer.RDLReport
             cbFormatWritingMode.Items.Add("Vertical");
             // Only tb_rl shows as Vertical, and every other mode shows as Horizontal. On save,
             // index 0 writes lr_tb, so any mode other than these two becomes lr_tb.
-            cbFormatWritingMode.SelectedIndex = textbox.Style.WritingMode == WritingModeEnum.tb_rl ? 1 : 0;
+            cbFormatWritingMode.SelectedIndex = textbox.Style.WritingMode == WritingModeEnum.TbRl ? 1 : 0;
 
             //Interactive sort. tpInteractiveSort
             if (tpFont.TabPages.Contains(tpInteractiveSort))
@@ -992,7 +992,7 @@ namespace CyraVex.Designer.RDLReport
                 textbox.Style.Direction = (TextDirectionEnum)Enum.Parse(typeof(TextDirectionEnum), this.cbFormatTextDirection.Text);
 
                 //Writing Mode
-                textbox.Style.WritingMode = cbFormatWritingMode.SelectedIndex == 0 ? WritingModeEnum.lr_tb : WritingModeEnum.tb_rl;
+                textbox.Style.WritingMode = cbFormatWritingMode.SelectedIndex == 0 ? WritingModeEnum.LrTb : WritingModeEnum.TbRl;
 
                 //Interactive sort. tpInteractiveSort
                 if (cbInteractiveSortAdd.Checked && !String.IsNullOrEmpty(cbInteractiveSortExpression.Text))

@@ -84,9 +84,9 @@ namespace CyraVex.Designer.RDLReport.Editors
         private ComboBox cboExcelScalingWidth;
         private Label lblExcelScalingHeight;
         private Label lblExcelScalingWidth;
-        private CyraVex.Designer.Controls.Unit.Unit u21 = new CyraVex.Designer.Controls.Unit.Unit(21, CyraVex.Designer.Controls.Unit.Unit.UnitType.Centimeter);
-        private CyraVex.Designer.Controls.Unit.Unit u297 = new CyraVex.Designer.Controls.Unit.Unit(29.7f, CyraVex.Designer.Controls.Unit.Unit.UnitType.Centimeter);
-        private CyraVex.Designer.Controls.Unit.Unit u42 = new CyraVex.Designer.Controls.Unit.Unit(42, CyraVex.Designer.Controls.Unit.Unit.UnitType.Centimeter);
+        private CyraVex.Designer.Controls.Unit.Unit u21 = new CyraVex.Designer.Controls.Unit.Unit(21, CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm);
+        private CyraVex.Designer.Controls.Unit.Unit u297 = new CyraVex.Designer.Controls.Unit.Unit(29.7f, CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm);
+        private CyraVex.Designer.Controls.Unit.Unit u42 = new CyraVex.Designer.Controls.Unit.Unit(42, CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm);
         private System.Windows.Forms.Label lblDefaultView;
         private System.Windows.Forms.ComboBox cboDefaultView;
 

@@ -2167,26 +2167,26 @@ namespace CyraVex.Designer.RDLReport.Element
 			RDLVersion.Version rdlVersion = RDLVersion.Version.V2008;
 			if (Item is List)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is Table)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is CyraVex.Document.Template.RDLReport.Matrix)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is Chart)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is CyraVex.Document.Template.RDLReport.Rectangle)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 
-			if (rdlVersion == RDLVersion.Version.V2005)
+			if (rdlVersion == RDLVersion.Version.RDL2005)
 				writerCLON.WriteStartElement("Report", "http://schemas.microsoft.com/sqlserver/reporting/2005/01/reportdefinition");
 			else
 				writerCLON.WriteStartElement("Report", "http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition");

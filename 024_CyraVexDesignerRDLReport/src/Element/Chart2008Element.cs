@@ -84,7 +84,7 @@ namespace CyraVex.Designer.RDLReport.Element
             item.Palette = Palette.Default;
 
             item.Style = defaultStyle();
-            item.Style.BackgroundColor = new ReportColor(Color.White);
+            item.Style.BackgroundColor = new ReportColor(System.Drawing.Color.White);
 
             item.ChartSeriesHierarchy = new ChartSeriesHierarchy();
             item.ChartSeriesHierarchy.ChartMembers = new ChartMembers();
@@ -511,7 +511,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 }
             }
 
-            string xml = RenderingReport.GenerateXML(RDLVersion.Version.RDL_2008);
+            string xml = RenderingReport.GenerateXML(RDLVersion.Version.RDL2008);
             if (xml != null)
             {
                 // The viewer is sized to 1.2 times the element's bounds, while RenderReport copies
@@ -670,7 +670,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
 
             area.Style = defaultStyle();
-            area.Style.BackgroundColor = new ReportColor(Color.WhiteSmoke);
+            area.Style.BackgroundColor = new ReportColor(System.Drawing.Color.WhiteSmoke);
 
             area.ChartValueAxes = new ChartValueAxes();
 
@@ -696,7 +696,7 @@ namespace CyraVex.Designer.RDLReport.Element
             result.ChartMajorGridLines = new ChartMajorGridLines();
             result.ChartMajorGridLines.Enabled = ChartGridLinesEnabled.False;
             result.ChartMajorGridLines.Style = new Style();
-            result.ChartMajorGridLines.Style.BorderColor.Default = new ReportColor(Color.LightGray);
+            result.ChartMajorGridLines.Style.BorderColor.Default = new ReportColor(System.Drawing.Color.LightGray);
             result.ChartMajorGridLines.Style.BorderStyle.Default = BorderStyleEnum.Dotted;
 
             result.ChartMajorTickMarks = new ChartMajorTickMarks();
@@ -709,7 +709,7 @@ namespace CyraVex.Designer.RDLReport.Element
             result.ChartMinorGridLines = new ChartMinorGridLines();
             result.ChartMinorGridLines.Enabled = ChartGridLinesEnabled.False;
             result.ChartMinorGridLines.Style = new Style();
-            result.ChartMinorGridLines.Style.BorderColor.Default = new ReportColor(Color.LightGray);
+            result.ChartMinorGridLines.Style.BorderColor.Default = new ReportColor(System.Drawing.Color.LightGray);
             result.ChartMinorGridLines.Style.BorderStyle.Default = BorderStyleEnum.Dotted;
 
             result.ChartMinorTickMarks = new ChartMinorTickMarks();
@@ -731,10 +731,10 @@ namespace CyraVex.Designer.RDLReport.Element
         private static Style defaultStyle()
         {
             Style result = new Style();
-            result.Color = new ReportColor(Color.Black);
+            result.Color = new ReportColor(System.Drawing.Color.Black);
             result.FontSize = "8pt";
             result.BorderStyle.Default = BorderStyleEnum.Solid;
-            result.BorderColor.Default = new ReportColor(Color.Black);
+            result.BorderColor.Default = new ReportColor(System.Drawing.Color.Black);
             return result;
         }
 
@@ -794,7 +794,7 @@ namespace CyraVex.Designer.RDLReport.Element
             settings.NewLineOnAttributes = true;
             settings.Encoding = Encoding.UTF8;
             XmlWriter writer = XmlWriter.Create(sb, settings);
-            chart.Write(writer, RDLVersion.Version.RDL_2008);
+            chart.Write(writer, RDLVersion.Version.RDL2008);
             writer.Flush();
             writer.Close();
 
@@ -906,7 +906,7 @@ namespace CyraVex.Designer.RDLReport.Element
         {
 
             Style style = new Style();
-            style.BorderColor.Default = new ReportColor(Color.Black);
+            style.BorderColor.Default = new ReportColor(System.Drawing.Color.Black);
             style.BorderStyle.Default = BorderStyleEnum.Solid;
             return style;
         }

@@ -787,7 +787,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 System.Drawing.Imaging.ImageFormat format = image.RawFormat;
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Bmp))
                 {
-                    return MimeTypeEn.Bmp;
+                    return MimeTypeEn.BMP;
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Gif))
                 {
@@ -804,7 +804,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
             }
             // Null images and formats other than the four above fall back to Bmp.
-            return MimeTypeEn.Bmp;
+            return MimeTypeEn.BMP;
         }
 
         public override void Dispose()

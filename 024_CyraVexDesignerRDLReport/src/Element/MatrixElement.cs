@@ -2348,11 +2348,11 @@ namespace CyraVex.Designer.RDLReport.Element
         private Style CreateTextBoxStyleNormal()
         {
             Style style = new Style();
-            style.BackgroundColor = new ReportColor(Color.Transparent);
+            style.BackgroundColor = new ReportColor(System.Drawing.Color.Transparent);
             style.BorderColor.Default = new ReportColor(StyleElement.DefaultBorderColor);
             style.BorderStyle.Default = BorderStyleEnum.Solid;
             style.BorderWidth.Default = new Unit(1);
-            style.Color = new ReportColor(Color.Black);
+            style.Color = new ReportColor(System.Drawing.Color.Black);
             style.SetFont(new Font("Verdana", 10, FontStyle.Regular));
             style.PaddingBottom = DefaultPadding + "pt"; //2pt
             style.PaddingLeft = DefaultPadding + "pt"; //2pt

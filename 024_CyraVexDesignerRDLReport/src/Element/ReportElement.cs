@@ -391,7 +391,7 @@ namespace CyraVex.Designer.RDLReport.Element
 		/// </summary>
 		void mi_ConvertRDL2005ToRDL2008Click(object sender, EventArgs e)
 		{
-			if (ReportLayout != null && ReportLayout.Document != null && ReportLayout.Document.Version == RDLVersion.Version._2005)
+			if (ReportLayout != null && ReportLayout.Document != null && ReportLayout.Document.Version == RDLVersion.Version.RDL2005)
 			{
 				ReportLayout.ConvertToRDL2008();
 			}

@@ -778,7 +778,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				// For vertical text, the origin is moved to the bottom-left corner and the drawing
 				// is rotated −90°. The layout box therefore swaps width and height so the text
 				// runs upward within the same rectangle.
-				if(this.WritingMode == WritingModeEnum.tb_rl)
+				if(this.WritingMode == WritingModeEnum.TbRl)
 				{
 					System.Drawing.Drawing2D.GraphicsState gs = g.Save();
 					g.TranslateTransform(rect.Left, rect.Bottom);

@@ -2336,11 +2336,11 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             Style style = new Style()
             {
-                BackgroundColor = new ReportColor(Color.Transparent),
+                BackgroundColor = new ReportColor(System.Drawing.Color.Transparent),
                 BorderColor = { Default = new ReportColor(StyleElement.DefaultBorderColor) },
                 BorderStyle = { Default = BorderStyleEnum.Solid },
                 BorderWidth = { Default = new Unit(1f) },
-                Color = new ReportColor(Color.Black),
+                Color = new ReportColor(System.Drawing.Color.Black),
             };
             style.SetFont(new Font("Verdana", 10F, FontStyle.Regular));
 

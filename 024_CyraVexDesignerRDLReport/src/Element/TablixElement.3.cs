@@ -880,7 +880,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				height = CyraVex.Designer.RDLReport.ReportLayout.UnitToPixel(member.TablixHeader.Size);
 				if (member.TablixHeader.CellContents != null && member.TablixHeader.CellContents.ReportItem != null)
 				{
-					BaseElement childElement = base.CreateElementFromReportItem(member.TablixHeader.CellContents.ReportItem);
+					BaseElement childElement = base.CreateElement(member.TablixHeader.CellContents.ReportItem);
 					if (childElement != null)
 					{
 						System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, top, offset, height);
@@ -926,7 +926,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				width = CyraVex.Designer.RDLReport.ReportLayout.UnitToPixel(member.TablixHeader.Size);
 				if (member.TablixHeader.CellContents != null && member.TablixHeader.CellContents.ReportItem != null)
 				{
-					BaseElement childElement = base.CreateElementFromReportItem(member.TablixHeader.CellContents.ReportItem);
+					BaseElement childElement = base.CreateElement(member.TablixHeader.CellContents.ReportItem);
 					if (childElement != null)
 					{
 						System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, top, width, offset);

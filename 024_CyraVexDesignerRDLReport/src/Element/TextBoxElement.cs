@@ -49,8 +49,8 @@ namespace CyraVex.Designer.RDLReport.Element
 		{	
 			// These run after the chained constructors, so only brand-new labels get these
 			// defaults. Labels built from an existing Textbox keep its style.
-			BackgroundColor = new ReportColor(Color.Transparent);
-			Color = new ReportColor(Color.Black);
+			BackgroundColor = new ReportColor(System.Drawing.Color.Transparent);
+			Color = new ReportColor(System.Drawing.Color.Black);
 
 			String value = "2pt";
 
@@ -223,8 +223,8 @@ namespace CyraVex.Designer.RDLReport.Element
 				if (string.IsNullOrEmpty(value) || value==ToogleImageState.None.ToString() ) 
 					item.ToggleImage.State = ToogleImageState.None;
 				else
-					if (value==ToogleImageState.Plus.ToString() )
-						item.ToggleImage.State = ToogleImageState.Plus;
+					if (value==ToogleImageState.Collapsed.ToString() )
+						item.ToggleImage.State = ToogleImageState.Collapsed;
 					else
 					{
 						if (value==CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.<Expression...>" )) 

@@ -435,7 +435,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     ret.RowGroupings[i].DynamicRows.Subtotal.Style = ReportWizard.CreateStyle(style, ReportElementType.Group, i);
                     ret.RowGroupings[i].DynamicRows.Subtotal.Style.Format = "#,0.00";
                     // Summary on end puts each subtotal after its group; otherwise it goes before.
-                    ret.RowGroupings[i].DynamicRows.Subtotal.Position = sumOnEnd ? PositionEnum.Bellow : PositionEnum.Above;
+                    ret.RowGroupings[i].DynamicRows.Subtotal.Position = sumOnEnd ? PositionEnum.After : PositionEnum.Before;
                 }
             }
             for (int i = 0; i < this.lbColumnGroupings.Items.Count; i++)
@@ -466,7 +466,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     ret.ColumnGroupings[i].DynamicColumns.Subtotal = new Subtotal(tb);
                     ret.ColumnGroupings[i].DynamicColumns.Subtotal.Style = ReportWizard.CreateStyle(style, ReportElementType.Group, i);
                     ret.ColumnGroupings[i].DynamicColumns.Subtotal.Style.Format = "#,0.00";
-                    ret.ColumnGroupings[i].DynamicColumns.Subtotal.Position = sumOnEnd ? PositionEnum.Bellow : PositionEnum.Above;
+                    ret.ColumnGroupings[i].DynamicColumns.Subtotal.Position = sumOnEnd ? PositionEnum.After : PositionEnum.Before;
                 }
             }
             if (valuesInRows)
