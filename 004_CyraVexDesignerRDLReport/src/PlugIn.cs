@@ -15,7 +15,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				// A new array is built on every read, so a caller that changes the returned array
 				// cannot alter what later reads report.
-				return new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.BCC_RDL };
+				return new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.RDLReportTemplate };
 			}
 		}
 
@@ -23,7 +23,7 @@ namespace CyraVex.Designer.RDLReport
 		{
 			get
 			{
-				return new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.BCC_RDL };
+				return new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.RDLReportTemplate };
 			}
 		}
 

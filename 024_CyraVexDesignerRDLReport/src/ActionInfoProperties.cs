@@ -267,7 +267,7 @@ namespace CyraVex.Designer.RDLReport
             CyraVex.OpenSave.OpenSaveDialog dlg = new CyraVex.OpenSave.OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
             dlg.Mode = CyraVex.OpenSave.OpenSaveDialog.DialogMode.OpenFromSelectedFolder;
             dlg.MultiSelect = false;
-            dlg.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.Report });
+            dlg.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate });
 
             // Opens the chooser on the current target's folder with that report selected. Failing
             // that, it opens on the folder of the last pick.

@@ -221,7 +221,7 @@ namespace CyraVex.Designer.RDLReport
 			if (chartAxis.ChartAxisTitle != null)
 				cbGeneralTitlePosition.SelectedItem = chartAxis.ChartAxisTitle.Position;
 			else
-				cbGeneralTitlePosition.SelectedItem = ChartAxisTitlePosition.Below;
+				cbGeneralTitlePosition.SelectedItem = ChartAxisTitlePosition.Far;
 
 			foreach (TextOrientation item in Enum.GetValues(typeof(TextOrientation)))
 			{

@@ -325,7 +325,7 @@ namespace CyraVex.Designer.RDLReport
                     case ShadingEnum.None:
                         rb3DEffectShadingNone.Checked = true;
                         break;
-                    case ShadingEnum.Realistic:
+                    case ShadingEnum.Real:
                         rb3DEffectShadingRealistic.Checked = true;
                         break;
                     case ShadingEnum.Simple:
@@ -334,7 +334,7 @@ namespace CyraVex.Designer.RDLReport
                 }
                 // Only the Orthogonal projection mode and the Cylinder drawing style map to a
                 // checked box; any other value shows unchecked.
-                cb3DEffectOrthographic.Checked = (Chart.ThreeDProperties.ProjectionMode == ProjectionModeEnum.Orthogonal);
+                cb3DEffectOrthographic.Checked = (Chart.ThreeDProperties.ProjectionMode == ProjectionModeEnum.Orthographic);
                 cb3DEffectClustered.Checked = Chart.ThreeDProperties.Clustered;
                 cb3DEffectCylinder.Checked = (Chart.ThreeDProperties.DrawingStyle == DrawingStyleEnum.Cylinder);
             }

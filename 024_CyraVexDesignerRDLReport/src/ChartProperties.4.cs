@@ -194,7 +194,7 @@ namespace CyraVex.Designer.RDLReport
 			// Orthographic projection when the box is checked, otherwise Perspective.
 			Chart.ThreeDProperties.ProjectionMode = (cb3DEffectOrthographic.Checked) ? ProjectionModeEnum.Orthographic : ProjectionModeEnum.Perspective;
 			Chart.ThreeDProperties.Clustered = cb3DEffectClustered.Checked;
-			Chart.ThreeDProperties.DrawingStyle = (cb3DEffectCylinder.Checked) ? DrawingStyleEnum.Cylinder : DrawingStyleEnum.Default;
+			Chart.ThreeDProperties.DrawingStyle = (cb3DEffectCylinder.Checked) ? DrawingStyleEnum.Cylinder : DrawingStyleEnum.Cube;
 
             // Filters
             FilterCollection fList = new FilterCollection();

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CyraVex.Document.Template.RDLReport;
 using System.IO;
 using System.Xml;
-using Expression = CyraVex.Document.Template.RDLReport.Expression;
 using Filter = CyraVex.Document.Template.RDLReport.Filter;
 using System.Reflection;
 using CyraVex.Resources;
@@ -315,7 +314,7 @@ namespace CyraVex.Designer.RDLReport
 				{
 					// Setting Cancel keeps the dialog open so the user can change the name. The
 					// return skips saving, so nothing is written while the name clashes.
-					MessageBox.Show(Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.NameMustBeUnique"));
+					MessageBox.Show(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.NameMustBeUnique"));
 					e.Cancel = true;
 					return;
 				}
@@ -440,7 +439,7 @@ namespace CyraVex.Designer.RDLReport
 				XmlWriter xmlWriter = XmlWriter.Create(stringBuilder, xmlWriterSettings);
 				// The copy is made by writing the chart as RDL 2005 XML and reading it back. Only
 				// what Write emits for that version ends up in the copy.
-				chart.Write(xmlWriter, RDLVersion.Version.Rdl2005);
+				chart.Write(xmlWriter, RDLVersion.Version.RDL2005);
 				// The writer must be flushed and closed before the builder is read. Otherwise
 				// buffered output would be missing from the XML that gets parsed.
 				xmlWriter.Flush();

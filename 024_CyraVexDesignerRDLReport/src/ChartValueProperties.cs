@@ -183,7 +183,6 @@ namespace CyraVex.Designer.RDLReport
         case ChartTypeEn.Column:
         case ChartTypeEn.Pie:
         case ChartTypeEn.Line:
-        case ChartTypeEn.Radar:
         case ChartTypeEn.Area:
           lblValuesValue1.Text = txtValueValue;
           break;
@@ -514,8 +513,8 @@ namespace CyraVex.Designer.RDLReport
           ChartSerie.DataPoints[0].Marker = null;
         }
         // The checkbox can only be checked for Column charts, so every other type is saved with
-        // PlotTypeEn.None.
-        ChartSerie.PlotType = cbAppearancePlotDataAsLine.Checked ? PlotTypeEn.Line : PlotTypeEn.None;
+        // PlotTypeEn.Auto.
+        ChartSerie.PlotType = cbAppearancePlotDataAsLine.Checked ? PlotTypeEn.Line : PlotTypeEn.Auto;
         // This is null when the series had no style and the style dialog was never opened, which
         // clears the data point style.
         ChartSerie.DataPoints[0].Style = AppearanceSeriesStyle;

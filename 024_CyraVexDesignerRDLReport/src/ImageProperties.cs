@@ -11,7 +11,6 @@ using CyraVex.Resources;
 using CyraVex.Objects;
 using CyraVex.Designer.PlugIn;
 using PlugInContext = CyraVex.Designer.PlugIn.Context;
-using Utils = CyraVex.Document.Template.RDLReport.Utils;
 
 namespace CyraVex.Designer.RDLReport
 {
@@ -682,7 +681,7 @@ namespace CyraVex.Designer.RDLReport
             OpenSaveDialog osd = new OpenSaveDialog(PlugInContext.Client);
             osd.Mode = OpenSaveDialog.DialogMode.Open;
             osd.MultiSelect = false;
-            osd.SetFileGroups(CyraVexDocument.DocumentType.REPORTDOCUMENT);
+            osd.SetFileGroups(CyraVexDocument.DocumentType.RDLReportTemplate);
             // The browser opens on the folder of the report already chosen and selects it.
             if (!string.IsNullOrEmpty(IdStrOfDocument))
             {
@@ -845,7 +844,7 @@ namespace CyraVex.Designer.RDLReport
             OpenSaveDialog osd = new OpenSaveDialog(PlugInContext.Client);
             osd.Mode = OpenSaveDialog.DialogMode.Open;
             osd.MultiSelect = false;
-            osd.SetFileGroups(CyraVexDocument.DocumentType.IMAGE);
+            osd.SetFileGroups(CyraVexDocument.DocumentType.Image);
             if (!string.IsNullOrEmpty(IdStrOfDocument))
             {
                 CyraVexDocument doc = CyraVexDocument.GetDocument(PlugInContext.Client.Connection, IdStrOfDocument, false, true, false);

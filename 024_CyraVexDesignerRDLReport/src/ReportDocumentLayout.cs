@@ -93,6 +93,7 @@ namespace CyraVex.Designer.RDLReport
 		public CyraVexClient Client
 		{
 			get { return client; }
+			set { client = value; }
 		}
 
 		public RDLVersion.Version Version { get; set; }

@@ -98,14 +98,14 @@ namespace CyraVex.Designer.RDLReport
 
 		private bool active;
 
-		private PlugIn.ILoopBack loopBack;
+		private CyraVex.Designer.PlugIn.ILoopBack loopBack;
 
 		private ReportDocumentLayout document;
 
 		/// <summary>
 		/// Sets loopback for designer.
 		/// </summary>
-		public override PlugIn.ILoopBack LoopBack
+		public override CyraVex.Designer.PlugIn.ILoopBack LoopBack
 		{
 			get
 			{
@@ -116,12 +116,12 @@ namespace CyraVex.Designer.RDLReport
 			set
 			{
 				if (this.loopBack != null)
-					this.loopBack.OnConnectionStateChanged -= new PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
+					this.loopBack.OnConnectionStateChanged -= new CyraVex.Designer.PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
 
 				this.loopBack = value;
 
 				if (this.loopBack != null)
-					this.loopBack.OnConnectionStateChanged += new PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
+					this.loopBack.OnConnectionStateChanged += new CyraVex.Designer.PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace CyraVex.Designer.RDLReport
 			this.CustomStrip.Items.Add(this.layoutSeparator = new ToolStripSeparator());
 
 			this.layoutData = new ToolStripDataSelectionsItem();
-			this.layoutData.Mode = ToolStripDataSelectionsItem.ModeType.Single;
+			this.layoutData.Mode = ToolStripDataSelectionsItem.ModeType.Designer;
 			this.layoutData.Client = CyraVex.Designer.PlugIn.Context.Client;
 			this.layoutData.OnSelectionSelected += new ToolStripDataSelectionsItem.SelectionSelected(layoutData_OnSelectionSelected);
 			this.layoutData.OnSelectionsChanged += new ToolStripDataSelectionsItem.SelectionsChanged(layoutData_OnSelectionsChanged);
@@ -602,7 +602,7 @@ namespace CyraVex.Designer.RDLReport
 
 		private void layoutData_OnSelectionsChanged(object sender, ToolStripDataSelectionsItem.SelectionsEventArgs args)
 		{
-			this.LoopBack.State = PlugIn.StreamState.NeedToSave;
+			this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 		}
 
 		private void layoutData_OnSelectionSelected(object sender, ToolStripDataSelectionsItem.SelectionEventArgs args)
@@ -903,7 +903,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription] = this.document.Description;
 				this.document.Save(d);
-				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
+				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
 
 				if (clearUndoList)
 				{
@@ -945,7 +945,7 @@ namespace CyraVex.Designer.RDLReport
 			CyraVex.Objects.CyraVexDocument doc = new CyraVex.Objects.CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
 			if (this.loopBack.Document != null)
 			{
-				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.Report);
+				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate);
 				// The extension is cut at its last occurrence, so a name that contains the
 				// extension earlier keeps that earlier part.
 				if (this.loopBack.Document.Name.Contains(extension))
@@ -957,7 +957,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else doc.Name = "";
 
-			doc.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
+			doc.Type = CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
 
 			CyraVex.Document.Template.RDLReport.RDLVersion.Version myVersion = this.Document.Version;
 			this.Document.Version = CyraVex.Document.Template.RDLReport.RDLVersion.Version.RDL2008;
@@ -965,7 +965,7 @@ namespace CyraVex.Designer.RDLReport
 			this.Document.Version = myVersion;
 
 			this.loopBack.OpenLayout(doc);
-			IEnumerator<PlugIn.ILayout> layouts = this.loopBack.GetLayoutEnumerator();
+			IEnumerator<CyraVex.Designer.PlugIn.ILayout> layouts = this.loopBack.GetLayoutEnumerator();
 			// Finds the layout just opened for the copy and flags it as unsaved, since the copy
 			// exists only in memory.
 			while (layouts.MoveNext())
@@ -975,7 +975,7 @@ namespace CyraVex.Designer.RDLReport
 				{
 					if (myLayout.loopBack.Document == doc)
 					{
-						myLayout.LoopBack.State = PlugIn.StreamState.NeedToSave;
+						myLayout.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 						break;
 					}
 				}
@@ -1006,7 +1006,7 @@ namespace CyraVex.Designer.RDLReport
 
 			if (this.CheckStreamChanged(oldStream, newStream))
 			{
-				if (this.LoopBack != null) this.LoopBack.State = PlugIn.StreamState.NeedToSave;
+				if (this.LoopBack != null) this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 
 				// Entries are removed from the end back to UndoPosition + 1, so the indexes still
 				// to be removed stay valid.
@@ -1987,7 +1987,7 @@ namespace CyraVex.Designer.RDLReport
 
 			if (this.document.Filters != null && this.document.Filters.Count != oldFilterCount)
 			{
-				this.loopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+				this.loopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 
 			this.document.PreviewDisposeEvents(viewer);
@@ -2252,7 +2252,7 @@ namespace CyraVex.Designer.RDLReport
 				RestoreDocument(stream);
 
 				if (this.LoopBack != null)
-					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 			this.DoClickState("Undo", (this.UndoPosition > 0));
 			this.DoClickState("Redo", (this.UndoPosition < this.UndoList.Count - 1));
@@ -2321,7 +2321,7 @@ namespace CyraVex.Designer.RDLReport
 				RestoreDocument(stream);
 
 				if (this.LoopBack != null)
-					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 			this.DoClickState("Undo", (this.UndoPosition > 0));
 			this.DoClickState("Redo", (this.UndoPosition < this.UndoList.Count - 1));

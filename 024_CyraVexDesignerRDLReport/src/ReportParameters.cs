@@ -187,7 +187,7 @@ namespace CyraVex.Designer.RDLReport
 			foreach (SimpleDataType.SimpleDataTypeEnum dt in Enum.GetValues(typeof(SimpleDataType.SimpleDataTypeEnum)))
 			{
 				
-				if (all || dt == SimpleDataType.SimpleDataTypeEnum.DateTime || dt == SimpleDataType.SimpleDataTypeEnum.String)
+				if (all || dt == SimpleDataType.SimpleDataTypeEnum.DateTime || dt == SimpleDataType.SimpleDataTypeEnum.Text)
 					cbDataType.Items.Add(new SimpleDataType(dt));
 				
 			}
@@ -316,7 +316,7 @@ namespace CyraVex.Designer.RDLReport
 			settings1.Encoding = Encoding.UTF8;
 			XmlWriter writer1 = XmlWriter.Create(sb1, settings1);
 			
-			source.Write(writer1, RDLVersion.Version.Unknown);
+			source.Write(writer1, RDLVersion.Version.RDL2005);
 			writer1.Flush();
 			writer1.Close();
 			
@@ -555,7 +555,7 @@ namespace CyraVex.Designer.RDLReport
 				{
 					
 					// SimpleDataType == compares the wrapped enum value, not the instance.
-					if (dt == SimpleDataType.SimpleDataTypeEnum.String)
+					if (dt == SimpleDataType.SimpleDataTypeEnum.Text)
 						cbDataType.SelectedItem = dt;
 					
 				}
@@ -814,7 +814,7 @@ namespace CyraVex.Designer.RDLReport
 			
 			if (parameter != null)
 			{
-			    pUsedInLoadingDataspace.Visible = (!normal && (cbDataType.SelectedItem != null) && (((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.String));
+			    pUsedInLoadingDataspace.Visible = (!normal && (cbDataType.SelectedItem != null) && (((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.Text));
             }
             else
             {
@@ -994,7 +994,7 @@ namespace CyraVex.Designer.RDLReport
 		{
 			
 			// Blank values apply only to Text; other types also clear the checkbox.
-			chbAllowBlankValue.Enabled = ((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.String;
+			chbAllowBlankValue.Enabled = ((SimpleDataType)cbDataType.SelectedItem) == SimpleDataType.SimpleDataTypeEnum.Text;
 			chbAllowBlankValue.Checked = chbAllowBlankValue.Checked && chbAllowBlankValue.Enabled;
 			
 			if (parameter != null)
@@ -1705,7 +1705,7 @@ namespace CyraVex.Designer.RDLReport
 				if ((d == DataTypeEnum.Boolean) || (d == DataTypeEnum.Integer))
 				{
 					
-					this.value = SimpleDataTypeEnum.Float;
+					this.value = SimpleDataTypeEnum.Numeric;
 					
 				}
 				else
@@ -1751,7 +1751,7 @@ namespace CyraVex.Designer.RDLReport
 					case SimpleDataTypeEnum.DateTime:
 						return CyraVex.Resources.Text.GetLocal(asm, "Parameter_Type_Date");
 						
-					case SimpleDataTypeEnum.Float:
+					case SimpleDataTypeEnum.Numeric:
 						return CyraVex.Resources.Text.GetLocal(asm, "Parameter_Type_Numeric");
 						
 					default:

@@ -859,7 +859,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				if (rpi.Name == rp.Name)
 				{
-					return rp.UsedInQuery == BooleanEnum.Yes;
+					return rp.UsedInQuery == BooleanEnum.True;
 				}
 			}
 			return false;

@@ -166,7 +166,7 @@ namespace CyraVex.Designer.RDLReport
             OpenSaveDialog dlg = new OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
             dlg.Mode = OpenSaveDialog.DialogMode.Open;
             dlg.MultiSelect = false;
-            dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.Report, CyraVexDocument.DocumentType.Folder, CyraVexDocument.DocumentType.Trashbin });
+            dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.RDLReportTemplate, CyraVexDocument.DocumentType.Folder, CyraVexDocument.DocumentType.Folder });
             
             if(!String.IsNullOrEmpty(reportStr))
             {
@@ -210,7 +210,7 @@ namespace CyraVex.Designer.RDLReport
                 {
                     reportDoc = CyraVexDocument.GetDocument(CyraVex.Designer.PlugIn.Context.Client.Connection, report, false, true, false);
 
-                    if ((reportDoc != null) && (reportDoc.Type == CyraVexDocument.DocumentType.Report))
+                    if ((reportDoc != null) && (reportDoc.Type == CyraVexDocument.DocumentType.RDLReportTemplate))
                     {
                         System.IO.MemoryStream stream = new System.IO.MemoryStream(reportDoc.Content);
                         ReportDocumentLayout reportLayoutTmp = new ReportDocumentLayout(stream, CyraVex.Designer.PlugIn.Context.Client);
@@ -430,7 +430,7 @@ namespace CyraVex.Designer.RDLReport
             {
                 try
                 {
-                    CyraVexDocument doc = CyraVexDocument.GetDocument(PlugIn.Context.Client.Connection, IdStr, false, true, false);
+                    CyraVexDocument doc = CyraVexDocument.GetDocument(CyraVex.Designer.PlugIn.Context.Client.Connection, IdStr, false, true, false);
                     if (doc != null)
                         return doc.Name;
                 }

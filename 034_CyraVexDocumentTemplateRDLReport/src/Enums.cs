@@ -90,6 +90,7 @@ namespace CyraVex.Document.Template.RDLReport
         Solid,
         Default,
         NotSet,
+        Double,
     }
     public enum FontStyleEnum
     {

@@ -610,7 +610,7 @@ namespace CyraVex.Designer.RDLReport.Editors
                 dialog.MultiSelect = false;
 
                 // filtr grup
-                dialog.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.Report, CyraVex.Objects.CyraVexDocument.DocumentType.DataSpace });
+                dialog.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate, CyraVex.Objects.CyraVexDocument.DocumentType.DataSpaceTemplate });
 
                 // usawienie bieżącego dokumentu i katalogu
                 if (this.dataSpace != null)
@@ -1018,7 +1018,7 @@ namespace CyraVex.Designer.RDLReport.Editors
             this.tabBar.Name = "tabBar";
             this.tabBar.Position = DalnoVo.Controls.TabBarControl.TabBarPosition.Top;
             this.tabBar.Size = new System.Drawing.Size(924, 24);
-            this.tabBar.Style = DalnoVo.Controls.TabBarControl.TabBarStyle.Flat;
+            this.tabBar.Style = DalnoVo.Controls.TabBarControl.TabBarStyle.Default;
             this.tabBar.TabHeight = 24;
             this.tabBar.TabIndex = 0;
             // 

@@ -2164,7 +2164,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			// Lists, tables, matrices, charts and rectangles are written in the 2005 schema. All
 			// other items use the 2008 schema. The namespace must match the version passed to
 			// Write.
-			RDLVersion.Version rdlVersion = RDLVersion.Version.V2008;
+			RDLVersion.Version rdlVersion = RDLVersion.Version.RDL2008;
 			if (Item is List)
 			{
 				rdlVersion = RDLVersion.Version.RDL2005;

@@ -124,7 +124,7 @@ namespace CyraVex.Designer.RDLReport.Element {
 				if (replayout != null && replayout.Document != null && replayout.Document.Description != value) {
 					replayout.Document.Description = value;
 					if (replayout.LoopBack != null)
-						replayout.LoopBack.State = StreamState.Unrestricted;
+						replayout.LoopBack.State = StreamState.Changed;
 				}
 			}
 		}

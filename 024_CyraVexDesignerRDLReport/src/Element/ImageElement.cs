@@ -791,15 +791,15 @@ namespace CyraVex.Designer.RDLReport.Element
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Gif))
                 {
-                    return MimeTypeEn.Gif;
+                    return MimeTypeEn.GIF;
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Jpeg))
                 {
-                    return MimeTypeEn.Jpg;
+                    return MimeTypeEn.JPG;
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Png))
                 {
-                    return MimeTypeEn.Png;
+                    return MimeTypeEn.PNG;
                 }
 
             }

@@ -88,7 +88,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			Clipped = false;
 			ParentMove = true;
 			NoResize = true;
-			Transform=Controls.Layout.TransformType.Translation;
+			Transform=Controls.Layout.TransformType.Move;
 			DefaultSize = new Size(
 				ReportLayout.UnitToPixel(item.Width)+ 
 				GetMarginLeft()+

@@ -488,7 +488,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				return;
 			}
 			this.CreateChildrens();
-			CyraVex.Designer.RDLReport.Element.ReportTemplateElementContext ctx = this.Context as CyraVex.Designer.RDLReport.Element.ReportTemplateElementContext;
+			CyraVex.Designer.RDLReport.ReportTemplateElementContext ctx = this.Context as CyraVex.Designer.RDLReport.ReportTemplateElementContext;
 			if (ctx != null)
 			{
 				if (ctx.Layout.Document.ListWizardDataExists(this.Name))
@@ -518,7 +518,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			}
 			if (this.item.TablixBody == null)
 			{
-				CyraVex.Designer.RDLReport.Element.ReportTemplateElementContext ctx = (CyraVex.Designer.RDLReport.Element.ReportTemplateElementContext)base.Context;
+				CyraVex.Designer.RDLReport.ReportTemplateElementContext ctx = (CyraVex.Designer.RDLReport.ReportTemplateElementContext)base.Context;
 				if (this.wizard == CyraVex.Designer.RDLReport.Element.TablixWizardType.MatrixWizard)
 				{
 					CyraVex.Designer.RDLReport.Wizard.MatrixWizard matrixWizard = new CyraVex.Designer.RDLReport.Wizard.MatrixWizard(ctx.Layout, this);

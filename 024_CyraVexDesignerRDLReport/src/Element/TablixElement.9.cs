@@ -707,7 +707,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				object wizardData = GetWizardData();
 				TablixGroupingSortingProperties dlg = new TablixGroupingSortingProperties(ReportLayout,
 					DataSetName, newMember, true, (wizardData is TableWizardData) == false,
-					Context as ReportTemplateElementContext);
+					Context as ReportTemplateElementContext, null);
 
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{

@@ -202,7 +202,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
         /// <returns>DataSpace Stub</returns>
         private byte[] ConvertToDataspace(byte[] content)
         {
-          DataSpace ds=DataSpace.CreateDataSpace(content, true);//load DS
+          CyraVex.DataEngine.DataSpace ds=CyraVex.DataEngine.DataSpace.CreateDataSpace(content, true);//load DS
           MemoryStream memoryStream=new MemoryStream();
           XmlWriter writer=new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
           ds.SaveScheme(writer);//save DS scheme to xml memory stream
@@ -220,14 +220,14 @@ namespace CyraVex.Designer.RDLReport.Wizard
         /// <param name="e"></param>
         private void btnDataspace_Click(object sender, EventArgs e)
         {
-          OpenSaveDialog dialog=new OpenSaveDialog(PlugIn.Context.Client);
+          OpenSaveDialog dialog=new OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
           dialog.Mode=OpenSaveDialog.DialogMode.Open;
           dialog.MultiSelect=false;
 
           dialog.SetFileGroups(new Objects.CyraVexDocument.DocumentType[]
-          {Objects.CyraVexDocument.DocumentType.DataSpace,
-           Objects.CyraVexDocument.DocumentType.DataSpacePro,
-           Objects.CyraVexDocument.DocumentType.DataSpaceStub});
+          {Objects.CyraVexDocument.DocumentType.DataSpaceTemplate,
+           Objects.CyraVexDocument.DocumentType.DataSpaceTemplate,
+           Objects.CyraVexDocument.DocumentType.DataSpaceTemplate});
 
           // Preselect the current dataspace, so reopening the dialog starts at its folder and
           // file.
@@ -249,9 +249,9 @@ namespace CyraVex.Designer.RDLReport.Wizard
             // different document starts with whatever selections the constructor gives it.
             if(space!=null && space.IdStr==cyraVexDocument.IdStr)
             {
-              Types.Data.DataSelection dataSelection=space.Selection;
+              CyraVex.Types.Data.DataSelection dataSelection=space.Selection;
               space=new CyraVexDataSpace(cyraVexDocument.Id, cyraVexDocument.ParentId, cyraVexDocument.IdStr, (int)cyraVexDocument.Type, cyraVexDocument.Name, content);
-              space.Selections=new Types.Data.DataSelections();
+              space.Selections=new CyraVex.Types.Data.DataSelections();
               space.Selections.Add(dataSelection);
               space.Selections.DefaultIndex=0;
             }
@@ -305,11 +305,11 @@ namespace CyraVex.Designer.RDLReport.Wizard
           Report report=reportLayout.Document.Report;//shortcut
 
           //set author
-          if(PlugIn.Context.Client!=null && PlugIn.Context.Client.Connection!=null && PlugIn.Context.Client.Connection.UserInfo!=null)
+          if(CyraVex.Designer.PlugIn.Context.Client!=null && CyraVex.Designer.PlugIn.Context.Client.Connection!=null && CyraVex.Designer.PlugIn.Context.Client.Connection.UserInfo!=null)
           {
             // Author is set only when client, connection and user info all exist; otherwise the
             // previous Author value stays.
-            report.Author=PlugIn.Context.Client.Connection.UserInfo.FullName;
+            report.Author=CyraVex.Designer.PlugIn.Context.Client.Connection.UserInfo.FullName;
           }
           
           // The preview is rebuilt from nothing on every call. All generated items are deleted
