@@ -118,6 +118,13 @@ namespace Microsoft.Reporting.WinForms
 			Visible = true;
 		}
 
+		public ReportParameter(string name, string[] values)
+		{
+			Name = name;
+			Values = new List<string>(values);
+			Visible = true;
+		}
+
 		public string Name { get; set; }
 
 		public List<string> Values { get; private set; }
