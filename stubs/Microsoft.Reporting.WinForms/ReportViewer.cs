@@ -32,8 +32,12 @@ namespace Microsoft.Reporting.WinForms
 
 		public IReportViewerMessages Messages { get; set; }
 
-		// Raised by Microsoft's renderer; the stand-in renders nothing, so they never fire.
-		public event RenderingCompleteEventHandler RenderingComplete { add { } remove { } }
+		/// <summary>
+		/// Raised by RefreshReport; what is rendered is the "not available" text.
+		/// </summary>
+		public event RenderingCompleteEventHandler RenderingComplete;
+
+		// Raised by Microsoft's renderer for links in a report; the stand-in shows none.
 		public event BackEventHandler Back { add { } remove { } }
 		public event DrillthroughEventHandler Drillthrough { add { } remove { } }
 
@@ -48,6 +52,8 @@ namespace Microsoft.Reporting.WinForms
 
 		public void RefreshReport()
 		{
+			if (RenderingComplete != null)
+				RenderingComplete(this, new RenderingCompleteEventArgs());
 		}
 	}
 

@@ -18,7 +18,7 @@ namespace CyraVex.Designer.RDLReport.TypeEditors
         }
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            RDLChartItem element = context.Instance as RDLChartItem;
+            CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem element = context.Instance as CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem;
             if (null != element )
             {
                 CyraVex.Designer.RDLReport.Element.ChartElement ce = element.Data;

@@ -24,8 +24,8 @@ namespace CyraVex.Designer.RDLReport.TypeEditors
             if (context != null && context.Instance != null)
             {
                 BaseElement be = null;
-                if (context.Instance is RDLChartItem)
-                    be = ((RDLChartItem)context.Instance).ParentElement;
+                if (context.Instance is CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem)
+                    be = ((CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem)context.Instance).ParentElement;
                 else
                     be = context.Instance as BaseElement;
 

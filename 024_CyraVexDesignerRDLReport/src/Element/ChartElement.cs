@@ -1,0 +1,194 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using CyraVex.Designer.Controls;
+using CyraVex.Designer.Controls.Layout;
+using CyraVex.Designer.RDLReport.TypeConverters;
+using CyraVex.Document.Template.RDLReport;
+using Rectangle = System.Drawing.Rectangle;
+
+namespace CyraVex.Designer.RDLReport.Element
+{
+	/// <summary>
+	/// A chart of the RDL 2005 report (Chart). On the layout it shows a picture of its type and
+	/// title; its properties are edited in ChartProperties. ActualChart is what the CyraVex render
+	/// type keeps beside the RDL chart, by element name.
+	/// </summary>
+	public class ChartElement : StyleElement, IEditProperties
+	{
+		public static string TypeName = "Chart";
+
+		readonly Chart item;
+
+		public ChartElement()
+			: this(new Chart())
+		{
+			item.SetChartSubtype(ChartTypeEn.Column, SubtypeEn.Plain);
+		}
+
+		public ChartElement(Chart item)
+			: base(item, null)
+		{
+			this.item = item;
+			DefaultSize = new Size(160, 120);
+			ActualChart = new RDLChartItem(this);
+		}
+
+		[Browsable(false)]
+		public new Chart Item
+		{
+			get { return item; }
+		}
+
+		[TypeConverter(typeof(BaseElementDataSetNamesValuesConverter))]
+		[CyraVex.Types.Attribute.SimpleLocalize("CyraVex.Designer.RDLReport.Property.Data.DataSetName", "CyraVex.Designer.RDLReport.Property.Data.DataSetName.Description", "Property.Category.Data")]
+		[Browsable(true)]
+		public override string DataSetName
+		{
+			get { return item.DataSetName; }
+			set
+			{
+				item.DataSetName = value;
+				base.DataSetName = value;
+			}
+		}
+
+		/// <summary>
+		/// The picture shown on the layout; null makes the next paint draw it again.
+		/// </summary>
+		[Browsable(false)]
+		public Bitmap RenderingBitmap { get; set; }
+
+		[Browsable(false)]
+		public RDLChartItem ActualChart { get; set; }
+
+		public override void OnPaint(GraphicContext context)
+		{
+			Graphics g = context.Graphics;
+			if (g == null)
+				return;
+			if (RenderingBitmap == null || RenderingBitmap.Size != Bounds.Size)
+				RenderImage();
+			if (RenderingBitmap != null)
+				g.DrawImage(RenderingBitmap, Bounds);
+		}
+
+		/// <summary>
+		/// Draws the chart's picture: frame, title, and bars, lines or a pie by its type.
+		/// </summary>
+		public override void RenderImage()
+		{
+			Rectangle b = Bounds;
+			if (b.Width <= 0 || b.Height <= 0)
+				return;
+			Bitmap bitmap = new Bitmap(b.Width, b.Height);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(System.Drawing.Color.White);
+				g.DrawRectangle(Pens.Gray, 0, 0, b.Width - 1, b.Height - 1);
+				string title = item.Title != null && !string.IsNullOrEmpty(item.Title.Caption) ? item.Title.Caption : item.Type.ToString();
+				g.DrawString(title, SystemFonts.DefaultFont, Brushes.Black, 4, 2);
+				Rectangle plot = new Rectangle(8, 20, b.Width - 16, b.Height - 28);
+				if (plot.Width > 0 && plot.Height > 0)
+				{
+					if (item.Type == ChartTypeEn.Pie || item.Type == ChartTypeEn.Doughnut)
+					{
+						int d = System.Math.Min(plot.Width, plot.Height);
+						g.FillPie(Brushes.SteelBlue, plot.X, plot.Y, d, d, 0, 250);
+						g.FillPie(Brushes.Orange, plot.X, plot.Y, d, d, 250, 110);
+					}
+					else if (item.Type == ChartTypeEn.Line || item.Type == ChartTypeEn.Scatter)
+						g.DrawLines(Pens.SteelBlue, new Point[] { new Point(plot.Left, plot.Bottom - plot.Height / 3), new Point(plot.Left + plot.Width / 3, plot.Top + plot.Height / 3), new Point(plot.Left + 2 * plot.Width / 3, plot.Bottom - plot.Height / 2), new Point(plot.Right, plot.Top) });
+					else
+						for (int i = 0; i < 4; i++)
+						{
+							int h = plot.Height * (i + 1) / 4;
+							g.FillRectangle(Brushes.SteelBlue, plot.Left + i * plot.Width / 4 + 2, plot.Bottom - h, plot.Width / 4 - 4, h);
+						}
+				}
+			}
+			if (RenderingBitmap != null)
+				RenderingBitmap.Dispose();
+			RenderingBitmap = bitmap;
+			if (ActualChart != null)
+				ActualChart.Bounds = Bounds;
+		}
+
+		/// <summary>
+		/// Brings the CyraVex chart beside the RDL chart up to date (made when missing).
+		/// </summary>
+		public void ActualizeChartRDL2Dashboard()
+		{
+			if (ActualChart == null)
+				ActualChart = new RDLChartItem(this);
+			ActualChart.Bounds = Bounds;
+		}
+
+		public void ActualizeChartSeriesRDL2Dashboard()
+		{
+			ActualizeChartRDL2Dashboard();
+			RenderingBitmap = null;
+		}
+
+		public void EditProperties()
+		{
+			using (ChartProperties dialog = new ChartProperties(item, ReportLayout, ReportLayout.Document.Report))
+			{
+				if (dialog.ShowDialog() == DialogResult.OK)
+				{
+					RenderingBitmap = null;
+					ReportLayout.SetStreamChanged();
+				}
+			}
+			UpdatePropertyGrid();
+		}
+
+		public override string ToComboString()
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.Append(TypeName);
+			sb.Append(": ");
+			sb.Append(Name);
+			return sb.ToString();
+		}
+
+		public override string ToString()
+		{
+			return TypeName;
+		}
+
+		/// <summary>
+		/// What the CyraVex render type keeps for a chart beside its RDL definition.
+		/// </summary>
+		public class RDLChartItem
+		{
+			public RDLChartItem(ChartElement element)
+			{
+				Data = element;
+				Bounds = element.Bounds;
+			}
+
+			/// <summary>
+			/// The chart element it belongs to.
+			/// </summary>
+			public ChartElement Data { get; private set; }
+
+			public BaseElement ParentElement
+			{
+				get { return Data; }
+			}
+
+			public Rectangle Bounds { get; set; }
+
+			/// <summary>
+			/// Takes over what a copied chart kept.
+			/// </summary>
+			public void FromChartItem(RDLChartItem source)
+			{
+				if (source != null)
+					Bounds = source.Bounds;
+			}
+		}
+	}
+}
