@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;

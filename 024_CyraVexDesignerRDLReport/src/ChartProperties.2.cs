@@ -6,10 +6,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Forms;
-using CyraVex.Rendering;
 using CyraVex.Resources;
 using CyraVex.Types;
 

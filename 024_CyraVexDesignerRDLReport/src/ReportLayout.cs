@@ -14,7 +14,6 @@ using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.RDLReportLayout;
 using CyraVex.Designer.Shared.Layout;
 using CyraVex.DataEngine;
-using CyraVex.Data.Context;
 
 namespace CyraVex.Designer.RDLReport
 {

@@ -10,7 +10,6 @@ using System.Text;
 using System.Windows.Forms;
 using DalnoVo.Controls;
 using CyraVex.Client;
-using CyraVex.Controls;
 using CyraVex.Designer.RDLReport.Types;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Log;

@@ -11,7 +11,6 @@ using CyraVex.Designer.Controls.Unit;
 using CyraVex.DataEngine;
 using CyraVex.OpenSave;
 using CyraVex.Objects;
-using CyraVex.Renderer.Chart;
 using CyraVex.Types;
 using CyraVex.Types.Design;
 using CyraVex.Document.Manager;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.DataSpace.Manager;
 using Unit = CyraVex.Designer.Controls.Unit;
 using Image = System.Drawing.Image;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Rdl.Engine;
-using CyraVex.Rdl.Viewer;
 
 
 namespace CyraVex.Designer.RDLReport

@@ -13,7 +13,6 @@ using CyraVex.Designer.Controls.Unit;
 using CyraVex.Designer.RDLReport.TypeConverters;
 using CyraVex.Designer.RDLReport.Types;
 using CyraVex.Designer.Shared.Layout;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 using CyraVex.Types.Attribute;

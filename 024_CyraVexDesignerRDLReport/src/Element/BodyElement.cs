@@ -11,7 +11,6 @@ using CyraVex.Types.Attribute;
 using CyraVex.Types.Attribute.Strict;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
-using CyraVex.Rendering;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Designer.Controls.Layout;

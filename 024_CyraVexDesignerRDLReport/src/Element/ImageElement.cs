@@ -11,7 +11,6 @@ using System.Net;
 
 using DalnoVo;
 
-using CyraVex.Data.Context;
 
 using CyraVex.Objects;
 using CyraVex.Resources;

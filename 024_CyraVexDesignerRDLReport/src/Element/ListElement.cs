@@ -7,7 +7,6 @@ using System.Reflection;
 using System.ComponentModel;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.DataEngine;
-using CyraVex.Rendering;
 using CyraVex.Types.Attribute;
 using CyraVex.Resources;
 using CyraVex.Designer.RDLReport.Wizard;
@@ -16,7 +15,6 @@ using CyraVex.Types;
 using CyraVex.Objects;
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
-using CyraVex.Controls.Grid;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

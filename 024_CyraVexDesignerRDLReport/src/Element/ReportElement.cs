@@ -10,7 +10,6 @@ using CyraVex.Types.Design;
 using CyraVex.Types;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.Shared;
-using CyraVex.Data.Context;
 using CyraVex.Document.Template.RDLReport;
 
 using CyraVex.Designer.Controls.Layout;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using CyraVex.Rdl.Engine;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Designer.Shared.Layout;
 using CyraVex.Designer.Controls.Unit;

@@ -9,12 +9,8 @@ using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.Resources;
 using CyraVex.Forms;
-using CyraVex.Rendering;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Types;
-using CyraVex.Document.Template.Dashboard;
-using CyraVex.Rdl.Engine;
-using CyraVex.Rdl.Viewer;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using CyraVex.DataEngine;
-using CyraVex.DataSpace.Manager;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Document.Template.RDLReport;

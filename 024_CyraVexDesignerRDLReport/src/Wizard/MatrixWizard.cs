@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using CyraVex.Document.Manager;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Rendering;
 using System.Collections.Generic;
 using System;
 using System.Reflection;
