@@ -35,7 +35,7 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		public static readonly string EventsAssemblyName = typeof(UserEvents).Assembly.GetName().Name;
 
-		const string XML_TAG = "CyraVexReport";
+		const string XML_TAG = RDLDocument.XML_TAG;
 		const string DataSourceName = "CyraVexDataSource";
 
 		public enum RenderTypeEnum
