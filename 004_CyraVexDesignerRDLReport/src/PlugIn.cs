@@ -39,7 +39,7 @@ namespace CyraVex.Designer.RDLReport
 
 		public BindingType BoxBindingType
 		{
-			get { return BindingType.Non; }
+			get { return BindingType.Static; }
 		}
 
 		/// <summary>
