@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.Common;
 using CyraVex.Client;
-using CyraVex.Client.ConfigurationInfo;
+using static CyraVex.Client.ConfigurationInfo;
 using CyraVex.DB.Common;
 using CyraVex.Log;
 using CyraVex.Types.Data;
@@ -25,7 +25,7 @@ namespace CyraVex.Objects.DB
 					return new OracleObject(connection);
 				case DatabaseType.Other:
 					return null;
-				case DatabaseType.Sql:
+				case DatabaseType.SqlServer:
 				default:
 					return new SqlObject(connection);
 			}
