@@ -291,9 +291,7 @@ namespace CyraVex.Designer.RDLReport
 							wizardsData = new WizardsData(new XmlNodeReader(node));
 							break;
 						case "FilterSets":
-							XmlNodeReader filterReader = new XmlNodeReader(node);
-							filterReader.Read();
-							Filters = new FilterSets(filterReader);
+							Filters = new FilterSets(new XmlNodeReader(node));
 							break;
 						case "StyleList":
 							foreach (XmlNode named in node.ChildNodes)
