@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.IO;
 using System.ComponentModel;
-using CyraVex.Designer.Controls.Association;
 using CyraVex.Data.Context.Selection;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;
@@ -15,7 +14,6 @@ using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.RDLReportLayout;
 using CyraVex.Designer.Shared.Layout;
 using CyraVex.DataEngine;
-using CyraVex.Data.Context;
 
 namespace CyraVex.Designer.RDLReport
 {
@@ -249,7 +247,7 @@ namespace CyraVex.Designer.RDLReport
 			this.CustomStrip.Items.Add(this.layoutSeparator = new ToolStripSeparator());
 
 			this.layoutData = new ToolStripDataSelectionsItem();
-			this.layoutData.Mode = ToolStripDataSelectionsItem.ModeType.Single;
+			this.layoutData.Mode = ToolStripDataSelectionsItem.ModeType.Designer;
 			this.layoutData.Client = CyraVex.Designer.PlugIn.Context.Client;
 			this.layoutData.OnSelectionSelected += new ToolStripDataSelectionsItem.SelectionSelected(layoutData_OnSelectionSelected);
 			this.layoutData.OnSelectionsChanged += new ToolStripDataSelectionsItem.SelectionsChanged(layoutData_OnSelectionsChanged);
@@ -826,7 +824,7 @@ namespace CyraVex.Designer.RDLReport
 
 				try
 				{
-					string descrip = d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.ReportDescription];
+					string descrip = d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription];
 					if (!string.IsNullOrEmpty(descrip)) this.document.Description = descrip;
 				}
 				catch { }
@@ -902,9 +900,9 @@ namespace CyraVex.Designer.RDLReport
 			// disabled. A null document is ignored.
 			if (d != null)
 			{
-				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.ReportDescription] = this.document.Description;
+				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription] = this.document.Description;
 				this.document.Save(d);
-				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
+				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
 
 				if (clearUndoList)
 				{
@@ -946,7 +944,7 @@ namespace CyraVex.Designer.RDLReport
 			CyraVex.Objects.CyraVexDocument doc = new CyraVex.Objects.CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
 			if (this.loopBack.Document != null)
 			{
-				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.Report);
+				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate);
 				// The extension is cut at its last occurrence, so a name that contains the
 				// extension earlier keeps that earlier part.
 				if (this.loopBack.Document.Name.Contains(extension))
@@ -958,7 +956,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else doc.Name = "";
 
-			doc.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
+			doc.Type = CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
 
 			CyraVex.Document.Template.RDLReport.RDLVersion.Version myVersion = this.Document.Version;
 			this.Document.Version = CyraVex.Document.Template.RDLReport.RDLVersion.Version.RDL2008;

@@ -11,27 +11,17 @@ using CyraVex.Types.Attribute;
 using CyraVex.Resources;
 using CyraVex.Types.Design;
 using CyraVex.Designer.Shared;
-using CyraVex.Designer.Controls.Design;
 using System.Windows.Forms;
-using CyraVex.Document.Data;
-using CyraVex.Window;
-using CyraVex.Data;
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;
 using CyraVex.Designer.PlugIn;
-using CyraVex.Designer.RDLReport.Security;
 using System.Xml;
 using CyraVex.Log;
-using CyraVex.Exception;
-using CyraVex.DataSpace;
 using Microsoft.Reporting.WinForms;
 using System.IO;
-using CyraVex.Renderer;
-using CyraVex.Renderer.Chart;
-using CyraVex.Rdl.Engine;
 using System.Data;
-using CyraVex.Data.Type;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {
@@ -89,7 +79,7 @@ namespace CyraVex.Designer.RDLReport.Element
             item.Palette = Palette.Default;
 
             item.Style = defaultStyle();
-            item.Style.BackgroundColor = new ReportColor(Color.White);
+            item.Style.BackgroundColor = new ReportColor(System.Drawing.Color.White);
 
             item.ChartSeriesHierarchy = new ChartSeriesHierarchy();
             item.ChartSeriesHierarchy.ChartMembers = new ChartMembers();
@@ -204,15 +194,15 @@ namespace CyraVex.Designer.RDLReport.Element
 
 
                 DataTable zrodlo = new DataTable();
-                zrodlo.Columns.Add("A", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("B", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("C", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("D", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("E", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("F", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("G", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("H", Type.GetType("System.Double"));
-                zrodlo.Columns.Add("I", Type.GetType("System.Double"));
+                zrodlo.Columns.Add("A", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("B", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("C", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("D", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("E", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("F", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("G", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("H", System.Type.GetType("System.Double"));
+                zrodlo.Columns.Add("I", System.Type.GetType("System.Double"));
                 zrodlo.Rows.Add(new object[] { 1, 3, 1, 4.0, 5.0, 1, 1, 4.0, 5.0 });
                 zrodlo.Rows.Add(new object[] { 2, 4, 1, 4.1, 5.1, 2, 1, 4.1, 5.1 });
                 zrodlo.Rows.Add(new object[] { 3, 5, 1, 4.2, 5.2, 3, 1, 4.2, 5.2 });
@@ -516,7 +506,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 }
             }
 
-            string xml = RenderingReport.GenerateXML(RDLVersion.Version.RDL_2008);
+            string xml = RenderingReport.GenerateXML(RDLVersion.Version.RDL2008);
             if (xml != null)
             {
                 // The viewer is sized to 1.2 times the element's bounds, while RenderReport copies
@@ -675,7 +665,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
 
             area.Style = defaultStyle();
-            area.Style.BackgroundColor = new ReportColor(Color.WhiteSmoke);
+            area.Style.BackgroundColor = new ReportColor(System.Drawing.Color.WhiteSmoke);
 
             area.ChartValueAxes = new ChartValueAxes();
 
@@ -701,7 +691,7 @@ namespace CyraVex.Designer.RDLReport.Element
             result.ChartMajorGridLines = new ChartMajorGridLines();
             result.ChartMajorGridLines.Enabled = ChartGridLinesEnabled.False;
             result.ChartMajorGridLines.Style = new Style();
-            result.ChartMajorGridLines.Style.BorderColor.Default = new ReportColor(Color.LightGray);
+            result.ChartMajorGridLines.Style.BorderColor.Default = new ReportColor(System.Drawing.Color.LightGray);
             result.ChartMajorGridLines.Style.BorderStyle.Default = BorderStyleEnum.Dotted;
 
             result.ChartMajorTickMarks = new ChartMajorTickMarks();
@@ -714,7 +704,7 @@ namespace CyraVex.Designer.RDLReport.Element
             result.ChartMinorGridLines = new ChartMinorGridLines();
             result.ChartMinorGridLines.Enabled = ChartGridLinesEnabled.False;
             result.ChartMinorGridLines.Style = new Style();
-            result.ChartMinorGridLines.Style.BorderColor.Default = new ReportColor(Color.LightGray);
+            result.ChartMinorGridLines.Style.BorderColor.Default = new ReportColor(System.Drawing.Color.LightGray);
             result.ChartMinorGridLines.Style.BorderStyle.Default = BorderStyleEnum.Dotted;
 
             result.ChartMinorTickMarks = new ChartMinorTickMarks();
@@ -736,10 +726,10 @@ namespace CyraVex.Designer.RDLReport.Element
         private static Style defaultStyle()
         {
             Style result = new Style();
-            result.Color = new ReportColor(Color.Black);
+            result.Color = new ReportColor(System.Drawing.Color.Black);
             result.FontSize = "8pt";
             result.BorderStyle.Default = BorderStyleEnum.Solid;
-            result.BorderColor.Default = new ReportColor(Color.Black);
+            result.BorderColor.Default = new ReportColor(System.Drawing.Color.Black);
             return result;
         }
 
@@ -799,7 +789,7 @@ namespace CyraVex.Designer.RDLReport.Element
             settings.NewLineOnAttributes = true;
             settings.Encoding = Encoding.UTF8;
             XmlWriter writer = XmlWriter.Create(sb, settings);
-            chart.Write(writer, RDLVersion.Version.RDL_2008);
+            chart.Write(writer, RDLVersion.Version.RDL2008);
             writer.Flush();
             writer.Close();
 
@@ -911,7 +901,7 @@ namespace CyraVex.Designer.RDLReport.Element
         {
 
             Style style = new Style();
-            style.BorderColor.Default = new ReportColor(Color.Black);
+            style.BorderColor.Default = new ReportColor(System.Drawing.Color.Black);
             style.BorderStyle.Default = BorderStyleEnum.Solid;
             return style;
         }

@@ -11,7 +11,6 @@ using System.Net;
 
 using DalnoVo;
 
-using CyraVex.Data.Context;
 
 using CyraVex.Objects;
 using CyraVex.Resources;
@@ -787,24 +786,24 @@ namespace CyraVex.Designer.RDLReport.Element
                 System.Drawing.Imaging.ImageFormat format = image.RawFormat;
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Bmp))
                 {
-                    return MimeTypeEn.Bmp;
+                    return MimeTypeEn.BMP;
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Gif))
                 {
-                    return MimeTypeEn.Gif;
+                    return MimeTypeEn.GIF;
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Jpeg))
                 {
-                    return MimeTypeEn.Jpg;
+                    return MimeTypeEn.JPG;
                 }
                 if (format.Equals(System.Drawing.Imaging.ImageFormat.Png))
                 {
-                    return MimeTypeEn.Png;
+                    return MimeTypeEn.PNG;
                 }
 
             }
             // Null images and formats other than the four above fall back to Bmp.
-            return MimeTypeEn.Bmp;
+            return MimeTypeEn.BMP;
         }
 
         public override void Dispose()

@@ -203,7 +203,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
         /// <returns>DataSpace Stub</returns>
         private byte[] ConvertToDataspace(byte[] content)
         {
-          DataSpace ds=DataSpace.CreateDataSpace(content, true);//load DS
+          CyraVex.DataEngine.DataSpace ds=CyraVex.DataEngine.DataSpace.CreateDataSpace(content, true);//load DS
           MemoryStream memoryStream=new MemoryStream();
           XmlWriter writer=new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
           ds.SaveScheme(writer);//save DS scheme to xml memory stream
@@ -226,9 +226,9 @@ namespace CyraVex.Designer.RDLReport.Wizard
           dialog.MultiSelect=false;
 
           dialog.SetFileGroups(new Objects.CyraVexDocument.DocumentType[]
-          {Objects.CyraVexDocument.DocumentType.DataSpace,
-           Objects.CyraVexDocument.DocumentType.DataSpacePro,
-           Objects.CyraVexDocument.DocumentType.DataSpaceStub});
+          {Objects.CyraVexDocument.DocumentType.DataSpaceTemplate,
+           Objects.CyraVexDocument.DocumentType.DataSpaceTemplate,
+           Objects.CyraVexDocument.DocumentType.DataSpaceTemplate});
 
           // Preselect the current dataspace, so reopening the dialog starts at its folder and
           // file.
@@ -250,9 +250,9 @@ namespace CyraVex.Designer.RDLReport.Wizard
             // different document starts with whatever selections the constructor gives it.
             if(space!=null && space.IdStr==cyraVexDocument.IdStr)
             {
-              Types.Data.DataSelection dataSelection=space.Selection;
+              CyraVex.Types.Data.DataSelection dataSelection=space.Selection;
               space=new CyraVexDataSpace(cyraVexDocument.Id, cyraVexDocument.ParentId, cyraVexDocument.IdStr, (int)cyraVexDocument.Type, cyraVexDocument.Name, content);
-              space.Selections=new Types.Data.DataSelections();
+              space.Selections=new CyraVex.Types.Data.DataSelections();
               space.Selections.Add(dataSelection);
               space.Selections.DefaultIndex=0;
             }
