@@ -345,7 +345,7 @@ namespace CyraVex.Controls.Cube {
                             if (calulationProps != null) calulationProps.Visible = false;
                             if (dynamicProps != null) dynamicProps.Visible = false;
                             if (vectorProps == null) {
-                                vectorProps = new Cube.VectorQuantization();
+                                vectorProps = new VectorQuantization();
                                 vectorProps.SetBounds(0, LABEL_HEIGHT, 1000, 266);
                                 vectorProps.OnApply += new ApplyPropsDelegate(visualProps_OnApply);
                                 this.Controls.Add(vectorProps);

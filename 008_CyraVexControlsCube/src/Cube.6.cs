@@ -20,16 +20,16 @@ namespace CyraVex.Controls.Cube
 			float num = left;
 			// Height is cut down to a whole number of rows, e.g. height 100 with rowSize 18 gives
 			// 5 rows and 90 pixels.
-			int num2 = (int)(height / (float)Cube.rowSize);
-			int rowSize = Cube.rowSize;
-			height = (float)(num2 * Cube.rowSize);
+			int num2 = (int)(height / (float)this.rowSize);
+			int rowSize = this.rowSize;
+			height = (float)(num2 * this.rowSize);
 			// num3 is the last Y at which a new block of measureCountVert rows can still start;
 			// when fewer than one block fits, one inner row height is used so at least the first
 			// block is drawn.
 			float num3 = height - (float)(rowSize * this.measureCountVert) - 1f;
 			if (num3 < 0f)
 			{
-				num3 = (float)Cube.rowInnerSize;
+				num3 = (float)this.rowInnerSize;
 			}
 			num3 += top;
 			// From here on height is an absolute bottom in control coordinates, so span heights
@@ -37,7 +37,7 @@ namespace CyraVex.Controls.Cube
 			height += this.cubeOffsetY - 1f;
 			if (!this.showMeasureInColumn)
 			{
-				this.tempRect = new RectangleF(num, top, (float)this.defaultHorizontalSize, (float)Cube.rowInnerSize);
+				this.tempRect = new RectangleF(num, top, (float)this.defaultHorizontalSize, (float)this.rowInnerSize);
 			}
 			if (this.cubeDocument.horizontalCount > 0)
 			{
@@ -46,7 +46,7 @@ namespace CyraVex.Controls.Cube
 					// Each dimension level starts one column to the right of the previous level,
 					// spaced by its column width.
 					int width = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[i]].Width;
-					this.tempSpan[i] = new RectangleF(num, top, (float)(width - 1), this.showMeasureInColumn ? ((float)Cube.rowInnerSize) : 0f);
+					this.tempSpan[i] = new RectangleF(num, top, (float)(width - 1), this.showMeasureInColumn ? ((float)this.rowInnerSize) : 0f);
 					num += (float)width;
 				}
 				// vScrollValue counts measure rows, so dividing by measureCountVert gives the
@@ -122,7 +122,7 @@ namespace CyraVex.Controls.Cube
 							{
 								// When measures are stacked in rows, the span grows by the
 								// remaining measure rows of this data row, minus the separator.
-								this.tempSpan[num8].Height = this.tempSpan[num8].Height + (float)(Cube.rowSize * (this.measureCountVert - num5) - 1);
+								this.tempSpan[num8].Height = this.tempSpan[num8].Height + (float)(this.rowSize * (this.measureCountVert - num5) - 1);
 							}
 							// Clip the span at the visible bottom so partially visible groups do
 							// not draw past the grid.
@@ -137,12 +137,12 @@ namespace CyraVex.Controls.Cube
 							{
 								// Records on-screen which rows have an expandable header at this
 								// level, for later hit testing of plus/minus.
-								this.navigationOnScreen[(int)(this.tempSpan[num8].Y - top) / Cube.rowSize] |= second_DIM;
+								this.navigationOnScreen[(int)(this.tempSpan[num8].Y - top) / this.rowSize] |= second_DIM;
 							}
 							// The next span at this level starts right after the one just drawn,
 							// with its height reset and the saved width restored.
 							this.tempSpan[num8].Y += this.tempSpan[num8].Height + 1f;
-							this.tempSpan[num8].Height = (float)(this.showMeasureInColumn ? Cube.rowInnerSize : 0);
+							this.tempSpan[num8].Height = (float)(this.showMeasureInColumn ? this.rowInnerSize : 0);
 							this.tempSpan[num8].Width = width2;
 							// After a merged span the deeper levels restart below it, and no
 							// deeper level is drawn for this row.
@@ -151,7 +151,7 @@ namespace CyraVex.Controls.Cube
 								for (int j2 = num8 + 1; j2 <= this.maximalHorizontal; j2++)
 								{
 									this.tempSpan[j2].Y = this.tempSpan[num8].Y;
-									this.tempSpan[j2].Height = (float)(this.showMeasureInColumn ? (Cube.rowSize * this.measureCountVert - 1) : 0);
+									this.tempSpan[j2].Height = (float)(this.showMeasureInColumn ? (this.rowSize * this.measureCountVert - 1) : 0);
 								}
 								break;
 							}
@@ -160,7 +160,7 @@ namespace CyraVex.Controls.Cube
 						{
 							// Level value unchanged: extend the open span by this row's measure
 							// rows instead of drawing it.
-							this.tempSpan[num8].Height = this.tempSpan[num8].Height + (float)(Cube.rowSize * (this.measureCountVert - num5));
+							this.tempSpan[num8].Height = this.tempSpan[num8].Height + (float)(this.rowSize * (this.measureCountVert - num5));
 						}
 						num8++;
 						num9 <<= 1;
@@ -177,7 +177,7 @@ namespace CyraVex.Controls.Cube
 				// start at X = 0.
 				this.tempSpan[0].Width = 0f;
 				this.tempSpan[0].X = -1f;
-				this.tempSpan[0].Y = (float)(this.measureCountVert * Cube.rowInnerSize);
+				this.tempSpan[0].Y = (float)(this.measureCountVert * this.rowInnerSize);
 				num = 1f;
 			}
 			if (!this.showMeasureInColumn)
@@ -195,8 +195,8 @@ namespace CyraVex.Controls.Cube
 			for (int i = 0; i < this.maximalVertical; i++)
 			{
 				this.tempSpan[i].X = this.cubeOffsetX;
-				this.tempSpan[i].Y = (float)(i * Cube.rowSize);
-				this.tempSpan[i].Height = (float)Cube.rowInnerSize;
+				this.tempSpan[i].Y = (float)(i * this.rowSize);
+				this.tempSpan[i].Height = (float)this.rowInnerSize;
 			}
 			int num = this.hScrollValue / this.measureCountHoriz;
 			int num2 = this.hScrollValue - num * this.measureCountHoriz;
@@ -204,8 +204,8 @@ namespace CyraVex.Controls.Cube
 			// recorded after them.
 			this.columnPositionCount = this.maximalHorizontal + (this.showMeasureInColumn ? 1 : 2);
 			this.tempRect.X = this.cubeOffsetX;
-			this.tempRect.Y = (float)(this.maximalVertical * Cube.rowSize);
-			this.tempRect.Height = (float)(Cube.rowSize + Cube.rowInnerSize);
+			this.tempRect.Y = (float)(this.maximalVertical * this.rowSize);
+			this.tempRect.Height = (float)(this.rowSize + this.rowInnerSize);
 			for (int j = 0; j < this.cubeDocument.verticalCount; j++)
 			{
 				this.tempNextIntHeader[j] = -1;
@@ -231,8 +231,8 @@ namespace CyraVex.Controls.Cube
 						RectangleF rect = new RectangleF(this.tempRect.Location, this.tempRect.Size);
 						// Nested measure captions move down by their level, and their height
 						// reaches to the bottom of the measure hierarchy.
-						rect.Y += (float)(cubeColumn.Level * Cube.rowSize);
-						rect.Height += (float)((this.measureHierarchyDepth - cubeColumn.Level) * Cube.rowSize);
+						rect.Y += (float)(cubeColumn.Level * this.rowSize);
+						rect.Height += (float)((this.measureHierarchyDepth - cubeColumn.Level) * this.rowSize);
 						int expandState = cubeColumn.ExpandState;
 						this.DrawCell(canvas, rect, cubeColumn, this.CheckMeasureQueue(Cube.MINIMAL_SIZE, num2), (expandState == 0) ? 0 : 1, expandState > 0, null, this.measureHorizontalFormat, 0);
 						if (cubeColumn.FilterState > 0)
@@ -243,14 +243,14 @@ namespace CyraVex.Controls.Cube
 						{
 							this.SetBrush(cubeColumn);
 						}
-						rect.Height = (float)Cube.rowInnerSize;
+						rect.Height = (float)this.rowInnerSize;
 						rect.X -= 1f;
 						rect.Width += 1f;
 						// The rows above a nested measure are filled with the brush of each parent
 						// level, so the hierarchy reads as bands.
 						for (int i = 0; i < cubeColumn.Level; i++)
 						{
-							rect.Y -= (float)Cube.rowSize;
+							rect.Y -= (float)this.rowSize;
 							Brush brush = this.GetBrush(cubeColumn.Level - i - 1, num2);
 							canvas.FillRectangle(brush, rect);
 						}
@@ -307,7 +307,7 @@ namespace CyraVex.Controls.Cube
 						this.tempSpan[k].Width = this.tempRect.X - this.tempSpan[k].X - 1f;
 						if (flag)
 						{
-							this.tempSpan[k].Height = (float)((this.maximalVertical - k) * Cube.rowSize - 1);
+							this.tempSpan[k].Height = (float)((this.maximalVertical - k) * this.rowSize - 1);
 						}
 						int num9 = this.cubeDocument.verticalCount - k - 1;
 						CubeColumn cubeColumn2 = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[k]];
@@ -324,7 +324,7 @@ namespace CyraVex.Controls.Cube
 							{
 								this.tempSpan[l].X = this.tempRect.X;
 							}
-							this.tempSpan[k].Height = (float)Cube.rowInnerSize;
+							this.tempSpan[k].Height = (float)this.rowInnerSize;
 							break;
 						}
 					}
@@ -755,13 +755,13 @@ namespace CyraVex.Controls.Cube
 		/// </summary>
 		private float DrawMeasureInColumn(Graphics canvas, float left, float top, float width, float height)
 		{
-			height += top - (float)Cube.rowSize;
+			height += top - (float)this.rowSize;
 			this.tempRect.X = left;
 			if (width <= this.tempRect.X)
 			{
 				width = this.tempRect.X + 1f;
 			}
-			this.tempRect.Height = (float)Cube.rowInnerSize;
+			this.tempRect.Height = (float)this.rowInnerSize;
 			int num = this.hScrollValue / this.measureCountHoriz;
 			int num2 = this.hScrollValue % this.measureCountHoriz;
 			// The matrix holds vScrollCount entries per column group, starting at leftMatrixRange.
@@ -775,7 +775,7 @@ namespace CyraVex.Controls.Cube
 				while (this.tempRect.Y <= height)
 				{
 					this.DrawMeasureCell(canvas, cubeColumn, num3 + num4);
-					this.tempRect.Y += (float)Cube.rowSize;
+					this.tempRect.Y += (float)this.rowSize;
 					if (++num4 == this.vScrollCount)
 					{
 						break;
@@ -800,11 +800,11 @@ namespace CyraVex.Controls.Cube
 		/// </summary>
 		private float DrawMeasureInRow(Graphics canvas, float left, float top, float width, float height)
 		{
-			height += top - (float)Cube.rowSize;
+			height += top - (float)this.rowSize;
 			this.tempRect.X = left;
-			this.tempRect.Height = (float)Cube.rowInnerSize;
+			this.tempRect.Height = (float)this.rowInnerSize;
 			this.tempRect.Width = (float)(this.defaultHorizontalSize - 1);
-			float num = (float)(Cube.rowSize * this.measureCountVert);
+			float num = (float)(this.rowSize * this.measureCountVert);
 			float num2 = 0f;
 			int num3 = this.vScrollCount * (this.hScrollValue - this.leftMatrixRange);
 			do
@@ -815,7 +815,7 @@ namespace CyraVex.Controls.Cube
 				for (int i = 0; i < this.measureCountVert; i++)
 				{
 					CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.measureHierarchy[num5]];
-					this.tempRect.Y = top + (float)(i * Cube.rowSize);
+					this.tempRect.Y = top + (float)(i * this.rowSize);
 					while (this.tempRect.Y <= height)
 					{
 						this.DrawMeasureCell(canvas, cubeColumn, num3 + num4);
@@ -845,7 +845,7 @@ namespace CyraVex.Controls.Cube
 			}
 			while (this.tempRect.X < width);
 			// Returns the bottom of the lowest drawn row.
-			return num2 + (float)Cube.rowSize;
+			return num2 + (float)this.rowSize;
 		}
 
 		private float DrawDimensionAndMeasure(Graphics canvas, float width, float height)
@@ -908,11 +908,11 @@ namespace CyraVex.Controls.Cube
 			{
 				CubeColumn cubeColumn2 = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[j]];
 				ColumnBase column2 = cubeColumn2.Column;
-				canvas.DrawImage(this.popupIconFilter[cubeColumn2.FilterState], this.cubeOffsetX - 13f - 2f, (float)(j * Cube.rowSize + this.navigatorGap));
+				canvas.DrawImage(this.popupIconFilter[cubeColumn2.FilterState], this.cubeOffsetX - 13f - 2f, (float)(j * this.rowSize + this.navigatorGap));
 				if (j < num4)
 				{
-					canvas.DrawImage(this.minusIcon, this.cubeOffsetX - 26f - 3f, (float)(j * Cube.rowSize + this.navigatorGap));
-					canvas.DrawImage(this.plusIcon, this.cubeOffsetX - 39f - 4f, (float)(j * Cube.rowSize + this.navigatorGap));
+					canvas.DrawImage(this.minusIcon, this.cubeOffsetX - 26f - 3f, (float)(j * this.rowSize + this.navigatorGap));
+					canvas.DrawImage(this.plusIcon, this.cubeOffsetX - 39f - 4f, (float)(j * this.rowSize + this.navigatorGap));
 				}
 			}
 		}
@@ -965,7 +965,7 @@ namespace CyraVex.Controls.Cube
 			float num3 = num - this.cubeOffsetX;
 			if (num3 > 0f)
 			{
-				for (float num4 = this.cubeOffsetY + (float)Cube.rowInnerSize; num4 < num2; num4 += (float)Cube.rowSize)
+				for (float num4 = this.cubeOffsetY + (float)this.rowInnerSize; num4 < num2; num4 += (float)this.rowSize)
 				{
 					graphics.FillRectangle(this.lineBrush, this.cubeOffsetX, num4, num3, 1f);
 				}
@@ -1035,7 +1035,7 @@ namespace CyraVex.Controls.Cube
 			{
 				// Scroll bars take an 18-pixel strip at the right and bottom, so the grid area is
 				// 18 pixels smaller each way.
-				this.visibledRows = base.Height / Cube.rowSize;
+				this.visibledRows = base.Height / this.rowSize;
 				this.visibleWidth = base.Width - 18;
 				this.visibleHeight = base.Height - 18;
 				this.SetScrolls();

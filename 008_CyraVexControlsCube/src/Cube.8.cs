@@ -873,7 +873,7 @@ namespace CyraVex.Controls.Cube
 		{
 			// Puts the horizontal level mask in the upper 16 bits and the vertical mask in the
 			// lower bits, matching the navigationTable layout; vertical level 0 adds no bits.
-			this.highliteFlag = this.bitFlag[this.maximalHorizontal] - 1;
+			this.highliteFlag = Cube.bitFlag[this.maximalHorizontal] - 1;
 			this.highliteFlag <<= 16;
 			if (this.maximalVertical > 0)
 				this.highliteFlag |= bitFlag[this.maximalVertical - 1] - 1;

@@ -29,22 +29,6 @@ namespace CyraVex.Controls.Cube
             public double X => x;
         }
 
-        private bool IsChartIncorrect;
-
-        private float cubeOffsetY;
-
-        private int measureHierarchyDepth;
-
-        private int measureCount;
-
-        private int[] measureHierarchy;
-
-        private CubeDocument cubeDocument;
-
-        private MeasureSpace currentMeasure;
-
-        internal const int SECOND_DIM = 65536;
-
         private static readonly int[] bitFlag = new int[16]
         {
             1, 2, 4, 8, 16, 32, 64, 128, 256, 512,
@@ -57,72 +41,6 @@ namespace CyraVex.Controls.Cube
             "", "", "", "", "", "", "0", "1", "2", "3",
             "4", "5", "6", "7", "", "", "", "", "", "", "Summary"
         };
-
-        private int measureCountHoriz;
-
-        private int measureCountVert;
-
-        private int cursorHPosition;
-
-        private int cursorVPosition;
-
-        private int hScrollValue;
-
-        private int vScrollCount;
-
-        private int vScrollValue;
-
-        private int leftMatrixRange;
-
-        private int[] navigationTable;
-
-        private int maximalHorizontal;
-
-        private int maximalVertical;
-
-        private int[] matrixScroll;
-
-        private MouseRegion mouseRegion;
-
-        private int mouseColumn;
-
-        private int mouseRow;
-
-        private CubeEditor cubeEditor;
-
-        private SliderEditor sliderEditor;
-
-        private int editedRowStart;
-
-        private int editedRowStop;
-
-        private ColumnBase editedColumn;
-
-        private bool percentageMode;
-
-        private AggregateFunction currentAggregation;
-
-        private int licznikEdytowanychPoziomow;
-
-        internal bool ReadOnly;
-
-        private int dataManagerIndex;
-
-        private List<DataManager> dataManager;
-
-        private bool dataChanged;
-
-        private int rowSize;
-
-        private bool showMeasureInColumn;
-
-        private int[] hColumnScroll;
-
-        private int[] vColumnScroll;
-
-        private CubeDateTime contextDate;
-
-        private int[] columnPosition;
 
         /// <summary>
         /// Returns null when no loaded column refers to the group.

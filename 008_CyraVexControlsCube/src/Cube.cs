@@ -801,7 +801,7 @@ namespace CyraVex.Controls.Cube {
 		private List<DataManager> dataManager;
 		private bool dataChanged=false;
 
-		int chartMouseStartX,chartMouseStartY,chartMouseActualX,chartMouseActualY;
+		int chartMouseStartY,chartMouseActualX,chartMouseActualY;
 		RectangleF chartMouseRegion;
 		public bool BubbleCrossEnabled=false;
 		#endregion

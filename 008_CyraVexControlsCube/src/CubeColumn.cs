@@ -84,8 +84,40 @@ namespace CyraVex.Controls.Cube
             Referencial    = 1 << 4,
 
 #pragma warning disable 1591 // Missing XML Comment
-            Vector         = 1 << 5
+            Vector         = 1 << 5,
+
+            /// <summary>
+            ///   Column outside the table.</summary>
+            NoTable        = 1 << 6
 #pragma warning restore 1591
+        }
+
+        /// <summary>
+        ///   Indexes of the popup icons drawn beside a column in the mini modeler.</summary>
+        internal enum FilterStateEnum
+        {
+            None = 0,
+            Basic = 1,
+            Filter = 2,
+            Sort = 3
+        }
+
+        /// <summary>
+        ///   Values of <see cref="FilterState"/>: the condition icon drawn on a column header.</summary>
+        internal static class CubeColumnFilterEnum
+        {
+            internal const int None = 0;
+            internal const int NoFilterData = 1;
+            internal const int ActiveDirectFilterData = 2;
+            internal const int ActiveIndirectFilterData = 3;
+        }
+
+        /// <summary>
+        ///   Values of <see cref="ExpandState"/>: -1 shows the next level, +1 hides it.</summary>
+        internal static class CubeColumnExpandEnum
+        {
+            internal const int ExpandOff = 0;
+            internal const int ExpandOn = -1;
         }
 
         /// <summary>

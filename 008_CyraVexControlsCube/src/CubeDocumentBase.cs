@@ -665,7 +665,7 @@ namespace CyraVex.Controls.Cube
             sourceCode.Append("{this.document = document; ");
             for (int index = 0; index < cubeColumn.Count; index++)
             {
-                if (cubeColumn[index].Aggregation == Aggregation.Formula)
+                if (cubeColumn[index].Aggregation == AggregateFunction.External)
                 {
                     sourceCode.Append(" document.cubeColumn[").Append(index).Append("].Calculation = new CubeColumn.CalcFunctionDelegate(Fun").Append(index).Append(");");
                     compile = true;
@@ -678,14 +678,14 @@ namespace CyraVex.Controls.Cube
                 // code preparing phase 2
                 for (int index = 0; index < cubeColumn.Count; index++)
                 {
-                    if (cubeColumn[index].Aggregation == Aggregation.Formula)
+                    if (cubeColumn[index].Aggregation == AggregateFunction.External)
                         CompileColumn(sourceCode, index);
                 }
 
                 sourceCode.Append("void IDisposable.Dispose(){ ");
                 for (int index = 0; index < cubeColumn.Count; index++)
                 {
-                    if (cubeColumn[index].Aggregation == Aggregation.Formula)
+                    if (cubeColumn[index].Aggregation == AggregateFunction.External)
                         sourceCode.Append(" try { document.cubeColumn[").Append(index).Append("].Calculation = null;  } catch {} ");
                 }
                 sourceCode.AppendLine("}");
