@@ -7,7 +7,7 @@ using CyraVex.UserSettings.Manager;
 using CyraVex.DataEngine;
 using CyraVex.Explorer.PlugIn;
 
-namespace CyraVex.Cube.Common
+namespace CyraVex.CubeCommon
 {
     /// <summary>
     /// Dialog for choosing a parameter set

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using CyraVex.DataEngine;
 using System.Drawing;
-using org.apache.poi.hssf.usermodel;
-using org.apache.poi.hssf.util;
-using java.io;
-using org.apache.poi.hssf.record;
+using System.IO;
+using NPOI.HSSF.UserModel;
+using NPOI.HSSF.Util;
+using NPOI.SS.Util;
 using Cube=CyraVex.Controls.Cube.Cube;
 using CubeDocument=CyraVex.Controls.Cube.CubeDocument;
 using CubeColumn=CyraVex.Controls.Cube.CubeColumn;
-using org.apache.poi.ss.usermodel;
+using NPOI.SS.UserModel;
 
 namespace CyraVex.CubeExporter {
 	public class ExcelExporter : CyraVex.Controls.Cube.ICubeExport {
@@ -27,7 +27,7 @@ namespace CyraVex.CubeExporter {
 		private bool showMeasureInColumn;
 		private int measureCountHoriz;
 		private int measureCountVert;
-		private HSSFCellStyle emptyStyle;
+		private ICellStyle emptyStyle;
 
 		private int maximalHorizontal;
 		private int hScrollCount;
@@ -44,16 +44,16 @@ namespace CyraVex.CubeExporter {
 		public int Export(Cube cube, String fileName) {
 	        InitComponents(cube);
 			HSSFWorkbook wb = new HSSFWorkbook();
-			emptyStyle = wb.createCellStyle();
-			emptyStyle.setFillPattern((short)1);
-            emptyStyle.setFillForegroundColor(GetColorIndex(wb, Color.FromArgb(244, 244, 240), Color.FromArgb(244, 244, 240)));
-			HSSFSheet sheet = wb.createSheet("Kostka");
+			emptyStyle = wb.CreateCellStyle();
+			emptyStyle.FillPattern = FillPattern.SolidForeground;
+            emptyStyle.FillForegroundColor = GetColorIndex(wb, Color.FromArgb(244, 244, 240), Color.FromArgb(244, 244, 240));
+			ISheet sheet = wb.CreateSheet("Kostka");
 
 			// All rows are created up front because the export steps fetch rows with getRow and
 			// then call methods on the result. Example: 5 vertical scroll rows, 2 measures in rows
 			// and maximalVertical 3 give rows 0..13.
 			for (int i=0; i<=vScrollCount*measureCountVert+maximalVertical; i++) {
-				sheet.createRow(i);
+				sheet.CreateRow(i);
 			}
 
 			ExportVerticalToExcel(wb, sheet);
@@ -63,48 +63,48 @@ namespace CyraVex.CubeExporter {
 
 			// Freezes the header columns plus the measure caption column when measures are in
 			// rows, and the header rows plus the caption row when measures are in columns.
-			sheet.createFreezePane(maximalHorizontal + (showMeasureInColumn ? 1 : 2), 
+			sheet.CreateFreezePane(maximalHorizontal + (showMeasureInColumn ? 1 : 2), 
 				maximalVertical + (showMeasureInColumn ? 1 : 0));
 
 			// Merges each horizontal dimension's title cell down over the header band; skipped
 			// when that band would have no rows.
 			if (maximalVertical+(showMeasureInColumn ? 0 : -1)>=0) {
-				HSSFRow row = sheet.getRow(0);
+				IRow row = sheet.GetRow(0);
 				for (int i=0; i<=maximalHorizontal; i++) {
-					sheet.addMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), i, i));
-					HSSFCell cell = row.getCell(i);
+					sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), i, i));
+					ICell cell = row.GetCell(i);
 					if (cell==null) {
-						cell = row.createCell(i);
+						cell = row.CreateCell(i);
 					}
-					cell.setCellValue(cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]].ToString());
+					cell.SetCellValue(cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]].ToString());
 				}
 				if (!showMeasureInColumn) {
-					sheet.addMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), 
+					sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), 
 						    maximalHorizontal+1, maximalHorizontal+1));
 				}
 			}
 
-			FileOutputStream fileOut = new FileOutputStream(fileName);
-			wb.write(fileOut);
-			fileOut.close();
+			FileStream fileOut = new FileStream(fileName, FileMode.Create);
+			wb.Write(fileOut);
+			fileOut.Close();
 			return 0;
 		}
 
 
 		// Helper functions //
-		private void MergeRegion(HSSFSheet sheet, CellRangeAddress range, HSSFCellStyle style) {
+		private void MergeRegion(ISheet sheet, CellRangeAddress range, ICellStyle style) {
 			bool firstCell=false;
-			for (int i=range.getFirstRow(); i<=range.getLastRow(); i++) {
-				HSSFRow row = sheet.getRow(i);
-				for (int j=range.getFirstColumn(); j<=range.getLastColumn(); j++) {
+			for (int i=range.FirstRow; i<=range.LastRow; i++) {
+				IRow row = sheet.GetRow(i);
+				for (int j=range.FirstColumn; j<=range.LastColumn; j++) {
 					if (firstCell) {
-						row.createCell(j).setCellStyle(style);
+						row.CreateCell(j).CellStyle = style;
 					} else {
 						firstCell = true;
 					}
 				}
 			}
-			sheet.addMergedRegion(range);
+			sheet.AddMergedRegion(range);
 		}
 
 		private short colorReservedIndex;
@@ -114,57 +114,57 @@ namespace CyraVex.CubeExporter {
 		/// 150; passing the same colour twice yields that colour unchanged.
 		/// </summary>
 		private short GetColorIndex(HSSFWorkbook wb, Color firstColor, Color secondColor) {
-			HSSFPalette cp = wb.getCustomPalette();
+			HSSFPalette cp = wb.GetCustomPalette();
 			Color color = Color.FromArgb((byte)(firstColor.R+secondColor.R>>1), 
 				(byte)(firstColor.G+secondColor.G>>1), (byte)(firstColor.B+secondColor.B>>1));
 			// Reuses an existing palette entry when one matches exactly, so repeated colours do
 			// not consume new slots.
-			HSSFColor excelColor = cp.findColor((byte)color.R, (byte)color.G, (byte)color.B);
+			HSSFColor excelColor = cp.FindColor((byte)color.R, (byte)color.G, (byte)color.B);
 			if (excelColor==null) {
 				// Each new colour takes the next slot from colorReservedIndex, which
 				// InitComponents resets to 48 on every export; later unmatched colours overwrite
 				// following slots in order.
-				cp.setColorAtIndex(colorReservedIndex, (byte)color.R, (byte)color.G, (byte)color.B);
+				cp.SetColorAtIndex(colorReservedIndex, (byte)color.R, (byte)color.G, (byte)color.B);
 				return colorReservedIndex++;
 			} else {
-				return	excelColor.getIndex();
+				return	excelColor.Indexed;
 			}
 		}
 
-		private HSSFFont GetExcelFont(HSSFWorkbook wb, Color kolor, bool bold) {
+		private IFont GetExcelFont(HSSFWorkbook wb, Color kolor, bool bold) {
 			short colorIndex = GetColorIndex(wb, kolor, kolor);
 			
-			HSSFFont font0 = wb.getFontAt((short)0);
-			HSSFFont	font = wb.findFont(bold ? HSSFFont.BOLDWEIGHT_BOLD : font0.getBoldweight(),
-				colorIndex, font0.getFontHeight(),
-				HEADER_FONT_NAME, font0.getItalic(), font0.getStrikeout(),
-				font0.getTypeOffset(), font0.getUnderline());
+			IFont font0 = wb.GetFontAt((short)0);
+			IFont	font = wb.FindFont(bold ? true : font0.IsBold,
+				colorIndex, (short)font0.FontHeight,
+				HEADER_FONT_NAME, font0.IsItalic, font0.IsStrikeout,
+				font0.TypeOffset, font0.Underline);
 			if (font==null) {
-				font = wb.createFont();
-				font.setFontName(HEADER_FONT_NAME);
-				font.setColor(colorIndex);
+				font = wb.CreateFont();
+				font.FontName = HEADER_FONT_NAME;
+				font.Color = colorIndex;
 				if (bold) {
-					font.setBoldweight(HSSFFont.BOLDWEIGHT_BOLD);
+					font.IsBold = true;
 				}
 			}
 			return font;
 			}
 
-		private void ExportVerticalToExcel(HSSFWorkbook wb, HSSFSheet sheet) {
-			short doubleFormat = wb.createDataFormat().getFormat("@");
-			HSSFCellStyle[] vStyles = new HSSFCellStyle[maximalVertical];
+		private void ExportVerticalToExcel(HSSFWorkbook wb, ISheet sheet) {
+			short doubleFormat = wb.CreateDataFormat().GetFormat("@");
+			ICellStyle[] vStyles = new ICellStyle[maximalVertical];
 			for (int i=0; i<maximalVertical; i++) {
 				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.VerticalColumn[i]];
-				vStyles[i] = wb.createCellStyle();
-				vStyles[i].setDataFormat(doubleFormat);
-				vStyles[i].setBorderBottom((short)1);
-				vStyles[i].setBorderTop((short)1);
-				vStyles[i].setBorderLeft((short)1);
-				vStyles[i].setBorderRight((short)1);
-				vStyles[i].setVerticalAlignment((short)0);
-				vStyles[i].setFillPattern((short)1);
-				vStyles[i].setFont(GetExcelFont(wb, col.ForeBrush.Color, true));
-				vStyles[i].setFillForegroundColor(GetColorIndex(wb, col.FirstColor, col.SecondColor));
+				vStyles[i] = wb.CreateCellStyle();
+				vStyles[i].DataFormat = doubleFormat;
+				vStyles[i].BorderBottom = BorderStyle.Thin;
+				vStyles[i].BorderTop = BorderStyle.Thin;
+				vStyles[i].BorderLeft = BorderStyle.Thin;
+				vStyles[i].BorderRight = BorderStyle.Thin;
+				vStyles[i].VerticalAlignment = VerticalAlignment.Top;
+				vStyles[i].FillPattern = FillPattern.SolidForeground;
+				vStyles[i].SetFont(GetExcelFont(wb, col.ForeBrush.Color, true));
+				vStyles[i].FillForegroundColor = GetColorIndex(wb, col.FirstColor, col.SecondColor);
 			}
 			// One merge slot per header level, so at most 16 levels are tracked. A slot holds the
 			// column where the pending span began and the last row it reaches.
@@ -182,9 +182,9 @@ namespace CyraVex.CubeExporter {
 				int header = cube.NextHeader(i, 0);
 				for (int j=0, mask=0x01; j<maximalVertical; j++, mask<<=1) {
 					if ((header & mask) > 0) {
-						HSSFCell cell = sheet.getRow(j).createCell(col+1);
-						cell.setCellValue(cube.Header[j]);
-						cell.setCellStyle(vStyles[j]);
+						ICell cell = sheet.GetRow(j).CreateCell(col+1);
+						cell.SetCellValue(cube.Header[j]);
+						cell.CellStyle = vStyles[j];
 						if (beginHorizontalMerge[j]<col || endHorizontalMerge[j]>j) {
 							MergeRegion(sheet, new CellRangeAddress(j, endHorizontalMerge[j],
 								(int)beginHorizontalMerge[j], col), vStyles[j]);
@@ -222,21 +222,21 @@ namespace CyraVex.CubeExporter {
 			}
 		}
 
-		private void ExportHorizontalToExcell(HSSFWorkbook wb, HSSFSheet sheet) {
-			short doubleFormat = wb.createDataFormat().getFormat("@");
-			HSSFCellStyle[] hoStyle = new HSSFCellStyle[maximalHorizontal+1];
+		private void ExportHorizontalToExcell(HSSFWorkbook wb, ISheet sheet) {
+			short doubleFormat = wb.CreateDataFormat().GetFormat("@");
+			ICellStyle[] hoStyle = new ICellStyle[maximalHorizontal+1];
 			for (int i=0; i<=maximalHorizontal; i++) {
 				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]];
-				hoStyle[i] = wb.createCellStyle();
-				hoStyle[i].setDataFormat(doubleFormat);
-				hoStyle[i].setBorderBottom((short)1);
-				hoStyle[i].setBorderTop((short)1);
-				hoStyle[i].setBorderLeft((short)1);
-				hoStyle[i].setBorderRight((short)1);
-				hoStyle[i].setVerticalAlignment((short)0);
-				hoStyle[i].setFillPattern((short)1);
-				hoStyle[i].setFont(GetExcelFont(wb, col.ForeBrush.Color, true));
-				hoStyle[i].setFillForegroundColor(GetColorIndex(wb, col.FirstColor, col.SecondColor));
+				hoStyle[i] = wb.CreateCellStyle();
+				hoStyle[i].DataFormat = doubleFormat;
+				hoStyle[i].BorderBottom = BorderStyle.Thin;
+				hoStyle[i].BorderTop = BorderStyle.Thin;
+				hoStyle[i].BorderLeft = BorderStyle.Thin;
+				hoStyle[i].BorderRight = BorderStyle.Thin;
+				hoStyle[i].VerticalAlignment = VerticalAlignment.Top;
+				hoStyle[i].FillPattern = FillPattern.SolidForeground;
+				hoStyle[i].SetFont(GetExcelFont(wb, col.ForeBrush.Color, true));
+				hoStyle[i].FillForegroundColor = GetColorIndex(wb, col.FirstColor, col.SecondColor);
 			}
 
 			// Mirror of the vertical case: a slot holds the row where the pending span began and
@@ -249,7 +249,7 @@ namespace CyraVex.CubeExporter {
 			}
 			for (int i=0; i<vScrollCount; i++) {
 				int row = i*measureCountVert+maximalVertical+(showMeasureInColumn ? 1 : 0);
-				HSSFRow hRow = sheet.getRow(row);
+				IRow hRow = sheet.GetRow(row);
 				int cubeColumn = vColumnScroll[i];
 				// A negative scroll entry marks a subtotal row; dividing by -1024 gives the header
 				// level it belongs to.
@@ -259,9 +259,9 @@ namespace CyraVex.CubeExporter {
 					for (int j=0, mask=0x01, firstMask=SECOND_DIM; j<=maximalHorizontal; 
 						j++, mask<<=1, firstMask<<=1) {
 						if ((header & mask)>0) {
-							HSSFCell cell = hRow.createCell(j);
-							cell.setCellValue(cube.Header[j]);
-							cell.setCellStyle(hoStyle[j]);
+							ICell cell = hRow.CreateCell(j);
+							cell.SetCellValue(cube.Header[j]);
+							cell.CellStyle = hoStyle[j];
 							if (endVerticalMerge[j]<row-1 || beginVerticalMerge[j]>j) {
 								MergeRegion(sheet, new CellRangeAddress(endVerticalMerge[j], row-1, 
 								                                        j, (int)beginVerticalMerge[j]), hoStyle[j]);
@@ -288,9 +288,9 @@ namespace CyraVex.CubeExporter {
 					// though its bit mask is not used here.
 					cube.NextHeader(i, 1);
 					int col = cubeColumn / -1024;
-					HSSFCell cell = hRow.createCell(col);
-					cell.setCellValue(cube.Header[col]);
-					cell.setCellStyle(hoStyle[col]);
+					ICell cell = hRow.CreateCell(col);
+					cell.SetCellValue(cube.Header[col]);
+					cell.CellStyle = hoStyle[col];
 					// A subtotal closes spans from its level down and stretches its cells across
 					// to the last horizontal level.
 					for (int k=col; k<=maximalHorizontal; k++) {
@@ -314,26 +314,26 @@ namespace CyraVex.CubeExporter {
 			}
 		}
 
-		private void ExportMeasuresToExcell(HSSFWorkbook wb, HSSFSheet sheet) {
-			HSSFCellStyle[] mStyles = new HSSFCellStyle[cubeDocument.MeasureCount];
+		private void ExportMeasuresToExcell(HSSFWorkbook wb, ISheet sheet) {
+			ICellStyle[] mStyles = new ICellStyle[cubeDocument.MeasureCount];
 
-			short doubleFormat = wb.createDataFormat().getFormat("@");
+			short doubleFormat = wb.CreateDataFormat().GetFormat("@");
 			for (int i=0; i<cubeDocument.MeasureCount; i++) {
 				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.MeasureColumn[i]];
-				mStyles[i] = wb.createCellStyle();
-				mStyles[i].setDataFormat(doubleFormat);
-				mStyles[i].setBorderBottom((short)1);
-				mStyles[i].setBorderTop((short)1);
-				mStyles[i].setBorderLeft((short)1);
-				mStyles[i].setBorderRight((short)1);
+				mStyles[i] = wb.CreateCellStyle();
+				mStyles[i].DataFormat = doubleFormat;
+				mStyles[i].BorderBottom = BorderStyle.Thin;
+				mStyles[i].BorderTop = BorderStyle.Thin;
+				mStyles[i].BorderLeft = BorderStyle.Thin;
+				mStyles[i].BorderRight = BorderStyle.Thin;
 				if (showMeasureInColumn) {
-					mStyles[i].setAlignment((short)2);
-					mStyles[i].setVerticalAlignment((short)1);
-					mStyles[i].setWrapText(true);
+					mStyles[i].Alignment = HorizontalAlignment.Center;
+					mStyles[i].VerticalAlignment = VerticalAlignment.Center;
+					mStyles[i].WrapText = true;
 				}
-				mStyles[i].setFillPattern((short)1);
-				mStyles[i].setFont(GetExcelFont(wb, col.ForeBrush.Color, true));
-				mStyles[i].setFillForegroundColor(GetColorIndex(wb, col.FirstColor, col.SecondColor));
+				mStyles[i].FillPattern = FillPattern.SolidForeground;
+				mStyles[i].SetFont(GetExcelFont(wb, col.ForeBrush.Color, true));
+				mStyles[i].FillForegroundColor = GetColorIndex(wb, col.FirstColor, col.SecondColor);
 			}
 
 			// POI column widths are in 1/256 of a character; dividing by 6 treats a character as 6
@@ -342,32 +342,32 @@ namespace CyraVex.CubeExporter {
 	        for(int i=0; i<=maximalHorizontal; i++)
 	        {
 				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.VerticalColumn[i]];
-		        sheet.setColumnWidth((short)i, (int)(col.Width*colWidthConst));
+		        sheet.SetColumnWidth((short)i, (int)(col.Width*colWidthConst));
 	        }
 
 			if (showMeasureInColumn) {
-				HSSFRow row = sheet.getRow(maximalVertical);
+				IRow row = sheet.GetRow(maximalVertical);
 				// Triples the caption row height to leave room for wrapped measure names.
-				row.setHeight((short)(row.getHeight()*3));
+				row.Height = (short)(row.Height*3);
 				for (int i=0; i<hScrollCount; i++) {
 					for (int j=0; j<measureCountHoriz; j++) {
 						CubeColumn col = cubeDocument.cubeColumn[cubeDocument.MeasureColumn[j]];
 						int cellNumber = maximalHorizontal+i*measureCountHoriz+j+1;
-				        sheet.setColumnWidth((short)cellNumber, (int)(col.Width*colWidthConst));
-						HSSFCell hCel = row.createCell(cellNumber);
-						hCel.setCellValue((col.ToString()));
-						hCel.setCellStyle(mStyles[j]);
+				        sheet.SetColumnWidth((short)cellNumber, (int)(col.Width*colWidthConst));
+						ICell hCel = row.CreateCell(cellNumber);
+						hCel.SetCellValue((col.ToString()));
+						hCel.CellStyle = mStyles[j];
 					}
 				}
 			} else {
 				int columnIndex = maximalHorizontal + 1;
 				for (int i=0; i<vScrollCount; i++) {
 					for (int j=0; j<measureCountVert; j++) {
-						HSSFRow row = sheet.getRow(i * measureCountVert + j + maximalVertical);
+						IRow row = sheet.GetRow(i * measureCountVert + j + maximalVertical);
 						CubeColumn col = cubeDocument.cubeColumn[cubeDocument.MeasureColumn[j]];
-						HSSFCell hCel = row.createCell(columnIndex);
-						hCel.setCellValue((col.ToString()));
-						hCel.setCellStyle(mStyles[j]);
+						ICell hCel = row.CreateCell(columnIndex);
+						hCel.SetCellValue((col.ToString()));
+						hCel.CellStyle = mStyles[j];
 					}
 				}
 			}
@@ -383,8 +383,8 @@ namespace CyraVex.CubeExporter {
 			return s.Replace(d[1], '.').Replace("1", "#0");
 		}
 
-		private void ExportDataToExcell(HSSFWorkbook wb, HSSFSheet sheet) {
-			HSSFDataFormat dataFormat = wb.createDataFormat();
+		private void ExportDataToExcell(HSSFWorkbook wb, ISheet sheet) {
+			IDataFormat dataFormat = wb.CreateDataFormat();
 			// Despite the name this is a column index; blank text is written only in that first
 			// data column when a value is missing.
 			int endRow = maximalHorizontal + (showMeasureInColumn ? 1 : 2);
@@ -405,29 +405,29 @@ namespace CyraVex.CubeExporter {
 					externalType = column.ExternalType == ColumnBase.ExternalTypeEnum.DATE 
 						? ColumnBase.ExternalTypeEnum.DATE : ColumnBase.ExternalTypeEnum.FLOAT;
 				
-				HSSFCellStyle style = wb.createCellStyle();
+				ICellStyle style = wb.CreateCellStyle();
 				short mFormat = 0;
 				if (externalType == ColumnBase.ExternalTypeEnum.DATE) {
-					mFormat = dataFormat.getFormat("yyyy-mm-dd");
+					mFormat = dataFormat.GetFormat("yyyy-mm-dd");
 				} else if (externalType == ColumnBase.ExternalTypeEnum.STRING || dic != null) {
-					mFormat = dataFormat.getFormat("@");
+					mFormat = dataFormat.GetFormat("@");
 				} else if (externalType == ColumnBase.ExternalTypeEnum.FLOAT) {
 					string userFormat = cubeColumn.Format ?? string.Empty;
 					byte formatType = userFormat.Length > 0 ? (byte) userFormat.ToUpper()[0] : (byte)0;
 					// Currency and percent formats are .NET-only codes, so they are converted; any
 					// other non-empty format is handed to Excel as it is.
 					if (formatType == 'C' || formatType == 'P')
-						mFormat = dataFormat.getFormat(PureFormat(userFormat));
+						mFormat = dataFormat.GetFormat(PureFormat(userFormat));
 					else
-						mFormat = dataFormat.getFormat(userFormat.Length == 0 ? "General" : userFormat);
+						mFormat = dataFormat.GetFormat(userFormat.Length == 0 ? "General" : userFormat);
 				}
-				style.setAlignment((short)HSSFCellStyle.ALIGN_RIGHT);
-				style.setDataFormat(mFormat);
+				style.Alignment = HorizontalAlignment.Right;
+				style.DataFormat = mFormat;
 
 				// With measures in columns every measure shares one row per position; otherwise
 				// each measure gets its own row within the position's block.
 				for (int rowCounter = 0; rowCounter < vScrollCount; rowCounter++) {
-					HSSFRow row = sheet.getRow(showMeasureInColumn 
+					IRow row = sheet.GetRow(showMeasureInColumn 
 						? rowCounter + maximalVertical + 1 
 						: rowCounter*measureCountVert+maximalVertical + c);
 					// The matrix is stored column by column, so moving one column to the right
@@ -445,10 +445,10 @@ namespace CyraVex.CubeExporter {
 						int cellColumn = showMeasureInColumn 
 							? maximalHorizontal + 1 + c + mScroll * measureCountHoriz
 							: maximalHorizontal + mScroll + 2;
-						HSSFCell cell = row.createCell((short)cellColumn);
+						ICell cell = row.CreateCell((short)cellColumn);
 						// An empty range gets the grey filler style and no value.
 						if (begin==end) {
-							cell.setCellStyle(emptyStyle);
+							cell.CellStyle = emptyStyle;
 							index += vScrollCount;
 							continue;
 						}
@@ -481,9 +481,9 @@ namespace CyraVex.CubeExporter {
 								// NaN is written as a blank string so the cell still exists and
 								// takes the style.
 								if (Double.IsNaN(sValue)) {
-									cell.setCellValue(" ");
+									cell.SetCellValue(" ");
 								} else {
-									cell.setCellValue(sValue);
+									cell.SetCellValue(sValue);
 								}
 							}
 						} else {
@@ -499,15 +499,15 @@ namespace CyraVex.CubeExporter {
 										value = column.Aggregate(currentMeasure.Index, begin, end, cubeColumn.Aggregation);
 										if (!Double.IsNaN(value)) {
 										if (dic == null) {
-											cell.setCellValue(value);
+											cell.SetCellValue(value);
 										} else {
 											// Dictionary-backed measures store codes, so the
 											// description text is written instead of the number.
-											cell.setCellValue(dic.GetDescription(value));
+											cell.SetCellValue(dic.GetDescription(value));
 										}
 								    } else {
 										if (cellColumn == endRow)
-											cell.setCellValue(" ");
+											cell.SetCellValue(" ");
 									}
 									break;
 								case ColumnBase.ExternalTypeEnum.DATE:
@@ -521,20 +521,20 @@ namespace CyraVex.CubeExporter {
 											case AggregateFunction.Concatenate:
 											case AggregateFunction.Count:
 											case AggregateFunction.DistinctCount:
-												cell.setCellValue((value).ToString());
+												cell.SetCellValue((value).ToString());
 												break;
 											default:
 												// An average over more than one record is shown as
 												// the placeholder text instead of a date.
 												if (cubeColumn.Aggregation == AggregateFunction.Avg && begin+1<end)
-													cell.setCellValue(FAKE_DATE);
+													cell.SetCellValue(FAKE_DATE);
 												else
-													cell.setCellValue((int)(value + 2));
+													cell.SetCellValue((int)(value + 2));
 												break;
 										}
 									} else {
 										if (cellColumn == endRow)
-											cell.setCellValue(" ");							
+											cell.SetCellValue(" ");							
 									}
 									break;
 								case ColumnBase.ExternalTypeEnum.STRING:
@@ -551,16 +551,16 @@ namespace CyraVex.CubeExporter {
 										// column then receives a blank.
 										if (s.Length > 0) {
 											if (dic != null) s = dic.GetDescription(s);
-											cell.setCellValue(s);
+											cell.SetCellValue(s);
 										} else {
 											if (cellColumn == endRow)
-												cell.setCellValue(" ");										
+												cell.SetCellValue(" ");										
 										}
 									}
 									break;
 							}
 						}
-						cell.setCellStyle(style);
+						cell.CellStyle = style;
 						index += vScrollCount;
 					}
 				}

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Controls.Cube;
 using CyraVex.OpenSave;
-using CyraVex.Cube.Common;
+using CyraVex.CubeCommon;
 using CyraVex.Document.Manager;
 using CyraVex.Objects;
 using CyraVex.Resources;
