@@ -2170,13 +2170,13 @@ namespace CyraVex.Controls.Cube
                     else
                     {
                         Assembly myself = Assembly.GetExecutingAssembly();
-                        string assemblyName = "CyraVex.CubeExporter";
                         string typeName = "CyraVex.CubeExporter.ExcelExporterXLSX";
                         ICubeExport export = null;
                         Type expType = null;
                         try
                         {
-                            expType = Assembly.Load(assemblyName).GetType(typeName);
+                            // The exporter is compiled into this same assembly.
+                            expType = myself.GetType(typeName);
                         }
                         catch (Exception e)
                         {
