@@ -262,7 +262,7 @@ namespace CyraVex.Controls.Cube {
             ColumnBase.ColumnType columnType = column.Column.DataType;
             // Highlights are offered only for Numeric or Money data or for Referencial columns.
             // Any other column hides the highlight editor and shows nothing in its place.
-            bool flag = columnType == ColumnBase.ColumnType.Numeric || columnType == ColumnBase.ColumnType.Money;
+            bool flag = columnType == ColumnBase.ColumnType.type_Double || columnType == ColumnBase.ColumnType.type_Decimal;
             if (column.Status == CubeColumn.CubeColumnStatusEnum.Referencial) {
                 flag = true;
             }

@@ -178,7 +178,7 @@ namespace CyraVex.Controls.Cube
       {
         switch (dataType)
         {
-          case ColumnBase.ColumnType.Double:
+          case ColumnBase.ColumnType.type_Double:
             for (num4 = 0; num4 < space.EnabledRows; num4++)
             {
               // -1E+307 is the empty marker for Double; for Decimal it is decimal.MinValue, and
@@ -191,7 +191,7 @@ namespace CyraVex.Controls.Cube
             }
             break;
 
-          case ColumnBase.ColumnType.String:
+          case ColumnBase.ColumnType.type_String:
             for (num4 = 0; num4 < space.EnabledRows; num4++)
             {
               if (stringData[index[num4]] == string.Empty)
@@ -202,7 +202,7 @@ namespace CyraVex.Controls.Cube
             }
             break;
 
-          case ColumnBase.ColumnType.Decimal:
+          case ColumnBase.ColumnType.type_Decimal:
             for (num4 = 0; num4 < space.EnabledRows; num4++)
             {
               if (decimalData[index[num4]] == (decimalType) decimal.MinValue)
@@ -235,7 +235,7 @@ namespace CyraVex.Controls.Cube
           int num7 = index[num4];
           switch (dataType)
           {
-            case ColumnBase.ColumnType.Double:
+            case ColumnBase.ColumnType.type_Double:
               // Doubles are deduplicated by their bit pattern, so distinct values are compared
               // exactly.
               num5 = BitConverter.DoubleToInt64Bits(doubleData[num7].Value);
@@ -251,7 +251,7 @@ namespace CyraVex.Controls.Cube
               }
               break;
 
-            case ColumnBase.ColumnType.String:
+            case ColumnBase.ColumnType.type_String:
               str = stringData[num7];
               if (string.IsNullOrEmpty(str))
               {
@@ -264,7 +264,7 @@ namespace CyraVex.Controls.Cube
               }
               break;
 
-            case ColumnBase.ColumnType.Decimal:
+            case ColumnBase.ColumnType.type_Decimal:
               num6 = BitConverter.DoubleToInt64Bits(
                 decimalData[num7].Value == decimal.MinValue ? -1E+307 : (double) decimalData[num7].Value);
               if (num6 == -23508523951557581L)
@@ -292,7 +292,7 @@ namespace CyraVex.Controls.Cube
         }
         switch (this.column.ExternalType)
         {
-          case ColumnBase.ExternalTypeEnum.Double:
+          case ColumnBase.ExternalTypeEnum.typeDouble:
           {
             List<double> list2 = new List<double>(set2.Count);
             decimalType type2 = (decimalType) 0;
@@ -309,7 +309,7 @@ namespace CyraVex.Controls.Cube
             break;
           }
 
-          case ColumnBase.ExternalTypeEnum.String:
+          case ColumnBase.ExternalTypeEnum.typeString:
           {
             List<string> list4 = new List<string>(set);
             list4.Sort();
@@ -320,8 +320,8 @@ namespace CyraVex.Controls.Cube
             break;
           }
 
-          case ColumnBase.ExternalTypeEnum.Decimal:
-          case ColumnBase.ExternalTypeEnum.DateTime:
+          case ColumnBase.ExternalTypeEnum.typeDecimal:
+          case ColumnBase.ExternalTypeEnum.typeDate:
           {
             List<double> list3 = new List<double>(set2.Count);
             foreach (long num8 in set2)
@@ -329,7 +329,7 @@ namespace CyraVex.Controls.Cube
               list3.Add(BitConverter.Int64BitsToDouble(num8));
             }
             list3.Sort();
-            if (this.column.ExternalType == ColumnBase.ExternalTypeEnum.Decimal)
+            if (this.column.ExternalType == ColumnBase.ExternalTypeEnum.typeDecimal)
             {
               foreach (double num11 in list3)
               {
@@ -445,7 +445,7 @@ namespace CyraVex.Controls.Cube
           string str = obj2.ToString();
           if (str != "NULL")
           {
-            if (this.column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime)
+            if (this.column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
             {
               if (obj2 is DateTime)
               {
@@ -531,19 +531,19 @@ namespace CyraVex.Controls.Cube
               double num2;
               switch (this.column.ExternalType)
               {
-                case ColumnBase.ExternalTypeEnum.Double:
-                case ColumnBase.ExternalTypeEnum.Decimal:
+                case ColumnBase.ExternalTypeEnum.typeDouble:
+                case ColumnBase.ExternalTypeEnum.typeDecimal:
                   num2 = 0.0;
                   // Text that cannot be parsed is sent as 0.
                   double.TryParse(text, out num2);
                   class4.Arguments = new object[] {num2};
                   break;
 
-                case ColumnBase.ExternalTypeEnum.String:
+                case ColumnBase.ExternalTypeEnum.typeString:
                   class4.Arguments = new object[] {text};
                   break;
 
-                case ColumnBase.ExternalTypeEnum.DateTime:
+                case ColumnBase.ExternalTypeEnum.typeDate:
                 {
                   int num3;
                   int num4;

@@ -36,7 +36,7 @@ namespace CyraVex.Controls.Cube
             for (int i = 0; i < cubeDocument.measureCount; i++)
             {
                 ColumnBase.ExternalTypeEnum externalType = cubeDocument.cubeColumn[cubeDocument.measureColumn[i]].Column.ExternalType;
-                if (externalType == ColumnBase.ExternalTypeEnum.IndependentVariable || externalType == ColumnBase.ExternalTypeEnum.DependentVariable)
+                if (externalType == ColumnBase.ExternalTypeEnum.typeDouble || externalType == ColumnBase.ExternalTypeEnum.typeDecimal)
                 {
                     numericMeasureCount++;
                 }
@@ -56,10 +56,10 @@ namespace CyraVex.Controls.Cube
             {
                 ColumnBase column = cubeDocument.cubeColumn[cubeDocument.measureColumn[i]].Column;
                 ColumnBase.ExternalTypeEnum externalType = column.ExternalType;
-                if (externalType == ColumnBase.ExternalTypeEnum.IndependentVariable || externalType == ColumnBase.ExternalTypeEnum.DependentVariable)
+                if (externalType == ColumnBase.ExternalTypeEnum.typeDouble || externalType == ColumnBase.ExternalTypeEnum.typeDecimal)
                 {
                     ColumnBase.ColumnType dataType = column.DataType;
-                    if (dataType == ColumnBase.ColumnType.RealData || dataType == ColumnBase.ColumnType.IntegerData)
+                    if (dataType == ColumnBase.ColumnType.type_Double || dataType == ColumnBase.ColumnType.type_Decimal)
                     numericMeasureColumn[numericMeasureCount++] = cubeDocument.cubeColumn[cubeDocument.measureColumn[i]];
                 }
             }

@@ -338,7 +338,7 @@ namespace CyraVex.Controls.Cube
 			ColumnBase column = cubeDocument.cubeColumn[indexArray[containerIndex]].Column;
 			switch (column.DataType)
 			{
-				case DataEngine.ColumnBase.ColumnType.Dimension:
+				case DataEngine.ColumnBase.ColumnType.type_Int32:
 					DimensionSpace elementArray = column.ReferenceSpace as DimensionSpace;
 					if (elementArray != null)
 					{
@@ -359,9 +359,9 @@ namespace CyraVex.Controls.Cube
 					else
 						return;
 					break;
-				case DataEngine.ColumnBase.ColumnType.Text:
-				case DataEngine.ColumnBase.ColumnType.Number:
-				case DataEngine.ColumnBase.ColumnType.Date:
+				case DataEngine.ColumnBase.ColumnType.type_String:
+				case DataEngine.ColumnBase.ColumnType.type_Double:
+				case DataEngine.ColumnBase.ColumnType.type_Decimal:
 					IEnumerator element2 = selectedQueue.GetEnumerator();
 					while (element2.MoveNext())
 					{
@@ -418,7 +418,7 @@ namespace CyraVex.Controls.Cube
 			cubeColumn = cubeDocument.cubeColumn[noColumn];
 			switch (cubeColumn.Column.DataType)
 			{
-				case DataEngine.ColumnBase.ColumnType.Dimension:
+				case DataEngine.ColumnBase.ColumnType.type_Int32:
 					DataEngine.DimensionSpace element = cubeColumn.Column.ReferenceSpace as DataEngine.DimensionSpace;
 					if (element != null)
 					{
@@ -476,7 +476,7 @@ namespace CyraVex.Controls.Cube
 						{
 							DataEngine.ExternalFilterClass newCondition = new DataEngine.ExternalFilterClass();
 							newCondition.ColumnName = cubeColumn.Column.Name;
-							if (cubeColumn.Column.ExternalType == DataEngine.ColumnBase.ExternalTypeEnum.Time)
+							if (cubeColumn.Column.ExternalType == DataEngine.ColumnBase.ExternalTypeEnum.typeDate)
 							{
 								// Time columns hold their values as doubles. They are converted
 								// through contextDate so the condition compares against a DateTime

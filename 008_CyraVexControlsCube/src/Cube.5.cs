@@ -153,7 +153,7 @@ namespace CyraVex.Controls.Cube {
         private void ClearCache() {
             for(int i = 0; i < currentMeasure.LoadedColumns; i++) {
                 ColumnBase column = currentMeasure.Columns[i];
-                if(column.DataType == ColumnBase.ColumnType.Float || column.DataType == ColumnBase.ColumnType.Decimal) {
+                if(column.DataType == ColumnBase.ColumnType.type_Double || column.DataType == ColumnBase.ColumnType.type_Decimal) {
                     column.ClearCache();
                 }
             }
@@ -414,16 +414,16 @@ namespace CyraVex.Controls.Cube {
                         // matches.
                         for(int j = 0; j <= level; j++) {
                             switch(contextType[j]) {
-                                case ColumnBase.ColumnType.Integer32:
+                                case ColumnBase.ColumnType.type_Int32:
                                     if(contextColumn[j].integerData[current] != contextColumn[j].integerData[original]) continue;
                                     break;
-                                case ColumnBase.ColumnType.String:
+                                case ColumnBase.ColumnType.type_String:
                                     if(contextColumn[j].stringData[current] != contextColumn[j].stringData[original]) continue;
                                     break;
-                                case ColumnBase.ColumnType.Float:
+                                case ColumnBase.ColumnType.type_Double:
                                     if(contextColumn[j].doubleData[current] != contextColumn[j].doubleData[original]) continue;
                                     break;
-                                case ColumnBase.ColumnType.Decimal:
+                                case ColumnBase.ColumnType.type_Decimal:
                                     if(contextColumn[j].decimalData[current] != contextColumn[j].decimalData[original]) continue;
                                     break;
                                 default:
@@ -696,8 +696,8 @@ namespace CyraVex.Controls.Cube {
                         temp = captionHeader[i];
                     }
                 } else {
-                    switch(relatedColumn.Type & ColumnBase.ColumnType.MaskType) {
-                        case ColumnBase.ColumnType.Integer32:
+                    switch(relatedColumn.Type & ColumnBase.ColumnType.mask_Type) {
+                        case ColumnBase.ColumnType.type_Int32:
                             tempIntHeader[i] = tempNextIntHeader[i];
                             tempNextIntHeader[i] = relatedColumn.integerData[position];
                             if(tempNextIntHeader[i] != tempIntHeader[i]) {
@@ -707,17 +707,17 @@ namespace CyraVex.Controls.Cube {
                                 temp = captionHeader[i];
                             }
                             break;
-                        case ColumnBase.ColumnType.String:
+                        case ColumnBase.ColumnType.type_String:
                             temp = relatedColumn.stringData[position];
                             if(relatedColumn.Dictionary != null) {
                                 temp = relatedColumn.Dictionary.GetDescription(temp);
                             }
                             break;
                         default:
-                            double realValue = ((relatedColumn.Type & ColumnBase.ColumnType.MaskType) == ColumnBase.ColumnType.Float) ? (relatedColumn.doubleData[position]) : ((double)relatedColumn.decimalData[position]);
+                            double realValue = ((relatedColumn.Type & ColumnBase.ColumnType.mask_Type) == ColumnBase.ColumnType.type_Double) ? (relatedColumn.doubleData[position]) : ((double)relatedColumn.decimalData[position]);
                             if(double.IsNaN(realValue)) {
                                 temp = "NULL";
-                            } else if(relatedColumn.ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+                            } else if(relatedColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
                                 contextDate.DateTime = realValue;
                                 temp = contextDate.ToString(cubeDocument.cubeColumn[table[i]].Format);
                             } else {
@@ -797,7 +797,7 @@ namespace CyraVex.Controls.Cube {
             }
             if(text == null && !ReadOnly) {
                 ColumnBase column = col.Column;
-                if(column.DataType != ColumnBase.ColumnType.Integer32) {
+                if(column.DataType != ColumnBase.ColumnType.type_Int32) {
                     if(column.CanSave) {
                         canvas.DrawImage(columnSaveImage, rect.Right - 16.0f, rect.Bottom - 16.0f);
                     }

@@ -365,8 +365,8 @@ namespace CyraVex.Controls.Cube
 			double num2 = double.NaN;
 			switch (column.DataType)
 			{
-			case ColumnBase.ColumnType.Numeric:
-			case ColumnBase.ColumnType.Guid:
+			case ColumnBase.ColumnType.type_Double:
+			case ColumnBase.ColumnType.type_Decimal:
 				// Codes below 16 are plain aggregates; higher codes aggregate across the grouping
 				// column, for the level in num.
 				if ((int)aggregateFunction < 16)
@@ -382,7 +382,7 @@ namespace CyraVex.Controls.Cube
 					num2 = cubeColumn.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, column2, aggregateFunction);
 				}
 				break;
-			case ColumnBase.ColumnType.Reference:
+			case ColumnBase.ColumnType.type_Int32:
 			{
 				ColumnBase dataColumn = cubeColumn.DataColumn;
 				if (dataColumn != null && dataColumn.stringData == null)
@@ -424,7 +424,7 @@ namespace CyraVex.Controls.Cube
 				canvas.DrawString(num2.ToString("#0.0000"), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
 			}
-			if (column.ExternalType != ColumnBase.ExternalTypeEnum.DateTime)
+			if (column.ExternalType != ColumnBase.ExternalTypeEnum.typeDate)
 			{
 				MultiDictionary multiDictionary = column.Dictionary;
 				// A reference measure's target dictionary takes precedence over the column's own.
@@ -517,8 +517,8 @@ namespace CyraVex.Controls.Cube
 			// The low two bits of Type give the base column kind; bit 16 marks a reference column.
 			switch ((ColumnBase.ColumnType)((int)column.Type & 3))
 			{
-			case ColumnBase.ColumnType.Numeric:
-			case ColumnBase.ColumnType.Guid:
+			case ColumnBase.ColumnType.type_Double:
+			case ColumnBase.ColumnType.type_Decimal:
 				num4 = ((cubeColumn.Calculation == null) ? column.Aggregate(this.currentMeasure.Index, num, num3, cubeColumn.Aggregation) : cubeColumn.Calculation(this.currentMeasure.Index, num, num3));
 				if (double.IsNaN(num4))
 				{
@@ -529,7 +529,7 @@ namespace CyraVex.Controls.Cube
 					canvas.DrawString(Cube.SET_OF_VALUES, this.cellFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 					return;
 				}
-				if (column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime)
+				if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
 				{
 					AggregateFunction aggregation = cubeColumn.Aggregation;
 					if (aggregation != (AggregateFunction)0)
@@ -574,7 +574,7 @@ namespace CyraVex.Controls.Cube
 				}
 				this.DrawHighlight(cubeColumn, num, canvas, num4);
 				break;
-			case ColumnBase.ColumnType.Text:
+			case ColumnBase.ColumnType.type_String:
 				text = column.AggregateForString(this.currentMeasure.Index, num, num3, cubeColumn.Aggregation);
 				if (cubeColumn.Aggregation != (AggregateFunction)2 && cubeColumn.Aggregation != (AggregateFunction)3)
 				{
@@ -600,7 +600,7 @@ namespace CyraVex.Controls.Cube
 					{
 						return;
 					}
-					if (dataColumn.DataType == ColumnBase.ColumnType.Text)
+					if (dataColumn.DataType == ColumnBase.ColumnType.type_String)
 					{
 						stringFormat = this.cellTextFormat;
 						text = column.AggregateByReferenceForString(this.currentMeasure.Index, num, num3, dataColumn, cubeColumn.Aggregation);
@@ -617,7 +617,7 @@ namespace CyraVex.Controls.Cube
 							return;
 						}
 						this.DrawHighlight(cubeColumn, num, canvas, num4);
-						if (dataColumn.ExternalType == ColumnBase.ExternalTypeEnum.DateTime)
+						if (dataColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
 						{
 							this.contextDate.DateTime = num4;
 							text = ((dataColumn.Dictionary != null) ? dataColumn.Dictionary.GetDescription(num4) : this.contextDate.ToString(cubeColumn.Format));

@@ -49,21 +49,21 @@ namespace CyraVex.Controls.Cube
                     // dodanie wymiaru jeżeli dane są takie same
                     switch (contextType[dimension])
                     {
-                        case DataEngine.ColumnBase.ColumnType.Integer:
+                        case DataEngine.ColumnBase.ColumnType.type_Int32:
                             if (data.integerData[measureReference] == data.integerData[position])
                                 level++;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.String:
+                        case DataEngine.ColumnBase.ColumnType.type_String:
                             if (data.stringData[measureReference] == data.stringData[position])
                                 level++;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.Double:
+                        case DataEngine.ColumnBase.ColumnType.type_Double:
                             // Double and Decimal cells are compared by their Value, not by
                             // reference.
                             if (data.doubleData[measureReference].Value == data.doubleData[position].Value)
                                 level++;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.Decimal:
+                        case DataEngine.ColumnBase.ColumnType.type_Decimal:
                             if (data.decimalData[measureReference].Value == data.decimalData[position].Value)
                                 level++;
                             continue;
@@ -262,19 +262,19 @@ namespace CyraVex.Controls.Cube
                         {
                             // On a mismatch, dimension is set to counter so the loop ends. Only
                             // the matching prefix is counted.
-                            case DataEngine.ColumnBase.ColumnType.Integer:
+                            case DataEngine.ColumnBase.ColumnType.type_Int32:
                                 if (contextColumn[dimension].integerData[virtualPosition] == contextColumn[dimension].integerData[position])
                                     matches++;
                                 else
                                     dimension = counter;
                                 continue;
-                            case DataEngine.ColumnBase.ColumnType.String:
+                            case DataEngine.ColumnBase.ColumnType.type_String:
                                 if (contextColumn[dimension].stringData[virtualPosition] == contextColumn[dimension].stringData[position])
                                     matches++;
                                 else
                                     dimension = counter;
                                 continue;
-                            case DataEngine.ColumnBase.ColumnType.Double:
+                            case DataEngine.ColumnBase.ColumnType.type_Double:
                                 // Double and Decimal are compared here with == on the whole
                                 // element, unlike the .Value comparison in XorTables.
                                 if (contextColumn[dimension].doubleData[virtualPosition] == contextColumn[dimension].doubleData[position])
@@ -282,7 +282,7 @@ namespace CyraVex.Controls.Cube
                                 else
                                     dimension = counter;
                                 continue;
-                            case DataEngine.ColumnBase.ColumnType.Decimal:
+                            case DataEngine.ColumnBase.ColumnType.type_Decimal:
                                 if (contextColumn[dimension].decimalData[virtualPosition] == contextColumn[dimension].decimalData[position])
                                     matches++;
                                 else
@@ -333,25 +333,25 @@ namespace CyraVex.Controls.Cube
                 for (int dimension = 0; dimension <= counter; dimension++)
                     switch (contextType[dimension])
                     {
-                        case DataEngine.ColumnBase.ColumnType.Integer:
+                        case DataEngine.ColumnBase.ColumnType.type_Int32:
                             if (contextColumn[dimension].integerData[indexes[hColumnScroll[savedRow]]] == contextColumn[dimension].integerData[position])
                                 matches++;
                             else
                                 dimension = counter;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.String:
+                        case DataEngine.ColumnBase.ColumnType.type_String:
                             if (contextColumn[dimension].stringData[indexes[hColumnScroll[savedRow]]] == contextColumn[dimension].stringData[position])
                                 matches++;
                             else
                                 dimension = counter;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.Double:
+                        case DataEngine.ColumnBase.ColumnType.type_Double:
                             if (contextColumn[dimension].doubleData[indexes[hColumnScroll[savedRow]]] == contextColumn[dimension].doubleData[position])
                                 matches++;
                             else
                                 dimension = counter;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.Decimal:
+                        case DataEngine.ColumnBase.ColumnType.type_Decimal:
                             if (contextColumn[dimension].decimalData[indexes[hColumnScroll[savedRow]]] == contextColumn[dimension].decimalData[position])
                                 matches++;
                             else
@@ -599,11 +599,11 @@ namespace CyraVex.Controls.Cube
                 for (int measure = 0; measure <= level; measure++)
                     switch (contextType[measure])
                     {
-                        case DataEngine.ColumnBase.ColumnType.Integer:
+                        case DataEngine.ColumnBase.ColumnType.type_Int32:
                             if (contextColumn[measure].integerData[otherMeasure] == contextColumn[measure].integerData[measureElement])
                                 match++;
                             continue;
-                        case DataEngine.ColumnBase.ColumnType.String:
+                        case DataEngine.ColumnBase.ColumnType.type_String:
                             if (contextColumn[measure].stringData[otherMeasure] == contextColumn[measure].stringData[measureElement])
                                 match++;
                             continue;

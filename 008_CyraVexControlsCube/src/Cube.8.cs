@@ -48,7 +48,7 @@ namespace CyraVex.Controls.Cube
 				switch(mouseRegion)
 				{
 					case MouseRegion.mouseData:
-						if (column.DataType == ColumnBase.ColumnType.cstString)
+						if (column.DataType == ColumnBase.ColumnType.type_String)
 						{
 							// Converts the hovered column into a block index relative to the
 							// matrix window starting at leftMatrixRange; the offset of 1 or 2
@@ -312,16 +312,16 @@ namespace CyraVex.Controls.Cube
 			if (inputObject >= 0)
 				switch (this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.DataType)
 				{
-					case ColumnBase.ColumnType.cstInteger:
+					case ColumnBase.ColumnType.type_Int32:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.integerData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstString:
+					case ColumnBase.ColumnType.type_String:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.stringData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstDouble:
+					case ColumnBase.ColumnType.type_Double:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.doubleData[inputObject].Value;
 						break;
-					case ColumnBase.ColumnType.cstDecimal:
+					case ColumnBase.ColumnType.type_Decimal:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.decimalData[inputObject].Value;
 						break;
 				}
@@ -360,16 +360,16 @@ namespace CyraVex.Controls.Cube
 				switch (this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.DataType)
 				{
 					//По типам выясняем есть ли данный объект в выделенной очереди объектов и в случае наличия выставляем нужно выделять ячейку
-					case ColumnBase.ColumnType.cstInteger:
+					case ColumnBase.ColumnType.type_Int32:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.integerData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstString:
+					case ColumnBase.ColumnType.type_String:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.stringData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstDouble:
+					case ColumnBase.ColumnType.type_Double:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.doubleData[inputObject].Value;
 						break;
-					case ColumnBase.ColumnType.cstDecimal:
+					case ColumnBase.ColumnType.type_Decimal:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.decimalData[inputObject].Value;
 						break;
 				}
@@ -389,16 +389,16 @@ namespace CyraVex.Controls.Cube
 			object element = null;
 			switch (this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.DataType)
 			{
-				case ColumnBase.ColumnType.cstInteger:
+				case ColumnBase.ColumnType.type_Int32:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.integerData[objectNumber];
 					break;
-				case ColumnBase.ColumnType.cstString:
+				case ColumnBase.ColumnType.type_String:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.stringData[objectNumber];
 					break;
-				case ColumnBase.ColumnType.cstDouble:
+				case ColumnBase.ColumnType.type_Double:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.doubleData[objectNumber].Value;
 					break;
-				case ColumnBase.ColumnType.cstDecimal:
+				case ColumnBase.ColumnType.type_Decimal:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.decimalData[objectNumber].Value;
 					break;
 			}
@@ -427,16 +427,16 @@ namespace CyraVex.Controls.Cube
 				switch (this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.DataType)
 				{
 					//По типам выясняем есть ли данный объект в выделенной очереди объектов и в случае наличия выставляем нужно выделять строку
-					case ColumnBase.ColumnType.cstInteger:
+					case ColumnBase.ColumnType.type_Int32:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.integerData[objectNumber];
 						break;
-					case ColumnBase.ColumnType.cstDouble:
+					case ColumnBase.ColumnType.type_Double:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.doubleData[objectNumber].Value;
 						break;
-					case ColumnBase.ColumnType.cstString:
+					case ColumnBase.ColumnType.type_String:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.stringData[objectNumber];
 						break;
-					case ColumnBase.ColumnType.cstDecimal:
+					case ColumnBase.ColumnType.type_Decimal:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.decimalData[objectNumber].Value;
 						break;
 				}

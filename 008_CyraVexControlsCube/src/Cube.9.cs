@@ -278,7 +278,7 @@ namespace CyraVex.Controls.Cube
                 currentAggregation = cell.Aggregation;
                 if (editedColumn.IsReadOnly)
                 {
-                    if (checkHyperlink && editedColumn.Formula != null && editedColumn.DataType == ColumnBase.ColumnType.ttString)
+                    if (checkHyperlink && editedColumn.Formula != null && editedColumn.DataType == ColumnBase.ColumnType.type_String)
                     {
                         string link = editedColumn.AggregateForString(currentMeasure.Index, editedRowStart, editedRowStop, cell.Aggregation);
                         // Only an absolute http or https link with "://" starting between
@@ -307,7 +307,7 @@ namespace CyraVex.Controls.Cube
                     {
                         defaultStyle = 4;
                     }
-                    if (editedColumn.DataType == ColumnBase.ColumnType.ttDimension)
+                    if (editedColumn.DataType == ColumnBase.ColumnType.type_Int32)
                     {
                         return 0;
                     }
@@ -360,7 +360,7 @@ namespace CyraVex.Controls.Cube
             {
                 // Dictionary, date and non-average aggregates cannot be spread as a plain sum. In
                 // that case the operator combo is locked to entry 2 and '=' or '+' become '*'.
-                bool forceMulti = editedColumn.Dictionary != null || editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.etDate;
+                bool forceMulti = editedColumn.Dictionary != null || editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate;
                 if (currentAggregation == AggregateFunction.afFirst && editedRowStop - editedRowStart > 1)
                 {
                     forceMulti = true;
@@ -387,13 +387,13 @@ namespace CyraVex.Controls.Cube
             object firstValue = null;
             switch (editedColumn.DataType)
             {
-                case ColumnBase.ColumnType.ttNumeric:
-                case ColumnBase.ColumnType.ttDecimal:
+                case ColumnBase.ColumnType.type_Double:
+                case ColumnBase.ColumnType.type_Decimal:
                     firstValue = editedColumn.Aggregate(currentMeasure.Index, editedRowStart, editedRowStop, currentAggregation);
                     // Empty rows are those in the range that afCount does not count.
                     countUnknown = editedRowStop - editedRowStart - (int)editedColumn.Aggregate(currentMeasure.Index, editedRowStart, editedRowStop, AggregateFunction.afCount);
                     break;
-                case ColumnBase.ColumnType.ttDimension:
+                case ColumnBase.ColumnType.type_Int32:
                     return;
                 default:
                     firstValue = editedColumn.AggregateForString(currentMeasure.Index, editedRowStart, editedRowStop, AggregateFunction.afSum);
@@ -412,7 +412,7 @@ namespace CyraVex.Controls.Cube
             int y = columnPosition[c + 1];
             if (input == '\0')
             {
-                if (editedColumn.DataType == ColumnBase.ColumnType.ttString)
+                if (editedColumn.DataType == ColumnBase.ColumnType.type_String)
                 {
                     ApplyValue(null, null, string.Empty, 0);
                 }
@@ -494,8 +494,8 @@ namespace CyraVex.Controls.Cube
             string value;
             switch (editedColumn.DataType)
             {
-                case ColumnBase.ColumnType.ttNumeric:
-                case ColumnBase.ColumnType.ttDecimal:
+                case ColumnBase.ColumnType.type_Double:
+                case ColumnBase.ColumnType.type_Decimal:
                     {
                         double z = editedColumn.Aggregate(currentMeasure.Index, editedRowStart, editedRowStop, currentAggregation);
                         // NaN and positive infinity copy as empty text. Dates are formatted
@@ -504,7 +504,7 @@ namespace CyraVex.Controls.Cube
                         {
                             value = string.Empty;
                         }
-                        else if (editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.etDate)
+                        else if (editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
                         {
                             contextDate.DateTime = z;
                             value = contextDate.ToString();
@@ -515,14 +515,14 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                case ColumnBase.ColumnType.ttDimension:
+                case ColumnBase.ColumnType.type_Int32:
                     {
                         int gr = SelectEditedRegion();
                         CubeColumn mea = gr >= 0 ? cubeDocument.cubeColumn[gr] : null;
                         ColumnBase grC = (mea != null) ? mea.DataColumn : null;
                         if (grC != null)
                         {
-                            if (grC.DataType == ColumnBase.ColumnType.ttString)
+                            if (grC.DataType == ColumnBase.ColumnType.type_String)
                             {
                                 value = mea.Column.AggregateByReferenceForString(currentMeasure.Index, editedRowStart, editedRowStop, grC, currentAggregation);
                                 if (grC.Dictionary != null)
@@ -687,7 +687,7 @@ namespace CyraVex.Controls.Cube
                             return false;
                         }
                         ColumnBase column = cell.Column;
-                        bool isDouble = column.DataType == ColumnBase.ColumnType.ttNumeric;
+                        bool isDouble = column.DataType == ColumnBase.ColumnType.type_Double;
                         doubleType sum = 0;
                         for (int i = editedRowStart; i < editedRowStop; i++)
                         {
@@ -852,7 +852,7 @@ namespace CyraVex.Controls.Cube
                 case 3:
                     {
                         ColumnBase column = (cubeEditor.cmbColumns.SelectedItem as CubeColumn).Column;
-                        bool isDouble = column.DataType == ColumnBase.ColumnType.ttNumeric;
+                        bool isDouble = column.DataType == ColumnBase.ColumnType.type_Double;
                         doubleType totalForCell = 0;
                         int validCells = 0;
                         for (int i = editedRowStart; i < editedRowStop; i++)
@@ -992,7 +992,7 @@ namespace CyraVex.Controls.Cube
             AddUndo();
             switch (editedColumn.DataType)
             {
-                case ColumnBase.ColumnType.ttNumeric:
+                case ColumnBase.ColumnType.type_Double:
                     {
                         // The editor showed percentages times 100, so both values are scaled back
                         // to fractions before allocation.
@@ -1013,7 +1013,7 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                case ColumnBase.ColumnType.ttDecimal:
+                case ColumnBase.ColumnType.type_Decimal:
                     {
                         if (percentageMode)
                         {
@@ -1030,7 +1030,7 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                case ColumnBase.ColumnType.ttString:
+                case ColumnBase.ColumnType.type_String:
                     flag = ApplyString((string)oldValue, (string)newValue, allocationMethod);
                     break;
             }

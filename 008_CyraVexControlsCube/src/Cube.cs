@@ -64,21 +64,21 @@ namespace CyraVex.Controls.Cube {
 			}
 			CyraVex.DataEngine.ColumnBase column=cubeDocument.cubeColumn[cubeDocument.horizontalColumn[categoryLevel]].Column;
 			switch (column.DataType) {
-			case CyraVex.DataEngine.ColumnBase.ColumnType.String :
+			case CyraVex.DataEngine.ColumnBase.ColumnType.type_String :
 				return (column.Dictionary==null) ? 
 								column.stringData[c]:
 								column.Dictionary.GetDescription(column.stringData[c]);
 
-			case CyraVex.DataEngine.ColumnBase.ColumnType.Double :
+			case CyraVex.DataEngine.ColumnBase.ColumnType.type_Double :
 				CyraVex.DataEngine.doubleType dd=column.doubleData[c];
 				if (column.Dictionary!=null) return column.Dictionary.GetDescription((double)dd);
 				// -1e307 is the value a double cell shows as "NULL".
 				if (dd.Value==-1e307) return "NULL";
-				return (column.ExternalType==CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.CyraVexDate) ?
+				return (column.ExternalType==CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.typeDate) ?
 								string.Format("{0:0000}-{1:00}-{2:00}",dd.Year,dd.Month,dd.Day) :
 								dd.Value.ToString();
 
-			case CyraVex.DataEngine.ColumnBase.ColumnType.Decimal :
+			case CyraVex.DataEngine.ColumnBase.ColumnType.type_Decimal :
 				double dec=(double)column.decimalData[c];
 				if (column.Dictionary!=null) return column.Dictionary.GetDescription(dec);
 				if (double.IsNaN(dec)) return "NULL";
@@ -96,17 +96,17 @@ namespace CyraVex.Controls.Cube {
 			int result=category;
 			CyraVex.DataEngine.ColumnBase column=cubeDocument.cubeColumn[cubeDocument.horizontalColumn[categoryLevel]].Column;
 			switch (column.DataType) {
-			case CyraVex.DataEngine.ColumnBase.ColumnType.String :
+			case CyraVex.DataEngine.ColumnBase.ColumnType.type_String :
 				string[] table=column.stringData;
 				string basic=table[vColumnScroll[category]];
 				while ((result<vScrollCount) && (basic==table[vColumnScroll[++result]]));
 				break;
-			case CyraVex.DataEngine.ColumnBase.ColumnType.Double :
+			case CyraVex.DataEngine.ColumnBase.ColumnType.type_Double :
 				CyraVex.DataEngine.doubleType[] table1=column.doubleData;
 				CyraVex.DataEngine.doubleType basic1=table1[vColumnScroll[category]];
 				while ((result<vScrollCount) && (basic1==table1[vColumnScroll[++result]]));
 				break;
-			case CyraVex.DataEngine.ColumnBase.ColumnType.Decimal :
+			case CyraVex.DataEngine.ColumnBase.ColumnType.type_Decimal :
 				CyraVex.DataEngine.decimalType[] table2=column.decimalData;
 				CyraVex.DataEngine.decimalType basic2=table2[vColumnScroll[category]];
 				while ((result<vScrollCount) && (basic2==table2[vColumnScroll[++result]]));
@@ -132,17 +132,17 @@ namespace CyraVex.Controls.Cube {
 			while (--categoryLevel>=0) {
 				column=cubeDocument.cubeColumn[cubeDocument.horizontalColumn[categoryLevel]].Column;
 				switch (column.DataType) {
-				case CyraVex.DataEngine.ColumnBase.ColumnType.String :
+				case CyraVex.DataEngine.ColumnBase.ColumnType.type_String :
 					string[] table10=column.stringData;
 					string basic10=table10[vColumnScroll[category]];
 					while ((result>category) && (basic10!=table10[vColumnScroll[--result]]));
 					break;
-				case CyraVex.DataEngine.ColumnBase.ColumnType.Double :
+				case CyraVex.DataEngine.ColumnBase.ColumnType.type_Double :
 					CyraVex.DataEngine.doubleType[] table11=column.doubleData;
 					CyraVex.DataEngine.doubleType basic11=table11[vColumnScroll[category]];
 					while ((result>category) && (basic11!=table11[vColumnScroll[--result]]));
 					break;
-				case CyraVex.DataEngine.ColumnBase.ColumnType.Decimal :
+				case CyraVex.DataEngine.ColumnBase.ColumnType.type_Decimal :
 					CyraVex.DataEngine.decimalType[] table12=column.decimalData;
 					CyraVex.DataEngine.decimalType basic12=table12[vColumnScroll[category]];
 					while ((result>category) && (basic12!=table12[vColumnScroll[--result]]));
@@ -191,19 +191,19 @@ namespace CyraVex.Controls.Cube {
 				if (result!=null) result+=" / ";
 				string drlt;
 				switch (column.DataType) {
-				case CyraVex.DataEngine.ColumnBase.ColumnType.String :
+				case CyraVex.DataEngine.ColumnBase.ColumnType.type_String :
 					drlt=column.stringData[index];
 					if (column.Dictionary!=null)
 						drlt=column.Dictionary.GetDescription(drlt);
 					break;
-				case CyraVex.DataEngine.ColumnBase.ColumnType.Double :
+				case CyraVex.DataEngine.ColumnBase.ColumnType.type_Double :
 					double dd=(double)column.doubleData[index];
 					if (column.Dictionary!=null)
 						drlt=column.Dictionary.GetDescription(dd);
 					else
 						drlt=(double.IsNaN(dd)) ? "NULL" : dd.ToString();
 					break;
-				case CyraVex.DataEngine.ColumnBase.ColumnType.Decimal :
+				case CyraVex.DataEngine.ColumnBase.ColumnType.type_Decimal :
 					double dec1=(double)column.decimalData[index];
 					if (column.Dictionary!=null)
 						drlt=column.Dictionary.GetDescription(dec1);

@@ -535,7 +535,7 @@ namespace CyraVex.Controls.Cube
             {
                 this.Format = xml.GetAttribute(XML_TOKEN_FORMAT);
                 // Format "T" is kept only for austring columns and dropped for all other types.
-                if (this.Format == "T" && this.Column.ExternalType != ColumnBase.ExternalTypeEnum.austring)
+                if (this.Format == "T" && this.Column.ExternalType != ColumnBase.ExternalTypeEnum.typeDate)
                     this.Format = null;
                 this.Column.ApplicationText = xml.GetAttribute(XML_TOKEN_CAPTION);
 
@@ -613,7 +613,7 @@ namespace CyraVex.Controls.Cube
             // Numeric columns get a number format, the default aggregation and width 80, and their
             // caption is cleared unless the core text starts with '$'. All other columns only get
             // width 150.
-            if (this.column.DataType == ColumnBase.ColumnType.Double || this.column.DataType == ColumnBase.ColumnType.Integer)
+            if (this.column.DataType == ColumnBase.ColumnType.type_Double || this.column.DataType == ColumnBase.ColumnType.type_Int32)
             {
                 this.Format = "#,#0.00";
                 this.Aggregation = AggregateFunction.Default;

@@ -259,7 +259,7 @@ namespace CyraVex.Controls.Cube
             toolText.Image = toolText2.Image = toolNumeric.Image = toolNumeric2.Image = Resources.Graphic.GetLocalImage(myself, "CalcNew.png");
             // Calculated-column menu items with no Tag default to tDouble in the click handlers,
             // so only the text items need a type tag.
-            toolText.Tag = toolText2.Tag = DataEngine.ColumnBase.ColumnType.tString;
+            toolText.Tag = toolText2.Tag = DataEngine.ColumnBase.ColumnType.type_String;
             toolHorizontal.Image = Resources.Graphic.GetLocalImage(myself, "MoveColumnLeft.png");
             toolVertical.Image = Resources.Graphic.GetLocalImage(myself, "MoveRowDown.png");
             toolPlugIn.Image = Resources.Graphic.GetLocalImage(myself, "ImpExp.png");
@@ -1248,7 +1248,7 @@ namespace CyraVex.Controls.Cube
                     case CubeColumn.CubeColumnStatusEnum.Calculated:
                         // The type passed here is a placeholder; Deserialize below loads the saved
                         // column definition.
-                        column = document.AddCalculatedColumn(id, DataEngine.ColumnBase.ColumnType.tText);
+                        column = document.AddCalculatedColumn(id, DataEngine.ColumnBase.ColumnType.type_String);
                         break;
 
                     case CubeColumn.CubeColumnStatusEnum.Referencial:
@@ -1602,7 +1602,7 @@ namespace CyraVex.Controls.Cube
                         CubeColumn homo = currentDocument.cubeColumn[t];
                         // Columns flagged Atrapa stay out of the available list unless they are
                         // referential columns.
-                        if (((homo.Column.Type & DataEngine.ColumnBase.ColumnType.Atrapa) == 0) || (homo.Status == CubeColumn.CubeColumnStatusEnum.Referencial))
+                        if (((homo.Column.Type & DataEngine.ColumnBase.ColumnType.reference_Measure) == 0) || (homo.Status == CubeColumn.CubeColumnStatusEnum.Referencial))
                             listAll.AddItem(t);
                     }
             }
@@ -1868,7 +1868,7 @@ namespace CyraVex.Controls.Cube
             CubeColumn column = currentDocument.cubeColumn[columnNumber];
             ColumnBase localc = column.Column;
             int width = (column.Width > 220) ? column.Width : 220;
-            if (((localc.Type & ColumnBase.ColumnType.Referential) > 0) && (column.Status != CubeColumn.CubeColumnStatusEnum.Active))
+            if (((localc.Type & ColumnBase.ColumnType.mask_Reference) > 0) && (column.Status != CubeColumn.CubeColumnStatusEnum.Active))
             {
                 if (localc.ReferenceSpace is DimensionSpace)
                 {
@@ -1881,7 +1881,7 @@ namespace CyraVex.Controls.Cube
                         dimensionPopup.ShowPopup(point, width, localc.ReferenceSpace as DimensionSpace, currentDocument.Measure);
                 }
             }
-            else if ((localc.Type & ColumnBase.ColumnType.Conditional) > 0)
+            else if ((localc.Type & ColumnBase.ColumnType.mask_Type) > 0)
             {
                 if (point.IsEmpty)
                 {
@@ -2027,7 +2027,7 @@ namespace CyraVex.Controls.Cube
         /// </summary>
         private void toolAddCalculated_Click(object sender, EventArgs e)
         {
-            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.tDouble;
+            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.type_Double;
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             if ((menuItem != null) && (menuItem.Tag != null))
                 itemType = (DataEngine.ColumnBase.ColumnType)menuItem.Tag;
@@ -2475,7 +2475,7 @@ namespace CyraVex.Controls.Cube
             CubeColumn column = currentDocument.cubeColumn[contextElement];
             DataEngine.ColumnBase.ColumnType type = column.Column.DataType;
             toolDelete.Enabled = (column.Status != CubeColumn.CubeColumnStatusEnum.Deactive);
-            toolSignals.Enabled = (type == ColumnBase.ColumnType.tDouble) || (type == ColumnBase.ColumnType.tLong);
+            toolSignals.Enabled = (type == ColumnBase.ColumnType.type_Double) || (type == ColumnBase.ColumnType.type_Decimal);
             toolCalculations.Enabled = (column.Status != CubeColumn.CubeColumnStatusEnum.Deactive) || (column.Column.Formula != null);
 
             // Items[10] is the second separator in ColumnContext; the Items order in
@@ -2514,7 +2514,7 @@ namespace CyraVex.Controls.Cube
         /// </summary>
         private void toolCalculationInplace_Click(object sender, EventArgs e)
         {
-            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.tDouble;
+            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.type_Double;
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             if ((menuItem != null) && (menuItem.Tag != null))
                 itemType = (DataEngine.ColumnBase.ColumnType)menuItem.Tag;
@@ -2573,7 +2573,7 @@ namespace CyraVex.Controls.Cube
                 ToolStripMenuItem main = toolReferentColumn;
                 main.DropDownItems.Clear();
                 foreach (CubeColumn cc in currentDocument.cubeColumn)
-                    if ((cc.Status == CubeColumn.CubeColumnStatusEnum.Deactive) && ((cc.Column.Type & ColumnBase.ColumnType.Atrapa) > 0))
+                    if ((cc.Status == CubeColumn.CubeColumnStatusEnum.Deactive) && ((cc.Column.Type & ColumnBase.ColumnType.reference_Measure) > 0))
                     {
                         DataEngine.ColumnSpace space = cc.Column.ReferenceSpace;
                         ToolStripMenuItem parent = new ToolStripMenuItem(space.Text);
@@ -2586,7 +2586,7 @@ namespace CyraVex.Controls.Cube
                             }
                         if (reference != null)
                             foreach (CubeColumn cd in reference.cubeColumn)
-                                if (cd.Column.DataType != ColumnBase.ColumnType.tText)
+                                if (cd.Column.DataType != ColumnBase.ColumnType.type_String)
                                 {
                                     ToolStripMenuItem child = new ToolStripMenuItem(cd.ToString());
                                     child.Tag = cd;

@@ -66,12 +66,12 @@ namespace CyraVex.Controls.Cube {
 			// The default id is "A->" plus the low 28 bits of the UTC tick count. Two columns
 			// created within the same tick get the same id.
 			result.Id = (columnId == null) ? "A->" + (DateTime.UtcNow.Ticks & 0x0fffffff).ToString() : columnId;
-			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.Categorical);
+			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.type_Int32);
 			result.Column.CoreText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Active");
 			result.ActiveData[1] = 10;
 			for(int i = measure.DimensionCount; i < measure.LoadedColumns; i++) {
 				ColumnBase.ColumnType t = measure.Columns[i].DataType;
-				if(t == ColumnBase.ColumnType.Numerical || t == ColumnBase.ColumnType.Dfp) {
+				if(t == ColumnBase.ColumnType.type_Double || t == ColumnBase.ColumnType.type_Decimal) {
 					result.AnalyseIndex = i;
 					break;
 				}
@@ -98,7 +98,7 @@ namespace CyraVex.Controls.Cube {
 			CubeColumn result = new CubeColumn();
 			result.Status = CubeColumn.CubeColumnStatusEnum.Calculated;
 			if(columnId == null) {
-				string serie = (columnType == ColumnBase.ColumnType.Numerical) ? "Dyn" : "Tex";
+				string serie = (columnType == ColumnBase.ColumnType.type_Double) ? "Dyn" : "Tex";
 				DateTime dt = DateTime.UtcNow;
 				long serial = dt.Ticks & 0x0fffffff;
 				columnId = serie + serial.ToString();
@@ -106,17 +106,17 @@ namespace CyraVex.Controls.Cube {
 			// A type of 0 is inferred from the id: ids starting with 'T', as the generated "Tex"
 			// ids do, are textual, and all others are numerical.
 			if(columnType == 0) {
-				columnType = (columnId[0] == 'T') ? ColumnBase.ColumnType.Textual : ColumnBase.ColumnType.Numerical;
+				columnType = (columnId[0] == 'T') ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double;
 			}
 			result.Id = columnId;
 			result.Column = Data.CreateActiveColumn(measure, result.Id, columnType);
 			result.Column.CoreText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), 
-				(columnType ==ColumnBase.ColumnType.Numerical)? "NumCol" : "TxtCol" );
+				(columnType ==ColumnBase.ColumnType.type_Double)? "NumCol" : "TxtCol" );
 			result.Column.Formula = new FormulaDescriptor();
 			result.Width = 80;
-			result.Format = (columnType == ColumnBase.ColumnType.Numerical) ? "#,#0.00" : string.Empty;
-			result.addinFirstColor = result.FirstColor = (columnType == ColumnBase.ColumnType.Numerical) ? System.Drawing.Color.LightSkyBlue : System.Drawing.Color.Yellow;
-			result.addinSecondColor = result.SecondColor = (columnType == ColumnBase.ColumnType.Numerical) ? System.Drawing.Color.RoyalBlue : System.Drawing.Color.YellowGreen;
+			result.Format = (columnType == ColumnBase.ColumnType.type_Double) ? "#,#0.00" : string.Empty;
+			result.addinFirstColor = result.FirstColor = (columnType == ColumnBase.ColumnType.type_Double) ? System.Drawing.Color.LightSkyBlue : System.Drawing.Color.Yellow;
+			result.addinSecondColor = result.SecondColor = (columnType == ColumnBase.ColumnType.type_Double) ? System.Drawing.Color.RoyalBlue : System.Drawing.Color.YellowGreen;
 			result.ForeBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
 			result.addinForeBrush = System.Drawing.Brushes.Black;
 			result.ColumnIndex = cubeColumn.Count;
@@ -141,7 +141,7 @@ namespace CyraVex.Controls.Cube {
 				ColumnBase refCol = measure.Columns[i];
 				// Uses the first loaded additive column whose reference space is the space of the
 				// named column. Without one, no column is added and null is returned.
-				if(refCol.ReferenceSpace == refSpace && (refCol.Type & ColumnBase.ColumnType.Additive) == ColumnBase.ColumnType.Additive) {
+				if(refCol.ReferenceSpace == refSpace && (refCol.Type & ColumnBase.ColumnType.reference_Measure) == ColumnBase.ColumnType.reference_Measure) {
 					refColumn = refCol;
 					break;
 				}
@@ -174,7 +174,7 @@ namespace CyraVex.Controls.Cube {
 			CubeColumn result = new CubeColumn();
 			result.Status = CubeColumn.CubeColumnStatusEnum.Vector;
 			result.Id = (columnId == null) ? "V->" + (DateTime.UtcNow.Ticks & 0x0fffffff).ToString() : columnId;
-			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.Categorical);
+			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.type_Int32);
 			result.Column.CoreText = "Vector";
 			result.AnalyseIndex = 0;
 			result.ActiveData[1] = 3;
@@ -1060,7 +1060,7 @@ namespace CyraVex.Controls.Cube {
 			for(int i = 0; i < actives.Length; i++) {
 				vectorSpace[i] = new ColumnStatsDescriptor();
 				vectorSpace[i].Column = this.Data.Columns[this.Data.ConvertNameToIndex(actives[i])];
-				vectorSpace[i].IsDouble = (vectorSpace[i].Column.DataType == ColumnBase.ColumnType.Numerical);
+				vectorSpace[i].IsDouble = (vectorSpace[i].Column.DataType == ColumnBase.ColumnType.type_Double);
 				if(vectorSpace[i].IsDouble) ComputeDescriptorForDouble(vectorSpace[i]); else ComputeDescriptorForDecimal(vectorSpace[i]);
 			}
 			for(int i = 1; i < centroids.Length; i++) {
@@ -1253,7 +1253,7 @@ namespace CyraVex.Controls.Cube {
 			int end = cubeSpace.LoadedColumns - 1;
 			for(int i = 0; i <= end; i++) {
 				ColumnBase z = cubeSpace.Columns[i];
-				if((z.Type & ColumnBase.ColumnType.Additive) != ColumnBase.ColumnType.Additive) {
+				if((z.Type & ColumnBase.ColumnType.reference_Measure) != ColumnBase.ColumnType.reference_Measure) {
 					if(i > 0) sw.Write(sep);
 					sw.Write(z.ToString());
 				}
@@ -1263,16 +1263,16 @@ namespace CyraVex.Controls.Cube {
 				int weHave = cubeSpace.Index[i];
 				for(int j = 0; j <= end; j++) {
 					ColumnBase z = cubeSpace.Columns[j];
-					if((z.Type & ColumnBase.ColumnType.Additive) != ColumnBase.ColumnType.Additive) {
+					if((z.Type & ColumnBase.ColumnType.reference_Measure) != ColumnBase.ColumnType.reference_Measure) {
 						if(j > 0) sw.Write(sep);
 						switch(z.DataType) {
-							case ColumnBase.ColumnType.Textual:
+							case ColumnBase.ColumnType.type_String:
 							sw.Write(z.stringData[weHave]);
 							break;
-							case ColumnBase.ColumnType.Numerical:
+							case ColumnBase.ColumnType.type_Double:
 							doubleType yy = z.doubleData[weHave];
 							if(yy != (doubleType)NullDouble) {
-								if(z.ExternalType == ColumnBase.ExternalTypeEnum.Date4) {
+								if(z.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 									// Date4 values are offset by 2 days before being read as an
 									// OLE date. Whole-day values print as a short date only, and
 									// others include the time.
@@ -1281,11 +1281,11 @@ namespace CyraVex.Controls.Cube {
 								} else sw.Write(yy);
 							}
 							break;
-							case ColumnBase.ColumnType.Dfp:
+							case ColumnBase.ColumnType.type_Decimal:
 							decimalType yyZ = z.decimalData[weHave];
 							if(yyZ.Value != decimal.MinValue) sw.Write(yyZ);
 							break;
-							case ColumnBase.ColumnType.Categorical:
+							case ColumnBase.ColumnType.type_Int32:
 							DimensionSpace dimSpace = z.ReferenceSpace as DimensionSpace;
 							if(dimSpace != null) {
 								int yyX = z.integerData[weHave];

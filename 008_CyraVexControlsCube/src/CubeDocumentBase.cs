@@ -139,7 +139,7 @@ namespace CyraVex.Controls.Cube
         {
             if (measureCount == 0)
             {
-                ColumnBase.ColumnType[] measureOrder = new ColumnBase.ColumnType[] { ColumnBase.ColumnType.Float, ColumnBase.ColumnType.Number, ColumnBase.ColumnType.Time };
+                ColumnBase.ColumnType[] measureOrder = new ColumnBase.ColumnType[] { ColumnBase.ColumnType.type_Double, ColumnBase.ColumnType.type_Decimal, ColumnBase.ColumnType.type_String };
                 foreach (ColumnBase.ColumnType dataTypeByOrder in measureOrder)
                 {
                     foreach (CubeColumn column in cubeColumn)
@@ -157,14 +157,14 @@ namespace CyraVex.Controls.Cube
 
             if (horizontalCount == 0)
             {
-                ColumnBase.ColumnType[] horizontalOrder = new ColumnBase.ColumnType[] { ColumnBase.ColumnType.Text, ColumnBase.ColumnType.Time, ColumnBase.ColumnType.Float, ColumnBase.ColumnType.Number };
+                ColumnBase.ColumnType[] horizontalOrder = new ColumnBase.ColumnType[] { ColumnBase.ColumnType.type_Int32, ColumnBase.ColumnType.type_String, ColumnBase.ColumnType.type_Double, ColumnBase.ColumnType.type_Decimal };
                 foreach (ColumnBase.ColumnType dataTypeByOrder in horizontalOrder)
                 {
                     foreach (CubeColumn column in cubeColumn)
                     {
                         if (column.Column.DataType == dataTypeByOrder)
                         {
-                            if (dataTypeByOrder == ColumnBase.ColumnType.Text && (column.Column.Type & ColumnType.TypeReference) != 0)
+                            if (dataTypeByOrder == ColumnBase.ColumnType.type_Int32 && (column.Column.Type & ColumnBase.ColumnType.reference_Measure) != 0)
                             {
                                 // nie są dozwolone
                             }
@@ -212,17 +212,17 @@ namespace CyraVex.Controls.Cube
 
                     switch (column.DataType)
                     {
-                        case ColumnBase.ColumnType.Text:
-                            if ((column.Type & ColumnType.TypeVariable) != 0 && horizontalCount < MAX_LEVELS - 1) // wszystko z numerkiem jest w pierwotnej kolejności
+                        case ColumnBase.ColumnType.type_Int32:
+                            if ((column.Type & ColumnBase.ColumnType.reference_Dimension) != 0 && horizontalCount < MAX_LEVELS - 1) // wszystko z numerkiem jest w pierwotnej kolejności
                                 InsertColumn(ref horizontalColumn, ref horizontalCount, cubeColumn.ColumnIndex);
 
                             break;
-                        case ColumnBase.ColumnType.Number:
-                        case ColumnBase.ColumnType.Float:
+                        case ColumnBase.ColumnType.type_Decimal:
+                        case ColumnBase.ColumnType.type_Double:
                             InsertColumn(ref measureColumn, ref measureCount, cubeColumn.ColumnIndex);
 
                             break;
-                        case ColumnBase.ColumnType.Time:
+                        case ColumnBase.ColumnType.type_String:
                             if (measure.DimensionCount == 0 && measure.LoadedRows == 1)
                                 InsertColumn(ref measureColumn, ref measureCount, cubeColumn.ColumnIndex);
                             else if (horizontalCount == 0) // tylko jeeżeli nie ma dimensions
@@ -265,7 +265,7 @@ namespace CyraVex.Controls.Cube
                 CubeColumn column = cubeColumn[index];
                 ColumnBase dataColumn = column.Column;
 
-                if (dataColumn.DataType != ColumnBase.ColumnType.Text)
+                if (dataColumn.DataType != ColumnBase.ColumnType.type_Int32)
                     continue;
 
                 DimensionSpace dimension = dataColumn.ReferenceSpace as DimensionSpace;
@@ -302,7 +302,7 @@ namespace CyraVex.Controls.Cube
             // assign ups
             foreach (CubeColumn column in cubeColumn)
             {
-                if (column.Column.DataType != ColumnBase.ColumnType.Text)
+                if (column.Column.DataType != ColumnBase.ColumnType.type_Int32)
                     continue;
 
                 if (column.addinLevel <= 0) // shallow
@@ -326,7 +326,7 @@ namespace CyraVex.Controls.Cube
                 int colorIndex;
                 switch (dataColumn.DataType)
                 {
-                    case ColumnBase.ColumnType.Text:
+                    case ColumnBase.ColumnType.type_Int32:
                         colorIndex = column.addinDimension;
                         if (colorIndex >= measure.DimensionCount)
                         {
@@ -341,9 +341,9 @@ namespace CyraVex.Controls.Cube
                         column.addinForeBrush = brushListText[colorIndex];
                         break;
 
-                    case ColumnBase.ColumnType.Number:
-                    case ColumnBase.ColumnType.Float:
-                    case ColumnBase.ColumnType.Time:
+                    case ColumnBase.ColumnType.type_Decimal:
+                    case ColumnBase.ColumnType.type_Double:
+                    case ColumnBase.ColumnType.type_String:
                         // search for texts at variable blocks
                         if (dataColumn.Variable != null)
                         {
@@ -626,7 +626,7 @@ namespace CyraVex.Controls.Cube
             for (int columnIndex = 0; columnIndex < Data.LoadedColumns; columnIndex++)
             {
                 ColumnBase column = Data.Columns[columnIndex];
-                if ((column.Type & (ColumnType.TypeReference | ColumnType.TypeReverseReference)) == ColumnType.TypeReference && column.Space == fromSpace && column.ReferenceSpace == toSpace)
+                if ((column.Type & (ColumnBase.ColumnType.reference_Measure | ColumnBase.ColumnType.reference_Dimension)) == ColumnBase.ColumnType.reference_Measure && column.Space == fromSpace && column.ReferenceSpace == toSpace)
                     return columnIndex;
 
             }
@@ -1199,7 +1199,7 @@ namespace CyraVex.Controls.Cube
                 if (dataColumn == null)
                     continue;
 
-                if (dataColumn.DataType == ColumnBase.ColumnType.Text)
+                if (dataColumn.DataType == ColumnBase.ColumnType.type_Int32)
                 {
                     // obliczam ikonkę
                     if (column.Status == CubeColumn.CubeColumnStatusEnum.Active)
@@ -1313,8 +1313,8 @@ namespace CyraVex.Controls.Cube
         {
             switch (column.Column.DataType)
             {
-                case ColumnBase.ColumnType.Number:
-                case ColumnBase.ColumnType.Float:
+                case ColumnBase.ColumnType.type_Decimal:
+                case ColumnBase.ColumnType.type_Double:
                     if (Array.IndexOf<int>(this.hiddenColumn, column.ColumnIndex, 0, this.hiddenCount) >= 0)
                         return false;
 

@@ -120,14 +120,14 @@ internal class CubeEditor : UserControl, ILocalizable
         valueType = editedColumn.Column.ExternalType;
         valueFormat = editedColumn.Format;
         percentageValue = editedColumn.Format != null ? editedColumn.Format.Contains("P") : false;
-        bool isEnabled = valueType != ColumnBase.ExternalTypeEnum.Blob && editedColumn.Column.Dictionary == null;
+        bool isEnabled = valueType != ColumnBase.ExternalTypeEnum.typeBinaryData && editedColumn.Column.Dictionary == null;
         comboOp.Visible = isEnabled;
         group2.Enabled = isEnabled;
         checkMode.Enabled = isEnabled;
         // The pop-up is 2–3 cell widths, clamped to 190–400, at least the cell plus 140 for the
         // operator box, and never wider than the space left of the cell's right edge. For example,
         // a 100px cell gives 300, and a 30px cell gives 190.
-        int width = cell.Width * (valueType == ColumnBase.ExternalTypeEnum.Blob ? 2 : 3);
+        int width = cell.Width * (valueType == ColumnBase.ExternalTypeEnum.typeBinaryData ? 2 : 3);
         if (width > 400) width = 400;
         if (width < 190) width = 190;
         if (cell.Width + 140 > width) width = cell.Width + 140;
@@ -135,7 +135,7 @@ internal class CubeEditor : UserControl, ILocalizable
 
         switch (valueType)
         {
-            case ColumnBase.ExternalTypeEnum.Blob:
+            case ColumnBase.ExternalTypeEnum.typeBinaryData:
                 if (alocateCount <= 1)
                 {
                     width = cell.Width + 2;
@@ -144,7 +144,7 @@ internal class CubeEditor : UserControl, ILocalizable
                 // Several blob cells have no common text, so the editor starts empty.
                 if (alocateCount > 1) value = string.Empty;
                 break;
-            case ColumnBase.ExternalTypeEnum.Date:
+            case ColumnBase.ExternalTypeEnum.typeDate:
                 if (alocateCount <= 1) width = cell.Width + 2;
                 else value = EMPTY_VALUE;
                 break;
@@ -162,9 +162,9 @@ internal class CubeEditor : UserControl, ILocalizable
         // cell's bottom edge.
         if (cell.Top + height > bounds.Height) top = cell.Bottom - height + 1;
         int left = cell.Right - width + 1;
-        if (valueType == ColumnBase.ExternalTypeEnum.Double ||
-            valueType == ColumnBase.ExternalTypeEnum.Integer ||
-            valueType == ColumnBase.ExternalTypeEnum.Date)
+        if (valueType == ColumnBase.ExternalTypeEnum.typeDouble ||
+            valueType == ColumnBase.ExternalTypeEnum.typeDecimal ||
+            valueType == ColumnBase.ExternalTypeEnum.typeDate)
         {
             oldValue = (doubleType)(double)value;
             oldString = null;
@@ -200,7 +200,7 @@ internal class CubeEditor : UserControl, ILocalizable
                 txtValue.Text = input.ToString();
             }
         }
-        if (this.valueType != ColumnBase.ExternalTypeEnum.Blob)
+        if (this.valueType != ColumnBase.ExternalTypeEnum.typeBinaryData)
         {
             this.CalculateNewValue();
         }
@@ -212,7 +212,7 @@ internal class CubeEditor : UserControl, ILocalizable
         if (top + 1 < cell.Top) delta = height - cell.Height - 2;
         txtValue.SetBounds(width - cell.Width, delta + (int)((cell.Height - txtValue.Height) * 0.5), cell.Width - 4, 0);
         comboOp.SetBounds(width - cell.Width - comboOp.Width - 2, delta + (int)((cell.Height - comboOp.Height) * 0.5), 0, 0, BoundsSpecified.Location);
-        this.lblValue.SetBounds(valueType != ColumnBase.ExternalTypeEnum.Blob ? 0 : txtValue.Left - 3, delta, width - 2, cell.Height);
+        this.lblValue.SetBounds(valueType != ColumnBase.ExternalTypeEnum.typeBinaryData ? 0 : txtValue.Left - 3, delta, width - 2, cell.Height);
         this.comboValue.SetBounds(width - cell.Width - 2, delta + (this.lblValue.Height - this.comboValue.Height), cell.Width, this.lblValue.Height);
         this.panel.SetBounds(0, (delta == 0 ? cell.Height : 0), width, 0, BoundsSpecified.X | BoundsSpecified.Y | BoundsSpecified.Width);
         MultiDictionary dic = editedColumn.Column.Dictionary;
@@ -286,7 +286,7 @@ internal class CubeEditor : UserControl, ILocalizable
         try
         {
             if (text != string.Empty)
-                if (valueType == ColumnBase.ExternalTypeEnum.Date && !comboValue.Visible)
+                if (valueType == ColumnBase.ExternalTypeEnum.typeDate && !comboValue.Visible)
                 {
                     // Dates are read only in invariant ISO form. A colon after the first character
                     // selects the time-of-day format. Any parse failure is swallowed and leaves
@@ -317,10 +317,10 @@ internal class CubeEditor : UserControl, ILocalizable
 
     private void CalculateNewValue()
     {
-        if (valueType != ColumnBase.ExternalTypeEnum.Blob)
+        if (valueType != ColumnBase.ExternalTypeEnum.typeBinaryData)
         {
             newValue = (doubleType)ConvertTextToDouble(txtValue.Text);
-            if (valueType != ColumnBase.ExternalTypeEnum.Date)
+            if (valueType != ColumnBase.ExternalTypeEnum.typeDate)
             {
                 if (comboOp.SelectedIndex == 1) newValue += oldValue;
                 double nV = (double) newValue;
@@ -360,7 +360,7 @@ internal class CubeEditor : UserControl, ILocalizable
         Visible = false;
         if (Apply != null && acceptValue)
         {
-            if (this.valueType == ColumnBase.ExternalTypeEnum.Blob)
+            if (this.valueType == ColumnBase.ExternalTypeEnum.typeBinaryData)
             {
                 // Blob values use only the cell filter: 0 for all cells, 4 for cells with data, 8
                 // for empty cells. Apply is skipped when the text has not changed.
@@ -435,8 +435,8 @@ internal class CubeEditor : UserControl, ILocalizable
     {
         switch (valueType)
         {
-            case ColumnBase.ExternalTypeEnum.Blob: break;
-            case ColumnBase.ExternalTypeEnum.Date:
+            case ColumnBase.ExternalTypeEnum.typeBinaryData: break;
+            case ColumnBase.ExternalTypeEnum.typeDate:
                 if (oldValue.Value == EMPTY_VALUE) txtValue.Text = string.Empty;
                 else
                 {
@@ -467,7 +467,7 @@ internal class CubeEditor : UserControl, ILocalizable
 
     private void txtValue_TextChanged(object sender, EventArgs e)
     {
-        if (valueType != ColumnBase.ExternalTypeEnum.Blob) CalculateNewValue();
+        if (valueType != ColumnBase.ExternalTypeEnum.typeBinaryData) CalculateNewValue();
     }
 
     #region ILocalizable Members

@@ -361,16 +361,16 @@ namespace CyraVex.Controls.Cube
 				textBrush = Brushes.Black;
 				switch (column.DataType)
 				{
-					case ColumnBase.ColumnType.Dimension:
+					case ColumnBase.ColumnType.type_Int32:
 						backBrush = new LinearGradientBrush(rect, Color.White, Color.YellowGreen, LinearGradientMode.Horizontal);
 						break;
-					case ColumnBase.ColumnType.CalculatedFact:
+					case ColumnBase.ColumnType.type_Decimal:
 						backBrush = new LinearGradientBrush(rect, Color.White, Color.BlanchedAlmond, LinearGradientMode.Horizontal);
 						break;
-					case ColumnBase.ColumnType.CalculatedDimension:
+					case ColumnBase.ColumnType.type_String:
 						backBrush = new LinearGradientBrush(rect, Color.White, Color.Tomato, LinearGradientMode.Horizontal);
 						break;
-					case ColumnBase.ColumnType.Fact:
+					case ColumnBase.ColumnType.type_Double:
 						backBrush = new LinearGradientBrush(rect, Color.White, Color.Thistle, LinearGradientMode.Horizontal);
 						break;
 				}
@@ -482,7 +482,7 @@ namespace CyraVex.Controls.Cube
 					backBrush.Dispose();
 				}
 				//--- Oсoбій воно малювання кнопок для фактів та користувацьких полів
-				if (column.DataType != ColumnBase.ColumnType.Dimension)
+				if (column.DataType != ColumnBase.ColumnType.type_Int32)
 				{
 					if (column.CanSave)
 					{
@@ -504,7 +504,7 @@ namespace CyraVex.Controls.Cube
 				canvas.DrawString(caption, mainFont, textBrush, rect, txtFormat);
 				//--- Oсoбій воно короткий опис колони
 				canvas.DrawString(cubeColumn.Details(document), Font, textBrush, rect.X, rect.Bottom - Font.Height);
-				if (drawingMode == DrawingModeEnum.drawByHierarchy && column.DataType == ColumnBase.ColumnType.Dimension)
+				if (drawingMode == DrawingModeEnum.drawByHierarchy && column.DataType == ColumnBase.ColumnType.type_Int32)
 				{
 					// levelBitmap has five entries, so addinLevel must stay within 0..4 here.
 					canvas.DrawImage(levelBitmap[cubeColumn.addinLevel], rect.Right - levelBitmap[0].Width, rect.Bottom - 9);
@@ -1186,7 +1186,7 @@ namespace CyraVex.Controls.Cube
 				CubeColumn cubeY = document.cubeColumn[y];
 				if (cubeX.Status == cubeY.Status)
 				{
-					if (columnX.DataType == ColumnBase.ColumnType.Dimension)
+					if (columnX.DataType == ColumnBase.ColumnType.type_Int32)
 					{
 						if (cubeX.addinDimension != cubeY.addinDimension)
 						{

@@ -50,7 +50,7 @@ namespace CyraVex.Controls.Cube {
 				foreach( CubeColumn column in value.cubeColumn ) {
 					ColumnBase.ColumnType columnType = column.Column.DataType;
 					// Only VarInt and FixInt columns are offered.
-					if( columnType == ColumnBase.ColumnType.VarInt | columnType == ColumnBase.ColumnType.FixInt ) {
+					if( columnType == ColumnBase.ColumnType.type_Int32 | columnType == ColumnBase.ColumnType.type_Int32 ) {
 						items.Add(column);
 					}
 				}

@@ -293,8 +293,8 @@ namespace CyraVex.Controls.Cube
 
                     CyraVex.DataEngine.ColumnBase dimColumn = value.Column;
                     // Only columns of type C or N, or referential columns, get an editable format.
-                    bool enabled = dimColumn.DataType == CyraVex.DataEngine.ColumnBase.ColumnType.C ||
-                        dimColumn.DataType == CyraVex.DataEngine.ColumnBase.ColumnType.N;
+                    bool enabled = dimColumn.DataType == CyraVex.DataEngine.ColumnBase.ColumnType.type_Decimal ||
+                        dimColumn.DataType == CyraVex.DataEngine.ColumnBase.ColumnType.type_Double;
                     bool isReferential = value.Status == CubeColumn.CubeColumnStatusEnum.Referencial;
                     if (isReferential)
                         enabled = true;
@@ -305,7 +305,7 @@ namespace CyraVex.Controls.Cube
                     {
                         if (dimColumn.Dictionary == null)
                         {
-                            if (dimColumn.ExternalType == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.T)
+                            if (dimColumn.ExternalType == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.typeDate)
                             {
                                 // Columns with external type T use the date/time list, which
                                 // replaces the format box at the same position. Format "T" selects

@@ -399,19 +399,19 @@ namespace CyraVex.CubeExporter {
 
 				// ExternalType stays 0 for other kinds, in which case only a dictionary can give
 				// the cell a format.
-				if (columnType == ColumnBase.ColumnType.DIMENSION && dimension == null)
-					externalType = ColumnBase.ExternalTypeEnum.FLOAT;
-				if (columnType == ColumnBase.ColumnType.INTEGER || columnType == ColumnBase.ColumnType.DOUBLE)
-					externalType = column.ExternalType == ColumnBase.ExternalTypeEnum.DATE 
-						? ColumnBase.ExternalTypeEnum.DATE : ColumnBase.ExternalTypeEnum.FLOAT;
+				if (columnType == ColumnBase.ColumnType.type_Int32 && dimension == null)
+					externalType = ColumnBase.ExternalTypeEnum.typeDouble;
+				if (columnType == ColumnBase.ColumnType.type_Int32 || columnType == ColumnBase.ColumnType.type_Double)
+					externalType = column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate 
+						? ColumnBase.ExternalTypeEnum.typeDate : ColumnBase.ExternalTypeEnum.typeDouble;
 				
 				ICellStyle style = wb.CreateCellStyle();
 				short mFormat = 0;
-				if (externalType == ColumnBase.ExternalTypeEnum.DATE) {
+				if (externalType == ColumnBase.ExternalTypeEnum.typeDate) {
 					mFormat = dataFormat.GetFormat("yyyy-mm-dd");
-				} else if (externalType == ColumnBase.ExternalTypeEnum.STRING || dic != null) {
+				} else if (externalType == ColumnBase.ExternalTypeEnum.typeString || dic != null) {
 					mFormat = dataFormat.GetFormat("@");
-				} else if (externalType == ColumnBase.ExternalTypeEnum.FLOAT) {
+				} else if (externalType == ColumnBase.ExternalTypeEnum.typeDouble) {
 					string userFormat = cubeColumn.Format ?? string.Empty;
 					byte formatType = userFormat.Length > 0 ? (byte) userFormat.ToUpper()[0] : (byte)0;
 					// Currency and percent formats are .NET-only codes, so they are converted; any
@@ -460,8 +460,8 @@ namespace CyraVex.CubeExporter {
 							int rCounter = index % vScrollCount;
 							int vColumnScroll = this.vColumnScroll[rCounter] / -1024;
 							AggregateFunction aggregation = (AggregateFunction)(this.vColumnScroll[rCounter] & 255);
-							if (column.DataType == ColumnBase.ColumnType.DOUBLE ||
-							    column.DataType == ColumnBase.ColumnType.INTEGER) {
+							if (column.DataType == ColumnBase.ColumnType.type_Double ||
+							    column.DataType == ColumnBase.ColumnType.type_Int32) {
 								double sValue;
 								// Aggregates below 0x10 are computed directly over the range;
 								// higher ones are computed across the header column of the
@@ -488,11 +488,11 @@ namespace CyraVex.CubeExporter {
 							}
 						} else {
 							switch (externalType) {
-								case ColumnBase.ExternalTypeEnum.FLOAT:
+								case ColumnBase.ExternalTypeEnum.typeDouble:
 									double value;
 									if (cubeColumn.Calculation != null)
 										value = cubeColumn.Calculation(currentMeasure.Index, begin, end);
-									else if (columnType == ColumnBase.ColumnType.DIMENSION)
+									else if (columnType == ColumnBase.ColumnType.type_Int32)
 										value = column.AggregateByReference(currentMeasure.Index, begin, end, 
 											cubeColumn.DataColumn, cubeColumn.Aggregation);
 									else
@@ -510,7 +510,7 @@ namespace CyraVex.CubeExporter {
 											cell.SetCellValue(" ");
 									}
 									break;
-								case ColumnBase.ExternalTypeEnum.DATE:
+								case ColumnBase.ExternalTypeEnum.typeDate:
 									value = cubeColumn.Calculation != null
 										? cubeColumn.Calculation(currentMeasure.Index, begin, end)
 										: column.Aggregate(currentMeasure.Index, begin, end, cubeColumn.Aggregation);
@@ -537,10 +537,10 @@ namespace CyraVex.CubeExporter {
 											cell.SetCellValue(" ");							
 									}
 									break;
-								case ColumnBase.ExternalTypeEnum.STRING:
+								case ColumnBase.ExternalTypeEnum.typeString:
 									{
 										string s;
-										if (columnType == ColumnBase.ColumnType.STRING) {
+										if (columnType == ColumnBase.ColumnType.type_String) {
 											s = column.AggregateForString(currentMeasure.Index, begin, end,
 												cubeColumn.Aggregation);
 										} else {

@@ -88,14 +88,14 @@ namespace CyraVex.CubeExporter
 
             ColumnBase column = cubeColumn.Column;
 
-            if (column.ExternalType != ColumnBase.ExternalTypeEnum.Date)
+            if (column.ExternalType != ColumnBase.ExternalTypeEnum.typeDate)
             {
                 if (cubeColumn.Calculation != null)
                 {
                     value = cubeColumn.Calculation(currentMeasure.Index, startPosition, stopPosition);
                 }
                 else
-                    if (column.DataType == ColumnBase.ColumnType.Dimension)
+                    if (column.DataType == ColumnBase.ColumnType.type_Int32)
                 {
                     value = column.AggregateByReference(currentMeasure.Index, startPosition, stopPosition, cubeColumn.DataColumn, cubeColumn.Aggregation);
                 }
@@ -172,7 +172,7 @@ namespace CyraVex.CubeExporter
 
             ColumnBase column = cubeColumn.Column;
 
-            if (column.DataType == ColumnBase.ColumnType.String)
+            if (column.DataType == ColumnBase.ColumnType.type_String)
             {
                 value = column.AggregateForString(currentMeasure.Index, startPosition, stopPosition, cubeColumn.Aggregation);
             }
@@ -199,7 +199,7 @@ namespace CyraVex.CubeExporter
                 ColumnBase byColumn = cubeColumn.DataColumn;
                 if (byColumn != null)
                 {
-                    if (byColumn.DataType == ColumnBase.ColumnType.String)
+                    if (byColumn.DataType == ColumnBase.ColumnType.type_String)
                     {
                         converted = column.AggregateByReferenceForString(currentMeasure.Index, startPosition, stopPosition, byColumn, cubeColumn.Aggregation);
                         if (byColumn.Dictionary != null)
@@ -229,7 +229,7 @@ namespace CyraVex.CubeExporter
         {
             ColumnBase column = cubeColumn.Column;
 
-            if ((column.DataType != ColumnBase.ColumnType.Double) && (column.DataType != ColumnBase.ColumnType.Date))
+            if ((column.DataType != ColumnBase.ColumnType.type_Double) && (column.DataType != ColumnBase.ColumnType.type_Decimal))
             {
                 writer.WriteElement(emptyCell);
                 return;
@@ -285,7 +285,7 @@ namespace CyraVex.CubeExporter
                     break;
 
                 default:
-                    if (column.ExternalType == ColumnBase.ExternalTypeEnum.Date)
+                    if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
                     {
                         // Date values are shifted by two days before they are written as serial
                         // numbers, the same offset OutputDouble applies.
@@ -328,16 +328,16 @@ namespace CyraVex.CubeExporter
                         CubeColumn cubeColumn = measureList[index];
                         switch (cubeColumn.Column.DataType)
                         {
-                            case ColumnBase.ColumnType.Double:
-                            case ColumnBase.ColumnType.Date:
+                            case ColumnBase.ColumnType.type_Double:
+                            case ColumnBase.ColumnType.type_Decimal:
                                 OutputDouble(writer, startPosition, stopPosition, cubeColumn);
                                 break;
 
-                            case ColumnBase.ColumnType.String:
+                            case ColumnBase.ColumnType.type_String:
                                 OutpuString(writer, startPosition, stopPosition, cubeColumn);
                                 break;
 
-                            case ColumnBase.ColumnType.Dimension:
+                            case ColumnBase.ColumnType.type_Int32:
                                 OutputDimension(writer, startPosition, stopPosition, cubeColumn);
                                 break;
                         }
@@ -917,9 +917,9 @@ namespace CyraVex.CubeExporter
             // A numeric format is applied only to non-dimension, plain numeric or date columns;
             // dictionary columns stay text.
             if ((type != CellTypeEnum.Dimension) && (column.Column.Dictionary == null) &&
-                ((column.Column.DataType == ColumnBase.ColumnType.Double) || (column.Column.DataType == ColumnBase.ColumnType.Date)))
+                ((column.Column.DataType == ColumnBase.ColumnType.type_Double) || (column.Column.DataType == ColumnBase.ColumnType.type_Decimal)))
             {
-                format.NumberFormatId = NumericFormat(styles.NumberingFormats, column.Column.ExternalType == ColumnBase.ExternalTypeEnum.Date ? "yyyy/mm/dd" : column.Format);
+                format.NumberFormatId = NumericFormat(styles.NumberingFormats, column.Column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate ? "yyyy/mm/dd" : column.Format);
                 cell.DataType = CellValues.Number;
             }
             else

@@ -429,7 +429,7 @@ namespace CyraVex.Document.Template.Cube
                     {
                         foreach (ColumnBase cb in ms.Columns)
                         {
-                            if (cb != null && (cb.Type & ColumnBase.ColumnType.ILLink) == ColumnBase.ColumnType.ILLink)
+                            if (cb != null && (cb.Type & ColumnBase.ColumnType.reference_Dimension) == ColumnBase.ColumnType.reference_Dimension)
                             {
                                 DimensionSpace ds = cb.ReferenceSpace as DimensionSpace;
 

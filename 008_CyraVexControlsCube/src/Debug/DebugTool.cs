@@ -61,7 +61,7 @@ namespace CyraVex.Controls.Cube.Debug {
 				this.usedSpaces.Add(measure);
 				for (int i = 0; i < measure.LoadedColumns; i++) {
 					ColumnBase column = measure.Columns[i];
-					if ((column.Type & ColumnBase.ColumnType.Dependant) > 0) {
+					if ((column.Type & ColumnBase.ColumnType.reference_Measure) > 0) {
 						sequence = this.LoadData(column.ReferenceSpace as MeasureSpace, column.integerData[row], table, sequence, modifRows);
 					}
 					else {
@@ -70,7 +70,7 @@ namespace CyraVex.Controls.Cube.Debug {
 							double d = column.doubleData[row].Value;
 							// -1E307 marks an empty value and shows as empty text.
 							if (d != -1E307) {
-								if (column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime) {
+								if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 									// Stored dates are OLE dates minus 2, so 2 is added back;
 									// whole numbers show only the date.
 									DateTime dtm = DateTime.FromOADate(d + 2);
@@ -555,10 +555,10 @@ namespace CyraVex.Controls.Cube.Debug {
 		static DebugTool() {
 			Assembly assembly = Assembly.GetExecutingAssembly();
 			typeImage = new Image[9];
-			typeImage[(int)ColumnBase.ExternalTypeEnum.String] = Resources.Graphic.GetLocalImage(assembly, "text.png");
+			typeImage[(int)ColumnBase.ExternalTypeEnum.typeString] = Resources.Graphic.GetLocalImage(assembly, "text.png");
 			typeImage[(int)ColumnBase.ExternalTypeEnum.DebugElement] = Resources.Graphic.GetLocalImage(assembly, "DebugElement.png");
-			typeImage[(int)ColumnBase.ExternalTypeEnum.Quantity] = typeImage[(int)ColumnBase.ExternalTypeEnum.Decimal] = Resources.Graphic.GetLocalImage(assembly, "numerical.png");
-			typeImage[(int)ColumnBase.ExternalTypeEnum.DateTime] = Resources.Graphic.GetLocalImage(assembly, "date.png");
+			typeImage[(int)ColumnBase.ExternalTypeEnum.typeDouble] = typeImage[(int)ColumnBase.ExternalTypeEnum.typeDecimal] = Resources.Graphic.GetLocalImage(assembly, "numerical.png");
+			typeImage[(int)ColumnBase.ExternalTypeEnum.typeDate] = Resources.Graphic.GetLocalImage(assembly, "date.png");
 		}
 		#endregion
 		internal DebugTool(DataSpace dataSpace) {
@@ -755,7 +755,7 @@ namespace CyraVex.Controls.Cube.Debug {
 					string debuggableExpression = dataSpace.InsertBreakLines(expression, sectionCounter * LINE_INFO + 1);
 
 					// Begin CodeToEvaluate
-					ColumnBase cx = dataSpace.CreateActiveColumn(this.fakeSpace, "S" + sectionCounter.ToString(), ColumnBase.ColumnType.Real);
+					ColumnBase cx = dataSpace.CreateActiveColumn(this.fakeSpace, "S" + sectionCounter.ToString(), ColumnBase.ColumnType.type_Double);
 					cx.Text = "Code:" + sectionName;
 					cx.Formula = new FormulaDescriptor();
 					// A formula so the column is calculated; it is set to the section text after
@@ -1376,20 +1376,20 @@ namespace CyraVex.Controls.Cube.Debug {
 			}
 			String result = String.Empty;
 			switch (column.DataType) {
-				case ColumnBase.ColumnType.Real: {
+				case ColumnBase.ColumnType.type_Double: {
 						double dvalue = column.doubleData[index].Value;
 						if (dvalue != -1E307) {
-							result = column.ExternalType == ColumnBase.ExternalTypeEnum.DateTime ? DateTime.FromOADate(dvalue + 2).ToString() : dvalue.ToString("R");
+							result = column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate ? DateTime.FromOADate(dvalue + 2).ToString() : dvalue.ToString("R");
 						}
 						break;
 					}
-				case ColumnBase.ColumnType.Decimal:
+				case ColumnBase.ColumnType.type_Decimal:
 					result = column.decimalData[index].ToString();
 					break;
-				case ColumnBase.ColumnType.Text:
+				case ColumnBase.ColumnType.type_String:
 					result = column.stringData[index];
 					break;
-				case ColumnBase.ColumnType.Floatable: {
+				case ColumnBase.ColumnType.type_Int32: {
 						DimensionSpace dimension = column.ReferenceSpace as DimensionSpace;
 						if (dimension != null) {
 							index = column.integerData[index];
@@ -1411,8 +1411,8 @@ namespace CyraVex.Controls.Cube.Debug {
 			this.conditionColumn = this.dataSpace.Columns[columnIndex];
 			this.conditionComparison = conditionIndex;
 			switch (this.conditionColumn.ExternalType) {
-				case ColumnBase.ExternalTypeEnum.Decimal:
-				case ColumnBase.ExternalTypeEnum.Quantity: {
+				case ColumnBase.ExternalTypeEnum.typeDecimal:
+				case ColumnBase.ExternalTypeEnum.typeDouble: {
 						double value;
 						if (Double.TryParse(conditionValue, out value)) {
 							conditionDblValue = value;
@@ -1424,7 +1424,7 @@ namespace CyraVex.Controls.Cube.Debug {
 						}
 						break;
 					}
-				case ColumnBase.ExternalTypeEnum.DateTime: {
+				case ColumnBase.ExternalTypeEnum.typeDate: {
 						DateTime date;
 						if (DateTime.TryParse(conditionValue, out date)) {
 							// Stored dates are OLE dates minus 2 here; the same 2 is added back
@@ -1692,7 +1692,7 @@ namespace CyraVex.Controls.Cube.Debug {
 
 			double val;
 			switch (conditionColumn.BasicDataType) {
-				case ColumnBase.ColumnType.Real:
+				case ColumnBase.ColumnType.type_Double:
 					val = conditionColumn.doubleData[index].Value;
 					// Comparison indexes follow the order of cmbCondition: 0 =, 1 <, 2 >, 3 ≤, 4
 					// ≥, 5 <>.
@@ -1710,7 +1710,7 @@ namespace CyraVex.Controls.Cube.Debug {
 						default:
 							return val == conditionDblValue;
 					}
-				case ColumnBase.ColumnType.Decimal:
+				case ColumnBase.ColumnType.type_Decimal:
 					// Decimal.MinValue is the empty value here and becomes -1E307 so it compares
 					// like an empty Real or a value that would not parse.
 					val = conditionColumn.decimalData[index].Value == Decimal.MinValue ? -1E307 : (double)conditionColumn.decimalData[index];
@@ -1728,10 +1728,10 @@ namespace CyraVex.Controls.Cube.Debug {
 						default:
 							return val == conditionDblValue;
 					}
-				case ColumnBase.ColumnType.Text:
+				case ColumnBase.ColumnType.type_String:
 					// Text supports only <> (5); every other comparison is tested as equality.
 					return conditionComparison == 5 ? conditionColumn.stringData[index] != conditionStrValue : conditionColumn.stringData[index] == conditionStrValue;
-				case ColumnBase.ColumnType.Floatable: {
+				case ColumnBase.ColumnType.type_Int32: {
 						DimensionSpace description = conditionColumn.ReferenceSpace as DimensionSpace;
 						if (description != null) {
 							return conditionComparison == 5 ? description.Caption[index] != conditionStrValue : description.Caption[index] == conditionStrValue;
