@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DalnoVo.Controls;
 using CyraVex.Resources;
 using System.Reflection;
+using CyraVex.DataEngine;
 
 namespace CyraVex.Controls.Cube
 {

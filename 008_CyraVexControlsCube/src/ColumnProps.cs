@@ -149,8 +149,8 @@ namespace CyraVex.Controls.Cube {
 
         #region ILocalizable Members
         public void Localize() {
-            lblColumn.Text = Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Column");
-            btnColumnApply.Text = Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Apply");
+            lblColumn.Text = CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Column");
+            btnColumnApply.Text = CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Apply");
         }
         #endregion
 

@@ -69,7 +69,7 @@ namespace CyraVex.Controls.Cube
             bool viewLabels = cubeDocument.ViewLabels;
             switch (renderer.ChartType)
             {
-                case BasicChart.ChartTypeEnum.BarChart:
+                case BasicChart.ChartTypeEnum.Mixed:
                 {
                     renderer.MixedProperties.MaximalBarSize = 150;
                     renderer.CategoryAxis.EvenBackColorFade = cubeDocument.EvenOddFields ? 0.94f : 1f;
@@ -155,7 +155,7 @@ namespace CyraVex.Controls.Cube
                                     // new series. Example: min = max = 50 gives a span of 5.
                                     if(yRange == 0)
                                     {
-                                        yRange = (numericMinValue[serie] + numericMaxValue[serie]) * 0.05;
+                                        yRange = (float)((numericMinValue[serie] + numericMaxValue[serie]) * 0.05);
                                         if(yRange < 0)
                                         {
                                             yRange = -yRange;
@@ -222,10 +222,10 @@ namespace CyraVex.Controls.Cube
 
                     break;
                 }
-                case BasicChart.ChartTypeEnum.BubbleChart:
+                case BasicChart.ChartTypeEnum.Bubble:
                 {
                     renderer.XAxis.Title = GetSerie(0);
-                    renderer.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.CenterBottom;
+                    renderer.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Middle;
                     renderer.XAxis.Format = numericMeasureColumn[0].Format;
                     renderer.XAxis.LabelAlignment = false;
 
@@ -251,7 +251,7 @@ namespace CyraVex.Controls.Cube
                     {
                         double x = numericMaxValue[0] - numericMinValue[0];
                         renderer.XAxis.ValueAlignment = x == 0 ? 1f : AlignValue(x);
-                        renderer.BubbleProperties.AxisCorrection = BubbleProperties.AxiscorrectionEnum.All;
+                        renderer.BubbleProperties.AxisCorrection = BubbleProperties.AxiscorrectionEnum.AxisAll;
                     }
                     else
                     {
@@ -263,14 +263,14 @@ namespace CyraVex.Controls.Cube
                     // exists.
                     int serieIndex = 1 < SeriesCount ? 1 : 0;
                     renderer.YAxis.Title = GetSerie(serieIndex);
-                    renderer.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.CenterBottom;
+                    renderer.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Middle;
                     renderer.YAxis.Format = numericMeasureColumn[serieIndex].Format;
                     renderer.YAxis.LabelAlignment = false;
                     if(renderer.YAxis.MinValue == float.MinValue)
                     {
                         double x = numericMaxValue[serieIndex] - numericMinValue[serieIndex];
                         renderer.YAxis.ValueAlignment = x == 0 ? 1f : AlignValue(x);
-                        renderer.BubbleProperties.AxisCorrection = BubbleProperties.AxiscorrectionEnum.All;
+                        renderer.BubbleProperties.AxisCorrection = BubbleProperties.AxiscorrectionEnum.AxisAll;
                     }
                     else
                     {
@@ -278,10 +278,10 @@ namespace CyraVex.Controls.Cube
                         renderer.BubbleProperties.AxisCorrection = BubbleProperties.AxiscorrectionEnum.None;
                     }
 
-                    renderer.BubbleProperties.Labels.LabelMode = viewLabels ? ChartLabelBase.LabelModeEnum.All : ChartLabelBase.LabelModeEnum.None;
+                    renderer.BubbleProperties.Labels.LabelMode = viewLabels ? ChartLabelBase.LabelModeEnum.Transparent : ChartLabelBase.LabelModeEnum.None;
                     break;
                 }
-                case BasicChart.ChartTypeEnum.PieChart:
+                case BasicChart.ChartTypeEnum.Pie:
                 {
                     renderer.PieProperties.Displacement = 0.08f;
                     renderer.PieProperties.SliceRelativeHeight = 0.08f;
@@ -596,7 +596,7 @@ namespace CyraVex.Controls.Cube
 
             switch((BasicChart.ChartTypeEnum)(ControlType & 0xff))
             {
-                case BasicChart.ChartTypeEnum.PerformanceMapChart:
+                case BasicChart.ChartTypeEnum.PerformanceMap:
                 {
                     switch(navigationMode)
                     {
@@ -613,7 +613,7 @@ namespace CyraVex.Controls.Cube
                     }
                     break;
                 }
-                case BasicChart.ChartTypeEnum.BubbleChart:
+                case BasicChart.ChartTypeEnum.Bubble:
                 {
                     switch(navigationMode)
                     {
@@ -640,7 +640,7 @@ namespace CyraVex.Controls.Cube
                     break;
                 }
                 // Bar charts support only row filtering.
-                case BasicChart.ChartTypeEnum.BarChart:
+                case BasicChart.ChartTypeEnum.Mixed:
                 {
                     switch(navigationMode)
                     {
@@ -792,17 +792,17 @@ namespace CyraVex.Controls.Cube
             List<int> addList = null;
             switch(renderer.ChartType)
             {
-                case BasicChart.ChartTypeEnum.PerformanceMapChart:
+                case BasicChart.ChartTypeEnum.PerformanceMap:
                 {
                     addList = FinishPerformanceMap();
                     break;
                 }
-                case BasicChart.ChartTypeEnum.BubbleChart:
+                case BasicChart.ChartTypeEnum.Bubble:
                 {
                     addList = FinishBCM();
                     break;
                 }
-                case BasicChart.ChartTypeEnum.BarChart:
+                case BasicChart.ChartTypeEnum.Mixed:
                 {
                     addList = FinishColumnChart();
                     break;
@@ -837,9 +837,9 @@ namespace CyraVex.Controls.Cube
             {
                 switch(renderer.ChartType)
                 {
-                    case BasicChart.ChartTypeEnum.BubbleChart:
-                    case BasicChart.ChartTypeEnum.PerformanceMapChart:
-                    case BasicChart.ChartTypeEnum.PieChart:
+                    case BasicChart.ChartTypeEnum.Bubble:
+                    case BasicChart.ChartTypeEnum.PerformanceMap:
+                    case BasicChart.ChartTypeEnum.Pie:
                     {
                         if((e.X <= 152) && (e.Y >= (Height - SLIDER_SIZE)))
                         {
@@ -848,7 +848,7 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                    case BasicChart.ChartTypeEnum.BarChart:
+                    case BasicChart.ChartTypeEnum.Mixed:
                     {
                         if((e.X <= 152) && (e.Y >= (Height - SCROLLER_GAP - MAX_ROWS_COLUMNS)))
                         {
@@ -940,7 +940,7 @@ namespace CyraVex.Controls.Cube
             }
             // Goes back to the shown state. A bar chart redraws so its labels come back.
             ScrollState = 1;
-            if(renderer.ChartType == BasicChart.ChartTypeEnum.BarChart)
+            if(renderer.ChartType == BasicChart.ChartTypeEnum.Mixed)
             {
                 IsChartIncorrect = true;
                 Invalidate();
@@ -960,7 +960,7 @@ namespace CyraVex.Controls.Cube
             }
             // On a bubble chart any button starts a region, because a drag there can also zoom.
             // Other charts use the left button only.
-            if(e.Button == MouseButtons.Left || renderer.ChartType == BasicChart.ChartTypeEnum.BubbleChart)
+            if(e.Button == MouseButtons.Left || renderer.ChartType == BasicChart.ChartTypeEnum.Bubble)
             {
                 RendererEventItem rEvent = eventManager.Items[0];
                 // When event 0 is the plot background, the drag must start inside it.

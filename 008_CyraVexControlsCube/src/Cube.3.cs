@@ -15,10 +15,7 @@ using CyraVex.Renderer.Chart.Mixed;
 using CyraVex.Rendering;
 using CyraVex.Types;
 using CyraVex.DataEngine;
-using CyraVex.Expressions;
-using CyraVex.ReportDesigner.Controls;
 using DalnoVo.Controls.Grid;
-using DalnoVo.Controls.Grid.Columns;
 
 namespace CyraVex.Controls.Cube
 {
@@ -211,7 +208,7 @@ namespace CyraVex.Controls.Cube
                             case BasicChart.ChartTypeEnum.Bubble:
                                 ChartToolTipBubble(item);
                                 break;
-                            case BasicChart.ChartTypeEnum.Performance:
+                            case BasicChart.ChartTypeEnum.PerformanceMap:
                                 ChartToolTipPerformance(item);
                                 break;
                         }
@@ -358,7 +355,7 @@ namespace CyraVex.Controls.Cube
                     {
                         case (int)BasicChart.ChartTypeEnum.Mixed:
                         case (int)BasicChart.ChartTypeEnum.Bubble:
-                        case (int)BasicChart.ChartTypeEnum.Performance:
+                        case (int)BasicChart.ChartTypeEnum.PerformanceMap:
                             PrepareChartMenu();
                             contextMenuDimension.Show(this, e.Location);
                             break;

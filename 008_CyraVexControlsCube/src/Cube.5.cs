@@ -714,7 +714,7 @@ namespace CyraVex.Controls.Cube {
                             }
                             break;
                         default:
-                            double realValue = ((relatedColumn.Type & ColumnBase.ColumnType.mask_Type) == ColumnBase.ColumnType.type_Double) ? (relatedColumn.doubleData[position]) : ((double)relatedColumn.decimalData[position]);
+                            double realValue = ((relatedColumn.Type & ColumnBase.ColumnType.mask_Type) == ColumnBase.ColumnType.type_Double) ? (relatedColumn.doubleData[position].Value) : ((double)relatedColumn.decimalData[position]);
                             if(double.IsNaN(realValue)) {
                                 temp = "NULL";
                             } else if(relatedColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {

@@ -131,7 +131,7 @@ namespace CyraVex.Controls.Cube
 								this.tempSpan[num8].Height = height - this.tempSpan[num8].Y;
 							}
 							CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[num8]];
-							int parentChildLevel = this.GetParentChildLevel(cubeColumn.Column, this.tempIntHeader[num8]);
+							int parentChildLevel = Cube.GetParentChildLevel(cubeColumn.Column, this.tempIntHeader[num8]);
 							this.DrawCell(canvas, this.tempSpan[num8], cubeColumn, this.CheckHorizontalQueue(num8, num4 - 1), num11, flag, this.captionHeader[num8], this.headerVerticalFormat, parentChildLevel);
 							if (num11 > 0)
 							{

@@ -11,13 +11,8 @@ using CyraVex.DataEngine;
 using CyraVex.Rendering;
 using CyraVex.Resources;
 using CyraVex.Renderer.Chart;
-using DalnoVo.Chart.Controls;
-using DalnoVo.Chart.Tabular;
-using DalnoVo.Controls.Cube.DCMenu;
 using System.ComponentModel.Design;
-using ApplicationSettings=CyraVex.ApplicationSettings.ApplicationSettings;
 
-using ICSharpCode.TextEditor.Document;
 
 namespace CyraVex.Controls.Cube
 {
@@ -1065,7 +1060,7 @@ namespace CyraVex.Controls.Cube
 				// disable reason are listed.
 				for (int i = 1; i < dimension.LoadedRows; i++)
 				{
-					if (dimension.GetDisableState(i) == (byte)DimensionData.EnableMethod.NotDisableReason)
+					if (dimension.GetDisableState(i) == DimensionSpace.OBJECT_ENABLED)
 					{
 						mentioned.Add(i);
 					}

@@ -758,7 +758,7 @@ namespace CyraVex.Controls.Cube
             {
                 return false;
             }
-            int round = cubeDocument.Data.RoundDecimalPoint;
+            int round = cubeDocument.Data.Precision;
             // Averages are turned into totals before rounding, so the rounding applies to the
             // total that gets spread.
             decimalType hold = (decimalType)newValue;

@@ -377,7 +377,7 @@ namespace CyraVex.Controls.Cube {
 				int rightLegendBoundary=0;
 				if ((this as IChartDataModel).SeriesCount>0) {
 					rightLegendBoundary = (cubeDocument.ViewLegend) ? 200 : 0;
-					if (renderer.ChartType==BasicChart.ChartTypeEnum.Bubble || renderer.ChartType==BasicChart.ChartTypeEnum.Performance) {
+					if (renderer.ChartType==BasicChart.ChartTypeEnum.Bubble || renderer.ChartType==BasicChart.ChartTypeEnum.PerformanceMap) {
 						bool palette=this.cubeDocument.ColorPalette;
 						// For bubble and performance charts the two color ends are swapped when
 						// the end chosen by the palette setting has a red component of 0.
@@ -541,7 +541,7 @@ namespace CyraVex.Controls.Cube {
 				case BasicChart.ChartTypeEnum.Bubble:
 					value=renderer.BubbleProperties.MaximalCircleSize/(SLIDER_SCALE*2);
 					break;
-				case BasicChart.ChartTypeEnum.Performance:
+				case BasicChart.ChartTypeEnum.PerformanceMap:
 					value=renderer.PerformanceMapProperties.SplitMethod/3.2;
 					break;
 				case BasicChart.ChartTypeEnum.Pie:
@@ -584,7 +584,7 @@ namespace CyraVex.Controls.Cube {
 						Invalidate();
 					}
 					break;
-				case BasicChart.ChartTypeEnum.Performance:
+				case BasicChart.ChartTypeEnum.PerformanceMap:
 					actualValue*=PERFORMANCE_SCALE;
 					if (renderer.PerformanceMapProperties.SplitMethod!=actualValue) {
 						renderer.PerformanceMapProperties.SplitMethod=actualValue;

@@ -243,7 +243,7 @@ namespace CyraVex.Controls.Cube {
 				cubeCol.VectorColumn = null;
 				DimensionSpace dimSpace = cubeCol.Column.ReferenceSpace as DimensionSpace;
 				for(int i = 0; i < dimSpace.LoadedRows; i++) {
-					dimSpace.SetDisableState(i, DimensionSpace.DisableState.Undefined);
+					dimSpace.SetDisableState(i, DimensionSpace.OBJECT_ENABLED);
 				}
 			}
 		}

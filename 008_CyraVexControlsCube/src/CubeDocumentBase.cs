@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CyraVex.DataEngine;
 using System.IO;
 using System.Xml;
-using CyraVex.Types.Colors;
 using System.Drawing;
 
 namespace CyraVex.Controls.Cube
@@ -808,7 +807,7 @@ namespace CyraVex.Controls.Cube
                     string[] id = filteredDimension.IDStr;
                     for (int inner = 0; inner < filteredDimension.LoadedRows; inner++)
                     {
-                        if ((filteredDimension.GetDisableState(inner) & DimensionSpace.dsidRowInvisible) != 0)
+                        if ((filteredDimension.GetDisableState(inner) & DimensionSpace.OBJECT_DIRECTLY_DISABLED) != 0)
                             continue;
 
                         xml.WriteStartElement(XML_FILTER_ID);
@@ -849,7 +848,7 @@ namespace CyraVex.Controls.Cube
                     {
                         // update sets
                         string cookie = string.IsNullOrEmpty(id[loop]) ? dimension.Caption[loop] : id[loop];
-                        dimension.SetDisableState(loop, cookies.Contains(cookie) ? DimensionSpace.dsidRowEnabled : DimensionSpace.dsidRowInvisible);
+                        dimension.SetDisableState(loop, cookies.Contains(cookie) ? DimensionSpace.OBJECT_ENABLED : DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                     }
                 }
             }
@@ -931,7 +930,7 @@ namespace CyraVex.Controls.Cube
                 if (filteredDimension != null && filteredDimension.FilteredDirectly > 0)
                 {
                     for (int row = 0; row < filteredDimension.LoadedRows; row++)
-                        filteredDimension.SetDisableState(row, DimensionSpace.dsidRowEnabled);
+                        filteredDimension.SetDisableState(row, DimensionSpace.OBJECT_ENABLED);
                 }
             }
         }
@@ -1210,7 +1209,7 @@ namespace CyraVex.Controls.Cube
                         if (dimension != null)
                         {
                             // ignoruję przypadek pustej wartości
-                            int ignore = ((dimension.GetDisableState(0) & DimensionSpace.dsidRowFlagSeparator) > 0 ? 1 : 0);
+                            int ignore = ((dimension.GetDisableState(0) & DimensionSpace.OBJECT_DISABLED_MASK) > 0 ? 1 : 0);
 
                             column.FilterState = dimension.FilteredDirectly > 0 ? CubeColumn.CubeColumnFilterEnum.ActiveDirectFilterData :
                                 (dimension.FilteredTotal - ignore) > 0 ? CubeColumn.CubeColumnFilterEnum.ActiveIndirectFilterData : CubeColumn.CubeColumnFilterEnum.NoFilterData;

@@ -819,12 +819,12 @@ namespace CyraVex.Controls.Cube
 				// Dimension columns that are not active open the dimension popup directly under
 				// the clicked row. Measures and facts open the conditional popup only when the
 				// lower half of the strip is clicked.
-				if ((cubeColumn.Column.Type & ColumnBase.ColumnFlags.Dimension) > 0 && status != CubeColumn.CubeColumnStatusEnum.Active && dimensionColumn != null && popup != null)
+				if ((cubeColumn.Column.Type & ColumnBase.ColumnType.reference_Dimension) > 0 && status != CubeColumn.CubeColumnStatusEnum.Active && dimensionColumn != null && popup != null)
 				{
 					popup.ShowPopup(PointToScreen(new Point(0, (selectedIndex - vScrollValue + 1) * rowSize)), Width, dimensionColumn, document.Measure);
 					return;
 				}
-				else if (((cubeColumn.Column.Type & ColumnBase.ColumnFlags.Measure) > 0 || (cubeColumn.Column.Type & ColumnBase.ColumnFlags.Fact) > 0) && conditionalPopup != null && e.Y % rowSize >= (rowSize >> 1))
+				else if (((cubeColumn.Column.Type & ColumnBase.ColumnType.mask_Type) > 0 || (cubeColumn.Column.Type & ColumnBase.ColumnType.mask_Type) > 0) && conditionalPopup != null && e.Y % rowSize >= (rowSize >> 1))
 				{
 					conditionalPopup.ShowPopup(PointToScreen(new Point(0, (selectedIndex - vScrollValue + 1) * rowSize)), Width - (vScroll.Visible ? vScroll.Width : -1) - 1, cubeColumn);
 				}

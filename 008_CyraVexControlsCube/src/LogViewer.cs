@@ -36,7 +36,7 @@ namespace CyraVex.Controls.Cube
 
 			grid = new Grid();
 			grid.DrawForceRefresh = false;
-			grid.SelectionMode = Grid.SelectMode.HideCursorWhenEditing | Grid.SelectMode.SetCurrentCellWhenDataLoaded | Grid.SelectMode.AllowSelect | Grid.SelectMode.AllowVerticalScrollBar;
+			grid.SelectionMode = Grid.SelectMode.ActivePresent | Grid.SelectMode.SelectionFollowActive | Grid.SelectMode.CanSelectCell;
 			grid.DataModel = dataModel;
 
 			grid.Columns[0].Width = 32;

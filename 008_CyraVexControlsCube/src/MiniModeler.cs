@@ -177,7 +177,7 @@ namespace CyraVex.Controls.Cube
 				CubeColumn col = column[list[x]];
 				// The available line hides variable columns unless showVariable is set or the
 				// variable column is not active; the column and row lines show every entry.
-				if (listIndex > 0 || showVariable || (col.Column.Type.HasFlag(Data.DContentType.Variable) && col.Status != CubeColumn.CubeColumnStatusEnum.Active))
+				if (listIndex > 0 || showVariable || (col.Column.Type.HasFlag(CyraVex.DataEngine.ColumnBase.ColumnType.reference_Dimension) && col.Status != CubeColumn.CubeColumnStatusEnum.Active))
 				{
 					Color start = col.FirstColor;
 					Color end = col.SecondColor;

@@ -46,7 +46,7 @@ namespace CyraVex.Controls.Cube
 			}
 			if (cube != null)
 			{
-				cube.RenderSlider(e.Graphics, new RectangleF(0, 0, Width, Height), column.Column, currentValue);
+				cube.RenderSlider(e.Graphics, new RectangleF(0, 0, Width, Height), column.Column, currentValue.Value);
 				e.Graphics.DrawRectangle(Pens.Black, new Rectangle(0, 0, Width - 1, Height - 1));
 			}
 			else

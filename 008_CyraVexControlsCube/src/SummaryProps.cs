@@ -18,12 +18,12 @@ namespace CyraVex.Controls.Cube {
 		}
 
 		public void Localize() {
-			summaryPlaceholder.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "icd.Summary");
+			summaryPlaceholder.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "icd.Summary");
 			for(int i = 0; i < Cube.aggregateFunctions.Length; i++) 
 				if(Cube.aggregateFunctions[i].Length > 0) {
-					summaryBoxes[i].Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "icd.Agr" + i);
+					summaryBoxes[i].Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "icd.Agr" + i);
 				}
-			summaryBoxes[30].Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "Aggr30Info");
+			summaryBoxes[30].Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Aggr30Info");
 		}
 		
 		private void checkBox_Click(object sender, EventArgs e) {

@@ -194,7 +194,7 @@ namespace CyraVex.CubeExporter
             string converted = null;
 
             ColumnBase column = cubeColumn.Column;
-            if ((column.Type & ColumnBase.ColumnCategory.Custom) == ColumnBase.ColumnCategory.Custom)
+            if ((column.Type & ColumnBase.ColumnType.reference_Measure) == ColumnBase.ColumnType.reference_Measure)
             {
                 ColumnBase byColumn = cubeColumn.DataColumn;
                 if (byColumn != null)

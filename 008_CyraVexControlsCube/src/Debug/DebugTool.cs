@@ -38,7 +38,7 @@ namespace CyraVex.Controls.Cube.Debug {
 				this.TabStop = false;
 
 				this.DrawForceRefresh = false;
-				this.SelectionMode = DalnoVo.Controls.Grid.Grid.SelectMode.Cell;
+				this.SelectionMode = DalnoVo.Controls.Grid.Grid.SelectMode.CanSelectCell;
 				this.DataModel = this.dataModel;
 				this.Columns[0].Width = 128;
 				this.Columns[0].RowSpan = true;
@@ -1278,6 +1278,23 @@ namespace CyraVex.Controls.Cube.Debug {
 		}
 		#endregion
 		#region DEBUG - Treat element text, Draw Tooltip, Compare and ShowTooltip for elements
+		/// <summary>
+		/// Text of a debugged value for its tooltip: array items in braces, null when there is no
+		/// value.
+		/// </summary>
+		private static String ShowObjectValue(object value) {
+			if (value == null)
+				return null;
+			Array array = value as Array;
+			if (array != null) {
+				List<String> items = new List<String>();
+				foreach (object item in array)
+					items.Add(ShowObjectValue(item) ?? "null");
+				return "{" + String.Join(", ", items.ToArray()) + "}";
+			}
+			return value.ToString();
+		}
+
 		private String GetIdentifier(String currentLine, int leftBracket) {
 			int end = leftBracket + 1;
 			while (--leftBracket >= 0 && (Char.IsLetterOrDigit(currentLine[leftBracket]) || currentLine[leftBracket] == '_')) { }

@@ -11,6 +11,7 @@ using DalnoVo.Controls.Wizard;
 
 namespace CyraVex.Designer.Cube.Dialogs
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// Three-page wizard over a CubeLayout. Pages run in Pages order: data space, dimension
 	/// selection, then visible measures. Next stays disabled until the layout holds a data space.
