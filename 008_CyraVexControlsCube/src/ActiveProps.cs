@@ -132,7 +132,7 @@ namespace CyraVex.Controls.Cube
 				foreach (CubeColumn col in value.cubeColumn)
 				{
 					ColumnBase.ColumnType type = col.Column.DataType;
-					if (type == ColumnBase.ColumnType.INTEGER || type == ColumnBase.ColumnType.REAL)
+					if (type == ColumnBase.ColumnType.type_Int32 || type == ColumnBase.ColumnType.type_Double)
                         items.Add(col);
 				}
                 cmbMeasure.Sorted = true;

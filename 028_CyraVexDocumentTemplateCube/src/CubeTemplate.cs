@@ -215,7 +215,7 @@ namespace CyraVex.Document.Template.Cube
 
             try
             {
-                this.comment = document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.Comment];
+                this.comment = document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription];
             }
             catch
             {
@@ -240,9 +240,9 @@ namespace CyraVex.Document.Template.Cube
             UpdateDocumentMetaData(document);
 
             if (saveWithData && procesingDataSpace != null)
-                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.DataSerialized] = bool.TrueString;
+                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.Data] = bool.TrueString;
             else
-                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.DataSerialized] = null;
+                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.Data] = null;
 
         }
 
@@ -256,9 +256,7 @@ namespace CyraVex.Document.Template.Cube
             {
                 document.MetaData.Clear();
                 document.MetaData = new CyraVexDocument.DocumentMetaData();
-                document.MetaData.AddDocumentRelation(dataFilters.CyraVexDataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.None |
-                    CyraVexDocument.DocumentMetaData.DocumentRelationType.CyraVexDocument | CyraVexDocument.DocumentMetaData.DocumentRelationType.Data | 
-                    CyraVexDocument.DocumentMetaData.DocumentRelationType.DataSource);
+                document.MetaData.AddDocumentRelation(dataFilters.CyraVexDataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Origin);
             }
         }
 

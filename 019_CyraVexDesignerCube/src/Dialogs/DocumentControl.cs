@@ -78,7 +78,7 @@ namespace CyraVex.Designer.Cube.Dialogs {
             this.tcDocuments.InternalDoubleClick = false;
             this.tcDocuments.InternalDragDrop = false;
             this.tcDocuments.MultiSelect = true;
-            this.tcDocuments.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.AlwaysMultiSelect;
+            this.tcDocuments.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tcDocuments.RowSize = 18;
             this.tcDocuments.ShowRoot = false;
             // The tree starts below the toolbar and ends at 450, leaving room for the buttons
