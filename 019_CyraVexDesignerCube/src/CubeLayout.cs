@@ -322,8 +322,22 @@ namespace CyraVex.Designer.Cube
                 box.CurrentLayout = this;
         }
 
+        /// <summary>
+        /// Also runs the dialog behind a template property's "..." button (GeneralPropertyEditor).
+        /// </summary>
         void template_DocumentPropertyChanged(object sender, string propertyName)
         {
+            switch (propertyName)
+            {
+                case "CyraVexDataSpace":
+                    ChooseCyraVexDataSpace();
+                    ShowDataSpace();
+                    break;
+                case "HiddenMeasureSpaces":
+                    ChooseHiddenMeasureSpaces();
+                    ShowDataSpace();
+                    break;
+            }
             designer.ReadOnly = template.CubeReadOnly;
             loopBack.State = StreamState.Changed;
         }

@@ -16,6 +16,7 @@ using System.ComponentModel.Design;
 using CyraVex.Types.Data;
 using CyraVex.Document.Template.Cube.TypeEditors;
 using CyraVex.Types.Util;
+using CyraVex.Types.Design.Objects;
 using System.ComponentModel.Design.Serialization;
 
 namespace CyraVex.Document.Template.Cube
