@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using DalnoVo;
 using CyraVex.Resources;
-using CyraVex.ApplicationSettings;
 
 using CyraVex.Renderer.Chart;
 using CyraVex.Renderer.Chart.Base;

@@ -9,7 +9,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Reflection;
-using CyraVex.Controls.Grid;
 using CyraVex.DataEngine;
 using CyraVex.Renderer.Chart;
 using DataEngine = CyraVex.DataEngine;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using CyraVex.DataEngine;
-using CyraVex.ApplicationSettings;
 using CyraVex.Renderer.Chart;
 using CyraVex.Rendering;
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Resources;
 using System.Linq;
-using CyraVex.Controls.ExpressionEditor;
-using CyraVex.Controls.Grid;
 using CyraVex.DataEngine;
 using CyraVex.Rendering;
 using CyraVex.Resources;

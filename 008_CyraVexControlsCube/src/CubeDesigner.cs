@@ -9,8 +9,6 @@ using System.Reflection;
 using CyraVex.DataEngine;
 using CyraVex.Resources;
 using DalnoVo.Controls;
-using CyraVex.Controls.ExpressionEditor;
-using ICSharpCode.TextEditor;
 using CyraVex.Controls.Cube.Debug;
 
 namespace CyraVex.Controls.Cube

@@ -1,11 +1,6 @@
-using CyraVex.Types;
 using CyraVex.Resources;
 using System.Windows.Forms;
-using CyraVex.Data.Context;
 using CyraVex.Document.Template.Cube;
-using CyraVex.UserSettings.Manager;
-using CyraVex.DataEngine;
-using CyraVex.Explorer.PlugIn;
 
 namespace CyraVex.CubeCommon
 {

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Controls.Cube;
 using CyraVex.OpenSave;
-using CyraVex.CubeCommon;
-using CyraVex.Document.Manager;
 using CyraVex.Objects;
 using CyraVex.Resources;
 using DalnoVo.Controls;
