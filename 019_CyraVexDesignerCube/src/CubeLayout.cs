@@ -173,7 +173,8 @@ namespace CyraVex.Designer.Cube
             }
             if (document == null)
                 return;
-            template.CyraVexDataSpace = new CyraVexDataSpace(document.Id, document.ParentId, document.IdStr, (int)document.Type, Path.GetFileNameWithoutExtension(document.Name), document.Content);
+            // A local file has no repository id: its path stands for it.
+            template.CyraVexDataSpace = new CyraVexDataSpace(document.Id, document.ParentId, document.IdStr ?? document.Name, (int)document.Type, Path.GetFileNameWithoutExtension(document.Name), document.Content);
             template.HiddenMeasureSpaces.Clear();
             LoadDataSpace();
         }
