@@ -705,7 +705,7 @@ namespace CyraVex.Controls.Cube
 
                 System.CodeDom.Compiler.CompilerResults compiled = provider.CompileAssemblyFromSource(compilerParameters, new string[] { sourceCode.ToString() });
 
-                if (compiled.Errors.Count == 0 && compiled.CompiledAssembly != null)
+                if (!compiled.Errors.HasErrors && compiled.CompiledAssembly != null)
                 {
                     Type cubeBasic = compiled.CompiledAssembly.GetType(baseClassName);
                     try
