@@ -30,22 +30,6 @@ namespace CyraVex.Controls.Cube
             public double X => x;
         }
 
-        private bool IsChartIncorrect;
-
-        private float cubeOffsetY;
-
-        private int measureHierarchyDepth;
-
-        private int measureCount;
-
-        private int[] measureHierarchy;
-
-        private CubeDocument cubeDocument;
-
-        private MeasureSpace currentMeasure;
-
-        internal const int SECOND_DIM = 65536;
-
         private static readonly int[] bitFlag = new int[16]
         {
             1, 2, 4, 8, 16, 32, 64, 128, 256, 512,
@@ -58,72 +42,6 @@ namespace CyraVex.Controls.Cube
             "", "", "", "", "", "", "0", "1", "2", "3",
             "4", "5", "6", "7", "", "", "", "", "", "", "Summary"
         };
-
-        private int measureCountHoriz;
-
-        private int measureCountVert;
-
-        private int cursorHPosition;
-
-        private int cursorVPosition;
-
-        private int hScrollValue;
-
-        private int vScrollCount;
-
-        private int vScrollValue;
-
-        private int leftMatrixRange;
-
-        private int[] navigationTable;
-
-        private int maximalHorizontal;
-
-        private int maximalVertical;
-
-        private int[] matrixScroll;
-
-        private MouseRegion mouseRegion;
-
-        private int mouseColumn;
-
-        private int mouseRow;
-
-        private CubeEditor cubeEditor;
-
-        private SliderEditor sliderEditor;
-
-        private int editedRowStart;
-
-        private int editedRowStop;
-
-        private ColumnBase editedColumn;
-
-        private bool percentageMode;
-
-        private AggregateFunction currentAggregation;
-
-        private int licznikEdytowanychPoziomow;
-
-        internal bool ReadOnly;
-
-        private int dataManagerIndex;
-
-        private List<DataManager> dataManager;
-
-        private bool dataChanged;
-
-        private int rowSize;
-
-        private bool showMeasureInColumn;
-
-        private int[] hColumnScroll;
-
-        private int[] vColumnScroll;
-
-        private CubeDateTime contextDate;
-
-        private int[] columnPosition;
 
         /// <summary>
         /// Returns null when no loaded column refers to the group.
@@ -361,7 +279,7 @@ namespace CyraVex.Controls.Cube
                 currentAggregation = cell.Aggregation;
                 if (editedColumn.IsReadOnly)
                 {
-                    if (checkHyperlink && editedColumn.Formula != null && editedColumn.DataType == ColumnBase.ColumnType.ttString)
+                    if (checkHyperlink && editedColumn.Formula != null && editedColumn.DataType == ColumnBase.ColumnType.type_String)
                     {
                         string link = editedColumn.AggregateForString(currentMeasure.Index, editedRowStart, editedRowStop, cell.Aggregation);
                         // Only an absolute http or https link with "://" starting between
@@ -390,7 +308,7 @@ namespace CyraVex.Controls.Cube
                     {
                         defaultStyle = 4;
                     }
-                    if (editedColumn.DataType == ColumnBase.ColumnType.ttDimension)
+                    if (editedColumn.DataType == ColumnBase.ColumnType.type_Int32)
                     {
                         return 0;
                     }
@@ -443,7 +361,7 @@ namespace CyraVex.Controls.Cube
             {
                 // Dictionary, date and non-average aggregates cannot be spread as a plain sum. In
                 // that case the operator combo is locked to entry 2 and '=' or '+' become '*'.
-                bool forceMulti = editedColumn.Dictionary != null || editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.etDate;
+                bool forceMulti = editedColumn.Dictionary != null || editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate;
                 if (currentAggregation == AggregateFunction.afFirst && editedRowStop - editedRowStart > 1)
                 {
                     forceMulti = true;
@@ -470,13 +388,13 @@ namespace CyraVex.Controls.Cube
             object firstValue = null;
             switch (editedColumn.DataType)
             {
-                case ColumnBase.ColumnType.ttNumeric:
-                case ColumnBase.ColumnType.ttDecimal:
+                case ColumnBase.ColumnType.type_Double:
+                case ColumnBase.ColumnType.type_Decimal:
                     firstValue = editedColumn.Aggregate(currentMeasure.Index, editedRowStart, editedRowStop, currentAggregation);
                     // Empty rows are those in the range that afCount does not count.
                     countUnknown = editedRowStop - editedRowStart - (int)editedColumn.Aggregate(currentMeasure.Index, editedRowStart, editedRowStop, AggregateFunction.afCount);
                     break;
-                case ColumnBase.ColumnType.ttDimension:
+                case ColumnBase.ColumnType.type_Int32:
                     return;
                 default:
                     firstValue = editedColumn.AggregateForString(currentMeasure.Index, editedRowStart, editedRowStop, AggregateFunction.afSum);
@@ -495,7 +413,7 @@ namespace CyraVex.Controls.Cube
             int y = columnPosition[c + 1];
             if (input == '\0')
             {
-                if (editedColumn.DataType == ColumnBase.ColumnType.ttString)
+                if (editedColumn.DataType == ColumnBase.ColumnType.type_String)
                 {
                     ApplyValue(null, null, string.Empty, 0);
                 }
@@ -577,8 +495,8 @@ namespace CyraVex.Controls.Cube
             string value;
             switch (editedColumn.DataType)
             {
-                case ColumnBase.ColumnType.ttNumeric:
-                case ColumnBase.ColumnType.ttDecimal:
+                case ColumnBase.ColumnType.type_Double:
+                case ColumnBase.ColumnType.type_Decimal:
                     {
                         double z = editedColumn.Aggregate(currentMeasure.Index, editedRowStart, editedRowStop, currentAggregation);
                         // NaN and positive infinity copy as empty text. Dates are formatted
@@ -587,7 +505,7 @@ namespace CyraVex.Controls.Cube
                         {
                             value = string.Empty;
                         }
-                        else if (editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.etDate)
+                        else if (editedColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
                         {
                             contextDate.DateTime = z;
                             value = contextDate.ToString();
@@ -598,14 +516,14 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                case ColumnBase.ColumnType.ttDimension:
+                case ColumnBase.ColumnType.type_Int32:
                     {
                         int gr = SelectEditedRegion();
                         CubeColumn mea = gr >= 0 ? cubeDocument.cubeColumn[gr] : null;
                         ColumnBase grC = (mea != null) ? mea.DataColumn : null;
                         if (grC != null)
                         {
-                            if (grC.DataType == ColumnBase.ColumnType.ttString)
+                            if (grC.DataType == ColumnBase.ColumnType.type_String)
                             {
                                 value = mea.Column.AggregateByReferenceForString(currentMeasure.Index, editedRowStart, editedRowStop, grC, currentAggregation);
                                 if (grC.Dictionary != null)
@@ -770,7 +688,7 @@ namespace CyraVex.Controls.Cube
                             return false;
                         }
                         ColumnBase column = cell.Column;
-                        bool isDouble = column.DataType == ColumnBase.ColumnType.ttNumeric;
+                        bool isDouble = column.DataType == ColumnBase.ColumnType.type_Double;
                         doubleType sum = 0;
                         for (int i = editedRowStart; i < editedRowStop; i++)
                         {
@@ -841,7 +759,7 @@ namespace CyraVex.Controls.Cube
             {
                 return false;
             }
-            int round = cubeDocument.Data.RoundDecimalPoint;
+            int round = cubeDocument.Data.Precision;
             // Averages are turned into totals before rounding, so the rounding applies to the
             // total that gets spread.
             decimalType hold = (decimalType)newValue;
@@ -935,7 +853,7 @@ namespace CyraVex.Controls.Cube
                 case 3:
                     {
                         ColumnBase column = (cubeEditor.cmbColumns.SelectedItem as CubeColumn).Column;
-                        bool isDouble = column.DataType == ColumnBase.ColumnType.ttNumeric;
+                        bool isDouble = column.DataType == ColumnBase.ColumnType.type_Double;
                         doubleType totalForCell = 0;
                         int validCells = 0;
                         for (int i = editedRowStart; i < editedRowStop; i++)
@@ -1075,7 +993,7 @@ namespace CyraVex.Controls.Cube
             AddUndo();
             switch (editedColumn.DataType)
             {
-                case ColumnBase.ColumnType.ttNumeric:
+                case ColumnBase.ColumnType.type_Double:
                     {
                         // The editor showed percentages times 100, so both values are scaled back
                         // to fractions before allocation.
@@ -1096,7 +1014,7 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                case ColumnBase.ColumnType.ttDecimal:
+                case ColumnBase.ColumnType.type_Decimal:
                     {
                         if (percentageMode)
                         {
@@ -1113,7 +1031,7 @@ namespace CyraVex.Controls.Cube
                         }
                         break;
                     }
-                case ColumnBase.ColumnType.ttString:
+                case ColumnBase.ColumnType.type_String:
                     flag = ApplyString((string)oldValue, (string)newValue, allocationMethod);
                     break;
             }
