@@ -1,4 +1,4 @@
-using CyraVex.Document.Objects;
+using CyraVex.Objects;
 using System.Data.Common;
 using System;
 

@@ -34,7 +34,7 @@ namespace CyraVex.Document.Manager
             {
                 all.Add(d);
 
-                if (d.Type == CyraVexDocument.DocumentType.InFolder)
+                if (d.Type == CyraVexDocument.DocumentType.Folder)
                 {
                     GetDocumentsRecursive(sql, all, d.Id);
                 }
@@ -59,7 +59,7 @@ namespace CyraVex.Document.Manager
                 {
                     all.Add(d);
 
-                    if (d.Type == CyraVexDocument.DocumentType.InFolder)
+                    if (d.Type == CyraVexDocument.DocumentType.Folder)
                     {
                         GetDocumentsRecursive(sql, all, d.Id);
                     }
@@ -106,7 +106,7 @@ namespace CyraVex.Document.Manager
 
                 if (retValue.Count > 0)
                 {
-                    if (retValue[0].Type == CyraVexDocument.DocumentType.InFolder)
+                    if (retValue[0].Type == CyraVexDocument.DocumentType.Folder)
                     {
                         parentId = retValue[0].Id;
                         return sql.GetDocuments(retValue[0].Id, thumbnail);
@@ -379,7 +379,7 @@ namespace CyraVex.Document.Manager
 
             // As in the copy step, files are always TransferOK. Unlike copy, a folder that doesn't
             // clash is moved whole, so its children are not listed.
-            if (DocToCopy.Type != CyraVexDocument.DocumentType.InFolder)
+            if (DocToCopy.Type != CyraVexDocument.DocumentType.Folder)
             {
                 cs.OverwriteDocumentId = 0;
                 cs.Message = DocumentCopyEnum.TransferOK;
@@ -395,7 +395,7 @@ namespace CyraVex.Document.Manager
                     bool folderFoundFolder = false;
                     foreach (CyraVexDocument doc in document)
                     {
-                        if (doc.Type == CyraVexDocument.DocumentType.InFolder)
+                        if (doc.Type == CyraVexDocument.DocumentType.Folder)
                         {
                             folderFoundFolder = true;
 
@@ -575,7 +575,7 @@ namespace CyraVex.Document.Manager
 
             // Files are always marked TransferOK, even if a file with the same name exists at the
             // target; only folders are checked for name clashes.
-            if (DocToCopy.Type != CyraVexDocument.DocumentType.InFolder)
+            if (DocToCopy.Type != CyraVexDocument.DocumentType.Folder)
             {
                 cs.OverwriteDocumentId = 0;
                 cs.Message = DocumentCopyEnum.TransferOK;
@@ -592,7 +592,7 @@ namespace CyraVex.Document.Manager
             {
                 foreach (CyraVexDocument doc in document)
                 {
-                    if (doc.Type == CyraVexDocument.DocumentType.InFolder)
+                    if (doc.Type == CyraVexDocument.DocumentType.Folder)
                     {
                         folderFoundFolder = true;
 
@@ -767,7 +767,7 @@ namespace CyraVex.Document.Manager
                 // A non-empty folder is refused unless recursive is true. With recursive, children
                 // are deleted first, each by its own call, so the folder is empty when it is
                 // deleted itself.
-                if (doc.Type == CyraVexDocument.DocumentType.InFolder)
+                if (doc.Type == CyraVexDocument.DocumentType.Folder)
                 {
                     List<CyraVexDocument> docList = GetDocuments(ref documentId);
 
@@ -788,7 +788,7 @@ namespace CyraVex.Document.Manager
                 int delRet = doc.Delete();
                 if (delRet != 0)
                 {
-                    if (doc.Type == CyraVexDocument.DocumentType.InFolder)
+                    if (doc.Type == CyraVexDocument.DocumentType.Folder)
                         throw new Exception("Error deleting folder: " + doc.Name);
                     else
                         throw new Exception("Error deleting file: " + doc.Name);

@@ -59,7 +59,15 @@ namespace CyraVex.Objects
                 /// <summary>
                 /// The task flow flags
                 /// </summary>
-                TaskFlags
+                TaskFlags,
+                /// <summary>
+                /// The document's description, shown in the open/save dialog.
+                /// </summary>
+                Description,
+                /// <summary>
+                /// "True" when the document holds data (the open/save dialog's data-only filter).
+                /// </summary>
+                IsData
             }
 
             /// <summary>
@@ -398,9 +406,15 @@ namespace CyraVex.Objects
             /// <summary>
             /// A decision flow.
             /// </summary>
-            DecisionFlow = 23
-
-
+            DecisionFlow = 23,
+            /// <summary>
+            /// The open/save dialog's filter of every type.
+            /// </summary>
+            All = -1,
+            /// <summary>
+            /// The open/save dialog's entry for the local computer.
+            /// </summary>
+            MyComputer = -2
         }
 
         private CyraVexConnection connection;

@@ -47,8 +47,8 @@ namespace CyraVex.OpenSave {
 
 				int result = 0;
 
-				bool fx = dx.Type == CyraVexDocument.DocumentType.Unknown;
-				bool fy = dy.Type == CyraVexDocument.DocumentType.Unknown;
+				bool fx = dx.Type == CyraVexDocument.DocumentType.Folder;
+				bool fy = dy.Type == CyraVexDocument.DocumentType.Folder;
 				if(fx && !fy) result = -1;
 				else if(fy && !fx) result = 1;
 				else {
@@ -121,8 +121,8 @@ namespace CyraVex.OpenSave {
 			public bool Accept(CyraVexDocument d) {
 				bool result = false;
 				if (d != null) {
-					result = d.Type == CyraVexDocument.DocumentType.Unknown || d.Type == this.Type;
-					if (result && d.Type != CyraVexDocument.DocumentType.Unknown && this.dataOnly) {
+					result = d.Type == CyraVexDocument.DocumentType.Folder || d.Type == this.Type;
+					if (result && d.Type != CyraVexDocument.DocumentType.Folder && this.dataOnly) {
 						Boolean.TryParse(d.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.IsData], out result);
 					}
 				}
@@ -484,7 +484,7 @@ namespace CyraVex.OpenSave {
 				if (this.Mode == DialogMode.Save && this.cbFileName.Text.Length > 0) {
 					for (int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 						CyraVexDocument d = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-						if (d.Type != CyraVexDocument.DocumentType.Unknown && d.Name.Equals(this.cbFileName.Text, StringComparison.InvariantCultureIgnoreCase)) {
+						if (d.Type != CyraVexDocument.DocumentType.Folder && d.Name.Equals(this.cbFileName.Text, StringComparison.InvariantCultureIgnoreCase)) {
 							return new CyraVexDocument[] { d }; // update an existing document (single selection)
 						}
 					}
@@ -498,7 +498,7 @@ namespace CyraVex.OpenSave {
 					List<CyraVexDocument> d = new List<CyraVexDocument>();
 					for (int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 						CyraVexDocument p = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-						if (p.Type != CyraVexDocument.DocumentType.Unknown || this.folderSelect) d.Add(p);
+						if (p.Type != CyraVexDocument.DocumentType.Folder || this.folderSelect) d.Add(p);
 					}
 					if (d.Count != 0) return d.ToArray();
 				}
@@ -776,12 +776,12 @@ namespace CyraVex.OpenSave {
 				this.displaySpace.Groups.Add(g);
 				
 				// Unknown is the folder type and gets no filter of its own.
-				if (t != CyraVexDocument.DocumentType.Unknown) {
+				if (t != CyraVexDocument.DocumentType.Folder) {
 					this.cbFileType.Items.Add(new FileTypeGroup(t));
 				}
 				
 				// Import Dropdown
-				if (t != CyraVexDocument.DocumentType.Unknown) {
+				if (t != CyraVexDocument.DocumentType.Folder) {
 					ToolStripMenuItem item = new ToolStripMenuItem();
 					item.Image = this.iType.Images[((int)t).ToString()];
 					item.Tag = t;
@@ -1008,7 +1008,7 @@ namespace CyraVex.OpenSave {
 						ListViewItem newItem = CreateItem(doc[i]);
 						this.displaySpace.Items.Add(newItem);
 						// Only documents feed the name combo's autocomplete; folders are left out.
-						if(doc[i].Type != CyraVexDocument.DocumentType.Unknown) this.cbFileName.Items.Add(newItem.Text);
+						if(doc[i].Type != CyraVexDocument.DocumentType.Folder) this.cbFileName.Items.Add(newItem.Text);
 					}
 				}
 			}
@@ -1070,7 +1070,7 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		private ListViewItem.ListViewSubItem GetItemSize(CyraVexDocument d) {
 			ListViewItem.ListViewSubItem result = new ListViewItem.ListViewSubItem();
-			if(d.Type != CyraVexDocument.DocumentType.Unknown) {
+			if(d.Type != CyraVexDocument.DocumentType.Folder) {
 				if(d.DataSize > 0) {
 					if(d.DataSize < 1024) {
 						result.Text = "1 KB";
@@ -1148,13 +1148,13 @@ namespace CyraVex.OpenSave {
 			// instead of saving.
 			this.bOk.Enabled =
 				(document != null && document.Length != 0) ||
-				(Mode == DialogMode.Save && selection != null && selection.Count > 0 && ((CyraVexDocument)selection[0].Tag).Type == CyraVexDocument.DocumentType.Unknown) ||
+				(Mode == DialogMode.Save && selection != null && selection.Count > 0 && ((CyraVexDocument)selection[0].Tag).Type == CyraVexDocument.DocumentType.Folder) ||
 				(Mode == DialogMode.SaveVersion);
 
 			// file name verification
 			if(!this.bOk.Enabled && Mode == DialogMode.Open) {
 				foreach(ListViewItem item in this.displaySpace.Items) {
-					if(item != null && item.Tag != null && ((CyraVexDocument)item.Tag).Type != CyraVexDocument.DocumentType.Unknown && item.Text == this.cbFileName.Text) {
+					if(item != null && item.Tag != null && ((CyraVexDocument)item.Tag).Type != CyraVexDocument.DocumentType.Folder && item.Text == this.cbFileName.Text) {
 						this.bOk.Enabled = true;
 						break;
 					}
@@ -1255,7 +1255,7 @@ namespace CyraVex.OpenSave {
 		private void displaySpace_ItemActivate(object sender, EventArgs e) {
 			if(this.displaySpace.SelectedItems.Count != 0 && this.displaySpace.SelectedItems[0] != null) {
 				CyraVexDocument doc = (CyraVexDocument)this.displaySpace.SelectedItems[0].Tag;
-				if(doc.Type == CyraVexDocument.DocumentType.Unknown) {
+				if(doc.Type == CyraVexDocument.DocumentType.Folder) {
 					DisplayList(doc.Id, doc.Name);
 					if(Mode == DialogMode.Save) {
 						bOk.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Save");
@@ -1280,7 +1280,7 @@ namespace CyraVex.OpenSave {
 
 				CyraVexDocument doc = (CyraVexDocument)e.Item.Tag;
 
-				if(doc.Type != CyraVexDocument.DocumentType.Unknown) {
+				if(doc.Type != CyraVexDocument.DocumentType.Folder) {
 					// chaotic behavior at MultiSelect == true and selection file and folder in
 					// any order (file, and after folder or folder, and after file) we need to
 					// support case when select more than one file and set cursor to any folder
@@ -1288,7 +1288,7 @@ namespace CyraVex.OpenSave {
 					if(this.displaySpace.SelectedItems.Count > 1)
 						for(int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 							doc = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-							if(doc.Type == CyraVexDocument.DocumentType.Unknown) {
+							if(doc.Type == CyraVexDocument.DocumentType.Folder) {
 								e.Item.Selected = false;
 								break;
 							}
@@ -1492,7 +1492,7 @@ namespace CyraVex.OpenSave {
 				// change current directory when a folder is selected
 				if(this.displaySpace.SelectedItems.Count != 0 && this.displaySpace.SelectedItems[0] != null) {
 					CyraVexDocument doc = (CyraVexDocument)this.displaySpace.SelectedItems[0].Tag;
-					if(doc.Type == CyraVexDocument.DocumentType.Unknown) {
+					if(doc.Type == CyraVexDocument.DocumentType.Folder) {
 						// change directory
 						DisplayList(doc.Id, doc.Name);
 						p = false;
@@ -1529,17 +1529,17 @@ namespace CyraVex.OpenSave {
 					e.Cancel = true;
 				}
 			} else {
-				this.cStripOpen.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Unknown || this.FolderSelect;
+				this.cStripOpen.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Folder || this.FolderSelect;
 				// Go to folder is offered only for a document in a search listing.
-				this.cStripGoTo.Visible = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Unknown && (this.cbFileTree.Items.Count > 0 && ((FolderComboBoxItem)this.cbFileTree.Items[this.cbFileTree.Items.Count - 1]).Search == true);
+				this.cStripGoTo.Visible = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Folder && (this.cbFileTree.Items.Count > 0 && ((FolderComboBoxItem)this.cbFileTree.Items[this.cbFileTree.Items.Count - 1]).Search == true);
 				this.cStripCut.Enabled = true;
 				this.cStripPaste.Enabled = this.bDocumentPaste.Enabled;
 				this.cStripDelete.Enabled = true;
 				this.cStripRename.Enabled = true;
 				// Restore is offered only in Open mode.
-				this.cStripHistory.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Unknown && Mode == DialogMode.Open;
-				this.cStripLock.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Unknown;
-				this.cStripUnLock.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Unknown;
+				this.cStripHistory.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Folder && Mode == DialogMode.Open;
+				this.cStripLock.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Folder;
+				this.cStripUnLock.Enabled = ((CyraVexDocument)this.displaySpace.SelectedItems[0].Tag).Type != CyraVexDocument.DocumentType.Folder;
 			}
 		}
 
@@ -1659,7 +1659,7 @@ namespace CyraVex.OpenSave {
 				this.numVersionMinor.Minimum = this.numVersionMinor.Value = 0;
 				for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 					CyraVexDocument d = (CyraVexDocument)this.displaySpace.Items[i].Tag;
-					if(d.Type != CyraVexDocument.DocumentType.Unknown && d.Name.Equals(this.cbFileName.Text, StringComparison.OrdinalIgnoreCase)) {
+					if(d.Type != CyraVexDocument.DocumentType.Folder && d.Name.Equals(this.cbFileName.Text, StringComparison.OrdinalIgnoreCase)) {
 						this.displaySpace.Items[i].Selected = true;
 						this.numVersionMajor.Minimum = this.numVersionMajor.Value = d.GetVersionPart(0);
 						this.numVersionMinor.Minimum = this.numVersionMinor.Value = d.GetVersionPart(1);
@@ -1690,7 +1690,7 @@ namespace CyraVex.OpenSave {
 				this.displaySpace.SelectedItems.Clear();
 				for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 					CyraVexDocument d = (CyraVexDocument)this.displaySpace.Items[i].Tag;
-					if(d.Type != CyraVexDocument.DocumentType.Unknown && d.Name.Equals(this.cbFileName.Text, StringComparison.OrdinalIgnoreCase)) {
+					if(d.Type != CyraVexDocument.DocumentType.Folder && d.Name.Equals(this.cbFileName.Text, StringComparison.OrdinalIgnoreCase)) {
 						this.displaySpace.Items[i].Selected = true;
 						break;
 					}
@@ -1799,7 +1799,7 @@ namespace CyraVex.OpenSave {
 			if(this.MultiSelect == true) {
 				for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 					CyraVexDocument d = (CyraVexDocument)this.displaySpace.Items[i].Tag;
-					this.displaySpace.Items[i].Selected = d.Type != CyraVexDocument.DocumentType.Unknown;
+					this.displaySpace.Items[i].Selected = d.Type != CyraVexDocument.DocumentType.Folder;
 				}
 			}
 		}
@@ -1849,7 +1849,7 @@ namespace CyraVex.OpenSave {
 					bool r = true;
 					if(this.displaySpace.SelectedItems != null && this.displaySpace.SelectedItems.Count == 1) {
 						CyraVexDocument d = (CyraVexDocument)this.displaySpace.SelectedItems[0].Tag;
-						if(d != null && d.Type == CyraVexDocument.DocumentType.Unknown) {
+						if(d != null && d.Type == CyraVexDocument.DocumentType.Folder) {
 							pid = d.Id;
 							r = false;
 						}
@@ -1968,7 +1968,7 @@ namespace CyraVex.OpenSave {
 				CyraVexDocument doc = new CyraVexDocument(this.client.Connection);
 				doc.Name = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Document.CreateFolder.Name");
 				doc.ParentId = ((FolderComboBoxItem)this.cbFileTree.SelectedItem).Id;
-				doc.Type = CyraVexDocument.DocumentType.Unknown;
+				doc.Type = CyraVexDocument.DocumentType.Folder;
 				try {
 					int result = doc.Save(false, false, false);
 					if(result != 0) throw new SystemException("Error saving document. Error code " + result + ".");
@@ -2003,7 +2003,7 @@ namespace CyraVex.OpenSave {
 						// Unique file names in displayed dir
 						for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 							CyraVexDocument d = (CyraVexDocument)this.displaySpace.Items[i].Tag;
-							if(d.Type != CyraVexDocument.DocumentType.Unknown && d.Name == Path.GetFileNameWithoutExtension(open.FileName)) {
+							if(d.Type != CyraVexDocument.DocumentType.Folder && d.Name == Path.GetFileNameWithoutExtension(open.FileName)) {
 								doc = d;
 								break;
 							}
@@ -2246,7 +2246,7 @@ namespace CyraVex.OpenSave {
 					if(this.displaySpace.Items.Count > 0) {
 						for(int x = 0; x < this.displaySpace.Items.Count; x++) {
 							CyraVexDocument d = ((CyraVexDocument)this.displaySpace.Items[x].Tag);
-							if(d.Type != CyraVexDocument.DocumentType.Unknown && d.Name == SelectedItems[0].Name) {
+							if(d.Type != CyraVexDocument.DocumentType.Folder && d.Name == SelectedItems[0].Name) {
 								orginId = d.Id;
 								break;
 							}
@@ -2677,7 +2677,7 @@ namespace CyraVex.OpenSave {
 			if(image != null) {
 				if(document.Parameters == null) document.Parameters = new CyraVexDocument.DocumentParameters(string.Empty);
 				// Stored as "width,height", e.g. "1920,1080".
-				document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.MediaResolution] = image.Width + "," + image.Height;
+				document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.ImageSize] = image.Width + "," + image.Height;
 
 				UpdateThumbnail(document, image);
 			}
@@ -2803,26 +2803,18 @@ namespace CyraVex.OpenSave {
 
 		#region plug in
 		/// <summary>
-		/// Loads add-ins from this assembly's folder. Each CyraVex.OpenSave.*.dll is loaded by its
-		/// file name. If its type &lt;name&gt;.PlugIn derives from OpenSavePlugIn, an instance is
-		/// created and given a PlugInContext for this dialog. Example: CyraVex.OpenSave.Sample.dll
-		/// gives the type CyraVex.OpenSave.Sample.PlugIn. A failing library is logged and skipped.
+		/// Loads the add-ins. They were the CyraVex.OpenSave.*.dll files, each holding the type
+		/// &lt;name&gt;.PlugIn; in the one assembly the program is, they are its types
+		/// CyraVex.OpenSave.&lt;name&gt;.PlugIn. Each one deriving from OpenSavePlugIn is created
+		/// and given a PlugInContext for this dialog. A failing add-in is logged and skipped.
 		/// </summary>
 		private void Plug() {
-			FileInfo[] dll = new DirectoryInfo(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)).GetFiles("CyraVex.OpenSave.*.dll");
-			if(dll != null) {
-				for(int i = 0; i < dll.Length; i++) {
+			foreach(Type type in Assembly.GetExecutingAssembly().GetTypes()) {
+				if(type.Name == "PlugIn" && type.Namespace != null && type.Namespace.StartsWith("CyraVex.OpenSave.")) {
 					try {
-						string name = Path.GetFileNameWithoutExtension(dll[i].Name);
-						Assembly assembly = Assembly.Load(name);
-						if(assembly != null) {
-							Type type = assembly.GetType(name + ".PlugIn");
-							if(type != null) {
-								Object o = Activator.CreateInstance(type);
-								if(o is OpenSavePlugIn) {
-									((OpenSavePlugIn)o).Init(new PlugInContext(this));
-								}
-							}
+						Object o = Activator.CreateInstance(type);
+						if(o is OpenSavePlugIn) {
+							((OpenSavePlugIn)o).Init(new PlugInContext(this));
 						}
 					} catch(Exception e) {
 						Logger.Error(e);

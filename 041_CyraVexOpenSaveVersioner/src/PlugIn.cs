@@ -72,7 +72,7 @@ namespace CyraVex.OpenSave.Versioner
              Objects.CyraVexDocument[] docs = dialog.GetCurrentSelection();
              // Only a single stored document can get a recovery point; no selection, several
              // documents, or an entry of type MyComputer leave the menu item disabled.
-             item.Enabled = (docs != null && docs.Length == 1 && docs[0].Type != Objects.CyraVexDocumentType.MyComputer);
+             item.Enabled = (docs != null && docs.Length == 1 && docs[0].Type != Objects.CyraVexDocument.DocumentType.MyComputer);
          }
 
          public MyContextMenuItem(ToolStripItem item, OpenSaveDialog dialog)

@@ -1,7 +1,7 @@
 using System;
-using CyraVex.Document.Objects;
+using CyraVex.Objects;
 using System.Data.Common;
-using CyraVex.Document.DB;
+using CyraVex.Objects.DB;
 using CyraVex.Client;
 using System.Transactions;
 using CyraVex.Log;

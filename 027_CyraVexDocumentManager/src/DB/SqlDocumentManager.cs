@@ -1,6 +1,6 @@
-using CyraVex.Document.Objects;
+using CyraVex.Objects;
 using System.Data.Common;
-using CyraVex.Document.DB;
+using CyraVex.Objects.DB;
 using System.Data.SqlClient;
 using CyraVex.Client;
 
