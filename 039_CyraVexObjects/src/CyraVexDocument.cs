@@ -322,6 +322,14 @@ namespace CyraVex.Objects
             /// A folder.
             /// </summary>
             Folder = 0,
+            /// <summary>
+            /// The open/save dialog's filter of every type.
+            /// </summary>
+            All = -1,
+            /// <summary>
+            /// The open/save dialog's entry for the local computer.
+            /// </summary>
+            MyComputer = -2,
 
             /// <summary>
             /// Other binary object.
@@ -406,15 +414,9 @@ namespace CyraVex.Objects
             /// <summary>
             /// A decision flow.
             /// </summary>
-            DecisionFlow = 23,
-            /// <summary>
-            /// The open/save dialog's filter of every type.
-            /// </summary>
-            All = -1,
-            /// <summary>
-            /// The open/save dialog's entry for the local computer.
-            /// </summary>
-            MyComputer = -2
+            DecisionFlow = 23
+
+
         }
 
         private CyraVexConnection connection;
