@@ -131,7 +131,7 @@ namespace CyraVex.Client.Manager
 		private static DbConnection CreateDbConnection(CyraVexConnection ifcn)
 		{
 			switch (ifcn.ConfigurationInfo.Database.Type) {
-				case ConfigurationInfo.DatabaseType.MsSql:
+				case ConfigurationInfo.DatabaseType.SqlServer:
 					return new SqlConnection(ifcn.ConnectionString);
 				case ConfigurationInfo.DatabaseType.Oracle:
 					return OracleApi.CreateConnection(ifcn.ConnectionString);
@@ -154,7 +154,7 @@ namespace CyraVex.Client.Manager
 			string loginParameter = null;
 			string userParameter = null;
 			switch (ifc.ConfigurationInfo.Database.Type) {
-				case ConfigurationInfo.DatabaseType.MsSql:
+				case ConfigurationInfo.DatabaseType.SqlServer:
 					if (string.IsNullOrEmpty(user)) {
 						command = "SELECT [id], [type], [name], [full_name], [sqltype], [expired_at], GETDATE() " +
 							      "FROM [s_user] " +
@@ -244,7 +244,7 @@ namespace CyraVex.Client.Manager
 		{
 			string command = null;
 			switch (ifc.ConfigurationInfo.Database.Type) {
-				case ConfigurationInfo.DatabaseType.MsSql:
+				case ConfigurationInfo.DatabaseType.SqlServer:
 					command = "SELECT COUNT([id]) FROM [s_user]";
 					break;
 				case ConfigurationInfo.DatabaseType.Oracle:
@@ -275,7 +275,7 @@ namespace CyraVex.Client.Manager
 			if (hasUsers) {
 				string userParameter = null;
 				switch (ifc.ConfigurationInfo.Database.Type) {
-					case ConfigurationInfo.DatabaseType.MsSql:
+					case ConfigurationInfo.DatabaseType.SqlServer:
 						command = "INSERT INTO [s_user] ([name], [type], [sqltype]) "+
 							      "VALUES ("+ (string.IsNullOrEmpty(user) ? "suser_sname()" : "@p_user") + ", 0, " + (sql ? 2 : 3) + ")";
 						userParameter = "@p_user";
@@ -325,7 +325,7 @@ namespace CyraVex.Client.Manager
 			ifc.ConnectionInfo.Server = param["cs"];
 			ifc.ConnectionInfo.Database = param["cd"];
 			ifc.ConfigurationInfo = new ConfigurationInfo();
-			ifc.ConfigurationInfo.Connection.Type = ConfigurationInfo.ConnectionType.Web;
+			ifc.ConfigurationInfo.Connection.Type = ConfigurationInfo.ConnectionType.Uri;
 			ifc.ConfigurationInfo.Database.Type = (ConfigurationInfo.DatabaseType)XmlUtil.ToInt32(param["ct"], 0);
 			ifc.ConfigurationInfo.License.DatabaseId = XmlUtil.ToInt32(param["li"], -1);
 			ifc.ConfigurationInfo.License.DatabaseName = param["cn"];

@@ -2,7 +2,7 @@ namespace CyraVex.Service.Client.Manager {
     using CyraVex.ApplicationSettings;
     using CyraVex.Certificate.Licenses.Enums;
     using CyraVex.Client;
-    using CyraVex.Client.ConfigurationInfo;
+    using static CyraVex.Client.ConfigurationInfo;
     using CyraVex.Forms.Messages;
     using CyraVex.Log;
     using CyraVex.Service.Client.Certificate;
@@ -495,7 +495,7 @@ namespace CyraVex.Service.Client.Manager {
                 && base.CyraVexClient.Connection != null
                 && base.CyraVexClient.Connection.ConfigurationInfo != null
                 && base.CyraVexClient.Connection.ConfigurationInfo.Connection != null
-                && base.CyraVexClient.Connection.ConfigurationInfo.Connection.Type == ConnectionType.Network) {
+                && base.CyraVexClient.Connection.ConfigurationInfo.Connection.Type == ConnectionType.Uri) {
                 // 如果是在設定的連線字串，就使用連線字串
                 return base.CyraVexClient.Connection.ConnectionString;
             }

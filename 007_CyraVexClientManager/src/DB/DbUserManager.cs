@@ -22,7 +22,7 @@ namespace CyraVex.Client.Manager.DB
         {
             switch (connection.ConfigurationInfo.Database.Type)
             {
-                case CyraVex.Client.Manager.Configuration.ConfigurationInfo.DatabaseType.Oracle:
+                case CyraVex.Client.ConfigurationInfo.DatabaseType.Oracle:
                     return new OracleUserManager(connection);
                 default:
                     return new SqlUserManager(connection);
@@ -198,7 +198,7 @@ namespace CyraVex.Client.Manager.DB
                 string login = connection.ConnectionInfo.Login ?? string.Empty;
                 string oldPassword = connection.ConnectionInfo.Password;
                 string statement;
-                if (connection.ConfigurationInfo.Database.Type == CyraVex.Client.Manager.Configuration.ConfigurationInfo.DatabaseType.Oracle)
+                if (connection.ConfigurationInfo.Database.Type == CyraVex.Client.ConfigurationInfo.DatabaseType.Oracle)
                 {
                     // Upper-cased because a double-quoted Oracle identifier is case-sensitive and
                     // unquoted user names are stored in upper case.
