@@ -4,13 +4,15 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
+using System.Data.SqlServerCe;
+using System.IO;
 using System.Reflection;
 using System.Security;
 using System.Text;
 using System.Threading;
 using System.Web;
 using System.Windows.Forms;
-using CyraVex.Certificate.Licenses.Enums;
+using static CyraVex.Certificate.Licenses.Enums;
 using CyraVex.Certificate.Objects;
 using CyraVex.DB;
 using CyraVex.Portal.Client;
@@ -43,6 +45,10 @@ namespace CyraVex.Client.Manager
 
 		public Registration[] GetRegistration()
 		{
+			// A local repository file (SQL Server Compact) is its own registration.
+			if (File.Exists(address)) {
+				return new Registration[] { new Registration() { Name = Path.GetFileNameWithoutExtension(address), Server = address, ServerType = ConfigurationInfo.DatabaseType.SqlCE } };
+			}
 			ServiceClientManager scm = null;
 			try {
 				scm = new ServiceClientManager((CyraVexClient)null);
@@ -95,6 +101,11 @@ namespace CyraVex.Client.Manager
 		public void TryToLogin(ConfigurationInfo.DatabaseType serverType, string server, string database, string login, string password, string user)
 		{
 			DbConnection connection = null;
+			// A local file has no server login: the user signs in by name, with Windows
+			// authentication as the system's user.
+			if (serverType == ConfigurationInfo.DatabaseType.SqlCE && string.IsNullOrEmpty(user)) {
+				user = login = string.IsNullOrEmpty(login) ? Environment.UserName : login;
+			}
 			try {
 				CyraVexConnection ifc = new CyraVexConnection();
 				ifc.ConfigurationInfo = new ConfigurationInfo();
@@ -135,6 +146,8 @@ namespace CyraVex.Client.Manager
 					return new SqlConnection(ifcn.ConnectionString);
 				case ConfigurationInfo.DatabaseType.Oracle:
 					return OracleApi.CreateConnection(ifcn.ConnectionString);
+				case ConfigurationInfo.DatabaseType.SqlCE:
+					return new SqlCeConnection(ifcn.ConnectionString);
 				default:
 					return null;
 			}
@@ -155,6 +168,7 @@ namespace CyraVex.Client.Manager
 			string userParameter = null;
 			switch (ifc.ConfigurationInfo.Database.Type) {
 				case ConfigurationInfo.DatabaseType.SqlServer:
+				case ConfigurationInfo.DatabaseType.SqlCE:
 					if (string.IsNullOrEmpty(user)) {
 						command = "SELECT [id], [type], [name], [full_name], [sqltype], [expired_at], GETDATE() " +
 							      "FROM [s_user] " +
@@ -245,6 +259,7 @@ namespace CyraVex.Client.Manager
 			string command = null;
 			switch (ifc.ConfigurationInfo.Database.Type) {
 				case ConfigurationInfo.DatabaseType.SqlServer:
+				case ConfigurationInfo.DatabaseType.SqlCE:
 					command = "SELECT COUNT([id]) FROM [s_user]";
 					break;
 				case ConfigurationInfo.DatabaseType.Oracle:
@@ -276,6 +291,7 @@ namespace CyraVex.Client.Manager
 				string userParameter = null;
 				switch (ifc.ConfigurationInfo.Database.Type) {
 					case ConfigurationInfo.DatabaseType.SqlServer:
+					case ConfigurationInfo.DatabaseType.SqlCE:
 						command = "INSERT INTO [s_user] ([name], [type], [sqltype]) "+
 							      "VALUES ("+ (string.IsNullOrEmpty(user) ? "suser_sname()" : "@p_user") + ", 0, " + (sql ? 2 : 3) + ")";
 						userParameter = "@p_user";

@@ -1,6 +1,6 @@
 namespace CyraVex.Service.Client.Manager {
     using CyraVex.ApplicationSettings;
-    using CyraVex.Certificate.Licenses.Enums;
+    using static CyraVex.Certificate.Licenses.Enums;
     using CyraVex.Client;
     using static CyraVex.Client.ConfigurationInfo;
     using CyraVex.Forms.Messages;
