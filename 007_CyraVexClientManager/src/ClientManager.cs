@@ -139,6 +139,22 @@ namespace CyraVex.Client.Manager
 			}
 		}
 
+		/// <summary>
+		/// Makes a new local repository file (SQL Server Compact) from the schema that ships with
+		/// the program (Repository.sql), with its first user.
+		/// </summary>
+		public static void CreateRepository(string file)
+		{
+			using (StreamReader schema = new StreamReader(typeof(ClientManager).Assembly.GetManifestResourceStream("CyraVex.Client.Manager.Repository.sql")))
+			using (SqlCeConnection connection = new SqlCeConnection("Data Source=" + file)) {
+				connection.Open();
+				using (DbCommand command = connection.CreateCommand()) {
+					command.CommandText = schema.ReadToEnd();
+					command.ExecuteNonQuery();
+				}
+			}
+		}
+
 		private static DbConnection CreateDbConnection(CyraVexConnection ifcn)
 		{
 			switch (ifcn.ConfigurationInfo.Database.Type) {
