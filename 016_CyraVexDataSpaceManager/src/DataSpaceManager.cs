@@ -1291,10 +1291,10 @@ namespace CyraVex.DataSpace.Manager
                         dataSpace = eds.GetDataSpace(!skipData);
                         break;
                     case DocumentTypeProject:
-                        // The portfolio types are loaded by assembly and type name at run time, so
-                        // this file has no compile-time reference to them. If a name does not
-                        // resolve, the exception is caught below and null is returned.
-                        Assembly assembly = Assembly.Load("CyraVex.Document.Template.Portfolio");
+                        // The portfolio types are found by type name at run time, so this file has
+                        // no compile-time reference to them; they are in this one assembly. If a
+                        // name does not resolve, the exception is caught below and null is returned.
+                        Assembly assembly = typeof(DataSpaceManager).Assembly;
                         object portfolio = Activator.CreateInstance(assembly.GetType("CyraVex.Document.Template.Portfolio.PortfolioUserProject"), reader);
                         dataSpace = Activator.CreateInstance(assembly.GetType("CyraVex.Document.Portfolio.DataSpace.PortfolioDataSpace"), portfolio) as DataEngine.DataSpace;
                         break;

@@ -8,7 +8,7 @@ using CyraVex.Client;
 using CyraVex.DataEngine;
 using CyraVex.Resources;
 using CyraVex.Types.Data;
-using CyraVex.Types.Data.ObjectSelection;
+using static CyraVex.Types.Data.ObjectSelection;
 using CyraVex.DB.Common;
 using CyraVex.Objects;
 using CyraVex.Types.Time;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using CyraVex.Types.Data;
-using CyraVex.Types.Data.ObjectSelection;
+using static CyraVex.Types.Data.ObjectSelection;
 using CyraVex.Objects;
 using CyraVex.DataEngine;
 using CyraVex.Client;

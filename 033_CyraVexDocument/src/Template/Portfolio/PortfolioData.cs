@@ -1,6 +1,6 @@
 namespace CyraVex.Document.Template.Portfolio
 {
-    using CyraVex.Types.Data.ObjectSelection;
+    using static CyraVex.Types.Data.ObjectSelection;
     using System;
     using System.IO;
     using System.Xml;
