@@ -9,6 +9,7 @@ using CyraVex.DataEngine;
 using CyraVex.Resources;
 using CyraVex.Types.Data;
 using static CyraVex.Types.Data.ObjectSelection;
+using FormulaDescriptor = CyraVex.Types.Data.ObjectSelection.FormulaDescriptor;
 using CyraVex.DB.Common;
 using CyraVex.Objects;
 using CyraVex.Types.Time;

@@ -4,6 +4,7 @@ using System.Text;
 using CyraVex.Objects;
 using CyraVex.Client;
 using static CyraVex.Types.Data.ObjectSelection;
+using FormulaDescriptor = CyraVex.Types.Data.ObjectSelection.FormulaDescriptor;
 using CyraVex.Types.Time;
 using CyraVex.DataEngine;
 

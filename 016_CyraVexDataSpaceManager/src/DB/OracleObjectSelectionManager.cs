@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Text;
 using CyraVex.Types.Data;
 using static CyraVex.Types.Data.ObjectSelection;
+using FormulaDescriptor = CyraVex.Types.Data.ObjectSelection.FormulaDescriptor;
 using CyraVex.Objects;
 using CyraVex.DataEngine;
 using CyraVex.Client;
