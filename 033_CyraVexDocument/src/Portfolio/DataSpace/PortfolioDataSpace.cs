@@ -4,7 +4,7 @@ using System.Text;
 using System.Xml;
 using System;
 
-using CyraVex.Document.DataSpace;
+using CyraVex.Types.Data;
 using CyraVex.Document.Template.Portfolio;
 using CyraVex.DataEngine;
 using CyraVex.Rendering;
@@ -601,7 +601,7 @@ namespace CyraVex.Document.Portfolio.DataSpace
 				return Criterion.CtiterionInitialState.Collapsed;
 			// Default inherits from the parent chain. A root that is still Default resolves to
 			// Collapsed.
-			return criterion.InitialState == Criterion.CtiterionInitialState.Default ? GetInitialState ( criterion.ParentCriterion ) : criterion.InitialState;
+			return criterion.InitialState == Criterion.CtiterionInitialState.Inherited ? GetInitialState ( criterion.ParentCriterion ) : criterion.InitialState;
 		}
 
 		/// <summary>
@@ -641,7 +641,7 @@ namespace CyraVex.Document.Portfolio.DataSpace
 				xml.WriteAttributeString ( XML_ATTRIB_LEVEL, level.ToString () );
 				xml.WriteAttributeString ( XML_ATTRIB_EXPANDSTATE, ( (int)GetInitialState ( criterion ) ).ToString () );
 			}
-			if ( type == Criterion.CriterionType.Value )
+			if ( type == Criterion.CriterionType.Quantity )
 				WriteHighlite ( xml, criterion, level );
 			xml.WriteFullEndElement ();
 			foreach(Criterion item in criterion.Criteria)
@@ -841,7 +841,7 @@ namespace CyraVex.Document.Portfolio.DataSpace
 
 		private ColumnBase AddClassificationColumn ( Model model, MeasureSpace modelMeasure, bool loadField )
 		{
-			ColumnBase classificationColumn = new ColumnBase ( ColumnBase.ColumnType.File );
+			ColumnBase classificationColumn = new ColumnBase ( ColumnBase.ColumnType.type_String );
 			// "C" is the classification column and "S" is its strategy column.
 			string columnName = ( loadField ? "C" : "S" ) + model.Id;
 			classificationColumn.Name = columnName;
@@ -892,7 +892,7 @@ namespace CyraVex.Document.Portfolio.DataSpace
 			{
 				// One reference column per dimension, pointing at that criterion's measure space
 				// "M"+id.
-				ColumnBase refColumn = new ColumnBase ( ColumnBase.ColumnType.Reference );
+				ColumnBase refColumn = new ColumnBase ( ColumnBase.ColumnType.reference_Measure );
 				refColumn.CoreText = refColumn.Name = "R" + model.Id + dimension.Criterion.Id;
 				refColumn.ReferenceName = "M" + dimension.Criterion.Id;
 				AddColumn(modelMeasure, refColumn);
@@ -902,7 +902,7 @@ namespace CyraVex.Document.Portfolio.DataSpace
 			//calculation column
 			foreach ( Dimension dimension in model.Dimensions )
 			{
-				ColumnBase calculatedColumn = new ColumnBase ( ColumnBase.ColumnType.File );
+				ColumnBase calculatedColumn = new ColumnBase ( ColumnBase.ColumnType.type_String );
 				calculatedColumn.Name = model.Id + dimension.Criterion.Id;
 				calculatedColumn.CoreText = dimension.Criterion.Name;
 				formula.Length = 0;

@@ -4,7 +4,8 @@ using System.Xml;
 
 using CyraVex.DataEngine;
 using CyraVex.Types;
-using CyraVex.Types.Attributes;
+using CyraVex.Types.Attribute;
+using CyraVex.Types.Data;
 
 namespace CyraVex.Document.Template.Portfolio
 {

@@ -1,6 +1,7 @@
 namespace CyraVex.Document.Template.Portfolio
 {
     using CyraVex.DataEngine;
+    using CyraVex.Types.Data;
     using System;
     using System.Collections.Generic;
     using System.Text;
@@ -23,7 +24,7 @@ namespace CyraVex.Document.Template.Portfolio
         /// </summary>
         private void AddReference(MeasureSpace measure, DimensionSpace dimension)
         {
-            ColumnBase refColumn = new ColumnBase(ColumnBase.ColumnType.Link);
+            ColumnBase refColumn = new ColumnBase(ColumnBase.ColumnType.reference_Dimension);
             refColumn.Name = measure.Name + dimension.Name;
             refColumn.ReferenceName = dimension.Name;
             refColumn.CoreText = dimension.Text;
@@ -36,7 +37,7 @@ namespace CyraVex.Document.Template.Portfolio
         /// </summary>
         private void AddReference(MeasureSpace measure, MeasureSpace refMeasure)
         {
-            ColumnBase refColumn = new ColumnBase(ColumnBase.ColumnType.CrossRef);
+            ColumnBase refColumn = new ColumnBase(ColumnBase.ColumnType.reference_Measure);
             refColumn.Name = measure.Name + refMeasure.Name;
             refColumn.ReferenceName = refMeasure.Name;
             refColumn.CoreText = refMeasure.Text; ;
@@ -164,7 +165,7 @@ namespace CyraVex.Document.Template.Portfolio
                         }
                         // Only Incremental children are normalised to 0..1 by dividing by the Max
                         // minus Min span.
-                        if (child.TheType == Criterion.ConvertType.Incremental)
+                        if (child.TheType == Criterion.CriterionType.Quantity)
                         {
                             buffer.Append("/(").Append(maxValue).Append(" - ").Append(minValue).Append(")");
                         }
@@ -181,7 +182,7 @@ namespace CyraVex.Document.Template.Portfolio
                     if (totalLevel != 0.0D)
                     {
                         buffer.Append(")");
-                        if (criterion.TheType == Criterion.ConvertType.Incremental)
+                        if (criterion.TheType == Criterion.CriterionType.Quantity)
                         {
                             // Incremental parents divide by the weight sum, e.g. weights 2 and 3
                             // give "/ 5d".
@@ -210,7 +211,7 @@ namespace CyraVex.Document.Template.Portfolio
 
         protected void BuildCriterionTree(MeasureSpace measure, Criterion criterion)
         {
-            ColumnBase column = new ColumnBase(ColumnBase.ColumnType.Data);
+            ColumnBase column = new ColumnBase(ColumnBase.ColumnType.type_Double);
             column.Name = criterion.Id;
             column.CoreText = criterion.Name;
             this.AddColumn(measure, column);
