@@ -867,7 +867,7 @@ namespace CyraVex.Document.Portfolio.DataSpace
 				variable.VariableStr = variableDsc.Variable.Id;
 				variable.FieldExpression = variableDsc.Variable.Field;
 				variable.FieldCondition = variableDsc.Variable.SelectCondition;
-				variable.Aggregate = variableDsc.Variable.Aggregation;
+				variable.Aggregate = (VariableDescriptor.VariableAggregation)variableDsc.Variable.Aggregation;
 				variable.DateDescription = variableDsc.Variable.DateRangeDesc;
 				variable.VersionName = variableDsc.Variable.DataVersion;
 				classificationColumn.Variable=variable ;
