@@ -93,6 +93,11 @@ namespace CyraVex.Types.Data {
     public int[] SingleSelectedObject;
     public ParentChildDescriptor[] ParentChildReference;
 
+    /// <summary>Makes the variable load again (the portfolio resets its columns after a new version map).</summary>
+    public void Reset() {
+      Status = VariableDescryptorStatus.variableIsReady;
+    }
+
     #endregion
 
     #region Names of the XML values used by callers
