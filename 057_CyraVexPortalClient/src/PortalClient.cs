@@ -9,7 +9,7 @@ namespace CyraVex.Portal.Client
 	/// serialized bytes; the Open/Close/transaction calls answer with a DbCode result.
 	/// </summary>
 	[WebServiceBinding]
-	public class PortalClient : SoapHttpClientProtocol
+	public partial class PortalClient : SoapHttpClientProtocol
 	{
 		public static PortalClient Create(string url)
 		{
