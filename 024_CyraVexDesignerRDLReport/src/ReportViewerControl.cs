@@ -10,9 +10,6 @@ using System.Text;
 using System.Windows.Forms;
 using DalnoVo.Controls;
 using CyraVex.Client;
-using CyraVex.Controls;
-using CyraVex.Controls.CustomComboBox;
-using CyraVex.Designer.RDLReport.Controls;
 using CyraVex.Designer.RDLReport.Types;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Log;
@@ -861,7 +858,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				if (rpi.Name == rp.Name)
 				{
-					return rp.UsedInQuery == BooleanEnum.Yes;
+					return rp.UsedInQuery == BooleanEnum.True;
 				}
 			}
 			return false;
@@ -919,7 +916,7 @@ namespace CyraVex.Designer.RDLReport
 				}
 				else
 				{
-					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Filter)
+					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Name)
 					{
 						gsel.ObjectFilter = value;
 					}
@@ -936,7 +933,7 @@ namespace CyraVex.Designer.RDLReport
 				}
 				else
 				{
-					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Filter)
+					if (psg.ValueType == ParameterSelectionGroup.ObjectSelectionValueType.Name)
 					{
 						gsel.ObjectFilter = value;
 					}

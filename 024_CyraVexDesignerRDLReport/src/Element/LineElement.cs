@@ -10,20 +10,16 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DalnoVo.Controls.Wizard;
-using CyraVex.DataEngine.Report;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.RDLReport.ToolContexts;
 using CyraVex.Designer.RDLReport.TypeConverters;
 using CyraVex.Designer.RDLReport.TypeEditors;
 using CyraVex.Designer.Shared;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Log;
-using CyraVex.Renderer.Chart;
 using CyraVex.Resources;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Logging;
 using Line=CyraVex.Document.Template.RDLReport.Line;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {

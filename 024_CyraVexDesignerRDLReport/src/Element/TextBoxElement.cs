@@ -7,25 +7,17 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using CyraVex.Designer.Controls.Layout;
-using CyraVex.Designer.Controls.Log;
-using CyraVex.Designer.Properties;
-using CyraVex.Designer.RDLReport.Property;
 using CyraVex.Designer.RDLReport.TypeConverters;
-using CyraVex.Document.DataSpace.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Objects;
 using CyraVex.Types;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Reflector;
-using CyraVex.Types.Utils;
-using CyraVex.Controls.GridView;
-using CyraVex.Types.Exceptions;
 using CyraVex.Document.Template;
 using System.Text;
 using System.Reflection;
 using CyraVex.Resources;
-using CyraVex.Types.Forms;
 using CyraVex.Forms;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {
@@ -57,8 +49,8 @@ namespace CyraVex.Designer.RDLReport.Element
 		{	
 			// These run after the chained constructors, so only brand-new labels get these
 			// defaults. Labels built from an existing Textbox keep its style.
-			BackgroundColor = new ReportColor(Color.Transparent);
-			Color = new ReportColor(Color.Black);
+			BackgroundColor = new ReportColor(System.Drawing.Color.Transparent);
+			Color = new ReportColor(System.Drawing.Color.Black);
 
 			String value = "2pt";
 
@@ -231,8 +223,8 @@ namespace CyraVex.Designer.RDLReport.Element
 				if (string.IsNullOrEmpty(value) || value==ToogleImageState.None.ToString() ) 
 					item.ToggleImage.State = ToogleImageState.None;
 				else
-					if (value==ToogleImageState.Plus.ToString() )
-						item.ToggleImage.State = ToogleImageState.Plus;
+					if (value==ToogleImageState.Collapsed.ToString() )
+						item.ToggleImage.State = ToogleImageState.Collapsed;
 					else
 					{
 						if (value==CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.<Expression...>" )) 
