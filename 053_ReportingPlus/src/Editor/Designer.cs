@@ -73,10 +73,15 @@ namespace ReportingPlus.Editor
                 }
             }
             toolsMenu.Visible = toolsMenu.DropDownItems.Count > 0;
-            foreach (string arg in args)
+            // Opened once the window shows, so a file that fails to open reports through the
+            // program's error dialog and the window stays.
+            Shown += delegate
             {
-                OpenFile(arg);
-            }
+                foreach (string arg in args)
+                {
+                    OpenFile(arg);
+                }
+            };
         }
 
         private void AddCheck(ToolStripMenuItem menuItem, string text, Control control)
