@@ -6,6 +6,8 @@ using Xunit;
 
 namespace ReportingPlus.Tests
 {
+    using Editor = CyraVex.Controls.ExpressionEditor.Editor;
+
     public class ExpressionEditorTests
     {
         [Fact]
