@@ -19,6 +19,7 @@ using System.Threading;
 
 namespace CyraVex.Rdl.Engine {
   using DataSpace = CyraVex.DataEngine.DataSpace;
+  using RDLDocument = CyraVex.Document.Template.RDLReport.RDLDocument;
 
   public class Report : ReportElement, IProcessingEvaluating {
     #region Public members
@@ -157,7 +158,7 @@ namespace CyraVex.Rdl.Engine {
       if (this.dataSpace == null) {
         CyraVexDocument doc = CyraVexDocument.GetDocument(client.Connection, cyravexDocument.DataSpaceIdStr, false, true, false);
         if (doc != null) {
-          this.dataSpace = DataSpace.CreateDataSpace(doc.Content);
+          this.dataSpace = DataSpace.CreateDataSpace(new MemoryStream(doc.Content), false);
           if (this.dataSpace != null) {
             new CyraVex.DataSpace.Manager.DataSpaceManager(client).Load(this.dataSpace, cyravexDocument.DataSelection);
           }
@@ -238,7 +239,7 @@ namespace CyraVex.Rdl.Engine {
       if (columnIndex >= 0) {
         source.Append("Private Function ");
         ColumnBase column = dataSpace.Columns[columnIndex];
-        if (column.DataType == ColumnBase.ColumnType.Dimension) {
+        if ((column.Type & ColumnBase.ColumnType.reference_Dimension) != 0) {
           int dimensionIndex = dataSpace.ConvertNameToIndex(column.ReferenceName);
           if (dimensionIndex >= 0) {
             functionName = "D" + columnName;
@@ -940,7 +941,7 @@ namespace CyraVex.Rdl.Engine {
     internal ColumnBase.ExternalTypeEnum DataType(Expression expression) {
       string formula = expression.Formula;
       if (formula.StartsWith("=Count")) {
-        return ColumnBase.ExternalTypeEnum.Real;
+        return ColumnBase.ExternalTypeEnum.typeDouble;
       }
       int startColumn = formula.LastIndexOf("Fields!", StringComparison.Ordinal);
       if (startColumn >= 0) {
@@ -951,13 +952,13 @@ namespace CyraVex.Rdl.Engine {
           int columnIndex = this.dataSpace.ConvertNameToIndex(columnName);
           if (columnIndex >= 0) {
             ColumnBase column = dataSpace.Columns[columnIndex];
-            if (column.DataType != ColumnBase.ColumnType.Dimension && column.DataType != ColumnBase.ColumnType.Informative) {
+            if ((column.Type & ColumnBase.ColumnType.reference_Dimension) == 0 && column.DataType != ColumnBase.ColumnType.type_String) {
               return column.ExternalType;
             }
           }
         }
       }
-      return ColumnBase.ExternalTypeEnum.String;
+      return ColumnBase.ExternalTypeEnum.typeString;
     }
 
     #endregion
@@ -1047,7 +1048,7 @@ namespace CyraVex.Rdl.Engine {
     }
 
     internal void PrintErrorInfo (ReportElement element, string message) {
-      element.Flag |= ReportElement.ReportElementEnum.HasError;
+      element.Flag |= ReportElement.FlagEnum.HasError;
       StringBuilder msg = new StringBuilder();
       bool itemFound = false;
       while (element != null) {

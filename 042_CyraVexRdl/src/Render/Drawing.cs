@@ -7,8 +7,6 @@ using System.Drawing.Imaging;
 
 namespace CyraVex.Rdl.Render
 {
-    using Document.Template.Rendering;
-    using Document.Template.Rdl;
     using Engine;
     using Runtime;
 

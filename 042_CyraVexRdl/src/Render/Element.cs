@@ -1,7 +1,6 @@
 namespace CyraVex.Rdl.Render
 {
     using System.Drawing;
-    using Document.Template.Rendering;
     using Engine;
 
     /// <summary>
@@ -42,9 +41,8 @@ namespace CyraVex.Rdl.Render
             SkipLayout              = 8192, // 00100000 00000000
             SimpleLayout            = 16384, // 01000000 00000000
             IsAction                = 32768, // 10000000 00000000
-            /// <summary>
-            /// Bits 16 to 19 are left unused.
-            /// </summary>
+            IsToggleElement         = 65536, // shown and hidden by a toggle (ToggleElement)
+            IsBorder                = 131072,
             IsVisibleNow            = 1048576, // 00000000 00010000 00000000 00000000
             IsRootElement           = 2097152 // 00000000 00100000 00000000 00000000
         };

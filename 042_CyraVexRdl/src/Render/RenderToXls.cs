@@ -8,7 +8,6 @@ using org.apache.poi.hssf.usermodel;
 using CyraVex.Rdl.Engine;
 using System.Threading;
 using System.Globalization;
-using CyraVex.Rdl.Engine.Rec;
 
 namespace CyraVex.Rdl.Render
 {
@@ -764,7 +763,7 @@ namespace CyraVex.Rdl.Render
 
 
                     Element target;
-                    if (textItem.Action != null && textItem.Action.LinkType == CyraVex.Rdl.Engine.TextBox.ActionLinkType.Internal)
+                    if (textItem.Action != null && textItem.Action.LinkType == ActionElement.ActionLinkEnum.Id)
                         if (idLinks.TryGetValue(textItem.Action.Value, out target))
                         {
                             org.apache.poi.ss.usermodel.Hyperlink hyperLink = helper.createHyperlink(org.apache.poi.ss.usermodel.Hyperlink.LINK_DOCUMENT);

@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CyraVex.DataEngine;
-using CyraVex.DataEngine.Utils;
 using CyraVex.Rdl.Engine;
 using System.Text.RegularExpressions;
 using CyraVex.Renderer;
 
 namespace CyraVex.Rdl.Runtime
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
+
     /// <summary>
     /// This is the base class for the runtime version of an RDL report.  This contains the appropriate
     /// helper routine for runtime expression evaluation.
@@ -107,8 +108,8 @@ namespace CyraVex.Rdl.Runtime
         /// <returns></returns>
         doubleType Sum(ExpressionExecDelegate fn, Context ctxt, int top)
         {
-            doubleType vDouble = new doubleType(-1e307);     // initialized to nothing (large negative value)
-            decimalType vDecimal = new decimalType(decimal.MinValue);    // initialized to nothing (large negative value)
+            doubleType vDouble = -1e307;     // initialized to nothing (large negative value)
+            decimalType vDecimal = decimal.MinValue;    // initialized to nothing (large negative value)
 
             // top is the last row index included and must be below Rows.Count. A top of -1 on an
             // empty set reads no rows.
