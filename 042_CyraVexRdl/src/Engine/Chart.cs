@@ -3,6 +3,7 @@ using System.Xml;
 using CyraVex.Rdl.Render;
 using CyraVex.Rdl.Runtime;
 using CyraVex.Renderer.Chart;
+using CyraVex.Renderer.Chart.Mixed;
 
 namespace CyraVex.Rdl.Engine.Chart
 {

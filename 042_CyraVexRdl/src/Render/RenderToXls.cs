@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using java.io;
-using org.apache.poi.ss.usermodel;
-using org.apache.poi.ss.util;
+using System.IO;
+using NPOI.SS.UserModel;
+using NPOI.SS.Util;
 using System.Drawing;
-using org.apache.poi.hssf.usermodel;
+using NPOI.HSSF.UserModel;
 using CyraVex.Rdl.Engine;
 using System.Threading;
 using System.Globalization;
@@ -23,10 +23,10 @@ namespace CyraVex.Rdl.Render
 
             internal TextBox.FieldTypeEnum DataType;
             internal string Format;
-            internal CellStyle Style;
+            internal ICellStyle Style;
             internal IFormatProvider Provider;
 
-            internal CellProperty(TextElement textItem, Cell cell, List<CellStyle>[] styles)
+            internal CellProperty(TextElement textItem, ICell cell, List<ICellStyle>[] styles)
             {
                 TextBox tb = textItem.ReportElement as TextBox;
                 DataType = tb.FieldType;
@@ -75,22 +75,22 @@ namespace CyraVex.Rdl.Render
                             DataType = TextBox.FieldTypeEnum.Decimal;
                     }
                 }
-                Workbook book = cell.getSheet().getWorkbook();
+                IWorkbook book = cell.Sheet.Workbook;
 
-                short alignment = this.Align(textItem.TextAlign);
-                short verticalAlignment = this.VerticalAlign(((TextStyle)textItem.Style).VerticalAlign);
+                HorizontalAlignment alignment = this.Align(textItem.TextAlign);
+                VerticalAlignment verticalAlignment = this.VerticalAlign(((TextStyle)textItem.Style).VerticalAlign);
                 short format = 0;
                 if (!string.IsNullOrEmpty(fmt))
-                    format = book.createDataFormat().getFormat(fmt);
+                    format = book.CreateDataFormat().GetFormat(fmt);
 
                 // The first entry of each list is the base style made from the TextStyle. Later
                 // entries are variants of it that differ only in alignment and data format.
-                List<CellStyle> list = styles[textItem.StyleIndex];
+                List<ICellStyle> list = styles[textItem.StyleIndex];
 
                 // An existing variant is reused so that each distinct combination adds only one
                 // workbook style. The HSSF format caps the number of cell styles in a workbook.
-                foreach (CellStyle s in list)
-                    if (s.getAlignment() == alignment && s.getVerticalAlignment() == verticalAlignment && s.getDataFormat() == format)
+                foreach (ICellStyle s in list)
+                    if (s.Alignment == alignment && s.VerticalAlignment == verticalAlignment && s.DataFormat == format)
                     {
                         Style = s;
                         break;
@@ -99,13 +99,13 @@ namespace CyraVex.Rdl.Render
 
                 if (Style == null)
                 {
-                    Style = book.createCellStyle();
+                    Style = book.CreateCellStyle();
                     // The new style copies font, fill and borders from the base style, then
                     // overrides only the three properties that were compared above.
-                    Style.cloneStyleFrom(list[0]);
-                    Style.setDataFormat(format);
-                    Style.setAlignment(alignment);
-                    Style.setVerticalAlignment(verticalAlignment);
+                    Style.CloneStyleFrom(list[0]);
+                    Style.DataFormat = format;
+                    Style.Alignment = alignment;
+                    Style.VerticalAlignment = verticalAlignment;
                     list.Add(Style);
                 }
                 // Provider stays null for String, which takes the text as it is and never parses
@@ -122,31 +122,31 @@ namespace CyraVex.Rdl.Render
                 }
             }
 
-            short Align(CyraVex.Rdl.Engine.Style.TextAlignEnum align)
+            HorizontalAlignment Align(CyraVex.Rdl.Engine.Style.TextAlignEnum align)
             {
                 switch (align)
                 {
                     case CyraVex.Rdl.Engine.Style.TextAlignEnum.Left:
-                        return CellStyle.ALIGN_LEFT;
+                        return HorizontalAlignment.Left;
                     case CyraVex.Rdl.Engine.Style.TextAlignEnum.Center:
-                        return CellStyle.ALIGN_CENTER;
+                        return HorizontalAlignment.Center;
                     case CyraVex.Rdl.Engine.Style.TextAlignEnum.Right:
-                        return CellStyle.ALIGN_RIGHT;
+                        return HorizontalAlignment.Right;
                     default:
-                        return CellStyle.ALIGN_GENERAL;
+                        return HorizontalAlignment.General;
 
                 }
             }
-            short VerticalAlign(CyraVex.Rdl.Engine.Style.VerticalAlignEnum align)
+            VerticalAlignment VerticalAlign(CyraVex.Rdl.Engine.Style.VerticalAlignEnum align)
             {
                 switch (align)
                 {
                     case CyraVex.Rdl.Engine.Style.VerticalAlignEnum.Top:
-                        return CellStyle.VERTICAL_TOP;
+                        return VerticalAlignment.Top;
                     case CyraVex.Rdl.Engine.Style.VerticalAlignEnum.Middle:
-                        return CellStyle.VERTICAL_CENTER;
+                        return VerticalAlignment.Center;
                     default:
-                        return CellStyle.VERTICAL_BOTTOM;
+                        return VerticalAlignment.Bottom;
                 }
 
             }
@@ -166,11 +166,11 @@ namespace CyraVex.Rdl.Render
         Dictionary<int, int> pictureCache;
         #endregion
 
-        List<CellStyle>[] styles;
+        List<ICellStyle>[] styles;
         Dictionary<Element, string> elementAdresses;
         Dictionary<string, Element> idLinks;
         List<Element> hyperElements;
-        List<org.apache.poi.ss.usermodel.Hyperlink> hyperLinks;
+        List<IHyperlink> hyperLinks;
 
         //Optimisation
         Dictionary<int, CellProperty> cacheCellProps;
@@ -217,32 +217,32 @@ namespace CyraVex.Rdl.Render
             // workbook.
             this.cacheCellProps = new Dictionary<int, CellProperty>();
 
-            Workbook workBook = this.FactoryWorkBook(null);
+            IWorkbook workBook = this.FactoryWorkBook(null);
 
             this.GenerateTemplatePage(workBook, pageSplitter);
             // Custom palette colours are written from index 49 upward, one slot per new colour,
             // since GetColorIndex pre-increments this value.
             colorReservedIndex = 48;
 
-            DataFormat fmt = workBook.createDataFormat();
+            IDataFormat fmt = workBook.CreateDataFormat();
 
             //temporary - first style for Date-Only cell
-            workBook.createCellStyle().setDataFormat(fmt.getFormat("yyyy-mm-dd"));
+            workBook.CreateCellStyle().DataFormat = fmt.GetFormat("yyyy-mm-dd");
 
             //Style for just string
-            CellStyle stdStyle = workBook.createCellStyle();
-            short txtFormat = fmt.getFormat("@");
-            stdStyle.setDataFormat(txtFormat);
+            ICellStyle stdStyle = workBook.CreateCellStyle();
+            short txtFormat = fmt.GetFormat("@");
+            stdStyle.DataFormat = txtFormat;
 
             EvaluatedReport report = pageSplitter.EvaluatedRaport;
-            styles = new List<CellStyle>[report.StyleList.Count];
+            styles = new List<ICellStyle>[report.StyleList.Count];
 
             // Only text styles get a cell-style list, so styles[i] is null for every other kind of
             // style index.
             for (int i = 0; i < report.StyleList.Count; i++)
                 if (report.StyleList[i] is TextStyle)
                 {
-                    styles[i] = new List<CellStyle>();
+                    styles[i] = new List<ICellStyle>();
                     styles[i].Add(CreateCellStyle(workBook, (TextStyle)report.StyleList[i]));
                 }
 
@@ -254,7 +254,7 @@ namespace CyraVex.Rdl.Render
             for (int pageIndex = 0; pageIndex < pageSplitter.Pages.Count; pageIndex++)
             {
                 if (this.ProgressEvaluating != null)
-                    this.ProgressEvaluating(this, (float)pageIndex / pageSplitter.Pages.Count, string.Format("{0}/{1}", pageIndex + 1, pageSplitter.Pages.Count));
+                    this.ProgressEvaluating(this, pageIndex * 100 / pageSplitter.Pages.Count, string.Format("{0}/{1}", pageIndex + 1, pageSplitter.Pages.Count));
 
                 uniqueRows = new HashSet<int>();
                 // Boundary 0 is always present, so the first row and column start at the page
@@ -275,14 +275,14 @@ namespace CyraVex.Rdl.Render
                 _cols.Sort();
                 MinimiseSet(_cols);
 
-                Sheet sheet = this.CreateSheet(workBook, "Sheet" + (pageIndex + 1).ToString(), pageSplitter);
+                ISheet sheet = this.CreateSheet(workBook, "Sheet" + (pageIndex + 1).ToString(), pageSplitter);
 
-                PrintSetup ps = sheet.getPrintSetup();
+                IPrintSetup ps = sheet.PrintSetup;
                 var def = pageSplitter.EvaluatedRaport.Report;
-                ps.setLandscape(def.PageWidth > def.PageHeight);
+                ps.Landscape = def.PageWidth > def.PageHeight;
                 // A landscape page taller than 600, or a portrait page taller than 900, gets paper
                 // size 8. Any other page gets 9.
-                ps.setPaperSize((short)(8 + (ps.getLandscape() ? (def.PageHeight > 600 ? 0 : 1) : (def.PageHeight > 900 ? 0 : 1))));
+                ps.PaperSize = (short)(8 + (ps.Landscape ? (def.PageHeight > 600 ? 0 : 1) : (def.PageHeight > 900 ? 0 : 1)));
                 this.Render(pageSplitter.Pages[pageIndex], sheet, workBook);
             }
 
@@ -293,13 +293,13 @@ namespace CyraVex.Rdl.Render
             // Each page sheet was cloned from the template at index 0, so the template sheets are
             // removed only at the end. They always sit at the front.
             for (int i = 0; i < templateSheets; i++)
-                workBook.removeSheetAt(0);
+                workBook.RemoveSheetAt(0);
 
-            ByteArrayOutputStream outputStream = new ByteArrayOutputStream();
-            workBook.write(outputStream);
-            byte[] resultPdf = outputStream.toByteArray();
-            outputStream.flush();
-            outputStream.close();
+            MemoryStream outputStream = new MemoryStream();
+            workBook.Write(outputStream);
+            byte[] resultPdf = outputStream.ToArray();
+            outputStream.Flush();
+            outputStream.Close();
             // Dispose clears the per-export state before the thread culture is restored.
             this.Dispose();
             if (saveCulture != null)
@@ -310,25 +310,25 @@ namespace CyraVex.Rdl.Render
 
 
 
-        void GenerateTemplatePage(Workbook workbook, PageSpliter pageSpliter)
+        void GenerateTemplatePage(IWorkbook workbook, PageSpliter pageSpliter)
         {
             // With no template workbook, a blank sheet is created to act as the template that
             // every page sheet is cloned from.
-            templateSheets = workbook.getNumberOfSheets();
+            templateSheets = workbook.NumberOfSheets;
             if (templateSheets == 0)
             {
-                workbook.createSheet();
+                workbook.CreateSheet();
                 templateSheets = 1;
             }
-            Sheet tmpSheet = workbook.getSheetAt(0);
+            ISheet tmpSheet = workbook.GetSheetAt(0);
             // The header and footer are set on the template, so each cloned page sheet inherits
             // them.
             if (this.generateHeader)
-                this.GenerateHeaderFooter(tmpSheet.getHeader(), pageSpliter.Header, pageSpliter.EvaluatedRaport.StyleList);
+                this.GenerateHeaderFooter(tmpSheet.Header, pageSpliter.Header, pageSpliter.EvaluatedRaport.StyleList);
             if (this.generateFooter)
-                this.GenerateHeaderFooter(tmpSheet.getFooter(), pageSpliter.Footer, pageSpliter.EvaluatedRaport.StyleList);
+                this.GenerateHeaderFooter(tmpSheet.Footer, pageSpliter.Footer, pageSpliter.EvaluatedRaport.StyleList);
         }
-        void GenerateHeaderFooter(HeaderFooter item, SinglePage page, List<BoxStyle> styleList)
+        void GenerateHeaderFooter(IHeaderFooter item, SinglePage page, List<BoxStyle> styleList)
         {
             string mainContent = string.Empty;
             string leftContent = string.Empty;
@@ -358,11 +358,11 @@ namespace CyraVex.Rdl.Render
 
             }
             if (leftContent.Length > 0)
-                item.setLeft(leftContent);
+                item.Left = leftContent;
             if (mainContent.Length > 0)
-                item.setCenter(mainContent);
+                item.Center = mainContent;
             if (rightContent.Length > 0)
-                item.setRight(rightContent);
+                item.Right = rightContent;
         }
         string GenerateExcelContent(string content, TextStyle ts, string newText)
         {
@@ -396,20 +396,20 @@ namespace CyraVex.Rdl.Render
         }
 
         #region [Methods - Hyperlinks]
-        void CollectHyperlinks(EvaluatedReport evaluatedReport, Workbook workBook)
+        void CollectHyperlinks(EvaluatedReport evaluatedReport, IWorkbook workBook)
         {
             elementAdresses = new Dictionary<Element, string>();
             hyperElements = new List<Element>();
-            hyperLinks = new List<org.apache.poi.ss.usermodel.Hyperlink>();
+            hyperLinks = new List<IHyperlink>();
 
             List<KeyValuePair<string, Element>> bookmarks = evaluatedReport.Report.Bookmarks;
             if (bookmarks != null)
             {
-                CreationHelper createHelper = workBook.getCreationHelper();
-                Sheet bookmarkSheet = workBook.createSheet("Bookmarks");
-                bookmarkSheet.setDisplayGridlines(false);
-                bookmarkSheet.setDefaultColumnWidth(2);
-                bookmarkSheet.setRowSumsBelow(false);
+                ICreationHelper createHelper = workBook.GetCreationHelper();
+                ISheet bookmarkSheet = workBook.CreateSheet("Bookmarks");
+                bookmarkSheet.DisplayGridlines = false;
+                bookmarkSheet.DefaultColumnWidth = 2;
+                bookmarkSheet.RowSumsBelow = false;
                 var rowIndex = 0;
                 var collIndex = 0;
                 // At most 16 nesting levels are tracked. Index i holds the most recent bookmark
@@ -418,7 +418,7 @@ namespace CyraVex.Rdl.Render
                 int[] collapseStart = new int[16];
                 foreach (KeyValuePair<string, Element> bookmark in bookmarks)
                 {
-                    org.apache.poi.ss.usermodel.Hyperlink link;
+                    IHyperlink link;
                     var elementLevel = 0;
                     var element = bookmark.Value.Parent;
                     // The level is one deeper than the nearest ancestor that is already listed, or
@@ -441,21 +441,21 @@ namespace CyraVex.Rdl.Render
                     if (!elementAdresses.ContainsKey(bookmark.Value))
                         elementAdresses.Add(bookmark.Value, null);
 
-                    link = createHelper.createHyperlink(org.apache.poi.ss.usermodel.Hyperlink.LINK_DOCUMENT);
+                    link = createHelper.CreateHyperlink(HyperlinkType.Document);
 
                     // The level is used as the column index, so nesting shows as indentation. The
                     // merge to column 20 gives the title room across the narrow columns.
-                    Cell cell = bookmarkSheet.createRow(rowIndex).createCell(elementLevel);
-                    cell.setCellValue(bookmark.Key);
-                    cell.setHyperlink(link);
-                    bookmarkSheet.addMergedRegion(new CellRangeAddress(rowIndex, rowIndex, elementLevel, 20));
+                    ICell cell = bookmarkSheet.CreateRow(rowIndex).CreateCell(elementLevel);
+                    cell.SetCellValue(bookmark.Key);
+                    cell.Hyperlink = link;
+                    bookmarkSheet.AddMergedRegion(new CellRangeAddress(rowIndex, rowIndex, elementLevel, 20));
                     hyperElements.Add(bookmark.Value);
                     hyperLinks.Add(link);
 
                     // Each open group deeper than the new level is closed over the rows written
                     // since its parent row.
                     for (int i = elementLevel; i < collIndex; i++)
-                        bookmarkSheet.groupRow(collapseStart[i] + 1, rowIndex - 1);
+                        bookmarkSheet.GroupRow(collapseStart[i] + 1, rowIndex - 1);
                     collapseStart[elementLevel] = rowIndex;
                     collIndex = elementLevel;
 
@@ -467,7 +467,7 @@ namespace CyraVex.Rdl.Render
                 // After the last bookmark, every group that is still open is closed at the final
                 // row.
                 for (int i = 0; i < collIndex; i++)
-                    bookmarkSheet.groupRow(collapseStart[i] + 1, rowIndex - 1);
+                    bookmarkSheet.GroupRow(collapseStart[i] + 1, rowIndex - 1);
 
                 elements = null;
             }
@@ -497,19 +497,19 @@ namespace CyraVex.Rdl.Render
                 // without a target.
                 if (elementAdresses.TryGetValue(element, out address))
                     if (address != null)
-                        hyperLinks[i].setAddress(address);
+                        hyperLinks[i].Address = address;
             }
         }
 
         #endregion
 
         #region [virtual methods]
-        protected virtual Workbook FactoryWorkBook(FileInputStream fileStream)
+        protected virtual IWorkbook FactoryWorkBook(Stream fileStream)
         {
             // If the template cannot be opened, the path is cleared and a fresh workbook is used.
             if (fileStream == null && !string.IsNullOrEmpty(templatePath) && System.IO.File.Exists(templatePath))
             {
-                try { fileStream = new FileInputStream(templatePath); }
+                try { fileStream = new FileStream(templatePath, FileMode.Open, FileAccess.Read); }
                 catch { fileStream = null; templatePath = null; }
             }
 
@@ -517,32 +517,32 @@ namespace CyraVex.Rdl.Render
         }
 
 
-        Sheet CreateSheet(Workbook workBook, string sheetName, PageSpliter pageSpliter)
+        ISheet CreateSheet(IWorkbook workBook, string sheetName, PageSpliter pageSpliter)
         {
-            Sheet sheet = workBook.cloneSheet(0);
+            ISheet sheet = workBook.CloneSheet(0);
 
-            workBook.setSheetName(workBook.getSheetIndex(sheet), sheetName);
+            workBook.SetSheetName(workBook.GetSheetIndex(sheet), sheetName);
 
-            sheet.setDisplayGridlines(false);
+            sheet.DisplayGridlines = false;
 
 
             for (int i = 1; i < _rows.Count; i++)
             {
                 // Row i-1 spans the gap between boundaries i-1 and i. For example, boundaries 0
                 // and 12 with _lineHeight 20 give a height of 240.
-                var row = sheet.createRow(i - 1);
+                var row = sheet.CreateRow(i - 1);
                 if (_lineHeight > 0)
-                    row.setHeight((short)((_rows[i] - _rows[i - 1]) * _lineHeight));
+                    row.Height = (short)((_rows[i] - _rows[i - 1]) * _lineHeight);
             }
 
             for (int i = 1; i < _cols.Count; i++)
-                sheet.setColumnWidth(i - 1, (_cols[i] - _cols[i - 1] + 2) * _colWidth);
+                sheet.SetColumnWidth(i - 1, (_cols[i] - _cols[i - 1] + 2) * _colWidth);
 
             // Margins are divided by 72, which converts points to inches.
-            sheet.setMargin(Sheet.LeftMargin, pageSpliter.LeftMargin / 72d);
-            sheet.setMargin(Sheet.RightMargin, pageSpliter.RightMargin / 72d);
-            sheet.setMargin(Sheet.TopMargin, (pageSpliter.TopMargin + (this.generateHeader ? pageSpliter.Header.BodyHeight : 0)) / 72d);
-            sheet.setMargin(Sheet.BottomMargin, (pageSpliter.BottomMargin + (this.generateFooter ? pageSpliter.Footer.BodyHeight : 0)) / 72d);
+            sheet.SetMargin(MarginType.LeftMargin, pageSpliter.LeftMargin / 72d);
+            sheet.SetMargin(MarginType.RightMargin, pageSpliter.RightMargin / 72d);
+            sheet.SetMargin(MarginType.TopMargin, (pageSpliter.TopMargin + (this.generateHeader ? pageSpliter.Header.BodyHeight : 0)) / 72d);
+            sheet.SetMargin(MarginType.BottomMargin, (pageSpliter.BottomMargin + (this.generateFooter ? pageSpliter.Footer.BodyHeight : 0)) / 72d);
 
             return sheet;
 
@@ -631,18 +631,18 @@ namespace CyraVex.Rdl.Render
             return res;
 
         }
-        string ConvertAddress(Sheet sheet, int row, int column)
+        string ConvertAddress(ISheet sheet, int row, int column)
         {
             // This builds a column label of at most two letters. Column 27 gives "AB". Row numbers
             // in the label are 1-based.
             int row1 = column / 26;
             int col1 = column % 26;
 
-            return sheet.getSheetName() + "!" +
+            return sheet.SheetName + "!" +
                     (row1 > 0 ? ((char)(row1 + 64)).ToString() : string.Empty) +
                     ((char)(col1 + 65)).ToString() + (row + 1).ToString();
         }
-        void SetValue(TextElement textItem, Cell cell)
+        void SetValue(TextElement textItem, ICell cell)
         {
             // Text elements that share a report element and a style reuse one CellProperty, and
             // with it one cell style.
@@ -651,7 +651,7 @@ namespace CyraVex.Rdl.Render
             if (!cacheCellProps.TryGetValue(hash, out cp))
                 cacheCellProps.Add(hash, cp = new CellProperty(textItem, cell, styles));
 
-            cell.setCellStyle(cp.Style);
+            cell.CellStyle = cp.Style;
 
             string text = textItem.Text;
             // An empty text still gets the style, so borders and fill are drawn, but no value is
@@ -665,23 +665,23 @@ namespace CyraVex.Rdl.Render
                 {
                     case TextBox.FieldTypeEnum.Double:
                         double dVal = double.Parse(text, cp.Provider);
-                        cell.setCellValue(dVal);
+                        cell.SetCellValue(dVal);
 
                         break;
                     case TextBox.FieldTypeEnum.Date:
                         // With an explicit pattern, the text must match it exactly. Otherwise a
                         // culture-aware parse is used.
                         DateTime dtVal = string.IsNullOrEmpty(cp.Format) ? DateTime.Parse(text, cp.Provider) : DateTime.ParseExact(text, cp.Format, cp.Provider);
-                        cell.setCellValue(dtVal.ToOADate());
+                        cell.SetCellValue(dtVal.ToOADate());
                         break;
                     case TextBox.FieldTypeEnum.Decimal:
                         // The trailing '%' is dropped and the value is scaled, so "12.5%" becomes
                         // 0.125.
                         double decVal = double.Parse(text.Substring(0, text.Length - 1), cp.Provider) * 0.01d;
-                        cell.setCellValue(decVal);
+                        cell.SetCellValue(decVal);
                         break;
                     case TextBox.FieldTypeEnum.String:
-                        cell.setCellValue(text);
+                        cell.SetCellValue(text);
                         break;
 
                 }
@@ -690,16 +690,16 @@ namespace CyraVex.Rdl.Render
             {
                 // Any text that fails to parse is written as a string, so the export never stops
                 // on bad data.
-                cell.setCellValue(text);
+                cell.SetCellValue(text);
             }
 
 
 
         }
 
-        void Render(SinglePage page, Sheet sheet, Workbook workBook)
+        void Render(SinglePage page, ISheet sheet, IWorkbook workBook)
         {
-            CreationHelper helper = workBook.getCreationHelper();
+            ICreationHelper helper = workBook.GetCreationHelper();
 
             int pageTop = page.AbsolutePageTop;
             bool rowSumsBelow = true;
@@ -736,27 +736,27 @@ namespace CyraVex.Rdl.Render
                     if (row2 > row1 || col2 > col1)
                     {
                         CellRangeAddress cellRangeAddress = new CellRangeAddress(row1, row2, col1, col2);
-                        sheet.addMergedRegion(cellRangeAddress);
+                        sheet.AddMergedRegion(cellRangeAddress);
                     }
 
                     // The row always exists, because CreateSheet created one row for every
                     // boundary gap.
-                    Cell cell = sheet.getRow(row1).createCell(col1);
+                    ICell cell = sheet.GetRow(row1).CreateCell(col1);
                     this.SetValue(textItem, cell);
 
                     if (row2 > row1 || col2 > col1)
                     {
-                        CellStyle style = cell.getCellStyle();
+                        ICellStyle style = cell.CellStyle;
                         // Every cell of the merged area gets the same style, so borders and fill
                         // cover the whole area and not just its top-left cell.
                         for (int i = row1; i <= row2; i++)
                         {
-                            Row r = sheet.getRow(i);
+                            IRow r = sheet.GetRow(i);
                             for (int j = col1; j <= col2; j++)
-                                if (r.getCell(j) == null)
+                                if (r.GetCell(j) == null)
                                 {
-                                    Cell c = r.createCell(j);
-                                    c.setCellStyle(style);
+                                    ICell c = r.CreateCell(j);
+                                    c.CellStyle = style;
                                 }
                         }
                     }
@@ -766,8 +766,8 @@ namespace CyraVex.Rdl.Render
                     if (textItem.Action != null && textItem.Action.LinkType == ActionElement.ActionLinkEnum.Id)
                         if (idLinks.TryGetValue(textItem.Action.Value, out target))
                         {
-                            org.apache.poi.ss.usermodel.Hyperlink hyperLink = helper.createHyperlink(org.apache.poi.ss.usermodel.Hyperlink.LINK_DOCUMENT);
-                            cell.setHyperlink(hyperLink);
+                            IHyperlink hyperLink = helper.CreateHyperlink(HyperlinkType.Document);
+                            cell.Hyperlink = hyperLink;
                             // The link's address is resolved later by AssignHyperlinks, once the
                             // target sheet is known.
                             hyperElements.Add(target);
@@ -791,10 +791,10 @@ namespace CyraVex.Rdl.Render
                                 // row. It is inverted when it is applied at the end of the method.
                                 if (rowSumsBelow)
                                     rowSumsBelow = (trow1 != row1);
-                                sheet.groupRow(trow1, trow2);
+                                sheet.GroupRow(trow1, trow2);
 
                                 if (ColapseElements)
-                                    sheet.setRowGroupCollapsed(trow1, true);
+                                    sheet.SetRowGroupCollapsed(trow1, true);
                             }
 
                         }
@@ -812,19 +812,19 @@ namespace CyraVex.Rdl.Render
                         int row2 = FindIndexByNearest(_rows, top + element.Height - ELEMENT_PADDING);
                         int col2 = FindIndexByNearest(_cols, left + element.Width - ELEMENT_PADDING);
 
-                        var drawing = sheet.createDrawingPatriarch();
+                        var drawing = sheet.CreateDrawingPatriarch();
                         // The anchor's end column and row are exclusive, so the +1 makes the
                         // picture cover the last cell as well.
-                        ClientAnchor anchor = drawing.createAnchor(0, 0, 0, 0, col1, row1, col2 + 1, row2 + 1);
-                        org.apache.poi.ss.usermodel.Picture picture = drawing.createPicture(anchor, imageIndex);
+                        IClientAnchor anchor = drawing.CreateAnchor(0, 0, 0, 0, col1, row1, col2 + 1, row2 + 1);
+                        IPicture picture = drawing.CreatePicture(anchor, imageIndex);
                     }
                 }
             }
-            sheet.setRowSumsBelow(!rowSumsBelow);
+            sheet.RowSumsBelow = !rowSumsBelow;
         }
 
         #region [image]
-        int GetImageHandler(Element element, Workbook workBook)
+        int GetImageHandler(Element element, IWorkbook workBook)
         {
             int picIndex;
             ImageElement imgItem = element as ImageElement;
@@ -832,7 +832,7 @@ namespace CyraVex.Rdl.Render
             {
 
 
-                Image img = imgItem.GetImage(Rectangle.Empty, 0);
+                System.Drawing.Image img = imgItem.GetImage(Rectangle.Empty, 0);
                 // A missing image returns 0. If the workbook then has no pictures, 0 becomes -1 at
                 // the end.
                 if (img == null)
@@ -847,7 +847,7 @@ namespace CyraVex.Rdl.Render
                 {
                     System.IO.MemoryStream memStream = new System.IO.MemoryStream();
                     img.Save(memStream, System.Drawing.Imaging.ImageFormat.Png);
-                    picIndex = workBook.addPicture(memStream.ToArray(), Workbook.PICTURE_TYPE_PNG);
+                    picIndex = workBook.AddPicture(memStream.ToArray(), PictureType.PNG);
                     memStream.Dispose();
                     pictureCache.Add(img.GetHashCode(), picIndex);
                 }
@@ -864,28 +864,28 @@ namespace CyraVex.Rdl.Render
                 if (mi != null)
                     mi.Invoke(gr, new object[] { memStream });
                 gr.Dispose();
-                picIndex = workBook.addPicture(memStream.ToArray(), Workbook.PICTURE_TYPE_PNG);
+                picIndex = workBook.AddPicture(memStream.ToArray(), PictureType.PNG);
                 memStream.Dispose();
             }
             // Index 0 together with an empty picture list means nothing was added, and -1 tells
             // the caller to skip the element.
-            return picIndex ==0 && workBook.getAllPictures().size() == 0 ? -1 : picIndex;
+            return picIndex ==0 && workBook.GetAllPictures().Count == 0 ? -1 : picIndex;
         }
-        short GetColorIndex(Workbook wb, System.Drawing.Color color)
+        short GetColorIndex(IWorkbook wb, System.Drawing.Color color)
         {
             HSSFWorkbook hwb = wb as HSSFWorkbook;
             if (hwb != null)
             {
-                HSSFPalette palette = hwb.getCustomPalette();
-                org.apache.poi.hssf.util.HSSFColor hssfColor = palette.findColor(color.R, color.G, color.B);
+                HSSFPalette palette = hwb.GetCustomPalette();
+                NPOI.HSSF.Util.HSSFColor hssfColor = palette.FindColor(color.R, color.G, color.B);
 
                 if (hssfColor == null)
                 {
                     // A colour that is not yet in the palette takes the next reserved slot.
-                    palette.setColorAtIndex(++colorReservedIndex, color.R, color.G, color.B);
+                    palette.SetColorAtIndex(++colorReservedIndex, color.R, color.G, color.B);
                     return colorReservedIndex;
                 }
-                return hssfColor.getIndex();
+                return hssfColor.Indexed;
             }
             // For workbooks other than HSSF, palette index 1 is returned.
             return 1;
@@ -896,29 +896,29 @@ namespace CyraVex.Rdl.Render
 
 
         #region [Methods - Prepare Styles]
-        protected virtual CellStyle CreateCellStyle(Workbook workBook, TextStyle ts)
+        protected virtual ICellStyle CreateCellStyle(IWorkbook workBook, TextStyle ts)
         {
-            CellStyle style = workBook.createCellStyle();
+            ICellStyle style = workBook.CreateCellStyle();
 
-            org.apache.poi.ss.usermodel.Font font = workBook.createFont();
-            font.setFontName(ts.FontFamily);
-            font.setFontHeightInPoints((short)ts.FontSize);
+            IFont font = workBook.CreateFont();
+            font.FontName = ts.FontFamily;
+            font.FontHeightInPoints = ts.FontSize;
             if (ts.FontWeight == CyraVex.Rdl.Engine.Style.FontWeightEnum.Bold)
-                font.setBoldweight((short)(font.getBoldweight() << 1));
-            font.setItalic(ts.FontStyle == CyraVex.Rdl.Engine.Style.FontStyleEnum.Italic);
+                font.IsBold = true;
+            font.IsItalic = ts.FontStyle == CyraVex.Rdl.Engine.Style.FontStyleEnum.Italic;
             if (ts.TextDecoration == CyraVex.Rdl.Engine.Style.TextDecorationEnum.Underline)
-                font.setUnderline(1);
+                font.Underline = FontUnderlineType.Single;
 
 
 
-            font.setColor(GetColorIndex(workBook, ts.Color));
-            style.setFont(font);
-            style.setWrapText(true);
-            style.setVerticalAlignment(CellStyle.VERTICAL_TOP);
+            font.Color = GetColorIndex(workBook, ts.Color);
+            style.SetFont(font);
+            style.WrapText = true;
+            style.VerticalAlignment = VerticalAlignment.Top;
 
             // The solid fill makes the background colour show in the cell.
-            style.setFillPattern(CellStyle.SOLID_FOREGROUND);
-            style.setFillForegroundColor(GetColorIndex(workBook, ts.BackgroundColor));
+            style.FillPattern = FillPattern.SolidForeground;
+            style.FillForegroundColor = GetColorIndex(workBook, ts.BackgroundColor);
 
             if (ts.BorderStyle != null && ts.BorderColor != null)
             {
@@ -927,23 +927,23 @@ namespace CyraVex.Rdl.Render
                 // Any border style other than None is drawn as a thin line.
                 if (bStyle.Top != CyraVex.Rdl.Engine.BorderStyle.BorderStyleEnum.None)
                 {
-                    style.setBorderTop(CellStyle.BORDER_THIN);
-                    style.setTopBorderColor(GetColorIndex(workBook, bColor.Top));
+                    style.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
+                    style.TopBorderColor = GetColorIndex(workBook, bColor.Top);
                 }
                 if (bStyle.Bottom != CyraVex.Rdl.Engine.BorderStyle.BorderStyleEnum.None)
                 {
-                    style.setBorderBottom(CellStyle.BORDER_THIN);
-                    style.setBottomBorderColor(GetColorIndex(workBook, bColor.Bottom));
+                    style.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;
+                    style.BottomBorderColor = GetColorIndex(workBook, bColor.Bottom);
                 }
                 if (bStyle.Left != CyraVex.Rdl.Engine.BorderStyle.BorderStyleEnum.None)
                 {
-                    style.setBorderLeft(CellStyle.BORDER_THIN);
-                    style.setLeftBorderColor(GetColorIndex(workBook, bColor.Left));
+                    style.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
+                    style.LeftBorderColor = GetColorIndex(workBook, bColor.Left);
                 }
                 if (bStyle.Right != CyraVex.Rdl.Engine.BorderStyle.BorderStyleEnum.None)
                 {
-                    style.setBorderRight(CellStyle.BORDER_THIN);
-                    style.setRightBorderColor(GetColorIndex(workBook, bColor.Right));
+                    style.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
+                    style.RightBorderColor = GetColorIndex(workBook, bColor.Right);
                 }
             }
             return style;
