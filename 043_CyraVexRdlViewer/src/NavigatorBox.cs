@@ -6,6 +6,9 @@ using CyraVex.Resources;
 using DalnoVo.Controls;
 using CyraVex.Rdl.Render;
 using CyraVex.Rdl.Engine;
+using TextBox = System.Windows.Forms.TextBox;
+using BorderStyle = System.Windows.Forms.BorderStyle;
+using Image = System.Drawing.Image;
 
 namespace CyraVex.Rdl.Viewer
 {
@@ -38,7 +41,7 @@ namespace CyraVex.Rdl.Viewer
 			}
 			// Always returns OK, so every selection change is allowed. The listener gets null when
 			// CurrentNode is not a TreeNavigatorItem.
-			return TreeControl.TryChangeAnswerEnum.OK;
+			return TreeControl.TryChangeAnswerEnum.Allow;
 		}
 
 		/// <summary>

@@ -10,9 +10,7 @@ using System.ComponentModel;
 using System.Reflection;
 using CyraVex.Rdl.Engine;
 using CyraVex.Rdl.Render;
-using CyraVex.Rdl.Engine.Expressions;
-using CyraVex.Rdl.Engine.Interpretation;
-using CyraVex.Rdl.Engine.Expressions.Functions;
+using Image = System.Drawing.Image;
 using CyraVex.Rendering;
 using CyraVex.Resources;
 
@@ -451,10 +449,10 @@ namespace CyraVex.Rdl.Viewer
 		private void DrawTextBox(Graphics g, TextElement element, Rectangle rect)
 		{
 			TextStyle st = element.Style as TextStyle;
-			typographicString.Alignment = element.TextAlign;
-			typographicString.LineAlignment = st.VerticalAlign;
+			typographicString.Alignment = (StringAlignment)element.TextAlign;
+			typographicString.LineAlignment = (StringAlignment)st.VerticalAlign;
 
-			if (st.WritingMode == TextStyle.WritingModeEnum.LR_TB) // Horizontal
+			if (st.WritingMode == Style.WritingModeEnum.lr_tb) // Horizontal
 				g.DrawString(element.Text, _fonts[element.StyleIndex], GetBrush(st.Color), rect, typographicString);
 			else
 			{											// Vertical

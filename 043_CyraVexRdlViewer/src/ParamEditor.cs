@@ -5,6 +5,8 @@ using System.Collections;
 using System.Windows.Forms;
 
 using CyraVex.Rdl.Engine;
+using TextBox = System.Windows.Forms.TextBox;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 
 namespace CyraVex.Rdl.Viewer
 {

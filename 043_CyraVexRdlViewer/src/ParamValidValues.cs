@@ -10,6 +10,7 @@ using Text = CyraVex.Resources.Text;
 using Graphic = CyraVex.Resources.Graphic;
 using DalnoVo.Controls;
 using CyraVex.Rdl.Engine;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 using CyraVex.Resources;
 
 namespace CyraVex.Rdl.Viewer

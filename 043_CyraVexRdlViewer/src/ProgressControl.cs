@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CyraVex.Rdl.Engine;
+using Image = System.Drawing.Image;
 using CyraVex.Rdl.Render;
 using CyraVex.DataEngine;
 

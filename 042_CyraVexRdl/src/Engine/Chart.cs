@@ -11,7 +11,7 @@ namespace CyraVex.Rdl.Engine.Chart
     /// A chart: category groupings (the x axis), series groupings (static series or series per
     /// group) and the data value of each series, drawn by the chart renderer.
     /// </summary>
-    public class Chart : ReportItem
+    public class Chart : DataRegion
     {
         string type = "Column";
         string dataSetName;

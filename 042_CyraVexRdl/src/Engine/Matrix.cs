@@ -10,7 +10,7 @@ namespace CyraVex.Rdl.Engine.Matrix
     /// data; static: listed members) and the cells at each row and column, evaluated over the
     /// rows both share.
     /// </summary>
-    public class Matrix : ReportItem
+    public class Matrix : DataRegion
     {
         string dataSetName;
         ReportItems corner;

@@ -108,6 +108,14 @@ namespace CyraVex.Rdl.Engine
         }
     }
 
+    /// <summary>A report item over a data set: list, table, matrix or chart.</summary>
+    public abstract class DataRegion : ReportItem
+    {
+        protected DataRegion(XmlNode node, ReportElement parent) : base(node, parent)
+        {
+        }
+    }
+
     /// <summary>The items of a body, header, footer, rectangle, list or cell.</summary>
     public class ReportItems : List<ReportItem>
     {

@@ -9,7 +9,7 @@ namespace CyraVex.Rdl.Engine.Table
     /// A table: header rows, groups (each with header and footer rows), detail rows repeated
     /// for each row of its data set, and footer rows; cells span columns.
     /// </summary>
-    public class Table : ReportItem, IOrderInterface
+    public class Table : DataRegion, IOrderInterface
     {
         readonly List<int> columnWidths = new List<int>();
         List<TableRow> header, footer, details;

@@ -184,7 +184,7 @@ namespace CyraVex.Rdl.Engine
     /// <summary>
     /// A list: its items repeated for each group (or each row) of its data set.
     /// </summary>
-    public class ListRegion : ReportItem, IOrderInterface
+    public class ListRegion : DataRegion, IOrderInterface
     {
         ReportItems items;
         string dataSetName;
