@@ -149,8 +149,8 @@ namespace CyraVex.Controls.Cube {
 
         #region ILocalizable Members
         public void Localize() {
-            lblColumn.Text = Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Column");
-            btnColumnApply.Text = Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Apply");
+            lblColumn.Text = CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Column");
+            btnColumnApply.Text = CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "icd.Apply");
         }
         #endregion
 
@@ -262,7 +262,7 @@ namespace CyraVex.Controls.Cube {
             ColumnBase.ColumnType columnType = column.Column.DataType;
             // Highlights are offered only for Numeric or Money data or for Referencial columns.
             // Any other column hides the highlight editor and shows nothing in its place.
-            bool flag = columnType == ColumnBase.ColumnType.Numeric || columnType == ColumnBase.ColumnType.Money;
+            bool flag = columnType == ColumnBase.ColumnType.type_Double || columnType == ColumnBase.ColumnType.type_Decimal;
             if (column.Status == CubeColumn.CubeColumnStatusEnum.Referencial) {
                 flag = true;
             }
@@ -345,7 +345,7 @@ namespace CyraVex.Controls.Cube {
                             if (calulationProps != null) calulationProps.Visible = false;
                             if (dynamicProps != null) dynamicProps.Visible = false;
                             if (vectorProps == null) {
-                                vectorProps = new Cube.VectorQuantization();
+                                vectorProps = new VectorQuantization();
                                 vectorProps.SetBounds(0, LABEL_HEIGHT, 1000, 266);
                                 vectorProps.OnApply += new ApplyPropsDelegate(visualProps_OnApply);
                                 this.Controls.Add(vectorProps);

@@ -6,10 +6,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Forms;
-using CyraVex.Rendering;
 using CyraVex.Resources;
 using CyraVex.Types;
 
@@ -325,7 +323,7 @@ namespace CyraVex.Designer.RDLReport
                     case ShadingEnum.None:
                         rb3DEffectShadingNone.Checked = true;
                         break;
-                    case ShadingEnum.Realistic:
+                    case ShadingEnum.Real:
                         rb3DEffectShadingRealistic.Checked = true;
                         break;
                     case ShadingEnum.Simple:
@@ -334,7 +332,7 @@ namespace CyraVex.Designer.RDLReport
                 }
                 // Only the Orthogonal projection mode and the Cylinder drawing style map to a
                 // checked box; any other value shows unchecked.
-                cb3DEffectOrthographic.Checked = (Chart.ThreeDProperties.ProjectionMode == ProjectionModeEnum.Orthogonal);
+                cb3DEffectOrthographic.Checked = (Chart.ThreeDProperties.ProjectionMode == ProjectionModeEnum.Orthographic);
                 cb3DEffectClustered.Checked = Chart.ThreeDProperties.Clustered;
                 cb3DEffectCylinder.Checked = (Chart.ThreeDProperties.DrawingStyle == DrawingStyleEnum.Cylinder);
             }

@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Client.Report;
 using CyraVex.Designer.RDLReport.Element;
 
 namespace CyraVex.Designer.RDLReport
@@ -47,7 +46,7 @@ namespace CyraVex.Designer.RDLReport
 			Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Center;
 			if (rbXAxisTitleAlignLeft.Checked)
 			{
-				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Left;
+				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Near;
 			}
 			else if (rbXAxisTitleAlignCenter.Checked)
 			{
@@ -55,7 +54,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else if (rbXAxisTitleAlignRight.Checked)
 			{
-				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Right;
+				Chart.CategoryAxis.Axis.Title.Position = TitlePositionEnum.Far;
 			}
 			Chart.CategoryAxis.Axis.Min = tbXAxisScaleMinimum.Text;
 			Chart.CategoryAxis.Axis.Max = tbXAxisScaleMaximum.Text;
@@ -82,7 +81,7 @@ namespace CyraVex.Designer.RDLReport
 			// as Left.
 			if (rbYAxisTitleAlignTop.Checked)
 			{
-				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Right;
+				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Far;
 			}
 			else if (rbYAxisTitleAlignCenter.Checked)
 			{
@@ -90,7 +89,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else if (rbYAxisTitleAlignBottom.Checked)
 			{
-				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Left;
+				Chart.ValueAxis.Axis.Title.Position = TitlePositionEnum.Near;
 			}
 			Chart.ValueAxis.Axis.Min = tbYAxisScaleMinimum.Text;
 			Chart.ValueAxis.Axis.Max = tbYAxisScaleMaximum.Text;
@@ -195,7 +194,7 @@ namespace CyraVex.Designer.RDLReport
 			// Orthographic projection when the box is checked, otherwise Perspective.
 			Chart.ThreeDProperties.ProjectionMode = (cb3DEffectOrthographic.Checked) ? ProjectionModeEnum.Orthographic : ProjectionModeEnum.Perspective;
 			Chart.ThreeDProperties.Clustered = cb3DEffectClustered.Checked;
-			Chart.ThreeDProperties.DrawingStyle = (cb3DEffectCylinder.Checked) ? DrawingStyleEnum.Cylinder : DrawingStyleEnum.Default;
+			Chart.ThreeDProperties.DrawingStyle = (cb3DEffectCylinder.Checked) ? DrawingStyleEnum.Cylinder : DrawingStyleEnum.Cube;
 
             // Filters
             FilterCollection fList = new FilterCollection();

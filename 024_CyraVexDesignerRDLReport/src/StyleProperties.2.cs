@@ -11,11 +11,11 @@ using CyraVex.Designer.Controls.Unit;
 using CyraVex.DataEngine;
 using CyraVex.OpenSave;
 using CyraVex.Objects;
-using CyraVex.Renderer.Chart;
 using CyraVex.Types;
 using CyraVex.Types.Design;
 using CyraVex.Document.Manager;
 using CyraVex.Designer.PlugIn;
+using Image = System.Drawing.Image;
 
 namespace CyraVex.Designer.RDLReport
 {
@@ -157,7 +157,7 @@ namespace CyraVex.Designer.RDLReport
       OpenSaveDialog sdDialog = new OpenSaveDialog (Context.Client);
       sdDialog.Mode = OpenSaveDialog.DialogMode.Open; 
       sdDialog.MultiSelect = false;
-			sdDialog.SetFileGroups (CyraVexDocument.DocumentType.RdlReportImage);
+			sdDialog.SetFileGroups (CyraVexDocument.DocumentType.Image);
 
 			// If a file with current id can be found, put its directory
 			// in starting point and select it
@@ -539,7 +539,7 @@ namespace CyraVex.Designer.RDLReport
 						// WritingMode
 						if(cStyle.WritingMode != element.WritingMode)
 						{
-							cStyle.WritingMode = WritingModeEnum.lr_tb;
+							cStyle.WritingMode = WritingModeEnum.LrTb;
 						}
 					}
 				}

@@ -13,7 +13,6 @@ using CyraVex.Designer.Controls.Unit;
 using CyraVex.Designer.RDLReport.TypeConverters;
 using CyraVex.Designer.RDLReport.Types;
 using CyraVex.Designer.Shared.Layout;
-using CyraVex.Document.Manager;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 using CyraVex.Types.Attribute;
@@ -2164,29 +2163,29 @@ namespace CyraVex.Designer.RDLReport.Element
 			// Lists, tables, matrices, charts and rectangles are written in the 2005 schema. All
 			// other items use the 2008 schema. The namespace must match the version passed to
 			// Write.
-			RDLVersion.Version rdlVersion = RDLVersion.Version.V2008;
+			RDLVersion.Version rdlVersion = RDLVersion.Version.RDL2008;
 			if (Item is List)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is Table)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is CyraVex.Document.Template.RDLReport.Matrix)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is Chart)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 			else if (Item is CyraVex.Document.Template.RDLReport.Rectangle)
 			{
-				rdlVersion = RDLVersion.Version.V2005;
+				rdlVersion = RDLVersion.Version.RDL2005;
 			}
 
-			if (rdlVersion == RDLVersion.Version.V2005)
+			if (rdlVersion == RDLVersion.Version.RDL2005)
 				writerCLON.WriteStartElement("Report", "http://schemas.microsoft.com/sqlserver/reporting/2005/01/reportdefinition");
 			else
 				writerCLON.WriteStartElement("Report", "http://schemas.microsoft.com/sqlserver/reporting/2008/01/reportdefinition");

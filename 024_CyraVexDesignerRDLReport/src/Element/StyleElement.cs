@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CyraVex.Rdl.Viewer.Runtime;
 using CyraVex.Designer.Controls;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;
@@ -20,6 +19,9 @@ using Padding = CyraVex.Designer.RDLReport.Types.Padding;
 using CyraVex.Designer.RDLReport;
 using CyraVex.Designer.RDLReport.Types;
 using System.Drawing.Design;
+using Border = CyraVex.Designer.RDLReport.Types.Border;
+using Image = System.Drawing.Image;
+using Rectangle = System.Drawing.Rectangle;
 
 #endregion
 
@@ -776,7 +778,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				// For vertical text, the origin is moved to the bottom-left corner and the drawing
 				// is rotated −90°. The layout box therefore swaps width and height so the text
 				// runs upward within the same rectangle.
-				if(this.WritingMode == WritingModeEnum.tb_rl)
+				if(this.WritingMode == WritingModeEnum.TbRl)
 				{
 					System.Drawing.Drawing2D.GraphicsState gs = g.Save();
 					g.TranslateTransform(rect.Left, rect.Bottom);

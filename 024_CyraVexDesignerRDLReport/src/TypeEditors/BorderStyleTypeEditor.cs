@@ -6,8 +6,9 @@ using System.Windows.Forms.Design;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.RDLReport.Types;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
 using CyraVex.Document.Template.RDLReport;
+using Border = CyraVex.Designer.RDLReport.Types.Border;
+using BorderStyle = System.Windows.Forms.BorderStyle;
 
 
 namespace CyraVex.Designer.RDLReport.TypeEditors

@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using CyraVex.Types.Attribute;
 using System.Windows.Forms;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
 
 namespace CyraVex.Designer.RDLReport.TypeEditors
 {
@@ -19,7 +18,7 @@ namespace CyraVex.Designer.RDLReport.TypeEditors
         }
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            RDLChartItem element = context.Instance as RDLChartItem;
+            CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem element = context.Instance as CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem;
             if (null != element )
             {
                 CyraVex.Designer.RDLReport.Element.ChartElement ce = element.Data;

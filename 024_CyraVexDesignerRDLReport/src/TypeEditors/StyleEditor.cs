@@ -4,7 +4,6 @@ using CyraVex.Types.Attribute;
 using System.ComponentModel;
 using System.Windows.Forms;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Designer.RDLReport.Element.ChartElement;
 
 namespace CyraVex.Designer.RDLReport.TypeEditors
 {
@@ -25,8 +24,8 @@ namespace CyraVex.Designer.RDLReport.TypeEditors
             if (context != null && context.Instance != null)
             {
                 BaseElement be = null;
-                if (context.Instance is RDLChartItem)
-                    be = ((RDLChartItem)context.Instance).ParentElement;
+                if (context.Instance is CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem)
+                    be = ((CyraVex.Designer.RDLReport.Element.ChartElement.RDLChartItem)context.Instance).ParentElement;
                 else
                     be = context.Instance as BaseElement;
 

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using CyraVex.Document.Manager;
 using CyraVex.Designer.RDLReport.Element;
-using CyraVex.Rendering;
 using System.Collections.Generic;
 using System;
 using System.Reflection;
@@ -11,6 +9,7 @@ using CyraVex.Document.Template.RDLReport;
 using CyraVex.DataEngine;
 using Unit = CyraVex.Designer.Controls.Unit.Unit;
 using Matrix = CyraVex.Document.Template.RDLReport.Matrix;
+using Rectangle = System.Drawing.Rectangle;
 
 
 namespace CyraVex.Designer.RDLReport.Wizard
@@ -434,7 +433,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     ret.RowGroupings[i].DynamicRows.Subtotal.Style = ReportWizard.CreateStyle(style, ReportElementType.Group, i);
                     ret.RowGroupings[i].DynamicRows.Subtotal.Style.Format = "#,0.00";
                     // Summary on end puts each subtotal after its group; otherwise it goes before.
-                    ret.RowGroupings[i].DynamicRows.Subtotal.Position = sumOnEnd ? PositionEnum.Bellow : PositionEnum.Above;
+                    ret.RowGroupings[i].DynamicRows.Subtotal.Position = sumOnEnd ? PositionEnum.After : PositionEnum.Before;
                 }
             }
             for (int i = 0; i < this.lbColumnGroupings.Items.Count; i++)
@@ -465,7 +464,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     ret.ColumnGroupings[i].DynamicColumns.Subtotal = new Subtotal(tb);
                     ret.ColumnGroupings[i].DynamicColumns.Subtotal.Style = ReportWizard.CreateStyle(style, ReportElementType.Group, i);
                     ret.ColumnGroupings[i].DynamicColumns.Subtotal.Style.Format = "#,0.00";
-                    ret.ColumnGroupings[i].DynamicColumns.Subtotal.Position = sumOnEnd ? PositionEnum.Bellow : PositionEnum.Above;
+                    ret.ColumnGroupings[i].DynamicColumns.Subtotal.Position = sumOnEnd ? PositionEnum.After : PositionEnum.Before;
                 }
             }
             if (valuesInRows)
@@ -483,8 +482,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     // A value is aggregated when it is a measure column with only the Measure bit
                     // of Measure|Dimension set, or has both bits set, and it has no dictionary.
                     // Any other column is shown as the raw field.
-                    if (((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                        || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension))
+                    if (((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3)
                         && !co.HasDictionary)
                     {
                         string aggTxt = AggregationText(co.Aggregation);
@@ -536,8 +534,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                     ret.MatrixColumns.Add(new MatrixColumn(new Unit(cellWidth)));
 
                     Textbox tb = CreateTextBox(this.reportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", ReportWizard.CreateStyle(style, ReportElementType.Details, 0));
-                    if (((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                        || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension))
+                    if (((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3)
                         && !co.HasDictionary)
                     {
                         string aggTxt = AggregationText(co.Aggregation);
@@ -711,8 +708,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
 
                 bool isMeasure = false;
 
-                if ((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                    || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension))
+                if ((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3)
                 {
                     isMeasure = true;
                 }
@@ -836,8 +832,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
                 // item travels in the menu's Tag for tsValue_Click.
                 if (e.X > lb.Width - dropDownButtonWidth)
                 {
-                    if ((co.ExternalType == ColumnBase.ExternalTypeEnum.Measure && ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == ColumnBase.ColumnTypeEnum.Measure)
-                        || ((ColumnBase.ColumnTypeEnum)co.ColumnType & (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)) == (ColumnBase.ColumnTypeEnum.Measure | ColumnBase.ColumnTypeEnum.Dimension)
+                    if ((((int)co.ColumnType & 3) == 1 && co.ExternalType == ColumnBase.ExternalTypeEnum.typeDouble) || ((int)co.ColumnType & 3) == 3
                         )
                     {
                         this.contextMenuStrip.Tag = co;

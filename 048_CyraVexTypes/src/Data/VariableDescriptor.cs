@@ -92,6 +92,14 @@ namespace CyraVex.Types.Data {
     public string SQLForDirectObjects;
     public int[] SingleSelectedObject;
     public ParentChildDescriptor[] ParentChildReference;
+    /// <summary>Size and nullability of the variable's value column in the fact table (its schema).</summary>
+    public int VariableLength;
+    public bool AllowNull;
+
+    /// <summary>Makes the variable load again (the portfolio resets its columns after a new version map).</summary>
+    public void Reset() {
+      Status = VariableDescryptorStatus.variableIsReady;
+    }
 
     #endregion
 
