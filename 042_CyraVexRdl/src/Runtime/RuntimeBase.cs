@@ -9,10 +9,7 @@ using CyraVex.Renderer;
 namespace CyraVex.Rdl.Runtime
 {
     using DataSpace = CyraVex.DataEngine.DataSpace;
-<<<<<<< HEAD
 
-=======
->>>>>>> main
     /// <summary>
     /// This is the base class for the runtime version of an RDL report.  This contains the appropriate
     /// helper routine for runtime expression evaluation.
