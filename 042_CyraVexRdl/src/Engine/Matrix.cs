@@ -23,6 +23,17 @@ namespace CyraVex.Rdl.Engine.Matrix
 
         internal Matrix(XmlNode node, ReportElement parent) : base(node, parent)
         {
+            // Without its own size, the matrix is as large as its corner, one column and one row.
+            if (_width == 0)
+            {
+                foreach (MatrixGrouping grouping in rowGroupings) _width += grouping.Size;
+                _width += ColumnWidth;
+            }
+            if (_height == 0)
+            {
+                foreach (MatrixGrouping grouping in columnGroupings) _height += grouping.Size;
+                if (rowHeights.Count > 0) _height += rowHeights[0];
+            }
         }
 
         protected override void ParseAttribute(XmlNode attr)

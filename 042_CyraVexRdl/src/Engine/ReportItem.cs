@@ -26,6 +26,9 @@ namespace CyraVex.Rdl.Engine
 
         protected ReportItem(XmlNode node, ReportElement parent) : base(node, parent)
         {
+            // Every item is drawn with a style (the defaults when it has none of its own).
+            if (_style == null)
+                _style = new Style();
         }
 
         protected override void ParseAttribute(XmlNode attr)

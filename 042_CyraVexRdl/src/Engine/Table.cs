@@ -22,6 +22,17 @@ namespace CyraVex.Rdl.Engine.Table
 
         internal Table(XmlNode node, ReportElement parent) : base(node, parent)
         {
+            // Without its own size, the table is as wide as its columns and as high as its rows.
+            if (_width == 0)
+                _width = ColumnWidth(0, columnWidths.Count);
+            if (_height == 0)
+            {
+                foreach (List<TableRow> rows in new[] { header, details, footer })
+                    if (rows != null) foreach (TableRow row in rows) _height += row.Height;
+                foreach (TableGroup group in groups)
+                    foreach (List<TableRow> rows in new[] { group.Header, group.Footer })
+                        if (rows != null) foreach (TableRow row in rows) _height += row.Height;
+            }
         }
 
         protected override void ParseAttribute(XmlNode attr)

@@ -30,8 +30,6 @@ namespace CyraVex.Rdl.Engine
 
         internal TextBox(XmlNode node, ReportElement parent) : base(node, parent)
         {
-            if (_style == null)
-                _style = new Style();
             if (Name != null)
                 Report.ReportItems[Name] = this;
         }
