@@ -48,12 +48,6 @@ namespace CyraVex.Rdl.Viewer
 
 		internal PageViewer()
 		{
-			Graphics g = CreateGraphics();
-			xMult = g.DpiX / 72d;
-			yMult = g.DpiY / 72d;
-			ICON_GAP = (int)(10 * xMult) + 2;
-			g.Dispose();
-
 			searchPen = new Pen(Brushes.Red, 2);
 
 			SetStyle(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.UserMouse | ControlStyles.AllPaintingInWmPaint, true);
@@ -67,6 +61,13 @@ namespace CyraVex.Rdl.Viewer
 			hScroll.Scroll += new ScrollEventHandler(scroll_Scroll);
 			Controls.Add(vScroll);
 			Controls.Add(hScroll);
+
+			// After the scroll bars: under Mono, CreateGraphics makes the handle, which resizes.
+			Graphics g = CreateGraphics();
+			xMult = g.DpiX / 72d;
+			yMult = g.DpiY / 72d;
+			ICON_GAP = (int)(10 * xMult) + 2;
+			g.Dispose();
 
 			Assembly ass = Assembly.GetExecutingAssembly();
 			expandImage = Graphic.GetLocalImage(ass, "Expand.png");

@@ -32,6 +32,8 @@ namespace CyraVex.Rendering
 		private static byte[] charCategory;
 		
 		private XPdfFontOptions fontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode);
+
+		private XGraphicsState initialState, clipState;
 		
 		#endregion
 		
@@ -68,6 +70,7 @@ namespace CyraVex.Rendering
 			ScaleToPoints = rozdzielczoscPoints / 96.0;
 			
 			XCanvas.ScaleTransform(ScaleToPoints);
+			initialState = XCanvas.Save();
 			
 			fontCache = new Dictionary<int, XFont>();
 			penCache = new Dictionary<int, XPen>();
@@ -82,6 +85,7 @@ namespace CyraVex.Rendering
 			ScaleToPoints = scaleToPoints;
 
 			XCanvas.ScaleTransform(ScaleToPoints);
+			initialState = XCanvas.Save();
 			
 			fontCache = new Dictionary<int, XFont>();
 			penCache = new Dictionary<int, XPen>();
@@ -114,8 +118,8 @@ namespace CyraVex.Rendering
 		/// </summary>
 		public override SmoothingMode SmoothingMode
 		{
-			get { return XCanvas.SmoothingMode; }
-			set { XCanvas.SmoothingMode = value;	}
+			get { return (SmoothingMode)(int)XCanvas.SmoothingMode; }
+			set { XCanvas.SmoothingMode = (XSmoothingMode)(int)value;	}
 		}
 		
 		
@@ -130,13 +134,61 @@ namespace CyraVex.Rendering
 
 		
 		#region Uproszenie parametrów
+
+		// PDFsharp's netstandard build has no conversions from GDI+ types: these make them.
+		private static XRect X(RectangleF rect) { return new XRect(rect.X, rect.Y, rect.Width, rect.Height); }
+		private static XPoint X(PointF point) { return new XPoint(point.X, point.Y); }
+		private static XPoint[] X(PointF[] points) { return Array.ConvertAll(points, p => new XPoint(p.X, p.Y)); }
+		private static XColor X(Color color) { return XColor.FromArgb(color.A, color.R, color.G, color.B); }
+		private static SizeF X(XSize size) { return new SizeF((float)size.Width, (float)size.Height); }
+
+		private static XImage X(Image image)
+		{
+			System.IO.MemoryStream stream = new System.IO.MemoryStream();
+			image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+			stream.Position = 0;
+			return XImage.FromStream(stream);
+		}
+
+		/// <summary>A GDI+ path (points and PathPointType types) as a PDFsharp path.</summary>
+		private static XGraphicsPath Path(PointF[] pts, byte[] types)
+		{
+			XGraphicsPath path = new XGraphicsPath();
+			for (int i = 1; i < pts.Length; i++)
+			{
+				if ((types[i] & 7) == (byte)PathPointType.Line)
+					path.AddLine(X(pts[i - 1]), X(pts[i]));
+				else if ((types[i] & 7) == (byte)PathPointType.Bezier && i + 2 < pts.Length)
+				{
+					path.AddBezier(X(pts[i - 1]), X(pts[i]), X(pts[i + 1]), X(pts[i + 2]));
+					i += 2;
+				}
+				if ((types[i] & (byte)PathPointType.CloseSubpath) != 0)
+					path.CloseFigure();
+			}
+			return path;
+		}
+
+		/// <summary>The clip set by SetClip ends with the graphics state saved before it.</summary>
+		private void ResetClipState()
+		{
+			if (clipState != null)
+				XCanvas.Restore(clipState);
+			clipState = null;
+		}
+
+		/// <summary>XStringFormat with the GDI+ format flags (NoWrap) DrawStringEx reads.</summary>
+		private class PdfStringFormat : XStringFormat
+		{
+			public StringFormatFlags FormatFlags;
+		}
 		
 		private XStringFormat Convert(StringFormat strFormat)
 		{
-			return new XStringFormat()
+			return new PdfStringFormat()
 			{
-				Alignment = strFormat.Alignment,
-				LineAlignment = strFormat.LineAlignment,
+				Alignment = (XStringAlignment)strFormat.Alignment,
+				LineAlignment = (XLineAlignment)strFormat.LineAlignment,
 				FormatFlags = strFormat.FormatFlags
 			};
 		}
@@ -153,7 +205,7 @@ namespace CyraVex.Rendering
 			{
 				// Only family name, size and style are carried over, and Size is passed as is, in
 				// the Font's own unit.
-				res = new XFont(font.FontFamily.Name, font.Size, font.Style, fontOptions);
+				res = new XFont(font.FontFamily.Name, font.Size, (XFontStyleEx)(int)font.Style, fontOptions);
 				fontCache.Add(key, res);
 			}
 			return res;
@@ -169,7 +221,7 @@ namespace CyraVex.Rendering
 			if (!penCache.TryGetValue(key, out res))
 			{
 				// The GDI+ Pen goes through PDFsharp's implicit conversion to XPen.
-				penCache.Add(key, res = pen);
+				penCache.Add(key, res = new XPen(X(pen.Color), pen.Width) { DashStyle = (XDashStyle)(int)pen.DashStyle });
 			}
 
 			return res;
@@ -196,11 +248,11 @@ namespace CyraVex.Rendering
 				else if (lgBrush.Transform.Elements[1] < 0.00001f)
 					mode = XLinearGradientMode.Horizontal;
 				
-				return new XLinearGradientBrush(lgBrush.Rectangle, XColor.FromArgb(lgBrush.LinearColors[0]), XColor.FromArgb(lgBrush.LinearColors[1]), mode);
+				return new XLinearGradientBrush(X(lgBrush.Rectangle), X(lgBrush.LinearColors[0]), X(lgBrush.LinearColors[1]), mode);
 			}
 
 			// Other brushes go through PDFsharp's implicit Brush-to-XBrush conversion.
-			return brush;
+			return new XSolidBrush(X(brush is HatchBrush ? ((HatchBrush)brush).ForegroundColor : brush is SolidBrush ? ((SolidBrush)brush).Color : Color.Black));
 		}
 		
 		#endregion
@@ -410,7 +462,7 @@ namespace CyraVex.Rendering
 
 			// format is used here before the null check below, so a null format fails on this
 			// line.
-			List<string> list = ((format.FormatFlags & StringFormatFlags.NoWrap) == 0) ? PrepareString(text, font, rect) : PrepareNoWrapString(text, font, rect, format.Alignment);
+			List<string> list = (((format is PdfStringFormat ? ((PdfStringFormat)format).FormatFlags : 0) & StringFormatFlags.NoWrap) == 0) ? PrepareString(text, font, rect) : PrepareNoWrapString(text, font, rect, format.Alignment);
 
 
 
@@ -486,7 +538,7 @@ namespace CyraVex.Rendering
 		{
 			// XStringFormat.TopLeft is a shared instance, and DrawStringEx may change its
 			// LineAlignment.
-			DrawStringEx(text, Convert(font), brush, rect, XStringFormat.TopLeft);
+			DrawStringEx(text, Convert(font), Convert(brush), X(rect), XStringFormat.TopLeft);
 		}
 		
 		/// <summary>
@@ -499,7 +551,7 @@ namespace CyraVex.Rendering
 		/// <param name="strFormat">String format</param>
 		public override void DrawString(string text, Font font, Brush brush, RectangleF rect, StringFormat strFormat)
 		{
-			DrawStringEx(text, Convert(font), brush, rect, Convert(strFormat));
+			DrawStringEx(text, Convert(font), Convert(brush), X(rect), Convert(strFormat));
 		}
 
 		/// <summary>
@@ -513,7 +565,7 @@ namespace CyraVex.Rendering
 		public override void DrawString(string text, Font font, Brush brush, float x, float y)
 		{
 			// mapuj oraz konwertuj kolejnosc parmaterow
-        	XCanvas.DrawString(text, Convert(font), brush, x, y);
+        	XCanvas.DrawString(text, Convert(font), Convert(brush), x, y);
 		}
 		
 		/// <summary>
@@ -528,7 +580,7 @@ namespace CyraVex.Rendering
 		public override void DrawString(string text, Font font, Brush brush, float x, float y, StringFormat strFormat)
 		{
 			// mapuj oraz konwertuj kolejnosc parmaterow
-        	XCanvas.DrawString(text, Convert(font), brush, x, y, Convert(strFormat));
+        	XCanvas.DrawString(text, Convert(font), Convert(brush), x, y, Convert(strFormat));
 		}
 
 		/// <summary>
@@ -541,7 +593,7 @@ namespace CyraVex.Rendering
 		public override void DrawString(string text, Font font, Brush brush, PointF point)
 		{
 			// mapuj oraz konwertuj kolejnosc parmaterow
-        	XCanvas.DrawString(text, Convert(font), brush, point);
+        	XCanvas.DrawString(text, Convert(font), Convert(brush), X(point));
 		}
 		
 		/// <summary>
@@ -555,7 +607,7 @@ namespace CyraVex.Rendering
 		public override void DrawString(string text, Font font, Brush brush, PointF point, StringFormat strFormat)
 		{
 			// mapuj oraz konwertuj kolejnosc parmaterow
-        	XCanvas.DrawString(text, Convert(font), brush, point, Convert(strFormat));
+        	XCanvas.DrawString(text, Convert(font), Convert(brush), X(point), Convert(strFormat));
 		}
 		#endregion
 
@@ -573,7 +625,7 @@ namespace CyraVex.Rendering
 		public override void DrawTextBox(string text, RectangleF rect, Pen pen, Brush brush,  Font font, Brush fontBrush)
 		{
 			// Drawing box			
-        	XCanvas.DrawRectangle(brush, rect);
+        	XCanvas.DrawRectangle(Convert(brush), X(rect));
 			XCanvas.DrawRectangle(Convert(pen), rect.X, rect.Y, rect.Width, rect.Height);
 			
 			// Text drawing options			
@@ -584,7 +636,7 @@ namespace CyraVex.Rendering
 			rect.Inflate(-1f, 0f);
 						
 			// Drawing text			
-			DrawStringEx(text, Convert(font), fontBrush, rect, StrFormat);
+			DrawStringEx(text, Convert(font), Convert(fontBrush), X(rect), StrFormat);
 		}
 
 		/// <summary>
@@ -599,11 +651,11 @@ namespace CyraVex.Rendering
 		public override void DrawTextBox(string text, RectangleF rect, Pen pen, Brush brush,  Font font, Brush fontBrush, StringFormat strFormat)
 		{
 			// Drawing box			
-        	XCanvas.DrawRectangle(brush, rect);
+        	XCanvas.DrawRectangle(Convert(brush), X(rect));
 			XCanvas.DrawRectangle(Convert(pen), rect.X, rect.Y, rect.Width, rect.Height);
 			
 			// Drawing text with passed options			
-            DrawStringEx(text, Convert(font), fontBrush, rect, Convert(strFormat));
+            DrawStringEx(text, Convert(font), Convert(fontBrush), X(rect), Convert(strFormat));
 		}
 		
 		#endregion
@@ -616,7 +668,7 @@ namespace CyraVex.Rendering
 		/// </summary>
 		public override void FillPie(Brush brush, Rectangle rect, float startAngle, float sweepAngle)
 		{
-			XCanvas.DrawPie(Convert(brush), rect, startAngle, sweepAngle);
+			XCanvas.DrawPie(Convert(brush), X(rect), startAngle, sweepAngle);
 		}
 
 		/// <summary>
@@ -643,7 +695,7 @@ namespace CyraVex.Rendering
 		/// </summary>
 		public override void DrawPie(Pen pen, RectangleF rect, float startAngle, float sweepAngle)
 		{
-			XCanvas.DrawPie(Convert(pen), rect, startAngle, sweepAngle);
+			XCanvas.DrawPie(Convert(pen), X(rect), startAngle, sweepAngle);
 		}
 		#endregion
 
@@ -655,7 +707,7 @@ namespace CyraVex.Rendering
 		/// </summary>
 		public override void DrawCurve(Pen pen, PointF[] points)
 		{
-			XCanvas.DrawCurve(Convert(pen), points);
+			XCanvas.DrawCurve(Convert(pen), X(points));
 		}
 
 		/// <summary>
@@ -663,7 +715,7 @@ namespace CyraVex.Rendering
 		/// </summary>
 		public override void FillCurve(Brush brush, PointF[] points)
 		{
-			XCanvas.DrawClosedCurve(Convert(brush), points);
+			XCanvas.DrawClosedCurve(Convert(brush), X(points));
 		}
 		#endregion
 
@@ -674,9 +726,10 @@ namespace CyraVex.Rendering
 		{
 			// The old clip is removed first, so the new rect replaces it rather than intersecting
 			// with it.
-			XCanvas.ResetClip();
+			ResetClipState();
 			// The rect is kept because XGraphics offers no way to read back the clip.
-			XCanvas.SetClip(clip = rect);
+			clipState = XCanvas.Save();
+			XCanvas.IntersectClip(X(clip = rect));
 		}
 		
 		public override RectangleF GetClip()
@@ -704,18 +757,25 @@ namespace CyraVex.Rendering
 		{
 			clip = RectangleF.Empty;
 			
-			XCanvas.ResetClip();
+			ResetClipState();
 		}
 		
 		public override void FillRectangle(Brush brush, Rectangle rect)
 		{
-			XCanvas.DrawRectangle(Convert(brush), rect);
+			XCanvas.DrawRectangle(Convert(brush), X(rect));
 		}
 		
 		
 		public override void ResetTransform()
 		{
-			XCanvas.ResetTransform();
+			XCanvas.Restore(initialState);
+			initialState = XCanvas.Save();
+			clipState = null;
+			if (!clip.IsEmpty)
+			{
+				clipState = XCanvas.Save();
+				XCanvas.IntersectClip(X(clip));
+			}
 
 			// The base pixel-to-point scale must be applied again after a reset, or later drawing
 			// comes out at 96 units per inch.
@@ -730,12 +790,12 @@ namespace CyraVex.Rendering
 		public override SizeF MeasureString(string text, Font font)
 		{
 			// mapuj oraz konwertuj kolejnosc parmaterow
-			return XCanvas.MeasureString(text, Convert(font)).ToSizeF();
+			return X(XCanvas.MeasureString(text, Convert(font)));
 		}
 
 		public override SizeF MeasureString(string text, Font font, int width, StringFormat format)
 		{
-			SizeF result = XCanvas.MeasureString(text, Convert(font), Convert(format)).ToSizeF();
+			SizeF result = X(XCanvas.MeasureString(text, Convert(font), Convert(format)));
 			
 			if (result.Width > width)
 			{
@@ -768,7 +828,7 @@ namespace CyraVex.Rendering
 		
 		public override void DrawLine(Pen pen, PointF pt1, PointF pt2)
 		{
-			XCanvas.DrawLine(Convert(pen), pt1, pt2);
+			XCanvas.DrawLine(Convert(pen), X(pt1), X(pt2));
 			
 			if (pen.StartCap != LineCap.Flat)
 				DrawCap(pen, 0, pt1.X, pt1.Y);
@@ -784,9 +844,9 @@ namespace CyraVex.Rendering
 		public override void DrawLines(Pen pen, PointF[] points, bool spline)
 		{
 			if (spline)
-				XCanvas.DrawCurve(Convert(pen), points);
+				XCanvas.DrawCurve(Convert(pen), X(points));
 			else
-				XCanvas.DrawLines(Convert(pen), points);
+				XCanvas.DrawLines(Convert(pen), X(points));
 		}
 		
 		/// <summary>
@@ -805,7 +865,7 @@ namespace CyraVex.Rendering
 				case LineCap.Square:
 					fw = pen.Width * 0.5f;
             		
-					XCanvas.DrawRectangle(new SolidBrush(pen.Color), x-fw , y-fw, fw*2, fw*2);
+					XCanvas.DrawRectangle(new XSolidBrush(X(pen.Color)), x-fw , y-fw, fw*2, fw*2);
 					break;
 					
 	            case LineCap.SquareAnchor:
@@ -813,36 +873,36 @@ namespace CyraVex.Rendering
 					// times the pen width.
 					fw = pen.Width * 0.7071f;		// sqrt(2)/2
 					
-					XCanvas.DrawRectangle(new SolidBrush(pen.Color), x-fw, y-fw, fw*2, fw*2);
+					XCanvas.DrawRectangle(new XSolidBrush(X(pen.Color)), x-fw, y-fw, fw*2, fw*2);
 					break;
 					
 	            case LineCap.Triangle:
 	            case LineCap.ArrowAnchor:
 					fw = pen.Width * 0.5f;
 					
-					XCanvas.DrawPolygon(new SolidBrush(pen.Color),
-					                   new PointF[]{ new PointF(x, y - fw), new PointF(x + (mode == 1 ? fw : -fw), y), new PointF(x, y + fw)},
+					XCanvas.DrawPolygon(new XSolidBrush(X(pen.Color)),
+					                   X(new PointF[]{ new PointF(x, y - fw), new PointF(x + (mode == 1 ? fw : -fw), y), new PointF(x, y + fw)}),
 					                   XFillMode.Alternate);
 					break;
 					
 	            case LineCap.DiamondAnchor:
 					fw = pen.Width;
 					
-					XCanvas.DrawPolygon(new SolidBrush(pen.Color),
-					                   new PointF[]{ new PointF(x , y - fw), new PointF(x + fw, y), new PointF(x , y + fw), new PointF(x - fw, y)},
+					XCanvas.DrawPolygon(new XSolidBrush(X(pen.Color)),
+					                   X(new PointF[]{ new PointF(x , y - fw), new PointF(x + fw, y), new PointF(x , y + fw), new PointF(x - fw, y)}),
 					                   XFillMode.Alternate);			
 					break;
 
 	            case LineCap.Round:
 					fw = pen.Width * 0.5f;
 					
-					XCanvas.DrawEllipse(new SolidBrush(pen.Color), x - fw , y - fw, fw*2, fw*2);
+					XCanvas.DrawEllipse(new XSolidBrush(X(pen.Color)), x - fw , y - fw, fw*2, fw*2);
 					break;
 					
 	            case LineCap.RoundAnchor:
 					fw = pen.Width;
 					
-					XCanvas.DrawEllipse(new SolidBrush(pen.Color), x - fw , y - fw, fw*2, fw*2);
+					XCanvas.DrawEllipse(new XSolidBrush(X(pen.Color)), x - fw , y - fw, fw*2, fw*2);
 					break;
 
 			}
@@ -873,7 +933,7 @@ namespace CyraVex.Rendering
 
 		public override void GraphicsPathCreate(PointF[] pts, byte[] types)
 		{
-			graphicsPath = new XGraphicsPath(pts, types, XFillMode.Alternate);
+			graphicsPath = Path(pts, types);
 		}
 
 
@@ -906,7 +966,7 @@ namespace CyraVex.Rendering
 			if (graphicsPath == null)
 				GraphicsPathCreate();
 
-			graphicsPath.AddArc(rect, startAngle, sweepAngle);
+			graphicsPath.AddArc(X(rect), startAngle, sweepAngle);
 		}
 		
 		public override void GraphicsPathAddArc(float x, float y, float width, float height, float startAngle, float sweepAngle)
@@ -930,7 +990,7 @@ namespace CyraVex.Rendering
 			if (graphicsPath == null)
 				GraphicsPathCreate();
 
-			graphicsPath.AddLines(points);
+			graphicsPath.AddLines(X(points));
 		}
 		
 		public override void GraphicsPathAddCurve(PointF[] points)
@@ -938,7 +998,7 @@ namespace CyraVex.Rendering
 			if (graphicsPath == null)
 				GraphicsPathCreate();
 
-			graphicsPath.AddCurve(points);
+			graphicsPath.AddCurve(X(points));
 		}
 		
 		public override void GraphicsPathAddPie(Rectangle rect, float startAngle, float sweepAngle)
@@ -946,7 +1006,7 @@ namespace CyraVex.Rendering
 			if (graphicsPath == null)
 				GraphicsPathCreate();
 
-			graphicsPath.AddPie(rect, startAngle, sweepAngle);
+			graphicsPath.AddPie(X(rect), startAngle, sweepAngle);
 		}
 		
 		public override void GraphicsPathAddPie(float x, float y, float width, float height, float startAngle, float sweepAngle)
@@ -970,7 +1030,7 @@ namespace CyraVex.Rendering
 			if (graphicsPath == null)
 				return;
 			
-			XCanvas.DrawPath(pen, graphicsPath);
+			XCanvas.DrawPath(Convert(pen), graphicsPath);
 		}
 		
 		public override void FillPath(Brush brush)
@@ -986,13 +1046,13 @@ namespace CyraVex.Rendering
 
 		public override void FillPolygon(Brush brush, PointF[] points)
 		{
-			XCanvas.DrawPolygon(Convert(brush), points, XFillMode.Alternate);
+			XCanvas.DrawPolygon(Convert(brush), X(points), XFillMode.Alternate);
 		}
 		
 		public override void DrawPolygon(Pen pen, PointF[] points)
 		{
 			if (pen.Width > 0)
-				XCanvas.DrawPolygon(Convert(pen), points);
+				XCanvas.DrawPolygon(Convert(pen), X(points));
 		}
 
 		#endregion
@@ -1008,8 +1068,8 @@ namespace CyraVex.Rendering
 		
 		public override void Ellipse(Pen pen, Brush brush, RectangleF rect)
 		{
-			XCanvas.DrawEllipse(Convert(brush), rect);
-			XCanvas.DrawEllipse(Convert(pen), rect);
+			XCanvas.DrawEllipse(Convert(brush), X(rect));
+			XCanvas.DrawEllipse(Convert(pen), X(rect));
 		}
 
 		public override void DrawEllipse(Pen pen, float x, float y, float width, float height)
@@ -1019,7 +1079,7 @@ namespace CyraVex.Rendering
 		
 		public override void DrawEllipse(Pen pen, RectangleF rect)
 		{
-			XCanvas.DrawEllipse(Convert(pen), rect);
+			XCanvas.DrawEllipse(Convert(pen), X(rect));
 		}
 
 		public override void FillEllipse(Brush brush, float x, float y, float width, float height)
@@ -1029,7 +1089,7 @@ namespace CyraVex.Rendering
 		
 		public override void FillEllipse(Brush brush, RectangleF rect)
 		{
-			XCanvas.DrawEllipse(Convert(brush), rect);
+			XCanvas.DrawEllipse(Convert(brush), X(rect));
 		}
 		#endregion
 
@@ -1067,7 +1127,7 @@ namespace CyraVex.Rendering
 		
 		public override void DrawRectangleInt(Pen pen, RectangleF rect)
 		{
-			XCanvas.DrawRectangle(pen, (int)rect.X, (int)rect.Y, (int)rect.Width, (int)rect.Height);
+			XCanvas.DrawRectangle(Convert(pen), (int)rect.X, (int)rect.Y, (int)rect.Width, (int)rect.Height);
 		}
 
 		
@@ -1078,7 +1138,7 @@ namespace CyraVex.Rendering
 		
 		public override void FillRectangle(Brush brush, RectangleF rect)
 		{
-			XCanvas.DrawRectangle(Convert(brush), rect);
+			XCanvas.DrawRectangle(Convert(brush), X(rect));
 		}
 
 		#endregion
@@ -1087,22 +1147,22 @@ namespace CyraVex.Rendering
 
 		public override void DrawImage(Image image, RectangleF rect)
 		{
-			XCanvas.DrawImage(image, rect);
+			XCanvas.DrawImage(X(image), X(rect));
 		}
 
 		public override void DrawImage(Image image, float x, float y, float width, float height)
 		{
-			XCanvas.DrawImage(image, x, y, width, height);
+			XCanvas.DrawImage(X(image), x, y, width, height);
 		}
 		
 		public override void DrawImage(Image image, PointF point)
 		{
-			XCanvas.DrawImage(image, point);
+			XCanvas.DrawImage(X(image), X(point));
 		}
 		
 		public override void DrawImage(Image image, float x, float y)
 		{
-			XCanvas.DrawImage(image, x, y);
+			XCanvas.DrawImage(X(image), x, y);
 		}
 		#endregion
 

@@ -14,6 +14,7 @@ namespace CyraVex.PdfFileWriter
 
         public PDFStreamDocument(Stream stream)
         {
+            PdfFontResolver.Register();
             this.stream = stream;
         }
 
