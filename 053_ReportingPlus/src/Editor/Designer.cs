@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using CyraVex.Client.Manager;
 using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Objects;
+using CyraVex.OpenSave;
 using DalnoVo.Controls;
 
 namespace ReportingPlus.Editor
@@ -49,10 +51,12 @@ namespace ReportingPlus.Editor
             MainMenuStrip = menu;
 
             ToolStripMenuItem file = new ToolStripMenuItem("&File");
+            file.DropDownItems.Add("Co&nnect...", null, delegate { Connect(); });
             file.DropDownItems.Add(newMenu);
             file.DropDownItems.Add("&Open...", null, delegate { OpenFile(null); });
             file.DropDownItems.Add("&Save", null, delegate { if (active != null) Save(active, false); });
             file.DropDownItems.Add("Save &As...", null, delegate { if (active != null) Save(active, true); });
+            file.DropDownItems.Add("Save &Version...", null, delegate { if (active != null && Context.Client != null) SaveToRepository(active, false, true); });
             file.DropDownItems.Add("&Close", null, delegate { if (active != null) tabs.CloseTab(active.Tab, false); });
             file.DropDownItems.Add(new ToolStripSeparator());
             file.DropDownItems.Add("E&xit", null, delegate { Close(); });
@@ -117,10 +121,55 @@ namespace ReportingPlus.Editor
         }
 
         /// <summary>
-        /// Opens a local file, chosen in a dialog when fileName is null.
+        /// Logs in to a repository file, made from the program's schema first when it does not
+        /// exist; every layout is told of the new connection.
+        /// </summary>
+        private void Connect()
+        {
+            string fileName;
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = "Repository|*.sdf";
+                dlg.CheckFileExists = false;
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                fileName = dlg.FileName;
+            }
+            if (!File.Exists(fileName))
+            {
+                ClientManager.CreateRepository(fileName);
+            }
+            using (LoginForm login = new LoginForm(fileName))
+            {
+                if (login.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                Context.Client = login.CyraVexClient;
+            }
+            foreach (Site site in sites)
+            {
+                site.RaiseConnectionStateChanged();
+            }
+        }
+
+        /// <summary>
+        /// Opens a local file, chosen in a dialog when fileName is null; once connected, the dialog
+        /// chooses a document of the repository instead, which is then locked.
         /// </summary>
         internal void OpenFile(string fileName)
         {
+            if (fileName == null && Context.Client != null)
+            {
+                OpenSaveDialog dialog = new OpenSaveDialog(Context.Client);
+                if (dialog.ShowOpenDialog() == DialogResult.OK && OpenSaveDialog.LockDocumentAfterOpenDialog(this, dialog.SelectedItems[0]) != OpenSaveDialog.OpenLockFlag.Cancel)
+                {
+                    OpenLayout(dialog.SelectedItems[0]);
+                }
+                return;
+            }
             if (fileName == null)
             {
                 using (OpenFileDialog dlg = new OpenFileDialog())
@@ -258,6 +307,10 @@ namespace ReportingPlus.Editor
         internal bool Save(Site site, bool saveAs)
         {
             CyraVexDocument document = site.Document;
+            if (Context.Client != null && (document.Name == null || !document.IsLocalFile()))
+            {
+                return SaveToRepository(site, saveAs, false);
+            }
             string fileName = document.Name;
             if (saveAs || string.IsNullOrEmpty(fileName) || !document.IsLocalFile())
             {
@@ -284,6 +337,41 @@ namespace ReportingPlus.Editor
             site.Tab.Text = Path.GetFileName(site.Document.Name);
             site.State = StreamState.Saved;
             tabs.Refresh();
+        }
+
+        /// <summary>
+        /// Saves a site's document into the repository: a stored one in place (locked first), a
+        /// new one, Save As or a new version through the dialog. False when the user cancels.
+        /// </summary>
+        internal bool SaveToRepository(Site site, bool saveAs, bool version)
+        {
+            CyraVexDocument document = site.Document;
+            bool stored = document.Connection != null && document.Id > 0;
+            if (stored && !saveAs && OpenSaveDialog.LockDocumentBeforeSaveDialog(this, document) == OpenSaveDialog.SaveLockFlag.Cancel)
+            {
+                return false;
+            }
+            document.Connection = Context.Client.Connection;
+            site.Layout.Save(document);
+            if (stored && !saveAs && !version)
+            {
+                if (document.Save(true, true, true) != 0)
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                OpenSaveDialog dialog = new OpenSaveDialog(Context.Client);
+                if ((version ? dialog.ShowSaveVersionDialog(document) : dialog.ShowSaveDialog(document, true)) != DialogResult.OK)
+                {
+                    return false;
+                }
+            }
+            site.Tab.Text = document.Name;
+            site.State = StreamState.Saved;
+            tabs.Refresh();
+            return true;
         }
 
         /// <summary>
@@ -501,6 +589,14 @@ namespace ReportingPlus.Editor
                 if (OnLayoutBeginClosing != null)
                 {
                     OnLayoutBeginClosing(args);
+                }
+            }
+
+            internal void RaiseConnectionStateChanged()
+            {
+                if (OnConnectionStateChanged != null)
+                {
+                    OnConnectionStateChanged();
                 }
             }
 
