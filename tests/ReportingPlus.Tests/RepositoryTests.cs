@@ -6,6 +6,7 @@ using CyraVex.Client;
 using CyraVex.Client.Manager;
 using CyraVex.Document.Manager;
 using CyraVex.Objects;
+using CyraVex.OpenSave;
 using CyraVex.UserSettings.Manager;
 using Xunit;
 
@@ -128,6 +129,26 @@ namespace ReportingPlus.Tests
 
             Assert.Throws<System.Security.SecurityException>(() => CyraVexDocument.GetDocument(guest.Connection, document.IdStr, false, true, false));
             Assert.NotNull(CyraVexDocument.GetDocument(client.Connection, document.IdStr, false, true, false));
+        }
+
+        [Fact]
+        public void TheLoginFormOffersTheRepositoryFile()
+        {
+            using (LoginForm form = new LoginForm(file))
+            {
+                Assert.Equal(ConfigurationInfo.DatabaseType.SqlCE, Assert.Single(form.GetRegistration()).ServerType);
+            }
+        }
+
+        [Fact]
+        public void TheOpenSaveDialogMenuOffersTheVersionersRecoveryPoint()
+        {
+            using (OpenSaveDialog dialog = new OpenSaveDialog(client))
+            {
+                var menu = (System.Windows.Forms.ContextMenuStrip)typeof(OpenSaveDialog).GetField("cStrip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+
+                Assert.Contains(menu.Items.Cast<System.Windows.Forms.ToolStripItem>(), item => item.Text == "Recovery point...");
+            }
         }
     }
 }
