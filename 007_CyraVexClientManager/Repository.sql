@@ -43,6 +43,20 @@ CREATE TABLE [DocumentContentHistory] (
 );
 CREATE INDEX [IX_DocumentContentHistory_DocumentId] ON [DocumentContentHistory] ([DocumentId]);
 
+-- Each content saved is kept in the history with the document's time, user and version; the
+-- history the program lists leaves out the entry of the document's current time.
+CREATE TRIGGER [DocumentContent_History_Insert] AFTER INSERT ON [DocumentContent]
+BEGIN
+	INSERT INTO [DocumentContentHistory] ([DocumentId], [Content], [ModifyTime], [ModifyUser], [VersionNumber], [VersionDescription])
+	SELECT [Id], NEW.[Content], [ModifyTime], [ModifyUser], [VersionNumber], [VersionDescription] FROM [Document] WHERE [Id] = NEW.[DocumentId];
+END;
+
+CREATE TRIGGER [DocumentContent_History_Update] AFTER UPDATE OF [Content] ON [DocumentContent]
+BEGIN
+	INSERT INTO [DocumentContentHistory] ([DocumentId], [Content], [ModifyTime], [ModifyUser], [VersionNumber], [VersionDescription])
+	SELECT [Id], NEW.[Content], [ModifyTime], [ModifyUser], [VersionNumber], [VersionDescription] FROM [Document] WHERE [Id] = NEW.[DocumentId];
+END;
+
 CREATE TABLE [DocumentRights] (
 	[UserId] INT NOT NULL,
 	[DocumentId] INT NOT NULL,
@@ -110,3 +124,7 @@ CREATE INDEX [IX_UserSettings_UserId] ON [UserSettings] ([UserId], [Parameter]);
 
 -- The first user, an administrator, so that one can log in.
 INSERT INTO [s_user] ([name], [type], [sqltype], [full_name]) VALUES ('admin', 0, 2, 'Administrator');
+
+-- The root folder (CyraVexDocument.ROOT_FOLDER_IDSTR), its own parent: the top of the open/save dialog.
+INSERT INTO [Document] ([IdStr], [Name], [Type], [CreateTime], [ModifyTime], [ModifyUser]) VALUES ('_ROOT_FOLDER_', 'Root', 0, datetime('now'), datetime('now'), 'admin');
+UPDATE [Document] SET [ParentId] = [Id] WHERE [IdStr] = '_ROOT_FOLDER_';
