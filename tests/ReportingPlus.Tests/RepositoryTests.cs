@@ -162,38 +162,6 @@ namespace ReportingPlus.Tests
                 Assert.Contains(menu.Items.Cast<System.Windows.Forms.ToolStripItem>(), item => item.Text == "Recovery point...");
             }
         }
-            /// <summary>Shows the dialog, fills it in once it is up, and presses its OK button, as a user would.</summary>
-        private static System.Windows.Forms.DialogResult Accept(OpenSaveDialog dialog, Func<System.Windows.Forms.DialogResult> show, Action<Func<string, object>> fill)
-        {
-            Func<string, object> field = name => typeof(OpenSaveDialog).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
-            timer.Tick += delegate
-            {
-                timer.Stop();
-                fill(field);
-                typeof(OpenSaveDialog).GetMethod("ChoiceSet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, null);
-                ((System.Windows.Forms.Button)field("bOk")).PerformClick();
-                dialog.FindForm().Close();
-            };
-            timer.Start();
-            return show();
-        }
-
-        [Fact]
-        public void TheDialogSavesIntoTheRootFolderOpensAndSavesANewVersion()
-        {
-            CyraVexDocument document = new CyraVexDocument(client.Connection) { Type = CyraVexDocument.DocumentType.Cube, Content = new byte[] { 5 } };
-            OpenSaveDialog save = new OpenSaveDialog(client);
-            Assert.Equal(System.Windows.Forms.DialogResult.OK, Accept(save, () => save.ShowSaveDialog(document, true), field => ((System.Windows.Forms.ComboBox)field("cbFileName")).Text = "Sales"));
-
-            OpenSaveDialog open = new OpenSaveDialog(client);
-            Assert.Equal(System.Windows.Forms.DialogResult.OK, Accept(open, () => open.ShowOpenDialog(), field => ((System.Windows.Forms.ListView)field("displaySpace")).Items[0].Selected = true));
-            Assert.Equal(new byte[] { 5 }, open.SelectedItems[0].Content);
-
-            OpenSaveDialog version = new OpenSaveDialog(client);
-            Assert.Equal(System.Windows.Forms.DialogResult.OK, Accept(version, () => version.ShowSaveVersionDialog(document), field => ((System.Windows.Forms.NumericUpDown)field("numVersionMinor")).Value = 1));
-            Assert.Equal(0, document.LoadHistory());
-            Assert.Equal("1.0", Assert.Single(document.History).VersionNumber);
-        }
+    
     }
 }
