@@ -162,6 +162,5 @@ namespace ReportingPlus.Tests
                 Assert.Contains(menu.Items.Cast<System.Windows.Forms.ToolStripItem>(), item => item.Text == "Recovery point...");
             }
         }
-    
     }
 }
