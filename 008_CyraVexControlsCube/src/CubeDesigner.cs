@@ -1246,7 +1246,7 @@ namespace CyraVex.Controls.Cube
                     case CubeColumn.CubeColumnStatusEnum.Calculated:
                         // The type passed here is a placeholder; Deserialize below loads the saved
                         // column definition.
-                        column = document.AddCalculatedColumn(id, DataEngine.ColumnBase.ColumnType.type_String);
+                        column = document.AddCalculatedColumn(id, (DataEngine.ColumnBase.ColumnType)0);
                         break;
 
                     case CubeColumn.CubeColumnStatusEnum.Referencial:

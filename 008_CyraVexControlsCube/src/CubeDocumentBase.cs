@@ -1132,13 +1132,17 @@ namespace CyraVex.Controls.Cube
 
             return false;
         }
+        /// <summary>
+        /// Drops the dynamic columns (every status but Origin), which a perspective load creates
+        /// again; their data columns went with DataSpace.Pure.
+        /// </summary>
         internal void Pure()
         {
             if (measure != null)
             {
                 for (int index = 0; index < cubeColumn.Count; index++)
                 {
-                    if (cubeColumn[index].Status != CubeColumn.CubeColumnStatusEnum.Active)
+                    if (cubeColumn[index].Status != CubeColumn.CubeColumnStatusEnum.Origin)
                     {
                         RemoveColumn(ref verticalColumn, ref verticalCount, index);
                         RemoveColumn(ref horizontalColumn, ref horizontalCount, index);
@@ -1152,7 +1156,7 @@ namespace CyraVex.Controls.Cube
                 {
                     CubeColumn column = cubeColumn[index];
 
-                    if (column.Status != CubeColumn.CubeColumnStatusEnum.Active)
+                    if (column.Status != CubeColumn.CubeColumnStatusEnum.Origin)
                     {
                         column.Calculation = null;
                         cubeColumn.RemoveAt(index);

@@ -71,14 +71,18 @@ internal class CubeEditor : UserControl, ILocalizable
 
     protected override void Dispose(bool disposing)
     {
-        if (this.comboValue != null)
+        // From the finalizer (disposing false) the child controls may be gone already.
+        if (disposing)
         {
-            this.comboValue.SelectedIndexChanged -= new System.EventHandler(this.comboValue_SelectionChangeCommitted);
-            this.comboValue.KeyDown -= new System.Windows.Forms.KeyEventHandler(this.comboValue_KeyDown);
+            if (this.comboValue != null)
+            {
+                this.comboValue.SelectedIndexChanged -= new System.EventHandler(this.comboValue_SelectionChangeCommitted);
+                this.comboValue.KeyDown -= new System.Windows.Forms.KeyEventHandler(this.comboValue_KeyDown);
+            }
+            this.Controls.Remove(this.comboValue);
+            this.txtValue.TextChanged -= new EventHandler(this.txtValue_TextChanged);
+            this.txtValue.KeyDown -= new KeyEventHandler(this.txtValue_KeyDown);
         }
-        this.Controls.Remove(this.comboValue);
-        this.txtValue.TextChanged -= new EventHandler(this.txtValue_TextChanged);
-        this.txtValue.KeyDown -= new KeyEventHandler(this.txtValue_KeyDown);
         base.Dispose(disposing);
     }
 
