@@ -1031,7 +1031,8 @@ namespace CyraVex.Controls.Cube
 
 		protected override void OnLayout(LayoutEventArgs levent)
 		{
-			if (levent.AffectedControl == this)
+			// Mono reports a change of the cube's own bounds with no affected control.
+			if (levent.AffectedControl == this || levent.AffectedControl == null)
 			{
 				// Scroll bars take an 18-pixel strip at the right and bottom, so the grid area is
 				// 18 pixels smaller each way.

@@ -496,7 +496,7 @@ namespace CyraVex.Controls.Cube
                 if (cubeColumn.Status != CubeColumn.CubeColumnStatusEnum.Active)
                 {
                     ColumnBase column = cubeColumn.Column;
-                    for (columnIndex = measure.LoadedColumns - 1; columnIndex > 1; columnIndex--)
+                    for (columnIndex = measure.LoadedColumns - 1; columnIndex > 0; columnIndex--)
                     {
                         if (measure.Columns[columnIndex] == column)
                             break;
@@ -512,7 +512,7 @@ namespace CyraVex.Controls.Cube
                 if (cubeColumn.Status != CubeColumn.CubeColumnStatusEnum.Active)
                 {
                     ColumnBase column = cubeColumn.Column;
-                    for (columnIndex = measure.LoadedColumns - 1; columnIndex > 1; columnIndex--)
+                    for (columnIndex = measure.LoadedColumns - 1; columnIndex > 0; columnIndex--)
                     {
                         if (measure.Columns[columnIndex] == column)
                             break;
