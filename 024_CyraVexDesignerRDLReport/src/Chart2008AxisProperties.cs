@@ -5,10 +5,8 @@ using System.ComponentModel;
 using CyraVex.Resources;
 
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Designer.Controls.ExpressionEdit;
 using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Designer.RDLReport.Localization;
 
 namespace CyraVex.Designer.RDLReport
 {
@@ -223,7 +221,7 @@ namespace CyraVex.Designer.RDLReport
 			if (chartAxis.ChartAxisTitle != null)
 				cbGeneralTitlePosition.SelectedItem = chartAxis.ChartAxisTitle.Position;
 			else
-				cbGeneralTitlePosition.SelectedItem = ChartAxisTitlePosition.Below;
+				cbGeneralTitlePosition.SelectedItem = ChartAxisTitlePosition.Far;
 
 			foreach (TextOrientation item in Enum.GetValues(typeof(TextOrientation)))
 			{

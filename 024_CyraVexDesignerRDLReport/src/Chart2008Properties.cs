@@ -12,14 +12,14 @@ using System.Windows.Forms;
 using System.Reflection;
 using CyraVex;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.Document.Template.Dashboard;
 using CyraVex.Document.Template.DataSpace;
 using CyraVex.Objects;
 using CyraVex.OpenSave;
 using CyraVex.Forms;
-using CyraVex.Data.Context;
 using CyraVex.Designer.RDLReport.Element;
 using SkinType = CyraVex.Document.Template.RDLReport.ChartBorderSkinType;
+using BorderStyle = System.Windows.Forms.BorderStyle;
+using Rectangle = System.Drawing.Rectangle;
 #endregion
 
 namespace CyraVex.Designer.RDLReport

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Forms.Exceptions;
-using CyraVex.Designer.Controls.Text;
 using CyraVex.Designer.RDLReport.Editors;
 using CyraVex.Log;
 using CyraVex.Objects;
@@ -167,7 +166,7 @@ namespace CyraVex.Designer.RDLReport
             OpenSaveDialog dlg = new OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
             dlg.Mode = OpenSaveDialog.DialogMode.Open;
             dlg.MultiSelect = false;
-            dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.Report, CyraVexDocument.DocumentType.Folder, CyraVexDocument.DocumentType.Trashbin });
+            dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.RDLReportTemplate, CyraVexDocument.DocumentType.Folder, CyraVexDocument.DocumentType.Folder });
             
             if(!String.IsNullOrEmpty(reportStr))
             {
@@ -211,7 +210,7 @@ namespace CyraVex.Designer.RDLReport
                 {
                     reportDoc = CyraVexDocument.GetDocument(CyraVex.Designer.PlugIn.Context.Client.Connection, report, false, true, false);
 
-                    if ((reportDoc != null) && (reportDoc.Type == CyraVexDocument.DocumentType.Report))
+                    if ((reportDoc != null) && (reportDoc.Type == CyraVexDocument.DocumentType.RDLReportTemplate))
                     {
                         System.IO.MemoryStream stream = new System.IO.MemoryStream(reportDoc.Content);
                         ReportDocumentLayout reportLayoutTmp = new ReportDocumentLayout(stream, CyraVex.Designer.PlugIn.Context.Client);
@@ -431,7 +430,7 @@ namespace CyraVex.Designer.RDLReport
             {
                 try
                 {
-                    CyraVexDocument doc = CyraVexDocument.GetDocument(PlugIn.Context.Client.Connection, IdStr, false, true, false);
+                    CyraVexDocument doc = CyraVexDocument.GetDocument(CyraVex.Designer.PlugIn.Context.Client.Connection, IdStr, false, true, false);
                     if (doc != null)
                         return doc.Name;
                 }
@@ -678,7 +677,7 @@ namespace CyraVex.Designer.RDLReport
             cbFormatWritingMode.Items.Add("Vertical");
             // Only tb_rl shows as Vertical, and every other mode shows as Horizontal. On save,
             // index 0 writes lr_tb, so any mode other than these two becomes lr_tb.
-            cbFormatWritingMode.SelectedIndex = textbox.Style.WritingMode == WritingModeEnum.tb_rl ? 1 : 0;
+            cbFormatWritingMode.SelectedIndex = textbox.Style.WritingMode == WritingModeEnum.TbRl ? 1 : 0;
 
             //Interactive sort. tpInteractiveSort
             if (tpFont.TabPages.Contains(tpInteractiveSort))
@@ -993,7 +992,7 @@ namespace CyraVex.Designer.RDLReport
                 textbox.Style.Direction = (TextDirectionEnum)Enum.Parse(typeof(TextDirectionEnum), this.cbFormatTextDirection.Text);
 
                 //Writing Mode
-                textbox.Style.WritingMode = cbFormatWritingMode.SelectedIndex == 0 ? WritingModeEnum.lr_tb : WritingModeEnum.tb_rl;
+                textbox.Style.WritingMode = cbFormatWritingMode.SelectedIndex == 0 ? WritingModeEnum.LrTb : WritingModeEnum.TbRl;
 
                 //Interactive sort. tpInteractiveSort
                 if (cbInteractiveSortAdd.Checked && !String.IsNullOrEmpty(cbInteractiveSortExpression.Text))

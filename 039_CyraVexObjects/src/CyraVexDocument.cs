@@ -59,7 +59,15 @@ namespace CyraVex.Objects
                 /// <summary>
                 /// The task flow flags
                 /// </summary>
-                TaskFlags
+                TaskFlags,
+                /// <summary>
+                /// The document's description, shown in the open/save dialog.
+                /// </summary>
+                Description,
+                /// <summary>
+                /// "True" when the document holds data (the open/save dialog's data-only filter).
+                /// </summary>
+                IsData
             }
 
             /// <summary>
@@ -314,6 +322,14 @@ namespace CyraVex.Objects
             /// A folder.
             /// </summary>
             Folder = 0,
+            /// <summary>
+            /// The open/save dialog's filter of every type.
+            /// </summary>
+            All = -1,
+            /// <summary>
+            /// The open/save dialog's entry for the local computer.
+            /// </summary>
+            MyComputer = -2,
 
             /// <summary>
             /// Other binary object.
@@ -398,7 +414,15 @@ namespace CyraVex.Objects
             /// <summary>
             /// A decision flow.
             /// </summary>
-            DecisionFlow = 23
+            DecisionFlow = 23,
+
+            // Other names the designers use for the same types
+            DataSpace = DataSpaceTemplate,
+            Dashboard = DashboardTemplate,
+            Report = RDLReportTemplate,
+            BCC_RDL = RDLReportTemplate,
+            WiseCube = Cube,
+            DESIGN_ETL = ExternalDataSpace
 
 
         }
@@ -990,8 +1014,8 @@ namespace CyraVex.Objects
 
             // System.Version throws for a non-blank string it cannot parse, or for one with fewer
             // than two parts such as "3".
-            Version version = new Version(versionNumber);
-            Version newVersion = new Version(version.Major, version.Minor + 1);
+            System.Version version = new System.Version(versionNumber);
+            System.Version newVersion = new System.Version(version.Major, version.Minor + 1);
             versionNumber = newVersion.ToString();
         }    
 

@@ -8,7 +8,6 @@ using System.Xml;
 using DalnoVo.Controls;
 
 using CyraVex.Designer.Shared;
-using CyraVex.Designer.Shared.Shapes;
 using CyraVex.Designer.Controls.Unit;
 
 using System.Reflection;
@@ -19,7 +18,6 @@ namespace CyraVex.Designer.RDLReport.Editors
 {
     using CyraVex.Designer.PlugIn;
     using CyraVex.Designer.RDLReport.Element;
-    using CyraVex.Designer.RDLReport.PlugIn;
 
     /// <summary>
     /// Dialog formatki
@@ -86,9 +84,9 @@ namespace CyraVex.Designer.RDLReport.Editors
         private ComboBox cboExcelScalingWidth;
         private Label lblExcelScalingHeight;
         private Label lblExcelScalingWidth;
-        private CyraVex.Designer.Controls.Unit.Unit u21 = new CyraVex.Designer.Controls.Unit.Unit(21, CyraVex.Designer.Controls.Unit.Unit.UnitType.Centimeter);
-        private CyraVex.Designer.Controls.Unit.Unit u297 = new CyraVex.Designer.Controls.Unit.Unit(29.7f, CyraVex.Designer.Controls.Unit.Unit.UnitType.Centimeter);
-        private CyraVex.Designer.Controls.Unit.Unit u42 = new CyraVex.Designer.Controls.Unit.Unit(42, CyraVex.Designer.Controls.Unit.Unit.UnitType.Centimeter);
+        private CyraVex.Designer.Controls.Unit.Unit u21 = new CyraVex.Designer.Controls.Unit.Unit(21, CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm);
+        private CyraVex.Designer.Controls.Unit.Unit u297 = new CyraVex.Designer.Controls.Unit.Unit(29.7f, CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm);
+        private CyraVex.Designer.Controls.Unit.Unit u42 = new CyraVex.Designer.Controls.Unit.Unit(42, CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm);
         private System.Windows.Forms.Label lblDefaultView;
         private System.Windows.Forms.ComboBox cboDefaultView;
 
@@ -612,7 +610,7 @@ namespace CyraVex.Designer.RDLReport.Editors
                 dialog.MultiSelect = false;
 
                 // filtr grup
-                dialog.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.Report, CyraVex.Objects.CyraVexDocument.DocumentType.DataSpace });
+                dialog.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate, CyraVex.Objects.CyraVexDocument.DocumentType.DataSpaceTemplate });
 
                 // usawienie bieżącego dokumentu i katalogu
                 if (this.dataSpace != null)
@@ -1020,7 +1018,7 @@ namespace CyraVex.Designer.RDLReport.Editors
             this.tabBar.Name = "tabBar";
             this.tabBar.Position = DalnoVo.Controls.TabBarControl.TabBarPosition.Top;
             this.tabBar.Size = new System.Drawing.Size(924, 24);
-            this.tabBar.Style = DalnoVo.Controls.TabBarControl.TabBarStyle.Flat;
+            this.tabBar.Style = DalnoVo.Controls.TabBarControl.TabBarStyle.Default;
             this.tabBar.TabHeight = 24;
             this.tabBar.TabIndex = 0;
             // 

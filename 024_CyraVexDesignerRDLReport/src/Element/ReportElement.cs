@@ -10,12 +10,12 @@ using CyraVex.Types.Design;
 using CyraVex.Types;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.Shared;
-using CyraVex.Data.Context;
 using CyraVex.Document.Template.RDLReport;
 
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.RDLReport.Editors;
 using CyraVex.Resources;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace CyraVex.Designer.RDLReport.Element
 {
@@ -87,7 +87,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			Clipped = false;
 			ParentMove = true;
 			NoResize = true;
-			Transform=Controls.Layout.TransformType.Translation;
+			Transform=Controls.Layout.TransformType.Move;
 			DefaultSize = new Size(
 				ReportLayout.UnitToPixel(item.Width)+ 
 				GetMarginLeft()+
@@ -390,7 +390,7 @@ namespace CyraVex.Designer.RDLReport.Element
 		/// </summary>
 		void mi_ConvertRDL2005ToRDL2008Click(object sender, EventArgs e)
 		{
-			if (ReportLayout != null && ReportLayout.Document != null && ReportLayout.Document.Version == RDLVersion.Version._2005)
+			if (ReportLayout != null && ReportLayout.Document != null && ReportLayout.Document.Version == RDLVersion.Version.RDL2005)
 			{
 				ReportLayout.ConvertToRDL2008();
 			}
