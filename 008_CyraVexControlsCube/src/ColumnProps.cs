@@ -189,7 +189,7 @@ namespace CyraVex.Controls.Cube {
                     CubeColumn cubeColumn = value.cubeColumn[i];
                     // A column that is both Deleted and of Hidden type is never listed, even when
                     // ShowHidden is set.
-                    if (cubeColumn.Status == CubeColumn.CubeColumnStatusEnum.Deleted && (cubeColumn.Column.Type & CyraVex.DataEngine.ColumnBase.ColumnType.Hidden) != 0) {
+                    if (cubeColumn.Status == CubeColumn.CubeColumnStatusEnum.Deleted && (cubeColumn.Column.Type & CyraVex.DataEngine.ColumnBase.ColumnType.convertToDimension) != 0) {
                         continue;
                     }
                     // Only the first hiddenCount entries of hiddenColumn are searched for the

@@ -553,11 +553,13 @@ namespace CyraVex.Controls.Cube.Debug {
 		#region Shared Vars and Constructor
 		static int codeMarker;
 		static Image[] typeImage;
+		/// <summary>The slot of typeImage (indexed by external type) no type uses: the debugged item's mark.</summary>
+		const int DEBUG_ELEMENT_IMAGE = 2;
 		static DebugTool() {
 			Assembly assembly = Assembly.GetExecutingAssembly();
 			typeImage = new Image[9];
 			typeImage[(int)ColumnBase.ExternalTypeEnum.typeString] = Resources.Graphic.GetLocalImage(assembly, "text.png");
-			typeImage[(int)ColumnBase.ExternalTypeEnum.DebugElement] = Resources.Graphic.GetLocalImage(assembly, "DebugElement.png");
+			typeImage[DEBUG_ELEMENT_IMAGE] = Resources.Graphic.GetLocalImage(assembly, "DebugElement.png");
 			typeImage[(int)ColumnBase.ExternalTypeEnum.typeDouble] = typeImage[(int)ColumnBase.ExternalTypeEnum.typeDecimal] = Resources.Graphic.GetLocalImage(assembly, "numerical.png");
 			typeImage[(int)ColumnBase.ExternalTypeEnum.typeDate] = Resources.Graphic.GetLocalImage(assembly, "date.png");
 		}
@@ -1178,7 +1180,7 @@ namespace CyraVex.Controls.Cube.Debug {
 			graphics.DrawString((dataItem.Position + 1).ToString(), this.numberFont, Brushes.Black, new Point(X + 18, Y + 26), new StringFormat() { Alignment = StringAlignment.Center });
 			if (dataItem == this.debugedItem) {
 				X += 32;
-				graphics.DrawImage(typeImage[(int)ColumnBase.ExternalTypeEnum.DebugElement], X, Y + 2, 32, 32);
+				graphics.DrawImage(typeImage[DEBUG_ELEMENT_IMAGE], X, Y + 2, 32, 32);
 			}
 			X += 34;
 
