@@ -42,7 +42,6 @@ namespace CyraVex.Designer.Cube
             designer.Dock = DockStyle.Fill;
             designer.MergeToolStrip = true;
             designer.ShowExportToExcel = true;
-            designer.OnDocumentChange += new CubeDesigner.DocumentChangeDelegate(designer_OnDocumentChange);
             Controls.Add(designer);
             template.DocumentPropertyChanged += new CubeTemplate.SimpleEventDelegate(template_DocumentPropertyChanged);
         }
@@ -315,12 +314,6 @@ namespace CyraVex.Designer.Cube
         {
             using (XmlReader xml = XmlReader.Create(new StringReader(view.CubeLayout)))
                 designer.PerspectiveLoad(xml, measureName);
-        }
-
-        void designer_OnDocumentChange(object sender, CubeDocument document)
-        {
-            if (box != null)
-                box.CurrentLayout = this;
         }
 
         /// <summary>
