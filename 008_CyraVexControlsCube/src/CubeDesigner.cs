@@ -9,8 +9,6 @@ using System.Reflection;
 using CyraVex.DataEngine;
 using CyraVex.Resources;
 using DalnoVo.Controls;
-using CyraVex.Controls.ExpressionEditor;
-using ICSharpCode.TextEditor;
 using CyraVex.Controls.Cube.Debug;
 
 namespace CyraVex.Controls.Cube
@@ -260,7 +258,7 @@ namespace CyraVex.Controls.Cube
             toolText.Image = toolText2.Image = toolNumeric.Image = toolNumeric2.Image = Resources.Graphic.GetLocalImage(myself, "CalcNew.png");
             // Calculated-column menu items with no Tag default to tDouble in the click handlers,
             // so only the text items need a type tag.
-            toolText.Tag = toolText2.Tag = DataEngine.ColumnBase.ColumnType.tString;
+            toolText.Tag = toolText2.Tag = DataEngine.ColumnBase.ColumnType.type_String;
             toolHorizontal.Image = Resources.Graphic.GetLocalImage(myself, "MoveColumnLeft.png");
             toolVertical.Image = Resources.Graphic.GetLocalImage(myself, "MoveRowDown.png");
             toolPlugIn.Image = Resources.Graphic.GetLocalImage(myself, "ImpExp.png");
@@ -1249,7 +1247,7 @@ namespace CyraVex.Controls.Cube
                     case CubeColumn.CubeColumnStatusEnum.Calculated:
                         // The type passed here is a placeholder; Deserialize below loads the saved
                         // column definition.
-                        column = document.AddCalculatedColumn(id, DataEngine.ColumnBase.ColumnType.tText);
+                        column = document.AddCalculatedColumn(id, DataEngine.ColumnBase.ColumnType.type_String);
                         break;
 
                     case CubeColumn.CubeColumnStatusEnum.Referencial:
@@ -1603,7 +1601,7 @@ namespace CyraVex.Controls.Cube
                         CubeColumn homo = currentDocument.cubeColumn[t];
                         // Columns flagged Atrapa stay out of the available list unless they are
                         // referential columns.
-                        if (((homo.Column.Type & DataEngine.ColumnBase.ColumnType.Atrapa) == 0) || (homo.Status == CubeColumn.CubeColumnStatusEnum.Referencial))
+                        if (((homo.Column.Type & DataEngine.ColumnBase.ColumnType.reference_Measure) == 0) || (homo.Status == CubeColumn.CubeColumnStatusEnum.Referencial))
                             listAll.AddItem(t);
                     }
             }
@@ -1869,7 +1867,7 @@ namespace CyraVex.Controls.Cube
             CubeColumn column = currentDocument.cubeColumn[columnNumber];
             ColumnBase localc = column.Column;
             int width = (column.Width > 220) ? column.Width : 220;
-            if (((localc.Type & ColumnBase.ColumnType.Referential) > 0) && (column.Status != CubeColumn.CubeColumnStatusEnum.Active))
+            if (((localc.Type & ColumnBase.ColumnType.mask_Reference) > 0) && (column.Status != CubeColumn.CubeColumnStatusEnum.Active))
             {
                 if (localc.ReferenceSpace is DimensionSpace)
                 {
@@ -1882,7 +1880,7 @@ namespace CyraVex.Controls.Cube
                         dimensionPopup.ShowPopup(point, width, localc.ReferenceSpace as DimensionSpace, currentDocument.Measure);
                 }
             }
-            else if ((localc.Type & ColumnBase.ColumnType.Conditional) > 0)
+            else if ((localc.Type & ColumnBase.ColumnType.mask_Type) > 0)
             {
                 if (point.IsEmpty)
                 {
@@ -2028,7 +2026,7 @@ namespace CyraVex.Controls.Cube
         /// </summary>
         private void toolAddCalculated_Click(object sender, EventArgs e)
         {
-            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.tDouble;
+            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.type_Double;
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             if ((menuItem != null) && (menuItem.Tag != null))
                 itemType = (DataEngine.ColumnBase.ColumnType)menuItem.Tag;
@@ -2171,13 +2169,13 @@ namespace CyraVex.Controls.Cube
                     else
                     {
                         Assembly myself = Assembly.GetExecutingAssembly();
-                        string assemblyName = "CyraVex.CubeExporter";
                         string typeName = "CyraVex.CubeExporter.ExcelExporterXLSX";
                         ICubeExport export = null;
                         Type expType = null;
                         try
                         {
-                            expType = Assembly.Load(assemblyName).GetType(typeName);
+                            // The exporter is compiled into this same assembly.
+                            expType = myself.GetType(typeName);
                         }
                         catch (Exception e)
                         {
@@ -2476,7 +2474,7 @@ namespace CyraVex.Controls.Cube
             CubeColumn column = currentDocument.cubeColumn[contextElement];
             DataEngine.ColumnBase.ColumnType type = column.Column.DataType;
             toolDelete.Enabled = (column.Status != CubeColumn.CubeColumnStatusEnum.Deactive);
-            toolSignals.Enabled = (type == ColumnBase.ColumnType.tDouble) || (type == ColumnBase.ColumnType.tLong);
+            toolSignals.Enabled = (type == ColumnBase.ColumnType.type_Double) || (type == ColumnBase.ColumnType.type_Decimal);
             toolCalculations.Enabled = (column.Status != CubeColumn.CubeColumnStatusEnum.Deactive) || (column.Column.Formula != null);
 
             // Items[10] is the second separator in ColumnContext; the Items order in
@@ -2515,7 +2513,7 @@ namespace CyraVex.Controls.Cube
         /// </summary>
         private void toolCalculationInplace_Click(object sender, EventArgs e)
         {
-            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.tDouble;
+            DataEngine.ColumnBase.ColumnType itemType = ColumnBase.ColumnType.type_Double;
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             if ((menuItem != null) && (menuItem.Tag != null))
                 itemType = (DataEngine.ColumnBase.ColumnType)menuItem.Tag;
@@ -2574,7 +2572,7 @@ namespace CyraVex.Controls.Cube
                 ToolStripMenuItem main = toolReferentColumn;
                 main.DropDownItems.Clear();
                 foreach (CubeColumn cc in currentDocument.cubeColumn)
-                    if ((cc.Status == CubeColumn.CubeColumnStatusEnum.Deactive) && ((cc.Column.Type & ColumnBase.ColumnType.Atrapa) > 0))
+                    if ((cc.Status == CubeColumn.CubeColumnStatusEnum.Deactive) && ((cc.Column.Type & ColumnBase.ColumnType.reference_Measure) > 0))
                     {
                         DataEngine.ColumnSpace space = cc.Column.ReferenceSpace;
                         ToolStripMenuItem parent = new ToolStripMenuItem(space.Text);
@@ -2587,7 +2585,7 @@ namespace CyraVex.Controls.Cube
                             }
                         if (reference != null)
                             foreach (CubeColumn cd in reference.cubeColumn)
-                                if (cd.Column.DataType != ColumnBase.ColumnType.tText)
+                                if (cd.Column.DataType != ColumnBase.ColumnType.type_String)
                                 {
                                     ToolStripMenuItem child = new ToolStripMenuItem(cd.ToString());
                                     child.Tag = cd;

@@ -16,6 +16,7 @@ using System.ComponentModel.Design;
 using CyraVex.Types.Data;
 using CyraVex.Document.Template.Cube.TypeEditors;
 using CyraVex.Types.Util;
+using CyraVex.Types.Design.Objects;
 using System.ComponentModel.Design.Serialization;
 
 namespace CyraVex.Document.Template.Cube
@@ -216,7 +217,7 @@ namespace CyraVex.Document.Template.Cube
 
             try
             {
-                this.comment = document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.Comment];
+                this.comment = document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription];
             }
             catch
             {
@@ -241,9 +242,9 @@ namespace CyraVex.Document.Template.Cube
             UpdateDocumentMetaData(document);
 
             if (saveWithData && procesingDataSpace != null)
-                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.DataSerialized] = bool.TrueString;
+                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.Data] = bool.TrueString;
             else
-                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.DataSerialized] = null;
+                document.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.Data] = null;
 
         }
 
@@ -257,9 +258,7 @@ namespace CyraVex.Document.Template.Cube
             {
                 document.MetaData.Clear();
                 document.MetaData = new CyraVexDocument.DocumentMetaData();
-                document.MetaData.AddDocumentRelation(dataFilters.CyraVexDataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.None |
-                    CyraVexDocument.DocumentMetaData.DocumentRelationType.CyraVexDocument | CyraVexDocument.DocumentMetaData.DocumentRelationType.Data | 
-                    CyraVexDocument.DocumentMetaData.DocumentRelationType.DataSource);
+                document.MetaData.AddDocumentRelation(dataFilters.CyraVexDataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Origin);
             }
         }
 
@@ -430,7 +429,7 @@ namespace CyraVex.Document.Template.Cube
                     {
                         foreach (ColumnBase cb in ms.Columns)
                         {
-                            if (cb != null && (cb.Type & ColumnBase.ColumnType.ILLink) == ColumnBase.ColumnType.ILLink)
+                            if (cb != null && (cb.Type & ColumnBase.ColumnType.reference_Dimension) == ColumnBase.ColumnType.reference_Dimension)
                             {
                                 DimensionSpace ds = cb.ReferenceSpace as DimensionSpace;
 
