@@ -1,0 +1,69 @@
+using System.IO;
+using System.Xml;
+using System.Text;
+using CyraVex.Designer.Controls.Unit;
+using CyraVex.Document.Template.RDLReport;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class RDLModelTests
+    {
+        static Report ReadBack(Report report, RDLVersion.Version version)
+        {
+            return Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(report.GenerateXML(version))));
+        }
+
+        [Fact]
+        public void ReportItemsAreWrittenAndReadBack()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            report.Body.ReportItems.Add(new Textbox("Title", "Sales"));
+            report.Body.ReportItems.Add(new Line("Line1"));
+            report.Body.ReportItems.Add(new Rectangle("Frame"));
+
+            Report read = ReadBack(report, RDLVersion.Version.RDL2008);
+
+            Assert.Equal(new[] { "Title", "Line1", "Frame" }, read.Body.ReportItems.ConvertAll(i => i.Name).ToArray());
+            Assert.IsType<Textbox>(read.Body.ReportItems[0]);
+            Assert.Equal("Sales", ((Textbox)read.Body.ReportItems[0]).Value);
+        }
+
+        [Fact]
+        public void DrillthroughActionOfRdl2008IsReadBack()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            Textbox textbox = new Textbox("Link", "Details");
+            textbox.Action = new Action(new Drillthrough("detail-report"));
+            report.Body.ReportItems.Add(textbox);
+
+            Report read = ReadBack(report, RDLVersion.Version.RDL2008);
+
+            Assert.Equal("detail-report", read.Body.ReportItems[0].Action.Drillthrough.ReportName);
+        }
+
+        [Fact]
+        public void Rdl2005TextboxKeepsItsValueElement()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            report.Body.ReportItems.Add(new Textbox("Title", "=Fields!Amount.Value"));
+
+            string xml = report.GenerateXML(RDLVersion.Version.RDL2005);
+
+            Assert.Contains("<Value>=Fields!Amount.Value</Value>", xml);
+            Assert.Equal("=Fields!Amount.Value", ((Textbox)ReadBack(report, RDLVersion.Version.RDL2005).Body.ReportItems[0]).Value);
+        }
+
+        [Fact]
+        public void SavedDocumentGivesTheEngineItsDefinitionAndDataSpace()
+        {
+            string xml = "<CyraVexReport Version=\"RDL2005\"><Report><Width>10cm</Width></Report>" +
+                "<CyraVexDataSpace Id=\"4\" IdStr=\"ds-4\" Type=\"6\" Name=\"Sales\"><Data /></CyraVexDataSpace></CyraVexReport>";
+
+            RDLDocument document = new RDLDocument(XmlReader.Create(new StringReader(xml)));
+
+            Assert.Equal("<Report><Width>10cm</Width></Report>", document.RDLDefinition);
+            Assert.Equal("ds-4", document.DataSpaceIdStr);
+        }
+    }
+}
