@@ -265,7 +265,7 @@ namespace CyraVex.Designer.RDLReport
         {
             string IdStr = this.drillThroughReportIdStr;
             CyraVex.OpenSave.OpenSaveDialog dlg = new CyraVex.OpenSave.OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
-            dlg.Mode = CyraVex.OpenSave.OpenSaveDialog.DialogMode.OpenFromSelectedFolder;
+            dlg.Mode = CyraVex.OpenSave.OpenSaveDialog.DialogMode.Open;
             dlg.MultiSelect = false;
             dlg.SetFileGroups(new CyraVex.Objects.CyraVexDocument.DocumentType[] { CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate });
 

@@ -681,7 +681,7 @@ namespace CyraVex.Designer.RDLReport
             OpenSaveDialog osd = new OpenSaveDialog(PlugInContext.Client);
             osd.Mode = OpenSaveDialog.DialogMode.Open;
             osd.MultiSelect = false;
-            osd.SetFileGroups(CyraVexDocument.DocumentType.RDLReportTemplate);
+            osd.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.RDLReportTemplate });
             // The browser opens on the folder of the report already chosen and selects it.
             if (!string.IsNullOrEmpty(IdStrOfDocument))
             {
@@ -844,7 +844,7 @@ namespace CyraVex.Designer.RDLReport
             OpenSaveDialog osd = new OpenSaveDialog(PlugInContext.Client);
             osd.Mode = OpenSaveDialog.DialogMode.Open;
             osd.MultiSelect = false;
-            osd.SetFileGroups(CyraVexDocument.DocumentType.Image);
+            osd.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.Image });
             if (!string.IsNullOrEmpty(IdStrOfDocument))
             {
                 CyraVexDocument doc = CyraVexDocument.GetDocument(PlugInContext.Client.Connection, IdStrOfDocument, false, true, false);

@@ -157,7 +157,7 @@ namespace CyraVex.Designer.RDLReport
       OpenSaveDialog sdDialog = new OpenSaveDialog (Context.Client);
       sdDialog.Mode = OpenSaveDialog.DialogMode.Open; 
       sdDialog.MultiSelect = false;
-			sdDialog.SetFileGroups (CyraVexDocument.DocumentType.Image);
+			sdDialog.SetFileGroups (new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.Image });
 
 			// If a file with current id can be found, put its directory
 			// in starting point and select it

@@ -606,7 +606,7 @@ namespace CyraVex.Designer.RDLReport.Editors
             using (OpenSaveDialog dialog = new OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client))
             {
                 // tryb okna
-                dialog.Mode = OpenSaveDialog.DialogMode.OpenFile;
+                dialog.Mode = OpenSaveDialog.DialogMode.Open;
                 dialog.MultiSelect = false;
 
                 // filtr grup

@@ -203,7 +203,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
         /// <returns>DataSpace Stub</returns>
         private byte[] ConvertToDataspace(byte[] content)
         {
-          CyraVex.DataEngine.DataSpace ds=CyraVex.DataEngine.DataSpace.CreateDataSpace(content, true);//load DS
+          CyraVex.DataEngine.DataSpace ds=CyraVex.DataEngine.DataSpace.CreateDataSpace(new MemoryStream(content), true);//load DS
           MemoryStream memoryStream=new MemoryStream();
           XmlWriter writer=new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
           ds.SaveScheme(writer);//save DS scheme to xml memory stream
