@@ -9,7 +9,6 @@ using CyraVex.Designer.Controls.Unit;
 using CyraVex.Document.Template.Dashboard.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.Factory;
-using CyraVex.Document.Template.Dashboard.Interface;
 
 namespace CyraVex.Document.Template.RDLReport
 {
