@@ -6,7 +6,6 @@ namespace CyraVex.Designer.RDLReport.Element
     using CyraVex.Designer.RDLReport.TypeEditors;
     using CyraVex.Designer.Shared;
     using CyraVex.DataEngine;
-    using CyraVex.DataSpace.Manager;
     using CyraVex.Document.Template.RDLReport;
     using CyraVex.Forms;
     using CyraVex.Objects;
