@@ -15,7 +15,6 @@ using System.Xml.Schema;
 using CyraVex.DataSpace.Manager;
 using CyraVex.Designer.Controls.Util;
 using CyraVex.Document.Template.Dashboard.Design;
-using CyraVex.Document.Template.Dashboard.Enums.Layout;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
@@ -25,7 +24,6 @@ using CyraVex.Log;
 using CyraVex.Objects;
 using CyraVex.Resources;
 using CyraVex.Rendering;
-using CyraVex.Rendering.Export;
 using CyraVex.Types.Util;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
@@ -719,7 +717,7 @@ namespace CyraVex.Document.Template.Dashboard
             return null;
         }
 
-        public void ToXml(XmlWriter xml, DefaultItem item)
+        public void ToXml(XmlWriter xml, DashboardItem item)
         {
             xml.WriteStartElement("Item");
             
@@ -883,7 +881,7 @@ namespace CyraVex.Document.Template.Dashboard
                         RectangleF bounds = new RectangleF(item.Bounds.X, item.Bounds.Y, item.Bounds.Width, item.Bounds.Height);
                         if (r.IntersectsWith(bounds) == true)
                         {
-                            int bw = item.BorderStyle != FrameStyle.None ? item.BorderWidth : 0;
+                            int bw = item.BorderStyle != Enums.Web.BorderStyle.NotSet ? item.BorderWidth : 0;
                             RectangleF rr = new RectangleF(bounds.X + bw * 0.5f, bounds.Y + bw * 0.5f, bounds.Width - bw, bounds.Height - bw);
                             rr.Intersect(r);
                             g.SetClip(rr);

@@ -1,12 +1,12 @@
 using System;
 
 namespace CyraVex.Document.Template.Dashboard { 
-    public static partial class Enums {
+    namespace Enums {
         /// <summary>
         /// Groups the aggregation choices; the three enums inside share the same names and numbers,
         /// so a value cast from one to another keeps its meaning only while all three stay aligned.
         /// </summary>
-        public static class Data {
+        namespace Data {
 
             /// <summary>
             /// The converter reads each member's localize key to show its text in the designer, so

@@ -2,12 +2,12 @@ using System;
 using System.ComponentModel;
 
 namespace CyraVex.Document.Template.Dashboard {
-    public static partial class Enums {
+    namespace Enums {
         /// <summary>
         /// Option lists for dashboard items; most members carry explicit numbers, so renumbering
         /// changes what stored integer values mean.
         /// </summary>
-        public static class Item {
+        namespace Item {
 
           
             /// <summary>

@@ -1,12 +1,12 @@
 using System;
 
 namespace CyraVex.Document.Template.Dashboard {
-    public static partial class Enums {
+    namespace Enums {
         /// <summary>
         /// This class is named System, so inside Enums a bare "System" names this class; the
         /// attributes use "global::System" to reach the framework namespace.
         /// </summary>
-        public static class System {
+        namespace System {
        
             /// <summary>
             /// Tipo da cor 

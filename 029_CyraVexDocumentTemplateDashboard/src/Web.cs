@@ -1,12 +1,12 @@
 using System;
 
 namespace CyraVex.Document.Template.Dashboard {
-    public static partial class Enums {
+    namespace Enums {
 
       /// <summary>
       /// Web styling lists; each has NotSet at 0, so an unset field means no value was chosen.
       /// </summary>
-      public static class Web {
+      namespace Web {
         /// <summary>
         /// Estilo de borda 
         /// </summary>

@@ -11,9 +11,9 @@ using CyraVex.DataEngine;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 using CyraVex.Document.Template.Dashboard.Util;
-using Enums.System;
-using Enums.Data;
-using Enums.Item;
+using CyraVex.Document.Template.Dashboard.Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.Data;
+using CyraVex.Document.Template.Dashboard.Enums.Item;
 
 using CyraVex.Document.Template.Dashboard.Data.Def;
 

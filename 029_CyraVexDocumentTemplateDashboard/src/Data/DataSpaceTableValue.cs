@@ -10,8 +10,8 @@ using CyraVex.DataEngine;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 using CyraVex.Document.Template.Dashboard.Util;
-using Enums.System;
-using Enums.Data;
+using CyraVex.Document.Template.Dashboard.Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.Data;
 
 using CyraVex.Document.Template.Dashboard.Data;
 using CyraVex.Document.Template.Dashboard.Data.Def;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Enums.Data;
+using CyraVex.Document.Template.Dashboard.Enums.Data;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Resources;
 using CyraVex.Types.Util;

@@ -3,15 +3,15 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-using Enums.Item;
-using Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.Item;
+using CyraVex.Document.Template.Dashboard.Enums.System;
 using CyraVex.DataEngine;
 using CyraVex.Resources;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 using CyraVex.Document.Template.Dashboard.Util;
 using CyraVex.Document.Template.Dashboard.Design;
-using ValueType = Enums.Item.ValueType;
+using ValueType = CyraVex.Document.Template.Dashboard.Enums.Item.ValueType;
 
 namespace CyraVex.Document.Template.Dashboard.Data
 {

@@ -1396,7 +1396,7 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 		{
 			BasicChart chart = new BasicChart();
 			chart.Data = this.GetDataModel();
-			switch ((CyraVex.Document.Template.Dashboard.Item.Enums.Item.ChartType) this.Type)
+			switch ((CyraVex.Document.Template.Dashboard.Enums.Item.ChartType) this.Type)
 			{
 				case Enums.Item.ChartType.Bubble:
 					chart.ChartType = BasicChart.ChartTypeEnum.BubbleChart;

@@ -1,4 +1,3 @@
-using CyraVex.DataSpace.Manager.Interface;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.Item.Gauge;
@@ -15,12 +14,8 @@ using System.Drawing.Design;
 using System.Xml;
 using CyraVex.Log;
 using CyraVex.Document.Template.Dashboard.Design.Item;
-using CyraVex.Types.Collection;
 using CyraVex.Types.Util;
-using CyraVex.Types.Drawing;
 using CyraVex.Resources;
-using CyraVex.Types.FileSystem;
-using CyraVex.Types.Type;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Document.Template.Dashboard.Item.Gauge.Design;
@@ -397,7 +392,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             this.DefaultSize = new System.Drawing.Size(400, 250);
             this.MaximumSize = new System.Drawing.Size(8192, 8192);
             this.MinimumSize = new System.Drawing.Size(1, 1);
-            this.Transform = TransformType.Move | TransformType.VariousSize | TransformType.BindingPoint | TransformType.Rotate;
+            this.Transform = TransformType.All;
 
             this.LinkType = Enums.Item.LinkType.None;
             this.LinkPanel = null;
@@ -1082,7 +1077,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
                         v.Add(indicator.Value);
                     }
                     v.Add(string.Empty);
-                    gauge.Label.Label = DefaultItem.FormatValues(this.Label.Text, v.ToArray());
+                    gauge.Label.Label = DashboardItem.FormatValues(this.Label.Text, v.ToArray());
                     gauge.Label.LabelFont = this.Label.Font.GetFont();
                     gauge.Label.LabelColor = this.Label.Font.Color;
                 }

@@ -11,25 +11,20 @@ using System.ComponentModel.Design;
 using CyraVex.Rendering;
 using CyraVex.Types;
 using CyraVex.Types.Util;
-using CyraVex.Types.Event;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Attribute.Grid;
-using Enums = CyraVex.Document.Template.Common.Enums;
-using CyraVex.Designer.Controls.Listing;
+using Enums = CyraVex.Document.Template.Dashboard.Enums;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Log;
 using CyraVex.Designer.Controls;
-using CyraVex.Document.Template.Common;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Data;
-using CyraVex.Document.Template.Dashboard.Data.Def.Util;
 using CyraVex.Document.Template.Dashboard.Object;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.Util;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Document.Template.Dashboard.UI.Design;
-using CyraVex.Document.Template.Dashboard.UI.Util;
 using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Document.Template.Dashboard.Design.Item;
 using CyraVex.Document.Template.Dashboard.Data.Design;
@@ -640,12 +635,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             MaximumSize = new Size(4096, 4096);
             MinimumSize = new Size(1, 1);
 
-            Transform = 
-                TransformType.Copy |
-                TransformType.Move |
-                TransformType.VariableSize |
-                TransformType.Delete |
-                TransformType.Select;
+            Transform = TransformType.All;
 
             #endregion
 

@@ -18,12 +18,11 @@ namespace CyraVex.Document.Template.Dashboard.Item
     using CyraVex.Document.Template.Dashboard.Design;
     using CyraVex.Document.Template.Dashboard.Factory;
     using CyraVex.Document.Template.Dashboard.Item.Base;
-    using CyraVex.Document.Template.Dashboard.Item.ObjectSelect.Design;
     using CyraVex.Document.Template.Dashboard.UI;
     using CyraVex.Document.Template.Dashboard.UI.Design;
     using CyraVex.Document.Template.Dashboard.Util;
-    using CyraVex.Enums.Item;
-    using CyraVex.Enums.Web;
+    using CyraVex.Document.Template.Dashboard.Enums.Item;
+    using CyraVex.Document.Template.Dashboard.Enums.Web;
     using CyraVex.Log;
     using CyraVex.Rendering;
     using CyraVex.Resources;
@@ -430,7 +429,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             DefaultSize = new Size(170, 32);
             MaximumSize = new Size(4096, 512);
             MinimumSize = new Size(1, 1);
-            Transform = TransformType.Sizable | TransformType.Moveable | TransformType.Rotatable | TransformType.Deletable;
+            Transform = TransformType.All;
 
             BorderStyle = BorderStyle.Solid;
             BorderColor = Color.FromArgb(0x70, 0x70, 0x70);

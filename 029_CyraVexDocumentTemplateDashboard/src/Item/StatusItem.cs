@@ -13,8 +13,6 @@ using CyraVex.Rendering;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Attribute.Grid;
 using CyraVex.Types.Util;
-using CyraVex.Document.Template.Dashboard.Connection;
-using CyraVex.Document.Template.Dashboard.Connection.Design;
 using CyraVex.Document.Template.Dashboard.Data;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Data.Design;
@@ -23,7 +21,6 @@ using CyraVex.Document.Template.Dashboard.Design.Item;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.Item.Status;
 using CyraVex.Document.Template.Dashboard.Item.Status.Design;
-using CyraVex.Document.Template.Dashboard.Item.Style;
 using CyraVex.Document.Template.Dashboard.Object;
 using CyraVex.Document.Template.Dashboard.Util;
 

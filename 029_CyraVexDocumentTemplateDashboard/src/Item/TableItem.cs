@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Design;
 using System.ComponentModel;
-using Enums = CyraVex.Document.Template.Dashboard.Data.Def.Enums;
+using Enums = CyraVex.Document.Template.Dashboard.Enums;
 using CyraVex.Rendering;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Format;
@@ -17,7 +17,6 @@ using CyraVex.DataEngine;
 using CyraVex.Log;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.UI;
-using CyraVex.Document.Template.Dashboard.Item.Mosaic;
 using CyraVex.Document.Template.Dashboard.Item.Table;
 using CyraVex.Document.Template.Dashboard.Item.Table.Data;
 using CyraVex.Document.Template.Dashboard.Item.Table.Design;
@@ -84,11 +83,11 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								if (c != null) {
 									if (c.ExternalType == ColumnBase.ExternalTypeEnum.Date) {
 										Columns[i].Format = DefaultFormat.GetDefaultDateTimeFormat();
-										Columns[i].Alignment.HorizontalAlign = CyraVex.Rendering.Enums.Web.HorizontalAlign.Right;
+										Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Right;
 									} else if (c.DataType == ColumnBase.ColumnType.int32 || c.DataType == ColumnBase.ColumnType.Double) {
 										Columns[i].Format = DefaultFormat.GetDefaultNumberFormat();
-										Columns[i].Alignment.HorizontalAlign = CyraVex.Rendering.Enums.Web.HorizontalAlign.Right;
-									} else Columns[i].Alignment.HorizontalAlign = CyraVex.Rendering.Enums.Web.HorizontalAlign.Left;
+										Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Right;
+									} else Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Left;
 								}
 							}
 						}
@@ -216,7 +215,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 			MaximumSize = new Size(16384, 16384);
 			MinimumSize = new Size(1, 1);
 			
-			Transform = TransformType.NoneProportional;
+			Transform = TransformType.All;
 			
 			GroupColumn = (TableGroupColumn)Factory.GetSubItem("TableGroupColumn",this);
 			Pivot = false;

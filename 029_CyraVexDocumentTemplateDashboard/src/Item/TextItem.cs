@@ -18,7 +18,7 @@ using CyraVex.Resources;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Data;
 using CyraVex.Types.Util;
-using Enums = CyraVex.Resources.Enums;
+using Enums = CyraVex.Document.Template.Dashboard.Enums;
 
 namespace CyraVex.Document.Template.Dashboard.Item
 {
@@ -210,9 +210,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             MaximumSize = new Size(4096, 4096);
             MinimumSize = new Size(1, 1);
 
-            Transform = TransformType.Move |
-                        TransformType.Resize |
-                        TransformType.Offset;
+            Transform = TransformType.All;
 
             BorderStyle = Enums.Web.BorderStyle.Solid;
             BorderColor = Color.FromArgb(112, 112, 112);

@@ -418,12 +418,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             this.MaximumSize = new Size(4096, 512);
             this.MinimumSize = new Size(1, 1);
 
-            this.Transform =
-                TransformType.Size |
-                TransformType.Position |
-                TransformType.AutoSize |
-                TransformType.BordersMove |
-                TransformType.BorderStyle;
+            this.Transform = TransformType.All;
 
             this.BorderStyle = Enums.Web.BorderStyle.Solid;
             this.BorderColor = Color.FromArgb(112, 112, 112);

@@ -13,7 +13,6 @@ using CyraVex.Types.Util;
 using CyraVex.Document.Template.Dashboard.Object.Design;
 using CyraVex.Objects;
 using CyraVex.Designer.PlugIn;
-using CyraVex.DataSpace.Client;
 using CyraVex.OpenSave;
 using CyraVex.Types.Attribute;
 

@@ -10,7 +10,7 @@ using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.Item.Responsive;
 using CyraVex.Document.Template.Dashboard.Responsive.Layout;
 using CyraVex.Document.Template.Dashboard.Responsive.Design;
-using CyraVex.Enums.Web;
+using CyraVex.Document.Template.Dashboard.Enums.Web;
 using CyraVex.Rendering;
 using CyraVex.Types.Util;
 using CyraVex.Types.Attribute;
@@ -98,7 +98,7 @@ namespace CyraVex.Document.Template.Dashboard.Responsive
 		public override Point Location { get { return base.Location; } set { base.Location = value; } }
 
 		[Browsable (false)]
-		public override CyraVex.Enums.Web.BorderStyle BorderStyle { get { return base.BorderStyle; } set { base.BorderStyle = value; } }
+		public override CyraVex.Document.Template.Dashboard.Enums.Web.BorderStyle BorderStyle { get { return base.BorderStyle; } set { base.BorderStyle = value; } }
 
 		[Browsable (false)]
 		public override Color BorderColor { get { return base.BorderColor; } set { base.BorderColor = value; } }

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 
 using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Document.Template.Dashboard.UI.Design;
-using CyraVex.Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.System;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 

@@ -18,7 +18,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
         public static void DrawStyle(CyraVex.Rendering.MetaGraphics g, RectangleF r, Color backColor, Image backImage, Color borderColor, Enums.Web.BorderStyle borderStyle, int borderWidth)
         {
-            if (!borderColor.IsEmpty && borderStyle != Enums.Web.BorderStyle.None && borderWidth != 0)
+            if (!borderColor.IsEmpty && borderStyle != Enums.Web.BorderStyle.NotSet && borderWidth != 0)
             {
                 // A double border narrower than 3 pixels has no room for two lines and a gap, so
                 // it is drawn as one solid line. "&&" binds tighter than "||", so the width test

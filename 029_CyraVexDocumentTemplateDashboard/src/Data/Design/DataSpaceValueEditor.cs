@@ -8,8 +8,8 @@ using CyraVex.DataEngine;
 using CyraVex.Types.Util;
 using CyraVex.Document.Template.Dashboard.Data.Design.Forms;
 using CyraVex.Document.Template.Dashboard.Util;
-using Enums.System;
-using Enums.Data;
+using CyraVex.Document.Template.Dashboard.Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.Data;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {

@@ -1,6 +1,6 @@
 using System;
 using CyraVex;
-using CyraVex.Enums.Data;
+using CyraVex.Document.Template.Dashboard.Enums.Data;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {

@@ -1,11 +1,11 @@
 using System;
 using CyraVex.Types.Attribute;
 using CyraVex.Document.Template.Dashboard.Item.Base;
-using CyraVex.Document.Template.Dashboard.Item.Chart.Enums.Item;
+using CyraVex.Document.Template.Dashboard.Enums.Item;
 using CyraVex.Document.Template.Dashboard.Item.Chart.Design;
 using CyraVex.Document.Template.Dashboard.Design.Item;
 
-using DashboardEnums = CyraVex.Document.Template.Dashboard.Item.Chart.Enums.Item;
+using DashboardEnums = CyraVex.Document.Template.Dashboard.Enums.Item;
 using System.Drawing.Design;
 using System.ComponentModel;
 using CyraVex.Types.Util;

@@ -2,7 +2,6 @@ using CyraVex.Document.Template.Dashboard.Design.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Designer;
 using CyraVex.Types.Util;
 using System.ComponentModel;
 using System.Xml;

@@ -2,7 +2,6 @@ using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Document.Template.Dashboard.Item.Chart.Design;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Designer;
 using CyraVex.Types.Util;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.Xml;
-using Enums = CyraVex.Document.Template.Dashboard.Item.Chart.Enums;
+using Enums = CyraVex.Document.Template.Dashboard.Enums;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Chart
 {

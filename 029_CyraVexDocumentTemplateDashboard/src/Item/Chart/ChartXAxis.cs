@@ -3,12 +3,12 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using CyraVex.Types.Attribute;
 using CyraVex.Document.Template.Dashboard.Item.Base;
-using CyraVex.Document.Template.Dashboard.Item.Chart.Enums.Item;
+using CyraVex.Document.Template.Dashboard.Enums.Item;
 using System.Drawing;
 using CyraVex.Types.Util;
 using System.Xml;
 
-using DashboardEnums = CyraVex.Document.Template.Dashboard.Item.Chart.Enums.Item;
+using DashboardEnums = CyraVex.Document.Template.Dashboard.Enums.Item;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Chart
 {

@@ -1,16 +1,14 @@
 using System;
 using CyraVex.Types.Attribute;
 using CyraVex.Document.Template.Dashboard.Item.Base;
-using CyraVex.Document.Template.Dashboard.Item.Chart.Enums.Item;
+using CyraVex.Document.Template.Dashboard.Enums.Item;
 using System.Drawing;
 using System.ComponentModel;
 using System.Drawing.Design;
 using CyraVex.Types;
 using System.Windows.Forms.Design;
-using CyraVex.DataSpace.Entity;
 using CyraVex.Objects;
 using CyraVex.DataSpace.Manager;
-using CyraVex.DataSpace.Manager.Objects;
 using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Document.Template.Dashboard.Design;
@@ -19,7 +17,7 @@ using CyraVex.Document.Template.Dashboard.Item.Chart.Design;
 using CyraVex.Types.Util;
 using System.Xml;
 
-using DashboardEnums = CyraVex.Document.Template.Dashboard.Item.Chart.Enums.Item;
+using DashboardEnums = CyraVex.Document.Template.Dashboard.Enums.Item;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Chart
 {

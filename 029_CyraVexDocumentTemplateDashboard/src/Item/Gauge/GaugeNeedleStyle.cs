@@ -5,13 +5,10 @@ using System.Resources;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 
-using CyraVex.Document.Template.Event;
-using CyraVex.Document.Template.Arguments;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using System.Xml;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Document.Template.Dashboard.Design;
-using CyraVex.Types.Base;
 using System.Drawing;
 using CyraVex.Resources;
 namespace CyraVex.Document.Template.Dashboard.Item.Gauge

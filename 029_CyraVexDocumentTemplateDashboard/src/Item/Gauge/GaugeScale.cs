@@ -5,12 +5,9 @@ using System.Resources;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 
-using CyraVex.Document.Template.Event;
-using CyraVex.Document.Template.Arguments;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using System.Xml;
 using CyraVex.Document.Template.Dashboard.Data;
-using CyraVex.Types.Base;
 using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Resources;
 using CyraVex.Document.Template.Dashboard.UI;

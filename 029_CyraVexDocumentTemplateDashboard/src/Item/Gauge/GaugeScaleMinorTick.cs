@@ -5,8 +5,6 @@ using System.Resources;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 
-using CyraVex.Document.Template.Event;
-using CyraVex.Document.Template.Arguments;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using System.Xml;
 using CyraVex.Document.Template.Dashboard.Design;

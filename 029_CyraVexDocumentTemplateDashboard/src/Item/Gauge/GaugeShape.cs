@@ -6,13 +6,10 @@ using System.Resources;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
 
-using CyraVex.Document.Template.Event;
-using CyraVex.Document.Template.Arguments;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using System.Xml;
 using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Resources;
-using CyraVex.Types.Base;
 namespace CyraVex.Document.Template.Dashboard.Item.Gauge
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using CyraVex.Document.Template.Dashboard.Data;
 using CyraVex.Document.Template.Dashboard.Design;
-using CyraVex.Document.Template.Dashboard.Element;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Document.Template.Dashboard.Util;
@@ -10,7 +9,6 @@ using System.Xml;
 using CyraVex.Types.Util;
 using System.Drawing;
 using System;
-using CyraVex.Document.Template.Dashboard.Resources;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Gauge
 {

@@ -6,11 +6,9 @@ using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Document.Template.Dashboard.Enums.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Function;
 using CyraVex.Types.Util;
 using CyraVex.Types.Attribute.SimpleBaseConverter;
 using System.Drawing;
-using CyraVex.Types.Windows;
 using System.ComponentModel;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Status

@@ -2,16 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml;
-using CyraVex.Document.Template.Dashboard.Data.Cache;
 using CyraVex.Document.Template.Dashboard.Design;
 using CyraVex.Document.Template.Dashboard.Design.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
-using CyraVex.Document.Template.Dashboard.Serializer;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Format;
 using CyraVex.Types.Util;
-using Enums.Web;
+using CyraVex.Document.Template.Dashboard.Enums.Web;
 using CyraVex.Designer.Controls;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Table {

@@ -6,11 +6,8 @@ using System.Xml.Serialization;
 
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Types.Util;
-using CyraVex.Document.Template.Dashboard.Responsive.Drawing;
 using CyraVex.Document.Template.Dashboard.Item.Responsive;
-using DashboardDocument=CyraVex.Document.Template.Dashboard.Layout.Document;
 using Utils = CyraVex.Types.Util.Utils;
-using CyraVex.Document.Template.Dashboard.Responsive.Dssl;
 
 namespace CyraVex.Document.Template.Dashboard.Responsive.Layout
 {

@@ -9,8 +9,6 @@ using CyraVex.Types.Util;
 using CyraVex.Types.Attribute;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.Item.Responsive;
-using CyraVex.Document.Template.Dashboard.Responsive.Drawing;
-using DashboardDocument=CyraVex.Document.Template.Dashboard.Layout.Document;
 
 namespace CyraVex.Document.Template.Dashboard.Responsive.Layout
 {

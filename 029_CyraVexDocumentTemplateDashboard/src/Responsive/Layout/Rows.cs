@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 using CyraVex.Types.Util;
-using DashboardDocument=CyraVex.Document.Template.Dashboard.Layout.Document;
 
 namespace CyraVex.Document.Template.Dashboard.Responsive.Layout
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 
-using CyraVex.Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.System;
 
 namespace CyraVex.Document.Template.Dashboard.UI.Design
 {

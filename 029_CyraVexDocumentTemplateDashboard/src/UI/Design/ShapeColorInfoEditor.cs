@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms.Design;
 
-using CyraVex.Enums.System;
+using CyraVex.Document.Template.Dashboard.Enums.System;
 
 namespace CyraVex.Document.Template.Dashboard.UI.Design
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Reflection;
-using CyraVex.Client.Design.Forms;
 using CyraVex.DataEngine;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Util;

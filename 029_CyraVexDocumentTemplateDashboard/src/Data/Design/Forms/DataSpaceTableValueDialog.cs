@@ -10,7 +10,6 @@ using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Util;
 using DalnoVo.Controls;
 using CyraVex.Rendering;
-using CyraVex.Document.Template.Dashboard.Chart.Def;
 using System.Linq;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
@@ -218,7 +217,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             // get order
             selection.Orders = new List<DataSpaceTableValue.DataSpaceColumnOrder>();
             for (ColumnTreeItem item = tSortRight.Root.Child as ColumnTreeItem; item != null; item = item.NextNode as ColumnTreeItem)
-                selection.Orders.Add(new DataSpaceTableValue.DataSpaceColumnOrder(item.Column, item.ImageIndex == 0 ? CyraVex.Enums.System.OrderType.Ascending : CyraVex.Enums.System.OrderType.Descending));
+                selection.Orders.Add(new DataSpaceTableValue.DataSpaceColumnOrder(item.Column, item.ImageIndex == 0 ? CyraVex.Document.Template.Dashboard.Enums.System.OrderType.Ascending : CyraVex.Document.Template.Dashboard.Enums.System.OrderType.Descending));
 
             // get selection
             selection.Selections = cSelection.Selection;
@@ -279,7 +278,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                             for (ColumnTreeItem item = (ColumnTreeItem)tSortLeft.Root.Child; item != null; item = (ColumnTreeItem)item.NextNode)
                                 if (item.Column.Name == o.Column.Name)
                                 {
-                                    tSortRight.Root.AddLast(new ColumnTreeItem(item.Column, o.Type == CyraVex.Enums.System.OrderType.Ascending ? 0 : 1));
+                                    tSortRight.Root.AddLast(new ColumnTreeItem(item.Column, o.Type == CyraVex.Document.Template.Dashboard.Enums.System.OrderType.Ascending ? 0 : 1));
                                     break;
                                 }
 

@@ -5,7 +5,7 @@ using System.Reflection;
 
 using CyraVex.Types;
 using CyraVex.Resources;
-using CyraVex.Enums.Data;
+using CyraVex.Document.Template.Dashboard.Enums.Data;
 using CyraVex.DataEngine;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Util;

@@ -4,7 +4,6 @@ using System.Globalization;
 using CyraVex.Document.Template.Dashboard.Object;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Attribute.SimpleBaseConverter;
-using CyraVex.Types.Windows;
 using CyraVex.Document.Template.Dashboard.Design;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Status.Design

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CyraVex.DataEngine;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Util;
-using CyraVex.Types.Attribute.Design;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 {
