@@ -15,6 +15,7 @@ using ValueType = CyraVex.Document.Template.Dashboard.Enums.Item.ValueType;
 
 namespace CyraVex.Document.Template.Dashboard.Data
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     /// <summary>
     /// Either a fixed number or a data space value. Type decides which one GetValue uses and which
     /// property the grid shows.

@@ -28,6 +28,7 @@ using CyraVex.Document.Template.Dashboard.Util;
 
 namespace CyraVex.Document.Template.Dashboard.Item
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// Dashboard item that represents a DataSpace in a tabular view.
 	/// </summary>
@@ -81,10 +82,10 @@ namespace CyraVex.Document.Template.Dashboard.Item
 							if (Context != null) {
 								CyraVex.DataEngine.ColumnBase c = DataSpaceOperation.GetColumnBase(Context.Data,value.Columns[i].Name);
 								if (c != null) {
-									if (c.ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+									if (c.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 										Columns[i].Format = DefaultFormat.GetDefaultDateTimeFormat();
 										Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Right;
-									} else if (c.DataType == ColumnBase.ColumnType.int32 || c.DataType == ColumnBase.ColumnType.Double) {
+									} else if (c.DataType == ColumnBase.ColumnType.type_Int32 || c.DataType == ColumnBase.ColumnType.type_Double) {
 										Columns[i].Format = DefaultFormat.GetDefaultNumberFormat();
 										Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Right;
 									} else Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Left;
@@ -410,7 +411,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								// String value columns are added as extra iteration keys after the
 								// groups. They split the last group into finer rows, so when
 								// Groups.Count < l.Count the rows sit below the last group level.
-								if (Cs[i].DataType == ColumnBase.ColumnType.String && !l.Contains(Cs[i].Name)) l.Add(Cs[i].Name);
+								if (Cs[i].DataType == ColumnBase.ColumnType.type_String && !l.Contains(Cs[i].Name)) l.Add(Cs[i].Name);
 							}
 							else return null;
 						}
@@ -449,8 +450,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
 									{
 										switch(Cs[j].DataType)
 										{
-											case ColumnBase.ColumnType.Double:
-											case ColumnBase.ColumnType.int32:
+											case ColumnBase.ColumnType.type_Double:
+											case ColumnBase.ColumnType.type_Int32:
 												// Intermediate group rows show the group
 												// aggregation, or NaN or empty text when it is None.
 												// Leaf rows below use the column's own aggregation.
@@ -458,7 +459,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 										values[j] = GetTableValue(Columns[j].Type, it.GetDouble(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].GroupAgregation), i));
 												else values[j] = GetTableValue(Columns[j].Type, double.NaN);
 												break;
-											case ColumnBase.ColumnType.Text:
+											case ColumnBase.ColumnType.type_String:
 												if (Columns[j].GroupAgregation != Enums.Data.TableAggregationType.None)
 										values[j] = GetTableValue(Columns[j].Type, it.GetString(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].GroupAgregation), i));
 												else values[j] = GetTableValue(Columns[j].Type, string.Empty);
@@ -478,11 +479,11 @@ namespace CyraVex.Document.Template.Dashboard.Item
 									{
 										switch(Cs[j].DataType)
 										{
-											case ColumnBase.ColumnType.Double:
-											case ColumnBase.ColumnType.int32:
+											case ColumnBase.ColumnType.type_Double:
+											case ColumnBase.ColumnType.type_Int32:
 										values[j] = GetTableValue(Columns[j].Type, it.GetDouble(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].Agregation), l.Count - 1));
 												break;
-											case ColumnBase.ColumnType.Text:
+											case ColumnBase.ColumnType.type_String:
 										values[j] = GetTableValue(Columns[j].Type, it.GetString(Value.Columns[j].Name, l.Count - 1));
 												break;
 											default:
@@ -505,8 +506,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
 									{
 										switch(Cs[j].DataType)
 										{
-											case ColumnBase.ColumnType.Double:
-											case ColumnBase.ColumnType.int32:
+											case ColumnBase.ColumnType.type_Double:
+											case ColumnBase.ColumnType.type_Int32:
 												if (i != Value.Groups.Count - 1)
 												{
 													if (Columns[j].GroupAgregation != Enums.Data.TableAggregationType.None)
@@ -515,7 +516,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 												}
 												else values[j] = GetTableValue(Columns[j].Type, it.GetDouble(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].Agregation), i));
 												break;
-											case ColumnBase.ColumnType.Text:
+											case ColumnBase.ColumnType.type_String:
 												if (i != Value.Groups.Count - 1)
 												{
 													if (Columns[j].GroupAgregation != Enums.Data.TableAggregationType.None)
@@ -769,8 +770,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								ret.Footer.Add(new TableFooterValue(string.Empty));
 							for (int i = 0; i < Columns.Length; i++)
 								switch (Cs[i].DataType) {
-									case ColumnBase.ColumnType.Double:
-									case ColumnBase.ColumnType.int32:
+									case ColumnBase.ColumnType.type_Double:
+									case ColumnBase.ColumnType.type_Int32:
 										if (Columns[i].FooterAgregation != Enums.Data.TableAggregationType.None) {
 											// The footer total is read from the iterator at the
 											// "Total" level with the footer aggregation.
@@ -793,7 +794,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											else ret.Footer[i].Text = string.Empty;
 										}
 										break;
-									case ColumnBase.ColumnType.Text:
+									case ColumnBase.ColumnType.type_String:
 										if (Columns[i].FooterAgregation != Enums.Data.TableAggregationType.None) {
 											string d1 = Context.Data.Iterator.GetString(Value.Columns[i].Name, DataSpaceOperation.GetAgregation(Columns[i].FooterAgregation), "Total");
 											ret.Footer[i] = new TableFooterValue(d1);
@@ -965,7 +966,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 					foreach (DataSpaceColumn c in Value.Groups) cols.Add(c.Name);
 					foreach (DataSpaceColumn c in Value.Columns) {
 						ColumnBase cbc = DataSpaceOperation.GetColumnBase(Context.Data, c.Name);
-						if (cbc != null && cbc.DataType == ColumnBase.ColumnType.String) cols.Add(c.Name);
+						if (cbc != null && cbc.DataType == ColumnBase.ColumnType.type_String) cols.Add(c.Name);
 					}
 					MeasureSpace ms = DataSpaceOperation.GetMeasureSpace(Context.Data, Value.Measure.Name);
 					if (ms != null) {
@@ -1468,7 +1469,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						if(types.Length != found) {
 							for (int j = 0; j < values.Length; j++) {
 								if (values[j].Value != null) {
-									if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date || (cbs[j].Dictionary != null)) types[j] = typeof(string);
+									if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate || (cbs[j].Dictionary != null)) types[j] = typeof(string);
 									else types[j] = values[j].Value.GetType();
 									found++;
 								}
@@ -1490,7 +1491,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						for (int j = 0; j < data.Data[i].Length; j++)
 							if (data.Data[i][j].Value != null)
 								if (dic[j]) hr[data.HeadingDepth + 1 + j] = Convert.ChangeType(data.Data[i][j].Text, types[j]);
-								else if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+								else if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 									double d1 = double.NaN;
 									if (double.TryParse(data.Data[i][j].Value.ToString(), out d1))
 										if (!double.IsNaN(d1)) {
@@ -1526,7 +1527,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 							if(types.Length != found) {
 								for (int j = 0; j < values.Length; j++) {
 									if (values[j].Value != null) {
-										if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date || (cbs[j].Dictionary != null)) types[j] = typeof(string);
+										if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate || (cbs[j].Dictionary != null)) types[j] = typeof(string);
 										else types[j] = values[j].Value.GetType();
 										found++;
 									}
@@ -1545,7 +1546,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 					for (int i = 0; i < data.Data.Count; i++) {
 						hr[0] = data.GetHeadingValue(i).Text;
 						for (int j = 0; j < data.ColumnCount; j++)
-							if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+							if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 								double d1 = double.NaN;
 								if (double.TryParse(data.Data[i][j].Value.ToString(), out d1))
 									if (!double.IsNaN(d1)) {

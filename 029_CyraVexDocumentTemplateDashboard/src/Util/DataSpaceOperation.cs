@@ -9,11 +9,12 @@ using CyraVex.DataEngine;
 using CyraVex.Document.Template.Dashboard.Data;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Types.Data;
-using DataSpace = CyraVex.DataEngine.DataSpace;
-using DimensionSpace = CyraVex.DataEngine.DimensionSpace;
 
 namespace CyraVex.Document.Template.Dashboard.Util
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
+    using DimensionSpace = CyraVex.DataEngine.DimensionSpace;
+
     public class DataSpaceOperation
     {
         private static HashSet<string> hashSet;
@@ -84,20 +85,20 @@ namespace CyraVex.Document.Template.Dashboard.Util
             {
                 // The Date external type wins over the storage type, so date columns stored as
                 // numbers report Date.
-                if (columnBase.ExternalType == ColumnBase.ExternalTypeEnum.Date)
+                if (columnBase.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
                 {
                     return ColumnType.Date;
                 }
 
                 switch (columnBase.DataType)
                 {
-                    case ColumnBase.ColumnType.Double:
-                    case ColumnBase.ColumnType.Decimal:
+                    case ColumnBase.ColumnType.type_Double:
+                    case ColumnBase.ColumnType.type_Decimal:
                         return ColumnType.Number;
 
                     // An integer column that refers to a dimension holds member keys, not amounts,
                     // so it is reported as String.
-                    case ColumnBase.ColumnType.Int:
+                    case ColumnBase.ColumnType.type_Int32:
                         if (columnBase.ReferenceSpace is DimensionSpace)
                         {
                             return ColumnType.String;
@@ -105,7 +106,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
                         return ColumnType.Number;
 
-                    case ColumnBase.ColumnType.String:
+                    case ColumnBase.ColumnType.type_String:
                         return ColumnType.String;
                 }
             }
@@ -152,7 +153,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
             if (dimensionSpace != null && !String.IsNullOrEmpty(dimensionSpace.OrderBy))
             {
                 int index = dimensionSpace.DataSpace.ConvertNameToIndex(dimensionSpace.OrderBy);
-                if (index != -1 && ((int)dimensionSpace.DataSpace.Columns[index].Type & (int)ColumnBase.ColumnDataAttributeType.TreeParentChild) == (int)ColumnBase.ColumnDataAttributeType.TreeParentChild)
+                if (index != -1 && ((int)dimensionSpace.DataSpace.Columns[index].Type & (int)ColumnBase.ColumnType.parentchildFlag) == (int)ColumnBase.ColumnType.parentchildFlag)
                 {
                     return true;
                 }
@@ -160,19 +161,19 @@ namespace CyraVex.Document.Template.Dashboard.Util
             return false;
         }
 
-        public static Object GetValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue)
+        public static object GetValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue)
         {
             return GetValue(dataSpace, dataSpaceValue, null, true);
         }
 
-        public static Object GetValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue, DataSpaceValueTrace dataSpaceValueTrace)
+        public static object GetValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue, DataSpaceValueTrace dataSpaceValueTrace)
         {
             return GetValue(dataSpace, dataSpaceValue, dataSpaceValueTrace, true);
         }
 
-        public static Object GetValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue, DataSpaceValueTrace dataSpaceValueTrace, Boolean dictionary)
+        public static object GetValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue, DataSpaceValueTrace dataSpaceValueTrace, Boolean dictionary)
         {
-            Object value = null;
+            object value = null;
             if (dataSpace != null && dataSpaceValue != null && dataSpaceValue.Measure != null && dataSpaceValue.Column != null && !String.IsNullOrEmpty(dataSpaceValue.Measure.Name) && !String.IsNullOrEmpty(dataSpaceValue.Column.Name))
             {
                 int index = dataSpace.ConvertNameToIndex(dataSpaceValue.Measure.Name);
@@ -198,7 +199,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                     // members.
                                     if (measureSpace.EnabledRows > 0)
                                     {
-                                        if (columnBase.ExternalType == ColumnBase.ExternalTypeEnum.String)
+                                        if (columnBase.ExternalType == ColumnBase.ExternalTypeEnum.typeString)
                                         {
                                             if (dataSpaceValue.Aggregation != Enums.Data.AggregationType.NoAggregation)
                                             {
@@ -251,7 +252,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                                 aggregateValue = dataSpace.Iterator.GetDouble(columnBase.Name, AggregateFunction.External, "Total");
                                             }
 
-                                            if (columnBase.ExternalType != ColumnBase.ExternalTypeEnum.Date)
+                                            if (columnBase.ExternalType != ColumnBase.ExternalTypeEnum.typeDate)
                                             {
                                                 value = aggregateValue;
                                             }
@@ -496,7 +497,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
         public static String GetValueString(DataSpace dataSpace, DataSpaceValue dataSpaceValue, DataSpaceValueTrace dataSpaceValueTrace)
         {
-            Object value = GetValue(dataSpace, dataSpaceValue, dataSpaceValueTrace);
+            object value = GetValue(dataSpace, dataSpaceValue, dataSpaceValueTrace);
             if (value != null)
             {
                 // FormatValue is reached only with a non-null value.
@@ -505,7 +506,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
             return null;
         }
 
-        public static String FormatValue(Object value, String formatString)
+        public static String FormatValue(object value, String formatString)
         {
             if (!String.IsNullOrEmpty(formatString))
             {
@@ -537,7 +538,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
         /// </summary>
         internal static bool CheckValue(DataSpace dataSpace, DataSpaceValue dataSpaceValue)
         {
-            Object value = GetValue(dataSpace, dataSpaceValue);
+            object value = GetValue(dataSpace, dataSpaceValue);
             if (value is int)
             {
                 return (int)value != 0;
@@ -898,12 +899,12 @@ namespace CyraVex.Document.Template.Dashboard.Util
         /// it returns false and ORs a bit into ErrorCode, so GetErrorDescription can show every
         /// reason.
         /// </summary>
-        public static bool SetValue(DataSpace dataSpace, DataSpaceColumn column, DataSpaceValueTrace dataSpaceValueTrace, Object value)
+        public static bool SetValue(DataSpace dataSpace, DataSpaceColumn column, DataSpaceValueTrace dataSpaceValueTrace, object value)
         {
             return SetValue(dataSpace, column, dataSpaceValueTrace, value, false);
         }
 
-        public static bool SetValue(DataSpace dataSpace, DataSpaceColumn column, DataSpaceValueTrace dataSpaceValueTrace, Object value, bool refresh)
+        public static bool SetValue(DataSpace dataSpace, DataSpaceColumn column, DataSpaceValueTrace dataSpaceValueTrace, object value, bool refresh)
         {
             if (dataSpace != null && dataSpaceValueTrace != null)
             {
@@ -919,7 +920,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                 ColumnBase columnBase = dataSpace.Columns[index];
                                 if (!columnBase.IsReadOnly)
                                 {
-                                    if (columnBase.DataType == DataEngine.ColumnBase.ColumnType.String)
+                                    if (columnBase.DataType == DataEngine.ColumnBase.ColumnType.type_String)
                                     {
                                         string s = value != null ? value.ToString() : String.Empty;
                                         // Length is checked against the declared variable length
@@ -1034,7 +1035,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                             // setting an error bit.
                                             switch (columnBase.DataType)
                                             {
-                                                case ColumnBase.ColumnType.Decimal:
+                                                case ColumnBase.ColumnType.type_Decimal:
                                                     // When the value cannot be converted,
                                                     // ConvertToDouble returns the current cell value, so
                                                     // the cell keeps what it had.
@@ -1042,12 +1043,12 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                                     found = true;
                                                     break;
 
-                                                case ColumnBase.ColumnType.Double:
+                                                case ColumnBase.ColumnType.type_Double:
                                                     columnBase.doubleData[index] = (doubleType)ConvertToDouble(value, (double)columnBase.doubleData[index]);
                                                     found = true;
                                                     break;
 
-                                                case ColumnBase.ColumnType.String:
+                                                case ColumnBase.ColumnType.type_String:
                                                     columnBase.stringData[index] = value != null ? value.ToString() : String.Empty;
                                                     found = true;
                                                     break;
@@ -1322,9 +1323,9 @@ namespace CyraVex.Document.Template.Dashboard.Util
             {
                 for (int i = 0; i < dimensionSpace.DataSpace.LoadedColumns; i++)
                 {
-                    // Passes when a column that refers to this dimension has Allow and
-                    // TreeNodeDisable set and AllowNotIn clear.
-                    if (dimensionSpace.DataSpace.Columns[i].ReferenceSpace == dimensionSpace && (dimensionSpace.DataSpace.Columns[i].Type & (ColumnBase.ColumnDataAttributeType.Allow | ColumnBase.ColumnDataAttributeType.TreeNodeDisable | ColumnBase.ColumnDataAttributeType.AllowNotIn)) == (ColumnBase.ColumnDataAttributeType.Allow | ColumnBase.ColumnDataAttributeType.TreeNodeDisable))
+                    // Passes when a column that refers to this dimension is marked for
+                    // conversion to a dimension.
+                    if (dimensionSpace.DataSpace.Columns[i].ReferenceSpace == dimensionSpace && (dimensionSpace.DataSpace.Columns[i].Type & ColumnBase.ColumnType.convertToDimension) != 0)
                     {
                         return true;
                     }
@@ -1455,6 +1456,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
         public enum ColumnType
         {
+            Unknown = -1,
             String = 0,
             Number = 1,
             Date = 2,

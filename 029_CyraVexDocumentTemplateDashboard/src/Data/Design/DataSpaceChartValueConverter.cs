@@ -24,7 +24,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design
 		}
 
 		// 형식 변환
-		public override Object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, Object value, Type destinationType)
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 		{
 			if (value != null) {
 				DataSpaceChartValue dataValue= (DataSpaceChartValue)value;

@@ -18,6 +18,7 @@ using CyraVex.Designer.PlugIn;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
 	// DataSpaceChartValueEditor 클래스
 	public class DataSpaceChartValueEditor : UITypeEditor
 	{

@@ -9,6 +9,7 @@ using CyraVex.Document.Template.Dashboard.Data.Def;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
 	// DataSpaceDimensionConverter 클래스
 	public class DataSpaceDimensionConverter : TypeConverter
 	{
@@ -54,7 +55,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design
 		}
 
 		// 형식 변환
-		public override Object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, Object value, Type destinationType)
+		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
 		{
 			if (value != null) {
 				return value.ToString();
@@ -69,7 +70,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design
 		}
 
 		// 형식 변환
-		public override Object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value)
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
 			if (value != null) {
 				if (this.dataSpace != null) {

@@ -13,6 +13,7 @@ using CyraVex.Designer.PlugIn;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
 	// DataSpaceTableValueEditor 클래스
 	public class DataSpaceTableValueEditor : UITypeEditor
 	{

@@ -10,6 +10,7 @@ using CyraVex.Document.Template.Dashboard.Util;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     //============================================================
     public class DataSpaceValueConverter : TypeConverter
     {

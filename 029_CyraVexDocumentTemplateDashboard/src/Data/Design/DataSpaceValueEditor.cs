@@ -13,6 +13,7 @@ using CyraVex.Document.Template.Dashboard.Enums.Data;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     //============================================================
     public class DataSpaceValueEditor : UITypeEditor
     {

@@ -120,7 +120,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                             break;
 
                         // A non-numeric source locks the type.
-                        if (cb.DataType != ColumnBase.ColumnType.Decimal && cb.DataType != ColumnBase.ColumnType.Int)
+                        if (cb.DataType != ColumnBase.ColumnType.type_Decimal && cb.DataType != ColumnBase.ColumnType.type_Int32)
                         {
                             flag = false;
                             break;
@@ -610,7 +610,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                             if (cb == null)
                                 break;
 
-                            if (cb.DataType != ColumnBase.ColumnType.Decimal && cb.DataType != ColumnBase.ColumnType.Int)
+                            if (cb.DataType != ColumnBase.ColumnType.type_Decimal && cb.DataType != ColumnBase.ColumnType.type_Int32)
                             {
                                 visible = false;
                                 break;

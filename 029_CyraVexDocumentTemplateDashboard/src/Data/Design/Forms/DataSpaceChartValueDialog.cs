@@ -310,7 +310,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                 for (int j = 0; j < ms.LoadedColumns; j++)
                 {
                     // Columns carrying the CUbmColumn flag are never offered.
-                    if ((ms.Columns[j].Type & ColumnBase.ColumnTypes.CUbmColumn) == 0)
+                    if ((ms.Columns[j].Type & ColumnBase.ColumnType.isAgregate) == 0)
                     {
                         bool isCategory = false;
 
@@ -320,13 +320,13 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                         // skipped entirely without it.
                         switch (ms.Columns[j].DataType)
                         {
-                            case ColumnBase.ColumnType.Text:
+                            case ColumnBase.ColumnType.type_String:
                                 isCategory = true;
                                 break;
 
-                            case ColumnBase.ColumnType.Date:
-                            case ColumnBase.ColumnType.Logic:
-                                if ((ms.Columns[j].Type & ColumnBase.ColumnTypes.RoIndex) == ColumnBase.ColumnTypes.RoIndex)
+                            case ColumnBase.ColumnType.type_Double:
+                            case ColumnBase.ColumnType.type_Decimal:
+                                if ((ms.Columns[j].Type & ColumnBase.ColumnType.dimensionFlag) == ColumnBase.ColumnType.dimensionFlag)
                                 {
                                     isCategory = true;
                                 }
@@ -334,7 +334,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                                 break;
 
                             default:
-                                if ((ms.Columns[j].Type & ColumnBase.ColumnTypes.RoIndex) != ColumnBase.ColumnTypes.RoIndex)
+                                if ((ms.Columns[j].Type & ColumnBase.ColumnType.dimensionFlag) != ColumnBase.ColumnType.dimensionFlag)
                                 {
                                     continue;
                                 }
@@ -761,7 +761,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                     // the ghosting in cbDetail_SelectedIndexChanged, this keeps the detail column
                     // apart from the categories.
                     if (set.Contains(ms.Columns[j].Name) == false &&
-                        ms.Columns[j].DataType == ColumnBase.ColumnType.Text)
+                        ms.Columns[j].DataType == ColumnBase.ColumnType.type_String)
                     {
                         cbDetail.Items.Add(new DataSpaceColumn(ms.Columns[j].Name, 
                             (ms.Columns[j].ReferenceSpace != null) ? ms.Columns[j].ReferenceSpace.Text : ms.Columns[j].Text));

@@ -14,6 +14,7 @@ using System.Linq;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public partial class DataSpaceTableValueDialog : Form, ILocalizable
     {
         #region class ColumnTreeItem
@@ -324,19 +325,19 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                 // three left lists. Other columns of those three types appear only under columns
                 // and sort. Any other data type hits continue and is left out of every list.
                 for (int i = 0; i < measureSpace.LoadedColumns; i++)
-                    if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.Invisible) <= 0)
+                    if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.isAgregate) <= 0)
                     {
                         bool mustBeGroup = false;
                         switch (measureSpace.Columns[i].DataType)
                         {
-                            case ColumnBase.ColumnType.None:
+                            case ColumnBase.ColumnType.type_Int32:
                                 mustBeGroup = true;
                                 break;
 
-                            case ColumnBase.ColumnType.DateTime:
-                            case ColumnBase.ColumnType.String:
-                            case ColumnBase.ColumnType.Number:
-                                if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.MeasureColumn) == ColumnBase.ColumnType.MeasureColumn)
+                            case ColumnBase.ColumnType.type_Double:
+                            case ColumnBase.ColumnType.type_String:
+                            case ColumnBase.ColumnType.type_Decimal:
+                                if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.dimensionFlag) == ColumnBase.ColumnType.dimensionFlag)
                                     mustBeGroup = true;
                                 break;
 
@@ -910,7 +911,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 
                 for (int i = 0; i < measureSpace.LoadedColumns; i++)
                     if (rightColumn.Contains(measureSpace.Columns[i].Name))
-                        if (measureSpace.Columns[i].DataType == ColumnBase.ColumnType.Number || measureSpace.Columns[i].DataType == ColumnBase.ColumnType.DateTime)
+                        if (measureSpace.Columns[i].DataType == ColumnBase.ColumnType.type_Decimal || measureSpace.Columns[i].DataType == ColumnBase.ColumnType.type_Double)
                             cbFormat.Items.Add(DataSpaceColumn.Create(measureSpace.Columns[i]));
 
                 cbFormat.EndUpdate();

@@ -12,6 +12,7 @@ using CyraVex.Document.Template.Dashboard.Util;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class DataSpaceValueDialog : Form, ILocalizable
     {
         private bool editableOnly;
@@ -259,16 +260,16 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                 {
                     ColumnBase col = space.Columns[i];
                     // A column with any System flag bit set is never offered.
-                    if (((int)col.Type & (int)ColumnBase.ColumnTypeFlags.System) <= 0)
+                    if (((int)col.Type & (int)ColumnBase.ColumnType.isAgregate) <= 0)
                     {
                         // EditableOnly restricts the list to Date, Text and Number columns without
                         // the ReadOnly flag.
                         if(editableOnly)
                         {
-                            if((col.DataType == ColumnBase.ColumnType.Date || 
-                                col.DataType == ColumnBase.ColumnType.Text ||
-                                col.DataType == ColumnBase.ColumnType.Number) && 
-                                ((int)col.Type & (int)ColumnBase.ColumnTypeFlags.ReadOnly) != (int)ColumnBase.ColumnTypeFlags.ReadOnly)
+                            if((col.DataType == ColumnBase.ColumnType.type_Double || 
+                                col.DataType == ColumnBase.ColumnType.type_String ||
+                                col.DataType == ColumnBase.ColumnType.type_Decimal) && 
+                                ((int)col.Type & (int)ColumnBase.ColumnType.isAgregate) != (int)ColumnBase.ColumnType.isAgregate)
                                 this.cbColumn.Items.Add(DataSpaceColumn.Create(col));
                         }
                         else

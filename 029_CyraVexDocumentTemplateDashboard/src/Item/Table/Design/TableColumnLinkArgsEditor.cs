@@ -70,7 +70,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 						foreach(DataSpaceColumn dsc in item.Value.Groups)
 						{
 							ColumnBase cb = DataSpaceOperation.GetColumnBase(item.Context.Data, dsc.Name);
-							if(cb != null && cb.DataType == ColumnBase.ColumnType.DimensionColumn)
+							if(cb != null && cb.DataType == ColumnBase.ColumnType.type_Int32)
 							{
 								DimensionSpace ds = (DimensionSpace)cb.ReferenceSpace;
 								if (!dimList.Contains(ds) && !DataSpaceOperation.CheckConvertToDimension(ds))
@@ -83,7 +83,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 						foreach (DataSpaceColumn dsc in item.Value.Columns)
 						{
 							ColumnBase cb = DataSpaceOperation.GetColumnBase(item.Context.Data, dsc.Name);
-							if (cb != null && cb.DataType == ColumnBase.ColumnType.DimensionColumn)
+							if (cb != null && cb.DataType == ColumnBase.ColumnType.type_Int32)
 							{
 								DimensionSpace ds = (DimensionSpace)cb.ReferenceSpace;
 								if (!dimList.Contains(ds) && !DataSpaceOperation.CheckConvertToDimension(ds))
