@@ -825,7 +825,7 @@ namespace CyraVex.Document.Template.Dashboard
         {
             if (dataSpace != null && !string.IsNullOrEmpty(dataSpace.IdStr))
             {
-                metaData.AddDocumentRelation(dataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Data);
+                metaData.AddDocumentRelation(dataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Origin);
             }
         }
 
@@ -833,7 +833,7 @@ namespace CyraVex.Document.Template.Dashboard
         {
             if (image != null && !string.IsNullOrEmpty(image.IdStr))
             {
-                metaData.AddDocumentRelation(image.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Reference);
+                metaData.AddDocumentRelation(image.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Inclusion);
             }
         }
 
@@ -841,7 +841,7 @@ namespace CyraVex.Document.Template.Dashboard
         {
             if (panel != null && !string.IsNullOrEmpty(panel.IdStr))
             {
-                metaData.AddDocumentRelation(panel.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Reference);
+                metaData.AddDocumentRelation(panel.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Inclusion);
             }
         }
 

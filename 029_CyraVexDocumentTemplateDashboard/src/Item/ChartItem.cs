@@ -181,9 +181,9 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 		}
 		private void LinkConfirm_Method(SimpleAttributes sa)
 		{
-			sa.IsBrowsable = LinkType != LinkType.None;
+			sa.IsBrowsable = LinkType != Enums.Item.LinkType.None;
 			// Confirmation cannot be edited for a URL opened in a tab.
-			sa.IsReadOnly = LinkType == LinkType.Url && LinkTab;
+			sa.IsReadOnly = LinkType == Enums.Item.LinkType.Url && LinkTab;
 		}
 
 		// Data
@@ -1399,10 +1399,10 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 			switch ((CyraVex.Document.Template.Dashboard.Enums.Item.ChartType) this.Type)
 			{
 				case Enums.Item.ChartType.Bubble:
-					chart.ChartType = BasicChart.ChartTypeEnum.BubbleChart;
+					chart.ChartType = BasicChart.ChartTypeEnum.Bubble;
 					break;
 				case Enums.Item.ChartType.PerformanceMap:
-					chart.ChartType = BasicChart.ChartTypeEnum.Performancemap;
+					chart.ChartType = BasicChart.ChartTypeEnum.PerformanceMap;
 					break;
 				case Enums.Item.ChartType.Pie:
 					chart.ChartType = BasicChart.ChartTypeEnum.Pie;
@@ -1643,11 +1643,11 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 				chart.CategoryAxis.Title = this.CategoryAxis.Title.Text;
 				switch (this.CategoryAxis.Title.Placement)
 				{
-					case Enums.Item.ChartXAxisTitlePlacement.Left: chart.CategoryAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Left;
+					case Enums.Item.ChartXAxisTitlePlacement.Left: chart.CategoryAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Near;
 						break;
 					case Enums.Item.ChartXAxisTitlePlacement.Center: chart.CategoryAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Middle;
 						break;
-					case Enums.Item.ChartXAxisTitlePlacement.Right: chart.CategoryAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Right;
+					case Enums.Item.ChartXAxisTitlePlacement.Right: chart.CategoryAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Far;
 						break;
 				}
 				chart.CategoryAxis.TitleFont = FontInfo.GetFont(this.CategoryAxis.Title.Font);
@@ -1666,10 +1666,10 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 				case Enums.Item.ChartXAxisPlacement.Bottom:
 					// The renderer describes axis position as Left/Right along its own direction,
 					// so Bottom is passed as Left and Top as Right.
-					chart.XAxis.Placement = AxisProperties.AxisPlacementEnum.Left;
+					chart.XAxis.Placement = AxisProperties.AxisPlacementEnum.Near;
 					break;
 				case Enums.Item.ChartXAxisPlacement.Top:
-					chart.XAxis.Placement = AxisProperties.AxisPlacementEnum.Right;
+					chart.XAxis.Placement = AxisProperties.AxisPlacementEnum.Far;
 					break;
 			}
 			switch (this.CategoryAxis.Label.Orientation)
@@ -1687,13 +1687,13 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 				switch (this.XAxis.Title.Placement)
 				{
 					case Enums.Item.ChartXAxisTitlePlacement.Left:
-						chart.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Left;
+						chart.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Near;
 						break;
 					case Enums.Item.ChartXAxisTitlePlacement.Center:
 						chart.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Middle;
 						break;
 					case Enums.Item.ChartXAxisTitlePlacement.Right:
-						chart.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Right;
+						chart.XAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Far;
 						break;
 				}
 				chart.XAxis.TitleFont = FontInfo.GetFont(this.XAxis.Title.Font);
@@ -1729,23 +1729,23 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 				switch (this.XAxis.MajorTick.LineStyle)
 				{
 					case Enums.Item.ChartAxisLineStyle.None:
-						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.none;
+						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.None;
 						break;
 					case Enums.Item.ChartAxisLineStyle.Solid:
-						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.solid;
+						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.Solid;
 						break;
 					case Enums.Item.ChartAxisLineStyle.Dash:
-						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.dash;
+						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.Dash;
 						break;
 					case Enums.Item.ChartAxisLineStyle.Dot:
-						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.dot;
+						chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.Dot;
 						break;
 				}
 			}
 			else
 			{
 				chart.XAxis.MajorTicks = 0;
-				chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.none;
+				chart.XAxis.GridLine = AxisProperties.GridLineStyleEnum.None;
 			}
 			if (this.XAxis.MinorTick.Enabled)
 			{
@@ -1759,10 +1759,10 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 			switch (this.YAxis.Placement)
 			{
 				case Enums.Item.ChartYAxisPlacement.Left:
-					chart.YAxis.Placement = AxisProperties.AxisPlacementEnum.Left;
+					chart.YAxis.Placement = AxisProperties.AxisPlacementEnum.Near;
 					break;
 				case Enums.Item.ChartYAxisPlacement.Right:
-					chart.YAxis.Placement = AxisProperties.AxisPlacementEnum.Right;
+					chart.YAxis.Placement = AxisProperties.AxisPlacementEnum.Far;
 					break;
 			}
 			if (this.YAxis.Title.Enabled)
@@ -1773,13 +1773,13 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 					case Enums.Item.ChartYAxisTitlePlacement.Bottom:
 						// The Y title uses the same start/end mapping: Bottom becomes Left and Top
 						// becomes Right.
-						chart.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Left;
+						chart.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Near;
 						break;
 					case Enums.Item.ChartYAxisTitlePlacement.Middle:
 						chart.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Middle;
 						break;
 					case Enums.Item.ChartYAxisTitlePlacement.Top:
-						chart.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Right;
+						chart.YAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Far;
 						break;
 				}
 				chart.YAxis.TitleFont = FontInfo.GetFont(this.YAxis.Title.Font);
@@ -1812,23 +1812,23 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 				switch (this.YAxis.MajorTick.LineStyle)
 				{
 					case Enums.Item.ChartAxisLineStyle.None:
-						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.none;
+						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.None;
 						break;
 					case Enums.Item.ChartAxisLineStyle.Solid:
-						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.solid;
+						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.Solid;
 						break;
 					case Enums.Item.ChartAxisLineStyle.Dash:
-						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.dash;
+						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.Dash;
 						break;
 					case Enums.Item.ChartAxisLineStyle.Dot:
-						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.dot;
+						chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.Dot;
 						break;
 				}
 			}
 			else
 			{
 				chart.YAxis.MajorTicks = 0;
-				chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.none;
+				chart.YAxis.GridLine = AxisProperties.GridLineStyleEnum.None;
 			}
 			if (this.YAxis.MinorTick.Enabled)
 			{
@@ -1840,19 +1840,21 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 			}
 			if (this.YAxis.Margin.Enabled)
 			{
+				// The renderer's margin modes (low byte, read in MixedProperties): 1 top, 2 bottom,
+				// 3 both, 4 a rounding step.
 				switch (this.YAxis.Margin.Type)
 				{
 					case Enums.Item.ChartAxisMarginType.Auto:
-						chart.YAxis.Margin = (int) AxisProperties.MarginEnum.Auto;
+						chart.YAxis.Margin = 4;
 						break;
 					case Enums.Item.ChartAxisMarginType.Top:
-						chart.YAxis.Margin = (int) AxisProperties.MarginEnum.Top;
+						chart.YAxis.Margin = 1;
 						break;
 					case Enums.Item.ChartAxisMarginType.Bottom:
-						chart.YAxis.Margin = (int) AxisProperties.MarginEnum.Bottom;
+						chart.YAxis.Margin = 2;
 						break;
 					case Enums.Item.ChartAxisMarginType.TopBottom:
-						chart.YAxis.Margin = (int) AxisProperties.MarginEnum.BothTopBottom;
+						chart.YAxis.Margin = 3;
 						break;
 				}
 				// The margin is packed into one int. The low byte holds the margin type and the
@@ -1899,18 +1901,18 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 			// passed as a double.
 			chart.BubbleProperties.MinimalCircleSize = (int) this.BubbleCircleMinimumSize;
 			chart.BubbleProperties.MaximalCircleSize = this.BubbleCircleMaximumSize;
-			chart.BubbleProperties.AxisCorrection = this.BubbleCircleEntireSize ? BubbleProperties.AxiscorrectionEnum.both : BubbleProperties.AxiscorrectionEnum.none;
+			chart.BubbleProperties.AxisCorrection = this.BubbleCircleEntireSize ? BubbleProperties.AxiscorrectionEnum.AxisAll : BubbleProperties.AxiscorrectionEnum.None;
 			chart.BubbleProperties.LineColor = this.BubbleLineColor;
 			if (this.BubbleLabel.Enabled)
 			{
-				chart.BubbleProperties.Labels.LabelMode = ChartLabelBase.LabelModeEnum.on;
+				chart.BubbleProperties.Labels.LabelMode = ChartLabelBase.LabelModeEnum.Transparent;
 				chart.BubbleProperties.Labels.LabelColor = new SolidBrush(this.BubbleLabel.Font.Color);
 				chart.BubbleProperties.Labels.LabelFont = FontInfo.GetFont(this.BubbleLabel.Font);
 				
 			}
 			else
 			{
-				chart.BubbleProperties.Labels.LabelMode = ChartLabelBase.LabelModeEnum.none;
+				chart.BubbleProperties.Labels.LabelMode = ChartLabelBase.LabelModeEnum.None;
 			}
 			switch (this.PerformanceMapType)
 			{
@@ -2020,10 +2022,10 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 					switch (axie.Placement)
 					{
 						case Enums.Item.ChartYAxisPlacement.Left:
-							mixedAxis.Placement = AxisProperties.AxisPlacementEnum.Left;
+							mixedAxis.Placement = AxisProperties.AxisPlacementEnum.Near;
 							break;
 						case Enums.Item.ChartYAxisPlacement.Right:
-							mixedAxis.Placement = AxisProperties.AxisPlacementEnum.Right;
+							mixedAxis.Placement = AxisProperties.AxisPlacementEnum.Far;
 							break;
 					}
 					if (axie.Title.Enabled)
@@ -2032,13 +2034,13 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 						switch (axie.Title.Placement)
 						{
 							case Enums.Item.ChartYAxisTitlePlacement.Bottom:
-								mixedAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Left;
+								mixedAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Near;
 								break;
 							case Enums.Item.ChartYAxisTitlePlacement.Middle:
 								mixedAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Middle;
 								break;
 							case Enums.Item.ChartYAxisTitlePlacement.Top:
-								mixedAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Right;
+								mixedAxis.TitlePlacement = AxisProperties.AxisPlacementEnum.Far;
 								break;
 						}
 						mixedAxis.TitleFont = FontInfo.GetFont(axie.Title.Font);
@@ -2071,23 +2073,23 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 						switch (axie.MajorTick.LineStyle)
 						{
 							case Enums.Item.ChartAxisLineStyle.None:
-								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.none;
+								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.None;
 								break;
 							case Enums.Item.ChartAxisLineStyle.Solid:
-								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.solid;
+								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.Solid;
 								break;
 							case Enums.Item.ChartAxisLineStyle.Dash:
-								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.dash;
+								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.Dash;
 								break;
 							case Enums.Item.ChartAxisLineStyle.Dot:
-								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.dot;
+								mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.Dot;
 								break;
 						}
 					}
 					else
 					{
 						mixedAxis.MajorTicks = 0;
-						mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.none;
+						mixedAxis.GridLine = AxisProperties.GridLineStyleEnum.None;
 					}
 					if (axie.MinorTick.Enabled)
 					{

@@ -254,7 +254,7 @@ namespace CyraVex.Document.Template.Dashboard.Object
           // Both report kinds are offered. The thumbnail is taken from the document as it stands,
           // with no load call.
           dgl.SetFileGroups(new CyraVexDocument.DocumentType[] {
-            CyraVexDocument.DocumentType.Report, CyraVexDocument.DocumentType.CardReport}, true);
+            CyraVexDocument.DocumentType.Report, CyraVexDocument.DocumentType.Dashboard}, true);
 
           CyraVexPanel panel = (CyraVexPanel)value;
 

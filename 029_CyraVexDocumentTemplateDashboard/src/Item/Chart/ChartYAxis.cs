@@ -125,7 +125,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Chart
         /// </summary>
         private void Margin_Method(SimpleAttributes sa)
         {
-            sa.IsBrowsable = this.Item.Type != ChartType.Scatter;
+            sa.IsBrowsable = this.Item.Type != ChartType.Bubble;
         }
 
         [SimpleLocalize("Item.Chart.ChartYAxis.Minimum", "Item.Chart.ChartYAxis.Minimum.Description", "Property.Category.Detail.ChartYAxis")]

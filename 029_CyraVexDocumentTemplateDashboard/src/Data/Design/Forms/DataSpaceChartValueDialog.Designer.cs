@@ -192,7 +192,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tCategoryLeft.InternalDragDrop = false;
             this.tCategoryLeft.Location = new System.Drawing.Point(3, 3);
             this.tCategoryLeft.MultiSelect = false;
-            this.tCategoryLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Standard;
+            this.tCategoryLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tCategoryLeft.Name = "tCategoryLeft";
             this.tCategoryLeft.RowSize = 16;
             this.tlpCategory.SetRowSpan(this.tCategoryLeft, 3);
@@ -212,7 +212,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tCategoryRight.InternalDragDrop = false;
             this.tCategoryRight.Location = new System.Drawing.Point(273, 3);
             this.tCategoryRight.MultiSelect = false;
-            this.tCategoryRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Standard;
+            this.tCategoryRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tCategoryRight.Name = "tCategoryRight";
             this.tCategoryRight.RowSize = 16;
             this.tlpCategory.SetRowSpan(this.tCategoryRight, 3);
@@ -290,7 +290,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tSerieLeft.InternalDragDrop = false;
             this.tSerieLeft.Location = new System.Drawing.Point(3, 3);
             this.tSerieLeft.MultiSelect = false;
-            this.tSerieLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Standard;
+            this.tSerieLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tSerieLeft.Name = "tSerieLeft";
             this.tSerieLeft.RowSize = 16;
             this.tlpSerie.SetRowSpan(this.tSerieLeft, 3);
@@ -311,7 +311,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tSerieRight.InternalDragDrop = false;
             this.tSerieRight.Location = new System.Drawing.Point(273, 3);
             this.tSerieRight.MultiSelect = false;
-            this.tSerieRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Standard;
+            this.tSerieRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tSerieRight.Name = "tSerieRight";
             this.tSerieRight.RowSize = 16;
             this.tlpSerie.SetRowSpan(this.tSerieRight, 3);
@@ -468,7 +468,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tSortLeft.InternalDragDrop = false;
             this.tSortLeft.Location = new System.Drawing.Point(3, 3);
             this.tSortLeft.MultiSelect = false;
-            this.tSortLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Standard;
+            this.tSortLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tSortLeft.Name = "tSortLeft";
             this.tSortLeft.RowSize = 16;
             this.tlpSort.SetRowSpan(this.tSortLeft, 3);
@@ -488,7 +488,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tSortRight.InternalDragDrop = false;
             this.tSortRight.Location = new System.Drawing.Point(282, 3);
             this.tSortRight.MultiSelect = false;
-            this.tSortRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Standard;
+            this.tSortRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tSortRight.Name = "tSortRight";
             this.tSortRight.RowSize = 16;
             this.tlpSort.SetRowSpan(this.tSortRight, 3);

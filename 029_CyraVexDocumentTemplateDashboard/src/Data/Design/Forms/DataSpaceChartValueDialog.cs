@@ -467,17 +467,17 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 
         private DalnoVo.Controls.TreeControl.InternalDropResult tCategoryRight_InternalDrop(DalnoVo.Controls.TreeItem destination, DalnoVo.Controls.TreeItem source)
         {
-            return DalnoVo.Controls.TreeControl.InternalDropResult.ApplyAll;
+            return DalnoVo.Controls.TreeControl.InternalDropResult.CombineAuto;
         }
 
         private DalnoVo.Controls.TreeControl.InternalDropResult tSerieRight_InternalDrop(DalnoVo.Controls.TreeItem destination, DalnoVo.Controls.TreeItem source)
         {
-            return DalnoVo.Controls.TreeControl.InternalDropResult.ApplyAll;
+            return DalnoVo.Controls.TreeControl.InternalDropResult.CombineAuto;
         }
 
         private DalnoVo.Controls.TreeControl.InternalDropResult tSortRight_InternalDrop(DalnoVo.Controls.TreeItem destination, DalnoVo.Controls.TreeItem source)
         {
-            return DalnoVo.Controls.TreeControl.InternalDropResult.ApplyAll;
+            return DalnoVo.Controls.TreeControl.InternalDropResult.CombineAuto;
         }
 
         private void bCategoryToRight_Click(object sender, EventArgs e)

@@ -169,7 +169,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tGroupLeft.InternalDragDrop = false;
             this.tGroupLeft.Location = new System.Drawing.Point(3, 3);
             this.tGroupLeft.MultiSelect = false;
-            this.tGroupLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Extended;
+            this.tGroupLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tGroupLeft.Name = "tGroupLeft";
             this.tGroupLeft.RowSize = 16;
             this.tlpGroup.SetRowSpan(this.tGroupLeft, 3);
@@ -189,7 +189,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tGroupRight.InternalDragDrop = false;
             this.tGroupRight.Location = new System.Drawing.Point(273, 3);
             this.tGroupRight.MultiSelect = false;
-            this.tGroupRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Extended;
+            this.tGroupRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tGroupRight.Name = "tGroupRight";
             this.tGroupRight.RowSize = 16;
             this.tlpGroup.SetRowSpan(this.tGroupRight, 3);
@@ -267,7 +267,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tColumnLeft.InternalDragDrop = false;
             this.tColumnLeft.Location = new System.Drawing.Point(3, 3);
             this.tColumnLeft.MultiSelect = false;
-            this.tColumnLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Extended;
+            this.tColumnLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tColumnLeft.Name = "tColumnLeft";
             this.tColumnLeft.RowSize = 16;
             this.tlpColumn.SetRowSpan(this.tColumnLeft, 3);
@@ -288,7 +288,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tColumnRight.InternalDragDrop = false;
             this.tColumnRight.Location = new System.Drawing.Point(273, 3);
             this.tColumnRight.MultiSelect = false;
-            this.tColumnRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Extended;
+            this.tColumnRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tColumnRight.Name = "tColumnRight";
             this.tColumnRight.RowSize = 16;
             this.tlpColumn.SetRowSpan(this.tColumnRight, 3);
@@ -457,7 +457,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tSortLeft.InternalDragDrop = false;
             this.tSortLeft.Location = new System.Drawing.Point(3, 3);
             this.tSortLeft.MultiSelect = false;
-            this.tSortLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Extended;
+            this.tSortLeft.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tSortLeft.Name = "tSortLeft";
             this.tSortLeft.RowSize = 16;
             this.tlpSort.SetRowSpan(this.tSortLeft, 3);
@@ -477,7 +477,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             this.tSortRight.InternalDragDrop = false;
             this.tSortRight.Location = new System.Drawing.Point(282, 3);
             this.tSortRight.MultiSelect = false;
-            this.tSortRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.Extended;
+            this.tSortRight.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tSortRight.Name = "tSortRight";
             this.tSortRight.RowSize = 16;
             this.tlpSort.SetRowSpan(this.tSortRight, 3);

@@ -470,17 +470,17 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
         /// </summary>
         private TreeControl.InternalDropResult tGroupRight_InternalDrop(TreeItem destination, TreeItem source)
         {
-            return TreeControl.InternalDropResult.DropCopy;
+            return TreeControl.InternalDropResult.CombineAuto;
         }
 
         private TreeControl.InternalDropResult tColumnRight_InternalDrop(TreeItem destination, TreeItem source)
         {
-            return TreeControl.InternalDropResult.DropCopy;
+            return TreeControl.InternalDropResult.CombineAuto;
         }
 
         private TreeControl.InternalDropResult tSortRight_InternalDrop(TreeItem destination, TreeItem source)
         {
-            return TreeControl.InternalDropResult.DropCopy;
+            return TreeControl.InternalDropResult.CombineAuto;
         }
         #endregion
 
