@@ -54,6 +54,26 @@ namespace CyraVex.Document.Template.Dashboard.Data
         }
 
 
+        /// <summary>
+        /// Bits of ErrorCode, one for each reason a value could not be written back (outermost
+        /// check first); DataSpaceOperation shows the text "ErrorCode.Save.&lt;bit&gt;" of each.
+        /// </summary>
+        [System.Flags]
+        public enum ErrorEnum
+        {
+            EditableError = 0x1,
+            TraceError = 0x2,
+            ParameterError = 0x4,
+            NameNotFound = 0x8,
+            ReadOnly = 0x10,
+            Unknown2 = 0x20,
+            Unknown1 = 0x40,
+            UpdateKeyError = 0x80,
+            NotNull = 0x100,
+            OutOfVariableLength = 0x200,
+            Unknown6 = 0x400
+        }
+
         #region 상세 기능
         #region class TraceInfo
         //============================================================        

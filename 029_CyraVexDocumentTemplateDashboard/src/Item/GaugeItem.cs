@@ -944,12 +944,12 @@ namespace CyraVex.Document.Template.Dashboard.Item
                         {
                             gaugeScale.LabelFormat = scale.Label.Format;
                             gaugeScale.RadialTextOffset = (float)scale.Label.Offset;
-                            gaugeScale.LabelFont = scale.Label.Font.GetFont();
+                            gaugeScale.LabelFont = FontInfo.GetFont(scale.Label.Font);
                             gaugeScale.LabelColor = scale.Label.Font.Color;
                             switch (scale.Label.Angle)
                             {
                                 case Enums.Item.GaugeLabelAngle.Default:
-                                    gaugeScale.LabelRotation = Renderer.Gauge.GaugeScale.LabelRotationEnum.Default;
+                                    gaugeScale.LabelRotation = Renderer.Gauge.GaugeScale.LabelRotationEnum.Normal;
                                     break;
                                 case Enums.Item.GaugeLabelAngle.Intelligent:
                                     gaugeScale.LabelRotation = Renderer.Gauge.GaugeScale.LabelRotationEnum.Intelligent;
@@ -1081,7 +1081,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
                     }
                     v.Add(string.Empty);
                     gauge.Label.Label = DashboardItem.FormatValues(this.Label.Text, v.ToArray());
-                    gauge.Label.LabelFont = this.Label.Font.GetFont();
+                    gauge.Label.LabelFont = FontInfo.GetFont(this.Label.Font);
                     gauge.Label.LabelColor = this.Label.Font.Color;
                 }
                 else

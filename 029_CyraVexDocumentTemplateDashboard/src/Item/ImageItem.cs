@@ -20,7 +20,6 @@ using CyraVex.Document.Template.Dashboard.Util;
 using CyraVex.Log;
 using CyraVex.Rendering;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Attribute.SimpleBaseConverter;
 using CyraVex.Types.Attribute.Grid;
 using CyraVex.Types.Util;
 

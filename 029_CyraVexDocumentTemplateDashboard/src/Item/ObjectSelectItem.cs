@@ -14,7 +14,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
     using CyraVex.DataSpace.Manager;
     using CyraVex.Document.Template.Dashboard.Data;
     using CyraVex.Document.Template.Dashboard.Data.Def;
-    using CyraVex.Document.Template.Dashboard.Data.DataSpaceValue;
+    using static CyraVex.Document.Template.Dashboard.Data.DataSpaceValue;
     using CyraVex.Document.Template.Dashboard.Design;
     using CyraVex.Document.Template.Dashboard.Factory;
     using CyraVex.Document.Template.Dashboard.Item.Base;
@@ -27,7 +27,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
     using CyraVex.Rendering;
     using CyraVex.Resources;
     using CyraVex.Types.Attribute;
-    using CyraVex.Types.Data.ObjectSelection;
+    using static CyraVex.Types.Data.ObjectSelection;
     using CyraVex.Types.Util;
     using Assembly = System.Reflection.Assembly;
 

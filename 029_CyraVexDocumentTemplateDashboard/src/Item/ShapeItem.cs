@@ -1083,7 +1083,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
                 r = new Rectangle(r.X, r.Y, r.Width - 1, r.Height - 1);
                 // With no direction set, the arrow points East when wider than tall and South
                 // otherwise, so a square item gets South.
-                Enums.Item.ArrowDirection d = ArrowDirection == Enums.Item.ArrowDirection.None
+                Enums.Item.ArrowDirection d = ArrowDirection == Enums.Item.ArrowDirection.Auto
                     ? (r.Height < r.Width ? Enums.Item.ArrowDirection.East : Enums.Item.ArrowDirection.South)
                     : ArrowDirection;
 

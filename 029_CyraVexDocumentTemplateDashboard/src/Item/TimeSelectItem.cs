@@ -20,7 +20,7 @@ using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Document.Template.Dashboard.UI.Design;
 using CyraVex.Document.Template.Dashboard.Util;
 using CyraVex.Document.Template.Dashboard.Data.Def;
-using CyraVex.DataEngine.DataSpace;
+using static CyraVex.DataEngine.DataSpace;
 
 namespace CyraVex.Document.Template.Dashboard.Item
 {

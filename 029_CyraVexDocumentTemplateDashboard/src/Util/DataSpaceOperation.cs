@@ -201,7 +201,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                     {
                                         if (columnBase.ExternalType == ColumnBase.ExternalTypeEnum.typeString)
                                         {
-                                            if (dataSpaceValue.Aggregation != Enums.Data.AggregationType.NoAggregation)
+                                            if (dataSpaceValue.Aggregation != Enums.Data.AggregationType.None)
                                             {
                                                 // String columns support only aggregations done by
                                                 // AggregateForString. With NoAggregation, a value is
@@ -231,7 +231,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                             // iterator setup is lost.
                                             if (dataSpaceValue.Aggregation != Enums.Data.AggregationType.External)
                                             {
-                                                if (dataSpaceValue.Aggregation != Enums.Data.AggregationType.NoAggregation)
+                                                if (dataSpaceValue.Aggregation != Enums.Data.AggregationType.None)
                                                 {
                                                     aggregateValue = columnBase.Aggregate(measureSpace.Index, 0, measureSpace.EnabledRows, GetAgregation(dataSpaceValue.Aggregation));
                                                 }
@@ -648,9 +648,9 @@ namespace CyraVex.Document.Template.Dashboard.Util
                             // Only rows that are currently enabled are disabled and recorded. Rows
                             // that were already filtered stay out of the backup, so clearing never
                             // re-enables a filter that was set elsewhere.
-                            if (dimensionSpace.GetDisableState(index) == (int)DimensionSpace.Filter.None && !idValue.Contains(dimensionSpace.ID[index]) && !indexValue.Contains(index))
+                            if (dimensionSpace.GetDisableState(index) == DimensionSpace.OBJECT_ENABLED && !idValue.Contains(dimensionSpace.ID[index]) && !indexValue.Contains(index))
                             {
-                                dimensionSpace.SetDisableState(index, (int)DimensionSpace.Filter.Filter);
+                                dimensionSpace.SetDisableState(index, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                                 hs.Add(index);
                             }
                         }
@@ -665,9 +665,9 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
                         for (index = 0; index < dimensionSpace.LoadedRows; index++)
                         {
-                            if (dimensionSpace.GetDisableState(index) == (int)DimensionSpace.Filter.None && !names.Contains(dimensionSpace.Caption[index]))
+                            if (dimensionSpace.GetDisableState(index) == DimensionSpace.OBJECT_ENABLED && !names.Contains(dimensionSpace.Caption[index]))
                             {
-                                dimensionSpace.SetDisableState(index, (int)DimensionSpace.Filter.Filter);
+                                dimensionSpace.SetDisableState(index, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                                 hs.Add(index);
                             }
                         }
@@ -682,9 +682,9 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
                         for (index = 0; index < dimensionSpace.LoadedRows; index++)
                         {
-                            if (dimensionSpace.GetDisableState(index) == (int)DimensionSpace.Filter.None && !ids.Contains(dimensionSpace.IDStr[index]))
+                            if (dimensionSpace.GetDisableState(index) == DimensionSpace.OBJECT_ENABLED && !ids.Contains(dimensionSpace.IDStr[index]))
                             {
-                                dimensionSpace.SetDisableState(index, (int)DimensionSpace.Filter.Filter);
+                                dimensionSpace.SetDisableState(index, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                                 hs.Add(index);
                             }
                         }
@@ -738,7 +738,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                     {
                         for (int i = 0; i < item.Value.Length; i++)
                         {
-                            item.Key.SetDisableState(item.Value[i], (int)DimensionSpace.Filter.None);
+                            item.Key.SetDisableState(item.Value[i], DimensionSpace.OBJECT_ENABLED);
                         }
                     }
                 }
@@ -837,7 +837,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                 // instead of narrowing it.
                 for (int i = 0; i < dimensionSpace.LoadedRows; i++)
                 {
-                    dimensionSpace.SetDisableState(i, (int)DimensionSpace.Filter.None);
+                    dimensionSpace.SetDisableState(i, DimensionSpace.OBJECT_ENABLED);
                 }
 
                 if (selection != null)
@@ -861,7 +861,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
 
                             if (!f)
                             {
-                                dimensionSpace.SetDisableState(i, (int)DimensionSpace.Filter.Filter);
+                                dimensionSpace.SetDisableState(i, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                             }
                         }
                     }
@@ -873,7 +873,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                             // Caption is used instead, except for row 0, which always uses IDStr.
                             if (!selection.Objects.Contains(String.IsNullOrEmpty(dimensionSpace.IDStr[i]) && i > 0 ? dimensionSpace.Caption[i] : dimensionSpace.IDStr[i]))
                             {
-                                dimensionSpace.SetDisableState(i, (int)DimensionSpace.Filter.Filter);
+                                dimensionSpace.SetDisableState(i, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                             }
                         }
                     }
@@ -883,7 +883,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                         {
                             if (selection.Objects.Contains(String.IsNullOrEmpty(dimensionSpace.IDStr[i]) && i > 0 ? dimensionSpace.Caption[i] : dimensionSpace.IDStr[i]))
                             {
-                                dimensionSpace.SetDisableState(i, (int)DimensionSpace.Filter.Filter);
+                                dimensionSpace.SetDisableState(i, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
                             }
                         }
                     }

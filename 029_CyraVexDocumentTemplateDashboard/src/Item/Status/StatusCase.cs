@@ -7,7 +7,6 @@ using CyraVex.Document.Template.Dashboard.Enums.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Util;
-using CyraVex.Types.Attribute.SimpleBaseConverter;
 using System.Drawing;
 using System.ComponentModel;
 

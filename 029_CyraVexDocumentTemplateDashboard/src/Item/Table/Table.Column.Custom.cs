@@ -14,8 +14,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 
 		private System.Drawing.Color backColor;
 
-		private Data.DataSpaceValueEx minimum;
-		private Data.DataSpaceValueEx maximum;
+		private Dashboard.Data.DataSpaceValueEx minimum;
+		private Dashboard.Data.DataSpaceValueEx maximum;
 
 		/// <summary>표시 문자 속성을 참조하거나 설정합니다.</summary>
 		[Types.Attribute.SimpleLocalize("Item.Table.TableColumnCustom.Text", "Item.Table.TableColumnCustom.Text.Description")]
@@ -49,20 +49,20 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 		}
 
 		/// <summary>최소 값 속성을 참조하거나 설정합니다.</summary>
-		/// <seealso cref="Data.DataSpaceValueEx"/>
+		/// <seealso cref="Dashboard.Data.DataSpaceValueEx"/>
 		[Types.Attribute.SimpleLocalize("Item.Table.TableColumnCustom.Minimum", "Item.Table.TableColumnCustom.Minimum.Description")]
 		[Types.Attribute.SimpleOrder(4)]
-		public Data.DataSpaceValueEx Minimum
+		public Dashboard.Data.DataSpaceValueEx Minimum
 		{
 			get { return this.minimum; }
 			set { this.minimum = value; }
 		}
 
 		/// <summary>최대 값 속성을 참조하거나 설정합니다.</summary>
-		/// <seealso cref="Data.DataSpaceValueEx"/>
+		/// <seealso cref="Dashboard.Data.DataSpaceValueEx"/>
 		[Types.Attribute.SimpleLocalize("Item.Table.TableColumnCustom.Maximum", "Item.Table.TableColumnCustom.Maximum.Description")]
 		[Types.Attribute.SimpleOrder(5)]
-		public Data.DataSpaceValueEx Maximum
+		public Dashboard.Data.DataSpaceValueEx Maximum
 		{
 			get { return this.maximum; }
 			set { this.maximum = value; }
@@ -81,8 +81,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 			this.Id = System.Guid.NewGuid().ToString();
 			this.Image = null;
 			this.BackColor = System.Drawing.Color.White;
-			this.Minimum = new Data.DataSpaceValueEx(0.0);
-			this.Maximum = new Data.DataSpaceValueEx(1.0);
+			this.Minimum = new Dashboard.Data.DataSpaceValueEx(0.0);
+			this.Maximum = new Dashboard.Data.DataSpaceValueEx(1.0);
 		}
 
 		public override void ReadXml(System.Xml.XmlReader reader)
@@ -121,13 +121,13 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 				Types.Util.XmlUtil.ReadTo(reader, "Minimum");
 				if (!reader.IsEmptyElement)
 				{
-					this.Minimum = new Data.DataSpaceValueEx(reader);
+					this.Minimum = new Dashboard.Data.DataSpaceValueEx(reader);
 				}
 
 				Types.Util.XmlUtil.ReadTo(reader, "Maximum");
 				if (!reader.IsEmptyElement)
 				{
-					this.Maximum = new Data.DataSpaceValueEx(reader);
+					this.Maximum = new Dashboard.Data.DataSpaceValueEx(reader);
 				}
 			}
 		}

@@ -12,8 +12,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 		private Enums.Item.StatusShape shape;
 		private System.Drawing.Color color;
 		private int count;
-		private Data.DataSpaceValueEx minimum;
-		private Data.DataSpaceValueEx maximum;
+		private Dashboard.Data.DataSpaceValueEx minimum;
+		private Dashboard.Data.DataSpaceValueEx maximum;
 
 		/// <summary>표시 형태 속성을 참조하거나 설정합니다.</summary>
 		/// <seealso cref="Enums.Item.StatusShape"/>
@@ -45,20 +45,20 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 		}
 
 		/// <summary>최소 값 속성을 참조하거나 설정합니다.</summary>
-		/// <seealso cref="Data.DataSpaceValueEx"/>
+		/// <seealso cref="Dashboard.Data.DataSpaceValueEx"/>
 		[Types.Attribute.SimpleLocalize("Item.Table.TableColumnStatusCase.Minimum", "Item.Table.TableColumnStatusCase.Minimum.Description")]
 		[Types.Attribute.SimpleOrder(4)]
-		public Data.DataSpaceValueEx Minimum
+		public Dashboard.Data.DataSpaceValueEx Minimum
 		{
 			get { return this.minimum; }
 			set { this.minimum = value; }
 		}
 
 		/// <summary>최대 값 속성을 참조하거나 설정합니다.</summary>
-		/// <seealso cref="Data.DataSpaceValueEx"/>
+		/// <seealso cref="Dashboard.Data.DataSpaceValueEx"/>
 		[Types.Attribute.SimpleLocalize("Item.Table.TableColumnStatusCase.Maximum", "Item.Table.TableColumnStatusCase.Maximum.Description")]
 		[Types.Attribute.SimpleOrder(5)]
-		public Data.DataSpaceValueEx Maximum
+		public Dashboard.Data.DataSpaceValueEx Maximum
 		{
 			get { return this.maximum; }
 			set { this.maximum = value; }
@@ -78,8 +78,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 			this.Shape = Enums.Item.StatusShape.Circle;
 			this.Color = System.Drawing.Color.FromArgb(0, 150, 136);
 			this.Count = 1;
-			this.Minimum = new Data.DataSpaceValueEx(0.0);
-			this.Maximum = new Data.DataSpaceValueEx(1.0);
+			this.Minimum = new Dashboard.Data.DataSpaceValueEx(0.0);
+			this.Maximum = new Dashboard.Data.DataSpaceValueEx(1.0);
 		}
 
 		public override void ReadXml(System.Xml.XmlReader reader)
@@ -108,13 +108,13 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 				// empty element, so a null bound reloads as the constructor default of 0 or 1.
 				if (!reader.IsEmptyElement)
 				{
-					this.Minimum = new Data.DataSpaceValueEx(reader);
+					this.Minimum = new Dashboard.Data.DataSpaceValueEx(reader);
 				}
 
 				Types.Util.XmlUtil.ReadTo(reader, "Maximum");
 				if (!reader.IsEmptyElement)
 				{
-					this.Maximum = new Data.DataSpaceValueEx(reader);
+					this.Maximum = new Dashboard.Data.DataSpaceValueEx(reader);
 				}
 			}
 		}

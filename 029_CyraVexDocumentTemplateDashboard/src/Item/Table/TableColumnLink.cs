@@ -23,7 +23,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
         string url;
         bool tab;
         Color hover;
-        Data.Def.DataSpaceDimension[] args;
+        Dashboard.Data.Def.DataSpaceDimension[] args;
         bool confirm;
 
         public const string Tag = "TableColumnLink";
@@ -97,7 +97,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
         }
         [SimpleLocalize("Item.Table.TableColumnLink.Args", "Item.Table.TableColumnLink.Args.Description"),
         SimpleOrder(7), System.ComponentModel.TypeConverter(typeof(TableColumnLinkArgsConverter)), System.ComponentModel.Editor(typeof(TableColumnLinkArgsEditor), typeof(System.Drawing.Design.UITypeEditor)), SimpleMethod("Args_Method")]
-        public Data.Def.DataSpaceDimension[] Args
+        public Dashboard.Data.Def.DataSpaceDimension[] Args
         {
             get { return args; }
             set { args = value; }
@@ -168,14 +168,14 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                 XmlUtil.ReadTo(reader, new string[] { "Args", Tag });
                 if (reader.Name == "Args" && !reader.IsEmptyElement)
                 {
-                    List<Data.Def.DataSpaceDimension> list = new List<Data.Def.DataSpaceDimension>();
+                    List<Dashboard.Data.Def.DataSpaceDimension> list = new List<Dashboard.Data.Def.DataSpaceDimension>();
                     while (XmlUtil.Read(reader))
                     {
                         if (reader.Name == "Arg" && reader.NodeType == XmlNodeType.Element)
                         {
                             if (!reader.IsEmptyElement)
                             {
-                                list.Add(new Data.Def.DataSpaceDimension(reader));
+                                list.Add(new Dashboard.Data.Def.DataSpaceDimension(reader));
                             }
                             else
                             {
@@ -225,7 +225,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                 writer.WriteStartElement("Args");
                 if (Args != null)
                 {
-                    foreach (Data.Def.DataSpaceDimension dsdi in Args)
+                    foreach (Dashboard.Data.Def.DataSpaceDimension dsdi in Args)
                     {
                         writer.WriteStartElement("Arg");
                         // A null argument is written as an empty Arg element so ReadXml restores

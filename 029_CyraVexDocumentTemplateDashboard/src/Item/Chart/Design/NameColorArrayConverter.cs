@@ -1,5 +1,4 @@
 using System;
-using CyraVex.Types.Attribute.SimpleBaseConverter;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;

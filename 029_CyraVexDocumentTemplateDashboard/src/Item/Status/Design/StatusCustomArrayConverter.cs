@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using CyraVex.Document.Template.Dashboard.Object;
 using CyraVex.Types.Attribute;
-using CyraVex.Types.Attribute.SimpleBaseConverter;
 using CyraVex.Document.Template.Dashboard.Design;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Status.Design
