@@ -28,6 +28,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
     using CyraVex.Resources;
     using CyraVex.Types.Attribute;
     using static CyraVex.Types.Data.ObjectSelection;
+    using CyraVex.Document.Template.Dashboard.Item.ObjectSelect.Design;
     using CyraVex.Types.Util;
     using Assembly = System.Reflection.Assembly;
 

@@ -724,13 +724,13 @@ namespace CyraVex.Document.Template.Dashboard.Item
                             // open-ended, so the case reaches down to double.MinValue. A NaN from
                             // any other value type is kept, which makes the comparison false and
                             // skips the case.
-                            if (double.IsNaN(minimum) && e.Minimum.Type == Enums.Data.DataSpaceValueType.Value)
+                            if (double.IsNaN(minimum) && e.Minimum.Type == Enums.Item.ValueType.Constant)
                                 minimum = double.MinValue;
 
                             double maximum = e.Maximum.GetValue(this.Context.Data);
                             // An unset constant maximum opens the range upward to double.MaxValue.
                             // Other value types keep NaN, so that case can never match.
-                            if (double.IsNaN(maximum) && e.Maximum.Type == Enums.Data.DataSpaceValueType.Value)
+                            if (double.IsNaN(maximum) && e.Maximum.Type == Enums.Item.ValueType.Constant)
                                 maximum = double.MaxValue;
 
                             // Ranges are inclusive at both ends and the first matching case wins.
@@ -783,11 +783,11 @@ namespace CyraVex.Document.Template.Dashboard.Item
                     // These are the same open-ended bound rules as for cases: a NaN from a
                     // constant bound widens the range, and a NaN from any other type disables that
                     // entry.
-                    if (double.IsNaN(minimum) && c.Minimum.Type == Enums.Data.DataSpaceValueType.Value)
+                    if (double.IsNaN(minimum) && c.Minimum.Type == Enums.Item.ValueType.Constant)
                         minimum = double.MinValue;
 
                     double maximum = c.Maximum.GetValue(this.Context.Data);
-                    if (double.IsNaN(maximum) && c.Maximum.Type == Enums.Data.DataSpaceValueType.Value)
+                    if (double.IsNaN(maximum) && c.Maximum.Type == Enums.Item.ValueType.Constant)
                         maximum = double.MaxValue;
 
                     // The first custom entry whose inclusive range holds the value supplies the

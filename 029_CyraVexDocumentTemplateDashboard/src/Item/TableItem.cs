@@ -584,9 +584,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								double min = GroupColumn.Formats[i].Minimum.GetValue(Context.Data);
 								// A NaN bound of Specified type is treated as open. For example,
 								// Minimum NaN and Maximum 10 matches every value up to 10.
-								if (double.IsNaN(min) && GroupColumn.Formats[i].Minimum.Type == Enums.Data.TableDialValueType.Specified) min = double.MinValue;
+								if (double.IsNaN(min) && GroupColumn.Formats[i].Minimum.Type == Enums.Item.ValueType.Constant) min = double.MinValue;
 								double max = GroupColumn.Formats[i].Maximum.GetValue(Context.Data);
-								if (double.IsNaN(max) && GroupColumn.Formats[i].Maximum.Type == Enums.Data.TableDialValueType.Specified) max = double.MaxValue;
+								if (double.IsNaN(max) && GroupColumn.Formats[i].Maximum.Type == Enums.Item.ValueType.Constant) max = double.MaxValue;
 								l1.Add(new KeyValuePair<double,double>(min, max));
 							}
 							for (int i = 0; i < Value.Columns.Count; i++)
@@ -652,9 +652,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											for (int j = 0; j < Columns[i].StatusCases.Length; j++)
 											{
 												double min = Columns[i].StatusCases[j].Minimum.GetValue(Context.Data);
-												if (double.IsNaN(min) && Columns[i].StatusCases[j].Minimum.Type == Enums.Data.TableDialValueType.Specified) min = double.MinValue;
+												if (double.IsNaN(min) && Columns[i].StatusCases[j].Minimum.Type == Enums.Item.ValueType.Constant) min = double.MinValue;
 												double max = Columns[i].StatusCases[j].Maximum.GetValue(Context.Data);
-												if (double.IsNaN(max) && Columns[i].StatusCases[j].Maximum.Type == Enums.Data.TableDialValueType.Specified) max = double.MaxValue;
+												if (double.IsNaN(max) && Columns[i].StatusCases[j].Maximum.Type == Enums.Item.ValueType.Constant) max = double.MaxValue;
 												l1.Add(new KeyValuePair<double,double>(min, max));
 											}
 											for (int j = 0; j < ret.Data.Count; j++)
@@ -694,9 +694,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											for (int j = 0; j < Columns[i].Customs.Length; j++)
 											{
 												double min = Columns[i].Customs[j].Minimum.GetValue(Context.Data);
-												if (double.IsNaN(min) && Columns[i].Customs[j].Minimum.Type == Enums.Data.TableDialValueType.Specified) min = double.MinValue;
+												if (double.IsNaN(min) && Columns[i].Customs[j].Minimum.Type == Enums.Item.ValueType.Constant) min = double.MinValue;
 												double max = Columns[i].Customs[j].Maximum.GetValue(Context.Data);
-												if (double.IsNaN(max) && Columns[i].Customs[j].Maximum.Type == Enums.Data.TableDialValueType.Specified) max = double.MaxValue;
+												if (double.IsNaN(max) && Columns[i].Customs[j].Maximum.Type == Enums.Item.ValueType.Constant) max = double.MaxValue;
 												l1.Add(new KeyValuePair<double,double>(min, max));
 											}
 										for (int j = 0; j < ret.Data.Count; j++)

@@ -80,3 +80,45 @@ namespace CyraVex.Document.Template.Dashboard.Item.Chart.Design
         }
     }
 }
+
+namespace CyraVex.Document.Template.Dashboard.Item.Chart.Design
+{
+    /// <summary>
+    /// The Y axis a series is drawn against, picked from 1 (the main axis) to 1 + the number of
+    /// the chart's mixed Y axes.
+    /// </summary>
+    public class ChartSerieSerieConverter : Int32Converter
+    {
+        public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+        {
+            return context != null && !(context.Instance is object[]);
+        }
+
+        public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+        {
+            ChartItem item = ((ChartSerie)context.Instance).Item;
+            int count = 1 + (item != null && item.MixedYAxes != null ? item.MixedYAxes.Length : 0);
+            int[] values = new int[count];
+            for (int i = 0; i < count; i++)
+            {
+                values[i] = i + 1;
+            }
+            return new StandardValuesCollection(values);
+        }
+    }
+
+    /// <summary>
+    /// A name with its colour, shown in the grid by its name and expandable to both.
+    /// </summary>
+    public class ChartNameColorConverter : ExpandableObjectConverter
+    {
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string) && value is ChartNameColor)
+            {
+                return ((ChartNameColor)value).Name ?? string.Empty;
+            }
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+}
