@@ -185,8 +185,15 @@ namespace CyraVex.Document.Template.Dashboard.Item.Base
             return null;
         }
 
-        public abstract void ReadXml(XmlReader reader);
-        public abstract void WriteXml(XmlWriter writer);
+        public virtual void ReadXml(XmlReader reader)
+        {
+            ReadXml(reader, false);
+        }
+
+        public virtual void WriteXml(XmlWriter writer)
+        {
+            WriteXml(writer, false);
+        }
 
         /// <summary>
         /// Reads the shared Base element. A style-only read keeps the item's id, name, place,
