@@ -25,7 +25,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 			{
 				ExternalSpace parent = source.Parent;
 				if (parent != null && parent.Parent != null)
-					parent.Parent.SendMessage(HistoryLogTypes.SourceDbError, source.Id, 0, parent.Name, reason, description);
+					parent.Parent.SendMessage(-4, source.Id, 0, parent.Name, reason, description);
 				source.SourceError = description;
 			}
 			if (ErrorMessage != null)

@@ -10,8 +10,14 @@ using System.Reflection;
 
 namespace CyraVex.Document.Template.ExternalDataSpace
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public partial class ExternalDataSpace : IDisposable
     {
+        /// <summary>
+        /// No type seen yet (the data engine's external types have no such value).
+        /// </summary>
+        private const ColumnBase.ExternalTypeEnum ExternalTypeNone = (ColumnBase.ExternalTypeEnum)(-1);
+
         /// <summary>
         /// For each dimension key field that has dimension sub-fields, this derives a parent link
         /// from the child dimension to the parent dimension using the measure rows. Example: rows
@@ -111,7 +117,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                                                 }
                                                 if (error < 0)
                                                 {
-                                                    int newSpaceIndex = space1.AddColumn(ColumnBase.ColumnType.HIERARCHY_INT);
+                                                    int newSpaceIndex = space1.AddColumn(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension);
                                                     ColumnBase refColumn = space1.Columns[newSpaceIndex];
                                                     refColumn.Name = column.Name + column1.Name;
                                                     refColumn.integerData = link3;
@@ -155,10 +161,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 int rows = column.Space.LoadedRows;
                 switch (column.ExternalType)
                 {
-                    case ColumnBase.ExternalTypeEnum.TEXT:
-                        if (dimIdType == ColumnBase.ExternalTypeEnum.NONE)
-                            dimIdType = ColumnBase.ExternalTypeEnum.TEXT;
-                        if (dimIdType != ColumnBase.ExternalTypeEnum.TEXT)
+                    case ColumnBase.ExternalTypeEnum.typeString:
+                        if (dimIdType == ExternalTypeNone)
+                            dimIdType = ColumnBase.ExternalTypeEnum.typeString;
+                        if (dimIdType != ColumnBase.ExternalTypeEnum.typeString)
                             typeError = false;
                         else
                         {
@@ -171,10 +177,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             }
                         }
                         break;
-                    case ColumnBase.ExternalTypeEnum.NUMBER:
-                        if (dimIdType == ColumnBase.ExternalTypeEnum.NONE)
-                            dimIdType = ColumnBase.ExternalTypeEnum.NUMBER;
-                        if (dimIdType != ColumnBase.ExternalTypeEnum.NUMBER)
+                    case ColumnBase.ExternalTypeEnum.typeDouble:
+                        if (dimIdType == ExternalTypeNone)
+                            dimIdType = ColumnBase.ExternalTypeEnum.typeDouble;
+                        if (dimIdType != ColumnBase.ExternalTypeEnum.typeDouble)
                             typeError = false;
                         else
                         {
@@ -182,22 +188,22 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             for (int row = 0; row < rows; row++)
                             {
                                 double id = idCol[row].Value;
-                                if (id != doubleType.NaNvalue && !uniqueIds.ContainsKey(id))
+                                if (id != doubleType.NULL_DOUBLE && !uniqueIds.ContainsKey(id))
                                     uniqueIds.Add(id, null);
                             }
                         }
                         break;
-                    case ColumnBase.ExternalTypeEnum.DATE:
-                        if (dimIdType == ColumnBase.ExternalTypeEnum.NONE)
-                            dimIdType = ColumnBase.ExternalTypeEnum.DATE;
-                        if (dimIdType != ColumnBase.ExternalTypeEnum.DATE)
+                    case ColumnBase.ExternalTypeEnum.typeDate:
+                        if (dimIdType == ExternalTypeNone)
+                            dimIdType = ColumnBase.ExternalTypeEnum.typeDate;
+                        if (dimIdType != ColumnBase.ExternalTypeEnum.typeDate)
                             typeError = false;
                         else
                         {
                             doubleType[] idCol = column.doubleData;
                             for (int row = 0; row < rows; row++)
                             {
-                                if (idCol[row].Value != doubleType.NaNvalue)
+                                if (idCol[row].Value != doubleType.NULL_DOUBLE)
                                 {
                                     int id = (int)idCol[row].Value;
                                     if (!uniqueIds.ContainsKey(id))
@@ -248,7 +254,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             ExternalField descriptionField = dimension.GetField(dimension.Description);
             ExternalField sortField = null;
 
-            ColumnBase.ExternalTypeEnum idType = idField != null ? idField.Type : ColumnBase.ExternalTypeEnum.NONE;
+            ColumnBase.ExternalTypeEnum idType = idField != null ? idField.Type : ExternalTypeNone;
             if (idField != null && descriptionField != null)
             {
                 DbDataReader reader = dimension.Sources[0].GetData(CommandBehavior.Default);
@@ -265,9 +271,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         // When id and description share a column, the id object is reused rather
                         // than read twice.
                         object description = (idOrdinal == descriptionOrdinal) ? idObject : reader.GetValue(descriptionOrdinal);
-                        if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
+                        if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
                             idObject = Convert.ToDouble(idObject);
-                        else if (idType == ColumnBase.ExternalTypeEnum.DATE)
+                        else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
                         {
                             DateTime date = Convert.ToDateTime(idObject);
                             // Date ids become whole days. The "- 2" matches the offset used for
@@ -315,12 +321,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             foreach (KeyValuePair<object, object> pair in uniqueIds)
             {
                 string id;
-                if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
+                if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
                 {
                     double doubleId = Convert.ToDouble(pair.Key);
                     id = doubleId.ToString(sort);
                 }
-                else if (idType == ColumnBase.ExternalTypeEnum.DATE)
+                else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
                 {
                     int intId = Convert.ToInt32(pair.Key);
                     id = intId.ToString();
@@ -333,12 +339,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 string description;
                 if (descriptionObj == null)
                 {
-                    if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
+                    if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
                     {
                         double doubleId = Convert.ToDouble(pair.Key);
                         description = doubleId.ToString();
                     }
-                    else if (idType == ColumnBase.ExternalTypeEnum.DATE)
+                    else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
                     {
                         int intId = Convert.ToInt32(pair.Key);
                         DateTime date = new DateTime();
@@ -348,12 +354,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     else
                         description = pair.Key.ToString();
                 }
-                else if (descriptionType == ColumnBase.ExternalTypeEnum.NUMBER)
+                else if (descriptionType == ColumnBase.ExternalTypeEnum.typeDouble)
                 {
                     double doubleid = Convert.ToDouble(descriptionObj);
                     description = doubleid.ToString();
                 }
-                else if (descriptionType == ColumnBase.ExternalTypeEnum.DATE)
+                else if (descriptionType == ColumnBase.ExternalTypeEnum.typeDate)
                 {
                     DateTime date = Convert.ToDateTime(descriptionObj);
                     description = date.ToShortDateString();
@@ -366,9 +372,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             dimSpace.Dimension = dimensionIndex + 1;
             if (dimSpace.LoadedRows == 0)
                 dimSpace.AddRow(0, string.Empty);
-            if (sortField != null || idType == ColumnBase.ExternalTypeEnum.DATE)
+            if (sortField != null || idType == ColumnBase.ExternalTypeEnum.typeDate)
             {
-                ColumnBase col = new ColumnBase((sortField == null || sortField.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.STRING : ColumnBase.ColumnType.DOUBLE, dimSpace.LoadedRows);
+                ColumnBase col = new ColumnBase((sortField == null || sortField.Type == ColumnBase.ExternalTypeEnum.typeString) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double, dimSpace.LoadedRows);
                 dimSpace.AddColumn(col);
                 dimSpace.VariableBy = col.Name = "Sort";
                 if (sortField != null)
@@ -383,9 +389,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         object val;
                         if (sortIds.TryGetValue(pair.Key, out val) && val != DBNull.Value)
                         {
-                            if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
+                            if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
                                 col.doubleData[row] = Convert.ToDouble(val);
-                            else if (idType == ColumnBase.ExternalTypeEnum.DATE)
+                            else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
                             {
                                 DateTime dt = Convert.ToDateTime(val);
                                 col.doubleData[row] = dt.ToOADate() - 2;
@@ -403,7 +409,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 }
                 // The temporary Sort column is dropped again after sorting by decrementing
                 // LoadedColumns.
-                dimSpace.SortDimension(idType == ColumnBase.ExternalTypeEnum.DATE ? 1 : 0);
+                dimSpace.SortDimension(idType == ColumnBase.ExternalTypeEnum.typeDate ? 1 : 0);
                 dimSpace.Columns[--dimSpace.LoadedColumns] = null;
             }
             else
@@ -526,7 +532,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         {
                             int ordinal = -1;
                             ColumnBase col = dataMeasureSpace.Columns[column];
-                            if (col.BasicDataType != ColumnBase.ColumnType.REFERENCE)
+                            if (col.BasicDataType != ColumnBase.ColumnType.type_Int32)
                             {
                                 ExternalField field = space.Fields.FindById(col.Name);
                                 // Each column is matched to a reader column by name. If the name
@@ -564,16 +570,16 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                                             if (errorColumn.stringData != null)
                                                 errorColumn.stringData[row] = string.Empty;
                                             else if (errorColumn.doubleData != null)
-                                                errorColumn.doubleData[row] = CyraVex.DataEngine.doubleType.NaNvalue;
+                                                errorColumn.doubleData[row] = CyraVex.DataEngine.doubleType.NULL_DOUBLE;
                                         }
                                         else
                                         {
                                             switch (errorColumn.ExternalType)
                                             {
-                                                case ColumnBase.ExternalTypeEnum.TEXT:
+                                                case ColumnBase.ExternalTypeEnum.typeString:
                                                     errorColumn.stringData[row] = value is byte[] ? dataSpace.PutBinary((byte[])value) : value.ToString();
                                                     break;
-                                                case ColumnBase.ExternalTypeEnum.DATE:
+                                                case ColumnBase.ExternalTypeEnum.typeDate:
                                                     // The same offset of two days as dimension ids, so
                                                     // that measure dates and dimension dates compare
                                                     // equal.
@@ -651,7 +657,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 if (masterSpace.Columns[col].stringData != null)
                     masterSpace.Columns[col].stringData[newRow] = string.Empty;
                 if (masterSpace.Columns[col].doubleData != null)
-                    masterSpace.Columns[col].doubleData[newRow] = CyraVex.DataEngine.doubleType.NaNvalue;
+                    masterSpace.Columns[col].doubleData[newRow] = CyraVex.DataEngine.doubleType.NULL_DOUBLE;
             }
             if (masterColumns != null)
             {
@@ -861,7 +867,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             for (int col = 0; col < dataSpace.LoadedColumns; col++)
             {
                 ColumnBase column = dataSpace.Columns[col];
-                if ((column.Type & ColumnBase.ColumnType.HIDDEN_BIT) == ColumnBase.ColumnType.HIDDEN_BIT)
+                if ((column.Type & ColumnBase.ColumnType.convertToDimension) == ColumnBase.ColumnType.convertToDimension)
                 {
                     DimensionSpace space = column.ReferenceSpace as DimensionSpace;
                     if (space != null)

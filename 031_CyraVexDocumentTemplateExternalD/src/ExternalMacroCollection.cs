@@ -7,6 +7,7 @@ using System.Globalization;
 
 namespace CyraVex.Document.Template.ExternalDataSpace
 {
+    using DataSpace = CyraVex.DataEngine.DataSpace;
     public class ExternalMacroCollection : List<ExternalMacro>
     {        
         private ExternalDataSpace externalDataSpace;

@@ -306,18 +306,18 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     {
                         case "DateTime":
                         case "DateTimeOffset":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.Date;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.typeDate;
                             break;
                         case "Guid":
                         case "String":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.String;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.typeString;
                             break;
                         case "Boolean":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.Numeric;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.typeDouble;
                             targetField.ContractFlag = ExternalContractFlag.SetFlag(targetField.ContractFlag, true, 4);
                             break;
                         default:                            
-                            targetField.Type = fieldType.IsValueType ? ColumnBase.ExternalTypeEnum.Numeric : ColumnBase.ExternalTypeEnum.String;
+                            targetField.Type = fieldType.IsValueType ? ColumnBase.ExternalTypeEnum.typeDouble : ColumnBase.ExternalTypeEnum.typeString;
                             targetField.ContractFlag = ExternalContractFlag.SetFlag(targetField.ContractFlag, false, 4);
                             break;
                     }
