@@ -85,7 +85,7 @@ namespace CyraVex.DataSpace.Manager
         CyraVex.DataEngine.DataSpaceDBManager.PreLoadControlEnum manager_PreLoadControl(object sender, MeasureSpace measure, int estimatedRows)
         {
             l.Add(new OperationErrorArgs(OperationErrorArgs.ErrorType.LoadError, "PreLoad limit reached.", null));
-            return DataSpaceDBManager.PreLoadControlEnum.Cancel;
+            return DataSpaceDBManager.PreLoadControlEnum.Stop;
         }
     }
 }

@@ -238,11 +238,11 @@ namespace CyraVex.DataSpace.Manager
                         // database type uses the server-side provider.
                         if (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.OLAP)
                         {
-                            dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.DE_Client);
+                            dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.Offline);
                         }
                         else
                         {
-                            dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.DE_Server);
+                            dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.Oracle ? DataSpaceDBManager.DataSpaceProviders.Oracle : DataSpaceDBManager.DataSpaceProviders.MSSQLServer));
                         }
 
                         if (dataSpaceManager != null)
@@ -363,11 +363,11 @@ namespace CyraVex.DataSpace.Manager
                         {
                             if (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.OLAP)
                             {
-                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.DE_Client);
+                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.Offline);
                             }
                             else
                             {
-                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.DE_Server);
+                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.Oracle ? DataSpaceDBManager.DataSpaceProviders.Oracle : DataSpaceDBManager.DataSpaceProviders.MSSQLServer));
                             }
 
                             if (dataSpaceManager != null)
@@ -435,11 +435,11 @@ namespace CyraVex.DataSpace.Manager
                         {
                             if (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.OLAP)
                             {
-                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.DE_Client);
+                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.Offline);
                             }
                             else
                             {
-                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.DE_Server);
+                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.Oracle ? DataSpaceDBManager.DataSpaceProviders.Oracle : DataSpaceDBManager.DataSpaceProviders.MSSQLServer));
                             }
 
                             if (dataSpaceManager != null)
@@ -1139,10 +1139,10 @@ namespace CyraVex.DataSpace.Manager
                             case DataSpaceDBManager.OperationStatus.ApplicationError:
                                 target.TargetError(this, new OperationErrorArgs(OperationErrorArgs.ErrorType.ApplicationError, message, errorObject));
                                 break;
-                            case DataSpaceDBManager.OperationStatus.ApplicationWarning:
+                            case DataSpaceDBManager.OperationStatus.ApplicationMessage:
                                 target.TargetError(this, new OperationErrorArgs(OperationErrorArgs.ErrorType.ApplicationWarning, message, errorObject));
                                 break;
-                            case DataSpaceDBManager.OperationStatus.LoadError:
+                            case DataSpaceDBManager.OperationStatus.DataBaseError:
                                 target.TargetError(this, new OperationErrorArgs(OperationErrorArgs.ErrorType.DataBaseError, message, errorObject));
                                 break;
                         }
@@ -1174,7 +1174,7 @@ namespace CyraVex.DataSpace.Manager
         /// </summary>
         private DataSpaceDBManager.PreLoadControlEnum manager_PreLoadControl(object sender, DataEngine.MeasureSpace measure, int estimatedRows)
         {
-            return DataSpaceDBManager.PreLoadControlEnum.OK;
+            return DataSpaceDBManager.PreLoadControlEnum.LoadCurrentSpace;
         }
 
         private void dataSpace_ExtendedCompilationError(object sender, DataEngine.ColumnBase column, int line, string errorNumber, string message)

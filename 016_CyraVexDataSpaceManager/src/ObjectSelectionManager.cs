@@ -469,7 +469,7 @@ namespace CyraVex.DataSpace.Manager
             for (int i = 0; i < dataSpace.LoadedDimensions; i++)
             {
                 DimensionSpace dimension = dataSpace.Dimensions[i];
-                if (dimension.ServerSort == ColumnSpace.ServerSortEnum.True && dimension.TableSource != null)
+                if (dimension.ServerSort == ColumnSpace.ServerSortEnum.SortOnServer && dimension.TableSource != null)
                 {
                     DBManager.CreateTableIndex(dimension.TableSource);
                 }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using CyraVex.Objects;
 using CyraVex.Client;
-using CyraVex.Types.Data.ObjectSelection;
+using static CyraVex.Types.Data.ObjectSelection;
+using FormulaDescriptor = CyraVex.Types.Data.ObjectSelection.FormulaDescriptor;
 using CyraVex.Types.Time;
 using CyraVex.DataEngine;
 
@@ -39,7 +40,7 @@ SELECT [q].[Id] [Id], [q].[Rights] [Rights] FROM
 ( SELECT [o].[Id] [Id], ISNULL([or].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [Object{1}] [o] LEFT OUTER JOIN [ObjectRights{1}] [or] ON [o].[Id] = [or].[ObjectId] AND [or].[UserId] = @userId
  WHERE [o].[GroupId] = @groupId 
-) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -56,7 +57,7 @@ SELECT [q].[Id] [Id], [q].[Rights] [Rights] FROM
 ( SELECT DISTINCT [or].[ParentObjectId] [Id], ISNULL([or2].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [ObjectRelation{1}] [or] LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ParentObjectId] = [or2].[ObjectId] 
 AND [or2].[UserId] = @userId WHERE [or].[GroupId] = @groupId AND [or].[ParentGroupId] = @parentGroupId 
-AND [or].[ObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+AND [or].[ObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -73,7 +74,7 @@ AND [or].[ObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) )
 ( SELECT DISTINCT [or].[ParentObjectId] [Id], ISNULL([or2].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [ObjectRelation{1}] [or] LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ParentObjectId] = [or2].[ObjectId] 
 AND [or2].[UserId] = @userId WHERE [or].[GroupId] = @groupId AND [or].[ParentGroupId] = @parentGroupId 
-AND [or].[ObjectId] NOT IN ( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+AND [or].[ObjectId] NOT IN ( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -90,7 +91,7 @@ AND [or].[ObjectId] NOT IN ( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2})
 ( SELECT DISTINCT [or].[ParentObjectId] [Id], ISNULL([or2].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [ObjectRelation{1}] [or] LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ParentObjectId] = [or2].[ObjectId] 
 AND [or2].[UserId] = @userId WHERE [or].[GroupId] = @groupId AND [or].[ParentGroupId] = @parentGroupId
-AND [or].[ObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [Name] LIKE N'{2}' ) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+AND [or].[ObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [Name] LIKE N'{2}' ) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -107,7 +108,7 @@ AND [or].[ObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [Name] LIKE N'{2}' )
 ( SELECT [o].[Id] [Id], ISNULL([or].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [Object{1}] [o]
 LEFT OUTER JOIN [ObjectRights{1}] [or] ON [o].[Id] = [or].[ObjectId] AND [or].[UserId] = @userId WHERE [o].[GroupId] = @groupId 
-AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -123,7 +124,7 @@ AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
                 return @"INSERT INTO [{0}] WITH (TABLOCK) SELECT [q].[Id] [Id], [q].[Rights] [Rights] FROM
 ( SELECT [o].[Id] [Id], ISNULL([or].[Rights], " + byte.MaxValue +
                 @") [Rights] FROM [Object{1}] [o] LEFT OUTER JOIN [ObjectRights{1}] [or] ON [o].[Id] = [or].[ObjectId] AND [or].[UserId] = @userId
- WHERE [o].[GroupId] = @groupId AND [o].[IdStr] NOT IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+ WHERE [o].[GroupId] = @groupId AND [o].[IdStr] NOT IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -139,7 +140,7 @@ AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
                 return @"INSERT INTO [{0}] WITH (TABLOCK) SELECT [q].[Id] [Id], [q].[Rights] [Rights] FROM
 ( SELECT [o].[Id] [Id], ISNULL([or].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [Object{1}] [o] LEFT OUTER JOIN [ObjectRights{1}] [or] ON [o].[Id] = [or].[ObjectId] AND [or].[UserId] = @userId
- WHERE [o].[GroupId] = @groupId AND [o].[Name] LIKE N'{2}' ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+ WHERE [o].[GroupId] = @groupId AND [o].[Name] LIKE N'{2}' ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -156,7 +157,7 @@ AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
 ( SELECT [or].[ObjectId] [Id], ISNULL([or2].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [ObjectRelation{1}] [or] LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ObjectId] = [or2].[ObjectId]
  AND [or2].[UserId] = @userId WHERE [or].[ParentGroupId] = @parentGroupId AND [or].[GroupId] = @groupId 
- AND [or].[ParentObjectId] IN( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+ AND [or].[ParentObjectId] IN( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -173,7 +174,7 @@ AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
 ( SELECT [or].[ObjectId] [Id], ISNULL([or2].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [ObjectRelation{1}] [or] LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ObjectId] = [or2].[ObjectId]
  AND [or2].[UserId] = @userId WHERE [or].[ParentGroupId] = @parentGroupId AND [or].[GroupId] = @groupId 
- AND [or].[ParentObjectId] NOT IN( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+ AND [or].[ParentObjectId] NOT IN( SELECT [Id] FROM [Object{1}] WHERE [IdStr] IN ({2}) ) ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -191,7 +192,7 @@ AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
 @") [Rights] FROM [ObjectRelation{1}] [or] LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ObjectId] = [or2].[ObjectId]
  AND [or2].[UserId] = @userId WHERE [or].[ParentGroupId] = @parentGroupId AND [or].[GroupId] = @groupId 
  AND [or].[ParentObjectId] IN ( SELECT [Id] FROM [Object{1}] WHERE [GroupId]=@parentGroupId AND [Name] LIKE N'{2}' ) 
- ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+ ) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -208,7 +209,7 @@ AND [o].[IdStr] IN ({2}) ) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
 ( SELECT DISTINCT [or].[ParentObjectId] [Id], ISNULL([or2].[Rights], " + byte.MaxValue +
 @") [Rights] FROM [{2}] [t] JOIN [ObjectRelation{1}] [or] ON [or].[ObjectId] = [t].[Id] and [or].[ParentGroupId] = @parentGroupId
 LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ParentObjectId] = [or2].[ObjectId] AND [or2].[UserId] = @userId ) [q] 
-WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0 OPTION (FORCE ORDER)";
             }
         }
@@ -226,7 +227,7 @@ WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
 @") [Rights] FROM [ObjectRelation{1}] [or] JOIN [{2}] [t] ON [or].[ParentObjectId] = [t].[Id] 
 LEFT OUTER JOIN [ObjectRights{1}] [or2] ON [or].[ObjectId] = [or2].[ObjectId] AND [or2].[UserId] = @userId
 WHERE [or].[GroupId] = @groupId AND [or].[ParentGroupId] = @parentGroupId
-) [q] WHERE ([q].[Rights] & " + (int)GrantEnum.Read +
+) [q] WHERE ([q].[Rights] & " + (int)RightsEnum.Read +
 @") <> 0";
             }
         }
@@ -275,7 +276,7 @@ ORDER BY vg.DimensionId";
             string sourceTable = "[dbo].[V_" + formula.VariableGroup + languageSuffix + "]";
 
             // jak wystepuja stale to trzeba odfiltrowac poprzednie wartosci
-            if (baseDate.Granularity == Client.BaseGranularity.Constant)
+            if (baseDate.Granularity == Granularity.Constant)
             {
                 string limNazwy = String.Empty;
                 foreach (int level in variableLevels.Keys)
@@ -307,7 +308,7 @@ ORDER BY vg.DimensionId";
 
             //  ograniczenia na czas
             string dateFilter = null;
-            if (baseDate.Granularity != Client.BaseGranularity.Constant)
+            if (baseDate.Granularity != Granularity.Constant)
             {
                 DatePoint filterDate = new DatePoint();
                 int startPeriod = filterDate.ResolveDate(baseDate, formula.DateRange.Start, baseDate.Granularity);

@@ -1,7 +1,7 @@
 using CyraVex.Client;
 using CyraVex.Objects;
 using CyraVex.Resources;
-using CyraVex.Types.Data.ObjectSelection;
+using static CyraVex.Types.Data.ObjectSelection;
 using System.Data.SqlClient;
 using CyraVex.Types.Time;
 using CyraVex.DataEngine;
