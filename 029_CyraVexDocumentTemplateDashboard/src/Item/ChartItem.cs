@@ -1324,7 +1324,7 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 					{
 						switch (rendererItem.Type)
 						{
-							case RendererEventItemEnum.ChartArea: this.DrawBack.Chart = System.Drawing.Rectangle.Truncate(rendererItem.Rect);
+							case RendererEventItemEnum.Canvas: this.DrawBack.Chart = System.Drawing.Rectangle.Truncate(rendererItem.Rect);
 								break;
 							// Regions are inserted at the front, so the last element rendered
 							// comes first in Items, and a search from the start of the list
@@ -1334,19 +1334,19 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 							case RendererEventItemEnum.Legend:
 								this.DrawBack.Items.Insert(0, new DrawItemInfo(System.Drawing.Rectangle.Truncate(rendererItem.Rect), DrawInfoType.Legend));
 								break;
-							case RendererEventItemEnum.XAxis:
+							case RendererEventItemEnum.AxisX:
 								this.DrawBack.Items.Insert(0, new DrawItemInfo(System.Drawing.Rectangle.Truncate(rendererItem.Rect), DrawInfoType.XAxis));
 								break;
-							case RendererEventItemEnum.YAxis:
+							case RendererEventItemEnum.AxisY:
 								// A renderer Number of -1 gets no hit region. Any other number is
 								// kept in Tag as the axis index.
 								if(rendererItem.Number != -1)
 									this.DrawBack.Items.Insert(0, new DrawItemInfo(System.Drawing.Rectangle.Truncate(rendererItem.Rect), DrawInfoType.YAxis, rendererItem.Number));
 								break;
-							case RendererEventItemEnum.XAxisTitle:
+							case RendererEventItemEnum.CategoryAxis:
 								this.DrawBack.Items.Insert(0, new DrawItemInfo(System.Drawing.Rectangle.Truncate(rendererItem.Rect), DrawInfoType.CategoryAxis));
 								break;
-							case RendererEventItemEnum.YAxisValue:
+							case RendererEventItemEnum.Element:
 								// Only category-based charts record clickable series regions.
 								// Bubble, performance-map and pie charts report YAxisValue items
 								// too, but those are ignored here.

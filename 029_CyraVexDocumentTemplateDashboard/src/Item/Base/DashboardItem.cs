@@ -219,6 +219,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Base
                 XmlUtil.Read(reader);
                 if (reader.Name == "StringGlobalization" && reader.NodeType == XmlNodeType.Element)
                 {
+                    // The stored texts replace those the constructor set under its own new id.
+                    globalization.Dictionary.Clear();
                     globalization.ReadXml(reader);
                 }
                 XmlUtil.ReadTo(reader, "Base");

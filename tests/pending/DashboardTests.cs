@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Xml;
+using CyraVex.DataEngine;
+using CyraVex.Document.Template.Dashboard;
+using CyraVex.Document.Template.Dashboard.Data;
+using CyraVex.Document.Template.Dashboard.Data.Def;
+using CyraVex.Document.Template.Dashboard.Factory;
+using CyraVex.Document.Template.Dashboard.Item;
+using CyraVex.Document.Template.Dashboard.Item.Base;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class DashboardTests
+    {
+        static string Xml(DashboardItem chart)
+        {
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                writer.WriteStartElement("Item");
+                writer.WriteAttributeString("Type", chart.Tag);
+                chart.WriteXml(writer);
+                writer.WriteEndElement();
+            }
+            return s.ToString();
+        }
+
+        static DataSpaceChartValue SalesByRegion()
+        {
+            return new DataSpaceChartValue
+            {
+                Measure = new DataSpaceMeasure("M1", "Sales"),
+                Categories = new List<DataSpaceColumn> { new DataSpaceColumn("C1", "Region") },
+                Series = new List<DataSpaceColumn> { new DataSpaceColumn("C2", "Amount") }
+            };
+        }
+
+        [Fact]
+        public void ChartItemXmlReadsBackAndWritesTheSame()
+        {
+            ChartItem chart = new ChartItem(new DefaultDocumentFactory());
+            chart.Name = "Sales";
+            chart.Bounds = new Rectangle(10, 20, 300, 200);
+            chart.Type = CyraVex.Document.Template.Dashboard.Enums.Item.ChartType.Line;
+            chart.Title.Text = "Sales by region";
+            chart.Value = SalesByRegion();
+            string xml = Xml(chart);
+
+            ChartItem read = new ChartItem(new DefaultDocumentFactory());
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
+            {
+                read.ReadXml(reader);
+            }
+
+            Assert.Equal(xml, Xml(read));
+            Assert.Equal(new Rectangle(10, 20, 300, 200), read.Bounds);
+            Assert.Equal("Sales by region", read.Title.Text);
+            Assert.Equal("C2", read.Value.Series[0].Name);
+        }
+
+        [Fact]
+        public void ItemReadFromXmlKeepsOnlyItsStoredTexts()
+        {
+            // The constructor sets the tooltip under the new item's own id; reading gives the
+            // item the stored id and texts.
+            ImageItem image = new ImageItem(new DefaultDocumentFactory());
+            image.Tooltip = "Logo";
+            string xml = Xml(image);
+
+            ImageItem read = new ImageItem(new DefaultDocumentFactory());
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
+            {
+                read.ReadXml(reader);
+            }
+
+            Assert.Equal(xml, Xml(read));
+            Assert.Equal("Logo", read.Tooltip);
+        }
+
+        [Fact]
+        public void ChartItemDrawsItsSeriesFromTheDataSpace()
+        {
+            DataSpace dataSpace = new DataSpace();
+            DimensionSpace region = new DimensionSpace(4) { Name = "D1", Text = "Region" };
+            dataSpace.AddDimension(region);
+            region.AddRow(10, "North");
+            region.AddRow(20, "South");
+            MeasureSpace measure = new MeasureSpace(16) { Name = "M1", Text = "Sales" };
+            dataSpace.AddMeasure(measure);
+            ColumnBase key = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension) { Name = "C1", ReferenceSpace = region };
+            ColumnBase amount = new ColumnBase(ColumnBase.ColumnType.type_Double) { Name = "C2", CoreText = "Amount" };
+            dataSpace.AddColumn(measure, key);
+            dataSpace.AddColumn(measure, amount);
+            measure.AddRows(3);
+            key.integerData[0] = 1; amount.doubleData[0] = 5;
+            key.integerData[1] = 2; amount.doubleData[1] = 7;
+            key.integerData[2] = 1; amount.doubleData[2] = 4;
+
+            DashboardDocument document = new DashboardDocument(null);
+            ChartItem chart = new ChartItem(document.Factory);
+            chart.Bounds = new Rectangle(0, 0, 400, 300);
+            chart.Type = CyraVex.Document.Template.Dashboard.Enums.Item.ChartType.Bar;
+            chart.Value = SalesByRegion();
+            document.Items.Add(chart);
+            document.Load(dataSpace, CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+
+            using (Bitmap bitmap = new Bitmap(400, 300))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                document.Draw(g, new RectangleF(0, 0, 400, 300));
+            }
+
+            CyraVex.Renderer.Chart.IChartDataModel data = chart.GetChart().Data;
+            Assert.Equal(new[] { "North", "South" }, new[] { data.GetCategory(0, 0), data.GetCategory(0, 1) });
+            Assert.Equal(new[] { 9.0, 7.0 }, new[] { data.GetData(0, 0), data.GetData(0, 1) });
+            Assert.Contains(chart.DrawBack.Items, i => i.Type == ChartItem.DrawInfoType.Serie);
+        }
+    }
+}
