@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using DalnoVo;
 using CyraVex.Resources;
-using CyraVex.ApplicationSettings;
 
 using CyraVex.Renderer.Chart;
 using CyraVex.Renderer.Chart.Base;
@@ -15,10 +14,7 @@ using CyraVex.Renderer.Chart.Mixed;
 using CyraVex.Rendering;
 using CyraVex.Types;
 using CyraVex.DataEngine;
-using CyraVex.Expressions;
-using CyraVex.ReportDesigner.Controls;
 using DalnoVo.Controls.Grid;
-using DalnoVo.Controls.Grid.Columns;
 
 namespace CyraVex.Controls.Cube
 {
@@ -211,7 +207,7 @@ namespace CyraVex.Controls.Cube
                             case BasicChart.ChartTypeEnum.Bubble:
                                 ChartToolTipBubble(item);
                                 break;
-                            case BasicChart.ChartTypeEnum.Performance:
+                            case BasicChart.ChartTypeEnum.PerformanceMap:
                                 ChartToolTipPerformance(item);
                                 break;
                         }
@@ -358,7 +354,7 @@ namespace CyraVex.Controls.Cube
                     {
                         case (int)BasicChart.ChartTypeEnum.Mixed:
                         case (int)BasicChart.ChartTypeEnum.Bubble:
-                        case (int)BasicChart.ChartTypeEnum.Performance:
+                        case (int)BasicChart.ChartTypeEnum.PerformanceMap:
                             PrepareChartMenu();
                             contextMenuDimension.Show(this, e.Location);
                             break;

@@ -5,19 +5,12 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Resources;
 using System.Linq;
-using CyraVex.Controls.ExpressionEditor;
-using CyraVex.Controls.Grid;
 using CyraVex.DataEngine;
 using CyraVex.Rendering;
 using CyraVex.Resources;
 using CyraVex.Renderer.Chart;
-using DalnoVo.Chart.Controls;
-using DalnoVo.Chart.Tabular;
-using DalnoVo.Controls.Cube.DCMenu;
 using System.ComponentModel.Design;
-using ApplicationSettings=CyraVex.ApplicationSettings.ApplicationSettings;
 
-using ICSharpCode.TextEditor.Document;
 
 namespace CyraVex.Controls.Cube
 {
@@ -48,7 +41,7 @@ namespace CyraVex.Controls.Cube
 				switch(mouseRegion)
 				{
 					case MouseRegion.mouseData:
-						if (column.DataType == ColumnBase.ColumnType.cstString)
+						if (column.DataType == ColumnBase.ColumnType.type_String)
 						{
 							// Converts the hovered column into a block index relative to the
 							// matrix window starting at leftMatrixRange; the offset of 1 or 2
@@ -312,16 +305,16 @@ namespace CyraVex.Controls.Cube
 			if (inputObject >= 0)
 				switch (this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.DataType)
 				{
-					case ColumnBase.ColumnType.cstInteger:
+					case ColumnBase.ColumnType.type_Int32:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.integerData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstString:
+					case ColumnBase.ColumnType.type_String:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.stringData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstDouble:
+					case ColumnBase.ColumnType.type_Double:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.doubleData[inputObject].Value;
 						break;
-					case ColumnBase.ColumnType.cstDecimal:
+					case ColumnBase.ColumnType.type_Decimal:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.decimalData[inputObject].Value;
 						break;
 				}
@@ -360,16 +353,16 @@ namespace CyraVex.Controls.Cube
 				switch (this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.DataType)
 				{
 					//По типам выясняем есть ли данный объект в выделенной очереди объектов и в случае наличия выставляем нужно выделять ячейку
-					case ColumnBase.ColumnType.cstInteger:
+					case ColumnBase.ColumnType.type_Int32:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.integerData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstString:
+					case ColumnBase.ColumnType.type_String:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.stringData[inputObject];
 						break;
-					case ColumnBase.ColumnType.cstDouble:
+					case ColumnBase.ColumnType.type_Double:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.doubleData[inputObject].Value;
 						break;
-					case ColumnBase.ColumnType.cstDecimal:
+					case ColumnBase.ColumnType.type_Decimal:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]].Column.decimalData[inputObject].Value;
 						break;
 				}
@@ -389,16 +382,16 @@ namespace CyraVex.Controls.Cube
 			object element = null;
 			switch (this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.DataType)
 			{
-				case ColumnBase.ColumnType.cstInteger:
+				case ColumnBase.ColumnType.type_Int32:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.integerData[objectNumber];
 					break;
-				case ColumnBase.ColumnType.cstString:
+				case ColumnBase.ColumnType.type_String:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.stringData[objectNumber];
 					break;
-				case ColumnBase.ColumnType.cstDouble:
+				case ColumnBase.ColumnType.type_Double:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.doubleData[objectNumber].Value;
 					break;
-				case ColumnBase.ColumnType.cstDecimal:
+				case ColumnBase.ColumnType.type_Decimal:
 					element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.decimalData[objectNumber].Value;
 					break;
 			}
@@ -427,16 +420,16 @@ namespace CyraVex.Controls.Cube
 				switch (this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.DataType)
 				{
 					//По типам выясняем есть ли данный объект в выделенной очереди объектов и в случае наличия выставляем нужно выделять строку
-					case ColumnBase.ColumnType.cstInteger:
+					case ColumnBase.ColumnType.type_Int32:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.integerData[objectNumber];
 						break;
-					case ColumnBase.ColumnType.cstDouble:
+					case ColumnBase.ColumnType.type_Double:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.doubleData[objectNumber].Value;
 						break;
-					case ColumnBase.ColumnType.cstString:
+					case ColumnBase.ColumnType.type_String:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.stringData[objectNumber];
 						break;
-					case ColumnBase.ColumnType.cstDecimal:
+					case ColumnBase.ColumnType.type_Decimal:
 						element = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[level]].Column.decimalData[objectNumber].Value;
 						break;
 				}
@@ -873,7 +866,7 @@ namespace CyraVex.Controls.Cube
 		{
 			// Puts the horizontal level mask in the upper 16 bits and the vertical mask in the
 			// lower bits, matching the navigationTable layout; vertical level 0 adds no bits.
-			this.highliteFlag = this.bitFlag[this.maximalHorizontal] - 1;
+			this.highliteFlag = Cube.bitFlag[this.maximalHorizontal] - 1;
 			this.highliteFlag <<= 16;
 			if (this.maximalVertical > 0)
 				this.highliteFlag |= bitFlag[this.maximalVertical - 1] - 1;
@@ -1065,7 +1058,7 @@ namespace CyraVex.Controls.Cube
 				// disable reason are listed.
 				for (int i = 1; i < dimension.LoadedRows; i++)
 				{
-					if (dimension.GetDisableState(i) == (byte)DimensionData.EnableMethod.NotDisableReason)
+					if (dimension.GetDisableState(i) == DimensionSpace.OBJECT_ENABLED)
 					{
 						mentioned.Add(i);
 					}

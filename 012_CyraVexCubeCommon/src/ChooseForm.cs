@@ -1,13 +1,8 @@
-using CyraVex.Types;
 using CyraVex.Resources;
 using System.Windows.Forms;
-using CyraVex.Data.Context;
 using CyraVex.Document.Template.Cube;
-using CyraVex.UserSettings.Manager;
-using CyraVex.DataEngine;
-using CyraVex.Explorer.PlugIn;
 
-namespace CyraVex.Cube.Common
+namespace CyraVex.CubeCommon
 {
     /// <summary>
     /// Dialog for choosing a parameter set

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.IO;
 using System.ComponentModel;
-using CyraVex.Designer.Controls.Association;
 using CyraVex.Data.Context.Selection;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.Controls.Unit;
@@ -15,7 +14,6 @@ using CyraVex.Designer.RDLReport.Element;
 using CyraVex.Designer.RDLReportLayout;
 using CyraVex.Designer.Shared.Layout;
 using CyraVex.DataEngine;
-using CyraVex.Data.Context;
 
 namespace CyraVex.Designer.RDLReport
 {
@@ -99,14 +97,14 @@ namespace CyraVex.Designer.RDLReport
 
 		private bool active;
 
-		private PlugIn.ILoopBack loopBack;
+		private CyraVex.Designer.PlugIn.ILoopBack loopBack;
 
 		private ReportDocumentLayout document;
 
 		/// <summary>
 		/// Sets loopback for designer.
 		/// </summary>
-		public override PlugIn.ILoopBack LoopBack
+		public override CyraVex.Designer.PlugIn.ILoopBack LoopBack
 		{
 			get
 			{
@@ -117,12 +115,12 @@ namespace CyraVex.Designer.RDLReport
 			set
 			{
 				if (this.loopBack != null)
-					this.loopBack.OnConnectionStateChanged -= new PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
+					this.loopBack.OnConnectionStateChanged -= new CyraVex.Designer.PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
 
 				this.loopBack = value;
 
 				if (this.loopBack != null)
-					this.loopBack.OnConnectionStateChanged += new PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
+					this.loopBack.OnConnectionStateChanged += new CyraVex.Designer.PlugIn.ConnectionStateChanged(loopBack_OnConnectionStateChanged);
 			}
 		}
 
@@ -249,7 +247,7 @@ namespace CyraVex.Designer.RDLReport
 			this.CustomStrip.Items.Add(this.layoutSeparator = new ToolStripSeparator());
 
 			this.layoutData = new ToolStripDataSelectionsItem();
-			this.layoutData.Mode = ToolStripDataSelectionsItem.ModeType.Single;
+			this.layoutData.Mode = ToolStripDataSelectionsItem.ModeType.Designer;
 			this.layoutData.Client = CyraVex.Designer.PlugIn.Context.Client;
 			this.layoutData.OnSelectionSelected += new ToolStripDataSelectionsItem.SelectionSelected(layoutData_OnSelectionSelected);
 			this.layoutData.OnSelectionsChanged += new ToolStripDataSelectionsItem.SelectionsChanged(layoutData_OnSelectionsChanged);
@@ -603,7 +601,7 @@ namespace CyraVex.Designer.RDLReport
 
 		private void layoutData_OnSelectionsChanged(object sender, ToolStripDataSelectionsItem.SelectionsEventArgs args)
 		{
-			this.LoopBack.State = PlugIn.StreamState.NeedToSave;
+			this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 		}
 
 		private void layoutData_OnSelectionSelected(object sender, ToolStripDataSelectionsItem.SelectionEventArgs args)
@@ -826,7 +824,7 @@ namespace CyraVex.Designer.RDLReport
 
 				try
 				{
-					string descrip = d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.ReportDescription];
+					string descrip = d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription];
 					if (!string.IsNullOrEmpty(descrip)) this.document.Description = descrip;
 				}
 				catch { }
@@ -902,9 +900,9 @@ namespace CyraVex.Designer.RDLReport
 			// disabled. A null document is ignored.
 			if (d != null)
 			{
-				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.ReportDescription] = this.document.Description;
+				d.Parameters[CyraVex.Objects.CyraVexDocument.DocumentParameters.DocumentParametersType.RTFDescription] = this.document.Description;
 				this.document.Save(d);
-				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
+				d.Type = CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
 
 				if (clearUndoList)
 				{
@@ -946,7 +944,7 @@ namespace CyraVex.Designer.RDLReport
 			CyraVex.Objects.CyraVexDocument doc = new CyraVex.Objects.CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
 			if (this.loopBack.Document != null)
 			{
-				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.Report);
+				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate);
 				// The extension is cut at its last occurrence, so a name that contains the
 				// extension earlier keeps that earlier part.
 				if (this.loopBack.Document.Name.Contains(extension))
@@ -958,7 +956,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else doc.Name = "";
 
-			doc.Type = CyraVex.Objects.CyraVexDocument.DocumentType.Report;
+			doc.Type = CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
 
 			CyraVex.Document.Template.RDLReport.RDLVersion.Version myVersion = this.Document.Version;
 			this.Document.Version = CyraVex.Document.Template.RDLReport.RDLVersion.Version.RDL2008;
@@ -966,7 +964,7 @@ namespace CyraVex.Designer.RDLReport
 			this.Document.Version = myVersion;
 
 			this.loopBack.OpenLayout(doc);
-			IEnumerator<PlugIn.ILayout> layouts = this.loopBack.GetLayoutEnumerator();
+			IEnumerator<CyraVex.Designer.PlugIn.ILayout> layouts = this.loopBack.GetLayoutEnumerator();
 			// Finds the layout just opened for the copy and flags it as unsaved, since the copy
 			// exists only in memory.
 			while (layouts.MoveNext())
@@ -976,7 +974,7 @@ namespace CyraVex.Designer.RDLReport
 				{
 					if (myLayout.loopBack.Document == doc)
 					{
-						myLayout.LoopBack.State = PlugIn.StreamState.NeedToSave;
+						myLayout.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 						break;
 					}
 				}
@@ -1007,7 +1005,7 @@ namespace CyraVex.Designer.RDLReport
 
 			if (this.CheckStreamChanged(oldStream, newStream))
 			{
-				if (this.LoopBack != null) this.LoopBack.State = PlugIn.StreamState.NeedToSave;
+				if (this.LoopBack != null) this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 
 				// Entries are removed from the end back to UndoPosition + 1, so the indexes still
 				// to be removed stay valid.
@@ -1988,7 +1986,7 @@ namespace CyraVex.Designer.RDLReport
 
 			if (this.document.Filters != null && this.document.Filters.Count != oldFilterCount)
 			{
-				this.loopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+				this.loopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 
 			this.document.PreviewDisposeEvents(viewer);
@@ -2253,7 +2251,7 @@ namespace CyraVex.Designer.RDLReport
 				RestoreDocument(stream);
 
 				if (this.LoopBack != null)
-					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 			this.DoClickState("Undo", (this.UndoPosition > 0));
 			this.DoClickState("Redo", (this.UndoPosition < this.UndoList.Count - 1));
@@ -2322,7 +2320,7 @@ namespace CyraVex.Designer.RDLReport
 				RestoreDocument(stream);
 
 				if (this.LoopBack != null)
-					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.NeedToSave;
+					this.LoopBack.State = CyraVex.Designer.PlugIn.StreamState.Changed;
 			}
 			this.DoClickState("Undo", (this.UndoPosition > 0));
 			this.DoClickState("Redo", (this.UndoPosition < this.UndoList.Count - 1));

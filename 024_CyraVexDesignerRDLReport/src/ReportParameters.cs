@@ -145,11 +145,11 @@ namespace CyraVex.Designer.RDLReport
 			{
 				foreach (CyraVex.Document.Template.DataSpace.ReferenceColumn refCol in msp.RefColumns)
 				{
-					if (refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.Dimension)
+					if (refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.DimensionSpace)
 					{
 						baseReferenceColumns.Add(((CyraVex.Document.Template.DataSpace.ReferenceBaseColumn) refCol).Reference);
 					}
-					else if (!refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.Dimension)
+					else if (!refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.DimensionSpace)
 					{
 						otherReferenceColumns.Add(((CyraVex.Document.Template.DataSpace.ReferenceBaseColumn) refCol).Reference);
 					}
@@ -241,7 +241,7 @@ namespace CyraVex.Designer.RDLReport
 		private void AddParameter()
 		{
 			
-			ReportParameter param = new ReportParameter(GetNewParameterName(), DataTypeEnum.Text);
+			ReportParameter param = new ReportParameter(GetNewParameterName(), DataTypeEnum.String);
 			param.Prompt = param.Name;
 			param.AllowBlank = true;
 			param.Nullable = false;
@@ -316,7 +316,7 @@ namespace CyraVex.Designer.RDLReport
 			settings1.Encoding = Encoding.UTF8;
 			XmlWriter writer1 = XmlWriter.Create(sb1, settings1);
 			
-			source.Write(writer1, RDLVersion.Version.Unknown);
+			source.Write(writer1, RDLVersion.Version.RDL2005);
 			writer1.Flush();
 			writer1.Close();
 			
@@ -659,7 +659,7 @@ namespace CyraVex.Designer.RDLReport
 				
 				// Only Text parameters use the selection group. Its state is parsed back out of
 				// the prompt string written by the selection handlers.
-				if (parameter.UsedInQuery == BooleanEnum.True && parameter.DataType == DataTypeEnum.Text)
+				if (parameter.UsedInQuery == BooleanEnum.True && parameter.DataType == DataTypeEnum.String)
 				{
 					
 					selectionGroup = new ParameterSelectionGroup(parameter.Prompt);
@@ -1702,7 +1702,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				
 				// Empty and Integer have no entry of their own and are shown as Numeric.
-				if ((d == DataTypeEnum.Empty) || (d == DataTypeEnum.Integer))
+				if ((d == DataTypeEnum.Boolean) || (d == DataTypeEnum.Integer))
 				{
 					
 					this.value = SimpleDataTypeEnum.Numeric;
@@ -1728,8 +1728,8 @@ namespace CyraVex.Designer.RDLReport
 			{
 				
 				DateTime = (int)DataTypeEnum.DateTime,
-				Numeric = (int)DataTypeEnum.Numeric,
-				Text = (int)DataTypeEnum.Text
+				Numeric = (int)DataTypeEnum.Float,
+				Text = (int)DataTypeEnum.String
 				
 			}
 			

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Controls.Cube;
 using CyraVex.OpenSave;
-using CyraVex.Cube.Common;
-using CyraVex.Document.Manager;
 using CyraVex.Objects;
 using CyraVex.Resources;
 using DalnoVo.Controls;
@@ -78,7 +76,7 @@ namespace CyraVex.Designer.Cube.Dialogs {
             this.tcDocuments.InternalDoubleClick = false;
             this.tcDocuments.InternalDragDrop = false;
             this.tcDocuments.MultiSelect = true;
-            this.tcDocuments.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.AlwaysMultiSelect;
+            this.tcDocuments.MultiSelectMode = DalnoVo.Controls.TreeControl.MultiSelectModeEnum.FreeSelection;
             this.tcDocuments.RowSize = 18;
             this.tcDocuments.ShowRoot = false;
             // The tree starts below the toolbar and ends at 450, leaving room for the buttons

@@ -11,9 +11,7 @@ using CyraVex.Types.Attribute;
 using CyraVex.Types.Attribute.Strict;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
-using CyraVex.Rendering;
 using CyraVex.Document.Template.RDLReport;
-using CyraVex.DataEngine.Serializer;
 using CyraVex.Designer.PlugIn;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Designer.RDLReport.TypeEditors;
@@ -125,7 +123,7 @@ namespace CyraVex.Designer.RDLReport.Element {
 				if (replayout != null && replayout.Document != null && replayout.Document.Description != value) {
 					replayout.Document.Description = value;
 					if (replayout.LoopBack != null)
-						replayout.LoopBack.State = StreamState.Unrestricted;
+						replayout.LoopBack.State = StreamState.Changed;
 				}
 			}
 		}
