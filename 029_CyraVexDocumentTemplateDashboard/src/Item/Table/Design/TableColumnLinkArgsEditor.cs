@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CyraVex.DataEngine;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Util;
-using CyraVex.Types.Attribute.Design;
 
 namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 {
@@ -71,7 +70,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 						foreach(DataSpaceColumn dsc in item.Value.Groups)
 						{
 							ColumnBase cb = DataSpaceOperation.GetColumnBase(item.Context.Data, dsc.Name);
-							if(cb != null && cb.DataType == ColumnBase.ColumnType.DimensionColumn)
+							if(cb != null && cb.DataType == ColumnBase.ColumnType.type_Int32)
 							{
 								DimensionSpace ds = (DimensionSpace)cb.ReferenceSpace;
 								if (!dimList.Contains(ds) && !DataSpaceOperation.CheckConvertToDimension(ds))
@@ -84,7 +83,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 						foreach (DataSpaceColumn dsc in item.Value.Columns)
 						{
 							ColumnBase cb = DataSpaceOperation.GetColumnBase(item.Context.Data, dsc.Name);
-							if (cb != null && cb.DataType == ColumnBase.ColumnType.DimensionColumn)
+							if (cb != null && cb.DataType == ColumnBase.ColumnType.type_Int32)
 							{
 								DimensionSpace ds = (DimensionSpace)cb.ReferenceSpace;
 								if (!dimList.Contains(ds) && !DataSpaceOperation.CheckConvertToDimension(ds))
