@@ -330,6 +330,14 @@ namespace CyraVex.Objects
             /// The open/save dialog's entry for the local computer.
             /// </summary>
             MyComputer = -2,
+            /// <summary>
+            /// A saved selection of a data space.
+            /// </summary>
+            Selection = 1,
+            /// <summary>
+            /// A data space for preview only (not editable).
+            /// </summary>
+            Preview = 2,
 
             /// <summary>
             /// Other binary object.
@@ -422,7 +430,8 @@ namespace CyraVex.Objects
             Report = RDLReportTemplate,
             BCC_RDL = RDLReportTemplate,
             WiseCube = Cube,
-            DESIGN_ETL = ExternalDataSpace
+            DESIGN_ETL = ExternalDataSpace,
+            DataSelection = Selection
 
 
         }

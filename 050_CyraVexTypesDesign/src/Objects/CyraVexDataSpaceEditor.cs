@@ -70,12 +70,12 @@ namespace CyraVex.Types.Design.Objects
 		{
 			using (OpenSaveDialog dialog = new OpenSaveDialog(Context.Client))
 			{
-				dialog.Mode = OpenSaveDialog.DialogMode.Load;
+				dialog.Mode = OpenSaveDialog.DialogMode.Open;
 				dialog.MultiSelect = false;
 				dialog.LoadContent = true;
 
 				// Limits the dialog to data space, selection and preview documents.
-				dialog.SetFileGroups(CyraVexDocument.DocumentType.DataSpace, CyraVexDocument.DocumentType.Selection, CyraVexDocument.DocumentType.Preview);
+				dialog.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.DataSpace, CyraVexDocument.DocumentType.Selection, CyraVexDocument.DocumentType.Preview });
 				
 
 				CyraVexDataSpace ids = (CyraVexDataSpace)value;

@@ -78,7 +78,7 @@ namespace CyraVex.Types.Design.Objects
 		{
 			using (OpenSaveDialog dialog = new OpenSaveDialog(Context.Client))
 			{
-				dialog.Mode = OpenSaveDialog.DialogMode.Load;
+				dialog.Mode = OpenSaveDialog.DialogMode.Open;
 				dialog.MultiSelect = false;
 				// Mode Load with MultiSelect false means an OK result carries exactly one item,
 				// which makes SelectedItems[0] below valid.
