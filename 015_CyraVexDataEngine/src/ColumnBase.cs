@@ -78,7 +78,13 @@ namespace CyraVex.DataEngine
             typeDecimal      = 0x0005,
             typeDouble       = 0x0007,
             typeDate         = 0x0008,
-            typeBinaryData   = 0x0010
+            typeBinaryData   = 0x0010,
+            // Other names callers use for the same types.
+            String = typeString, STRING = typeString, TEXT = typeString, Text = typeString,
+            Decimal = typeDecimal, MONEY = typeDecimal,
+            Double = typeDouble, NUMBER = typeDouble, Number = typeDouble, FLOAT = typeDouble,
+            Date = typeDate, DATE = typeDate, DateTime = typeDate, etDate = typeDate,
+            Blob = typeBinaryData, Image = typeBinaryData
         }
 
         private class RowSemiAdditiveMinimalComparer :
