@@ -84,7 +84,10 @@ namespace CyraVex.DataEngine
             Decimal = typeDecimal, MONEY = typeDecimal,
             Double = typeDouble, NUMBER = typeDouble, Number = typeDouble, FLOAT = typeDouble,
             Date = typeDate, DATE = typeDate, DateTime = typeDate, etDate = typeDate,
-            Blob = typeBinaryData, Image = typeBinaryData
+            Blob = typeBinaryData, Image = typeBinaryData,
+            // Kinds the external data space and its contracts know beside the engine's: no type yet, a
+            // yes/no value, a value of several dictionary items, a field computed outside.
+            NONE = -1, Boolean = 0x0001, MultiDictionary = 0x0003, External = 0x0020
         }
 
         private class RowSemiAdditiveMinimalComparer :

@@ -49,7 +49,7 @@ namespace CyraVex.Designer.ExternalDataSpace
       {
         // Any load failure (file missing, bad image, version mismatch) is swallowed by the catch
         // below and treated as "no plug-in".
-        return Assembly.Load(EGL_ASSEMBLY);
+        return Assembly.GetExecutingAssembly(); // EGL_ASSEMBLY is built into this assembly
       }
       catch
       {

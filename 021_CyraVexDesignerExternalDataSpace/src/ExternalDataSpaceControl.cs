@@ -186,7 +186,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             addColumnMenu = new ToolStripMenuItem();
             addColumnMenu.Image = Graphic.GetLocalImage(myAssembly, "calculator_add.png");
             ToolStripMenuItem newMenu = new ToolStripMenuItem();
-            newMenu.Tag = ColumnBase.ExternalTypeEnum.Units;
+            newMenu.Tag = ColumnBase.ExternalTypeEnum.Number;
             newMenu.Click += this.menuAddCalculation_Click;
             addColumnMenu.DropDownItems.Add(newMenu);
             newMenu = new ToolStripMenuItem();
@@ -1347,7 +1347,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 
         void menuAddCalculation_Click(object sender, EventArgs e)
         {
-            TreeElement element = AddField(sender == null ? ColumnBase.ExternalTypeEnum.Units : ((ColumnBase.ExternalTypeEnum)(sender as ToolStripMenuItem).Tag));
+            TreeElement element = AddField(sender == null ? ColumnBase.ExternalTypeEnum.Number : ((ColumnBase.ExternalTypeEnum)(sender as ToolStripMenuItem).Tag));
             if (element == null)
                 return;
 
@@ -1367,7 +1367,7 @@ namespace CyraVex.Designer.ExternalDataSpace
         /// </summary>
         void menuAddFolder_Click(object sender, EventArgs e)
         {
-            TreeElement element = AddField(ColumnBase.ExternalTypeEnum.Units);
+            TreeElement element = AddField(ColumnBase.ExternalTypeEnum.Number);
             if (element == null)
                 return;
 
@@ -1483,7 +1483,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                                 if (externalState != 2)
                                     errorList.Add(spaceId, field.Id, externalState + 1, spaceName, field.ToString(), LocalText.GetLocal(myAssembly, "Err14"));
                             }
-                            if (field.Type == ColumnBase.ExternalTypeEnum.Units && field.ConvertToDimension == 0)
+                            if (field.Type == ColumnBase.ExternalTypeEnum.Number && field.ConvertToDimension == 0)
                                 errorList.Add(spaceId, field.Id, 2, spaceName, field.ToString(), LocalText.GetLocal(myAssembly, "Err4"));
 
                             // Any field with ConvertToDimension of zero or more counts as a
@@ -1493,7 +1493,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                             else
                             {
                                 measureCount++;
-                                if (field.Type == ColumnBase.ExternalTypeEnum.Units)
+                                if (field.Type == ColumnBase.ExternalTypeEnum.Number)
                                     numericCount++;
                             };
                         }

@@ -3802,7 +3802,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				// The diff viewer is loaded by reflection, so this designer has no compile-time
 				// dependency on it. A missing type does nothing, and a missing assembly shows an
 				// error.
-				Type diff = Assembly.Load("CyraVex.Document.DiffViewer").GetType("CyraVex.Document.DiffViewer.DocumentDifferences", false);
+				Type diff = Assembly.GetExecutingAssembly() /* CyraVex.Document.DiffViewer is built into this assembly */.GetType("CyraVex.Document.DiffViewer.DocumentDifferences", false);
 				if(diff != null)
 				{
 					ConstructorInfo cinf = diff.GetConstructor(Type.EmptyTypes);

@@ -92,7 +92,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
 		DataTable GetData(string methodName, object[] parameters) {
 			DataTable table = null;
 			try {
-				Assembly assembly = Assembly.Load("CyraVex.External.DB");
+				Assembly assembly = Assembly.GetExecutingAssembly() /* CyraVex.External.DB is built into this assembly */;
 				if (assembly == null) return null;
 				Type type = assembly.GetType("CyraVex.External.DB.SAPReader");
 				if (type != null) {

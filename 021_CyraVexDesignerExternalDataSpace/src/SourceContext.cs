@@ -335,8 +335,8 @@ namespace CyraVex.Designer.ExternalDataSpace
 			// Image index follows the field type: 1 text, 2 numeric, 3 date; colorIndex picks the
 			// state color in drawing.
 			return new TreeItem(field.ColumnName,
-				field.Type == ColumnBase.ExternalTypeEnum.OL_Text ? 1 : // text
-				field.Type == ColumnBase.ExternalTypeEnum.OL_Datetime ? 3 : 2, // date // numeric
+				field.Type == ColumnBase.ExternalTypeEnum.Text ? 1 : // text
+				field.Type == ColumnBase.ExternalTypeEnum.DateTime ? 3 : 2, // date // numeric
 				colorIndex);
 		}
 

@@ -85,11 +85,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				FieldName = field.ColumnName;
 				switch(field.Type)
 				{
-					case ColumnBase.ExternalTypeEnum.Integer :
-						ImageIndex = 1;
-						break;
-
-					case ColumnBase.ExternalTypeEnum.Numerical :
+					case ColumnBase.ExternalTypeEnum.Number : // Integer and Numerical are one type
 						// Boolean sources arrive as Numerical with a contract flag, and they map
 						// to type 3. A plain Numerical maps to 1, the same as Integer.
 						ImageIndex = ExternalContractFlag.IsBoolean(field.ContractFlag) ? 3 : 1;
@@ -340,7 +336,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			cmbType.SetBounds(10, 90, 280, 30);
 
 			cmbType.Items.Add(new SourceEditorForm.ExpandDataSource(ColumnBase.ExternalTypeEnum.Text, FieldTexts[0], FieldTexts[0]));
-			cmbType.Items.Add(new SourceEditorForm.ExpandDataSource(ColumnBase.ExternalTypeEnum.Numerical, FieldTexts[1], FieldTexts[1]));
+			cmbType.Items.Add(new SourceEditorForm.ExpandDataSource(ColumnBase.ExternalTypeEnum.Number, FieldTexts[1], FieldTexts[1]));
 			cmbType.Items.Add(new SourceEditorForm.ExpandDataSource(ColumnBase.ExternalTypeEnum.Date, FieldTexts[2], FieldTexts[2]));
 			cmbType.Items.Add(new SourceEditorForm.ExpandDataSource(ColumnBase.ExternalTypeEnum.Boolean, FieldTexts[3], FieldTexts[3]));
 			cmbType.InitSingleSelection(0);

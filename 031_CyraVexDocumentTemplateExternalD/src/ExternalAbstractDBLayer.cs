@@ -64,7 +64,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 					default:
 						if (source.Type == ExternalSource.SourceType.Excel || source.Type == ExternalSource.SourceType.WebService || source.Type == ExternalSource.SourceType.SAP)
 						{
-							Assembly assembly = Assembly.Load("CyraVex.External.DB");
+							Assembly assembly = Assembly.GetExecutingAssembly() /* CyraVex.External.DB is built into this assembly */;
 							if (assembly != null)
 							{
 								string className = "CyraVex.External.DB.Excel";

@@ -33,7 +33,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         xml.WriteAttributeString("Path", path);
                     xml.WriteAttributeString("ExtType", ((int)field.Type).ToString());
                     xml.WriteAttributeString("Settings", field.UnifiedSettings.ToString());
-                    ColumnBase.ColumnType columnType = (field.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.STRING : ColumnBase.ColumnType.DOUBLE;
+                    ColumnBase.ColumnType columnType = (field.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double;
                     // A negative ConvertToDimension means the field is a plain column. Zero hides
                     // it as a dimension key without a "Ref" attribute, and a positive value refers
                     // to dimension "D<n>".
@@ -41,9 +41,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     {
                         if (field.ConvertToDimension > 0)
                             xml.WriteAttributeString("Ref", "D" + field.ConvertToDimension.ToString());
-                        columnType |= ColumnBase.ColumnType.HIDDEN_BIT;
+                        columnType |= ColumnBase.ColumnType.convertToDimension;
                         if (level == 0)
-                            columnType |= ColumnBase.ColumnType.MASTER;
+                            columnType |= ColumnBase.ColumnType.dimensionFlag;
                     }
                     xml.WriteAttributeString("Type", ((int)columnType).ToString());
                     // A field with no source column is computed. It gets a Formula element even
@@ -103,7 +103,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     name += pair.Key.ToString() + "_" + pair.Value.ToString();
                 }
                 xml.WriteAttributeString("Text", name);
-                xml.WriteAttributeString("Type", ((int)ColumnBase.ColumnType.INT_FOREIGN).ToString());
+                xml.WriteAttributeString("Type", ((int)ColumnBase.ColumnType.reference_Measure).ToString());
                 xml.WriteAttributeString("Settings", 268369920.ToString());
                 xml.WriteAttributeString("Ref", "M" + r.MasterMeasure.Id.ToString());
                 xml.WriteFullEndElement();
@@ -162,7 +162,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 xml.WriteValue(element.TechName);
                 xml.WriteFullEndElement();
             }
-            if (element.ContractFlag != ExternalField.ExternalContractIdFlag.None)
+            if (element.ContractFlag != 0)
             {
                 xml.WriteStartElement("Item");
                 xml.WriteAttributeString("Id", elementName + "Flag");

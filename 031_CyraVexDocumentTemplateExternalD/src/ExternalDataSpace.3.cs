@@ -112,7 +112,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                                                 }
                                                 if (error < 0)
                                                 {
-                                                    int newSpaceIndex = space1.AddColumn(ColumnBase.ColumnType.HIERARCHY_INT);
+                                                    int newSpaceIndex = space1.AddColumn(ColumnBase.ColumnType.reference_Measure);
                                                     ColumnBase refColumn = space1.Columns[newSpaceIndex];
                                                     refColumn.Name = column.Name + column1.Name;
                                                     refColumn.integerData = link3;
@@ -183,7 +183,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             for (int row = 0; row < rows; row++)
                             {
                                 double id = idCol[row].Value;
-                                if (id != doubleType.NaNvalue && !uniqueIds.ContainsKey(id))
+                                if (id != doubleType.NULL_DOUBLE && !uniqueIds.ContainsKey(id))
                                     uniqueIds.Add(id, null);
                             }
                         }
@@ -198,7 +198,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             doubleType[] idCol = column.doubleData;
                             for (int row = 0; row < rows; row++)
                             {
-                                if (idCol[row].Value != doubleType.NaNvalue)
+                                if (idCol[row].Value != doubleType.NULL_DOUBLE)
                                 {
                                     int id = (int)idCol[row].Value;
                                     if (!uniqueIds.ContainsKey(id))
@@ -369,7 +369,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 dimSpace.AddRow(0, string.Empty);
             if (sortField != null || idType == ColumnBase.ExternalTypeEnum.DATE)
             {
-                ColumnBase col = new ColumnBase((sortField == null || sortField.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.STRING : ColumnBase.ColumnType.DOUBLE, dimSpace.LoadedRows);
+                ColumnBase col = new ColumnBase((sortField == null || sortField.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double, dimSpace.LoadedRows);
                 dimSpace.AddColumn(col);
                 dimSpace.VariableBy = col.Name = "Sort";
                 if (sortField != null)
@@ -527,7 +527,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         {
                             int ordinal = -1;
                             ColumnBase col = dataMeasureSpace.Columns[column];
-                            if (col.BasicDataType != ColumnBase.ColumnType.REFERENCE)
+                            if (col.BasicDataType != ColumnBase.ColumnType.type_Int32)
                             {
                                 ExternalField field = space.Fields.FindById(col.Name);
                                 // Each column is matched to a reader column by name. If the name
@@ -565,7 +565,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                                             if (errorColumn.stringData != null)
                                                 errorColumn.stringData[row] = string.Empty;
                                             else if (errorColumn.doubleData != null)
-                                                errorColumn.doubleData[row] = CyraVex.DataEngine.doubleType.NaNvalue;
+                                                errorColumn.doubleData[row] = CyraVex.DataEngine.doubleType.NULL_DOUBLE;
                                         }
                                         else
                                         {
@@ -652,7 +652,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 if (masterSpace.Columns[col].stringData != null)
                     masterSpace.Columns[col].stringData[newRow] = string.Empty;
                 if (masterSpace.Columns[col].doubleData != null)
-                    masterSpace.Columns[col].doubleData[newRow] = CyraVex.DataEngine.doubleType.NaNvalue;
+                    masterSpace.Columns[col].doubleData[newRow] = CyraVex.DataEngine.doubleType.NULL_DOUBLE;
             }
             if (masterColumns != null)
             {
@@ -862,7 +862,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             for (int col = 0; col < dataSpace.LoadedColumns; col++)
             {
                 ColumnBase column = dataSpace.Columns[col];
-                if ((column.Type & ColumnBase.ColumnType.HIDDEN_BIT) == ColumnBase.ColumnType.HIDDEN_BIT)
+                if ((column.Type & ColumnBase.ColumnType.convertToDimension) == ColumnBase.ColumnType.convertToDimension)
                 {
                     DimensionSpace space = column.ReferenceSpace as DimensionSpace;
                     if (space != null)

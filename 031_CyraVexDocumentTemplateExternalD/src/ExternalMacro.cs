@@ -250,9 +250,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 
       switch (columnType)
       {
-        case ColumnBase.ColumnType.Number:
+        case ColumnBase.ColumnType.type_Double:
 
-          isDateTime = column.ExternalType == ColumnBase.ExternalTypeEnum.Number_Date;
+          isDateTime = column.ExternalType == ColumnBase.ExternalTypeEnum.Date;
           for (int row = 0; row < measure.LoadedRows; row++)
           {
             double value = column.doubleData[row].Value;
@@ -274,7 +274,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             }
           }
           break;
-        case ColumnBase.ColumnType.String:
+        case ColumnBase.ColumnType.type_String:
           this.CollectStringOrArray(measure, column, uniqueValues);
           break;
       }
@@ -383,7 +383,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
               if (value != (doubleType)NULL_DOUBLE)
               {
                 result.Append("<").Append(textN).Append(EscapingHelper.XMLString(column.Text)).Append(">");
-                if (column.ExternalType == ColumnBase.ExternalTypeEnum.Number_Date)
+                if (column.ExternalType == ColumnBase.ExternalTypeEnum.Date)
                 {
                   // Date columns use the same plus-2 day shift and a fixed sortable format with
                   // milliseconds.
@@ -449,7 +449,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 }
 
                 result.Append('"').Append(EscapingHelper.JSONString(column.Text)).Append('"').Append(" : ");
-                if (column.ExternalType == ColumnBase.ExternalTypeEnum.Number_Date)
+                if (column.ExternalType == ColumnBase.ExternalTypeEnum.Date)
                 {
                   result.Append('"').Append(DateTime.FromOADate(value.Value + 2).ToString("yyyy-MM-ddTHH:mm:ss.fff")).Append('"');
                 }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data.Common;
 using System.Data;
 using System.Data.SqlClient;
-using CyraVex.ExternalDataSpace;
 using System.Globalization;
 
 namespace CyraVex.Document.Template.ExternalDataSpace

@@ -313,11 +313,11 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             targetField.Type = ColumnBase.ExternalTypeEnum.String;
                             break;
                         case "Boolean":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.Numeric;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.Number;
                             targetField.ContractFlag = ExternalContractFlag.SetFlag(targetField.ContractFlag, true, 4);
                             break;
                         default:                            
-                            targetField.Type = fieldType.IsValueType ? ColumnBase.ExternalTypeEnum.Numeric : ColumnBase.ExternalTypeEnum.String;
+                            targetField.Type = fieldType.IsValueType ? ColumnBase.ExternalTypeEnum.Number : ColumnBase.ExternalTypeEnum.String;
                             targetField.ContractFlag = ExternalContractFlag.SetFlag(targetField.ContractFlag, false, 4);
                             break;
                     }

@@ -551,7 +551,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                 case PresentationTypeEnum.ForceAggregation:
                     // A multi-select value is shown only when the group has exactly one row;
                     // otherwise an empty string.
-                    if (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiSelect)
+                    if (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiDictionary)
                         return String.Format(
                             "=IIf((ctx is Nothing) OrElse (ctx.GroupRows.Count <> 1), \"\", First(Fields!C{0}.Value))",
                             this.Id);
@@ -568,7 +568,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                     if (String.IsNullOrEmpty(aggregation) || String.Compare(aggregation, "None", true) == 0)
                         presentationTypeMatrix =
                             (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.String ||
-                             this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiSelect
+                             this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiDictionary
                                 ? "Nothing"
                                 : "nullDouble");
                     else

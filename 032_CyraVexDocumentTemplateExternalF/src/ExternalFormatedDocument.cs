@@ -709,7 +709,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
             // ExternalAggregation and map the other names to Sum, Avg or Count. All other fields
             // allow only Count, Min or Max. Anything unrecognised, null included, becomes None.
             if (field.ConvertToDimension < 0 &&
-                (field.Type == ColumnBase.ExternalTypeEnum.Int || field.Type == ColumnBase.ExternalTypeEnum.Decimal))
+                (field.Type == ColumnBase.ExternalTypeEnum.Number || field.Type == ColumnBase.ExternalTypeEnum.Decimal))
                 switch (aggr)
                 {
                     case "Min":

@@ -412,7 +412,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
 				ExternalField field = fields[i];
 				// Images are emitted only for values; names, aggregations and summaries of an
 				// image field are written as text boxes.
-				if (field.Type == ColumnBase.ExternalTypeEnum.tImage && (expression == ExternalField.PresentationTypeEnum.Value || expression == ExternalField.PresentationTypeEnum.ForceAggregation))
+				if (field.Type == ColumnBase.ExternalTypeEnum.Image && (expression == ExternalField.PresentationTypeEnum.Value || expression == ExternalField.PresentationTypeEnum.ForceAggregation))
 				{
 					xml.WriteStartElement("Image");
 					xml.WriteRaw("<Source>Embedded</Source><MIMEType /><Sizing>FitProportional</Sizing>");

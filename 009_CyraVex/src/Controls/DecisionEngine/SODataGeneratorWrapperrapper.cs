@@ -348,7 +348,7 @@ namespace CyraVex.Controls.DecisionEngine
 
             switch (column.ExternalType)
             {
-                case ColumnBase.ExternalTypeEnum.ColString:
+                case ColumnBase.ExternalTypeEnum.String:
                     // A nonzero array type in the contract flag means the string cell holds a
                     // list, not a plain value.
                     int arrayType = CyraVex.Document.Template.ExternalDataSpace.ExternalContractFlag.GetType(flag);
@@ -356,14 +356,14 @@ namespace CyraVex.Controls.DecisionEngine
                         return GenerateArray(arrayType, column, position, level, row);
                     value = formater.String(anonymize ? "string" : column.stringData[row]);
                     break;
-                case ColumnBase.ExternalTypeEnum.ColDate:
+                case ColumnBase.ExternalTypeEnum.Date:
                     // Anonymized output uses fixed placeholders: "string", date 36524 and number
                     // 123.
                     doubleType dateValue = anonymize ? 36524 : column.doubleData[row];
                     if (dateValue.Value != NullValue)
                         value = formater.Date(dateValue.Value);
                     break;
-                case ColumnBase.ExternalTypeEnum.ColBoolean:
+                case ColumnBase.ExternalTypeEnum.Number:
                     bool bit = CyraVex.Document.Template.ExternalDataSpace.ExternalContractFlag.IsBoolean(flag);
                     doubleType boolValue = anonymize ? 123 : column.doubleData[row];
                     if (boolValue.Value != NullValue)
