@@ -96,7 +96,7 @@ namespace CyraVex.Controls.DecisionEngine
             // Set summary and detail set names are needed for saving user settings.
             this.setName = String.IsNullOrEmpty(documentIdStr) ? String.Empty : setName;
             // Use cached perspective from user settings (if allowed)
-            this.perspective = String.IsNullOrEmpty(documentIdStr) ? setName : CyraVex.UserSettings.Manager.UserSettingsHelper.Get(documentIdStr, CyraVex.UserSettings.Manager.UserSettingsHelper.UserSettingsType.CubeView, setName);
+            this.perspective = String.IsNullOrEmpty(documentIdStr) ? setName : UserSettingsHelper.Get(documentIdStr, UserSettingsHelper.UserSettingsType.CubeView, setName);
         }
 
         private void PrepareCube(DataSpace dataSpace)
@@ -105,7 +105,7 @@ namespace CyraVex.Controls.DecisionEngine
             this.dataSpace = dataSpace;
             CubeDesigner cube = new CubeDesigner();
 
-            cube.MeasureSelector = CubeDesigner.MeasureSelectorEnum.Measures;
+            cube.MeasureSelector = CubeDesigner.MeasureSelectorEnum.Tabs;
             cube.Dock = DockStyle.Fill;
             cube.SetDataSpace(dataSpace);
 

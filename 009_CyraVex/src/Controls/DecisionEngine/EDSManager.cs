@@ -48,7 +48,7 @@ namespace CyraVex.Controls.DecisionEngine
             foreach (MeasureSpaceMapper mapper in dictionary.Values)
             {
                 var ems = new ExternalMeasureSpace() { Name = mapper.Name };
-                ems.Sources.Add(new ExternalSource() { Type = ExternalSource.SourceType.File, Data = mapper.GenerateData(),
+                ems.Sources.Add(new ExternalSource() { Type = ExternalSource.SourceType.Path, Data = mapper.GenerateData(),
                     SourceDefinition = mapper.GenerateDefinition(), SourceConnection = mapper.GenerateConnection() });
                 eds.Add(ems);
             }
@@ -63,7 +63,7 @@ namespace CyraVex.Controls.DecisionEngine
             if (string.IsNullOrEmpty(documentIdStr))
                 return null;
 
-            string xml = UserSettings.UserSettingsHelper.Get(documentIdStr, UserSettings.UserSettingsHelper.UserSettingsType.ExternalDataSpaceSet, setName);
+            string xml = UserSettingsHelper.Get(documentIdStr, UserSettingsHelper.UserSettingsType.ExternalDataSpaceSet, setName);
             ExternalDataSpace eds = null;
 
             if (!string.IsNullOrEmpty(xml))

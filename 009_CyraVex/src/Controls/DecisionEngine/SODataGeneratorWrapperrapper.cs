@@ -471,7 +471,7 @@ namespace CyraVex.Controls.DecisionEngine
                     for (int f = 0; f < measure.LoadedColumns; f++)
                     {
                         ColumnBase column = measure.Columns[f];
-                        if ((column.Type & ColumnBase.ColumnTypeEnum.colBelongsTo) != 0 && column.ReferenceSpace.Text == link)
+                        if ((column.Type & ColumnBase.ColumnType.reference_Measure) != 0 && column.ReferenceSpace.Text == link)
                         {
                             hierarchyColumn = column;
                             break;

@@ -24,7 +24,11 @@ namespace CyraVex.Controls.DecisionEngine
             None = 0,
             CubeView = 1,
             ExternalFormatedDocument = 2,
-            ExternalDataSpaceSet = 3
+            ExternalDataSpaceSet = 3,
+            /// <summary>The designer's names: the EGL of a data set (kept as the formatted document's setting) and its formatted copy.</summary>
+            Egl = ExternalFormatedDocument,
+            FormatedDocuments = ExternalFormatedDocument,
+            EglF = 4
         };
 
         /// <summary>
@@ -36,7 +40,8 @@ namespace CyraVex.Controls.DecisionEngine
             string.Empty, 
             "View", 
             "ExternalData", 
-            "eds" 
+            "eds",
+            "ExternalFormat"
         };
 
         /// <summary>
