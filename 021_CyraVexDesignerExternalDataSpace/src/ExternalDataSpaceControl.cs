@@ -35,6 +35,8 @@ namespace CyraVex.Designer.ExternalDataSpace
         const int TEXT_PLACE = 3;
         const int LINK_IMAGE = 21;
         const int CARDINALITY_SHIFT = 11;
+        // Cardinality of a measure space (user settings bits 11-12): a cube measure, one row, several measures.
+        const int CARDINALITY_SINGLE = 0, CARDINALITY_MULTIMEASURE = 2;
         // Rectangle per Draw
         const int MOUSE_GAP = 109;
         const int MOUSE_HALF_GAP = 53;
@@ -605,7 +607,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             if ((sourceFilterIconPosition = (measure.InitBlock != null || measure.PredicateBlock != null || measure.FinalBlock != null) ? width += 16 : 0) > 0)
                 graphics.DrawImage(imageCollection[16], new Rectangle(sourceFilterIconPosition, Y + 1, 16, 16));
 
-            int rightIcon = source.Type == ExternalSource.SourceType.dataSource ? ((measure.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) == 0 ? 14 : -1) : -1;
+            int rightIcon = source.Type == ExternalSource.SourceType.Internal ? ((measure.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) == 0 ? 14 : -1) : -1;
             if (rightIcon >= 0)
                 graphics.DrawImage(imageCollection[rightIcon], new Rectangle(width += 16, Y + 1, 16, 16));
 
@@ -1033,7 +1035,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 bool notfolder = (contextField.Settings & (int)ExternalField.FieldSettings.FIELD) == 0;
 
                 contextMenu.Items[0].Enabled = contextField.IsValid & notfolder;
-                contextMenu.Items[1].Enabled = notfolder && (space.Sources[0].Type == ExternalSource.SourceType.dataSource || !haveExternal);
+                contextMenu.Items[1].Enabled = notfolder && (space.Sources[0].Type == ExternalSource.SourceType.Internal || !haveExternal);
                 contextMenu.Items[2].Enabled = ((space.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.INPUT) > 0) & notfolder;
                 contextMenu.Items[4].Enabled = !contextField.IsValid || !haveExternal;
                 contextMenu.Items[6].Enabled = !haveExternal;
@@ -1550,7 +1552,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 
                 // A hierarchy target found only by id among the sibling spaces must have
                 // multi-measure cardinality.
-                if (other != null && (((other.Settings >> CARDINALITY_SHIFT) & 3) != ColumnBase.CARDINALITY_MULTIMEASURE))
+                if (other != null && (((other.Settings >> CARDINALITY_SHIFT) & 3) != CARDINALITY_MULTIMEASURE))
                     errorList.Add(space.Id, space.Id, 0, space.Name, LocalText.GetLocal(myAssembly, code), LocalText.GetLocal(myAssembly, "errorCode0xH4Desc", other.Name));
 
             }
@@ -1642,7 +1644,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 if (space.HierarchyIn > 0)
                     errorList.Add(space.Id, space.Id, 1, space.Name, LocalText.GetLocal(myAssembly, "errorCode0xH1"), LocalText.GetLocal(myAssembly, "errorCode0xC5Desc", space.Name));
 
-                if ((space.Settings >> CARDINALITY_SHIFT) != ColumnBase.CARDINALITY_MULTIMEASURE)
+                if ((space.Settings >> CARDINALITY_SHIFT) != CARDINALITY_MULTIMEASURE)
                     errorList.Add(space.Id, space.Id, 1, space.Name, LocalText.GetLocal(myAssembly, "errorCode0xH1"), LocalText.GetLocal(myAssembly, "errorCode0xC3Desc", space.Name));
 
 
@@ -1662,7 +1664,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 if (space.HierarchyOut > 0)
                     errorList.Add(space.Id, space.Id, 1, space.Name, LocalText.GetLocal(myAssembly, "errorCode0xH2"), LocalText.GetLocal(myAssembly, "errorCode0xC5Desc", space.Name));
 
-                if ((space.Settings >> CARDINALITY_SHIFT) != ColumnBase.CARDINALITY_MULTIMEASURE)
+                if ((space.Settings >> CARDINALITY_SHIFT) != CARDINALITY_MULTIMEASURE)
                     errorList.Add(space.Id, space.Id, 1, space.Name, LocalText.GetLocal(myAssembly, "errorCode0xH2"), LocalText.GetLocal(myAssembly, "errorCode0xC3Desc", space.Name));
 
                 foreach (ExternalMeasureSpace other in space.Parent.Spaces)
@@ -1701,12 +1703,12 @@ namespace CyraVex.Designer.ExternalDataSpace
                 if (source.SourceError != null)
                     errorList.Add(space.Id, source.Id, 0, space.Name, LocalText.GetLocal(myAssembly, "dimval6"), source.SourceError);
 
-                if (source.Type == ExternalSource.SourceType.webRowset && source.SourceConnection == null)
+                if (source.Type == ExternalSource.SourceType.WebService && source.SourceConnection == null)
                     errorList.Add(space.Id, source.Id, 0, space.Name, space.Name, LocalText.GetLocal(myAssembly, "Err10"));
 
                 // The count checks apply only when the cardinality bits, read without other higher
                 // bits, equal the single-measure value.
-                if ((space.Settings >> CARDINALITY_SHIFT) == ColumnBase.CARDINALITY_SINGLE)
+                if ((space.Settings >> CARDINALITY_SHIFT) == CARDINALITY_SINGLE)
                 {
                     if (measureCount == 0)
                         errorList.Add(space.Id, source.Id, 1, space.Name, space.Name, LocalText.GetLocal(myAssembly, "Err8"));
@@ -1714,7 +1716,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                     if (numericCount == 0)
                         errorList.Add(space.Id, source.Id, 2, space.Name, space.Name, LocalText.GetLocal(myAssembly, "Err12"));
 
-                    if (dimensionCount == 0 && source.Type != ExternalSource.SourceType.dataSource)
+                    if (dimensionCount == 0 && source.Type != ExternalSource.SourceType.Internal)
                         errorList.Add(space.Id, source.Id, 2, space.Name, space.Name, LocalText.GetLocal(myAssembly, "Err9"));
 
 

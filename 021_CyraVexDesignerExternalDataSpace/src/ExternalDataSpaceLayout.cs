@@ -180,26 +180,26 @@ namespace CyraVex.Designer.ExternalDataSpace
 			// -------> <global item> w
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "fileSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.GLOBAL;
+			weekItem.Tag	= ExternalSource.SourceType.Internal;
 			addSource.DropDownItems.Add(weekItem);
 			
 			// -------> file source (CSV)
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "fileSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.CSV;
+			weekItem.Tag	= ExternalSource.SourceType.Path;
 			addSource.DropDownItems.Add(weekItem);
 			
 			// -------> Excel book
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "excelSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.EXCEL;
+			weekItem.Tag	= ExternalSource.SourceType.Excel;
 			addSource.DropDownItems.Add(weekItem);
 
 			// -------> Database Table ###############	
 			weekItem		= new ToolStripMenuItem();
 			// might need other icon then default
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "databaseSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.DATABASE;
+			weekItem.Tag	= ExternalSource.SourceType.DataBase;
 			addSource.DropDownItems.Add(weekItem);
 			
 			// -------> ODBC Table
@@ -218,7 +218,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			// -------> Web Service
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "WebXML.png");
-			weekItem.Tag	= ExternalSource.SourceType.WS;
+			weekItem.Tag	= ExternalSource.SourceType.WebService;
 			addSource.DropDownItems.Add(weekItem);
 			
 			// -------> SAP
@@ -242,26 +242,26 @@ namespace CyraVex.Designer.ExternalDataSpace
 			// -------> <global item>
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "fileSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.GLOBAL;
+			weekItem.Tag	= ExternalSource.SourceType.Internal;
 			addDimension.DropDownItems.Add(weekItem);
 			
 			// -------> file source (CSV)
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "fileSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.CSV;
+			weekItem.Tag	= ExternalSource.SourceType.Path;
 			addDimension.DropDownItems.Add(weekItem);
 			
 			// -------> Excel book
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "excelSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.EXCEL;
+			weekItem.Tag	= ExternalSource.SourceType.Excel;
 			addDimension.DropDownItems.Add(weekItem);
 
 			// -------> Database Table	
 			weekItem		= new ToolStripMenuItem();
 			// might need other icon then default
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "databaseSource.png");
-			weekItem.Tag	= ExternalSource.SourceType.DATABASE;
+			weekItem.Tag	= ExternalSource.SourceType.DataBase;
 			addDimension.DropDownItems.Add(weekItem);
 			
 			// -------> ODBC Table
@@ -280,7 +280,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			// -------> Web Service
 			weekItem		= new ToolStripMenuItem();
 			weekItem.Image	= Graphic.GetLocalImage(executingAssembly, "WebXML.png");
-			weekItem.Tag	= ExternalSource.SourceType.WS;
+			weekItem.Tag	= ExternalSource.SourceType.WebService;
 			addDimension.DropDownItems.Add(weekItem);
 
 			// -------> SAP
@@ -1816,7 +1816,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			
 			// The initial settings are 1 for a GLOBAL source and 128 for any other type. They are
 			// set after SourceProperty runs.
-			space.Settings = (source.Type == ExternalSource.SourceType.GLOBAL ? 1 : 128);
+			space.Settings = (source.Type == ExternalSource.SourceType.Internal ? 1 : 128);
 
 			NotifyChange(0);
 			
@@ -2498,7 +2498,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 		/// </param>
 		public void Create(CyraVexDocument.DocumentType type)
 		{
-			CreateNewMeasure(ExternalSource.SourceType.DATABASE);
+			CreateNewMeasure(ExternalSource.SourceType.DataBase);
 		}
 
 		/// <summary>
@@ -2803,7 +2803,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			if(measures.Length > 0 || dimentions.Length > 0)
 			{
 				// anounce about implementation
-				string str = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), source.Type == ExternalSource.SourceType.GLOBAL ? "ChangeManyInternal" : "ChangeManyConn");
+				string str = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), source.Type == ExternalSource.SourceType.Internal ? "ChangeManyInternal" : "ChangeManyConn");
 				
 				if(measures.Length > 0)
 				{
@@ -2813,7 +2813,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				{
 					str += CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ChangeDimConn") + dimentions;
 				}
-				str += CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), source.Type == ExternalSource.SourceType.GLOBAL ? "ChangeInternalQuest" : "ChangeQuestConn");
+				str += CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), source.Type == ExternalSource.SourceType.Internal ? "ChangeInternalQuest" : "ChangeQuestConn");
 				
 				if(MessageBox.Show(str, CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ChangeQuest"), 
 						MessageBoxButtons.YesNoCancel,

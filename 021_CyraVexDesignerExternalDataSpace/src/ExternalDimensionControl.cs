@@ -140,7 +140,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 			// Field pickers are disabled only for a constant-data source that has no connection
 			// text yet.
-			bool state = (dimension.Sources[0].Type != ExternalSource.SourceType.CONSTANT_DATA || !String.IsNullOrEmpty(dimension.Sources[0].SourceConnection));
+			bool state = (dimension.Sources[0].Type != ExternalSource.SourceType.Internal || !String.IsNullOrEmpty(dimension.Sources[0].SourceConnection));
 			lblIdentity.Enabled = state;
 			lblDescription.Enabled = state;
 			lblSort.Enabled = state;
@@ -297,7 +297,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				}
 				editor.Dispose();
 				// A warning image is shown when a non-constant source has no connection.
-				this.btnSource.Image = (String.IsNullOrEmpty(source.SourceConnection) && source.Type != ExternalSource.SourceType.CONSTANT_DATA) ?
+				this.btnSource.Image = (String.IsNullOrEmpty(source.SourceConnection) && source.Type != ExternalSource.SourceType.Internal) ?
 					Graphic.GetLocalImage(Assembly.GetExecutingAssembly(), "warning.png") : null;
 			}
 		}
@@ -320,7 +320,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				ExternalSource source = dimension.Sources[0];
 				// A constant-data source skips every remaining check, including the identity and
 				// description ones.
-				if (source.Type == ExternalSource.SourceType.CONSTANT_DATA)
+				if (source.Type == ExternalSource.SourceType.Internal)
 				{	//no validation required
 					errorList.ApplyChanges();
 					this.Refresh();

@@ -127,7 +127,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 bool condition = false;
                 // In input mode only measures whose first source is a Metric and whose Settings
                 // bit 0 is clear are listed; an empty Sources list excludes the measure.
-                if (input && tmi.Measure.Sources.Count>0 && tmi.Measure.Sources[0].Type == CyraVex.Document.Template.ExternalDataSpace.ExternalSource.SourceType.Metric && (tmi.Settings & 1) == 0)
+                if (input && tmi.Measure.Sources.Count>0 && tmi.Measure.Sources[0].Type == CyraVex.Document.Template.ExternalDataSpace.ExternalSource.SourceType.Internal && (tmi.Settings & 1) == 0)
                     condition = true;
                 // In output mode only measures with Settings bit 1 set are listed.
                 if (!input && (tmi.Settings & 2) > 0)

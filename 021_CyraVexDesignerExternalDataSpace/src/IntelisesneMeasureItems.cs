@@ -56,9 +56,9 @@ namespace CyraVex.Designer.ExternalDataSpace
 		{
 			// A virtual column is not offered on its own; only a collapsable one adds its name as
 			// a dotted prefix for the fields beneath it.
-			if ((field.Settings & ExternalField.SettingTypes.virtualColumn) > 0)
+			if ((field.Settings & (int)ExternalField.FieldSettings.FIELD) > 0)
 			{
-				if ((field.Settings & ExternalField.SettingTypes.collapsable) > 0)
+				if ((field.Settings & (int)ExternalField.FieldSettings.ARRAY) > 0)
 				{
 					path += field.ToString() + ".";
 				}

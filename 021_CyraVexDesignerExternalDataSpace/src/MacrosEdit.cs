@@ -287,7 +287,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 						flags |= 2;
 					
 					// Data is searched only for customized sources.
-					if (src.Data != null && src.Type == ExternalSource.SourceType.Customized && 
+					if (src.Data != null && src.Type == ExternalSource.SourceType.Internal && 
 					   (src.Data.IndexOf(macroName, StringComparison.Ordinal) >= 0))
 						flags |= 4;
 				}
@@ -317,7 +317,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 					if (src.SourceDefinition != null && src.SourceDefinition.IndexOf(macroName, StringComparison.Ordinal) >= 0)
 						flags |= 2;
 
-					if (src.Data != null && src.Type == ExternalSource.SourceType.Customized &&
+					if (src.Data != null && src.Type == ExternalSource.SourceType.Internal &&
 						(src.Data.IndexOf(macroName, StringComparison.Ordinal) >= 0))
 						flags |= 4;
 				}

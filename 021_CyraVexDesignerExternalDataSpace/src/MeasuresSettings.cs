@@ -328,14 +328,14 @@ namespace CyraVex.Designer.ExternalDataSpace
 				// Icone de Measure
 				ExternalSource source = measure.Measure.Sources[0];
 				// A null first source is drawn as a Query type.
-				ExternalSource.SourceType type = source == null ? ExternalSource.SourceType.Query : source.Type;
+				ExternalSource.SourceType type = source == null ? ExternalSource.SourceType.Internal : source.Type;
 				graphics.DrawImage(defaultImage, X, Y);
 				
 				// Mini Icone do source
 				bool isInput = (measure.Settings & 1) == 0, isStatic = (measure.Settings & 128) == 0;
 
 				Image targetMini;
-				if (type == ExternalSource.SourceType.Query)
+				if (type == ExternalSource.SourceType.Internal)
 					targetMini = isInput ? inputMiniImage : isStatic ? lockMiniImage : dynamicMiniImage;
 				else
 					targetMini = isStatic ? (measure.Settings & 64) > 0 ? dynamicMiniImage : lockMiniImage : dynamicMiniImage;
@@ -355,7 +355,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 					pos = pos - ROW_SIZE, Y);
 				
 				// Coluna Settings
-				targetMini = type == ExternalSource.SourceType.Query ?
+				targetMini = type == ExternalSource.SourceType.Internal ?
 					((measure.Settings & 1) == 0 ? inputImage : inputOff) : settingsOff;
 				// The pos assignments step right to left: output column, then settings, then
 				// cardinality, each one column wide.

@@ -32,7 +32,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
             editor.Visible = true;
             editor.AcceptsTab = true;
             editor.WordWrap = false;
-            editor.InternalAutoComplete = sourceType != ExternalSource.SourceType.Special;
+            editor.InternalAutoComplete = sourceType != ExternalSource.SourceType.WebService;
             if (editor.InternalAutoComplete) {
                 editor.InitializeAutoComplete += editor_InitializeAutoComplete;
             }

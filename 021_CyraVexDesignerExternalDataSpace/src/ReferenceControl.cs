@@ -70,11 +70,11 @@ namespace CyraVex.Designer.ExternalDataSpace {
 		private void LoadCombo(ExpandComboBox combo, ExternalFieldCollection fields, string path) {
 			if (fields != null) {
 				foreach (ExternalField item in fields) {
-					bool hiddenField = (item.Settings & ExternalFieldSettings.Hidden) != 0;
+					bool hiddenField = (item.Settings & (int)ExternalField.FieldSettings.FIELD) != 0;
 					if (!hiddenField) {
 						combo.Items.Add(new ComboLinkItem(item, path));
 					}
-					LoadCombo(combo, item.Fields, hiddenField && (item.Settings & ExternalFieldSettings.CompoundPath) != 0 ? path + item.Name + "." : path);
+					LoadCombo(combo, item.Fields, hiddenField && (item.Settings & (int)ExternalField.FieldSettings.ARRAY) != 0 ? path + item.Name + "." : path);
 				}
 			}
 		}

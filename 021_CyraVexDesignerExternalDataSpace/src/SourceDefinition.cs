@@ -527,7 +527,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			// Get data from external file and connecting definition.
 
 			ExternalSource	src = new ExternalSource();
-			src.Type = ExternalSource.SourceType.Connected;
+			src.Type = ExternalSource.SourceType.DataBase;
 			src.Parent = new ExternalMeasureSpace();
 			src.Parent.Name = source.Parent.Name;
 			SourceEditorForm	editor = new SourceEditorForm(false, false, false);

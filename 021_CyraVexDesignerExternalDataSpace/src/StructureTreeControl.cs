@@ -232,7 +232,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                     }
                     // The input mark shows only when the source is missing or of Hierarchy type
                     // and bit 0 of Settings is clear; -1 means no mark.
-                    int imgIndex = (extSrc == null || extSrc.Type == ExternalSource.SourceType.Hierarchy)
+                    int imgIndex = (extSrc == null || extSrc.Type == ExternalSource.SourceType.Internal)
                                        ? (mSpace.Settings & 1) == 0 ? 0 : -1
                                        : -1;
                     if (imgIndex >= 0)

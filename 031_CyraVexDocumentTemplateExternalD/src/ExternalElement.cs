@@ -5,6 +5,13 @@ namespace CyraVex.Document.Template.ExternalDataSpace
   /// </summary>
   public class ExternalElement
   {
+    /// <summary>Bits of UnifiedSettings: a measure with an input hierarchy, with an output hierarchy.</summary>
+    public enum UnifiedSettingsInfo
+    {
+      HIERARCHY_IN = 8,
+      HIERARCHY_OUT = 32,
+    }
+
     private int id;
     private int unifiedSettings;
 

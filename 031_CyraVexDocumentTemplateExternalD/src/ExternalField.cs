@@ -36,6 +36,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
       FOLDER = 2,
       OUTPUT_SET = 4,
       OUTPUT = 8,
+      // The designer's names for the same bits: an expression that opens the output, a folder
+      // (no external column), output set by hand, an array (output / compound path).
+      OPEN_OUTPUT = CALCULATION_RANGE,
+      FIELD = FOLDER,
+      NOT_OUTPUT = OUTPUT_SET,
+      ARRAY = OUTPUT,
     }
 
     private int flags;

@@ -6,6 +6,13 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 {
     public class ExternalMeasureSpace : ExternalSpace
     {
+        /// <summary>Bits of a measure space's Settings the designer reads: an output space (the model's "input" flag as the designer names it), data that changes by dynamic macros.</summary>
+        public enum MeasureSpaceSettings
+        {
+            INPUT = 2,
+            IS_DYNAMIC_SPACE = 128,
+        }
+
         private List<ExternalReference> references;
         private int settings;
 

@@ -93,7 +93,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
         DataTable GetSchema(string connectionString, ExternalSource.SourceType connectionType, string collectionName)
         {                        
             DbConnection conn = null;
-            if (connectionType == ExternalSource.SourceType.FromSQL)
+            if (connectionType == ExternalSource.SourceType.DataBase)
             {
                 // A connection string starting with "Data" is opened through the Oracle managed
                 // provider, which is loaded by reflection. Any other FromSQL string uses
@@ -109,8 +109,8 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                     conn = new SqlConnection(connectionString);
                 }
             }         
-            if (connectionType == ExternalSource.SourceType.FromODBC) conn = new OdbcConnection(connectionString);
-            if (connectionType == ExternalSource.SourceType.FromANSI) conn = new OleDbConnection(connectionString);
+            if (connectionType == ExternalSource.SourceType.ODBC) conn = new OdbcConnection(connectionString);
+            if (connectionType == ExternalSource.SourceType.OLEDB) conn = new OleDbConnection(connectionString);
 
             if (conn != null)
             {
