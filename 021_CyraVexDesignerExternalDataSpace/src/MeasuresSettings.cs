@@ -362,12 +362,8 @@ namespace CyraVex.Designer.ExternalDataSpace
 				graphics.DrawImage(targetMini, pos = pos - COLUMN_SIZE, Y);
 
 				// Coluna cardinalidade
-				graphics.DrawImage(((measure.Settings >> 11) & 3) switch
-				{
-					0 => cardN,
-					1 => cardS,
-					_ => cardM,
-				}, pos = pos - COLUMN_SIZE, Y);
+				int cardinality = (measure.Settings >> 11) & 3;
+				graphics.DrawImage(cardinality == 0 ? cardN : cardinality == 1 ? cardS : cardM, pos = pos - COLUMN_SIZE, Y);
 			}
 
 			// Returning true tells the tree the item was drawn here.

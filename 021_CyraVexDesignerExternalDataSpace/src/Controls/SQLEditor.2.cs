@@ -13,8 +13,12 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
 
         #region win32 calling functions & constants
 
-        [DllImport("user32.dll", EntryPoint = "SendMessage")]
-        private static extern nint SendMessage(nint hWnd, uint Msg, int wParam, int lParam);
+        // No user32 under Mono: the message goes to the control's own window procedure.
+        private IntPtr SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam) {
+            Message m = Message.Create(hWnd, (int)Msg, (IntPtr)wParam, (IntPtr)lParam);
+            WndProc(ref m);
+            return m.Result;
+        }
 
         // win32 messages
         const short WM_PAINT = 0x000F;
