@@ -78,13 +78,13 @@ namespace CyraVex.Designer.ExternalDataSpace
 						case "Decimal":
 							column.Format = new NumericFormat();
 							column.Format.Format = "#0.00";
-							column.Align = GridColumn.Alignment.right;
+							column.Align = GridColumn.Alignment.Right;
 							break;
 						case "Int32":
 						case "Int64":
 						case "Byte":
 							column.Format = new NumericFormat();
-							column.Align = GridColumn.Alignment.right;
+							column.Align = GridColumn.Alignment.Right;
 							break;
 					}
 				}

@@ -51,9 +51,9 @@ public class ErrorList : System.Windows.Forms.Control, ILocalizable
       this.grid = new Grid();
       this.grid.DrawForceRefresh = false;
       this.grid.SelectionMode = 
-        Grid.SelectMode.AllowCellSelection |
-        Grid.SelectMode.AllowMultiSelection |
-        Grid.SelectMode.AllowSelectAll;
+        Grid.SelectMode.CanSelectCell |
+        Grid.SelectMode.CanMultiSelect |
+        Grid.SelectMode.Normal;
       this.grid.DataModel = this.dataModel;
       // Type and element id are kept for lookup and removal but not shown.
       this.grid.Columns[0].Visible = false;

@@ -319,7 +319,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             // Refuses a drop onto the dragged item itself or onto one of its descendants, which
             // would detach a subtree into itself.
             if (CheckRelation(source, destination))
-                return InternalDropResult.None;
+                return InternalDropResult.Cancel;
 
             TreeElement sourceElement = source as TreeElement;
             TreeElement destinationElement = destination as TreeElement;
@@ -330,11 +330,11 @@ namespace CyraVex.Designer.ExternalDataSpace
                 // target collection is the one of the destination's parent, not the destination
                 // itself.
                 if (destinationElement.Link is ExternalSource)
-                    return InternalDropResult.None;
+                    return InternalDropResult.Cancel;
                 else
-                    if (DragDropMethod != InternalDropResult.Inside)
+                    if (DragDropMethod != InternalDropResult.Add)
                         if ((destinationElement = destinationElement.Parent as TreeElement) == null)
-                            return InternalDropResult.None;
+                            return InternalDropResult.Cancel;
 
                 ExternalFieldCollection destinationFieldCollection = null;
                 ExternalField parentField = destinationElement.Link as ExternalField;
@@ -362,15 +362,15 @@ namespace CyraVex.Designer.ExternalDataSpace
                         // Drop to local fields
                         switch (DragDropMethod)
                         {
-                            case InternalDropResult.Inside:
+                            case InternalDropResult.Add:
                                 destinationFieldCollection.Insert(0, sourceField);
                                 break;
 
-                            case InternalDropResult.After:
+                            case InternalDropResult.Combine:
                                 destinationFieldCollection.Insert(level + 1, sourceField);
                                 break;
 
-                            case InternalDropResult.Before:
+                            case InternalDropResult.CombineBefore:
                                 destinationFieldCollection.Insert(level, sourceField);
                                 break;
                         }
@@ -381,7 +381,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                         return DragDropMethod;
                     }
             }
-            return InternalDropResult.None;
+            return InternalDropResult.Cancel;
         }
 
         void DrawCombo(Graphics graphics, int Y)

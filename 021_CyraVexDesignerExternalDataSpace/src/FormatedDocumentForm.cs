@@ -197,7 +197,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
 
         private void btnReportPath_Click(object sender, EventArgs e) {
             OpenSave.OpenSaveDialog dlg = new OpenSave.OpenSaveDialog(CyraVex.Designer.PlugIn.Context.Client);
-            dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.eCyraVexPrintDSG }, false);
+            dlg.SetFileGroups(new CyraVexDocument.DocumentType[] { CyraVexDocument.DocumentType.Report }, false);
             // Tag holds the document id and Text holds the display name. Only the id is used to
             // reselect the file.
             if (rptPath.Tag != null) {

@@ -410,7 +410,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 		internal string EditSourceContext(string paramName, bool globalContext, ExternalDataSpace editedSources, ExternalDataSpace eds)
 		{
 			txtNames.Text = paramName;
-			ClientSolution client = Context.Client;
+			CyraVex.Client.CyraVexClient client = Context.Client;
 
 			this.editedSources = editedSources;
 			this.eds = eds;

@@ -35,4 +35,16 @@ namespace CyraVex.Designer.ExternalDataSpace
 		/// <summary>An add-in the document names is not here.</summary>
 		MISSING_ADDIN = -6,
 	}
+
+	/// <summary>Bits of a structure tree's ExtraFlag: a tree of measure spaces (its menu offers the filter).</summary>
+	internal enum Flag
+	{
+		MEASURE = 1,
+	}
+
+	/// <summary>A combo entry that paints its title in its own colour.</summary>
+	internal interface IExpandComboColor
+	{
+		System.Drawing.Brush GetDescriptionColor();
+	}
 }

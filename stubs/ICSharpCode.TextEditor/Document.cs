@@ -205,6 +205,8 @@ namespace ICSharpCode.TextEditor.Document
         public void SetSelection(ISelection selection) { area.Select(selection.Offset, selection.Length); }
         public void SetSelection(TextLocation startPosition, TextLocation endPosition) { SetSelection(new DefaultSelection(area.Document, startPosition, endPosition)); }
         public void ClearSelection() { area.SelectionLength = 0; }
+        /// <summary>The selection that covers the offset, or null</summary>
+        public ISelection GetSelectionAt(int offset) { return SelectionCollection.Find(s => s.Offset <= offset && offset <= s.Offset + s.Length); }
         public void RemoveSelectedText() { area.SelectedText = string.Empty; }
     }
 
@@ -243,6 +245,8 @@ namespace ICSharpCode.TextEditor.Document
         internal string Delimiters = "&<>~!%^*()-+=|\\#/{}[]:;\"' ,\t.?";
 
         public DefaultHighlightingStrategy(string name) { Name = name; }
+        /// <summary>The definition's rule set (this stand-in keeps one: the strategy's own spans)</summary>
+        public List<HighlightRuleSet> Rules { get { return new List<HighlightRuleSet> { new HighlightRuleSet(this) }; } }
         public string Name { get; private set; }
 
         /// <summary>References to other definitions are not followed by this stand-in</summary>
@@ -286,6 +290,40 @@ namespace ICSharpCode.TextEditor.Document
         {
             return new KeyValuePair<int, KeyValuePair<int, Color>>(start, new KeyValuePair<int, Color>(length, color));
         }
+    }
+
+    /// <summary>A rule set of a definition; spans inserted into it colour the strategy's text</summary>
+    public class HighlightRuleSet
+    {
+        readonly DefaultHighlightingStrategy strategy;
+        internal HighlightRuleSet(DefaultHighlightingStrategy strategy) { this.strategy = strategy; }
+        public SpanList Spans { get { return new SpanList(strategy); } }
+
+        public class SpanList
+        {
+            readonly DefaultHighlightingStrategy strategy;
+            internal SpanList(DefaultHighlightingStrategy strategy) { this.strategy = strategy; }
+            public void Insert(int index, Span span)
+            {
+                strategy.Spans.Insert(index, new DefaultHighlightingStrategy.Span { Begin = span.Begin, End = span.End, StopAtEol = span.StopAtEol, Color = span.Color });
+            }
+        }
+    }
+
+    /// <summary>A span of a definition (Begin/End text, stopateol, color) read from its XML element</summary>
+    public class Span
+    {
+        public Span(System.Xml.XmlElement element)
+        {
+            Begin = element["Begin"].InnerText;
+            End = element["End"] != null ? element["End"].InnerText : null;
+            StopAtEol = element.GetAttribute("stopateol") == "true";
+            Color = element.HasAttribute("color") ? Color.FromName(element.GetAttribute("color")) : Color.Black;
+        }
+        public string Begin { get; private set; }
+        public string End { get; private set; }
+        public bool StopAtEol { get; private set; }
+        public Color Color { get; private set; }
     }
 
     public class SyntaxMode

@@ -25,10 +25,10 @@ namespace CyraVex.Controls.DecisionEngine
             CubeView = 1,
             ExternalFormatedDocument = 2,
             ExternalDataSpaceSet = 3,
-            /// <summary>The designer's names: the EGL of a data set (kept as the formatted document's setting) and its formatted copy.</summary>
-            Egl = ExternalFormatedDocument,
-            FormatedDocuments = ExternalFormatedDocument,
-            EglF = 4
+            /// <summary>The designer's names: a data set's view (the EGL's perspective) and its formatted document.</summary>
+            Egl = CubeView,
+            EglF = ExternalFormatedDocument,
+            FormatedDocuments = ExternalFormatedDocument
         };
 
         /// <summary>
@@ -40,8 +40,7 @@ namespace CyraVex.Controls.DecisionEngine
             string.Empty, 
             "View", 
             "ExternalData", 
-            "eds",
-            "ExternalFormat"
+            "eds" 
         };
 
         /// <summary>
