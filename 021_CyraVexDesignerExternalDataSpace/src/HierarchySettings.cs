@@ -198,7 +198,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                     // 1; a null result from CheckHierarchy is reported as an error.
                     if ((item.Settings>>11 & 3)!=1)
                     {
-                        string res = mItem.Measure.CheckHierarchy(h);
+                        CyraVex.Document.Template.ExternalDataSpace.ExternalMeasureSpace res = mItem.Measure.CheckHierarchy(h);
                         if (res == null)
                             mItem.Text = Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "HieraErr2");
                     }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using CyraVex.Types.Attribute;
-using CyraVex.Document.ExternalDataSpace;
+
 using CyraVex.Client;
 using CyraVex.Document.Template.ExternalDataSpace;
 

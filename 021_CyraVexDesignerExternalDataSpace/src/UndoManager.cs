@@ -4,7 +4,7 @@ using System.Text;
 using System.ComponentModel;
 using System.Windows.Forms;
 using CyraVex.Document.Template.ExternalDataSpace;
-using CyraVex.Document.ExternalDataSpace;
+
 
 namespace CyraVex.Designer.ExternalDataSpace
 {
