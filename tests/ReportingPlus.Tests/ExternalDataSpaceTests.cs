@@ -1,0 +1,121 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using System.Text;
+using System.Xml;
+using CyraVex.DataEngine;
+using CyraVex.Document.Template.ExternalDataSpace;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class ExternalDataSpaceTests
+    {
+        // UTF-8, first row names the columns, ';' separates, no qualifier, no date format, '.' decimals
+        const string CSV_DEFINITION = "1\t0\t2\t0\t\t.";
+
+        static ExternalSource AddSpace(ExternalDataSpace eds, ExternalSource.SourceType type, string connection, string definition)
+        {
+            ExternalMeasureSpace space = new ExternalMeasureSpace { Name = "Sales" };
+            ExternalSource source = new ExternalSource { Type = type, SourceConnection = connection, SourceDefinition = definition };
+            space.Add(source);
+            eds.Add(space);
+            return source;
+        }
+
+        static string TempFile(string extension, string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            if (text != null)
+                File.WriteAllText(path, text, Encoding.UTF8);
+            return path;
+        }
+
+        [Fact]
+        public void CsvSourceGivesItsFieldsAndTheModelItsRows()
+        {
+            string csv = TempFile(".csv", "Region;Amount\nNorth;10.5\nSouth;4\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.Path, csv, CSV_DEFINITION);
+
+            source.Update();
+            Assert.Equal(2, source.Parent.Fields.Count);
+            DataSpace data = eds.GetDataSpace();
+
+            Assert.Equal(1, data.LoadedMeasures);
+            Assert.Equal(2, data.Measures[0].LoadedRows);
+        }
+
+        [Fact]
+        public void SqlSourceReadsSqliteThroughTheProviderNamedInItsConnection()
+        {
+            string db = TempFile(".db", null);
+            using (var conn = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE Sales (Region TEXT, Amount REAL); INSERT INTO Sales VALUES ('North', 10.5), ('South', 4);";
+                cmd.ExecuteNonQuery();
+            }
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.OLEDB,
+                "Assembly=Microsoft.Data.Sqlite;SqliteConnection;Data Source=" + db, "SELECT Region, Amount FROM Sales ORDER BY Region");
+
+            DbDataReader reader = source.GetData(CommandBehavior.Default);
+
+            Assert.NotNull(reader);
+            Assert.True(reader.Read());
+            Assert.Equal("North", reader.GetString(0));
+            source.Close();
+        }
+
+        [Fact]
+        public void ExcelSourceReadsTheNamedSheet()
+        {
+            string xlsx = TempFile(".xlsx", null);
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            var sheet = book.CreateSheet("Data");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("Amount");
+            sheet.CreateRow(1).CreateCell(0).SetCellValue(7);
+            using (FileStream file = File.Create(xlsx))
+                book.Write(file);
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.Excel, xlsx, "Data\t0");
+
+            DbDataReader reader = source.GetData(CommandBehavior.Default);
+
+            Assert.Equal("Amount", reader.GetName(0));
+            Assert.True(reader.Read());
+            Assert.Equal(7.0, reader.GetValue(0));
+        }
+
+        [Fact]
+        public void SapSourceFailsAsWithNoServerAndKeepsTheMessage()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.SAP, "sap-host;00;PRD;100;EN;user;pw", "MARA\tMATNR");
+
+            Assert.Null(source.GetData(CommandBehavior.Default));
+            Assert.False(string.IsNullOrEmpty(source.SourceError));
+        }
+
+        [Fact]
+        public void DocumentKeepsItsSourcesThroughSaveAndOpen()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            AddSpace(eds, ExternalSource.SourceType.OLEDB, "Assembly=Microsoft.Data.Sqlite;SqliteConnection;Data Source=x.db", "SELECT 1");
+            StringWriter text = new StringWriter();
+            using (XmlTextWriter xml = new XmlTextWriter(text))
+                eds.WriteToXml(xml);
+
+            ExternalDataSpace opened = new ExternalDataSpace();
+            opened.ReadFromXml(new XmlTextReader(new StringReader(text.ToString())));
+
+            ExternalSource source = opened.Spaces[0].Sources[0];
+            Assert.Equal(ExternalSource.SourceType.OLEDB, source.Type);
+            Assert.Equal("Assembly=Microsoft.Data.Sqlite;SqliteConnection;Data Source=x.db", source.SourceConnection);
+            Assert.DoesNotContain("x.db", text.ToString());
+        }
+    }
+}
