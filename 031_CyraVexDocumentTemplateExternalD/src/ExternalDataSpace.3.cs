@@ -14,11 +14,6 @@ namespace CyraVex.Document.Template.ExternalDataSpace
     public partial class ExternalDataSpace : IDisposable
     {
         /// <summary>
-        /// No type seen yet (the data engine's external types have no such value).
-        /// </summary>
-        private const ColumnBase.ExternalTypeEnum ExternalTypeNone = (ColumnBase.ExternalTypeEnum)(-1);
-
-        /// <summary>
         /// For each dimension key field that has dimension sub-fields, this derives a parent link
         /// from the child dimension to the parent dimension using the measure rows. Example: rows
         /// pair city 5 with region 2 and city 6 with region 2, so link3[5]=2 and link3[6]=2.
@@ -117,7 +112,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                                                 }
                                                 if (error < 0)
                                                 {
-                                                    int newSpaceIndex = space1.AddColumn(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension);
+                                                    int newSpaceIndex = space1.AddColumn(ColumnBase.ColumnType.reference_Measure);
                                                     ColumnBase refColumn = space1.Columns[newSpaceIndex];
                                                     refColumn.Name = column.Name + column1.Name;
                                                     refColumn.integerData = link3;
@@ -161,10 +156,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 int rows = column.Space.LoadedRows;
                 switch (column.ExternalType)
                 {
-                    case ColumnBase.ExternalTypeEnum.typeString:
-                        if (dimIdType == ExternalTypeNone)
-                            dimIdType = ColumnBase.ExternalTypeEnum.typeString;
-                        if (dimIdType != ColumnBase.ExternalTypeEnum.typeString)
+                    case ColumnBase.ExternalTypeEnum.TEXT:
+                        if (dimIdType == ColumnBase.ExternalTypeEnum.NONE)
+                            dimIdType = ColumnBase.ExternalTypeEnum.TEXT;
+                        if (dimIdType != ColumnBase.ExternalTypeEnum.TEXT)
                             typeError = false;
                         else
                         {
@@ -177,10 +172,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             }
                         }
                         break;
-                    case ColumnBase.ExternalTypeEnum.typeDouble:
-                        if (dimIdType == ExternalTypeNone)
-                            dimIdType = ColumnBase.ExternalTypeEnum.typeDouble;
-                        if (dimIdType != ColumnBase.ExternalTypeEnum.typeDouble)
+                    case ColumnBase.ExternalTypeEnum.NUMBER:
+                        if (dimIdType == ColumnBase.ExternalTypeEnum.NONE)
+                            dimIdType = ColumnBase.ExternalTypeEnum.NUMBER;
+                        if (dimIdType != ColumnBase.ExternalTypeEnum.NUMBER)
                             typeError = false;
                         else
                         {
@@ -193,10 +188,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             }
                         }
                         break;
-                    case ColumnBase.ExternalTypeEnum.typeDate:
-                        if (dimIdType == ExternalTypeNone)
-                            dimIdType = ColumnBase.ExternalTypeEnum.typeDate;
-                        if (dimIdType != ColumnBase.ExternalTypeEnum.typeDate)
+                    case ColumnBase.ExternalTypeEnum.DATE:
+                        if (dimIdType == ColumnBase.ExternalTypeEnum.NONE)
+                            dimIdType = ColumnBase.ExternalTypeEnum.DATE;
+                        if (dimIdType != ColumnBase.ExternalTypeEnum.DATE)
                             typeError = false;
                         else
                         {
@@ -254,7 +249,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             ExternalField descriptionField = dimension.GetField(dimension.Description);
             ExternalField sortField = null;
 
-            ColumnBase.ExternalTypeEnum idType = idField != null ? idField.Type : ExternalTypeNone;
+            ColumnBase.ExternalTypeEnum idType = idField != null ? idField.Type : ColumnBase.ExternalTypeEnum.NONE;
             if (idField != null && descriptionField != null)
             {
                 DbDataReader reader = dimension.Sources[0].GetData(CommandBehavior.Default);
@@ -271,9 +266,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         // When id and description share a column, the id object is reused rather
                         // than read twice.
                         object description = (idOrdinal == descriptionOrdinal) ? idObject : reader.GetValue(descriptionOrdinal);
-                        if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
+                        if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
                             idObject = Convert.ToDouble(idObject);
-                        else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
+                        else if (idType == ColumnBase.ExternalTypeEnum.DATE)
                         {
                             DateTime date = Convert.ToDateTime(idObject);
                             // Date ids become whole days. The "- 2" matches the offset used for
@@ -321,12 +316,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             foreach (KeyValuePair<object, object> pair in uniqueIds)
             {
                 string id;
-                if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
+                if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
                 {
                     double doubleId = Convert.ToDouble(pair.Key);
                     id = doubleId.ToString(sort);
                 }
-                else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
+                else if (idType == ColumnBase.ExternalTypeEnum.DATE)
                 {
                     int intId = Convert.ToInt32(pair.Key);
                     id = intId.ToString();
@@ -339,12 +334,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 string description;
                 if (descriptionObj == null)
                 {
-                    if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
+                    if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
                     {
                         double doubleId = Convert.ToDouble(pair.Key);
                         description = doubleId.ToString();
                     }
-                    else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
+                    else if (idType == ColumnBase.ExternalTypeEnum.DATE)
                     {
                         int intId = Convert.ToInt32(pair.Key);
                         DateTime date = new DateTime();
@@ -354,12 +349,12 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     else
                         description = pair.Key.ToString();
                 }
-                else if (descriptionType == ColumnBase.ExternalTypeEnum.typeDouble)
+                else if (descriptionType == ColumnBase.ExternalTypeEnum.NUMBER)
                 {
                     double doubleid = Convert.ToDouble(descriptionObj);
                     description = doubleid.ToString();
                 }
-                else if (descriptionType == ColumnBase.ExternalTypeEnum.typeDate)
+                else if (descriptionType == ColumnBase.ExternalTypeEnum.DATE)
                 {
                     DateTime date = Convert.ToDateTime(descriptionObj);
                     description = date.ToShortDateString();
@@ -372,9 +367,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             dimSpace.Dimension = dimensionIndex + 1;
             if (dimSpace.LoadedRows == 0)
                 dimSpace.AddRow(0, string.Empty);
-            if (sortField != null || idType == ColumnBase.ExternalTypeEnum.typeDate)
+            if (sortField != null || idType == ColumnBase.ExternalTypeEnum.DATE)
             {
-                ColumnBase col = new ColumnBase((sortField == null || sortField.Type == ColumnBase.ExternalTypeEnum.typeString) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double, dimSpace.LoadedRows);
+                ColumnBase col = new ColumnBase((sortField == null || sortField.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double, dimSpace.LoadedRows);
                 dimSpace.AddColumn(col);
                 dimSpace.VariableBy = col.Name = "Sort";
                 if (sortField != null)
@@ -389,9 +384,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         object val;
                         if (sortIds.TryGetValue(pair.Key, out val) && val != DBNull.Value)
                         {
-                            if (idType == ColumnBase.ExternalTypeEnum.typeDouble)
+                            if (idType == ColumnBase.ExternalTypeEnum.NUMBER)
                                 col.doubleData[row] = Convert.ToDouble(val);
-                            else if (idType == ColumnBase.ExternalTypeEnum.typeDate)
+                            else if (idType == ColumnBase.ExternalTypeEnum.DATE)
                             {
                                 DateTime dt = Convert.ToDateTime(val);
                                 col.doubleData[row] = dt.ToOADate() - 2;
@@ -409,7 +404,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 }
                 // The temporary Sort column is dropped again after sorting by decrementing
                 // LoadedColumns.
-                dimSpace.SortDimension(idType == ColumnBase.ExternalTypeEnum.typeDate ? 1 : 0);
+                dimSpace.SortDimension(idType == ColumnBase.ExternalTypeEnum.DATE ? 1 : 0);
                 dimSpace.Columns[--dimSpace.LoadedColumns] = null;
             }
             else
@@ -576,10 +571,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                                         {
                                             switch (errorColumn.ExternalType)
                                             {
-                                                case ColumnBase.ExternalTypeEnum.typeString:
+                                                case ColumnBase.ExternalTypeEnum.TEXT:
                                                     errorColumn.stringData[row] = value is byte[] ? dataSpace.PutBinary((byte[])value) : value.ToString();
                                                     break;
-                                                case ColumnBase.ExternalTypeEnum.typeDate:
+                                                case ColumnBase.ExternalTypeEnum.DATE:
                                                     // The same offset of two days as dimension ids, so
                                                     // that measure dates and dimension dates compare
                                                     // equal.

@@ -24,7 +24,11 @@ namespace CyraVex.Controls.DecisionEngine
             None = 0,
             CubeView = 1,
             ExternalFormatedDocument = 2,
-            ExternalDataSpaceSet = 3
+            ExternalDataSpaceSet = 3,
+            /// <summary>The designer's names: a data set's view (the EGL's perspective) and its formatted document.</summary>
+            Egl = CubeView,
+            EglF = ExternalFormatedDocument,
+            FormatedDocuments = ExternalFormatedDocument
         };
 
         /// <summary>
