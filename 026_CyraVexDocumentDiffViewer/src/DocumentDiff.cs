@@ -14,6 +14,22 @@ namespace CyraVex.Document.DiffViewer
 	/// </summary>
 	class DocumentDiff
 	{
+		/// <summary>The measures of the differences data space (Files/RaportRoznic.i3edl).</summary>
+		private enum Tables {
+			Sql,
+			Error,
+			Title
+		}
+
+		/// <summary>Its dimensions.</summary>
+		private enum Columns {
+			CategoryA,
+			CategoryB,
+			CategoryC,
+			EmptyAttrib,
+			CategoryE
+		}
+
 		private enum SqlColumns {
 			CategoryA,
 			NameA,

@@ -739,8 +739,8 @@ namespace CyraVex.Document.DiffViewer
             var sourceType = source.Type;
             switch (sourceType)
             {
-                case ExternalSource.SourceType.FlatFileConnection:
-                case ExternalSource.SourceType.ExternalData:
+                case ExternalSource.SourceType.Path:
+                case ExternalSource.SourceType.Internal:
                     return ConvertFlatFile(source);
                 default:
                     return source.SourceDefinition;

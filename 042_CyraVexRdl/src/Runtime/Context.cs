@@ -280,7 +280,9 @@ namespace CyraVex.Rdl.Runtime
                     || (ctx.DataSet != null && ctx.DataSet.Name == name))
                     return ctx;
             }
-            return null;
+            // A data set named as the scope: all its rows.
+            DataSet dataSet = report == null || report.DataSets == null ? null : report.DataSets[name];
+            return dataSet == null ? null : new Context(null, dataSet, null, null, null);
         }
 
         public Context FindContextByDS(DataSet dataSet)
