@@ -187,12 +187,7 @@ namespace ReportingPlus.Editor
                     fileName = dlg.FileName;
                 }
             }
-            // A local file: what OpenSaveDialog.LoadDocument (040, not in the build yet) reads.
-            CyraVexDocument document = new CyraVexDocument(null);
-            document.Name = Path.GetFullPath(fileName);
-            document.Type = CyraVexDocument.GetType(document.Name);
-            document.Content = File.ReadAllBytes(document.Name);
-            OpenLayout(document);
+            OpenLayout(OpenSaveDialog.LoadDocument(Path.GetFullPath(fileName), new CyraVexDocument(null)));
         }
 
         /// <summary>
@@ -338,7 +333,7 @@ namespace ReportingPlus.Editor
             site.Layout.Save(site.Document);
             string extension = CyraVexDocument.GetExtension(site.Document.Type);
             site.Document.Name = Path.GetFullPath(fileName.EndsWith(extension) ? fileName : fileName + extension);
-            File.WriteAllBytes(site.Document.Name, site.Document.Content);
+            OpenSaveDialog.SaveDocument(site.Document, site.Document.Name);
             site.Tab.Text = Path.GetFileName(site.Document.Name);
             site.State = StreamState.Saved;
             tabs.Refresh();
