@@ -21,11 +21,10 @@ namespace CyraVex.Controls.Cube
     private StringFormat buttonFormat;
     private ColumnBase column;
     /// <summary>
-    /// Maps FilterOperatorEnum value to operatorList index; convertToOperator is its inverse, so
-    /// the two tables must change together.
+    /// The operator of each operatorList entry; its index is the entry a filter's operator shows as.
     /// </summary>
-    private int[] convertFromOperator = new[] {0, 3, 5, 4, 6, 2, 1};
-    private int[] convertToOperator = new[] {0, 6, 5, 1, 3, 2, 4};
+    private FilterOperatorEnum[] convertToOperator = new[] {FilterOperatorEnum.Equal, FilterOperatorEnum.NotEqual, FilterOperatorEnum.Contain,
+      FilterOperatorEnum.Above, FilterOperatorEnum.AboveOrEqual, FilterOperatorEnum.Below, FilterOperatorEnum.BelowOrEqual};
     private string emptyValue;
     private bool isTimeFormat;
     private string logicAndDescription;
@@ -463,11 +462,11 @@ namespace CyraVex.Controls.Cube
             str = this.emptyValue;
           }
           this.textValue[index].Text = str;
-          this.operatorValue[index].SelectedIndex = this.convertFromOperator[(int) filter.Operator];
+          this.operatorValue[index].SelectedIndex = Array.IndexOf(this.convertToOperator, filter.Operator);
           this.operatorValue[index].Tag = null;
           if (index > 0)
           {
-            this.operatorValue[index - 1].Tag = (int) filter.LogicalOperator;
+            this.operatorValue[index - 1].Tag = filter.LogicalOperator == FilterLogicalOperatorEnum.Or ? 1 : 0;
           }
           filter = filter.InnerPredicate;
           if (++index >= MAX_CONDITION)
@@ -513,8 +512,9 @@ namespace CyraVex.Controls.Cube
           {
             ExternalFilterClass class4 = new ExternalFilterClass();
             class4.ColumnName = this.column.Name;
-            class4.Operator = (FilterOperatorEnum) this.convertToOperator[this.operatorValue[i].SelectedIndex];
-            class4.LogicalOperator = (FilterLogicalOperatorEnum) num;
+            class4.Operator = this.convertToOperator[this.operatorValue[i].SelectedIndex];
+            // The AND button's tag is 0, the OR button's 1.
+            class4.LogicalOperator = num == 1 ? FilterLogicalOperatorEnum.Or : FilterLogicalOperatorEnum.And;
             // Text starting with emptyValue, or equal to "NULL" in any case, becomes a NULL
             // argument.
             if ((text.IndexOf(this.emptyValue, StringComparison.OrdinalIgnoreCase) == 0) ||
