@@ -1,10 +1,12 @@
-using CyraVex.DataSpace.Manager.Interface;
 using CyraVex.Designer.Controls.Layout;
 using CyraVex.Document.Template.Dashboard.Item.Base;
 using CyraVex.Document.Template.Dashboard.Item.Gauge;
 using CyraVex.Document.Template.Dashboard.Object;
 using CyraVex.Rendering;
 using CyraVex.Renderer.Gauge;
+using GaugeLabel = CyraVex.Document.Template.Dashboard.Item.Gauge.GaugeLabel;
+using GaugeScale = CyraVex.Document.Template.Dashboard.Item.Gauge.GaugeScale;
+using GaugeZone = CyraVex.Document.Template.Dashboard.Item.Gauge.GaugeZone;
 using CyraVex.Types.Attribute;
 using System;
 using System.Collections.Generic;
@@ -15,12 +17,8 @@ using System.Drawing.Design;
 using System.Xml;
 using CyraVex.Log;
 using CyraVex.Document.Template.Dashboard.Design.Item;
-using CyraVex.Types.Collection;
 using CyraVex.Types.Util;
-using CyraVex.Types.Drawing;
 using CyraVex.Resources;
-using CyraVex.Types.FileSystem;
-using CyraVex.Types.Type;
 using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.UI;
 using CyraVex.Document.Template.Dashboard.Item.Gauge.Design;
@@ -397,7 +395,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             this.DefaultSize = new System.Drawing.Size(400, 250);
             this.MaximumSize = new System.Drawing.Size(8192, 8192);
             this.MinimumSize = new System.Drawing.Size(1, 1);
-            this.Transform = TransformType.Move | TransformType.VariousSize | TransformType.BindingPoint | TransformType.Rotate;
+            this.Transform = TransformType.All;
 
             this.LinkType = Enums.Item.LinkType.None;
             this.LinkPanel = null;
@@ -946,12 +944,12 @@ namespace CyraVex.Document.Template.Dashboard.Item
                         {
                             gaugeScale.LabelFormat = scale.Label.Format;
                             gaugeScale.RadialTextOffset = (float)scale.Label.Offset;
-                            gaugeScale.LabelFont = scale.Label.Font.GetFont();
+                            gaugeScale.LabelFont = FontInfo.GetFont(scale.Label.Font);
                             gaugeScale.LabelColor = scale.Label.Font.Color;
                             switch (scale.Label.Angle)
                             {
                                 case Enums.Item.GaugeLabelAngle.Default:
-                                    gaugeScale.LabelRotation = Renderer.Gauge.GaugeScale.LabelRotationEnum.Default;
+                                    gaugeScale.LabelRotation = Renderer.Gauge.GaugeScale.LabelRotationEnum.Normal;
                                     break;
                                 case Enums.Item.GaugeLabelAngle.Intelligent:
                                     gaugeScale.LabelRotation = Renderer.Gauge.GaugeScale.LabelRotationEnum.Intelligent;
@@ -1082,8 +1080,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
                         v.Add(indicator.Value);
                     }
                     v.Add(string.Empty);
-                    gauge.Label.Label = DefaultItem.FormatValues(this.Label.Text, v.ToArray());
-                    gauge.Label.LabelFont = this.Label.Font.GetFont();
+                    gauge.Label.Label = DashboardItem.FormatValues(this.Label.Text, v.ToArray());
+                    gauge.Label.LabelFont = FontInfo.GetFont(this.Label.Font);
                     gauge.Label.LabelColor = this.Label.Font.Color;
                 }
                 else

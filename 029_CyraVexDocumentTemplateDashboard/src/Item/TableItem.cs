@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Design;
 using System.ComponentModel;
-using Enums = CyraVex.Document.Template.Dashboard.Data.Def.Enums;
+using Enums = CyraVex.Document.Template.Dashboard.Enums;
 using CyraVex.Rendering;
 using CyraVex.Types.Attribute;
 using CyraVex.Types.Format;
@@ -17,7 +17,6 @@ using CyraVex.DataEngine;
 using CyraVex.Log;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.UI;
-using CyraVex.Document.Template.Dashboard.Item.Mosaic;
 using CyraVex.Document.Template.Dashboard.Item.Table;
 using CyraVex.Document.Template.Dashboard.Item.Table.Data;
 using CyraVex.Document.Template.Dashboard.Item.Table.Design;
@@ -29,7 +28,7 @@ using CyraVex.Document.Template.Dashboard.Util;
 
 namespace CyraVex.Document.Template.Dashboard.Item
 {
-	using DataSpace = CyraVex.DataEngine.DataSpace;
+    using DataSpace = CyraVex.DataEngine.DataSpace;
 	/// <summary>
 	/// Dashboard item that represents a DataSpace in a tabular view.
 	/// </summary>
@@ -83,13 +82,13 @@ namespace CyraVex.Document.Template.Dashboard.Item
 							if (Context != null) {
 								CyraVex.DataEngine.ColumnBase c = DataSpaceOperation.GetColumnBase(Context.Data,value.Columns[i].Name);
 								if (c != null) {
-									if (c.ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+									if (c.ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 										Columns[i].Format = DefaultFormat.GetDefaultDateTimeFormat();
-										Columns[i].Alignment.HorizontalAlign = CyraVex.Rendering.Enums.Web.HorizontalAlign.Right;
-									} else if (c.DataType == ColumnBase.ColumnType.int32 || c.DataType == ColumnBase.ColumnType.Double) {
+										Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Right;
+									} else if (c.DataType == ColumnBase.ColumnType.type_Int32 || c.DataType == ColumnBase.ColumnType.type_Double) {
 										Columns[i].Format = DefaultFormat.GetDefaultNumberFormat();
-										Columns[i].Alignment.HorizontalAlign = CyraVex.Rendering.Enums.Web.HorizontalAlign.Right;
-									} else Columns[i].Alignment.HorizontalAlign = CyraVex.Rendering.Enums.Web.HorizontalAlign.Left;
+										Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Right;
+									} else Columns[i].Alignment.HorizontalAlign = CyraVex.Document.Template.Dashboard.Enums.Web.HorizontalAlign.Left;
 								}
 							}
 						}
@@ -217,7 +216,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 			MaximumSize = new Size(16384, 16384);
 			MinimumSize = new Size(1, 1);
 			
-			Transform = TransformType.NoneProportional;
+			Transform = TransformType.All;
 			
 			GroupColumn = (TableGroupColumn)Factory.GetSubItem("TableGroupColumn",this);
 			Pivot = false;
@@ -412,7 +411,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								// String value columns are added as extra iteration keys after the
 								// groups. They split the last group into finer rows, so when
 								// Groups.Count < l.Count the rows sit below the last group level.
-								if (Cs[i].DataType == ColumnBase.ColumnType.String && !l.Contains(Cs[i].Name)) l.Add(Cs[i].Name);
+								if (Cs[i].DataType == ColumnBase.ColumnType.type_String && !l.Contains(Cs[i].Name)) l.Add(Cs[i].Name);
 							}
 							else return null;
 						}
@@ -451,8 +450,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
 									{
 										switch(Cs[j].DataType)
 										{
-											case ColumnBase.ColumnType.Double:
-											case ColumnBase.ColumnType.int32:
+											case ColumnBase.ColumnType.type_Double:
+											case ColumnBase.ColumnType.type_Int32:
 												// Intermediate group rows show the group
 												// aggregation, or NaN or empty text when it is None.
 												// Leaf rows below use the column's own aggregation.
@@ -460,7 +459,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 										values[j] = GetTableValue(Columns[j].Type, it.GetDouble(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].GroupAgregation), i));
 												else values[j] = GetTableValue(Columns[j].Type, double.NaN);
 												break;
-											case ColumnBase.ColumnType.Text:
+											case ColumnBase.ColumnType.type_String:
 												if (Columns[j].GroupAgregation != Enums.Data.TableAggregationType.None)
 										values[j] = GetTableValue(Columns[j].Type, it.GetString(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].GroupAgregation), i));
 												else values[j] = GetTableValue(Columns[j].Type, string.Empty);
@@ -480,11 +479,11 @@ namespace CyraVex.Document.Template.Dashboard.Item
 									{
 										switch(Cs[j].DataType)
 										{
-											case ColumnBase.ColumnType.Double:
-											case ColumnBase.ColumnType.int32:
+											case ColumnBase.ColumnType.type_Double:
+											case ColumnBase.ColumnType.type_Int32:
 										values[j] = GetTableValue(Columns[j].Type, it.GetDouble(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].Agregation), l.Count - 1));
 												break;
-											case ColumnBase.ColumnType.Text:
+											case ColumnBase.ColumnType.type_String:
 										values[j] = GetTableValue(Columns[j].Type, it.GetString(Value.Columns[j].Name, l.Count - 1));
 												break;
 											default:
@@ -507,8 +506,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
 									{
 										switch(Cs[j].DataType)
 										{
-											case ColumnBase.ColumnType.Double:
-											case ColumnBase.ColumnType.int32:
+											case ColumnBase.ColumnType.type_Double:
+											case ColumnBase.ColumnType.type_Int32:
 												if (i != Value.Groups.Count - 1)
 												{
 													if (Columns[j].GroupAgregation != Enums.Data.TableAggregationType.None)
@@ -517,7 +516,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 												}
 												else values[j] = GetTableValue(Columns[j].Type, it.GetDouble(Value.Columns[j].Name, DataSpaceOperation.GetAgregation(Columns[j].Agregation), i));
 												break;
-											case ColumnBase.ColumnType.Text:
+											case ColumnBase.ColumnType.type_String:
 												if (i != Value.Groups.Count - 1)
 												{
 													if (Columns[j].GroupAgregation != Enums.Data.TableAggregationType.None)
@@ -585,9 +584,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								double min = GroupColumn.Formats[i].Minimum.GetValue(Context.Data);
 								// A NaN bound of Specified type is treated as open. For example,
 								// Minimum NaN and Maximum 10 matches every value up to 10.
-								if (double.IsNaN(min) && GroupColumn.Formats[i].Minimum.Type == Enums.Data.TableDialValueType.Specified) min = double.MinValue;
+								if (double.IsNaN(min) && GroupColumn.Formats[i].Minimum.Type == Enums.Item.ValueType.Constant) min = double.MinValue;
 								double max = GroupColumn.Formats[i].Maximum.GetValue(Context.Data);
-								if (double.IsNaN(max) && GroupColumn.Formats[i].Maximum.Type == Enums.Data.TableDialValueType.Specified) max = double.MaxValue;
+								if (double.IsNaN(max) && GroupColumn.Formats[i].Maximum.Type == Enums.Item.ValueType.Constant) max = double.MaxValue;
 								l1.Add(new KeyValuePair<double,double>(min, max));
 							}
 							for (int i = 0; i < Value.Columns.Count; i++)
@@ -653,9 +652,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											for (int j = 0; j < Columns[i].StatusCases.Length; j++)
 											{
 												double min = Columns[i].StatusCases[j].Minimum.GetValue(Context.Data);
-												if (double.IsNaN(min) && Columns[i].StatusCases[j].Minimum.Type == Enums.Data.TableDialValueType.Specified) min = double.MinValue;
+												if (double.IsNaN(min) && Columns[i].StatusCases[j].Minimum.Type == Enums.Item.ValueType.Constant) min = double.MinValue;
 												double max = Columns[i].StatusCases[j].Maximum.GetValue(Context.Data);
-												if (double.IsNaN(max) && Columns[i].StatusCases[j].Maximum.Type == Enums.Data.TableDialValueType.Specified) max = double.MaxValue;
+												if (double.IsNaN(max) && Columns[i].StatusCases[j].Maximum.Type == Enums.Item.ValueType.Constant) max = double.MaxValue;
 												l1.Add(new KeyValuePair<double,double>(min, max));
 											}
 											for (int j = 0; j < ret.Data.Count; j++)
@@ -695,9 +694,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											for (int j = 0; j < Columns[i].Customs.Length; j++)
 											{
 												double min = Columns[i].Customs[j].Minimum.GetValue(Context.Data);
-												if (double.IsNaN(min) && Columns[i].Customs[j].Minimum.Type == Enums.Data.TableDialValueType.Specified) min = double.MinValue;
+												if (double.IsNaN(min) && Columns[i].Customs[j].Minimum.Type == Enums.Item.ValueType.Constant) min = double.MinValue;
 												double max = Columns[i].Customs[j].Maximum.GetValue(Context.Data);
-												if (double.IsNaN(max) && Columns[i].Customs[j].Maximum.Type == Enums.Data.TableDialValueType.Specified) max = double.MaxValue;
+												if (double.IsNaN(max) && Columns[i].Customs[j].Maximum.Type == Enums.Item.ValueType.Constant) max = double.MaxValue;
 												l1.Add(new KeyValuePair<double,double>(min, max));
 											}
 										for (int j = 0; j < ret.Data.Count; j++)
@@ -771,8 +770,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
 								ret.Footer.Add(new TableFooterValue(string.Empty));
 							for (int i = 0; i < Columns.Length; i++)
 								switch (Cs[i].DataType) {
-									case ColumnBase.ColumnType.Double:
-									case ColumnBase.ColumnType.int32:
+									case ColumnBase.ColumnType.type_Double:
+									case ColumnBase.ColumnType.type_Int32:
 										if (Columns[i].FooterAgregation != Enums.Data.TableAggregationType.None) {
 											// The footer total is read from the iterator at the
 											// "Total" level with the footer aggregation.
@@ -795,7 +794,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											else ret.Footer[i].Text = string.Empty;
 										}
 										break;
-									case ColumnBase.ColumnType.Text:
+									case ColumnBase.ColumnType.type_String:
 										if (Columns[i].FooterAgregation != Enums.Data.TableAggregationType.None) {
 											string d1 = Context.Data.Iterator.GetString(Value.Columns[i].Name, DataSpaceOperation.GetAgregation(Columns[i].FooterAgregation), "Total");
 											ret.Footer[i] = new TableFooterValue(d1);
@@ -967,7 +966,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 					foreach (DataSpaceColumn c in Value.Groups) cols.Add(c.Name);
 					foreach (DataSpaceColumn c in Value.Columns) {
 						ColumnBase cbc = DataSpaceOperation.GetColumnBase(Context.Data, c.Name);
-						if (cbc != null && cbc.DataType == ColumnBase.ColumnType.String) cols.Add(c.Name);
+						if (cbc != null && cbc.DataType == ColumnBase.ColumnType.type_String) cols.Add(c.Name);
 					}
 					MeasureSpace ms = DataSpaceOperation.GetMeasureSpace(Context.Data, Value.Measure.Name);
 					if (ms != null) {
@@ -1470,7 +1469,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						if(types.Length != found) {
 							for (int j = 0; j < values.Length; j++) {
 								if (values[j].Value != null) {
-									if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date || (cbs[j].Dictionary != null)) types[j] = typeof(string);
+									if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate || (cbs[j].Dictionary != null)) types[j] = typeof(string);
 									else types[j] = values[j].Value.GetType();
 									found++;
 								}
@@ -1492,7 +1491,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						for (int j = 0; j < data.Data[i].Length; j++)
 							if (data.Data[i][j].Value != null)
 								if (dic[j]) hr[data.HeadingDepth + 1 + j] = Convert.ChangeType(data.Data[i][j].Text, types[j]);
-								else if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+								else if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 									double d1 = double.NaN;
 									if (double.TryParse(data.Data[i][j].Value.ToString(), out d1))
 										if (!double.IsNaN(d1)) {
@@ -1528,7 +1527,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 							if(types.Length != found) {
 								for (int j = 0; j < values.Length; j++) {
 									if (values[j].Value != null) {
-										if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date || (cbs[j].Dictionary != null)) types[j] = typeof(string);
+										if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate || (cbs[j].Dictionary != null)) types[j] = typeof(string);
 										else types[j] = values[j].Value.GetType();
 										found++;
 									}
@@ -1547,7 +1546,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 					for (int i = 0; i < data.Data.Count; i++) {
 						hr[0] = data.GetHeadingValue(i).Text;
 						for (int j = 0; j < data.ColumnCount; j++)
-							if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.Date) {
+							if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
 								double d1 = double.NaN;
 								if (double.TryParse(data.Data[i][j].Value.ToString(), out d1))
 									if (!double.IsNaN(d1)) {

@@ -10,7 +10,6 @@ using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Util;
 using DalnoVo.Controls;
 using CyraVex.Rendering;
-using CyraVex.Document.Template.Dashboard.Chart.Def;
 using System.Linq;
 
 namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
@@ -219,7 +218,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             // get order
             selection.Orders = new List<DataSpaceTableValue.DataSpaceColumnOrder>();
             for (ColumnTreeItem item = tSortRight.Root.Child as ColumnTreeItem; item != null; item = item.NextNode as ColumnTreeItem)
-                selection.Orders.Add(new DataSpaceTableValue.DataSpaceColumnOrder(item.Column, item.ImageIndex == 0 ? CyraVex.Enums.System.OrderType.Ascending : CyraVex.Enums.System.OrderType.Descending));
+                selection.Orders.Add(new DataSpaceTableValue.DataSpaceColumnOrder(item.Column, item.ImageIndex == 0 ? CyraVex.Document.Template.Dashboard.Enums.System.OrderType.Ascending : CyraVex.Document.Template.Dashboard.Enums.System.OrderType.Descending));
 
             // get selection
             selection.Selections = cSelection.Selection;
@@ -280,7 +279,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                             for (ColumnTreeItem item = (ColumnTreeItem)tSortLeft.Root.Child; item != null; item = (ColumnTreeItem)item.NextNode)
                                 if (item.Column.Name == o.Column.Name)
                                 {
-                                    tSortRight.Root.AddLast(new ColumnTreeItem(item.Column, o.Type == CyraVex.Enums.System.OrderType.Ascending ? 0 : 1));
+                                    tSortRight.Root.AddLast(new ColumnTreeItem(item.Column, o.Type == CyraVex.Document.Template.Dashboard.Enums.System.OrderType.Ascending ? 0 : 1));
                                     break;
                                 }
 
@@ -326,19 +325,19 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                 // three left lists. Other columns of those three types appear only under columns
                 // and sort. Any other data type hits continue and is left out of every list.
                 for (int i = 0; i < measureSpace.LoadedColumns; i++)
-                    if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.Invisible) <= 0)
+                    if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.isAgregate) <= 0)
                     {
                         bool mustBeGroup = false;
                         switch (measureSpace.Columns[i].DataType)
                         {
-                            case ColumnBase.ColumnType.None:
+                            case ColumnBase.ColumnType.type_Int32:
                                 mustBeGroup = true;
                                 break;
 
-                            case ColumnBase.ColumnType.DateTime:
-                            case ColumnBase.ColumnType.String:
-                            case ColumnBase.ColumnType.Number:
-                                if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.MeasureColumn) == ColumnBase.ColumnType.MeasureColumn)
+                            case ColumnBase.ColumnType.type_Double:
+                            case ColumnBase.ColumnType.type_String:
+                            case ColumnBase.ColumnType.type_Decimal:
+                                if ((measureSpace.Columns[i].Type & ColumnBase.ColumnType.dimensionFlag) == ColumnBase.ColumnType.dimensionFlag)
                                     mustBeGroup = true;
                                 break;
 
@@ -471,17 +470,17 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
         /// </summary>
         private TreeControl.InternalDropResult tGroupRight_InternalDrop(TreeItem destination, TreeItem source)
         {
-            return TreeControl.InternalDropResult.DropCopy;
+            return TreeControl.InternalDropResult.CombineAuto;
         }
 
         private TreeControl.InternalDropResult tColumnRight_InternalDrop(TreeItem destination, TreeItem source)
         {
-            return TreeControl.InternalDropResult.DropCopy;
+            return TreeControl.InternalDropResult.CombineAuto;
         }
 
         private TreeControl.InternalDropResult tSortRight_InternalDrop(TreeItem destination, TreeItem source)
         {
-            return TreeControl.InternalDropResult.DropCopy;
+            return TreeControl.InternalDropResult.CombineAuto;
         }
         #endregion
 
@@ -912,7 +911,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 
                 for (int i = 0; i < measureSpace.LoadedColumns; i++)
                     if (rightColumn.Contains(measureSpace.Columns[i].Name))
-                        if (measureSpace.Columns[i].DataType == ColumnBase.ColumnType.Number || measureSpace.Columns[i].DataType == ColumnBase.ColumnType.DateTime)
+                        if (measureSpace.Columns[i].DataType == ColumnBase.ColumnType.type_Decimal || measureSpace.Columns[i].DataType == ColumnBase.ColumnType.type_Double)
                             cbFormat.Items.Add(DataSpaceColumn.Create(measureSpace.Columns[i]));
 
                 cbFormat.EndUpdate();
