@@ -1,4 +1,4 @@
-// Tests of the cube (008, 013, 019, 028). Rename to CubeTests.cs when those parts join the build.
+// Tests of the cube (008, 013, 019, 028): move to tests/ReportingPlus.Tests when those parts join the build.
 using System;
 using System.Collections.Generic;
 using System.IO;
