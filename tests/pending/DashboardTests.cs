@@ -81,17 +81,18 @@ namespace ReportingPlus.Tests
             Assert.Equal("Logo", read.Tooltip);
         }
 
-        [Fact]
-        public void ChartItemDrawsItsSeriesFromTheDataSpace()
+        /// <summary>Sales (M1) by region (D1: North "N", South "S"): North 5 and 4, South 7</summary>
+        static DataSpace Sales()
         {
             DataSpace dataSpace = new DataSpace();
             DimensionSpace region = new DimensionSpace(4) { Name = "D1", Text = "Region" };
             dataSpace.AddDimension(region);
             region.AddRow(10, "North");
             region.AddRow(20, "South");
+            region.IDStr[1] = "N"; region.IDStr[2] = "S";
             MeasureSpace measure = new MeasureSpace(16) { Name = "M1", Text = "Sales" };
             dataSpace.AddMeasure(measure);
-            ColumnBase key = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension) { Name = "C1", ReferenceSpace = region };
+            ColumnBase key = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension | ColumnBase.ColumnType.dimensionFlag) { Name = "C1", ReferenceName = "D1", ReferenceSpace = region };
             ColumnBase amount = new ColumnBase(ColumnBase.ColumnType.type_Double) { Name = "C2", CoreText = "Amount" };
             dataSpace.AddColumn(measure, key);
             dataSpace.AddColumn(measure, amount);
@@ -99,7 +100,15 @@ namespace ReportingPlus.Tests
             key.integerData[0] = 1; amount.doubleData[0] = 5;
             key.integerData[1] = 2; amount.doubleData[1] = 7;
             key.integerData[2] = 1; amount.doubleData[2] = 4;
+            measure.DimensionCount = 1;
+            measure.AssignDimensions();
+            return dataSpace;
+        }
 
+        [Fact]
+        public void ChartItemDrawsItsSeriesFromTheDataSpace()
+        {
+            DataSpace dataSpace = Sales();
             DashboardDocument document = new DashboardDocument(null);
             ChartItem chart = new ChartItem(document.Factory);
             chart.Bounds = new Rectangle(0, 0, 400, 300);
@@ -118,6 +127,24 @@ namespace ReportingPlus.Tests
             Assert.Equal(new[] { "North", "South" }, new[] { data.GetCategory(0, 0), data.GetCategory(0, 1) });
             Assert.Equal(new[] { 9.0, 7.0 }, new[] { data.GetData(0, 0), data.GetData(0, 1) });
             Assert.Contains(chart.DrawBack.Items, i => i.Type == ChartItem.DrawInfoType.Serie);
+        }
+
+        [Fact]
+        public void TextItemValueIsComputedOverItsSelectionOnly()
+        {
+            DashboardDocument document = new DashboardDocument(null);
+            TextItem text = new TextItem(document.Factory);
+            text.Value = new DataSpaceValue { Measure = new DataSpaceMeasure("M1", "Sales"), Column = new DataSpaceColumn("C2", "Amount"), Aggregation = CyraVex.Document.Template.Dashboard.Enums.Data.AggregationType.Sum };
+            DataSpaceValue.DimensionItem north = new DataSpaceValue.DimensionItem("D1");
+            north.Objects.Add(new DataSpaceValue.ObjectItem("N", "North"));
+            text.Value.Selections.Add(new DataSpaceValue.SelectionItem("D1") { Dimensions = { north } });
+            document.Items.Add(text);
+            document.Load(Sales(), CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+
+            Assert.Equal("9", text.GetTextString());
+            // The selection's filter is taken off again: the whole measure counts without it.
+            text.Value.Selections.Clear();
+            Assert.Equal("16", text.GetTextString());
         }
     }
 }
