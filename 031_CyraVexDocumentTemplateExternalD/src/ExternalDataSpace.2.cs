@@ -33,7 +33,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         xml.WriteAttributeString("Path", path);
                     xml.WriteAttributeString("ExtType", ((int)field.Type).ToString());
                     xml.WriteAttributeString("Settings", field.UnifiedSettings.ToString());
-                    ColumnBase.ColumnType columnType = (field.Type == ColumnBase.ExternalTypeEnum.typeString) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double;
+                    ColumnBase.ColumnType columnType = (field.Type == ColumnBase.ExternalTypeEnum.TEXT) ? ColumnBase.ColumnType.type_String : ColumnBase.ColumnType.type_Double;
                     // A negative ConvertToDimension means the field is a plain column. Zero hides
                     // it as a dimension key without a "Ref" attribute, and a positive value refers
                     // to dimension "D<n>".
@@ -103,7 +103,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     name += pair.Key.ToString() + "_" + pair.Value.ToString();
                 }
                 xml.WriteAttributeString("Text", name);
-                xml.WriteAttributeString("Type", ((int)(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Measure)).ToString());
+                xml.WriteAttributeString("Type", ((int)ColumnBase.ColumnType.reference_Measure).ToString());
                 xml.WriteAttributeString("Settings", 268369920.ToString());
                 xml.WriteAttributeString("Ref", "M" + r.MasterMeasure.Id.ToString());
                 xml.WriteFullEndElement();

@@ -306,18 +306,18 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     {
                         case "DateTime":
                         case "DateTimeOffset":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.typeDate;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.Date;
                             break;
                         case "Guid":
                         case "String":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.typeString;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.String;
                             break;
                         case "Boolean":
-                            targetField.Type = ColumnBase.ExternalTypeEnum.typeDouble;
+                            targetField.Type = ColumnBase.ExternalTypeEnum.Number;
                             targetField.ContractFlag = ExternalContractFlag.SetFlag(targetField.ContractFlag, true, 4);
                             break;
                         default:                            
-                            targetField.Type = fieldType.IsValueType ? ColumnBase.ExternalTypeEnum.typeDouble : ColumnBase.ExternalTypeEnum.typeString;
+                            targetField.Type = fieldType.IsValueType ? ColumnBase.ExternalTypeEnum.Number : ColumnBase.ExternalTypeEnum.String;
                             targetField.ContractFlag = ExternalContractFlag.SetFlag(targetField.ContractFlag, false, 4);
                             break;
                     }
