@@ -63,6 +63,27 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ReportExtensionsCarryADashboardChartItem()
+        {
+            ChartItem chart = new ChartItem(new DefaultDocumentFactory());
+            chart.Value = SalesByRegion();
+            CyraVex.Document.Template.RDLReport.RDLExtensions extensions = new CyraVex.Document.Template.RDLReport.RDLExtensions(null);
+            extensions.Items["chart1"] = chart;
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                extensions.WriteXml(writer);
+            }
+
+            using (XmlReader reader = XmlReader.Create(new StringReader(s.ToString())))
+            {
+                extensions = new CyraVex.Document.Template.RDLReport.RDLExtensions(reader);
+            }
+
+            Assert.Equal(Xml(chart), Xml((ChartItem)extensions.Items["chart1"]));
+        }
+
+        [Fact]
         public void ItemReadFromXmlKeepsOnlyItsStoredTexts()
         {
             // The constructor sets the tooltip under the new item's own id; reading gives the
