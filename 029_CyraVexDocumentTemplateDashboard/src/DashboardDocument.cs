@@ -651,7 +651,7 @@ namespace CyraVex.Document.Template.Dashboard
             writer.WriteStartElement("DashboardTemplate");
             
             // Id
-            writer.WriteAttributeString("Id", Guid.NewGuid().ToString());
+            writer.WriteAttributeString("Id", id ?? Guid.NewGuid().ToString());
             writer.WriteAttributeString("MultiLanguage", XmlUtil.ToString(multiLanguage));
             writer.WriteAttributeString("Designing", XmlUtil.ToString(designing));
             writer.WriteAttributeString("Language", XmlUtil.ToString((int)language));

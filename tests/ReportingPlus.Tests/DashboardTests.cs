@@ -16,15 +16,25 @@ namespace ReportingPlus.Tests
 {
     public class DashboardTests
     {
-        static string Xml(DashboardItem chart)
+        static string Xml(DashboardItem item)
         {
             StringBuilder s = new StringBuilder();
             using (XmlWriter writer = XmlWriter.Create(s))
             {
                 writer.WriteStartElement("Item");
-                writer.WriteAttributeString("Type", chart.Tag);
-                chart.WriteXml(writer);
+                writer.WriteAttributeString("Type", item.Tag);
+                item.WriteXml(writer);
                 writer.WriteEndElement();
+            }
+            return s.ToString();
+        }
+
+        static string Xml(DashboardDocument document)
+        {
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                document.WriteXml(writer);
             }
             return s.ToString();
         }
@@ -84,22 +94,27 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void ItemReadFromXmlKeepsOnlyItsStoredTexts()
+        public void DashboardXmlReadsIntoTheModelAndWritesBackTheSame()
         {
-            // The constructor sets the tooltip under the new item's own id; reading gives the
-            // item the stored id and texts.
-            ImageItem image = new ImageItem(new DefaultDocumentFactory());
-            image.Tooltip = "Logo";
-            string xml = Xml(image);
+            DashboardDocument document = new DashboardDocument(null);
+            DocumentFactory factory = document.Factory;
+            foreach (string type in new[] { "TimeSelect", "ObjectSelect", "Table", "Chart", "Gauge", "Image", "Label", "Status", "Text", "Shape" })
+            {
+                document.Items.Add(factory.GetItem(type));
+            }
+            // The constructor sets this text under the new item's own id; reading gives the item
+            // the stored id and texts only.
+            ((ImageItem)document.Items[5]).Tooltip = "Logo";
+            string xml = Xml(document);
 
-            ImageItem read = new ImageItem(new DefaultDocumentFactory());
+            DashboardDocument read = new DashboardDocument(null);
             using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
             {
                 read.ReadXml(reader);
             }
 
+            Assert.Equal(10, read.Items.Count);
             Assert.Equal(xml, Xml(read));
-            Assert.Equal("Logo", read.Tooltip);
         }
 
         /// <summary>Sales (M1) by region (D1: North "N", South "S"): North 5 and 4, South 7</summary>
