@@ -16,15 +16,25 @@ namespace ReportingPlus.Tests
 {
     public class DashboardTests
     {
-        static string Xml(DashboardItem chart)
+        static string Xml(DashboardItem item)
         {
             StringBuilder s = new StringBuilder();
             using (XmlWriter writer = XmlWriter.Create(s))
             {
                 writer.WriteStartElement("Item");
-                writer.WriteAttributeString("Type", chart.Tag);
-                chart.WriteXml(writer);
+                writer.WriteAttributeString("Type", item.Tag);
+                item.WriteXml(writer);
                 writer.WriteEndElement();
+            }
+            return s.ToString();
+        }
+
+        static string Xml(DashboardDocument document)
+        {
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                document.WriteXml(writer);
             }
             return s.ToString();
         }
@@ -63,35 +73,62 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void ItemReadFromXmlKeepsOnlyItsStoredTexts()
+        public void ReportExtensionsCarryADashboardChartItem()
         {
-            // The constructor sets the tooltip under the new item's own id; reading gives the
-            // item the stored id and texts.
-            ImageItem image = new ImageItem(new DefaultDocumentFactory());
-            image.Tooltip = "Logo";
-            string xml = Xml(image);
+            ChartItem chart = new ChartItem(new DefaultDocumentFactory());
+            chart.Value = SalesByRegion();
+            CyraVex.Document.Template.RDLReport.RDLExtensions extensions = new CyraVex.Document.Template.RDLReport.RDLExtensions(null);
+            extensions.Items["chart1"] = chart;
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                extensions.WriteXml(writer);
+            }
 
-            ImageItem read = new ImageItem(new DefaultDocumentFactory());
+            using (XmlReader reader = XmlReader.Create(new StringReader(s.ToString())))
+            {
+                extensions = new CyraVex.Document.Template.RDLReport.RDLExtensions(reader);
+            }
+
+            Assert.Equal(Xml(chart), Xml((ChartItem)extensions.Items["chart1"]));
+        }
+
+        [Fact]
+        public void DashboardXmlReadsIntoTheModelAndWritesBackTheSame()
+        {
+            DashboardDocument document = new DashboardDocument(null);
+            DocumentFactory factory = document.Factory;
+            foreach (string type in new[] { "TimeSelect", "ObjectSelect", "Table", "Chart", "Gauge", "Image", "Label", "Status", "Text", "Shape" })
+            {
+                document.Items.Add(factory.GetItem(type));
+            }
+            // The constructor sets this text under the new item's own id; reading gives the item
+            // the stored id and texts only.
+            ((ImageItem)document.Items[5]).Tooltip = "Logo";
+            string xml = Xml(document);
+
+            DashboardDocument read = new DashboardDocument(null);
             using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
             {
                 read.ReadXml(reader);
             }
 
+            Assert.Equal(10, read.Items.Count);
             Assert.Equal(xml, Xml(read));
-            Assert.Equal("Logo", read.Tooltip);
         }
 
-        [Fact]
-        public void ChartItemDrawsItsSeriesFromTheDataSpace()
+        /// <summary>Sales (M1) by region (D1: North "N", South "S"): North 5 and 4, South 7</summary>
+        static DataSpace Sales()
         {
             DataSpace dataSpace = new DataSpace();
             DimensionSpace region = new DimensionSpace(4) { Name = "D1", Text = "Region" };
             dataSpace.AddDimension(region);
             region.AddRow(10, "North");
             region.AddRow(20, "South");
+            region.IDStr[1] = "N"; region.IDStr[2] = "S";
             MeasureSpace measure = new MeasureSpace(16) { Name = "M1", Text = "Sales" };
             dataSpace.AddMeasure(measure);
-            ColumnBase key = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension) { Name = "C1", ReferenceSpace = region };
+            ColumnBase key = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension | ColumnBase.ColumnType.dimensionFlag) { Name = "C1", ReferenceName = "D1", ReferenceSpace = region };
             ColumnBase amount = new ColumnBase(ColumnBase.ColumnType.type_Double) { Name = "C2", CoreText = "Amount" };
             dataSpace.AddColumn(measure, key);
             dataSpace.AddColumn(measure, amount);
@@ -99,7 +136,15 @@ namespace ReportingPlus.Tests
             key.integerData[0] = 1; amount.doubleData[0] = 5;
             key.integerData[1] = 2; amount.doubleData[1] = 7;
             key.integerData[2] = 1; amount.doubleData[2] = 4;
+            measure.DimensionCount = 1;
+            measure.AssignDimensions();
+            return dataSpace;
+        }
 
+        [Fact]
+        public void ChartItemDrawsItsSeriesFromTheDataSpace()
+        {
+            DataSpace dataSpace = Sales();
             DashboardDocument document = new DashboardDocument(null);
             ChartItem chart = new ChartItem(document.Factory);
             chart.Bounds = new Rectangle(0, 0, 400, 300);
@@ -118,6 +163,24 @@ namespace ReportingPlus.Tests
             Assert.Equal(new[] { "North", "South" }, new[] { data.GetCategory(0, 0), data.GetCategory(0, 1) });
             Assert.Equal(new[] { 9.0, 7.0 }, new[] { data.GetData(0, 0), data.GetData(0, 1) });
             Assert.Contains(chart.DrawBack.Items, i => i.Type == ChartItem.DrawInfoType.Serie);
+        }
+
+        [Fact]
+        public void TextItemValueIsComputedOverItsSelectionOnly()
+        {
+            DashboardDocument document = new DashboardDocument(null);
+            TextItem text = new TextItem(document.Factory);
+            text.Value = new DataSpaceValue { Measure = new DataSpaceMeasure("M1", "Sales"), Column = new DataSpaceColumn("C2", "Amount"), Aggregation = CyraVex.Document.Template.Dashboard.Enums.Data.AggregationType.Sum };
+            DataSpaceValue.DimensionItem north = new DataSpaceValue.DimensionItem("D1");
+            north.Objects.Add(new DataSpaceValue.ObjectItem("N", "North"));
+            text.Value.Selections.Add(new DataSpaceValue.SelectionItem("D1") { Dimensions = { north } });
+            document.Items.Add(text);
+            document.Load(Sales(), CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+
+            Assert.Equal("9", text.GetTextString());
+            // The selection's filter is taken off again: the whole measure counts without it.
+            text.Value.Selections.Clear();
+            Assert.Equal("16", text.GetTextString());
         }
     }
 }
