@@ -242,7 +242,7 @@ namespace CyraVex.DataSpace.Manager
                         }
                         else
                         {
-                            dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.MSSQLServer);
+                            dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.Oracle ? DataSpaceDBManager.DataSpaceProviders.Oracle : DataSpaceDBManager.DataSpaceProviders.MSSQLServer));
                         }
 
                         if (dataSpaceManager != null)
@@ -367,7 +367,7 @@ namespace CyraVex.DataSpace.Manager
                             }
                             else
                             {
-                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.MSSQLServer);
+                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.Oracle ? DataSpaceDBManager.DataSpaceProviders.Oracle : DataSpaceDBManager.DataSpaceProviders.MSSQLServer));
                             }
 
                             if (dataSpaceManager != null)
@@ -439,7 +439,7 @@ namespace CyraVex.DataSpace.Manager
                             }
                             else
                             {
-                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, DataSpaceDBManager.DataSpaceProviders.MSSQLServer);
+                                dataSpaceManager = DataSpaceDBManager.CreateInstance(dataSpace, (this.CyraVexClient.Connection.ConfigurationInfo.Database.Type == ConfigurationInfo.DatabaseType.Oracle ? DataSpaceDBManager.DataSpaceProviders.Oracle : DataSpaceDBManager.DataSpaceProviders.MSSQLServer));
                             }
 
                             if (dataSpaceManager != null)

@@ -25,7 +25,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 			{
 				ExternalSpace parent = source.Parent;
 				if (parent != null && parent.Parent != null)
-					parent.Parent.SendMessage(HistoryLogTypes.SourceDbError, source.Id, 0, parent.Name, reason, description);
+					parent.Parent.SendMessage(-4, source.Id, 0, parent.Name, reason, description);
 				source.SourceError = description;
 			}
 			if (ErrorMessage != null)
@@ -64,7 +64,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 					default:
 						if (source.Type == ExternalSource.SourceType.Excel || source.Type == ExternalSource.SourceType.WebService || source.Type == ExternalSource.SourceType.SAP)
 						{
-							Assembly assembly = Assembly.Load("CyraVex.External.DB");
+							Assembly assembly = Assembly.GetExecutingAssembly() /* CyraVex.External.DB is built into this assembly */;
 							if (assembly != null)
 							{
 								string className = "CyraVex.External.DB.Excel";
