@@ -877,34 +877,47 @@ namespace CyraVex.Designer.RDLReport
 
 		#region Wizard data
 
+		/// <summary>
+		/// The wizard data of the element; null for an element without any (or without a name).
+		/// </summary>
+		object GetWizardData(string name)
+		{
+			object data;
+			return name != null && wizardsData.TryGetValue(name, out data) ? data : null;
+		}
+
 		public bool TableWizardDataExists(string name)
 		{
-			return wizardsData.ContainsKey(name) && wizardsData[name] is TableWizardData;
+			return GetWizardData(name) is TableWizardData;
 		}
 
 		public bool MatrixWizardDataExists(string name)
 		{
-			return wizardsData.ContainsKey(name) && wizardsData[name] is MatrixWizardData;
+			return GetWizardData(name) is MatrixWizardData;
 		}
 
 		public bool ListWizardDataExists(string name)
 		{
-			return wizardsData.ContainsKey(name) && wizardsData[name] is ListWizardData;
+			return GetWizardData(name) is ListWizardData;
 		}
 
+		/// <summary>
+		/// The element's table wizard data; a new wizard's defaults (not stored until
+		/// SetTableWizardData) when it has none.
+		/// </summary>
 		public TableWizardData GetTableWizardData(string name)
 		{
-			return TableWizardDataExists(name) ? (TableWizardData)wizardsData[name] : null;
+			return GetWizardData(name) as TableWizardData ?? new TableWizardData { ElementName = name };
 		}
 
 		public MatrixWizardData GetMatrixWizardData(string name)
 		{
-			return MatrixWizardDataExists(name) ? (MatrixWizardData)wizardsData[name] : null;
+			return GetWizardData(name) as MatrixWizardData ?? new MatrixWizardData { ElementName = name };
 		}
 
 		public ListWizardData GetListWizardData(string name)
 		{
-			return ListWizardDataExists(name) ? (ListWizardData)wizardsData[name] : null;
+			return GetWizardData(name) as ListWizardData ?? new ListWizardData { ElementName = name };
 		}
 
 		public void SetTableWizardData(TableWizardData data)
@@ -924,7 +937,8 @@ namespace CyraVex.Designer.RDLReport
 
 		public void RemoveWizardData(string name)
 		{
-			wizardsData.Remove(name);
+			if (name != null)
+				wizardsData.Remove(name);
 		}
 
 		/// <summary>
@@ -932,8 +946,8 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		public void ChangeWizardDataName(string oldName, string newName)
 		{
-			object data;
-			if (oldName == newName || !wizardsData.TryGetValue(oldName, out data))
+			object data = GetWizardData(oldName);
+			if (oldName == newName || data == null || newName == null)
 				return;
 			wizardsData.Remove(oldName);
 			SetElementName(data, newName);
@@ -945,8 +959,8 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		public void CopyWizardData(string name, string copyName)
 		{
-			object data;
-			if (!wizardsData.TryGetValue(name, out data))
+			object data = GetWizardData(name);
+			if (data == null || copyName == null)
 				return;
 			object copy = ((ICloneable)data).Clone();
 			SetElementName(copy, copyName);
