@@ -78,7 +78,16 @@ namespace CyraVex.DataEngine
             typeDecimal      = 0x0005,
             typeDouble       = 0x0007,
             typeDate         = 0x0008,
-            typeBinaryData   = 0x0010
+            typeBinaryData   = 0x0010,
+            // Other names callers use for the same types.
+            String = typeString, STRING = typeString, TEXT = typeString, Text = typeString,
+            Decimal = typeDecimal, MONEY = typeDecimal,
+            Double = typeDouble, NUMBER = typeDouble, Number = typeDouble, FLOAT = typeDouble,
+            Date = typeDate, DATE = typeDate, DateTime = typeDate, etDate = typeDate,
+            Blob = typeBinaryData, Image = typeBinaryData,
+            // Kinds the external data space and its contracts know beside the engine's: no type yet, a
+            // yes/no value, a value of several dictionary items, a field computed outside.
+            NONE = -1, Boolean = 0x0001, MultiDictionary = 0x0003, External = 0x0020
         }
 
         private class RowSemiAdditiveMinimalComparer :

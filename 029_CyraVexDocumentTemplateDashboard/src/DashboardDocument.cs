@@ -15,7 +15,6 @@ using System.Xml.Schema;
 using CyraVex.DataSpace.Manager;
 using CyraVex.Designer.Controls.Util;
 using CyraVex.Document.Template.Dashboard.Design;
-using CyraVex.Document.Template.Dashboard.Enums.Layout;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
@@ -25,7 +24,6 @@ using CyraVex.Log;
 using CyraVex.Objects;
 using CyraVex.Resources;
 using CyraVex.Rendering;
-using CyraVex.Rendering.Export;
 using CyraVex.Types.Util;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
@@ -719,7 +717,7 @@ namespace CyraVex.Document.Template.Dashboard
             return null;
         }
 
-        public void ToXml(XmlWriter xml, DefaultItem item)
+        public void ToXml(XmlWriter xml, DashboardItem item)
         {
             xml.WriteStartElement("Item");
             
@@ -827,7 +825,7 @@ namespace CyraVex.Document.Template.Dashboard
         {
             if (dataSpace != null && !string.IsNullOrEmpty(dataSpace.IdStr))
             {
-                metaData.AddDocumentRelation(dataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Data);
+                metaData.AddDocumentRelation(dataSpace.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Origin);
             }
         }
 
@@ -835,7 +833,7 @@ namespace CyraVex.Document.Template.Dashboard
         {
             if (image != null && !string.IsNullOrEmpty(image.IdStr))
             {
-                metaData.AddDocumentRelation(image.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Reference);
+                metaData.AddDocumentRelation(image.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Inclusion);
             }
         }
 
@@ -843,7 +841,7 @@ namespace CyraVex.Document.Template.Dashboard
         {
             if (panel != null && !string.IsNullOrEmpty(panel.IdStr))
             {
-                metaData.AddDocumentRelation(panel.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Reference);
+                metaData.AddDocumentRelation(panel.IdStr, CyraVexDocument.DocumentMetaData.DocumentRelationType.Inclusion);
             }
         }
 
@@ -883,7 +881,7 @@ namespace CyraVex.Document.Template.Dashboard
                         RectangleF bounds = new RectangleF(item.Bounds.X, item.Bounds.Y, item.Bounds.Width, item.Bounds.Height);
                         if (r.IntersectsWith(bounds) == true)
                         {
-                            int bw = item.BorderStyle != FrameStyle.None ? item.BorderWidth : 0;
+                            int bw = item.BorderStyle != Enums.Web.BorderStyle.NotSet ? item.BorderWidth : 0;
                             RectangleF rr = new RectangleF(bounds.X + bw * 0.5f, bounds.Y + bw * 0.5f, bounds.Width - bw, bounds.Height - bw);
                             rr.Intersect(r);
                             g.SetClip(rr);
