@@ -11,7 +11,6 @@ using CyraVex.Resources;
 using CyraVex.Forms;
 using CyraVex.Types;
 using System.Reflection;
-using CyraVex.Types.Design;
 using CyraVex.Designer.RDLReport.Element;
 
 #endregion

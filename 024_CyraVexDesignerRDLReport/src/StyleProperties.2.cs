@@ -12,7 +12,6 @@ using CyraVex.DataEngine;
 using CyraVex.OpenSave;
 using CyraVex.Objects;
 using CyraVex.Types;
-using CyraVex.Types.Design;
 using CyraVex.Document.Manager;
 using CyraVex.Designer.PlugIn;
 using Image = System.Drawing.Image;

@@ -9,7 +9,6 @@ using CyraVex.Designer.RDLReport;
 using CyraVex.Types;
 using CyraVex.Types.Attribute;
 using CyraVex.Resources;
-using CyraVex.Types.Design;
 using CyraVex.Designer.Shared;
 using System.Windows.Forms;
 using CyraVex.Designer.Controls;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Reflection;
 using CyraVex.Designer.Controls.Unit;
-using CyraVex.Types.Design;
 using CyraVex.Types;
 using CyraVex.Types.Attribute;
 using CyraVex.Designer.Shared;
