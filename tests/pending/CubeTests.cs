@@ -1,4 +1,4 @@
-// Tests of the cube (008, 013, 019, 028). Rename to CubeTests.cs when those parts join the build.
+// Tests of the cube (008, 013, 019, 028): move to tests/ReportingPlus.Tests when those parts join the build.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -132,6 +132,28 @@ namespace ReportingPlus.Tests
                 designer.Cube.UndoNavigation();
 
                 Assert.Equal(4, document.Measure.EnabledRows);
+            });
+        }
+
+        [Fact]
+        public void ConditionFilterKeepsTheRowsAboveTheValue()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                CubeDocument document = designer.CurrentDocument;
+                ConditionalPopupControl condition = new ConditionalPopupControl(document.cubeColumn.Single(c => c.Column.Name == "Amount"));
+                ComboBox[] boxes = condition.Controls.OfType<ComboBox>().ToArray();
+                boxes[0].SelectedIndex = Array.IndexOf(new[] { "=", "≠", "≈", ">", "≥", "<", "≤" }, ">");
+                boxes[1].Text = "15";
+
+                condition.ApplyFilter();
+                document.Data.CompileFormula();
+                document.Data.ApplyFilter();
+
+                Assert.Equal(3, document.Measure.EnabledRows);
             });
         }
 
