@@ -61,7 +61,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 			Panel top = new Panel { Dock = DockStyle.Top, Height = 54 };
 			top.Controls.Add(new Label { Text = CyraVex.Resources.Text.GetLocal(assembly, "SourceConnection"), Bounds = new Rectangle(10, 6, 400, 16) });
-			txtConnection = new TextBox { Bounds = new Rectangle(10, 24, 580, 22), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
+			txtConnection = new TextBox { Name = "txtConnection", Bounds = new Rectangle(10, 24, 580, 22), Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right };
 			txtConnection.Leave += (sender, e) => { if (editor != null) editor.SetAutoComplete(source.Type, txtConnection.Text); };
 			top.Controls.Add(txtConnection);
 			Button btnBrowse = new Button { Text = "...", Bounds = new Rectangle(596, 23, 34, 24), Anchor = AnchorStyles.Top | AnchorStyles.Right };

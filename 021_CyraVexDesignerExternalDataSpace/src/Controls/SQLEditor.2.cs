@@ -157,10 +157,11 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
 
 
         /// <summary>Internal access to base RTF string - use for Change fone size</summary>
-        const string CORE_BASERTF = @"{\rtf1\ansi\deff0{\colortbl ;\red0\green0\blue255; " +
-            @"\red255\green0\blue0; \red255\green0\blue255; \red102\green102\blue102; " +
-            @"\red165\green42\blue42; \red255\green140\blue0; \red0\green190\blue255; " +
-            @"\red34\green140\blue34; \red148\green0\blue210; }" +
+        // No blank between the colour entries: Mono's RTF reader takes it for a malformed entry.
+        const string CORE_BASERTF = @"{\rtf1\ansi\deff0{\colortbl ;\red0\green0\blue255;" +
+            @"\red255\green0\blue0;\red255\green0\blue255;\red102\green102\blue102;" +
+            @"\red165\green42\blue42;\red255\green140\blue0;\red0\green190\blue255;" +
+            @"\red34\green140\blue34;\red148\green0\blue210;}" +
             @"\viewkind4\uc1\pard\lang1045\ul0\f0\fs";
 
         /// <summary>Dynamic base RTF string using for colorized blocks of text. </summary>

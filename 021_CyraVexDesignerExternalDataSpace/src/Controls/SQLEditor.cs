@@ -110,7 +110,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 }
             }         
             if (connectionType == ExternalSource.SourceType.ODBC) conn = new OdbcConnection(connectionString);
-            if (connectionType == ExternalSource.SourceType.OLEDB) conn = new OleDbConnection(connectionString);
+            if (connectionType == ExternalSource.SourceType.OLEDB) conn = connectionString.StartsWith("Assembly=") ? ProviderConnection(connectionString) : new OleDbConnection(connectionString);
 
             if (conn != null)
             {
@@ -127,6 +127,16 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 }
             }
             return null;
+        }
+        /// <summary>
+        /// The OLE DB layer's route: "Assembly=&lt;assembly&gt;;&lt;class&gt;;&lt;connection string&gt;" names any
+        /// ADO.NET provider (a class without a dot lives in the namespace of its assembly's name).
+        /// </summary>
+        static DbConnection ProviderConnection(string connectionString)
+        {
+            string[] parts = connectionString.Substring(9).Split(new[] { ';' }, 3);
+            string className = parts[1].Contains(".") ? parts[1] : parts[0] + "." + parts[1];
+            return (DbConnection)Activator.CreateInstance(Assembly.LoadWithPartialName(parts[0]).GetType(className), parts[2]);
         }
         public void           Dispose() { Clear(); }
 

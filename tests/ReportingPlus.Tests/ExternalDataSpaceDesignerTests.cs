@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CyraVex.Designer.ExternalDataSpace;
+using CyraVex.Designer.PlugIn;
+using CyraVex.Document.Template.ExternalDataSpace;
+using CyraVex.Objects;
+using ReportingPlus.Editor;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class ExternalDataSpaceDesignerTests
+    {
+        /// <summary>Answers the next modal window of type T the way a user would, while the call runs.</summary>
+        static void Answer<T>(Action<T> answer, Action call) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null) { timer.Stop(); answer(form); }
+            };
+            timer.Start();
+            try { call(); } finally { timer.Dispose(); }
+        }
+
+        static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c as T ?? Find<T>(c);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        static ExternalDataSpaceLayout NewLayout(Designer designer)
+        {
+            ExternalDataSpaceLayout layout = null;
+            // File > New asks for the first (database) source: cancelled here.
+            Answer<SourceEditorForm>(f => f.DialogResult = DialogResult.Cancel,
+                () => layout = (ExternalDataSpaceLayout)designer.CreateLayout(new CyraVex.Designer.ExternalDataSpace.PlugIn(), CyraVexDocument.DocumentType.ExternalDataSpace));
+            return layout;
+        }
+
+        static ToolStripItem AddSourceItem(ExternalDataSpaceLayout layout, ExternalSource.SourceType type)
+        {
+            ToolStripDropDownButton addSource = (ToolStripDropDownButton)layout.CustomStrip.Items.Cast<ToolStripItem>().First(i => i is ToolStripDropDownButton);
+            return addSource.DropDownItems.Cast<ToolStripItem>().First(i => (ExternalSource.SourceType)i.Tag == type);
+        }
+
+        [Fact]
+        public void SqlSourceOverSqliteCompletesItsTablesPreviewsItsRowsAndRunsTheModel()
+        {
+            string db = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            using (var conn = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + db))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE Sales (Region TEXT, Amount REAL); INSERT INTO Sales VALUES ('North', 10.5), ('South', 4);";
+                cmd.ExecuteNonQuery();
+            }
+            using (Designer designer = new Designer(new string[0]))
+            {
+                ExternalDataSpaceLayout layout = NewLayout(designer);
+                int previewRows = -1;
+                CyraVex.Designer.ExternalDataSpace.Controls.SQLEditor editor = null;
+                string[] completion = null;
+                Answer<SourceEditorForm>(f =>
+                {
+                    f.Controls.Find("txtConnection", true)[0].Text = "Assembly=Mono.Data.Sqlite;SqliteConnection;Data Source=" + db;
+                    editor = Find<CyraVex.Designer.ExternalDataSpace.Controls.SQLEditor>(f);
+                    editor.Text = "SELECT Region, Amount FROM Sales";
+                    Find<QueryEditor>(f).SetAutoComplete(ExternalSource.SourceType.OLEDB, f.Controls.Find("txtConnection", true)[0].Text);
+                    // Ctrl+Space at the end of the text asks for the completion list.
+                    editor.SelectionStart = editor.TextLength;
+                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(editor, new object[] { new KeyEventArgs(Keys.Control | Keys.Space) });
+                    for (int i = 0; i < 100 && editor.AutoComplete == null; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                    completion = editor.AutoComplete.OfType<object>().Select(o => o.ToString()).ToArray();
+                    Answer<DataViewer>(v => { previewRows = Find<DalnoVo.Controls.Grid.Grid>(v).DataModel.GetRowCount(); v.Close(); },
+                        () => f.Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<Button>().Last().PerformClick());
+                    f.DialogResult = DialogResult.OK;
+                }, () => AddSourceItem(layout, ExternalSource.SourceType.OLEDB).PerformClick());
+
+                Assert.Contains("Sales", completion);
+                Assert.Contains("Amount", completion);
+                Assert.Equal(2, previewRows);
+                Assert.Equal(2, layout.Document.Spaces.Last().Fields.Count);
+
+                ((ToolStripSplitButton)layout.CustomStrip.Items.Cast<ToolStripItem>().First(i => i is ToolStripSplitButton)).PerformButtonClick();
+                var viewer = Application.OpenForms.OfType<CyraVex.Controls.DecisionEngine.DataSpaceViewer>().Single();
+                Assert.Equal(2, viewer.DataSpace.Measures[viewer.DataSpace.LoadedMeasures - 1].LoadedRows);
+                viewer.Close();
+            }
+        }
+
+        [Fact]
+        public void NewDocumentTakesACsvSourceAndIsSavedAndOpenedAgain()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(csv, "Region;Amount\nNorth;10.5\nSouth;4\n");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.ExternalDataSpace));
+            using (Designer designer = new Designer(new string[0]))
+            {
+                ExternalDataSpaceLayout layout = NewLayout(designer);
+                Answer<SourceEditorForm>(f => { f.Controls.Find("txtConnection", true)[0].Text = csv; f.DialogResult = DialogResult.OK; },
+                    () => AddSourceItem(layout, ExternalSource.SourceType.Path).PerformClick());
+
+                Assert.Equal(2, layout.Document.Spaces.Last().Fields.Count);
+                designer.SaveFile(designer.ActiveSite, file);
+                designer.ActiveSite.CloseLayout(layout);
+                // The first (database) source is empty: opening asks whether to stop; going on.
+                Answer<Form>(f => f.DialogResult = DialogResult.No, () => designer.OpenFile(file));
+
+                ExternalDataSpaceLayout opened = (ExternalDataSpaceLayout)designer.ActiveSite.Layout;
+                Assert.Equal(csv, opened.Document.Spaces.Last().Sources[0].SourceConnection);
+            }
+        }
+    }
+}
