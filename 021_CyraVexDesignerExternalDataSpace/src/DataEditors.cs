@@ -78,7 +78,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			{
 				DictionaryEditor editor = new DictionaryEditor { Dock = DockStyle.Fill };
 				editor.SetDictionary(dictionaries.GetDictionary("ExV", field.ColumnName), "ExV", field.ColumnName, 0);
-				Button ok = new Button { Text = CyraVex.Resources.Text.Get("OK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+				Button ok = new Button { Text = CyraVex.Resources.Text.Get("Ok"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
 				form.Controls.Add(editor);
 				form.Controls.Add(ok);
 				form.AcceptButton = ok;
@@ -102,7 +102,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				TextBox init = Block(panel, CyraVex.Resources.Text.GetLocal(assembly, "InitBlock"), measure.InitBlock);
 				TextBox predicate = Block(panel, CyraVex.Resources.Text.GetLocal(assembly, "PredicateBlock"), measure.PredicateBlock);
 				TextBox final = Block(panel, CyraVex.Resources.Text.GetLocal(assembly, "FinalBlock"), measure.FinalBlock);
-				Button ok = new Button { Text = CyraVex.Resources.Text.Get("OK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+				Button ok = new Button { Text = CyraVex.Resources.Text.Get("Ok"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
 				form.Controls.Add(panel);
 				form.Controls.Add(ok);
 				DialogResult result = form.ShowDialog();
@@ -136,7 +136,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			StartPosition = FormStartPosition.CenterParent;
 			ShowInTaskbar = false;
 			ClientSize = new Size(360, 360);
-			Button ok = new Button { Text = CyraVex.Resources.Text.Get("OK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+			Button ok = new Button { Text = CyraVex.Resources.Text.Get("Ok"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
 			Controls.Add(list);
 			Controls.Add(ok);
 			list.DoubleClick += (sender, e) => DialogResult = DialogResult.OK;

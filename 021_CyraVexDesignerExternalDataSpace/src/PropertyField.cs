@@ -42,7 +42,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			ShowInTaskbar = MinimizeBox = MaximizeBox = false;
 			ClientSize = new Size(420, 480);
 			grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
-			Button btnOK = new Button { Text = CyraVex.Resources.Text.Get("OK"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+			Button btnOK = new Button { Text = CyraVex.Resources.Text.Get("Ok"), DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
 			Controls.Add(grid);
 			Controls.Add(btnOK);
 			AcceptButton = CancelButton = btnOK;

@@ -70,7 +70,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 			FlowLayoutPanel bottom = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
 			Button btnCancel = new Button { Text = CyraVex.Resources.Text.Get("Cancel"), DialogResult = DialogResult.Cancel };
-			Button btnOK = new Button { Text = CyraVex.Resources.Text.Get("OK") };
+			Button btnOK = new Button { Text = CyraVex.Resources.Text.Get("Ok") };
 			btnOK.Click += btnOK_Click;
 			bottom.Controls.Add(btnCancel);
 			bottom.Controls.Add(btnOK);
