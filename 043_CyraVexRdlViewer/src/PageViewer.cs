@@ -10,9 +10,7 @@ using System.ComponentModel;
 using System.Reflection;
 using CyraVex.Rdl.Engine;
 using CyraVex.Rdl.Render;
-using CyraVex.Rdl.Engine.Expressions;
-using CyraVex.Rdl.Engine.Interpretation;
-using CyraVex.Rdl.Engine.Expressions.Functions;
+using Image = System.Drawing.Image;
 using CyraVex.Rendering;
 using CyraVex.Resources;
 
@@ -50,12 +48,6 @@ namespace CyraVex.Rdl.Viewer
 
 		internal PageViewer()
 		{
-			Graphics g = CreateGraphics();
-			xMult = g.DpiX / 72d;
-			yMult = g.DpiY / 72d;
-			ICON_GAP = (int)(10 * xMult) + 2;
-			g.Dispose();
-
 			searchPen = new Pen(Brushes.Red, 2);
 
 			SetStyle(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.UserMouse | ControlStyles.AllPaintingInWmPaint, true);
@@ -69,6 +61,13 @@ namespace CyraVex.Rdl.Viewer
 			hScroll.Scroll += new ScrollEventHandler(scroll_Scroll);
 			Controls.Add(vScroll);
 			Controls.Add(hScroll);
+
+			// After the scroll bars: under Mono, CreateGraphics makes the handle, which resizes.
+			Graphics g = CreateGraphics();
+			xMult = g.DpiX / 72d;
+			yMult = g.DpiY / 72d;
+			ICON_GAP = (int)(10 * xMult) + 2;
+			g.Dispose();
 
 			Assembly ass = Assembly.GetExecutingAssembly();
 			expandImage = Graphic.GetLocalImage(ass, "Expand.png");
@@ -451,10 +450,10 @@ namespace CyraVex.Rdl.Viewer
 		private void DrawTextBox(Graphics g, TextElement element, Rectangle rect)
 		{
 			TextStyle st = element.Style as TextStyle;
-			typographicString.Alignment = element.TextAlign;
-			typographicString.LineAlignment = st.VerticalAlign;
+			typographicString.Alignment = (StringAlignment)element.TextAlign;
+			typographicString.LineAlignment = (StringAlignment)st.VerticalAlign;
 
-			if (st.WritingMode == TextStyle.WritingModeEnum.LR_TB) // Horizontal
+			if (st.WritingMode == Style.WritingModeEnum.lr_tb) // Horizontal
 				g.DrawString(element.Text, _fonts[element.StyleIndex], GetBrush(st.Color), rect, typographicString);
 			else
 			{											// Vertical

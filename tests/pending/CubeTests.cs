@@ -1,0 +1,193 @@
+// Tests of the cube (008, 013, 019, 028): move to tests/ReportingPlus.Tests when those parts join the build.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CyraVex.Controls.Cube;
+using CyraVex.DataEngine;
+using CyraVex.Designer.Cube;
+using CyraVex.Designer.PlugIn;
+using CyraVex.Objects;
+using DocumentFormat.OpenXml.Packaging;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class CubeTests
+    {
+        class LoopBack : ILoopBack
+        {
+            public CyraVexDocument Document { get; set; }
+            public StreamState State { get; set; }
+            public bool BoxVisible { get; set; }
+            public bool PropertyGridVisible { get; set; }
+            public event StateChanged OnStateChanged;
+            public event ConnectionStateChanged OnConnectionStateChanged;
+            public event LayoutBeginClosing OnLayoutBeginClosing;
+            public event LayoutTabClick OnLayoutTabClick;
+            public IEnumerator<ILayout> GetLayoutEnumerator() { yield break; }
+            public CyraVexDocument GetLayoutDocument(ILayout layout) { return Document; }
+            public void OpenLayout(CyraVexDocument document) { }
+            public bool CanOpen(CyraVexDocument.DocumentType type) { return true; }
+            public bool CanDesign(CyraVexDocument.DocumentType type) { return true; }
+            public void CloseLayout(ILayout layout) { }
+        }
+
+        /// <summary>Sales (Amount 10, 20, 30, 40) by Region (North, North, South, South)</summary>
+        static DataSpace Sales()
+        {
+            DataSpace dataSpace = new DataSpace();
+            DimensionSpace region = new DimensionSpace(8) { Name = "Region", Text = "Region" };
+            dataSpace.AddDimension(region);
+            region.AddRow(1, "North");
+            region.AddRow(2, "South");
+            MeasureSpace sales = new MeasureSpace(16) { Name = "Sales", Text = "Sales" };
+            dataSpace.AddMeasure(sales);
+            ColumnBase key = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension | ColumnBase.ColumnType.dimensionFlag, 16) { Name = "Region", ReferenceSpace = region, ReferenceName = "Region", CoreText = "Region" };
+            ColumnBase amount = new ColumnBase(ColumnBase.ColumnType.type_Double, 16) { Name = "Amount", CoreText = "Amount" };
+            dataSpace.AddColumn(sales, key);
+            dataSpace.AddColumn(sales, amount);
+            sales.DimensionCount = 1;
+            sales.AssignDimensions();
+            sales.AddRows(4);
+            for (int i = 0; i < 4; i++)
+            {
+                key.integerData[i] = i < 2 ? 1 : 2;
+                amount.doubleData[i] = 10 * (i + 1);
+            }
+            dataSpace.CompileFormula();
+            dataSpace.ApplyFilter();
+            return dataSpace;
+        }
+
+        /// <summary>The cube's layout and box made as the host makes them, shown in a form</summary>
+        static CubeLayout Host(Form form, out CubeDesignerBox box)
+        {
+            IPlugIn plugIn = new PlugIn();
+            box = (CubeDesignerBox)Activator.CreateInstance(plugIn.BoxType);
+            CubeLayout layout = (CubeLayout)Activator.CreateInstance(plugIn.LayoutType);
+            layout.Dock = DockStyle.Fill;
+            form.Controls.Add(layout);
+            layout.LoopBack = new LoopBack();
+            layout.Box = box;
+            box.CurrentLayout = layout;
+            return layout;
+        }
+
+        static void Shown(Action action)
+        {
+            using (Form form = new Form { Width = 800, Height = 500 })
+            {
+                Exception failure = null;
+                form.Shown += delegate
+                {
+                    try { action(); } catch (Exception e) { failure = e; }
+                    form.Close();
+                };
+                form.ShowDialog();
+                if (failure != null) throw failure;
+            }
+        }
+
+        [Fact]
+        public void ExportWritesTheCubesCellsSummedByRegion()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                string file = Path.Combine(Path.GetTempPath(), "CubeTests.xlsx");
+
+                new CyraVex.CubeExporter.ExcelExporterXLSX().Export(designer.Cube, file);
+
+                using (SpreadsheetDocument xlsx = SpreadsheetDocument.Open(file, false))
+                {
+                    string[] cells = xlsx.WorkbookPart.WorksheetParts.First().Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Cell>().Select(c => c.InnerText).ToArray();
+                    Assert.Equal(new[] { "North", "30" }, cells.SkipWhile(c => c != "North").Where(c => c != "").Take(2).ToArray());
+                    Assert.Equal(new[] { "South", "70" }, cells.SkipWhile(c => c != "South").Where(c => c != "").Take(2).ToArray());
+                }
+            });
+        }
+
+        [Fact]
+        public void UndoOfADimensionFilterBringsTheRowsBack()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                designer.CreateControl();
+                DataSpace dataSpace = Sales();
+                designer.SetDataSpace(dataSpace);
+                CubeDocument document = designer.CurrentDocument;
+                DimensionSpace region = dataSpace.Dimensions[0];
+                CubeNavigatorItem step = new CubeNavigatorItem(CubeNavigatorItemEnum.DimensionFilter);
+                step.Add(region);
+                designer.Cube.AddNavigation(step);
+                region.SetDisableState(2, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+                Assert.Equal(2, document.Measure.EnabledRows);
+
+                designer.Cube.UndoNavigation();
+
+                Assert.Equal(4, document.Measure.EnabledRows);
+            });
+        }
+
+        [Fact]
+        public void ConditionFilterKeepsTheRowsAboveTheValue()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                CubeDocument document = designer.CurrentDocument;
+                ConditionalPopupControl condition = new ConditionalPopupControl(document.cubeColumn.Single(c => c.Column.Name == "Amount"));
+                ComboBox[] boxes = condition.Controls.OfType<ComboBox>().ToArray();
+                boxes[0].SelectedIndex = Array.IndexOf(new[] { "=", "≠", "≈", ">", "≥", "<", "≤" }, ">");
+                boxes[1].Text = "15";
+
+                condition.ApplyFilter();
+                document.Data.CompileFormula();
+                document.Data.ApplyFilter();
+
+                Assert.Equal(3, document.Measure.EnabledRows);
+            });
+        }
+
+        [Fact]
+        public void SavedCubeOpensWithItsCalculatedColumn()
+        {
+            Shown(delegate
+            {
+                CubeDesignerBox box;
+                Form form = (Form)Application.OpenForms[Application.OpenForms.Count - 1];
+                CubeLayout layout = Host(form, out box);
+                DataSpace dataSpace = Sales();
+                MemoryStream data = new MemoryStream();
+                dataSpace.Serialize(data);
+                layout.Template.CyraVexDataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(0, 0, "sales", (int)CyraVexDocument.DocumentType.ExternalDataSpace, "sales", data.ToArray());
+                layout.Template.SaveWithData = true;
+                layout.SetDataSpace(dataSpace);
+                CalcProps calculation = new CalcProps();
+                calculation.Column = layout.Designer.CurrentDocument.AddCalculatedColumn(null, ColumnBase.ColumnType.type_Double);
+                calculation.Controls.OfType<TextBox>().Single(t => t.Multiline).Text = "[Result] = [Amount] * 2;";
+                calculation.Apply_Click();
+                CyraVexDocument saved = new CyraVexDocument(null) { Type = CyraVexDocument.DocumentType.Cube };
+                layout.Save(saved);
+                form.Controls.Remove(layout);
+                layout.Close();
+
+                CubeLayout reopened = Host(form, out box);
+                reopened.Open(saved);
+
+                CubeDocument document = reopened.Designer.CurrentDocument;
+                CubeColumn calculated = document.cubeColumn.Single(c => c.Status == CubeColumn.CubeColumnStatusEnum.Calculated);
+                Assert.Equal(200, calculated.Compute(document.Measure.Index, 0, document.Measure.EnabledRows));
+                Assert.Equal(new[] { "Sales" }, box.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            });
+        }
+    }
+}
