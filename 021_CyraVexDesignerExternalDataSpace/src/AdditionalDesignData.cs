@@ -14,7 +14,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 		ExpandedViewer viewer;
 
 		/// <summary>The data space of the open view, or null.</summary>
-		internal DataSpace DataSpace
+		internal CyraVex.DataEngine.DataSpace DataSpace
 		{
 			get { return viewer != null ? viewer.DataSpace : null; }
 		}
