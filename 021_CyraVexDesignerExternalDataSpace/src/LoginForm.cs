@@ -470,7 +470,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 // resolvable when Test is pressed for Oracle.
                 string assemblyName = "Oracle.ManagedDataAccess";
                 string typeName = "Oracle.ManagedDataAccess.Client.OracleConnection";
-                Assembly assembly = Assembly.Load(assemblyName);
+                Assembly assembly = Assembly.GetExecutingAssembly(); // assemblyName: its stand-in is built into this assembly
                 Type type = assembly.GetType(typeName);
                 connection = Activator.CreateInstance(type) as DbConnection;
                 connection.ConnectionString = connectionString;

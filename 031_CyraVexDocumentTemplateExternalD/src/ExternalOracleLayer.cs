@@ -17,7 +17,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 
 				String assemblyName = "Oracle.ManagedDataAccess";
 				String className = "Oracle.ManagedDataAccess.Client.OracleConnection";
-				DbConnection conn = Activator.CreateInstance(Assembly.Load(assemblyName).GetType(className)) as DbConnection;
+				DbConnection conn = Activator.CreateInstance(Assembly.GetExecutingAssembly() /* assemblyName: its stand-in is built into this assembly */.GetType(className)) as DbConnection;
                
                 command = conn.CreateCommand();
 				conn.ConnectionString = source.ApplyMacro(source.SourceConnection);

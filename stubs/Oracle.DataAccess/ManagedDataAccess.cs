@@ -18,6 +18,10 @@ namespace Oracle.ManagedDataAccess.Client
 	{
 		private string connectionString;
 
+		public OracleConnection()
+		{
+		}
+
 		public OracleConnection(string connectionString)
 		{
 			this.connectionString = connectionString;

@@ -101,6 +101,16 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void OracleSourceFailsAsWithNoServerAndKeepsTheMessage()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.DataBase, "Data Source=(DESCRIPTION=(ADDRESS=(HOST=ora)(PORT=1521)));User Id=u;Password=p;", "SELECT 1 FROM DUAL");
+
+            Assert.Null(source.GetData(CommandBehavior.Default));
+            Assert.Contains("No Oracle client", source.SourceError);
+        }
+
+        [Fact]
         public void DocumentKeepsItsSourcesThroughSaveAndOpen()
         {
             ExternalDataSpace eds = new ExternalDataSpace();

@@ -100,7 +100,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 // SqlClient.
                 if (connectionString.StartsWith("Data", StringComparison.Ordinal))
                 {
-                    var asm = Assembly.Load("Oracle.ManagedDataAccess");
+                    var asm = Assembly.GetExecutingAssembly(); // Oracle.ManagedDataAccess: its stand-in is built into this assembly
                     var type = asm.GetType("Oracle.ManagedDataAccess.Client.OracleConnection");
                     var obj = Activator.CreateInstance(type, new object[] { connectionString });
                     conn = obj as DbConnection;
