@@ -289,7 +289,9 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
             Value,
             Aggregation,
             ForceAggregation,
-            MatrixAggregation
+            MatrixAggregation,
+            /// <summary>A summary row: every field aggregated, as ForceAggregation.</summary>
+            Summary = ForceAggregation
         }
 
         #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using CyraVex.Document.ExternalSource;
 using CyraVex.Rdl.Engine;
 using System.Data.Common;
 using System.Security.Cryptography;
@@ -888,7 +887,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                             this.Add(new ExternalSource(xml)); break;
                         case ExternalField.XML_EXT_FIELD:
                             this.Add(new ExternalField(xml)); break;
-                        case ExternalLevelCollection.XML_EXT_LEVELS:
+                        case ExternalLevelCollection.XML_LEVELS:
                             this.levels = new ExternalLevelCollection(xml); break;
                     }
                 }
