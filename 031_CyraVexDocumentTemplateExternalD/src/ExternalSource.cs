@@ -143,7 +143,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             dbLayer = null;
         }
 
-        private string CryptString(bool ifEncrypt, string inputText)
+        internal static string CryptString(bool ifEncrypt, string inputText)
         {
             if (inputText == null)
             {

@@ -514,8 +514,6 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
         private const string XML_EXT_SOURCE_DEFINITION = "Definition";
         private const string XML_EXT_SOURCE_DATA = "Data";
 
-        private const string XML_SHORT_KEY = @"IV_PLACEHOLDER16";
-        private const string XML_LONG_KEY = @"KEY_PLACEHOLDER_32_CHARACTERS___";
 
         #endregion
 
@@ -626,25 +624,10 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
         }
 
         #region Методы
+        /// <summary>The connection's encoding in documents: the data space's own (one encoding for both readers).</summary>
         public static string CryptString( bool ifEncrypt, string inputText)
         {
-            if (inputText == null)
-                return string.Empty;
-            byte[] inputBytes = ifEncrypt ? Encoding.UTF8.GetBytes(inputText) : Convert.FromBase64String(inputText);
-
-            MemoryStream ms = new MemoryStream();
-            SymmetricAlgorithm algorithm = SymmetricAlgorithm.Create();
-
-            byte[] rgbIV = Encoding.ASCII.GetBytes(XML_SHORT_KEY);
-            byte[] rgbKey = Encoding.ASCII.GetBytes(XML_LONG_KEY);
-
-            ICryptoTransform transform = ifEncrypt ? algorithm.CreateEncryptor(rgbKey, rgbIV) : algorithm.CreateDecryptor(rgbKey, rgbIV);
-
-            CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write);
-            cs.Write(inputBytes, 0, inputBytes.Length);
-            cs.Close();
-
-            return ifEncrypt ? Convert.ToBase64String(ms.ToArray()) : Encoding.UTF8.GetString(ms.ToArray());
+            return CyraVex.Document.Template.ExternalDataSpace.ExternalSource.CryptString(ifEncrypt, inputText);
         }
 
         private bool DeflateIsCorrect(string text)

@@ -111,6 +111,24 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void DataSpaceDocumentGivesTheFormattedDocumentsCubeView()
+        {
+            string csv = TempFile(".csv", "Region;Amount\nNorth;10.5\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            AddSpace(eds, ExternalSource.SourceType.Path, csv, CSV_DEFINITION).Update();
+            MemoryStream saved = new MemoryStream();
+            using (XmlTextWriter xml = new XmlTextWriter(saved, Encoding.UTF8))
+                eds.WriteToXml(xml);
+
+            var formatted = new CyraVex.Document.Template.ExternalFormatedDocument.ExternalFormatedDocument(saved.ToArray());
+            formatted.Spaces[0].DefaultColumnWidth = 100; // every column shown
+            string view = Encoding.UTF8.GetString(formatted.GetView());
+
+            Assert.Contains("<CubeLayout", view);
+            Assert.Contains("<CubeColumn", view);
+        }
+
+        [Fact]
         public void DocumentKeepsItsSourcesThroughSaveAndOpen()
         {
             ExternalDataSpace eds = new ExternalDataSpace();
