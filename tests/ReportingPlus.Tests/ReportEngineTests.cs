@@ -19,12 +19,12 @@ namespace ReportingPlus.Tests
     public class ReportEngineTests
     {
         /// <summary>
-        /// A table over the data set Sales (measure M1): a header, a footer per region with the
+        /// A table over the data set Sales (measure M1; its field Area reads the column Region): a header, a footer per region with the
         /// region's sum, the detail rows and a footer with the total; a column chart beside it.
         /// </summary>
         const string Rdl = @"<Report xmlns='http://schemas.microsoft.com/sqlserver/reporting/2005/01/reportdefinition'>
   <DataSets><DataSet Name='Sales'><Query><CommandText>M1</CommandText></Query>
-    <Fields><Field Name='Region'><DataField>Region</DataField></Field><Field Name='Amount'><DataField>Amount</DataField></Field></Fields>{0}</DataSet></DataSets>
+    <Fields><Field Name='Area'><DataField>Region</DataField></Field><Field Name='Amount'><DataField>Amount</DataField></Field></Fields>{0}</DataSet></DataSets>
   <Width>6in</Width><PageHeight>{1}</PageHeight><PageWidth>8.5in</PageWidth><InteractiveHeight>{1}</InteractiveHeight>
   <Body><Height>3in</Height><ReportItems>
     <Table Name='table1'><DataSetName>Sales</DataSetName>
@@ -33,18 +33,18 @@ namespace ReportingPlus.Tests
         <TableCell><ReportItems><Textbox Name='h1'><Value>Region</Value></Textbox></ReportItems></TableCell>
         <TableCell><ReportItems><Textbox Name='h2'><Value>Amount</Value></Textbox></ReportItems></TableCell>
       </TableCells></TableRow></TableRows></Header>
-      <TableGroups><TableGroup><Grouping Name='byRegion'><GroupExpressions><GroupExpression>=Fields!Region.Value</GroupExpression></GroupExpressions></Grouping>
+      <TableGroups><TableGroup><Grouping Name='byRegion'><GroupExpressions><GroupExpression>=Fields!Area.Value</GroupExpression></GroupExpressions></Grouping>
         <Footer><TableRows><TableRow><Height>0.25in</Height><TableCells>
-          <TableCell><ReportItems><Textbox Name='g1'><Value>=""Sum "" + Fields!Region.Value</Value></Textbox></ReportItems></TableCell>
+          <TableCell><ReportItems><Textbox Name='g1'><Value>=""Sum "" + Fields!Area.Value</Value></Textbox></ReportItems></TableCell>
           <TableCell><ReportItems><Textbox Name='g2'><Style><Format>N2</Format></Style><Value>=Sum(Fields!Amount.Value)</Value></Textbox></ReportItems></TableCell>
         </TableCells></TableRow></TableRows></Footer></TableGroup></TableGroups>
       <Details><TableRows><TableRow><Height>0.25in</Height><TableCells>
-        <TableCell><ReportItems><Textbox Name='d1'><Value>=Fields!Region.Value</Value></Textbox></ReportItems></TableCell>
+        <TableCell><ReportItems><Textbox Name='d1'><Value>=Fields!Area.Value</Value></Textbox></ReportItems></TableCell>
         <TableCell><ReportItems><Textbox Name='d2'><Value>=Fields!Amount.Value</Value></Textbox></ReportItems></TableCell>
       </TableCells></TableRow></TableRows></Details>
     </Table>
     <Chart Name='chart1'><Type>Column</Type><DataSetName>Sales</DataSetName><Top>0in</Top><Left>4in</Left><Width>2in</Width><Height>2in</Height>
-      <CategoryGroupings><CategoryGrouping><DynamicCategories><Grouping Name='cat'><GroupExpressions><GroupExpression>=Fields!Region.Value</GroupExpression></GroupExpressions></Grouping></DynamicCategories></CategoryGrouping></CategoryGroupings>
+      <CategoryGroupings><CategoryGrouping><DynamicCategories><Grouping Name='cat'><GroupExpressions><GroupExpression>=Fields!Area.Value</GroupExpression></GroupExpressions></Grouping></DynamicCategories></CategoryGrouping></CategoryGroupings>
       <SeriesGroupings><SeriesGrouping><StaticSeries><StaticMember><Label>Amount</Label></StaticMember></StaticSeries></SeriesGrouping></SeriesGroupings>
       <ChartData><ChartSeries><DataPoints><DataPoint><DataValues><DataValue><Value>=Sum(Fields!Amount.Value)</Value></DataValue></DataValues></DataPoint></DataPoints></ChartSeries></ChartData>
     </Chart>

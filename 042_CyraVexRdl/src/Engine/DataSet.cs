@@ -41,6 +41,16 @@ namespace CyraVex.Rdl.Engine
             return context != null && context.DataSet != null ? context.DataSet : FirstDataSet;
         }
 
+        /// <summary>The data-space column a field name reads (the name itself when no data set has the field).</summary>
+        internal string DataField(string fieldName)
+        {
+            string column;
+            foreach (DataSet set in sets)
+                if (set.Fields.TryGetValue(fieldName, out column))
+                    return column;
+            return fieldName;
+        }
+
         public IEnumerator<DataSet> GetEnumerator()
         {
             return sets.GetEnumerator();

@@ -235,7 +235,7 @@ namespace CyraVex.Rdl.Engine {
         return functionNames[columnName];
       }
       string functionName = null;
-      int columnIndex = dataSpace.ConvertNameToIndex(columnName);
+      int columnIndex = dataSpace.ConvertNameToIndex(_dataSets.DataField(columnName));
       if (columnIndex >= 0) {
         source.Append("Private Function ");
         ColumnBase column = dataSpace.Columns[columnIndex];
@@ -949,7 +949,7 @@ namespace CyraVex.Rdl.Engine {
         int endColumn = formula.IndexOf(".Value", startColumn, StringComparison.Ordinal);
         if (endColumn > startColumn) {
           string columnName = formula.Substring(startColumn, endColumn - startColumn);
-          int columnIndex = this.dataSpace.ConvertNameToIndex(columnName);
+          int columnIndex = this.dataSpace.ConvertNameToIndex(_dataSets.DataField(columnName));
           if (columnIndex >= 0) {
             ColumnBase column = dataSpace.Columns[columnIndex];
             if ((column.Type & ColumnBase.ColumnType.reference_Dimension) == 0 && column.DataType != ColumnBase.ColumnType.type_String) {
