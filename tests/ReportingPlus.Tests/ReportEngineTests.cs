@@ -149,6 +149,9 @@ namespace ReportingPlus.Tests
                 Assert.Contains(cells, c => c.CellType == CellType.Numeric && c.NumericCellValue == 12.5);
             }
 
+            string svg = new RenderToSvg().Render(pages, 0);
+            Assert.Contains(">Sum North</tspan>", svg);
+
             MemoryStream pdf = new MemoryStream();
             new RenderToPdf().Render(pages, pdf);
             string text = PdfText(pdf.ToArray());
