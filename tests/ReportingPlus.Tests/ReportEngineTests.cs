@@ -123,6 +123,34 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void GroupFooterTogglesOnlyItsOwnGroupsDetails()
+        {
+            string rdl = string.Format(Rdl, "", "11in").Replace("<Details><TableRows>", "<Details><Visibility><Hidden>true</Hidden><ToggleItem>g1</ToggleItem></Visibility><TableRows>");
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(rdl)), null, Sales(0));
+            EvaluatedReport evaluated = report.Evaluate();
+            List<TextElement> texts = Elements(evaluated.BodyContainer).OfType<TextElement>().ToList();
+            TextElement northToggle = texts.First(t => t.Text == "Sum North");
+
+            northToggle.IsOpen = true;
+            evaluated.SetSizes();
+
+            Assert.Equal(new[] { "Region", "Amount", "North", "10", "North", "2.5", "Sum North", "12.50", "Sum South", "5.00" },
+                texts.Where(t => t.IsVisible && t.Parent.IsVisible).Select(t => t.Text));
+        }
+
+        static IEnumerable<Element> Elements(Element element)
+        {
+            yield return element;
+            Container container = element as Container;
+            if (container != null)
+                foreach (Element child in container.Children)
+                    foreach (Element e in Elements(child))
+                        yield return e;
+        }
+
+        [Fact]
         public void ExpressionThatDoesNotCompileIsReportedWithItsItem()
         {
             Report report = new Report();
@@ -170,15 +198,22 @@ namespace ReportingPlus.Tests
                 form.Show();
                 viewer.SetPage(report.PageHeight);
                 viewer.SetReport(report);
-                for (int i = 0; i < 200 && (viewer.PageSplitter == null || viewer.PageSplitter.Pages.Count == 0); i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
+                WaitForReport(viewer);
                 Assert.True(viewer.PageSplitter.Pages.Count > 1);
 
                 Assert.Equal(1, Page(viewer, 1));
                 Assert.Equal(0, Page(viewer, -1));
+            }
+        }
+
+        /// <summary>Lets the viewer's evaluation (a worker thread) finish and its pages show.</summary>
+        static void WaitForReport(CyraVex.Rdl.Viewer.ReportViewer viewer)
+        {
+            System.Reflection.FieldInfo progress = typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("progressControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            for (int i = 0; i < 200 && (viewer.PageSplitter == null || viewer.PageSplitter.Pages.Count == 0 || progress.GetValue(viewer) != null); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
             }
         }
 
@@ -203,11 +238,7 @@ namespace ReportingPlus.Tests
             try
             {
                 CyraVex.Rdl.Viewer.ReportViewer viewer = (CyraVex.Rdl.Viewer.ReportViewer)form.Controls[0];
-                for (int i = 0; i < 200 && (viewer.PageSplitter == null || viewer.PageSplitter.Pages.Count == 0); i++)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
+                WaitForReport(viewer);
                 string csv = Encoding.UTF8.GetString(new RenderToCSV().Render(viewer.PageSplitter));
                 Assert.Contains("Formula;b = 2;b = 22", csv);
             }

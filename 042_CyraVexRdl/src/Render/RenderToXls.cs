@@ -855,15 +855,15 @@ namespace CyraVex.Rdl.Render
             else
             {
                 ChartElement ce = element as ChartElement;
-                CyraVex.Rendering.EMFGraphics gr = new CyraVex.Rendering.EMFGraphics();
-                // The size is scaled by 100/75, so a width of 150 renders at 200.
-                ce.RenderChart(gr, 0, 0, (int)(element.Width * (100.0 / 75.0)), (int)(element.Height * (100.0 / 75.0)));
-                System.IO.MemoryStream memStream = new System.IO.MemoryStream();
-                // Save is found by reflection. If it is absent, the stream stays empty.
-                var mi = gr.GetType().GetMethod("Save", new Type[] { memStream.GetType() });
-                if (mi != null)
-                    mi.Invoke(gr, new object[] { memStream });
+                // The size is scaled by 100/75, so a width of 150 renders at 200. The chart is
+                // drawn on a bitmap and added as the PNG the picture type names.
+                Bitmap bitmap = new Bitmap(Math.Max(1, (int)(element.Width * (100.0 / 75.0))), Math.Max(1, (int)(element.Height * (100.0 / 75.0))));
+                CyraVex.Rendering.BitmapGraphics gr = new CyraVex.Rendering.BitmapGraphics(bitmap);
+                ce.RenderChart(gr, 0, 0, bitmap.Width, bitmap.Height);
                 gr.Dispose();
+                System.IO.MemoryStream memStream = new System.IO.MemoryStream();
+                bitmap.Save(memStream, System.Drawing.Imaging.ImageFormat.Png);
+                bitmap.Dispose();
                 picIndex = workBook.AddPicture(memStream.ToArray(), PictureType.PNG);
                 memStream.Dispose();
             }

@@ -28,6 +28,7 @@ namespace CyraVex.Rdl.Runtime
         static readonly List<int> empty = new List<int>();
         Dictionary<string, TextElement> toggleSources;
         List<KeyValuePair<string, Toggle>> pendingToggles;
+        Dictionary<string, TextElement> lastSources;
 
         public Context(Context parent, DataSet dataSet, Grouping grouping, List<SortBy> sorting, List<Filter> filters)
             : this(parent, dataSet, grouping, sorting, filters, null)
@@ -337,19 +338,30 @@ namespace CyraVex.Rdl.Runtime
             }
         }
 
-        /// <summary>A rendered text box that other items can name as their ToggleItem.</summary>
+        /// <summary>
+        /// A rendered text box that other items can name as their ToggleItem: known in this scope
+        /// at its current group (and report-wide as the last of that name).
+        /// </summary>
         internal void AddToggleSource(string name, TextElement element)
         {
-            for (Context ctx = this; ctx != null; ctx = ctx.ParentContext)
+            string key = name + "\u0001" + GroupIndex;
+            if (toggleSources == null) toggleSources = new Dictionary<string, TextElement>();
+            toggleSources[key] = element;
+            if (pendingToggles != null)
             {
-                if (ctx.toggleSources == null) ctx.toggleSources = new Dictionary<string, TextElement>();
-                ctx.toggleSources[name] = element;
+                foreach (KeyValuePair<string, Toggle> pair in pendingToggles)
+                    if (pair.Key == key) Link(element, pair.Value);
+                pendingToggles.RemoveAll(pair => pair.Key == key);
             }
+            Context root = Root;
+            if (root.lastSources == null) root.lastSources = new Dictionary<string, TextElement>();
+            root.lastSources[name] = element;
         }
 
         /// <summary>
-        /// Links element to the text box toggleItem: at once when that text box is already
-        /// rendered in this scope, or by LinkToggles at the end of the report.
+        /// Links element to the text box toggleItem of its own group or of an outer scope: at once
+        /// when that text box is rendered already, else when it is (a group's footer), else by
+        /// LinkToggles at the end of the report.
         /// </summary>
         internal void AddToggle(string toggleItem, Element element, bool behavior)
         {
@@ -357,32 +369,37 @@ namespace CyraVex.Rdl.Runtime
             for (Context ctx = this; ctx != null; ctx = ctx.ParentContext)
             {
                 TextElement source;
-                if (ctx.toggleSources != null && ctx.toggleSources.TryGetValue(toggleItem, out source))
+                if (ctx.toggleSources != null && ctx.toggleSources.TryGetValue(toggleItem + "\u0001" + ctx.GroupIndex, out source))
                 {
                     Link(source, toggle);
                     return;
                 }
             }
-            Context root = Root;
-            if (root.pendingToggles == null) root.pendingToggles = new List<KeyValuePair<string, Toggle>>();
-            root.pendingToggles.Add(new KeyValuePair<string, Toggle>(toggleItem, toggle));
+            for (Context ctx = this; ctx != null; ctx = ctx.ParentContext)
+            {
+                if (ctx.pendingToggles == null) ctx.pendingToggles = new List<KeyValuePair<string, Toggle>>();
+                ctx.pendingToggles.Add(new KeyValuePair<string, Toggle>(ctx.ParentContext == null ? toggleItem : toggleItem + "\u0001" + ctx.GroupIndex, toggle));
+            }
         }
 
         static void Link(TextElement source, Toggle toggle)
         {
+            if (toggle.Element.ToggleElement != null)
+                return;
             toggle.Element.AddToggle(source, toggle.Behavior);
             toggle.Element.Flag |= Element.ElementStatusEnum.IsToggleElement;
             source.Flag |= Element.ElementStatusEnum.IsToogle;
             source.AddToggled(toggle.Element);
         }
 
+        /// <summary>The toggles still open at the end: linked to the last text box of their name.</summary>
         public void LinkToggles()
         {
-            if (pendingToggles == null) return;
+            if (pendingToggles == null || lastSources == null) return;
             foreach (KeyValuePair<string, Toggle> pair in pendingToggles)
             {
                 TextElement source;
-                if (toggleSources != null && toggleSources.TryGetValue(pair.Key, out source))
+                if (lastSources.TryGetValue(pair.Key, out source))
                     Link(source, pair.Value);
             }
             pendingToggles = null;
