@@ -1,0 +1,47 @@
+using System.IO;
+using CyraVex.Designer.RDLReport;
+using CyraVex.Document.Template.RDLReport;
+using CyraVex.Objects;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class RDLDesignerTests
+    {
+        [Fact]
+        public void SavedReportOpensAgainWithItsItems()
+        {
+            ReportDocumentLayout layout = new ReportDocumentLayout(null);
+            layout.Version = RDLVersion.Version.RDL2008;
+            layout.Report.Body.ReportItems.Add(new Textbox(layout.CreateUniqueElementName("Textbox"), "Sales"));
+            layout.Report.Body.ReportItems.Add(new Line(layout.CreateUniqueElementName("Line")));
+            layout.Report.Body.ReportItems.Add(new Rectangle(layout.CreateUniqueElementName("Rectangle")));
+            layout.Report.Body.ReportItems.Add(new Image(layout.CreateUniqueElementName("Image")));
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+
+            layout.Save(document);
+            ReportDocumentLayout opened = new ReportDocumentLayout(document, null);
+            Report rdl = Report.LoadFromStream(new MemoryStream(document.Content));
+
+            string[] names = { "Textbox1", "Line1", "Rectangle1", "Image1" };
+            Assert.Equal(names, opened.Report.Body.ReportItems.ConvertAll(i => i.Name).ToArray());
+            Assert.Equal(names, rdl.Body.ReportItems.ConvertAll(i => i.Name).ToArray());
+            Assert.Equal(RDLVersion.Version.RDL2008, opened.Version);
+        }
+
+        [Fact]
+        public void ExpressionTextsAndValuesConvertBothWays()
+        {
+            ReportDocumentLayout layout = new ReportDocumentLayout(null);
+            DataSet orders = new DataSet("Orders", "Orders of 2020", "CyraVexDataSource", "Orders");
+            orders.Text2Name.Add("Amount in EUR", "Amount");
+            orders.Name2Text.Add("Amount", "Amount in EUR");
+            layout.Report.DataSets.Add(orders);
+
+            string value = layout.ConvertTexts2Values("Orders of 2020", "=Sum([Amount in EUR]) + Sum([Amount in EUR], {Orders of 2020})");
+
+            Assert.Equal("=Sum(Fields!Amount.Value) + Sum(Fields!Amount.Value, \"Orders\")", value);
+            Assert.Equal("=Sum([Amount in EUR]) + Sum([Amount in EUR], {Orders of 2020})", layout.ConvertValues2Texts("Orders of 2020", value));
+        }
+    }
+}

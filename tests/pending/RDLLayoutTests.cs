@@ -1,0 +1,114 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using CyraVex.Designer.Controls.Layout;
+using CyraVex.Designer.Controls.Layout.Box;
+using CyraVex.Designer.RDLReport;
+using CyraVex.Designer.PlugIn;
+using CyraVex.Designer.RDLReport.Element;
+using CyraVex.Document.Template.RDLReport;
+using CyraVex.Objects;
+using ReportingPlus.Editor;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class RDLLayoutTests
+    {
+        [Fact]
+        public void NewReportRunsTheReportWizard()
+        {
+            using (Designer designer = new Designer(new string[0]))
+            {
+                IPlugIn plugIn = new CyraVex.Designer.RDLReport.PlugIn();
+                bool wizardShown = false;
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        if (form is CyraVex.Designer.RDLReport.Wizard.ReportWizard)
+                        {
+                            wizardShown = true;
+                            timer.Stop();
+                            form.Close();
+                            return;
+                        }
+                    }
+                };
+                timer.Start();
+
+                ReportLayout layout = (ReportLayout)designer.CreateLayout(plugIn, CyraVexDocument.DocumentType.RDLReportTemplate);
+
+                Assert.True(wizardShown);
+                Assert.Equal(new[] { ReportDocumentLayout.CyraVexClientParameterName, ReportDocumentLayout.CyraVexUserParameterName },
+                    layout.Document.Report.ReportParameters.ConvertAll(p => p.Name).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ReportEditedInTheDesignerUndoesRedoesAndSaves()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null);
+            saved.Report.Body.ReportItems.Add(new Textbox("Textbox1", "Sales"));
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                layout.Document.Report.Body.ReportItems.Add(new Line(layout.Document.CreateUniqueElementName("Line")));
+                layout.SetStreamChanged();
+                ToolStripItem undo = layout.CustomStrip.Items["Undo"];
+
+                undo.PerformClick();
+                Assert.Single(layout.Document.Report.Body.ReportItems);
+                layout.CustomStrip.Items["Redo"].PerformClick();
+                Assert.Equal("Line1", layout.Document.Report.Body.ReportItems[1].Name);
+
+                designer.SaveFile(designer.ActiveSite, file);
+            }
+            Report rdl = Report.LoadFromStream(new MemoryStream(File.ReadAllBytes(file)));
+            File.Delete(file);
+            Assert.Equal(new[] { "Textbox1", "Line1" }, rdl.Body.ReportItems.ConvertAll(i => i.Name).ToArray());
+        }
+
+        [Fact]
+        public void ToolboxItemsArePlacedInTheReportBodyAndSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null);
+            saved.Report.Body.Height = new CyraVex.Designer.Controls.Unit.Unit(400);
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                ReportTemplateBox box = (ReportTemplateBox)designer.ActiveSite.Box;
+                box.UpdateBoxForVersion(layout.Document.Version);
+                BaseElement report = (BaseElement)layout.Items[0];
+                int x = ReportLayout.UnitToPixel(report.Left) + 5;
+                int y = ReportLayout.UnitToPixel(report.Top) + 5;
+                foreach (IBoxItem item in box.Categories[0].Items)
+                {
+                    if (item.GetDropElement() is TableElement || item.GetDropElement() is MatrixElement || item.GetDropElement() is ListElement)
+                        continue;
+                    DataObject data = new DataObject(new CoreLayout.DragDropObject((IElement)item.GetDropElement()));
+                    report.OnDragDrop(layout, new DragArgs(x, y, data, DragDropEffects.Copy, 0, Point.Empty));
+                    x += 115;
+                }
+                designer.SaveFile(designer.ActiveSite, file);
+            }
+            Report rdl = Report.LoadFromStream(new MemoryStream(File.ReadAllBytes(file)));
+            File.Delete(file);
+            Assert.Equal(new[] { "Label1", "Line1", "Rectangle1", "Image1", "Chart1" }, rdl.Body.ReportItems.ConvertAll(i => i.Name).ToArray());
+        }
+    }
+}
