@@ -78,7 +78,7 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void ToolboxItemsArePlacedInTheReportBodyAndSaved()
+        public void ToolboxItemsArePlacedMovedEditedAndSaved()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
             ReportDocumentLayout saved = new ReportDocumentLayout(null);
@@ -104,11 +104,16 @@ namespace ReportingPlus.Tests
                     report.OnDragDrop(layout, new DragArgs(x, y, data, DragDropEffects.Copy, 0, Point.Empty));
                     x += 115;
                 }
+                BaseElement textbox = report.Childs[0].Childs[0];
+                textbox.Left = new CyraVex.Designer.Controls.Unit.Unit(300);
+                System.ComponentModel.TypeDescriptor.GetProperties(textbox)["Value"].SetValue(textbox, "Sales");
                 designer.SaveFile(designer.ActiveSite, file);
             }
             Report rdl = Report.LoadFromStream(new MemoryStream(File.ReadAllBytes(file)));
             File.Delete(file);
             Assert.Equal(new[] { "Label1", "Line1", "Rectangle1", "Image1", "Chart1" }, rdl.Body.ReportItems.ConvertAll(i => i.Name).ToArray());
+            Assert.Equal("Sales", ((Textbox)rdl.Body.ReportItems[0]).Value);
+            Assert.Equal(300, rdl.Body.ReportItems[0].Left.Value, 1);
         }
     }
 }
