@@ -53,7 +53,7 @@ namespace CyraVex.Designer.RDLReport
 		CyraVexDataSpace dataSpace;
 		WizardsData wizardsData = new WizardsData();
 		List<NamedStyle> styleList = new List<NamedStyle>();
-		Dictionary<string, byte[]> extensions = new Dictionary<string, byte[]>();
+		RDLExtensions extensions = new RDLExtensions(null);
 		List<string> visibilityToggleItems = new List<string>();
 
 		/// <summary>
@@ -229,15 +229,7 @@ namespace CyraVex.Designer.RDLReport
 				writer.WriteEndElement();
 			}
 			writer.WriteEndElement();
-			writer.WriteStartElement("Extensions");
-			foreach (KeyValuePair<string, byte[]> pair in extensions)
-			{
-				writer.WriteStartElement("Extension");
-				writer.WriteAttributeString("Id", pair.Key);
-				writer.WriteString(Convert.ToBase64String(pair.Value));
-				writer.WriteEndElement();
-			}
-			writer.WriteEndElement();
+			extensions.WriteXml(writer);
 			if (withData && ProcesingDataSpace != null)
 			{
 				MemoryStream data = new MemoryStream();
@@ -259,7 +251,7 @@ namespace CyraVex.Designer.RDLReport
 			XmlNode reportNode = root.Name == "Report" ? root : null;
 			wizardsData = new WizardsData();
 			styleList = new List<NamedStyle>();
-			extensions = new Dictionary<string, byte[]>();
+			extensions = new RDLExtensions(null);
 			Filters = new FilterSets();
 			WithDataContent = false;
 
@@ -298,10 +290,8 @@ namespace CyraVex.Designer.RDLReport
 								if (named.Name == "NamedStyle")
 									styleList.Add(new NamedStyle(((XmlElement)named).GetAttribute("Name"), new Style(named.FirstChild)));
 							break;
-						case "Extensions":
-							foreach (XmlNode ext in node.ChildNodes)
-								if (ext.Name == "Extension")
-									extensions[((XmlElement)ext).GetAttribute("Id")] = Convert.FromBase64String(ext.InnerText);
+						case RDLExtensions.XML_TAG:
+							extensions = new RDLExtensions(new XmlNodeReader(node));
 							break;
 						case "Data":
 							ProcesingDataSpace = CyraVex.DataEngine.DataSpace.CreateDataSpace(new MemoryStream(Convert.FromBase64String(node.InnerText)), false);
@@ -1020,19 +1010,15 @@ namespace CyraVex.Designer.RDLReport
 		}
 
 		/// <summary>
-		/// Drops the stored chart extensions of charts no longer in the report; with create, keeps
-		/// an empty entry for every chart that has none.
+		/// Drops the kept extensions (chart templates by item name) of items no longer in the
+		/// report. The charts make their own entries; create does not add any here.
 		/// </summary>
 		public void UpdateExtensions(bool create)
 		{
 			MultiValuesDictionary dict = GetAllNamed();
-			foreach (string key in new List<string>(extensions.Keys))
+			foreach (string key in new List<string>(extensions.Items.Keys))
 				if (!dict.ContainsKey(key))
-					extensions.Remove(key);
-			if (create)
-				foreach (Chart chart in GetAll<Chart>())
-					if (!extensions.ContainsKey(chart.Name))
-						extensions[chart.Name] = new byte[0];
+					extensions.Items.Remove(key);
 		}
 
 		public EmbeddedImageInfo GetEmbeddedImage(string name)

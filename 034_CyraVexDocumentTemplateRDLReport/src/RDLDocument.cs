@@ -8,7 +8,8 @@ namespace CyraVex.Document.Template.RDLReport
 	/// <summary>
 	/// A saved report document as the report engine reads it: the RDL definition and the data
 	/// space (with its default selection) that fills it. The document is a CyraVexReport element
-	/// holding the RDL Report element; a bare RDL file (root Report) reads too.
+	/// holding the RDL Report element and the kept extensions (CyraVexExtensions); a bare RDL file
+	/// (root Report) reads too.
 	/// </summary>
 	public class RDLDocument
 	{
@@ -29,6 +30,12 @@ namespace CyraVex.Document.Template.RDLReport
 			{
 				if (node.Name == Report.XmlName)
 					RDLDefinition = node.OuterXml;
+				else if (node.Name == RDLExtensions.XML_TAG)
+				{
+					Extensions = new Dictionary<string, object>();
+					foreach (KeyValuePair<string, System.Xml.Serialization.IXmlSerializable> item in new RDLExtensions(new XmlNodeReader(node)).Items)
+						Extensions.Add(item.Key, item.Value);
+				}
 				else if (node.Name == CyraVexDataSpace.XML_TAG)
 				{
 					CyraVexDataSpace dataSpace = new CyraVexDataSpace(new XmlNodeReader(node));
