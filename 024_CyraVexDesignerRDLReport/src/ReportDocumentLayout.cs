@@ -340,7 +340,7 @@ namespace CyraVex.Designer.RDLReport
 		{
 			if (dataSpace == null || dataSpace.Data == null)
 				return;
-			CyraVex.DataEngine.DataSpace scheme = ProcesingDataSpace ?? CyraVex.DataEngine.DataSpace.CreateDataSpace(new MemoryStream(dataSpace.Data), true);
+			CyraVex.DataEngine.DataSpace scheme = ProcesingDataSpace ?? CyraVex.DataSpace.Manager.DataSpaceManager.CreateDataSpace(dataSpace.Type, dataSpace.Data, true);
 			if (scheme == null)
 				return;
 			for (int m = 0; m < scheme.LoadedMeasures; m++)
@@ -383,7 +383,9 @@ namespace CyraVex.Designer.RDLReport
 		{
 			if (dataSpace == null || dataSpace.Data == null || client == null)
 				return;
-			CyraVex.DataEngine.DataSpace loaded = CyraVex.DataEngine.DataSpace.CreateDataSpace(new MemoryStream(dataSpace.Data), false);
+			CyraVex.DataEngine.DataSpace loaded = CyraVex.DataSpace.Manager.DataSpaceManager.CreateDataSpace(dataSpace.Type, dataSpace.Data, false);
+			if (loaded == null)
+				return;
 			new CyraVex.DataSpace.Manager.DataSpaceManager(client).Load(loaded, selection ?? dataSpace.Selection, DataLanguage);
 			ProcesingDataSpace = loaded;
 			WithDataContent = false;
@@ -424,7 +426,7 @@ namespace CyraVex.Designer.RDLReport
 			List<object> list = new List<object>();
 			if (dataSpace == null || dataSpace.Data == null)
 				return list;
-			CyraVex.DataEngine.DataSpace scheme = ProcesingDataSpace ?? CyraVex.DataEngine.DataSpace.CreateDataSpace(new MemoryStream(dataSpace.Data), true);
+			CyraVex.DataEngine.DataSpace scheme = ProcesingDataSpace ?? CyraVex.DataSpace.Manager.DataSpaceManager.CreateDataSpace(dataSpace.Type, dataSpace.Data, true);
 			for (int m = 0; scheme != null && m < scheme.LoadedMeasures; m++)
 			{
 				CyraVex.DataEngine.MeasureSpace measure = scheme.Measures[m];

@@ -1,6 +1,9 @@
 using System.IO;
+using CyraVex.DataEngine;
 using CyraVex.Designer.RDLReport;
 using CyraVex.Document.Template.RDLReport;
+using CyraVex.Types.Objects;
+using DataSet = CyraVex.Document.Template.RDLReport.DataSet;
 using CyraVex.Objects;
 using Xunit;
 
@@ -42,6 +45,26 @@ namespace ReportingPlus.Tests
 
             Assert.Equal("=Sum(Fields!Amount.Value) + Sum(Fields!Amount.Value, \"Orders\")", value);
             Assert.Equal("=Sum([Amount in EUR]) + Sum([Amount in EUR], {Orders of 2020})", layout.ConvertValues2Texts("Orders of 2020", value));
+        }
+
+        [Fact]
+        public void DataSetsComeFromTheMeasuresOfTheDataSpace()
+        {
+            DataSpace dataSpace = new DataSpace();
+            MeasureSpace measure = new MeasureSpace(16) { Name = "M1", Text = "Sales" };
+            dataSpace.AddMeasure(measure);
+            dataSpace.AddColumn(measure, new ColumnBase(ColumnBase.ColumnType.type_Double) { Name = "C1", CoreText = "Amount" });
+            MemoryStream content = new MemoryStream();
+            System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(content);
+            dataSpace.SaveScheme(writer);
+            writer.Flush();
+            ReportDocumentLayout layout = new ReportDocumentLayout(null);
+
+            layout.DataSpace = new CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", content.ToArray());
+
+            DataSet set = Assert.Single(layout.Report.DataSets);
+            Assert.Equal("Sales", set.Text);
+            Assert.Equal("=Sum(Fields!C1.Value)", layout.ConvertTexts2Values("Sales", "=Sum([Amount])"));
         }
     }
 }
