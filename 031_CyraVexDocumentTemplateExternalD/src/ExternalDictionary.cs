@@ -94,7 +94,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         return;
       }
 
-      this.majorKey = xml.GetAttribute(XML_DICTIONARY_MAJORKEY);
+      this.majorKey = xml.GetAttribute(XML_DICTIONARY_MAJORKEY) ?? "ExV";
       this.minorKey = xml.GetAttribute(XML_DICTIONARY_MINORKEY);
       
       while (xml.Read())
@@ -106,7 +106,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             string key = xml.GetAttribute(XML_DICTIONARY_KEY);
             // ReadString consumes the item text, so the reader ends on the Item end tag rather
             // than the next element.
-            string value = xml.ReadString();
+            string value = xml.GetAttribute("Value") ?? xml.ReadString();
             // Add throws on a duplicate key, so a file repeating a Key attribute within one Entry
             // fails to load.
             this.keyValues.Add(key, value);

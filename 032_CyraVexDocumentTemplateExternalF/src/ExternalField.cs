@@ -9,7 +9,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
     /// A data field of a template. It holds source data (column, formula, type) and layout and
     /// format settings, may contain child fields, and can produce report expressions.
     /// </summary>
-    public class ExternalField : CyraVex.Document.Template.ExternalFormatedDocument.ExternalElement, IDisposable
+    public class ExternalField : CyraVex.Document.Template.ExternalDataSpace.ExternalElement, IDisposable
     {
         #region XML конфигурация
         

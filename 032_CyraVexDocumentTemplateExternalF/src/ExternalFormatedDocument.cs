@@ -6,6 +6,7 @@ using System.IO;
 using CyraVex.Rdl.Engine;
 using CyraVex.DataEngine;
 using System.Reflection;
+using CyraVex.Document.Template.ExternalDataSpace;
 
 namespace CyraVex.Document.Template.ExternalFormatedDocument
 {
@@ -454,7 +455,8 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                                 parameters = new ExternalParameters(xml);
                                 break;
                             case "Dictionaries":
-                                dictionaries = new ExternalDictionaryCollection(xml);
+                                dictionaries = new ExternalDictionaryCollection(null);
+                                dictionaries.ReadFromXml(xml);
                                 break;
                             case "Templates":
                                 templates = new ExternalTemplateCollection(xml);

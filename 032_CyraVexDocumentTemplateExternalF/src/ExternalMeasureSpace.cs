@@ -501,7 +501,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
     /// <summary>
     /// Класс, описывающий источник данных шаблонного отчета
     /// </summary>
-    public class ExternalSource : ExternalElement, IDisposable
+    public class ExternalSource : CyraVex.Document.Template.ExternalDataSpace.ExternalElement, IDisposable
     {
         #region  XML константы
 
@@ -753,7 +753,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
     /// <summary>
     /// Класс, описывающий пространство данных шаблонного отчета
     /// </summary>
-    public abstract class ExternalSpace : ExternalElement, IDisposable
+    public abstract class ExternalSpace : CyraVex.Document.Template.ExternalDataSpace.ExternalElement, IDisposable
     {
         #region Поля
 

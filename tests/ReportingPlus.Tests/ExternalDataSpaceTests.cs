@@ -129,6 +129,16 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void FormattedDocumentsDictionaryTakesTheValueAttributeAndTheDefaultKey()
+        {
+            string doc = "<ExternalFormatedDocument><Dictionaries><Entry Key2=\"Region\"><Item Key=\"N\" Value=\"North\" /></Entry></Dictionaries></ExternalFormatedDocument>";
+            var formatted = new CyraVex.Document.Template.ExternalFormatedDocument.ExternalFormatedDocument(Encoding.UTF8.GetBytes(doc));
+
+            ExternalDictionary dictionary = formatted.Dictionaries.GetDictionary("ExV", "Region");
+            Assert.Equal("North", dictionary.KeyValues["N"]);
+        }
+
+        [Fact]
         public void DocumentKeepsItsSourcesThroughSaveAndOpen()
         {
             ExternalDataSpace eds = new ExternalDataSpace();
