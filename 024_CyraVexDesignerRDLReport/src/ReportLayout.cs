@@ -814,7 +814,7 @@ namespace CyraVex.Designer.RDLReport
 					int index = this.CustomStrip.Items.IndexOf(this.openTemplate);
 					// The template button and the separator before it are shown only when the
 					// loopback can open the data space's document type.
-					this.CustomStrip.Items[index - 1].Visible = this.openTemplate.Visible = this.loopBack.CanOpen((CyraVex.Objects.CyraVexDocument.DocumentType)this.document.DataSpace.Type);
+					this.CustomStrip.Items[index - 1].Visible = this.openTemplate.Visible = this.document.DataSpace != null && this.loopBack.CanOpen((CyraVex.Objects.CyraVexDocument.DocumentType)this.document.DataSpace.Type);
 					// A document with no id that is not a local file has never been stored, so it
 					// is flagged as needing a save.
 					if (this.loopBack.Document != null && string.IsNullOrEmpty(this.loopBack.Document.IdStr))

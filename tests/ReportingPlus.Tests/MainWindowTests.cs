@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using CyraVex.Designer.Controls.Property;
+using CyraVex.Designer.RDLReport;
+using CyraVex.Document.Template.RDLReport;
+using CyraVex.Objects;
+using ReportingPlus.Editor;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class MainWindowTests
+    {
+        static string SaveReport(CyraVex.Types.Objects.CyraVexDataSpace dataSpace)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.DataSpace = dataSpace;
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            return file;
+        }
+
+        [Fact]
+        public void ReportSavedWithoutDataSpaceOpensAgain()
+        {
+            // The wizard cancelled leaves a report without a data space, which File > Save stores.
+            string file = SaveReport(null);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+
+                Assert.Null(((ReportLayout)designer.ActiveSite.Layout).Document.DataSpace);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ClosingTheLastDocumentClearsThePropertyGrid()
+        {
+            string file = SaveReport(new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null));
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                SimplePropertyGrid grid = layout.PropertyGrid;
+                Assert.NotNull(grid.SelectedObject);
+
+                designer.CloseLayout(layout);
+
+                Assert.Null(grid.SelectedObject);
+            }
+            File.Delete(file);
+        }
+    }
+}
