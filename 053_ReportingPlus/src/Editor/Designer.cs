@@ -281,6 +281,7 @@ namespace ReportingPlus.Editor
             active = site;
             if (site == null)
             {
+                grid.SelectedObject = null;
                 return;
             }
             foreach (Control box in boxPanel.Controls)
