@@ -717,10 +717,10 @@ namespace CyraVex.Objects
         /// <returns>True, if the document is a local file mapping or has no name, false otherwise.</returns>
         public bool IsLocalFile()
         {
-            // A name containing the platform directory separator is taken as a local file path. A
-            // null name also counts as local.
+            // A local file's name is its full path (a repository name may hold '/', e.g. an old
+            // version's date). A null name also counts as local.
             if (name != null)
-                return name.IndexOf(System.IO.Path.DirectorySeparatorChar) != -1;
+                return System.IO.Path.IsPathRooted(name);
             return true;
         }
 

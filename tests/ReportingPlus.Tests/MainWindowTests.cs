@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using CyraVex.Client;
+using CyraVex.Client.Manager;
 using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.RDLReport;
 using CyraVex.Document.Template.RDLReport;
@@ -52,6 +55,32 @@ namespace ReportingPlus.Tests
                 Assert.Null(grid.SelectedObject);
             }
             File.Delete(file);
+        }
+
+        [Fact]
+        public void AnOldVersionOpensUnderItsWholeNameAsARepositoryDocument()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");
+            ClientManager.CreateRepository(repository);
+            ClientManager manager = new ClientManager(repository);
+            manager.TryToLogin(manager.GetRegistration().Single(), "admin", null);
+            CyraVexConnection connection = manager.CyraVexClient.Connection;
+            CyraVexDocument document = new CyraVexDocument(connection) { Name = "Sales", ParentId = CyraVexDocument.GetCreateHome(connection).Id, Type = CyraVexDocument.DocumentType.RDLReportTemplate, VersionNumber = "1.0" };
+            new ReportDocumentLayout(null).Save(document);
+            document.Save(false, true, true);
+            document.VersionNumber = "1.1";
+            document.Save(false, true, true);
+            document.LoadHistory();
+            // The versioner's entry: the old content under "Sales-<user> <date and time>".
+            document.GetRecoveryPoint(document.History[0]);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenLayout(document);
+
+                Assert.False(document.IsLocalFile());
+                Assert.Equal(document.Name, designer.ActiveSite.Tab.Text);
+            }
+            File.Delete(repository);
         }
     }
 }

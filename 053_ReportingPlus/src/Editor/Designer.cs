@@ -245,7 +245,7 @@ namespace ReportingPlus.Editor
                     staticBoxes[plugIn] = box;
                 }
             }
-            return Add(new Site(this, plugIn, (ILayout)Activator.CreateInstance(plugIn.LayoutType), box, document), document.Name == null ? TypeName(type) : Path.GetFileName(document.Name));
+            return Add(new Site(this, plugIn, (ILayout)Activator.CreateInstance(plugIn.LayoutType), box, document), document.Name == null ? TypeName(type) : document.IsLocalFile() ? Path.GetFileName(document.Name) : document.Name);
         }
 
         private Site Add(Site site, string text)
