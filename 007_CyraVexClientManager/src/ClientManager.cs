@@ -47,7 +47,7 @@ namespace CyraVex.Client.Manager
 		{
 			// A local repository file (SQL Server Compact) is its own registration.
 			if (File.Exists(address)) {
-				return new Registration[] { new Registration() { Name = Path.GetFileNameWithoutExtension(address), Server = address, ServerType = ConfigurationInfo.DatabaseType.SqlCE } };
+				return new Registration[] { new Registration() { Name = Path.GetFileNameWithoutExtension(address), Catalog = Path.GetFileNameWithoutExtension(address), Server = address, ServerType = ConfigurationInfo.DatabaseType.SqlCE } };
 			}
 			ServiceClientManager scm = null;
 			try {

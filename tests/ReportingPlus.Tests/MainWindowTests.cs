@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Client.Manager;
 using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.RDLReport;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Objects;
+using CyraVex.OpenSave;
 using ReportingPlus.Editor;
 using Xunit;
 
@@ -80,6 +83,34 @@ namespace ReportingPlus.Tests
                 Assert.False(document.IsLocalFile());
                 Assert.Equal(document.Name, designer.ActiveSite.Tab.Text);
             }
+            File.Delete(repository);
+        }
+
+        [Fact]
+        public void TheOpenDialogNamesTheRepositoryFileAtTheTopOfItsFolders()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");
+            ClientManager.CreateRepository(repository);
+            ClientManager manager = new ClientManager(repository);
+            manager.TryToLogin(manager.GetRegistration().Single(), "admin", null);
+            string top = null;
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                OpenSaveDialog dialog = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<OpenSaveDialog>()).FirstOrDefault();
+                if (dialog == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                top = ((ToolStripComboBox)typeof(OpenSaveDialog).GetField("cbFileTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Items[0].ToString();
+                dialog.FindForm().Close();
+            };
+            timer.Start();
+
+            new OpenSaveDialog(manager.CyraVexClient).ShowOpenDialog();
+
+            Assert.Equal(Path.GetFileNameWithoutExtension(repository), top);
             File.Delete(repository);
         }
     }
