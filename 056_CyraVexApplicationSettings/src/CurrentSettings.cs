@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml;
 using System.Xml.Linq;
 
 namespace CyraVex.ApplicationSettings
@@ -18,7 +19,7 @@ namespace CyraVex.ApplicationSettings
             using (SettingsStream stream = SettingsStream.Open(SETTINGS_FILE, SettingsStream.OpenMode.Read))
             {
                 if (stream != null)
-                    foreach (XElement setting in XDocument.Load(stream).Root.Elements("Setting"))
+                    foreach (XElement setting in XDocument.Load(XmlReader.Create(stream, new XmlReaderSettings { CheckCharacters = false })).Root.Elements("Setting"))
                         values[(string)setting.Attribute("Key")] = setting.Value;
             }
         }
@@ -44,8 +45,11 @@ namespace CyraVex.ApplicationSettings
             XElement root = new XElement("Settings");
             foreach (KeyValuePair<string, string> pair in values)
                 root.Add(new XElement("Setting", new XAttribute("Key", pair.Key), pair.Value));
+            // Values may hold control characters (the login form's separators 0x01 and 0x02),
+            // written as character references.
             using (SettingsStream stream = new SettingsStream(SETTINGS_FILE, SettingsStream.OpenMode.Write))
-                new XDocument(root).Save(stream);
+            using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { CheckCharacters = false, Indent = true }))
+                new XDocument(root).Save(writer);
         }
     }
 }

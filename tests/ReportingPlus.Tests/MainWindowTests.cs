@@ -113,5 +113,20 @@ namespace ReportingPlus.Tests
             Assert.Equal(Path.GetFileNameWithoutExtension(repository), top);
             File.Delete(repository);
         }
+
+        [Fact]
+        public void TheLoginFormsRememberedLoginsAreStoredInTheSettings()
+        {
+            // LoginForm keeps each repository's login as key, 0x02, login, 0x01 under this key.
+            string key = "CyraVexClientManager.HELP." + Guid.NewGuid().ToString("N");
+            CyraVex.ApplicationSettings.CurrentSettings settings = new CyraVex.ApplicationSettings.CurrentSettings();
+            settings.Set(key, "repo\x02admin\x01");
+            settings.Update();
+
+            Assert.Equal("repo\x02admin\x01", new CyraVex.ApplicationSettings.CurrentSettings().Get(key));
+
+            settings.Set(key, null);
+            settings.Update();
+        }
     }
 }
