@@ -1013,7 +1013,8 @@ namespace CyraVex.Designer.RDLReport
 
 		/// <summary>
 		/// Drops the kept extensions (chart templates by item name) of items no longer in the
-		/// report. The charts make their own entries; create does not add any here.
+		/// report, and brings the charts' dashboard charts up to date from them (a chart without
+		/// one gets a default one).
 		/// </summary>
 		public void UpdateExtensions(bool create)
 		{
@@ -1021,6 +1022,26 @@ namespace CyraVex.Designer.RDLReport
 			foreach (string key in new List<string>(extensions.Items.Keys))
 				if (!dict.ContainsKey(key))
 					extensions.Items.Remove(key);
+			if (ReportElement != null)
+				ActualizeCharts(ReportElement);
+		}
+
+		static void ActualizeCharts(BaseElement element)
+		{
+			foreach (BaseElement child in element.Childs)
+			{
+				if (child is ChartElement)
+					((ChartElement)child).ActualizeChartRDL2Dashboard();
+				ActualizeCharts(child);
+			}
+		}
+
+		/// <summary>
+		/// The objects kept beside the report's items (dashboard charts by chart name).
+		/// </summary>
+		public RDLExtensions Extensions
+		{
+			get { return extensions; }
 		}
 
 		public EmbeddedImageInfo GetEmbeddedImage(string name)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
+using CyraVex.Renderer.Chart;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
 
@@ -32,9 +33,16 @@ namespace CyraVex.Document.Template.RDLReport
 					RDLDefinition = node.OuterXml;
 				else if (node.Name == RDLExtensions.XML_TAG)
 				{
+					// The renderer's chart reads the kept dashboard chart's XML (chart templates).
 					Extensions = new Dictionary<string, object>();
-					foreach (KeyValuePair<string, System.Xml.Serialization.IXmlSerializable> item in new RDLExtensions(new XmlNodeReader(node)).Items)
-						Extensions.Add(item.Key, item.Value);
+					foreach (XmlElement item in node.SelectNodes("Items/Item"))
+					{
+						BasicChart chart = new BasicChart();
+						XmlReader itemReader = new XmlNodeReader(item);
+						itemReader.MoveToContent();
+						chart.ReadXml(itemReader);
+						Extensions.Add(item.GetAttribute("Id"), chart);
+					}
 				}
 				else if (node.Name == CyraVexDataSpace.XML_TAG)
 				{
@@ -55,7 +63,8 @@ namespace CyraVex.Document.Template.RDLReport
 		public DataSelection DataSelection { get; private set; }
 
 		/// <summary>
-		/// Objects kept beside report items, by item name (chart templates); null when none.
+		/// Objects kept beside report items, by item name (chart templates, as the renderer's
+		/// charts); null when none.
 		/// </summary>
 		public Dictionary<string, object> Extensions { get; private set; }
 	}

@@ -22,7 +22,7 @@ namespace ReportingPlus.Tests
         /// A table over the data set Sales (measure M1; its field Area reads the column Region): a header, a footer per region with the
         /// region's sum, the detail rows and a footer with the total; a column chart beside it.
         /// </summary>
-        const string Rdl = @"<Report xmlns='http://schemas.microsoft.com/sqlserver/reporting/2005/01/reportdefinition'>
+        internal const string Rdl = @"<Report xmlns='http://schemas.microsoft.com/sqlserver/reporting/2005/01/reportdefinition'>
   <DataSets><DataSet Name='Sales'><Query><CommandText>M1</CommandText></Query>
     <Fields><Field Name='Area'><DataField>Region</DataField></Field><Field Name='Amount'><DataField>Amount</DataField></Field></Fields>{0}</DataSet></DataSets>
   <Width>6in</Width><PageHeight>{1}</PageHeight><PageWidth>8.5in</PageWidth><InteractiveHeight>{1}</InteractiveHeight>
@@ -52,7 +52,7 @@ namespace ReportingPlus.Tests
 </Report>";
 
         /// <summary>Rows: North 10, South 5, North 2.5, then North 100 + i for each extra row.</summary>
-        static DataSpace Sales(int extraRows)
+        internal static DataSpace Sales(int extraRows)
         {
             DataSpace dataSpace = new DataSpace();
             MeasureSpace measure = new MeasureSpace(16) { Name = "M1" };

@@ -1,4 +1,10 @@
 using System.ComponentModel;
+using System.Drawing.Design;
+using System.IO;
+using System.Xml;
+using CyraVex.Document.Template.Dashboard.Factory;
+using CyraVex.Document.Template.Dashboard.Item;
+using CyraVex.Designer.RDLReport.TypeEditors;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
@@ -116,12 +122,19 @@ namespace CyraVex.Designer.RDLReport.Element
 		}
 
 		/// <summary>
-		/// Brings the CyraVex chart beside the RDL chart up to date (made when missing).
+		/// Brings the CyraVex chart beside the RDL chart up to date (made when missing) from the
+		/// dashboard chart the report keeps for it.
 		/// </summary>
 		public void ActualizeChartRDL2Dashboard()
 		{
 			if (ActualChart == null)
 				ActualChart = new RDLChartItem(this);
+			// The report's extensions keep the dashboard chart by the chart's name (a new chart
+			// gets a default one).
+			System.Xml.Serialization.IXmlSerializable kept;
+			if (!ReportLayout.Document.Extensions.Items.TryGetValue(Name, out kept))
+				ReportLayout.Document.Extensions.Items.Add(Name, kept = new ChartItem(new DefaultDocumentFactory()));
+			ActualChart.FromChartItem(kept as ChartItem);
 			ActualChart.Bounds = Bounds;
 		}
 
@@ -159,35 +172,48 @@ namespace CyraVex.Designer.RDLReport.Element
 		}
 
 		/// <summary>
-		/// What the CyraVex render type keeps for a chart beside its RDL definition.
+		/// What the CyraVex render type keeps for a chart beside its RDL definition: the dashboard
+		/// chart whose look the report's chart takes (the report's extensions keep it by name).
 		/// </summary>
-		public class RDLChartItem
+		[TypeConverter(typeof(DashboardChartConverter))]
+		public class RDLChartItem : ChartItem
 		{
 			public RDLChartItem(ChartElement element)
+				: base(new DefaultDocumentFactory())
 			{
 				Data = element;
 				Bounds = element.Bounds;
 			}
 
 			/// <summary>
-			/// The chart element it belongs to.
+			/// The chart element it belongs to; its RDL data is edited in ChartProperties.
 			/// </summary>
+			[Editor(typeof(DashboardChartDataEditor), typeof(UITypeEditor))]
+			[TypeConverter(typeof(DashboardChartDataConverter))]
 			public ChartElement Data { get; private set; }
 
+			[Browsable(false)]
 			public BaseElement ParentElement
 			{
 				get { return Data; }
 			}
 
-			public Rectangle Bounds { get; set; }
-
 			/// <summary>
-			/// Takes over what a copied chart kept.
+			/// Takes over what a kept or copied chart holds (through its XML).
 			/// </summary>
-			public void FromChartItem(RDLChartItem source)
+			public void FromChartItem(ChartItem source)
 			{
-				if (source != null)
-					Bounds = source.Bounds;
+				if (source == null)
+					return;
+				StringBuilder xml = new StringBuilder();
+				using (XmlWriter writer = XmlWriter.Create(xml))
+				{
+					writer.WriteStartElement("Item");
+					source.WriteXml(writer);
+					writer.WriteEndElement();
+				}
+				using (XmlReader reader = XmlReader.Create(new StringReader(xml.ToString())))
+					ReadXml(reader);
 			}
 		}
 	}

@@ -1,0 +1,56 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using CyraVex.Designer.RDLReport;
+using CyraVex.Designer.RDLReport.Element;
+using CyraVex.Document.Template.Dashboard.Factory;
+using CyraVex.Document.Template.Dashboard.Item;
+using CyraVex.Objects;
+using CyraVex.Rendering;
+using ReportingPlus.Editor;
+using Xunit;
+
+namespace ReportingPlus.Tests
+{
+    public class RDLDashboardChartTests
+    {
+        [Fact]
+        public void ReportHoldingADashboardChartOpensInTheLayoutAndItsChartDrawsFromItsData()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null);
+            saved.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(ReportEngineTests.Rdl, "", "11in"))));
+            saved.RenderType = ReportDocumentLayout.RenderTypeEnum.CyraVex;
+            ChartItem kept = new ChartItem(new DefaultDocumentFactory());
+            kept.BackColor = Color.Khaki;
+            saved.Extensions.Items.Add("chart1", kept);
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                ChartElement chart = (ChartElement)((BaseElement)layout.Items[0]).Childs[0].Childs.Find(e => e is ChartElement);
+                Assert.Equal(Color.Khaki.ToArgb(), chart.ActualChart.BackColor.ToArgb());
+                designer.SaveFile(designer.ActiveSite, file);
+            }
+
+            CyraVex.Rdl.Engine.Report report = new CyraVex.Rdl.Engine.Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(File.ReadAllBytes(file)), null, ReportEngineTests.Sales(0));
+            File.Delete(file);
+            CyraVex.Rdl.Render.ChartElement rendered = (CyraVex.Rdl.Render.ChartElement)report.Evaluate().BodyContainer.Children.Find(e => e is CyraVex.Rdl.Render.ChartElement);
+            using (Bitmap bitmap = new Bitmap(200, 200))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    rendered.RenderChart(new WindowsGraphics(g), 0, 0, 200, 200);
+                // The kept chart's back colour; North's bar (12.5) reaches higher than South's (5).
+                Assert.Equal(Color.Khaki.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
+                Assert.NotEqual(bitmap.GetPixel(150, 40), bitmap.GetPixel(70, 40));
+            }
+        }
+    }
+}
