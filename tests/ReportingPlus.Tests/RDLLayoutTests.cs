@@ -115,5 +115,62 @@ namespace ReportingPlus.Tests
             Assert.Equal("Sales", ((Textbox)rdl.Body.ReportItems[0]).Value);
             Assert.Equal(300, rdl.Body.ReportItems[0].Left.Value, 1);
         }
+
+        [Fact]
+        public void TableDroppedInTheBodyIsBuiltByItsWizardAndSavedAndOpensAgain()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            CyraVex.DataEngine.DataSpace dataSpace = new CyraVex.DataEngine.DataSpace();
+            CyraVex.DataEngine.MeasureSpace measure = new CyraVex.DataEngine.MeasureSpace(16) { Name = "M1", Text = "Sales" };
+            dataSpace.AddMeasure(measure);
+            dataSpace.AddColumn(measure, new CyraVex.DataEngine.ColumnBase(CyraVex.DataEngine.ColumnBase.ColumnType.type_String) { Name = "C1", CoreText = "Region" });
+            dataSpace.AddColumn(measure, new CyraVex.DataEngine.ColumnBase(CyraVex.DataEngine.ColumnBase.ColumnType.type_Double) { Name = "C2", CoreText = "Amount" });
+            MemoryStream content = new MemoryStream();
+            System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(content);
+            dataSpace.SaveScheme(writer);
+            writer.Flush();
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", content.ToArray());
+            // What the table wizard is to show for the table dropped first: Region in the details, Amount as value.
+            TableWizardData wizardData = new TableWizardData { ElementName = "Table1", MeasureSpaceName = "M1" };
+            wizardData.DetailsLevel.Add("C1", new WizardField("C1", AggregationType.Value));
+            wizardData.Values.Add("C2", new WizardField("C2", AggregationType.Value));
+            saved.SetTableWizardData(wizardData);
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                ReportTemplateBox box = (ReportTemplateBox)designer.ActiveSite.Box;
+                box.UpdateBoxForVersion(layout.Document.Version);
+                BaseElement report = (BaseElement)layout.Items[0];
+                IBoxItem table = box.Categories[0].Items.Find(i => i.GetDropElement() is TableElement);
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms)
+                        if (form is CyraVex.Designer.RDLReport.Wizard.TableWizard)
+                        {
+                            timer.Stop();
+                            form.Close();
+                            return;
+                        }
+                };
+                timer.Start();
+                DataObject data = new DataObject(new CoreLayout.DragDropObject((IElement)table.GetDropElement()));
+                report.OnDragDrop(layout, new DragArgs(ReportLayout.UnitToPixel(report.Left) + 5, ReportLayout.UnitToPixel(report.Top) + 5, data, DragDropEffects.Copy, 0, Point.Empty));
+                designer.SaveFile(designer.ActiveSite, file);
+            }
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                Table placed = (Table)((ReportLayout)designer.ActiveSite.Layout).Document.Report.Body.ReportItems.Find(i => i is Table);
+                Assert.Equal(new[] { "=Fields!C1.Value", "=Fields!C2.Value" },
+                    placed.Details.TableRows[0].TableCells.ConvertAll(c => ((Textbox)c.ReportItem).Value).ToArray());
+            }
+            File.Delete(file);
+        }
     }
 }
