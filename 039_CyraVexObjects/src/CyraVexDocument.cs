@@ -431,7 +431,9 @@ namespace CyraVex.Objects
             BCC_RDL = RDLReportTemplate,
             WiseCube = Cube,
             DESIGN_ETL = ExternalDataSpace,
-            DataSelection = Selection
+            DataSelection = Selection,
+            User = Selection, // the cube's related documents: a user's saved selection (1) and a view (2)
+            View = Preview
 
 
         }
