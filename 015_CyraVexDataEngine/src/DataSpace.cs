@@ -335,7 +335,7 @@ namespace CyraVex.DataEngine
         {
             string filter = ms.Filter;
             if (ms.ExternalFilter != null)
-                filter = (string.IsNullOrEmpty(filter) ? string.Empty : "(" + filter + ") && ") + ms.ExternalFilter.CreatePredicate(this);
+                filter = "(" + (string.IsNullOrEmpty(filter) ? "true" : filter) + ")" + ms.ExternalFilter.CreatePredicate(this);
             return string.IsNullOrEmpty(filter) ? null : filter;
         }
 

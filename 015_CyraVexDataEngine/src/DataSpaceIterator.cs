@@ -741,7 +741,7 @@ namespace CyraVex.DataEngine
 
                     CompilerResults results = provider.CompileAssemblyFromSource(parameters, code.ToString());
                     provider.Dispose();
-                    if (results.Errors.Count == 0 && results.CompiledAssembly != null)
+                    if (!results.Errors.HasErrors && results.CompiledAssembly != null)
                     {
                         Type type = results.CompiledAssembly.GetType(typeName);
                         try

@@ -44,6 +44,7 @@ namespace CyraVex.Renderer.Chart.Pie
             // Each instance creates its own Font, which holds a GDI handle until it is disposed.
             this.SubtitleFont = new Font("Arial", 8);
             this.SubtitleColor = Color.Black;
+            this.EdgeProperties = new EdgeProperties();
 
         }
 

@@ -1,4 +1,3 @@
-// Tests of the cube (008, 013, 019, 028): move to tests/ReportingPlus.Tests when those parts join the build.
 using System;
 using System.Collections.Generic;
 using System.IO;
