@@ -291,6 +291,9 @@ namespace CyraVex.Controls.Cube
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
+			// Mono does not focus a UserMouse control on a click as Windows does; a drag needs it.
+			if (!Focused)
+				Focus();
 			dragPoint = e.Location;
 			SelectedColumnIndex = -1;
 			// Apply Icon Area
