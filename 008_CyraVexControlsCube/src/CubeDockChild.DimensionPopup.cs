@@ -77,7 +77,7 @@ namespace CyraVex.Controls.Cube
             host.AutoSize = false;
             host.Margin = Padding.Empty;
             host.Padding = Padding.Empty;
-            host.Height = control.Height;
+            host.Size = control.Size;
             Items.Add(host);
             Show(position);
             control.SetFocus();
