@@ -318,6 +318,8 @@ namespace CyraVex.DataEngine
                 ms.FilterSpaceByRows();
                 ms.FilterSpaceByDimensions();
                 string filter = FilterCode(ms);
+                // A filter set since Eval was compiled (the cube's condition filter) needs its Filter method.
+                if (filter != null && filter != ms.filterApplied) CompileFormula();
                 ms.filterApplied = filter;
                 MethodInfo method = filter == null || Eval == null ? null : Eval.GetType().GetMethod("Filter" + m);
                 if (method == null) continue;

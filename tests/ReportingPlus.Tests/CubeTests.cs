@@ -149,7 +149,6 @@ namespace ReportingPlus.Tests
                 boxes[1].Text = "15";
 
                 condition.ApplyFilter();
-                document.Data.CompileFormula();
                 document.Data.ApplyFilter();
 
                 Assert.Equal(3, document.Measure.EnabledRows);
