@@ -283,7 +283,18 @@ namespace CyraVex.DataEngine
         /// <summary>A column pointing at a dimension holds the member rows, like a dimension column</summary>
         public void ConvertColumnToRegularDimension(ColumnBase column)
         {
-            if (column.ReferenceSpace is DimensionSpace) column.Type |= ColumnBase.ColumnType.isConvertedToRegularDimension;
+            DimensionSpace ds = column.ReferenceSpace as DimensionSpace;
+            if (ds == null) return;
+            column.Type |= ColumnBase.ColumnType.isConvertedToRegularDimension;
+            if (column.DataType != ColumnBase.ColumnType.type_String) return;
+            // A text column holds the member ids: it becomes the members' rows (0, the empty member, when none matches).
+            Dictionary<string, int> rows = new Dictionary<string, int>();
+            for (int r = ds.LoadedRows - 1; r >= 0; r--) rows[ds.IDStr[r] ?? string.Empty] = r;
+            int[] data = new int[column.stringData.Length];
+            for (int r = 0; r < data.Length; r++) rows.TryGetValue(column.stringData[r] ?? string.Empty, out data[r]);
+            column.integerData = data;
+            column.stringData = null;
+            column.Type &= ~ColumnBase.ColumnType.mask_Type;
         }
 
         public void CreateParentChildModel()
