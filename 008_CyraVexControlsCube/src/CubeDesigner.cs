@@ -333,6 +333,7 @@ namespace CyraVex.Controls.Cube
                 cube.Document = null;
             currentDocument = null;
             miniModeler.Document = null;
+            tsMeasureSpaces.Items.Clear();
             if (cubeDocuments != null)
             {
                 // Each document is disposed and its slot nulled; the array itself is then dropped.
