@@ -21,7 +21,7 @@ namespace CyraVex.Rendering
         GraphicsPath path;
         Matrix matrix = new Matrix();
         RectangleF clip = RectangleF.Empty, deviceClip = RectangleF.Empty;
-        int clipCount;
+        int clipCount, regions;
         readonly Stack<object[]> states = new Stack<object[]>();
         readonly Graphics measure = Graphics.FromImage(new Bitmap(1, 1));
         string result;
@@ -41,7 +41,13 @@ namespace CyraVex.Rendering
 
         public string SaveToString()
         {
-            if (result == null) { writer.WriteEndDocument(); writer.Flush(); result = text.ToString(); }
+            if (result == null)
+            {
+                for (; regions > 0; regions--) writer.WriteEndElement();
+                writer.WriteEndElement();
+                writer.Flush();
+                result = text.ToString();
+            }
             return result;
         }
 
@@ -240,13 +246,14 @@ namespace CyraVex.Rendering
             matrix = (Matrix)state[0]; clip = (RectangleF)state[1]; deviceClip = (RectangleF)state[2];
         }
 
-        /// <summary>A region is a group named by id, or by class when isClass is set.</summary>
+        /// <summary>A region is a group named by id, or by class when isClass is set; an end without its start closes nothing.</summary>
         public override void StartRegion(string name = null, Dictionary<string, string> attributes = null, bool isClass = false)
         {
             writer.WriteStartElement("g");
             if (name != null) writer.WriteAttributeString(isClass ? "class" : "id", name);
             if (attributes != null) foreach (var a in attributes) writer.WriteAttributeString(a.Key, a.Value);
+            regions++;
         }
-        public override void EndRegion() { writer.WriteEndElement(); }
+        public override void EndRegion() { if (regions > 0) { regions--; writer.WriteEndElement(); } }
     }
 }

@@ -187,5 +187,50 @@ namespace ReportingPlus.Tests
                 Assert.Equal(new[] { "Sales" }, box.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
             });
         }
+        [Fact]
+        public void PieChartSavesAsAnSvgDocument()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                designer.Size = new System.Drawing.Size(600, 400);
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                designer.Cube.ControlType = 3;
+                designer.Cube.Refresh();
+                string file = Path.Combine(Path.GetTempPath(), "CubeTests.svg");
+
+                designer.Cube.SaveChartAs(file);
+
+                System.Xml.XmlDocument svg = new System.Xml.XmlDocument();
+                svg.Load(file);
+                Assert.Equal("svg", svg.DocumentElement.LocalName);
+                Assert.NotEmpty(svg.GetElementsByTagName("path"));
+            });
+        }
+
+        [Fact]
+        public void TextDimensionOfACsvDataSpaceFiltersItsRows()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "CubeTests.csv");
+            File.WriteAllText(csv, "Region;Amount\nNorth;10\nSouth;4\nNorth;2\n");
+            CyraVex.Document.Template.ExternalDataSpace.ExternalDataSpace eds = new CyraVex.Document.Template.ExternalDataSpace.ExternalDataSpace();
+            CyraVex.Document.Template.ExternalDataSpace.ExternalMeasureSpace space = new CyraVex.Document.Template.ExternalDataSpace.ExternalMeasureSpace { Name = "Sales" };
+            CyraVex.Document.Template.ExternalDataSpace.ExternalSource source = new CyraVex.Document.Template.ExternalDataSpace.ExternalSource { Type = CyraVex.Document.Template.ExternalDataSpace.ExternalSource.SourceType.Path, SourceConnection = csv, SourceDefinition = "1\t0\t2\t0\t\t." };
+            space.Add(source);
+            eds.Add(space);
+            source.Update();
+            CyraVex.Document.Template.ExternalDataSpace.ExternalDimensionSpace region = new CyraVex.Document.Template.ExternalDataSpace.ExternalDimensionSpace { Name = "Region" };
+            eds.Dimensions.Add(region);
+            region.Id = 100;
+            space.Fields[0].ConvertToDimension = region.Id;
+            DataSpace data = eds.GetDataSpace(true);
+            DimensionSpace dimension = data.Dimensions[0];
+
+            dimension.SetDisableState(Array.IndexOf(dimension.IDStr, "North"), DimensionSpace.OBJECT_DIRECTLY_DISABLED);
+            data.ApplyFilter();
+
+            Assert.Equal(1, data.Measures[0].EnabledRows);
+        }
     }
 }
