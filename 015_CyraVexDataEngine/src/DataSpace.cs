@@ -283,7 +283,18 @@ namespace CyraVex.DataEngine
         /// <summary>A column pointing at a dimension holds the member rows, like a dimension column</summary>
         public void ConvertColumnToRegularDimension(ColumnBase column)
         {
-            if (column.ReferenceSpace is DimensionSpace) column.Type |= ColumnBase.ColumnType.isConvertedToRegularDimension;
+            DimensionSpace ds = column.ReferenceSpace as DimensionSpace;
+            if (ds == null) return;
+            column.Type |= ColumnBase.ColumnType.isConvertedToRegularDimension;
+            if (column.DataType != ColumnBase.ColumnType.type_String) return;
+            // A text column holds the member ids: it becomes the members' rows (0, the empty member, when none matches).
+            Dictionary<string, int> rows = new Dictionary<string, int>();
+            for (int r = ds.LoadedRows - 1; r >= 0; r--) rows[ds.IDStr[r] ?? string.Empty] = r;
+            int[] data = new int[column.stringData.Length];
+            for (int r = 0; r < data.Length; r++) rows.TryGetValue(column.stringData[r] ?? string.Empty, out data[r]);
+            column.integerData = data;
+            column.stringData = null;
+            column.Type &= ~ColumnBase.ColumnType.mask_Type;
         }
 
         public void CreateParentChildModel()
@@ -318,6 +329,8 @@ namespace CyraVex.DataEngine
                 ms.FilterSpaceByRows();
                 ms.FilterSpaceByDimensions();
                 string filter = FilterCode(ms);
+                // A filter set since Eval was compiled (the cube's condition filter) needs its Filter method.
+                if (filter != null && filter != ms.filterApplied) CompileFormula();
                 ms.filterApplied = filter;
                 MethodInfo method = filter == null || Eval == null ? null : Eval.GetType().GetMethod("Filter" + m);
                 if (method == null) continue;
@@ -335,7 +348,7 @@ namespace CyraVex.DataEngine
         {
             string filter = ms.Filter;
             if (ms.ExternalFilter != null)
-                filter = (string.IsNullOrEmpty(filter) ? string.Empty : "(" + filter + ") && ") + ms.ExternalFilter.CreatePredicate(this);
+                filter = "(" + (string.IsNullOrEmpty(filter) ? "true" : filter) + ")" + ms.ExternalFilter.CreatePredicate(this);
             return string.IsNullOrEmpty(filter) ? null : filter;
         }
 
