@@ -906,6 +906,7 @@ namespace CyraVex.Rdl.Viewer
 			// toolPage
 			// 
 			this.toolPage.Size = new System.Drawing.Size(32, 23);
+			this.toolPage.Text = "1";
 			this.toolPage.TextBoxTextAlign = HorizontalAlignment.Right;
 			this.toolPage.KeyDown += new KeyEventHandler(toolPage_KeyDown);
 			this.toolPage.Validating += new System.ComponentModel.CancelEventHandler(this.toolPage_Validating);

@@ -161,6 +161,16 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ChartWithoutDataSetOrCategoriesRenders()
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(Regex.Replace(string.Format(Rdl, "", "11in").Replace("<Type>Column</Type><DataSetName>Sales</DataSetName>", "<Type>Column</Type>"), @"<CategoryGroupings>.*</CategoryGroupings>", ""))), null, Sales(0));
+
+            Assert.Contains("<svg", new RenderToSvg().Render(Pages(report), 0));
+        }
+
+        [Fact]
         public void ExportsHoldTheReportsValues()
         {
             PageSpliter pages = Pages(Load(Sales(0)));
@@ -203,6 +213,28 @@ namespace ReportingPlus.Tests
 
                 Assert.Equal(1, Page(viewer, 1));
                 Assert.Equal(0, Page(viewer, -1));
+            }
+        }
+
+        [Fact]
+        public void ViewerNavigatorShowsThePageOfTheCount()
+        {
+            Report report = Load(Sales(60), pageHeight: "4in");
+            using (Form form = new Form())
+            {
+                CyraVex.Rdl.Viewer.ReportViewer viewer = new CyraVex.Rdl.Viewer.ReportViewer { Dock = DockStyle.Fill };
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.SetPage(report.PageHeight);
+                viewer.SetReport(report);
+                WaitForReport(viewer);
+                Page(viewer, 1);
+
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                ToolStripTextBox page = (ToolStripTextBox)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("toolPage", flags).GetValue(viewer);
+                ToolStripLabel count = (ToolStripLabel)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("toolPageLabel", flags).GetValue(viewer);
+                Assert.Equal("2", page.TextBox.Text);
+                Assert.Equal("of " + viewer.PageSplitter.Pages.Count, count.Text);
             }
         }
 

@@ -281,7 +281,8 @@ namespace CyraVex.Rdl.Render
 		/// <param name="category">Index of the category value.</param>
 		public string GetCategory(int categoryLevel, int category)
 		{
-			return rows[category][categories[categoryLevel]].ToString();
+			// A chart without category groupings has one category and no levels: its label is empty.
+			return categoryLevel < 0 ? string.Empty : rows[category][categories[categoryLevel]].ToString();
 		}
 
 		/// <summary>
