@@ -212,29 +212,10 @@ namespace ReportingPlus.Tests
                 Assert.True(viewer.PageSplitter.Pages.Count > 1);
 
                 Assert.Equal(1, Page(viewer, 1));
-                Assert.Equal(0, Page(viewer, -1));
-            }
-        }
-
-        [Fact]
-        public void ViewerNavigatorShowsThePageOfTheCount()
-        {
-            Report report = Load(Sales(60), pageHeight: "4in");
-            using (Form form = new Form())
-            {
-                CyraVex.Rdl.Viewer.ReportViewer viewer = new CyraVex.Rdl.Viewer.ReportViewer { Dock = DockStyle.Fill };
-                form.Controls.Add(viewer);
-                form.Show();
-                viewer.SetPage(report.PageHeight);
-                viewer.SetReport(report);
-                WaitForReport(viewer);
-                Page(viewer, 1);
-
                 const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-                ToolStripTextBox page = (ToolStripTextBox)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("toolPage", flags).GetValue(viewer);
-                ToolStripLabel count = (ToolStripLabel)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("toolPageLabel", flags).GetValue(viewer);
-                Assert.Equal("2", page.TextBox.Text);
-                Assert.Equal("of " + viewer.PageSplitter.Pages.Count, count.Text);
+                Assert.Equal("2", ((ToolStripTextBox)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("toolPage", flags).GetValue(viewer)).Text);
+                Assert.Equal("of " + viewer.PageSplitter.Pages.Count, ((ToolStripLabel)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("toolPageLabel", flags).GetValue(viewer)).Text);
+                Assert.Equal(0, Page(viewer, -1));
             }
         }
 
