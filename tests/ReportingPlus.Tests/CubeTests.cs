@@ -95,6 +95,7 @@ namespace ReportingPlus.Tests
             Shown(delegate
             {
                 CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
                 designer.CreateControl();
                 designer.SetDataSpace(Sales());
                 string file = Path.Combine(Path.GetTempPath(), "CubeTests.xlsx");
@@ -116,6 +117,7 @@ namespace ReportingPlus.Tests
             Shown(delegate
             {
                 CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
                 designer.CreateControl();
                 DataSpace dataSpace = Sales();
                 designer.SetDataSpace(dataSpace);
@@ -140,6 +142,7 @@ namespace ReportingPlus.Tests
             Shown(delegate
             {
                 CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
                 designer.CreateControl();
                 designer.SetDataSpace(Sales());
                 CubeDocument document = designer.CurrentDocument;
@@ -193,6 +196,7 @@ namespace ReportingPlus.Tests
             Shown(delegate
             {
                 CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
                 designer.Size = new System.Drawing.Size(600, 400);
                 designer.CreateControl();
                 designer.SetDataSpace(Sales());
