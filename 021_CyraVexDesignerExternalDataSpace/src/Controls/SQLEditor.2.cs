@@ -120,7 +120,8 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
                     case 0x0005: // WM_SIZE
                     case 0x0008: // WM_KILLFOCUS
                     case 0x0047: // WM_WINDOWSPOS
-                        if (workingPopup != null) {
+                        // Showing the popup moves the focus to it under Mono: that focus loss keeps it.
+                        if (workingPopup != null && (msg.Msg != WM_KILLFOCUS || !workingPopup.IsHandleCreated || msg.WParam != workingPopup.Handle)) {
                             workingPopup.Visible = false;
                         }
                         // The popup is hidden on resize, focus loss or window move because its

@@ -344,7 +344,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
             get
             {
                 CreateParams baseParams = base.CreateParams;
-                baseParams.Style |= WS_CHILD;
+                // no WS_CHILD: under Mono a child window without a parent is never shown
                 baseParams.ExStyle |= (int)(0x00000008 | 0x00000080 | 0x08000000);
                 return baseParams;
             }
