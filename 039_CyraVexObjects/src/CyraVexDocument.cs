@@ -431,7 +431,9 @@ namespace CyraVex.Objects
             BCC_RDL = RDLReportTemplate,
             WiseCube = Cube,
             DESIGN_ETL = ExternalDataSpace,
-            DataSelection = Selection
+            DataSelection = Selection,
+            User = Selection, // the cube's related documents: a user's saved selection (1) and a view (2)
+            View = Preview
 
 
         }
@@ -717,10 +719,10 @@ namespace CyraVex.Objects
         /// <returns>True, if the document is a local file mapping or has no name, false otherwise.</returns>
         public bool IsLocalFile()
         {
-            // A name containing the platform directory separator is taken as a local file path. A
-            // null name also counts as local.
+            // A local file's name is its full path (a repository name may hold '/', e.g. an old
+            // version's date). A null name also counts as local.
             if (name != null)
-                return name.IndexOf(System.IO.Path.DirectorySeparatorChar) != -1;
+                return System.IO.Path.IsPathRooted(name);
             return true;
         }
 
