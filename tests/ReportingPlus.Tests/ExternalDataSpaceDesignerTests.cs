@@ -119,5 +119,37 @@ namespace ReportingPlus.Tests
                 Assert.Equal(csv, opened.Document.Spaces.Last().Sources[0].SourceConnection);
             }
         }
+            [Fact]
+        public void FileSourceSeparatorAndHeaderPickedByNameAreTheOnesTheFileIsReadWith()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(csv, "Region;Amount\nNorth;10.5\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace space = new ExternalMeasureSpace();
+            ExternalSource source = space.Add(new ExternalSource { Type = ExternalSource.SourceType.Path, SourceConnection = csv });
+            eds.Add(space);
+            using (FileEditor editor = new FileEditor(source))
+            {
+                foreach (string pick in new[] { "Semicolon", "First row" })
+                {
+                    ComboBox combo = Find<ComboBox>(editor, c => c.Items.Cast<object>().Any(i => i.ToString() == pick));
+                    combo.SelectedItem = combo.Items.Cast<object>().First(i => i.ToString() == pick);
+                }
+                source.SourceDefinition = editor.GetDefinition();
+            }
+            source.Update();
+
+            Assert.Equal(new[] { "Region", "Amount" }, space.Fields.Select(f => f.ColumnName).ToArray());
+        }
+
+        static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                T found = c is T t && match(t) ? t : Find(c, match);
+                if (found != null) return found;
+            }
+            return null;
+        }
     }
 }
