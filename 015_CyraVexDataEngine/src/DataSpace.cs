@@ -342,6 +342,20 @@ namespace CyraVex.DataEngine
                     ms.Index[ms.EnabledRows] = keep;
                 }
             }
+            // The members no enabled row reaches are disabled indirectly; the counts tell the dimension's own filter apart.
+            for (int d = 0; d < LoadedDimensions; d++)
+            {
+                byte[] exists = null;
+                for (int m = 0; m < LoadedMeasures; m++)
+                    for (int c = 0; c < Measures[m].LoadedColumns; c++)
+                    {
+                        ColumnBase column = Measures[m].Columns[c];
+                        if (column.ReferenceSpace != Dimensions[d] || column.DataType != ColumnBase.ColumnType.type_Int32) continue;
+                        if (exists == null) exists = new byte[Dimensions[d].LoadedRows];
+                        for (int i = 0; i < Measures[m].EnabledRows; i++) exists[column.integerData[Measures[m].Index[i]]] = 1;
+                    }
+                if (exists != null) Dimensions[d].FilterDimensionByRows(exists);
+            }
         }
 
         private string FilterCode(MeasureSpace ms)

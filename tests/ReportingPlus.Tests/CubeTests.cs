@@ -231,6 +231,7 @@ namespace ReportingPlus.Tests
             data.ApplyFilter();
 
             Assert.Equal(1, data.Measures[0].EnabledRows);
+            Assert.Equal(1, dimension.FilteredDirectly);
         }
     }
 }
