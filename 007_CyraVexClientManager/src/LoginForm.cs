@@ -464,6 +464,9 @@ namespace CyraVex.Client.Manager
         // filled.
         Help = settings.Get(SETTING_HELP);
         Context = settings.Get(SETTING_CONTEXT);
+        // The combo already shows its first registration, and choosing that one again raises no
+        // selection change: its remembered login is looked up here.
+        cbContext_SelectedIndexChanged(cbRegistration, EventArgs.Empty);
       }
       catch (Exception ex)
       {

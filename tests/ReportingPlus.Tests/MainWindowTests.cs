@@ -128,5 +128,27 @@ namespace ReportingPlus.Tests
             settings.Set(key, null);
             settings.Update();
         }
+
+        [Fact]
+        public void TheLoginFormOffersTheLoginLastUsedForTheRepository()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");
+            ClientManager.CreateRepository(repository);
+            Func<LoginForm, string, object> field = (form, name) => typeof(LoginForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            using (LoginForm first = new LoginForm(repository))
+            {
+                ComboBox authentication = (ComboBox)field(first, "cbAuthentication");
+                authentication.SelectedIndex = authentication.FindStringExact("Sql");
+                ((TextBox)field(first, "tbLogin")).Text = "admin";
+                typeof(LoginForm).GetMethod("bOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(first, new object[] { null, EventArgs.Empty });
+                Assert.NotNull(first.CyraVexClient);
+            }
+
+            using (LoginForm second = new LoginForm(repository))
+            {
+                Assert.Equal("admin", ((TextBox)field(second, "tbLogin")).Text);
+            }
+            File.Delete(repository);
+        }
     }
 }
