@@ -150,5 +150,24 @@ namespace ReportingPlus.Tests
             }
             File.Delete(repository);
         }
+
+        [Fact]
+        public void TheReportPropertiesDialogLabelsItsButtons()
+        {
+            string file = SaveReport(null);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                using (CyraVex.Designer.RDLReport.Editors.ReportPropertiesDialog dialog = new CyraVex.Designer.RDLReport.Editors.ReportPropertiesDialog((ReportLayout)designer.ActiveSite.Layout))
+                {
+                    dialog.Show();
+                    Func<string, string> text = name => ((Button)typeof(CyraVex.Forms.StandardDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text;
+
+                    Assert.Equal(CyraVex.Resources.Text.GetLocal(typeof(CyraVex.Forms.StandardDialog).Assembly, "Ok"), text("btnOK"));
+                    Assert.Equal(CyraVex.Resources.Text.GetLocal(typeof(CyraVex.Forms.StandardDialog).Assembly, "Cancel"), text("btnCancel"));
+                }
+            }
+            File.Delete(file);
+        }
     }
 }

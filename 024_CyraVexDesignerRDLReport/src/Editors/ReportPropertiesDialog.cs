@@ -201,6 +201,7 @@ namespace CyraVex.Designer.RDLReport.Editors
             ExcelScalingItem.PAGE_1 = CyraVex.Resources.Text.GetLocal(asm, "Excel.1page");
             ExcelScalingItem.PAGE_2 = CyraVex.Resources.Text.GetLocal(asm, "Excel.2pages");
             ExcelScalingItem.PAGE_3 = CyraVex.Resources.Text.GetLocal(asm, "Excel.3pages");
+            base.Localize();
         }
 
         #endregion
