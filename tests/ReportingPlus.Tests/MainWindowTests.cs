@@ -128,5 +128,46 @@ namespace ReportingPlus.Tests
             settings.Set(key, null);
             settings.Update();
         }
+
+        [Fact]
+        public void TheLoginFormOffersTheLoginLastUsedForTheRepository()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");
+            ClientManager.CreateRepository(repository);
+            Func<LoginForm, string, object> field = (form, name) => typeof(LoginForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            using (LoginForm first = new LoginForm(repository))
+            {
+                ComboBox authentication = (ComboBox)field(first, "cbAuthentication");
+                authentication.SelectedIndex = authentication.FindStringExact("Sql");
+                ((TextBox)field(first, "tbLogin")).Text = "admin";
+                typeof(LoginForm).GetMethod("bOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(first, new object[] { null, EventArgs.Empty });
+                Assert.NotNull(first.CyraVexClient);
+            }
+
+            using (LoginForm second = new LoginForm(repository))
+            {
+                Assert.Equal("admin", ((TextBox)field(second, "tbLogin")).Text);
+            }
+            File.Delete(repository);
+        }
+
+        [Fact]
+        public void TheReportPropertiesDialogLabelsItsButtons()
+        {
+            string file = SaveReport(null);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                using (CyraVex.Designer.RDLReport.Editors.ReportPropertiesDialog dialog = new CyraVex.Designer.RDLReport.Editors.ReportPropertiesDialog((ReportLayout)designer.ActiveSite.Layout))
+                {
+                    dialog.Show();
+                    Func<string, string> text = name => ((Button)typeof(CyraVex.Forms.StandardDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text;
+
+                    Assert.Equal(CyraVex.Resources.Text.GetLocal(typeof(CyraVex.Forms.StandardDialog).Assembly, "Ok"), text("btnOK"));
+                    Assert.Equal(CyraVex.Resources.Text.GetLocal(typeof(CyraVex.Forms.StandardDialog).Assembly, "Cancel"), text("btnCancel"));
+                }
+            }
+            File.Delete(file);
+        }
     }
 }
