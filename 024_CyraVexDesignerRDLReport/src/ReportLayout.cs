@@ -471,6 +471,9 @@ namespace CyraVex.Designer.RDLReport
 
 				this.cbFontSize.SelectedIndexChanged -= new EventHandler(this.cbFontSize_SelectedIndexChanged);
 				this.cbFontName.SelectedIndexChanged -= new EventHandler(this.cbFontName_SelectedIndexChanged);
+				// Close takes them off the strip first, so the strip's disposal no longer reaches them.
+				this.cbFontSize.Dispose();
+				this.cbFontName.Dispose();
 				this.openTemplate.Click -= new EventHandler(this.openTemplate_Click);
 			}
 

@@ -456,7 +456,16 @@ namespace ReportingPlus.Editor
             Site site = AddSite(plugIn, document, document.Type);
             if (site != null)
             {
-                site.Layout.Open(document);
+                try
+                {
+                    site.Layout.Open(document);
+                }
+                catch
+                {
+                    // A document that fails to open takes its tab with it.
+                    tabs.CloseTab(site.Tab, false);
+                    throw;
+                }
                 // Tells the layout its document is loaded, unless opening marked it changed.
                 if (site.State == StreamState.Saved)
                 {
