@@ -30,5 +30,20 @@ namespace ReportingPlus.Tests
                 Assert.Null(designer.ActiveSite);
             }
         }
+
+        [Fact]
+        public void TheDiffViewersReportOpensInTheDesigner()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".i3rdl");
+            using (Stream resource = typeof(Designer).Assembly.GetManifestResourceStream("CyraVex.Document.DiffViewer.Files.RaportRoznic.i3rdl"))
+            using (FileStream stream = File.Create(file))
+                resource.CopyTo(stream);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                Assert.IsType<ReportLayout>(designer.ActiveSite.Layout);
+            }
+            File.Delete(file);
+        }
     }
 }
