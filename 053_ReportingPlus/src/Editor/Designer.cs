@@ -191,7 +191,7 @@ namespace ReportingPlus.Editor
         }
 
         /// <summary>
-        /// A document type's name as declared first: the type has other names for the same value
+        /// The text of a document type, by its name as declared first: the type has other names for the same value
         /// (Report, DESIGN_ETL, ...), any of which ToString may give.
         /// </summary>
         private static string TypeName(CyraVexDocument.DocumentType type)
@@ -200,7 +200,7 @@ namespace ReportingPlus.Editor
             {
                 if ((CyraVexDocument.DocumentType)field.GetValue(null) == type)
                 {
-                    return field.Name;
+                    return CyraVex.Resources.Text.Get("Document.Type." + field.Name);
                 }
             }
             return type.ToString();
