@@ -105,6 +105,40 @@ namespace CyraVex.Document.Template.ExternalDataSpace
     }
 
     /// <summary>
+    /// The formatted document's form: its own attributes first, then the sources (when
+    /// saveSources is set) and fields inside the same element.
+    /// </summary>
+    public void WriteFormatedToXml(XmlWriter xml, bool saveSources)
+    {
+      xml.WriteStartElement(XML_EXT_SPACE);
+
+      xml.WriteAttributeString(XML_EXT_SPACE_ID, Id.ToString());
+      xml.WriteAttributeString(XML_EXT_SPACE_NAME, Name);
+      // Optional attributes are left out when null, and reading them back gives null again,
+      // so they survive a round trip.
+      if (Identity != null)
+        xml.WriteAttributeString(XML_EXT_IDENTITY, Identity);
+      if (Description != null)
+        xml.WriteAttributeString(XML_EXT_DESCRIPTION, Description);
+      if (Sort != null)
+        xml.WriteAttributeString(XML_EXT_SORT, Sort);
+      if (Flag != 0)
+        xml.WriteAttributeString(XML_EXT_FLAG, Flag.ToString());
+
+      base.WriteFormatedToXml(xml, saveSources);
+
+      xml.WriteFullEndElement();
+    }
+
+    /// <summary>
+    /// Always includes sources when writing the external form.
+    /// </summary>
+    internal void WriteAsExternal(XmlWriter xml)
+    {
+      WriteFormatedToXml(xml, true);
+    }
+
+    /// <summary>
     /// Accepts a reader on or before a Dimension element; with none following, the object is left
     /// unchanged.
     /// </summary>

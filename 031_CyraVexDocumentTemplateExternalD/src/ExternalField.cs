@@ -22,6 +22,20 @@ namespace CyraVex.Document.Template.ExternalDataSpace
     private const string XML_EXT_FIELD_SETTINGS = "Settings";
     private const string XML_EXT_SPECIFICATION = "Spec";
     private const string XML_EXT_CONTRACT_FLAG = "Flag";
+    private const string XML_EXT_FIELD_ORDER = "Order";
+    private const string XML_EXT_FIELD_ORDER_COL = "ColOrder";
+    private const string XML_EXT_FIELD_ORDER_ROW = "RowOrder";
+    private const string XML_EXT_FIELD_ORDER_CELLC = "CellCol";
+    private const string XML_EXT_FIELD_ORDER_CELLR = "CellRow";
+    private const string XML_EXT_FIELD_WIDTH = "Width";
+    private const string XML_EXT_FIELD_HEIGHT = "Height";
+    private const string XML_EXT_FIELD_FORMAT = "Format";
+    private const string XML_EXT_FIELD_FONT_STYLE = "FontStyle";
+    private const string XML_EXT_FIELD_FONT_COLOR = "FontColor";
+    private const string XML_EXT_FIELD_ALIGN = "Align";
+    private const string XML_EXT_FIELD_AGGREGATION = "Aggregation";
+    private const string XML_EXT_FIELD_TOGGLE = "Toggle";
+    private const string XML_EXT_FIELD_GROW = "Grow";
     private const int FLAG_IS_VALID_SOURCE = 1;
     private const int FLAG_HAS_DICTIONARY = 2;
     private const int FLAG_IS_VALID_FORMULA = 4;
@@ -202,13 +216,111 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 
     public int Settings { get; set; }
 
+    // The formatted document's layout of the field (read and written with the field).
+    public int ColOrder
+    {
+      get { return colOrder; }
+      set { colOrder = value; }
+    }
+
+    public int RowOrder
+    {
+      get { return rowOrder; }
+      set { rowOrder = value; }
+    }
+
+    public int CellColl
+    {
+      get { return cellCol; }
+      set { cellCol = value; }
+    }
+
+    public int CellRow
+    {
+      get { return cellRow; }
+      set { cellRow = value; }
+    }
+
+    public int Width
+    {
+      get { return width; }
+      set { width = value; }
+    }
+
+    public int Height
+    {
+      get { return height; }
+      set { height = value; }
+    }
+
+    public string Format
+    {
+      get { return format; }
+      set { format = value; }
+    }
+
+    public string FontColor
+    {
+      get { return fontColor; }
+      set { fontColor = value; }
+    }
+
+    public string FontStyle
+    {
+      get { return fontStyle; }
+      set { fontStyle = value; }
+    }
+
+    public string Align
+    {
+      get { return align; }
+      set { align = value; }
+    }
+
+    public string Aggregation
+    {
+      get { return aggregation; }
+      set { aggregation = value; }
+    }
+
+    public string Toggle
+    {
+      get { return toggle; }
+      set { toggle = value; }
+    }
+
+    public string Grow
+    {
+      get { return grow; }
+      set { grow = value; }
+    }
+
+    private int colOrder;
+    private int rowOrder;
+    private int cellCol;
+    private int cellRow;
+    private int width;
+    private int height;
+
+    private string format;
+    private string fontColor;
+    private string fontStyle; // B - bold, I - italic
+    private string align;
+    private string aggregation;
+    private string toggle;
+    private string grow;
+
     /// <summary>
-    /// A convert index of -1 means no conversion and is not written out.
+    /// A convert index of -1 means no conversion and is not written out. -1 in colOrder means not
+    /// placed, which CellOrganizer handles; cellCol and width start as a field read without them.
     /// </summary>
     public ExternalField()
     {
       this.convertToDimension = -1;
       this.flags = FLAG_IS_VALID;
+      colOrder = -1;
+      cellCol = -1;
+      width = -1;
     }
 
     public ExternalField(XmlReader xml)
@@ -253,6 +365,50 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 
       if (!string.IsNullOrEmpty(this.Specification))
         xml.WriteAttributeString(XML_EXT_SPECIFICATION, this.Specification);
+
+      // Orders of 99999 and up are temporary values set by CellOrganizer and are left out,
+      // so they read back as unplaced.
+      if (colOrder >= 0 && colOrder < 99999)
+          xml.WriteAttributeString(XML_EXT_FIELD_ORDER, colOrder.ToString());
+
+      if (rowOrder > 0)
+          xml.WriteAttributeString(XML_EXT_FIELD_ORDER_ROW, rowOrder.ToString());
+
+      // cellCol is written even when it is 0, because a missing attribute reads back as -1
+      // (no position), not 0.
+      if (cellCol >= 0)
+          xml.WriteAttributeString(XML_EXT_FIELD_ORDER_CELLC, cellCol.ToString());
+
+      if (cellRow > 0)
+          xml.WriteAttributeString(XML_EXT_FIELD_ORDER_CELLR, cellRow.ToString());
+
+      // A missing width reads back as -1, which takes the space's default column width.
+      if (width != -1)
+          xml.WriteAttributeString(XML_EXT_FIELD_WIDTH, width.ToString());
+
+      if (height > 1)
+          xml.WriteAttributeString(XML_EXT_FIELD_HEIGHT, height.ToString());
+
+      if (!String.IsNullOrEmpty(format))
+          xml.WriteAttributeString(XML_EXT_FIELD_FORMAT, format);
+
+      if (!String.IsNullOrEmpty(fontColor))
+          xml.WriteAttributeString(XML_EXT_FIELD_FONT_COLOR, fontColor);
+
+      if (!String.IsNullOrEmpty(fontStyle))
+          xml.WriteAttributeString(XML_EXT_FIELD_FONT_STYLE, fontStyle);
+
+      if (!String.IsNullOrEmpty(align))
+          xml.WriteAttributeString(XML_EXT_FIELD_ALIGN, align);
+
+      if (!String.IsNullOrEmpty(aggregation))
+          xml.WriteAttributeString(XML_EXT_FIELD_AGGREGATION, aggregation);
+
+      if (!String.IsNullOrEmpty(toggle))
+          xml.WriteAttributeString(XML_EXT_FIELD_TOGGLE, toggle);
+
+      if (!String.IsNullOrEmpty(grow))
+          xml.WriteAttributeString(XML_EXT_FIELD_GROW, grow);
 
       if (this.fields != null)
         foreach (ExternalField field in this.fields)
@@ -334,6 +490,37 @@ namespace CyraVex.Document.Template.ExternalDataSpace
           this.formula = null;
         }
 
+        string str = xml.GetAttribute(XML_EXT_FIELD_ORDER);
+        // Accepts both "Order" and the alternative name "ColOrder" for the column order; only
+        // "Order" is written.
+        if (str == null) str = xml.GetAttribute(XML_EXT_FIELD_ORDER_COL);
+        if (!String.IsNullOrEmpty(str)) colOrder = int.Parse(str);
+        str = xml.GetAttribute(XML_EXT_FIELD_ORDER_ROW);
+        if (!String.IsNullOrEmpty(str)) rowOrder = int.Parse(str);
+
+        str = xml.GetAttribute(XML_EXT_FIELD_ORDER_CELLC);
+        cellCol = (String.IsNullOrEmpty(str) ? -1 : int.Parse(str));
+        str = xml.GetAttribute(XML_EXT_FIELD_ORDER_CELLR);
+        if (!String.IsNullOrEmpty(str)) cellRow = int.Parse(str);
+
+        str = xml.GetAttribute(XML_EXT_FIELD_WIDTH);
+        width = (String.IsNullOrEmpty(str) ? -1 : int.Parse(str));
+        str = xml.GetAttribute(XML_EXT_FIELD_HEIGHT);
+        height = (String.IsNullOrEmpty(str) ? 1 : int.Parse(str));
+
+        format = xml.GetAttribute(XML_EXT_FIELD_FORMAT);
+        fontColor = xml.GetAttribute(XML_EXT_FIELD_FONT_COLOR);
+        fontStyle = xml.GetAttribute(XML_EXT_FIELD_FONT_STYLE);
+        align = xml.GetAttribute(XML_EXT_FIELD_ALIGN);
+
+        aggregation = xml.GetAttribute(XML_EXT_FIELD_AGGREGATION);
+        // The old aggregation name "Average" is mapped to "Avg".
+        if (aggregation == "Average")
+            aggregation = "Avg";
+
+        toggle = xml.GetAttribute(XML_EXT_FIELD_TOGGLE);
+        grow = xml.GetAttribute(XML_EXT_FIELD_GROW);
+
         while (xml.Read())
         {
           // Nested fields read their own end tags, so the first Field end tag reached here belongs
@@ -381,6 +568,136 @@ namespace CyraVex.Document.Template.ExternalDataSpace
       {
         this.fields.Clear();
       }
+    }
+
+    public enum PresentationTypeEnum
+    {
+        Name,
+        Value,
+        Aggregation,
+        ForceAggregation,
+        MatrixAggregation,
+        /// <summary>A summary row: every field aggregated, as ForceAggregation.</summary>
+        Summary = ForceAggregation
+    }
+
+    /// <summary>
+    /// Reduced form with identity, formula and type only, no layout. Type keeps only its low 4
+    /// bits, and Id is left out when it is 0.
+    /// </summary>
+    public void WriteAsExternal(XmlWriter xml)
+    {
+        xml.WriteStartElement(XML_EXT_FIELD);
+
+        if (Id != 0)
+            xml.WriteAttributeString(XML_EXT_FIELD_ID, Id.ToString());
+
+        if (!String.IsNullOrEmpty(columnName))
+            xml.WriteAttributeString(XML_EXT_FIELD_COLUMN, columnName);
+
+        if (!String.IsNullOrEmpty(formula))
+        {
+            xml.WriteAttributeString(XML_EXT_FIELD_FORMULA, formula);
+            if (!String.IsNullOrEmpty(InitBlock))
+                xml.WriteAttributeString(XML_EXT_FIELD_INIT_BLOCK, InitBlock);
+            if (!String.IsNullOrEmpty(FinalBlock))
+                xml.WriteAttributeString(XML_EXT_FIELD_FINAL_BLOCK, FinalBlock);
+            if (Settings != 0)
+                xml.WriteAttributeString(XML_EXT_FIELD_SETTINGS, Settings.ToString());
+        }
+        xml.WriteAttributeString(XML_EXT_FIELD_TYPE, ((int)type & 0xF).ToString());
+
+        if (convertToDimension >= 0)
+            xml.WriteAttributeString(XML_EXT_FIELD_CONVERT, convertToDimension.ToString());
+
+        if (!String.IsNullOrEmpty(Name))
+            xml.WriteAttributeString(XML_EXT_FIELD_DESCRIPION, Name);
+
+        foreach (ExternalField field in fields)
+            field.WriteAsExternal(xml);
+
+        xml.WriteFullEndElement();
+    }
+
+    /// <summary>
+    /// For "ExternalAggregation", the part of the formula before the first ';' is turned into
+    /// Sum calls. For example, "[Result]=[C1]+[C2]" becomes
+    /// "=Sum(Fields!C1.Value)+Sum(Fields!C2.Value)". Any other name gives
+    /// "=Name(Fields!C7.Value)" for Id 7.
+    /// </summary>
+    private string GenerateExternalFormula(string selectedFunction)
+    {
+        if (selectedFunction == "ExternalAggregation")
+        {
+            string aggr = (this.formula == null ? String.Empty : this.formula.Replace(" ", ""));
+            aggr = aggr.Replace("\r\n", "");
+            int ptr = aggr.IndexOf(';');
+            if (ptr > 0)
+                aggr = aggr.Substring(0, ptr);
+            aggr = aggr.Replace("[Result]", "");
+            aggr = aggr.Replace("[", "Sum(Fields!");
+            aggr = aggr.Replace("]", ".Value)");
+            return aggr;
+        }
+
+        return String.Format("={1}(Fields!C{0}.Value)", Id, selectedFunction);
+    }
+
+    public string ToReportExpression(PresentationTypeEnum type)
+    {
+        // Fields without an assigned id (0 or less) produce no expression.
+        if (Id <= 0) return String.Empty;
+
+        switch (type)
+        {
+            case PresentationTypeEnum.Name:
+                return (!String.IsNullOrEmpty(Name) ? Name : ColumnName);
+
+            case PresentationTypeEnum.Aggregation:
+                // "SingleValue", "None" (any case), an empty aggregation and
+                // dimension-converted fields all produce no aggregate.
+                string presentationType = (aggregation == "SingleValue" ? "None" : aggregation);
+                if (String.Compare(presentationType, "None", true) != 0 && !String.IsNullOrEmpty(presentationType) && convertToDimension < 0)
+                    return GenerateExternalFormula(presentationType);
+                return String.Empty;
+
+            case PresentationTypeEnum.ForceAggregation:
+                // A multi-select value is shown only when the group has exactly one row;
+                // otherwise an empty string.
+                if (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiDictionary)
+                    return String.Format(
+                        "=IIf((ctx is Nothing) OrElse (ctx.GroupRows.Count <> 1), \"\", First(Fields!C{0}.Value))",
+                        this.Id);
+
+                string presentationTypeForce = (aggregation == "SingleValue" ? "Max" : aggregation);
+                // With no aggregation set, strings, images and dimension-converted fields use
+                // Max and other types use Sum.
+                if (String.Compare(aggregation, "None", true) == 0 || String.IsNullOrEmpty(aggregation))
+                    presentationTypeForce = (Type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.String || Type == ColumnBase.ExternalTypeEnum.Image || ConvertToDimension >= 0 ? "Max" : "Sum");
+                return GenerateExternalFormula(presentationTypeForce);
+
+            case PresentationTypeEnum.MatrixAggregation:
+                string presentationTypeMatrix;
+                if (String.IsNullOrEmpty(aggregation) || String.Compare(aggregation, "None", true) == 0)
+                    presentationTypeMatrix =
+                        (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.String ||
+                         this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiDictionary
+                            ? "Nothing"
+                            : "nullDouble");
+                else
+                {
+                    presentationTypeMatrix = GenerateExternalFormula(aggregation);
+                    // Removes the leading '=' so the aggregate can sit inside the IIF
+                    // expression.
+                    if (presentationTypeMatrix.Length > 0)
+                        presentationTypeMatrix = presentationTypeMatrix.Substring(1);
+                }
+
+                return String.Format("=IIF(ctx.IsBottom, Fields!C{0}.Value, {1})", Id,
+                                     presentationTypeMatrix);
+            default:
+                return String.Format("=Fields!C{0}.Value", Id);
+        }
     }
 
     public override string ToString()

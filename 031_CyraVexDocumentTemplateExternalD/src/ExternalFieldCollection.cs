@@ -152,6 +152,26 @@ namespace CyraVex.Document.Template.ExternalDataSpace
       return sequencer;
     }
 
+    private void ToArray(List<ExternalField> list)
+    {
+      foreach (ExternalField field in this)
+      {
+        list.Add(field);
+        if (field.Fields != null && field.Fields.Count > 0)
+          field.Fields.ToArray(list);
+      }
+    }
+
+    /// <summary>
+    /// Flattens the tree in pre-order: each parent comes before its children.
+    /// </summary>
+    public List<ExternalField> ToList()
+    {
+      List<ExternalField> ret = new List<ExternalField>();
+      ToArray(ret);
+      return ret;
+    }
+
     /// <summary>
     /// Fields without a column stay valid; fields bound to a column must be marked valid again.
     /// </summary>

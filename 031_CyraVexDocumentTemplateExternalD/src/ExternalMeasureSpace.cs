@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using CyraVex.Document.Template.ExternalFormatedDocument;
 
 namespace CyraVex.Document.Template.ExternalDataSpace
 {
@@ -32,6 +33,18 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         private const string XML_EXT_SPECIFICATION = "Spec";
         private const string XML_EXT_CONTRACT_FLAG = "Flag";
         private const string XML_EXT_TECH_NAME = "TechName";
+        private const string XML_ATTRIB_GROUPING_COUNT = "GroupingCount";
+        private const string XML_ATTRIB_DEFAULT_COLUMN_WIDTH = "DefaultColumnWidth";
+        private const string XML_ATTRIB_VISUALFORM = "VisualForm";
+        private const string XML_ATTRIB_SUMMARY = "Summary";
+
+        private int groupingCount;
+
+        public int GroupingCount
+        {
+            get { return this.groupingCount; }
+            set { this.groupingCount = value; }
+        }
 
         public List<ExternalReference> References
         {
@@ -184,9 +197,145 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 }
                 Specification = xml.GetAttribute(XML_EXT_SPECIFICATION);
                 TechName = xml.GetAttribute(XML_EXT_TECH_NAME);
+                attribValue = xml.GetAttribute(XML_ATTRIB_GROUPING_COUNT);
+                this.groupingCount = string.IsNullOrEmpty(attribValue) ? 0 : int.Parse(attribValue);
+                attribValue = xml.GetAttribute(XML_ATTRIB_DEFAULT_COLUMN_WIDTH);
+                if (attribValue != null)
+                {
+                    this.DefaultColumnWidth = int.Parse(attribValue);
+                }
+                attribValue = xml.GetAttribute(XML_ATTRIB_VISUALFORM);
+                if (attribValue != null)
+                {
+                    int.TryParse(attribValue, out this.visualForm);
+                }
+                this.Summary = xml.GetAttribute(XML_ATTRIB_SUMMARY);
                 base.ReadFromXml(xml);
                 CorrectSettings(deSettings, oldSettings);
             }
+            this.Validate();
+        }
+
+        /// <summary>
+        /// The formatted document's form of the space: its layout attributes, the sources only
+        /// when saveSources is set, the fields and the levels.
+        /// </summary>
+        public void WriteFormatedToXml(XmlWriter xml, bool saveSources)
+        {
+            xml.WriteStartElement(XML_EXT_SPACE);
+            xml.WriteAttributeString(XML_EXT_SPACE_ID, this.Id.ToString());
+            xml.WriteAttributeString(XML_EXT_SPACE_NAME, this.Name);
+            if (!string.IsNullOrEmpty(this.InitBlock))
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_INIT_NAME, this.InitBlock);
+            }
+            if (!string.IsNullOrEmpty(this.PredicateBlock))
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_PREDICATE_NAME, this.PredicateBlock);
+            }
+            if (!string.IsNullOrEmpty(this.FinalBlock))
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_FINAL_NAME, this.FinalBlock);
+            }
+            if (this.Levels == null && this.groupingCount > 0)
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_ATTRIB_GROUPING_COUNT, this.GroupingCount.ToString());
+            }
+            if (this.DefaultColumnWidth > 0)
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_ATTRIB_DEFAULT_COLUMN_WIDTH, this.DefaultColumnWidth.ToString());
+            }
+            if (this.VisualForm != 0)
+            {
+                xml.WriteAttributeString(XML_ATTRIB_VISUALFORM, this.VisualForm.ToString());
+            }
+            if (!string.IsNullOrEmpty(this.Summary))
+            {
+                xml.WriteAttributeString(XML_ATTRIB_SUMMARY, this.Summary);
+            }
+            if (this.Settings != 0)
+            {
+                xml.WriteAttributeString(XML_EXT_SETTINGS_NAME, this.Settings.ToString());
+            }
+            base.WriteFormatedToXml(xml, saveSources);
+            if (this.Levels != null)
+                this.Levels.WriteToXml(xml);
+            xml.WriteFullEndElement();
+        }
+
+        internal void Validate()
+        {
+            if (Levels == null)
+            {
+                Levels = new ExternalLevelCollection();
+                if (this.groupingCount > 0)
+                {
+                    List<ExternalField> fields = this.OrderFields(false);
+                    for (int i = 0; i < this.groupingCount; i++)
+                    {
+                        this.Levels.Add(new ExternalLevel(fields[i].Id));
+                    }
+                }
+            }
+            for (int i = 0; i < this.Levels.Count; i++)
+            {
+                ExternalLevel level = this.Levels[i];
+                ExternalField findById = this.Fields.FindById(level.Id);
+                if (findById == null && i < this.Levels.Count - 1)
+                {
+                    this.Levels.RemoveAt(i--);
+                    continue;
+                }
+                else
+                {
+                    level.Field = findById;
+                }
+            }
+            if (this.Levels.Count == 0 || this.Levels[this.Levels.Count - 1].Field != null)
+            {
+                this.Levels.Add(new ExternalLevel(int.MinValue));
+            }
+            foreach (ExternalLevel level in this.Levels)
+            {
+                foreach (ExternalSortItem exSortItem in level.SortList)
+                {
+                    ExternalField findById = this.Fields.FindById(exSortItem.Id);
+                    if (findById != null)
+                    {
+                        exSortItem.Field = findById;
+                    }
+                }
+            }
+            this.groupingCount = this.Levels.Count - 1;
+            for (int i = 0; i < this.groupingCount; i++)
+            {
+                this.Levels[i].Field.ColOrder = i - 99999;
+            }
+        }
+
+        internal void WriteAsExternal(XmlWriter xml)
+        {
+            xml.WriteStartElement(ExternalMeasureSpace.XML_EXT_SPACE);
+            if (this.Id != 0)
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_SPACE_ID, this.Id.ToString());
+            xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_SPACE_NAME, this.Name);
+            if (!string.IsNullOrEmpty(this.InitBlock))
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_INIT_NAME, this.InitBlock);
+            }
+            if (!string.IsNullOrEmpty(this.PredicateBlock))
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_PREDICATE_NAME, this.PredicateBlock);
+            }
+            if (!string.IsNullOrEmpty(this.FinalBlock))
+            {
+                xml.WriteAttributeString(ExternalMeasureSpace.XML_EXT_FINAL_NAME, this.FinalBlock);
+            }
+            if (this.Settings != 0)
+                xml.WriteAttributeString(XML_EXT_SETTINGS_NAME, this.Settings.ToString());
+
+            base.WriteAsExternal(xml);
+            xml.WriteFullEndElement();
         }
 
         private void CorrectSettings(string deSettings, string oldSettings)

@@ -9,6 +9,9 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         private ExternalSpace slaveMeasure;
         private ExternalMeasureSpace masterMeasure;
         private bool addRows;
+        // The ends' ids as read where no space objects stand behind them (the formatted document).
+        private int masterId;
+        private int slaveId;
 
         internal const string XML_EXT_REFERENCE = "Reference";
         internal const string XML_EXT_MASTER = "Master";
@@ -65,6 +68,11 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             slave.References.Add(this);
         }
 
+        public ExternalReference(XmlReader xml)
+        {
+            this.ReadFromXml(xml);
+        }
+
         internal void Dispose()
         {
             masterMeasure = null;
@@ -86,8 +94,8 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             if (linkPair.Count > 0)
             {
                 xml.WriteStartElement(XML_EXT_REFERENCE);
-                xml.WriteAttributeString(XML_EXT_SLAVE, SlaveMeasure.Id.ToString());
-                xml.WriteAttributeString(XML_EXT_MASTER, MasterMeasure.Id.ToString());
+                xml.WriteAttributeString(XML_EXT_SLAVE, (SlaveMeasure == null ? slaveId : SlaveMeasure.Id).ToString());
+                xml.WriteAttributeString(XML_EXT_MASTER, (MasterMeasure == null ? masterId : MasterMeasure.Id).ToString());
                 if (addRows)
                 {
                     xml.WriteAttributeString(XML_EXT_ADD, "1");
@@ -107,6 +115,16 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         {
             if (xml.Name ==  XML_EXT_REFERENCE)
             {
+                string value = xml.GetAttribute(XML_EXT_MASTER);
+                if (value != null)
+                {
+                    this.masterId = int.Parse(value);
+                }
+                value = xml.GetAttribute(XML_EXT_SLAVE);
+                if (value != null)
+                {
+                    this.slaveId = int.Parse(value);
+                }
                 if (xml.GetAttribute(XML_EXT_ADD) == "1")
                 {
                     addRows = true;

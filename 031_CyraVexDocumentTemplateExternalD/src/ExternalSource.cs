@@ -29,6 +29,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         private const string XML_EXT_SOURCE_TYPE = "Type";
         private const string XML_EXT_SOURCE_CONNECTION = "Connection";
         private const string XML_EXT_CRYPTED_SOURCE_CONNECTION = "CryptedSrc";
+        private const string XML_EXT_DEFLATED_SOURCE_CONNECTION = "DeflatedSrc";
         private const string XML_EXT_SOURCE_DEFINITION = "Definition";
         private const string XML_EXT_SOURCE_DATA = "Data";
         private const string XML_SHORT_KEY = "IV_PLACEHOLDER16";
@@ -202,7 +203,15 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 sourceConnection = xml.GetAttribute(XML_EXT_SOURCE_CONNECTION);
                 if (sourceConnection == null)
                 {
-                    sourceConnection = CryptString(false, xml.GetAttribute(XML_EXT_CRYPTED_SOURCE_CONNECTION));
+                    sourceConnection = xml.GetAttribute(XML_EXT_DEFLATED_SOURCE_CONNECTION);
+                    if (sourceConnection != null)
+                    {
+                        sourceConnection = DeflateDecrypt(sourceConnection);
+                    }
+                    else
+                    {
+                        sourceConnection = Decrypt(xml.GetAttribute(XML_EXT_CRYPTED_SOURCE_CONNECTION));
+                    }
                 }
                 sourceDefinition = xml.GetAttribute(XML_EXT_SOURCE_DEFINITION);
                 while (xml.Read())
@@ -223,6 +232,69 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         }
 
 
+
+        private bool DeflateIsCorrect(string text)
+        {
+            if (text.Length < 5)
+                return false;
+            foreach (var c in text)
+            {
+                if (c < 32 || c > 16000)
+                    return false;
+            }
+            return true;
+        }
+
+        private string DeflateDecrypt(string inputText)
+        {
+            if (string.IsNullOrEmpty(inputText))
+                return inputText;
+            Stream inStream = new MemoryStream(Convert.FromBase64String(inputText));
+            System.IO.Compression.DeflateStream dStream = new System.IO.Compression.DeflateStream(inStream, System.IO.Compression.CompressionMode.Decompress);
+            byte[] buffer = new byte[2048];
+            int length = dStream.Read(buffer, 0, buffer.Length - 1);
+            return Encoding.UTF8.GetString(buffer, 0, length);
+        }
+
+        private string Decrypt(string inputText)
+        {
+            if (string.IsNullOrEmpty(inputText))
+                return CryptString(false, inputText);
+            try
+            {
+                string reslt = this.DeflateDecrypt(inputText);
+                if (this.DeflateIsCorrect(reslt))
+                    return reslt;
+            }
+            catch
+            {
+            }
+            return CryptString(false, inputText);
+        }
+
+        /// <summary>
+        /// The formatted document's form of the source; the connection is always written encrypted.
+        /// </summary>
+        public void WriteAsExternal(XmlWriter xml)
+        {
+            xml.WriteStartElement(ExternalSource.XML_EXT_SOURCE);
+            xml.WriteAttributeString(XML_EXT_SOURCE_TYPE, ((int)this.type).ToString());
+            if (this.sourceConnection != null)
+            {
+                xml.WriteAttributeString(XML_EXT_CRYPTED_SOURCE_CONNECTION, CryptString(true, this.sourceConnection));
+            }
+            if (this.sourceDefinition != null)
+            {
+                xml.WriteAttributeString(XML_EXT_SOURCE_DEFINITION,sourceDefinition);
+            }
+            if (!string.IsNullOrEmpty(this.data))
+            {
+                xml.WriteStartElement(ExternalSource.XML_EXT_SOURCE_DATA);
+                xml.WriteString(this.data);
+                xml.WriteFullEndElement();
+            }
+            xml.WriteFullEndElement();
+        }
 
         internal int GetSequencer(int sequencer)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
+using CyraVex.Document.Template.ExternalFormatedDocument;
 
 namespace CyraVex.Document.Template.ExternalDataSpace
 {
@@ -30,6 +31,28 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 				foreach (ExternalField field in fields) { field.WriteToXml(xml); }
 		}
 
+		/// <summary>
+		/// The formatted document's form: sources only when saveSources is set, fields always.
+		/// </summary>
+		internal void WriteFormatedToXml(XmlWriter xml, bool saveSources)
+		{
+			if (saveSources)
+			{
+				foreach (var source in this.Sources)
+					source.WriteAsExternal(xml);
+			}
+			foreach (var field in this.fields)
+				field.WriteToXml(xml);
+		}
+
+		internal void WriteAsExternal(XmlWriter xml)
+		{
+			foreach (var source in this.Sources)
+				source.WriteAsExternal(xml);
+			foreach (var field in this.fields)
+				field.WriteAsExternal(xml);
+		}
+
 		internal void ReadFromXml(XmlReader xml)
 		{
 			string nodeName = xml.Name;
@@ -43,6 +66,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 					{
 						case "Source": Add(new ExternalSource(xml)); break;
 						case "Field": Add(new ExternalField(xml)); break;
+						case ExternalLevelCollection.XML_LEVELS: levels = new ExternalLevelCollection(xml); break;
 					}
 				else if (xml.Name == nodeName)
 					break;
@@ -185,6 +209,63 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 			get { return parent; }
 			set { parent = value; }
 		}
+
+		#region Formatted document layout
+		private ExternalLevelCollection levels;
+		private int defaultColumnWidth;
+		internal int visualForm;
+
+		public ExternalLevelCollection Levels
+		{
+			get { return this.levels; }
+			set { this.levels = value; }
+		}
+
+		public int DefaultColumnWidth
+		{
+			get { return this.defaultColumnWidth; }
+			set { this.defaultColumnWidth = value; }
+		}
+
+		public int VisualForm
+		{
+			get { return this.visualForm; }
+			set { this.visualForm = value; }
+		}
+
+		internal string Summary { get; set; }
+
+		internal List<ExternalField> OrderFields(bool selectAllFields)
+		{
+			List<ExternalField> fields = this.Fields.ToList();
+			for (int i = 0; i < fields.Count; i++)
+			{
+				if (fields[i].ColOrder == -1)
+				{
+					fields[i].ColOrder = 99999 + i;
+				}
+			}
+			for (int i = 0; i < fields.Count; i++)
+			{
+				if (fields[i].Width < 0)
+				{
+					fields[i].Width = this.defaultColumnWidth;
+				}
+			}
+			if (!selectAllFields)
+			{
+				for (int i = 0; i < fields.Count; i++)
+				{
+					if (fields[i].Width <= 0)
+					{
+						fields.RemoveAt(i--);
+					}
+				}
+			}
+			fields.Sort(((a, b) => { return a.ColOrder - b.ColOrder; }));
+			return fields;
+		}
+		#endregion
 
 		private string category;
 		public string Category

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CyraVex.DataEngine;
 using CyraVex;
+using CyraVex.Document.Template.ExternalDataSpace;
 
 namespace CyraVex.Document.Template.ExternalFormatedDocument
 {

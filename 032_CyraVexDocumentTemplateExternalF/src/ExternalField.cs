@@ -9,7 +9,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
     /// A data field of a template. It holds source data (column, formula, type) and layout and
     /// format settings, may contain child fields, and can produce report expressions.
     /// </summary>
-    public class ExternalField : CyraVex.Document.Template.ExternalDataSpace.ExternalElement, IDisposable
+    public class ExternalField : CyraVex.Document.Template.ExternalFormatedDocument.ExternalElement, IDisposable
     {
         #region XML конфигурация
         
@@ -289,9 +289,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
             Value,
             Aggregation,
             ForceAggregation,
-            MatrixAggregation,
-            /// <summary>A summary row: every field aggregated, as ForceAggregation.</summary>
-            Summary = ForceAggregation
+            MatrixAggregation
         }
 
         #endregion
@@ -553,7 +551,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                 case PresentationTypeEnum.ForceAggregation:
                     // A multi-select value is shown only when the group has exactly one row;
                     // otherwise an empty string.
-                    if (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiDictionary)
+                    if (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiSelect)
                         return String.Format(
                             "=IIf((ctx is Nothing) OrElse (ctx.GroupRows.Count <> 1), \"\", First(Fields!C{0}.Value))",
                             this.Id);
@@ -570,7 +568,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                     if (String.IsNullOrEmpty(aggregation) || String.Compare(aggregation, "None", true) == 0)
                         presentationTypeMatrix =
                             (this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.String ||
-                             this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiDictionary
+                             this.type == CyraVex.DataEngine.ColumnBase.ExternalTypeEnum.MultiSelect
                                 ? "Nothing"
                                 : "nullDouble");
                     else

@@ -331,9 +331,9 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
             // While a serialized data space is present, spaces and dimensions are written with
             // false as their second argument; the shown code gives no other effect of that flag.
             foreach (ExternalMeasureSpace space in spaces)
-                space.WriteToXml(xml, serializedDataSpace == null);
+                space.WriteFormatedToXml(xml, serializedDataSpace == null);
             foreach (ExternalDimensionSpace dimension in dimensions)
-                dimension.WriteToXml(xml, serializedDataSpace == null);
+                dimension.WriteFormatedToXml(xml, serializedDataSpace == null);
             foreach (ExternalReference reference in references)
                 reference.WriteToXml(xml);
             if (Dictionaries != null)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using CyraVex.Document.Template.ExternalDataSpace;
 
 namespace CyraVex.Document.Template.ExternalFormatedDocument
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Xml;
 using CyraVex.DataEngine;
 using CyraVex.Rdl.Engine;
+using CyraVex.Document.Template.ExternalDataSpace;
 
 namespace CyraVex.Document.Template.ExternalFormatedDocument
 {

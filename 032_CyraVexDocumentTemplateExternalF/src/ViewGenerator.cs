@@ -5,6 +5,7 @@ using CyraVex.DataEngine;
 using System.Xml;
 using System.IO;
 using System.Drawing;
+using CyraVex.Document.Template.ExternalDataSpace;
 
 namespace CyraVex.Document.Template.ExternalFormatedDocument
 {
