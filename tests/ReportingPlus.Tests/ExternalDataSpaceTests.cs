@@ -129,30 +129,26 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void FormattedDocumentKeepsItsPerspectiveThroughSaveAndOpen()
+        public void QuickSaveWritesTheFormattedDocumentOfThePerspective()
         {
-            string csv = TempFile(".csv", "Region;Amount\nNorth;10.5\n");
+            string csv = TempFile(".csv", "Region;Amount\nNorth;10.5\n"), output = TempFile(".egl", null);
             ExternalDataSpace eds = new ExternalDataSpace();
-            AddSpace(eds, ExternalSource.SourceType.Path, csv, CSV_DEFINITION).Update();
-            MemoryStream saved = new MemoryStream();
-            using (XmlTextWriter xml = new XmlTextWriter(saved, Encoding.UTF8))
-                eds.WriteToXml(xml);
-            var formatted = new CyraVex.Document.Template.ExternalFormatedDocument.ExternalFormatedDocument(saved.ToArray());
-            ExternalMeasureSpace space = formatted.Spaces[0];
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.Path, csv, CSV_DEFINITION);
+            source.Update();
+            eds.Validate();
+            ExternalMeasureSpace space = eds.Spaces[0];
             int region = space.Fields.FindByColumnName("Region").Id, amount = space.Fields.FindByColumnName("Amount").Id;
+            string perspective = "<CubeLayout><CubeColumn Id=\"C" + amount + "\" Width=\"80\" Aggregate=\"CountNotNull\" />" +
+                "<CubeSpace Name=\"M" + space.Id + "\"><Vertical C0=\"C" + region + "\" /><Measure C0=\"C" + amount + "\" /></CubeSpace></CubeLayout>";
 
-            formatted.ApplyPerspective("<CubeLayout><CubeColumn Id=\"C" + amount + "\" Width=\"80\" Aggregate=\"CountNotNull\" />" +
-                "<CubeSpace Name=\"M" + space.Id + "\"><Vertical C0=\"C" + region + "\" /><Measure C0=\"C" + amount + "\" /></CubeSpace></CubeLayout>");
-            MemoryStream again = new MemoryStream();
-            using (XmlTextWriter xml = new XmlTextWriter(again, Encoding.UTF8))
-                formatted.WriteToXml(xml);
-            ExternalMeasureSpace reopened = new CyraVex.Document.Template.ExternalFormatedDocument.ExternalFormatedDocument(again.ToArray()).Spaces[0];
+            CyraVex.Designer.ExternalDataSpace.ExpandedViewer.SaveEGLFiles(eds, null, null, perspective, output);
+            ExternalMeasureSpace saved = new CyraVex.Document.Template.ExternalFormatedDocument.ExternalFormatedDocument(File.ReadAllBytes(output)).Spaces[0];
 
-            Assert.Equal(1, reopened.GroupingCount);
-            Assert.Equal(region, reopened.Levels[0].Id);
-            Assert.Equal(60, reopened.Fields.FindById(amount).Width);
-            Assert.Equal("Count", reopened.Fields.FindById(amount).Aggregation);
-            Assert.Equal(csv, reopened.Sources[0].SourceConnection);
+            Assert.Equal(1, saved.GroupingCount);
+            Assert.Equal(region, saved.Levels[0].Id);
+            Assert.Equal(60, saved.Fields.FindById(amount).Width);
+            Assert.Equal("Count", saved.Fields.FindById(amount).Aggregation);
+            Assert.Equal(csv, saved.Sources[0].SourceConnection);
         }
 
         [Fact]
