@@ -272,30 +272,6 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             return CryptString(false, inputText);
         }
 
-        /// <summary>
-        /// The formatted document's form of the source; the connection is always written encrypted.
-        /// </summary>
-        public void WriteAsExternal(XmlWriter xml)
-        {
-            xml.WriteStartElement(ExternalSource.XML_EXT_SOURCE);
-            xml.WriteAttributeString(XML_EXT_SOURCE_TYPE, ((int)this.type).ToString());
-            if (this.sourceConnection != null)
-            {
-                xml.WriteAttributeString(XML_EXT_CRYPTED_SOURCE_CONNECTION, CryptString(true, this.sourceConnection));
-            }
-            if (this.sourceDefinition != null)
-            {
-                xml.WriteAttributeString(XML_EXT_SOURCE_DEFINITION,sourceDefinition);
-            }
-            if (!string.IsNullOrEmpty(this.data))
-            {
-                xml.WriteStartElement(ExternalSource.XML_EXT_SOURCE_DATA);
-                xml.WriteString(this.data);
-                xml.WriteFullEndElement();
-            }
-            xml.WriteFullEndElement();
-        }
-
         internal int GetSequencer(int sequencer)
         {
             if (Id > sequencer)

@@ -39,7 +39,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 			if (saveSources)
 			{
 				foreach (var source in this.Sources)
-					source.WriteAsExternal(xml);
+					source.WriteToXml(xml);
 			}
 			foreach (var field in this.fields)
 				field.WriteToXml(xml);
@@ -48,7 +48,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 		internal void WriteAsExternal(XmlWriter xml)
 		{
 			foreach (var source in this.Sources)
-				source.WriteAsExternal(xml);
+				source.WriteToXml(xml);
 			foreach (var field in this.fields)
 				field.WriteAsExternal(xml);
 		}
