@@ -16,21 +16,12 @@ namespace CyraVex.Designer.ExternalDataSpace
 		/// A combo entry with an icon of the editors' image list; the sign of the index only marks
 		/// the kind of entry (a negative index names the same icon).
 		/// </summary>
-		internal class ExpandDimensionItem : ExpandComboItem
+		internal class ExpandDimensionItem : SourceEditorForm.ExpandDataSource
 		{
-			readonly int imageIndex;
-			readonly string text, description;
-
 			internal ExpandDimensionItem(int imageIndex, string text, string description)
+				: base(Math.Abs(imageIndex), text, description)
 			{
-				this.imageIndex = imageIndex;
-				this.text = text;
-				this.description = description;
 			}
-
-			internal override int ImageIndex { get { return Math.Abs(imageIndex); } }
-			internal override string Description { get { return description; } }
-			public override string ToString() { return text; }
 		}
 
 		readonly PropertyGrid grid;
