@@ -187,8 +187,8 @@ namespace CyraVex.Controls.Cube {
                 cmbColumn.Sorted = false;
                 for (int i = 0; i < value.cubeColumn.Count; i++) {
                     CubeColumn cubeColumn = value.cubeColumn[i];
-                    // A column that is both Deleted and of Hidden type is never listed, even when
-                    // ShowHidden is set.
+                    // A column that is both Deleted and converted to a dimension is never listed,
+                    // even when ShowHidden is set.
                     if (cubeColumn.Status == CubeColumn.CubeColumnStatusEnum.Deleted && (cubeColumn.Column.Type & CyraVex.DataEngine.ColumnBase.ColumnType.convertToDimension) != 0) {
                         continue;
                     }

@@ -534,7 +534,7 @@ namespace CyraVex.Controls.Cube
             try
             {
                 this.Format = xml.GetAttribute(XML_TOKEN_FORMAT);
-                // Format "T" is kept only for austring columns and dropped for all other types.
+                // Format "T" is kept only for date columns and dropped for all other types.
                 if (this.Format == "T" && this.Column.ExternalType != ColumnBase.ExternalTypeEnum.typeDate)
                     this.Format = null;
                 this.Column.ApplicationText = xml.GetAttribute(XML_TOKEN_CAPTION);

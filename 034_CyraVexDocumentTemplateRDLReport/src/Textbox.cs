@@ -199,7 +199,7 @@ namespace CyraVex.Document.Template.RDLReport
 			
 			base.Write(writer, version);
 
-			// The 2003 format holds a single value, so only the first text run's text is written
+			// The 2005 format holds a single value, so only the first text run's text is written
 			// and any other paragraphs or runs are dropped.
 			if (version == RDLVersion.Version.RDL2005)
 			{

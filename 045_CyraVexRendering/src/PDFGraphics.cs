@@ -220,7 +220,7 @@ namespace CyraVex.Rendering
 			XPen res;
 			if (!penCache.TryGetValue(key, out res))
 			{
-				// The GDI+ Pen goes through PDFsharp's implicit conversion to XPen.
+				// The XPen takes the GDI+ Pen's colour, width and dash style.
 				penCache.Add(key, res = new XPen(X(pen.Color), pen.Width) { DashStyle = (XDashStyle)(int)pen.DashStyle });
 			}
 
@@ -251,7 +251,8 @@ namespace CyraVex.Rendering
 				return new XLinearGradientBrush(X(lgBrush.Rectangle), X(lgBrush.LinearColors[0]), X(lgBrush.LinearColors[1]), mode);
 			}
 
-			// Other brushes go through PDFsharp's implicit Brush-to-XBrush conversion.
+			// Other brushes become a solid brush: a hatch brush's foreground colour, a solid brush's
+			// colour, black for any other.
 			return new XSolidBrush(X(brush is HatchBrush ? ((HatchBrush)brush).ForegroundColor : brush is SolidBrush ? ((SolidBrush)brush).Color : Color.Black));
 		}
 		
