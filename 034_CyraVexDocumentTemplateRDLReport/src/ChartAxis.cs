@@ -67,7 +67,7 @@ namespace CyraVex.Document.Template.RDLReport
             set { interval = value; }
         }
 
-        IntervalType intervalType;
+        IntervalType intervalType = IntervalType.Auto;
         public IntervalType IntervalType
         {
             get { return intervalType; }
@@ -81,7 +81,7 @@ namespace CyraVex.Document.Template.RDLReport
             set { intervalOffset = value; }
         }
 
-        IntervalType intervalOffsetType;
+        IntervalType intervalOffsetType = IntervalType.Auto;
         public IntervalType IntervalOffsetType
         {
             get { return intervalOffsetType; }
@@ -102,7 +102,7 @@ namespace CyraVex.Document.Template.RDLReport
             set { labelInterval = value; }
         }
 
-        IntervalType labelIntervalType;
+        IntervalType labelIntervalType = IntervalType.Auto;
         public IntervalType LabelIntervalType
         {
             get { return labelIntervalType; }
@@ -116,7 +116,7 @@ namespace CyraVex.Document.Template.RDLReport
             set { labelIntervalOffset = value; }
         }
 
-        IntervalType labelIntervalOffsetType;
+        IntervalType labelIntervalOffsetType = IntervalType.Auto;
         public IntervalType LabelIntervalOffsetType
         {
             get { return labelIntervalOffsetType; }
@@ -369,9 +369,9 @@ namespace CyraVex.Document.Template.RDLReport
             // constructor still gets a Name attribute.
             writer.WriteAttributeString("Name", name);
 
-            // True is the enum's first value and so the default of a new axis; only other values
+            // Auto is the enum's first value and so the default of a new axis; only other values
             // are written.
-            if (visible != ChartAxisVisible.True)
+            if (visible != ChartAxisVisible.Auto)
             {
                 writer.WriteElementString("Visible", visible.ToString());
             }
@@ -386,8 +386,8 @@ namespace CyraVex.Document.Template.RDLReport
                 chartAxisTitle.Write(writer, version);
             }
 
-            // Margin works the same way: True is the default and is left out.
-            if (margin != ChartAxisMargin.True)
+            // Margin works the same way: Auto is the default and is left out.
+            if (margin != ChartAxisMargin.Auto)
             {
                 writer.WriteElementString("Margin", margin.ToString());
             }
@@ -508,8 +508,8 @@ namespace CyraVex.Document.Template.RDLReport
             writer.WriteElementString("PreventFontGrow", preventFontGrow.ToString().ToLower());//default value is "false"
             writer.WriteElementString("PreventLabelOffset", preventLabelOffset.ToString().ToLower());//default value is "false"
             writer.WriteElementString("PreventWordWrap", preventWordWrap.ToString().ToLower());//default value is "false"
-            // True is the default rotation setting and is left out.
-            if (allowLabelRotation != AllowLabelRotation.None)
+            // Rotate90, the enum's first value, is the default rotation setting and is left out.
+            if (allowLabelRotation != AllowLabelRotation.Rotate90)
             {
                 writer.WriteElementString("AllowLabelRotation", allowLabelRotation.ToString());
             }

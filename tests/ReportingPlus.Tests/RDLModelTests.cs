@@ -65,5 +65,18 @@ namespace ReportingPlus.Tests
             Assert.Equal("<Report><Width>10cm</Width></Report>", document.RDLDefinition);
             Assert.Equal("ds-4", document.DataSpaceIdStr);
         }
+
+        [Fact]
+        public void ANewChartAxisLeavesOutTheValuesItStartsWith()
+        {
+            StringBuilder xml = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(xml))
+                new ChartAxis { Name = "Primary" }.Write(writer, RDLVersion.Version.RDL2008);
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(xml.ToString());
+
+            foreach (string element in new[] { "Visible", "Margin", "IntervalType", "IntervalOffsetType", "LabelIntervalType", "LabelIntervalOffsetType", "AllowLabelRotation" })
+                Assert.Null(document.DocumentElement[element]);
+        }
     }
 }
