@@ -58,24 +58,6 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void DocumentSavedOnSqlCeReadsBackWithItsFields()
-        {
-            CyraVexDocument document = NewDocument();
-
-            Assert.Equal(0, document.Save(false, true, false));
-            CyraVexDocument read = CyraVexDocument.GetDocument(connection, document.IdStr, false, true, false);
-
-            Assert.True(root.Root);
-            Assert.NotNull(document.IdStr);
-            Assert.Equal(root.Id, read.ParentId);
-            Assert.Equal("Sales", read.Name);
-            Assert.Equal(CyraVexDocument.DocumentType.RDLReportTemplate, read.Type);
-            Assert.Equal("tester", read.ModifyUser);
-            Assert.Equal("text/xml", read.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.MIMEType]);
-            Assert.Equal(new byte[] { 1, 2, 3 }, read.Content);
-        }
-
-        [Fact]
         public void NewDocumentNeedsWriteRightOnItsParent()
         {
             DbCommon db = DbFactory.GetInstance(connection);

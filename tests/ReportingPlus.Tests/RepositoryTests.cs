@@ -111,13 +111,15 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void AUsersSettingIsStoredAndReadBack()
+        public void AUsersSettingIsStoredReadBackAndOverwritten()
         {
             UserSettingsManager settings = (UserSettingsManager)client.GetBusinessObject(typeof(UserSettingsManager));
 
             Assert.True(settings.Set("Grid.Width", "240", false));
-
             Assert.Equal("240", settings.Get("Grid.Width", false));
+
+            Assert.True(settings.Set("Grid.Width", "320", false));
+            Assert.Equal("320", settings.Get("Grid.Width", false));
         }
 
         [Fact]

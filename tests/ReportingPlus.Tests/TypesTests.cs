@@ -171,6 +171,7 @@ namespace ReportingPlus.Tests
             Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Daily"), converter.ConvertTo(null, null, Granularity.DAY, typeof(string)));
             Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Monthly"), converter.ConvertTo(null, null, Granularity.Month, typeof(string)));
             Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Anonymous"), converter.ConvertTo(null, null, Granularity.unlimited, typeof(string)));
+            Assert.Equal(Granularity.Monthly, converter.ConvertFrom(null, null, CyraVex.Resources.Text.Get("Granularity.Monthly")));
         }
     }
 }
