@@ -44,14 +44,12 @@ namespace CyraVex.Designer.ExternalDataSpace
 							"null", "NULL", "value", "this" };
 
         /// <summary>
-        /// This array must have exactly as many entries as keySet, in the same order, because the
-        /// constructor pairs them by index. A shorter array throws during construction, and a
-        /// repeated word in keySet makes Dictionary.Add throw.
+        /// One entry for each word of keySet, in the same order: the constructor pairs them by index.
         /// </summary>
         int[] keyColorIndex = { 2, 2, 2, 2, 2, 2, 2, // Операторы
 							  3, 3, 3, 3, 3,	    // Операторы выбора
 							  3, 3, 3, 3, 3,	    // Операторы цикла
-							  6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6,  // Типы
+							  6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6,  // Типы
 							  2, 2, 2, 7 };  // Общие
 
         internal ToolTipExpression()
