@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using CyraVex.Document.Template.ExternalDataSpace;
@@ -35,9 +36,8 @@ namespace CyraVex.External.DB
                     string name = cell == null ? "F" + (i + 1) : cell.ToString();
                     table.Columns.Add(table.Columns.Contains(name) ? name + "_" + (i + 1) : name, typeof(object));
                 }
-                if (state == CommandBehavior.SchemaOnly)
-                    return table;
                 DataFormatter formatter = new DataFormatter();
+                List<object[]> rows = new List<object[]>();
                 for (int r = headers ? first + 1 : first; r <= sheet.LastRowNum; r++)
                 {
                     IRow row = sheet.GetRow(r);
@@ -46,10 +46,24 @@ namespace CyraVex.External.DB
                     object[] values = new object[columns];
                     for (int i = 0; i < columns; i++)
                         values[i] = CellValue(row.GetCell(i), formatter);
-                    table.Rows.Add(values);
+                    rows.Add(values);
                     if (state == CommandBehavior.SingleRow)
                         break;
                 }
+                // A column whose cells are all of one kind (numbers, dates, booleans, texts) takes
+                // that type, as the CSV source types its columns; mixed cells stay objects.
+                for (int i = 0; i < columns; i++)
+                {
+                    Type type = null;
+                    foreach (object[] values in rows)
+                        if (values[i] != DBNull.Value)
+                            type = type == null || type == values[i].GetType() ? values[i].GetType() : typeof(object);
+                    if (type != null)
+                        table.Columns[i].DataType = type;
+                }
+                if (state != CommandBehavior.SchemaOnly)
+                    foreach (object[] values in rows)
+                        table.Rows.Add(values);
                 return table;
             }
         }
