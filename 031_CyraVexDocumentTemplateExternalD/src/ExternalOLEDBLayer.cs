@@ -42,7 +42,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                     conn = Activator.CreateInstance(type, connectionString.Substring(end2 + 1)) as DbConnection;
                 }
                 else
-                    conn = new OleDbConnection(connectionString);
+                    conn = NewOleDbConnection(connectionString);
                 
                 conn.Open();
 
@@ -58,6 +58,18 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             }
             catch (Exception e) { SendMessage(e.Source, e.Message); }
             return null;
+        }
+
+        /// <summary>
+        /// A connection of the OLE DB provider. Mono has none: its OleDbConnection throws in its
+        /// constructor and again in its finalizer, on the finalizer thread, which ends the process;
+        /// so there none is made and the source reports the error.
+        /// </summary>
+        internal static DbConnection NewOleDbConnection(String connectionString)
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+                throw new NotSupportedException("OLE DB is not available here; name an ADO.NET provider as Assembly=<assembly>;<class>;<connection string>.");
+            return new OleDbConnection(connectionString);
         }
 
         public override bool Close()

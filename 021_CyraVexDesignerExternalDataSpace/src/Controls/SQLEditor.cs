@@ -110,7 +110,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 }
             }         
             if (connectionType == ExternalSource.SourceType.ODBC) conn = new OdbcConnection(connectionString);
-            if (connectionType == ExternalSource.SourceType.OLEDB) conn = connectionString.StartsWith("Assembly=") ? ProviderConnection(connectionString) : new OleDbConnection(connectionString);
+            if (connectionType == ExternalSource.SourceType.OLEDB) conn = connectionString.StartsWith("Assembly=") ? ProviderConnection(connectionString) : ExternalOLEDBLayer.NewOleDbConnection(connectionString);
 
             if (conn != null)
             {
