@@ -119,6 +119,43 @@ namespace ReportingPlus.Tests
                 Assert.Equal(csv, opened.Document.Spaces.Last().Sources[0].SourceConnection);
             }
         }
+        [Fact]
+        public void TypingInFindSearchesTheDocument()
+        {
+            using (Designer designer = new Designer(new string[0]))
+            {
+                ExternalDataSpaceLayout layout = NewLayout(designer);
+                FindDialog.ExecuteFind(layout);
+                FindDialog find = Application.OpenForms.OfType<FindDialog>().Single();
+                // Each change hands the text to the formula tooltip (ToolTipExpression), whose type initializes then.
+                find.Controls.OfType<ExpandTextBox>().Single().Text = "Space";
+
+                Assert.Equal("(1)", find.Controls[1].Text);
+                find.Close();
+            }
+        }
+
+        [Fact]
+        public void YamlGeneratorOfASavedDataSpaceShowsTheModelsYaml()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(csv, "Region;Amount\nNorth;10.5\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace space = new ExternalMeasureSpace { Name = "Sales" };
+            space.Add(new ExternalSource { Type = ExternalSource.SourceType.Path, SourceConnection = csv, SourceDefinition = "1\t0\t2\t0\t\t." }).Update();
+            eds.Add(space);
+            string yaml = null;
+            // A document saved in the repository has a name and an IdStr.
+            using (var viewer = new CyraVex.Controls.DecisionEngine.DataSpaceViewer(eds, null, "Stock", "Stock", "A1", null))
+            {
+                ToolStripMenuItem xml = Find<MenuStrip>(viewer).Items.OfType<ToolStripMenuItem>().Last();
+                Answer<CyraVex.Controls.DecisionEngine.DocumentExpressionViewer>(v => { yaml = Find<ICSharpCode.TextEditor.TextEditorControl>(v).Text; v.Close(); },
+                    () => xml.DropDownItems[xml.DropDownItems.Count - 1].PerformClick());
+            }
+
+            Assert.Contains("/ModelStock.asmx/REST:", yaml);
+        }
+
             [Fact]
         public void FileSourceSeparatorAndHeaderPickedByNameAreTheOnesTheFileIsReadWith()
         {

@@ -91,6 +91,42 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ExcelNumberColumnIsANumberField()
+        {
+            string xlsx = TempFile(".xlsx", null);
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            var sheet = book.CreateSheet("Data");
+            var head = sheet.CreateRow(0);
+            head.CreateCell(0).SetCellValue("Product");
+            head.CreateCell(1).SetCellValue("Stock");
+            var row = sheet.CreateRow(1);
+            row.CreateCell(0).SetCellValue("Apple");
+            row.CreateCell(1).SetCellValue(40);
+            using (FileStream file = File.Create(xlsx))
+                book.Write(file);
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.Excel, xlsx, "Data\t0");
+
+            source.Update();
+
+            Assert.Equal(ColumnBase.ExternalTypeEnum.Number, source.Parent.Fields.FindByColumnName("Stock").Type);
+            Assert.Equal(ColumnBase.ExternalTypeEnum.String, source.Parent.Fields.FindByColumnName("Product").Type);
+        }
+
+        [Fact]
+        public void OleDbSourceWithAnEmptyConnectionReportsItsErrorAndTheProcessGoesOn()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalSource source = AddSpace(eds, ExternalSource.SourceType.OLEDB, "", "SELECT 1");
+
+            Assert.Null(source.GetData(CommandBehavior.Default));
+            Assert.False(string.IsNullOrEmpty(source.SourceError));
+            // Mono's OleDbConnection, once made, throws again in its finalizer and ends the process.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
+        [Fact]
         public void SapSourceFailsAsWithNoServerAndKeepsTheMessage()
         {
             ExternalDataSpace eds = new ExternalDataSpace();
