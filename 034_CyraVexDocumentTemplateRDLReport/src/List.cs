@@ -70,9 +70,8 @@ namespace CyraVex.Document.Template.RDLReport
         /// </summary>
         public override void Write(System.Xml.XmlWriter writer, RDLVersion.Version version)
         {
-            // Any version other than RDL2008 goes through RDLConvert.ToTablix and never writes a
-            // List element.
-            if (version == RDLVersion.Version.RDL2008)
+            // Only RDL2005 keeps the List element; every other version goes through RDLConvert.ToTablix.
+            if (version == RDLVersion.Version.RDL2005)
             {
                 //Start ¿ä¼Ò
                 writer.WriteStartElement(XmlName);

@@ -96,8 +96,8 @@ namespace CyraVex.Document.Template.RDLReport
         /// </summary>
         public override void Write(System.Xml.XmlWriter writer, RDLVersion.Version version)
         {
-            // Every non-2008 version goes through RDLConvert.ToTablix.
-            if (version == RDLVersion.Version.RDL2008)
+            // Only RDL2005 keeps the Matrix element; every other version goes through RDLConvert.ToTablix.
+            if (version == RDLVersion.Version.RDL2005)
             {
                 //Start ¿ä¼Ò
                 writer.WriteStartElement(XmlName);

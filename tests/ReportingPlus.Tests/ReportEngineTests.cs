@@ -112,6 +112,29 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void MatrixOfTheDesignersReportPreviewsItsCells()
+        {
+            string matrix = @"<Matrix Name='matrix1'><DataSetName>Sales</DataSetName><Top>0in</Top><Left>4in</Left>
+      <ColumnGroupings><ColumnGrouping><Height>0.25in</Height><DynamicColumns><Grouping Name='byArea'><GroupExpressions><GroupExpression>=Fields!Area.Value</GroupExpression></GroupExpressions></Grouping>
+        <ReportItems><Textbox Name='m1'><Value>=Fields!Area.Value</Value></Textbox></ReportItems></DynamicColumns></ColumnGrouping></ColumnGroupings>
+      <RowGroupings><RowGrouping><Width>1in</Width><StaticRows><StaticRow><ReportItems><Textbox Name='m2'><Value>Amount</Value></Textbox></ReportItems></StaticRow></StaticRows></RowGrouping></RowGroupings>
+      <MatrixColumns><MatrixColumn><Width>1in</Width></MatrixColumn></MatrixColumns>
+      <MatrixRows><MatrixRow><Height>0.25in</Height><MatrixCells><MatrixCell><ReportItems><Textbox Name='m3'><Value>=Sum(Fields!Amount.Value)</Value></Textbox></ReportItems></MatrixCell></MatrixCells></MatrixRow></MatrixRows>
+    </Matrix>";
+            CyraVex.Designer.RDLReport.ReportDocumentLayout document = new CyraVex.Designer.RDLReport.ReportDocumentLayout(null);
+            document.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(Regex.Replace(string.Format(Rdl, "", "11in"), "<Chart .*</Chart>", matrix, RegexOptions.Singleline))));
+            // What the preview (RDLPreview.Start) gives the engine.
+            MemoryStream buffer = new MemoryStream();
+            document.Serialize(buffer, false);
+            buffer.Position = 0;
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(buffer, null, Sales(0));
+
+            Assert.Equal(new[] { "North", "South", "Amount", "12.5", "5" }, Texts(report.Evaluate().BodyContainer).Skip(12));
+        }
+
+        [Fact]
         public void DataSetFilterDropsTheRowsItExcludes()
         {
             string filter = "<Filters><Filter><FilterExpression>=Fields!Amount.Value</FilterExpression><Operator>GreaterThan</Operator><FilterValues><FilterValue>=4</FilterValue></FilterValues></Filter></Filters>";
