@@ -112,6 +112,17 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void DetailRowsShowTheirOwnRowsSum()
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<Value>=Fields!Amount.Value</Value>", "<Value>=Sum(Fields!Amount.Value)</Value>"))), null, Sales(0));
+
+            Assert.Equal(new[] { "Region", "Amount", "North", "10", "North", "2.5", "Sum North", "12.50", "South", "5", "Sum South", "5.00" },
+                Texts(report.Evaluate().BodyContainer));
+        }
+
+        [Fact]
         public void MatrixOfTheDesignersReportPreviewsItsCells()
         {
             string matrix = @"<Matrix Name='matrix1'><DataSetName>Sales</DataSetName><Top>0in</Top><Left>4in</Left>

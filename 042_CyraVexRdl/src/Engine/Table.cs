@@ -113,11 +113,9 @@ namespace CyraVex.Rdl.Engine.Table
                 if (details == null)
                     return;
                 Context detailContext = new Context(context, null, null, detailSorting, null);
-                for (int i = 0; i < detailContext.Rows.Count; i++)
-                {
-                    detailContext.RowIndex = i;
+                detailContext.SplitRows();
+                for (; detailContext.GroupIndex < detailContext.GroupCount; detailContext.NextGroup())
                     RenderRows(flow, details, detailContext, detailVisibility);
-                }
                 return;
             }
             TableGroup group = groups[level];

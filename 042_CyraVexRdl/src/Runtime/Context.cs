@@ -14,7 +14,8 @@ namespace CyraVex.Rdl.Runtime
     /// <summary>
     /// The data scope an expression is evaluated in: the rows of a data set (or of the parent
     /// scope's current group), split into groups when a grouping is given. Detail scopes have one
-    /// group of all rows and move by RowIndex; grouped scopes move by GroupIndex.
+    /// group of all rows and move by RowIndex; grouped scopes move by GroupIndex, and so do a
+    /// table's details, one group a row (SplitRows).
     /// </summary>
     public class Context
     {
@@ -29,6 +30,7 @@ namespace CyraVex.Rdl.Runtime
         Dictionary<string, TextElement> toggleSources;
         List<KeyValuePair<string, Toggle>> pendingToggles;
         Dictionary<string, TextElement> lastSources;
+        bool rowGroups;
 
         public Context(Context parent, DataSet dataSet, Grouping grouping, List<SortBy> sorting, List<Filter> filters)
             : this(parent, dataSet, grouping, sorting, filters, null)
@@ -61,6 +63,23 @@ namespace CyraVex.Rdl.Runtime
             }
             if (grouping != null && grouping.Filters.Count > 0)
                 FilterGroups(grouping.Filters);
+        }
+
+        /// <summary>
+        /// Makes each row a group of its own: a detail row's scope is its row, so its aggregates
+        /// (Sum(Fields!Amount.Value)) read that row alone.
+        /// </summary>
+        internal void SplitRows()
+        {
+            List<GroupEntry> rows = new List<GroupEntry>();
+            foreach (int row in Rows)
+            {
+                GroupEntry entry = new GroupEntry();
+                entry.Rows.Add(row);
+                rows.Add(entry);
+            }
+            groups = rows;
+            rowGroups = true;
         }
 
         void FilterRows(GroupEntry entry, List<Filter> filters)
@@ -243,7 +262,7 @@ namespace CyraVex.Rdl.Runtime
 
         internal bool PrevContext()
         {
-            if (Grouping == null)
+            if (Grouping == null && !rowGroups)
             {
                 if (RowIndex <= 0) return false;
                 RowIndex--;
@@ -257,7 +276,7 @@ namespace CyraVex.Rdl.Runtime
 
         internal bool NextContext()
         {
-            if (Grouping == null)
+            if (Grouping == null && !rowGroups)
             {
                 if (RowIndex + 1 >= Rows.Count) return false;
                 RowIndex++;
@@ -313,7 +332,7 @@ namespace CyraVex.Rdl.Runtime
         /// </summary>
         internal int CalculateRowNumber(string scope)
         {
-            int number = RowIndex + 1;
+            int number = (rowGroups ? GroupIndex : RowIndex) + 1;
             for (Context ctx = this; ctx.ParentContext != null; ctx = ctx.ParentContext)
             {
                 if ((ctx.Grouping != null && ctx.Grouping.Name == scope) || (scope.Length > 0 && ctx.ReportItemName == scope))
