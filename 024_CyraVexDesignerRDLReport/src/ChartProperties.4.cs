@@ -11,6 +11,16 @@ namespace CyraVex.Designer.RDLReport
 {
     public partial class ChartProperties : Form
     {
+		/// <summary>
+		/// The key of the chart type chosen in the list, else the chart's own: the list's tab is
+		/// removed in the CyraVex render mode, and a list that never got a window has no selection
+		/// on Mono.
+		/// </summary>
+		private string SelectedChartTypeKey
+		{
+			get { return lvGeneralChartType.SelectedItems.Count > 0 ? (string)lvGeneralChartType.SelectedItems[0].ImageKey : ChartTypeToKey(Chart.Type, Chart.Subtype); }
+		}
+
 		private void SaveChartProperties()
 		{
 			// General
@@ -19,7 +29,7 @@ namespace CyraVex.Designer.RDLReport
 			// - Title
 			Chart.Title.Caption = tbGeneralTitle.Text;
 			// - ChartType
-			string key = (string)lvGeneralChartType.SelectedItems[0].ImageKey;
+			string key = SelectedChartTypeKey;
 			ChartTypeEn ct;
 			SubtypeEn cst;
 			// The chart type and subtype are both taken from the image key of the selected item in
@@ -460,7 +470,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				Chart.SeriesGroupings = new SeriesGroupingCollection();
 			}
-		    string key = (string)lvGeneralChartType.SelectedItems[0].ImageKey;
+		    string key = SelectedChartTypeKey;
 			ChartTypeEn ct;
 			SubtypeEn cst;
 			KeyToChartType(key, out ct, out cst);
@@ -495,7 +505,7 @@ namespace CyraVex.Designer.RDLReport
 			int index = lbDataValues.SelectedIndex;
 			if (index >= 0)
 			{
-				string key = (string)lvGeneralChartType.SelectedItems[0].ImageKey;
+				string key = SelectedChartTypeKey;
 				ChartTypeEn ct;
 				SubtypeEn cst;
 				KeyToChartType(key, out ct, out cst);

@@ -229,6 +229,8 @@ namespace CyraVex.Designer.RDLReport
 				writer.WriteEndElement();
 			}
 			writer.WriteEndElement();
+			if (ReportElement != null)
+				KeepCharts(ReportElement);
 			extensions.WriteXml(writer);
 			if (withData && ProcesingDataSpace != null)
 			{
@@ -1024,6 +1026,22 @@ namespace CyraVex.Designer.RDLReport
 					extensions.Items.Remove(key);
 			if (ReportElement != null)
 				ActualizeCharts(ReportElement);
+		}
+
+		/// <summary>
+		/// What was set on the charts' dashboard charts (the property grid edits them) goes back
+		/// to the ones the extensions keep, which are saved.
+		/// </summary>
+		void KeepCharts(BaseElement element)
+		{
+			foreach (BaseElement child in element.Childs)
+			{
+				ChartElement chart = child as ChartElement;
+				System.Xml.Serialization.IXmlSerializable kept;
+				if (chart != null && chart.ActualChart != null && extensions.Items.TryGetValue(chart.Name, out kept))
+					ChartElement.RDLChartItem.Copy(chart.ActualChart, kept as CyraVex.Document.Template.Dashboard.Item.ChartItem);
+				KeepCharts(child);
+			}
 		}
 
 		static void ActualizeCharts(BaseElement element)

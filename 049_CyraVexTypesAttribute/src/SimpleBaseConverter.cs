@@ -187,11 +187,14 @@ namespace CyraVex.Types.Attribute
 		public class Padding : PaddingConverter
 		{
 			/// <summary>
-			/// Same replace-in-place scheme as Point for the five Padding members, including All.
+			/// Same replace-in-place scheme as Point for the five Padding members, including All, on
+			/// a copy (Mono's PaddingConverter gives a read-only collection).
 			/// </summary>
 			public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, System.Attribute[] attributes)
 			{
-				PropertyDescriptorCollection pdc = base.GetProperties(context, value, attributes);
+				PropertyDescriptorCollection pdc = new PropertyDescriptorCollection(new PropertyDescriptor[0]);
+				foreach (PropertyDescriptor item in base.GetProperties(context, value, attributes))
+					pdc.Add(item);
 				for (int i = 0; i < pdc.Count; i++)
 				{
 					PropertyDescriptor pd = pdc[i];

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -51,6 +54,48 @@ namespace ReportingPlus.Tests
                 Assert.Equal(Color.Khaki.ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
                 Assert.NotEqual(bitmap.GetPixel(150, 40), bitmap.GetPixel(70, 40));
             }
+        }
+            [Fact]
+        public void ChartTypeSetInTheGridIsSavedAndOpensAgain()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(ReportEngineTests.Rdl, "", "11in"))));
+            saved.RenderType = ReportDocumentLayout.RenderTypeEnum.CyraVex;
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                ChartElement chart = (ChartElement)((BaseElement)layout.Items[0]).Childs[0].Childs.Find(e => e is ChartElement);
+                chart.Selected = true;
+                chart.UpdatePropertyGrid();
+                PropertyGrid grid = layout.PropertyGrid;
+                GridItem root = grid.SelectedGridItem;
+                while (root.Parent != null)
+                    root = root.Parent;
+                GridItem type = Items(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "Type");
+                type.PropertyDescriptor.SetValue(grid.SelectedObject, CyraVex.Document.Template.Dashboard.Enums.Item.ChartType.Pie);
+                layout.SetStreamChanged();
+                designer.SaveFile(designer.ActiveSite, file);
+            }
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ChartElement chart = (ChartElement)((BaseElement)((ReportLayout)designer.ActiveSite.Layout).Items[0]).Childs[0].Childs.Find(e => e is ChartElement);
+                Assert.Equal(CyraVex.Document.Template.Dashboard.Enums.Item.ChartType.Pie, chart.ActualChart.Type);
+            }
+            File.Delete(file);
+        }
+
+        static IEnumerable<GridItem> Items(GridItem item)
+        {
+            yield return item;
+            foreach (GridItem child in item.GridItems)
+                foreach (GridItem i in Items(child))
+                    yield return i;
         }
     }
 }

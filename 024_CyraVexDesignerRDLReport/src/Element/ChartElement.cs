@@ -19,9 +19,10 @@ namespace CyraVex.Designer.RDLReport.Element
 	/// <summary>
 	/// A chart of the RDL 2005 report (Chart). On the layout it shows a picture of its type and
 	/// title; its properties are edited in ChartProperties. ActualChart is what the CyraVex render
-	/// type keeps beside the RDL chart, by element name.
+	/// type keeps beside the RDL chart, by element name; in that render type the property grid
+	/// edits it.
 	/// </summary>
-	public class ChartElement : StyleElement, IEditProperties
+	public class ChartElement : StyleElement, IEditProperties, CyraVex.Designer.Controls.Property.ISimplePropertyObject
 	{
 		public static string TypeName = "Chart";
 
@@ -68,6 +69,12 @@ namespace CyraVex.Designer.RDLReport.Element
 
 		[Browsable(false)]
 		public RDLChartItem ActualChart { get; set; }
+
+		[Browsable(false)]
+		public object PropertyObject
+		{
+			get { return ReportLayout.Document.RenderType == ReportDocumentLayout.RenderTypeEnum.CyraVex && ActualChart != null ? (object)ActualChart : this; }
+		}
 
 		public override void OnPaint(GraphicContext context)
 		{
@@ -203,6 +210,14 @@ namespace CyraVex.Designer.RDLReport.Element
 			/// </summary>
 			public void FromChartItem(ChartItem source)
 			{
+				Copy(source, this);
+			}
+
+			/// <summary>
+			/// Copies what one chart holds into another (through its XML).
+			/// </summary>
+			public static void Copy(ChartItem source, ChartItem target)
+			{
 				if (source == null)
 					return;
 				StringBuilder xml = new StringBuilder();
@@ -213,7 +228,7 @@ namespace CyraVex.Designer.RDLReport.Element
 					writer.WriteEndElement();
 				}
 				using (XmlReader reader = XmlReader.Create(new StringReader(xml.ToString())))
-					ReadXml(reader);
+					target.ReadXml(reader);
 			}
 		}
 	}
