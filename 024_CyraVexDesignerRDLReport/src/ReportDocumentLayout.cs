@@ -388,7 +388,12 @@ namespace CyraVex.Designer.RDLReport
 			CyraVex.DataEngine.DataSpace loaded = CyraVex.DataSpace.Manager.DataSpaceManager.CreateDataSpace(dataSpace.Type, dataSpace.Data, false);
 			if (loaded == null)
 				return;
-			new CyraVex.DataSpace.Manager.DataSpaceManager(client).Load(loaded, selection ?? dataSpace.Selection, DataLanguage);
+			new CyraVex.DataSpace.Manager.DataSpaceManager(client).Load(loaded, selection ?? dataSpace.Selection, DataLanguage, delegate(object sender, CyraVex.DataSpace.Manager.OperationErrorArgs args)
+			{
+				// Its warnings tell of the load's steps; an error is shown as the other loaders show theirs.
+				if (args.Type != CyraVex.DataSpace.Manager.OperationErrorArgs.ErrorType.ApplicationWarning)
+					CyraVex.Forms.Messages.SimpleExceptionBox.Show(args.Message, Convert.ToString(args.Object));
+			});
 			ProcesingDataSpace = loaded;
 			WithDataContent = false;
 		}

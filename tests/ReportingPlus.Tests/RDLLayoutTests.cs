@@ -172,5 +172,42 @@ namespace ReportingPlus.Tests
             }
             File.Delete(file);
         }
+            [Fact]
+        public void DataThatCannotLoadIsReported()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-report-" + Guid.NewGuid().ToString("N") + ".sdf");
+            CyraVex.Client.Manager.ClientManager.CreateRepository(repository);
+            CyraVex.Client.Manager.ClientManager manager = new CyraVex.Client.Manager.ClientManager(repository);
+            manager.TryToLogin(System.Linq.Enumerable.Single(manager.GetRegistration()), "admin", null);
+            CyraVex.DataEngine.DataSpace dataSpace = new CyraVex.DataEngine.DataSpace();
+            CyraVex.DataEngine.MeasureSpace measure = new CyraVex.DataEngine.MeasureSpace(16) { Name = "M1", Text = "Sales" };
+            dataSpace.AddMeasure(measure);
+            dataSpace.AddColumn(measure, new CyraVex.DataEngine.ColumnBase(CyraVex.DataEngine.ColumnBase.ColumnType.type_Double) { Name = "C2", CoreText = "Amount" });
+            MemoryStream content = new MemoryStream();
+            System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(content);
+            dataSpace.SaveScheme(writer);
+            writer.Flush();
+            ReportDocumentLayout document = new ReportDocumentLayout(manager.CyraVexClient);
+            document.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", content.ToArray());
+            bool shown = false;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is CyraVex.Forms.Messages.SimpleExceptionBox)
+                    {
+                        timer.Stop();
+                        shown = true;
+                        form.Close();
+                        return;
+                    }
+            };
+            timer.Start();
+
+            document.LoadData(null);
+
+            File.Delete(repository);
+            Assert.True(shown);
+        }
     }
 }
