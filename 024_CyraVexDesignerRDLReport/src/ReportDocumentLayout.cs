@@ -229,6 +229,8 @@ namespace CyraVex.Designer.RDLReport
 				writer.WriteEndElement();
 			}
 			writer.WriteEndElement();
+			if (ReportElement != null)
+				KeepCharts(ReportElement);
 			extensions.WriteXml(writer);
 			if (withData && ProcesingDataSpace != null)
 			{
@@ -386,7 +388,12 @@ namespace CyraVex.Designer.RDLReport
 			CyraVex.DataEngine.DataSpace loaded = CyraVex.DataSpace.Manager.DataSpaceManager.CreateDataSpace(dataSpace.Type, dataSpace.Data, false);
 			if (loaded == null)
 				return;
-			new CyraVex.DataSpace.Manager.DataSpaceManager(client).Load(loaded, selection ?? dataSpace.Selection, DataLanguage);
+			new CyraVex.DataSpace.Manager.DataSpaceManager(client).Load(loaded, selection ?? dataSpace.Selection, DataLanguage, delegate(object sender, CyraVex.DataSpace.Manager.OperationErrorArgs args)
+			{
+				// Its warnings tell of the load's steps; an error is shown as the other loaders show theirs.
+				if (args.Type != CyraVex.DataSpace.Manager.OperationErrorArgs.ErrorType.ApplicationWarning)
+					CyraVex.Forms.Messages.SimpleExceptionBox.Show(args.Message, Convert.ToString(args.Object));
+			});
 			ProcesingDataSpace = loaded;
 			WithDataContent = false;
 		}
@@ -1024,6 +1031,22 @@ namespace CyraVex.Designer.RDLReport
 					extensions.Items.Remove(key);
 			if (ReportElement != null)
 				ActualizeCharts(ReportElement);
+		}
+
+		/// <summary>
+		/// What was set on the charts' dashboard charts (the property grid edits them) goes back
+		/// to the ones the extensions keep, which are saved.
+		/// </summary>
+		void KeepCharts(BaseElement element)
+		{
+			foreach (BaseElement child in element.Childs)
+			{
+				ChartElement chart = child as ChartElement;
+				System.Xml.Serialization.IXmlSerializable kept;
+				if (chart != null && chart.ActualChart != null && extensions.Items.TryGetValue(chart.Name, out kept))
+					ChartElement.RDLChartItem.Copy(chart.ActualChart, kept as CyraVex.Document.Template.Dashboard.Item.ChartItem);
+				KeepCharts(child);
+			}
 		}
 
 		static void ActualizeCharts(BaseElement element)
