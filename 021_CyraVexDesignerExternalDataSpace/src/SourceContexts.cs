@@ -48,7 +48,8 @@ namespace CyraVex.Designer.ExternalDataSpace
 				StringWriter text = new StringWriter();
 				using (XmlTextWriter xml = new XmlTextWriter(text))
 					edited.WriteToXml(xml);
-				UserSettingsHelper.Put(text.ToString(), DocIdStr, UserSettingsHelper.UserSettingsType.ExternalDataSpaceSet, name);
+				if (!UserSettingsHelper.Put(text.ToString(), DocIdStr, UserSettingsHelper.UserSettingsType.ExternalDataSpaceSet, name))
+					return;
 				if (!names.Contains(name))
 				{
 					names.Add(name);

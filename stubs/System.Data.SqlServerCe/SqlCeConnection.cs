@@ -1,6 +1,7 @@
 // Stand-in for System.Data.SqlServerCe (SQL Server Compact), which NuGet does not serve for net48:
 // the members 017_CyraVexDB calls, over a SQLite file (Microsoft.Data.Sqlite). "Data Source" names
-// the file; "Max Database Size" is dropped; GETDATE() is a function of the connection.
+// the file; "Max Database Size" is dropped; GETDATE() and LEN() (the length without trailing
+// blanks) are functions of the connection.
 using System.Data;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;
@@ -17,6 +18,7 @@ namespace System.Data.SqlServerCe
 			builder.Remove("Max Database Size");
 			Inner = new SqliteConnection(builder.ConnectionString);
 			Inner.CreateFunction("GETDATE", () => DateTime.Now);
+			Inner.CreateFunction("LEN", (string text) => text == null ? (int?)null : text.TrimEnd(' ').Length);
 		}
 
 		public override string ConnectionString

@@ -121,6 +121,19 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ADocumentsGlobalSettingIsStoredOverwrittenAndReadBackAtTheNextLogin()
+        {
+            CyraVexDocument document = SaveDocument(client.Connection, "Sales", new byte[] { 1 });
+            UserSettingsManager settings = (UserSettingsManager)client.GetBusinessObject(typeof(UserSettingsManager));
+
+            Assert.True(settings.Set("eds*", "Test", true, document.IdStr));
+            Assert.True(settings.Set("eds*", "Test\nPlan", true, document.IdStr));
+
+            UserSettingsManager next = (UserSettingsManager)Login(file, "admin").GetBusinessObject(typeof(UserSettingsManager));
+            Assert.Equal("Test\nPlan", next.Get("eds*", true, document.IdStr));
+        }
+
+        [Fact]
         public void ADocumentWithoutReadRightsIsRefused()
         {
             CyraVexDocument document = SaveDocument(client.Connection, "Secret", new byte[] { 7 });
