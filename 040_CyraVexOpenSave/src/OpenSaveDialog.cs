@@ -2446,12 +2446,12 @@ namespace CyraVex.OpenSave {
 		/// <param name="caption">File dialog box title.</param>
 		public DialogResult ShowSaveDialog(CyraVexDocument d, bool fileGroups, string caption) {
 			// fileGroups restricts the filter to d's type, without a combined entry. The list
-			// opens on d's folder.
+			// opens on d's folder; a new document's (0) is the root, which DialogLoad listed.
 			this.SaveItem = d;
 			if(d != null) {
 				this.cbFileName.Text = d.Name;
 				if(fileGroups) SetFileGroups(new CyraVexDocument.DocumentType[] { d.Type }, false);
-				DisplayList(d.ParentId);
+				if(d.ParentId != 0) DisplayList(d.ParentId);
 			}
 			return ShowSaveDialog(caption);
 		}

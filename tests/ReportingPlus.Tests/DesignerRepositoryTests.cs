@@ -80,6 +80,27 @@ namespace ReportingPlus.Tests
             }
         }
 
+        [Fact]
+        public void TheSaveDialogOfANewDocumentListsTheRootOnce()
+        {
+            using (Designer designer = new Designer(new string[0]))
+            {
+                TextPlugIn plugIn = new TextPlugIn();
+                designer.AddPlugIn(plugIn);
+                designer.CreateLayout(plugIn, CyraVexDocument.DocumentType.Other);
+                string[] folders = null;
+                WhenTheDialogOpens(field =>
+                {
+                    folders = ((ToolStripComboBox)field("cbFileTree")).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                    ((ComboBox)field("cbFileName")).Text = "Notes";
+                });
+
+                Assert.True(designer.Save(designer.ActiveSite, false));
+
+                Assert.Equal(new[] { Path.GetFileNameWithoutExtension(file) }, folders);
+            }
+        }
+
         /// <summary>A plug-in whose documents are one byte.</summary>
         class TextPlugIn : IPlugIn
         {
