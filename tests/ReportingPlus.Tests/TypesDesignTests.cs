@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using CyraVex.Client.Manager;
+using CyraVex.Controls.Structure;
+using CyraVex.Data.Context.Selection;
 using CyraVex.Document.Template.DataSpace;
 using CyraVex.Forms;
 using CyraVex.Objects;
@@ -93,6 +95,44 @@ namespace ReportingPlus.Tests
             Assert.IsType<TimeSelectionEditor>(parts["Time"].GetEditor(typeof(UITypeEditor)));
             Assert.Equal("Selected", parts["Time"].Converter.ConvertTo(context, null, selection.Time, typeof(string)));
             Assert.IsType<VersionSelectionEditor>(parts["Version"].GetEditor(typeof(UITypeEditor)));
+        }
+
+        [Fact]
+        public void TheSpacesSelectionIsEditedWithTheSpacesTimeDimensionsAndSetAsItsDefault()
+        {
+            DataSpaceTemplate template = new DataSpaceTemplate();
+            template.AddNewDimension(DataSpaceTemplate.NAME_DATE_DIMENSION, null, "Date");
+            template.AddNewDimension("Region", "Region", "Region");
+            MemoryStream stream = new MemoryStream();
+            template.Save(stream, null);
+            CyraVexDataSpace space = new CyraVexDataSpace(1, 0, "DS1", (int)CyraVexDocument.DocumentType.DataSpace, "Sales", stream.ToArray());
+            GridContext context = new GridContext(space, "Selection");
+            object[] listed = null;
+            WhenShown<ContextSelectionDialog>(dialog =>
+            {
+                listed = ((ListBox)typeof(ContextSelectionDialog).GetField("timeDimensions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Items.Cast<object>().ToArray();
+                ((Button)dialog.AcceptButton).PerformClick();
+            });
+
+            context.PropertyDescriptor.SetValue(space, new DataSelectionEditor().EditValue(context, null, space.Selection));
+
+            Assert.Equal(new object[] { DataSpaceTemplate.NAME_DEFAULT_TIME }, listed);
+            Assert.Single(space.Selection.Time.Dimensions[DataSpaceTemplate.NAME_DEFAULT_TIME].Times);
+            Assert.Empty(space.Selection.Object.Dimensions);
+        }
+
+        [Fact]
+        public void AFirstDocumentSelectionIsAddedToAWizardMadeSpace()
+        {
+            CyraVexDataSpace space = Space((int)CyraVexDocument.DocumentType.DataSpaceTemplate);
+            using (ToolStripDataSelectionsItem strip = new ToolStripDataSelectionsItem { Mode = ToolStripDataSelectionsItem.ModeType.Designer, Document = space })
+            {
+                WhenShown<ContextSelectionDialog>(dialog => ((Button)dialog.AcceptButton).PerformClick());
+
+                ((ToolStripMenuItem)typeof(ToolStripDataSelectionsItem).GetField("content", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(strip)).PerformClick();
+            }
+
+            Assert.Single(space.Selections);
         }
 
         [Fact]

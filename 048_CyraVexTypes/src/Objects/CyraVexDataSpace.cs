@@ -56,7 +56,8 @@ namespace CyraVex.Types.Objects
         }
 
         /// <summary>
-        /// The default one of the selections; null when DefaultIndex points at none.
+        /// The default one of the selections; null when DefaultIndex points at none. Set, it
+        /// replaces the default, or is added as the default when there is none.
         /// </summary>
         public DataSelection Selection
         {
@@ -65,6 +66,18 @@ namespace CyraVex.Types.Objects
                 if (Selections == null || Selections.DefaultIndex < 0 || Selections.DefaultIndex >= Selections.Count)
                     return null;
                 return Selections[Selections.DefaultIndex];
+            }
+            set
+            {
+                if (Selection != null)
+                    Selections[Selections.DefaultIndex] = value;
+                else
+                {
+                    if (Selections == null)
+                        Selections = new DataSelections();
+                    Selections.Add(value);
+                    Selections.DefaultIndex = Selections.Count - 1;
+                }
             }
         }
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CyraVex.Client;
 using CyraVex.Controls.Data;
 using CyraVex.Document.Template.DataSpace;
+using CyraVex.Objects;
 using CyraVex.Types.Data;
 using CyraVex.Types.Objects;
 
@@ -12,7 +13,8 @@ namespace CyraVex.Controls.Structure
 	/// <summary>
 	/// Edits a copy of a data selection: its name and description (ShowNamePanel), the times of
 	/// its time dimensions (TimeControl), the objects of its object groups (one IdStr a line) and
-	/// its versions (name and IdStr). OK gives the edited copy as Selection.
+	/// its versions (name and IdStr). The data space's dimensions it lacks are offered too, and
+	/// dropped again when left empty. OK gives the edited copy as Selection.
 	/// </summary>
 	public class ContextSelectionDialog : Form
 	{
@@ -27,6 +29,7 @@ namespace CyraVex.Controls.Structure
 		readonly DataGridView versions = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = true };
 		CyraVexTime editedTime;
 		ObjectSelection.GroupSelection editedGroup;
+		readonly List<object> offered = new List<object>();
 
 		public bool ShowNamePanel { get; set; }
 		public bool ShowTimeSelection { get; set; } = true;
@@ -54,21 +57,23 @@ namespace CyraVex.Controls.Structure
 		/// <summary>Starts from the selection of a document of the repository</summary>
 		public void Init(CyraVexClient client, string documentIdStr, DataSelection selection)
 		{
-			Init(selection);
+			CyraVexDocument document = client == null || string.IsNullOrEmpty(documentIdStr) ? null : CyraVexDocument.GetDocument(client.Connection, documentIdStr, false, true, false);
+			Init(client, document == null || document.Content == null ? null : new DataSpaceTemplate(document.Content), selection);
 		}
 
 		/// <summary>Starts from the selection of a data space</summary>
 		public void Init(CyraVexClient client, DataSpaceTemplate template, DataSelection selection)
 		{
-			Init(selection);
+			Init(selection, template);
 		}
 
-		void Init(DataSelection source)
+		void Init(DataSelection source, DataSpaceTemplate template)
 		{
 			selection = source == null ? new DataSelection() : (DataSelection)source.Clone();
 			if (selection.Time == null) selection.Time = new TimeSelection();
 			if (selection.Object == null) selection.Object = new ObjectSelection();
 			if (selection.Version == null) selection.Version = new VersionSelection();
+			if (template != null) Offer(template);
 			name.Text = selection.Name;
 			description.Text = selection.Description;
 			foreach (TimeSelection.DimensionSelection dimension in selection.Time.Dimensions) timeDimensions.Items.Add(dimension.Name);
@@ -76,6 +81,28 @@ namespace CyraVex.Controls.Structure
 				foreach (ObjectSelection.GroupSelection group in dimension.Groups) objectGroups.Items.Add(new KeyValuePair<string, ObjectSelection.GroupSelection>(dimension.Name + " / " + group.IdStr, group));
 			objectGroups.DisplayMember = "Key";
 			foreach (VersionSelection.DataSelection version in selection.Version.Versions) versions.Rows.Add(version.Name, version.IdStr);
+		}
+
+		/// <summary>Adds the time dimensions and the groups of the other dimensions of the data space that the selection lacks</summary>
+		void Offer(DataSpaceTemplate template)
+		{
+			foreach (DimensionSpaceDef dimension in template.DimensionSpaces)
+			{
+				if (template.IsTimeDimension(dimension, TimeDimensionTypeEnum.AnyTimeDimension))
+				{
+					if (selection.Time.Dimensions[dimension.Name] != null) continue;
+					TimeSelection.DimensionSelection times = new TimeSelection.DimensionSelection(dimension.Name);
+					offered.Add(times);
+					selection.Time.Dimensions.Add(times);
+				}
+				else if (selection.Object.Dimensions[dimension.Name] == null)
+				{
+					ObjectSelection.DimensionSelection objects = new ObjectSelection.DimensionSelection(dimension.Name);
+					objects.Groups.Add(new ObjectSelection.GroupSelection { IdStr = dimension.Group });
+					offered.Add(objects);
+					selection.Object.Dimensions.Add(objects);
+				}
+			}
 		}
 
 		protected override void OnLoad(System.EventArgs e)
@@ -136,6 +163,8 @@ namespace CyraVex.Controls.Structure
 			if (DialogResult != DialogResult.OK || selection == null) return;
 			KeepTime();
 			KeepGroup();
+			selection.Time.Dimensions.RemoveAll(d => offered.Contains(d) && d.Times.Count == 0);
+			selection.Object.Dimensions.RemoveAll(d => offered.Contains(d) && d.Groups[0].Objects.Count == 0);
 			selection.Name = name.Text;
 			selection.Description = description.Text;
 			selection.Version.Versions.Clear();

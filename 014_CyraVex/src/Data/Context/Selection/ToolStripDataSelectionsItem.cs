@@ -778,16 +778,16 @@ namespace CyraVex.Data.Context.Selection
     }
 
     /// <summary>
-    /// Creates the collection on first add. SetDocument then resets the combo to the document's
-    /// selection before the change event is raised.
+    /// Creates the collection on first add, before the edit writes back into it. SetDocument then
+    /// resets the combo to the document's selection before the change event is raised.
     /// </summary>
     private void content_Click(object sender, EventArgs e)
     {
+      if (this.document.Selections == null)
+        this.document.Selections = new DataSelections();
       DataSelection currentSelection = this.GetCurrentSelection(ToolStripDataSelectionsItem.SelectionType.Document);
       if (currentSelection == null)
         return;
-      if (this.document.Selections == null)
-        this.document.Selections = new DataSelections();
       this.document.Selections.Add(currentSelection);
       this.SetDocument(this.document);
       this.FireChange();
