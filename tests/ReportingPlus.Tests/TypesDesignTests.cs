@@ -101,22 +101,27 @@ namespace ReportingPlus.Tests
         public void TheSpacesSelectionIsEditedWithTheSpacesTimeDimensionsAndSetAsItsDefault()
         {
             DataSpaceTemplate template = new DataSpaceTemplate();
-            template.AddNewDimension(DataSpaceTemplate.NAME_DATE_DIMENSION, null, "Date");
-            template.AddNewDimension("Region", "Region", "Region");
+            MeasureSpaceDef sales = template.AddMeasureSpace("Sales");
+            template.AddMeasureSpaceDimensionRelation(sales, template.AddNewDimension(DataSpaceTemplate.NAME_DATE_DIMENSION, null, "Date"), true);
+            template.AddMeasureSpaceDimensionRelation(sales, template.AddNewDimension("Region", "Region", "Region"), true);
             MemoryStream stream = new MemoryStream();
             template.Save(stream, null);
             CyraVexDataSpace space = new CyraVexDataSpace(1, 0, "DS1", (int)CyraVexDocument.DocumentType.DataSpace, "Sales", stream.ToArray());
             GridContext context = new GridContext(space, "Selection");
             object[] listed = null;
+            int groups = 0;
             WhenShown<ContextSelectionDialog>(dialog =>
             {
-                listed = ((ListBox)typeof(ContextSelectionDialog).GetField("timeDimensions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Items.Cast<object>().ToArray();
+                Func<string, ListBox> list = name => (ListBox)typeof(ContextSelectionDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                listed = list("timeDimensions").Items.Cast<object>().ToArray();
+                groups = list("objectGroups").Items.Count;
                 ((Button)dialog.AcceptButton).PerformClick();
             });
 
             context.PropertyDescriptor.SetValue(space, new DataSelectionEditor().EditValue(context, null, space.Selection));
 
             Assert.Equal(new object[] { DataSpaceTemplate.NAME_DEFAULT_TIME }, listed);
+            Assert.Equal(1, groups);
             Assert.Single(space.Selection.Time.Dimensions[DataSpaceTemplate.NAME_DEFAULT_TIME].Times);
             Assert.Empty(space.Selection.Object.Dimensions);
         }
