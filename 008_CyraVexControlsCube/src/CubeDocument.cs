@@ -67,7 +67,7 @@ namespace CyraVex.Controls.Cube {
 			// The default id is "A->" plus the low 28 bits of the UTC tick count. Two columns
 			// created within the same tick get the same id.
 			result.Id = (columnId == null) ? "A->" + (DateTime.UtcNow.Ticks & 0x0fffffff).ToString() : columnId;
-			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.type_Int32);
+			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension);
 			result.Column.CoreText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Active");
 			result.ActiveData[1] = 10;
 			for(int i = measure.DimensionCount; i < measure.LoadedColumns; i++) {
@@ -175,7 +175,7 @@ namespace CyraVex.Controls.Cube {
 			CubeColumn result = new CubeColumn();
 			result.Status = CubeColumn.CubeColumnStatusEnum.Vector;
 			result.Id = (columnId == null) ? "V->" + (DateTime.UtcNow.Ticks & 0x0fffffff).ToString() : columnId;
-			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.type_Int32);
+			result.Column = Data.CreateActiveColumn(measure, result.Id, ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension);
 			result.Column.CoreText = "Vector";
 			result.AnalyseIndex = 0;
 			result.ActiveData[1] = 3;

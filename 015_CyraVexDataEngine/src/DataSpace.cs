@@ -86,13 +86,15 @@ namespace CyraVex.DataEngine
         private const string UNDEFINED_ELEMENT_ENTRY = "UndefinedElement";
         private const string EVAL_CLASS = "DataSpaceEval";
 
-        /// <summary>Counting-sort counters, at least as long as the largest dimension</summary>
+        /// <summary>Counting-sort counters, at least as long as the largest dimension (an active column's own one too)</summary>
         internal int[] sortClassCounter
         {
             get
             {
                 int n = 1;
                 for (int i = 0; i < LoadedDimensions; i++) n = Math.Max(n, Dimensions[i].LoadedRows + 1);
+                for (int i = 0; i < LoadedColumns; i++)
+                    if (Columns[i].ReferenceSpace is DimensionSpace) n = Math.Max(n, Columns[i].ReferenceSpace.LoadedRows + 1);
                 if (classCounter.Length < n) classCounter = new int[n];
                 return classCounter;
             }
@@ -151,12 +153,14 @@ namespace CyraVex.DataEngine
             return Register(column);
         }
 
-        /// <summary>A column computed at run time (not saved with the data); an existing one of that name is reused</summary>
+        /// <summary>A column computed at run time (not saved with the data); an existing one of that name is reused.
+        /// A dimension reference gets a dimension of its own, whose members the column's classes are (the cube's rank, pareto, range, median and vector columns)</summary>
         public ColumnBase CreateActiveColumn(MeasureSpace measure, string name, ColumnBase.ColumnType type)
         {
             int i = ConvertNameToIndex(name);
             if (i >= 0 && i < LoadedColumns && Columns[i].Name == name && Columns[i].Space == measure) return Columns[i];
             ColumnBase column = new ColumnBase(type) { Name = name, CoreText = name };
+            if ((type & ColumnBase.ColumnType.reference_Dimension) != 0) column.ReferenceSpace = new DimensionSpace(8) { Name = name };
             measure.AddColumn(column, Math.Max(measure.AllocatedRows, 1));
             Register(column);
             return column;

@@ -191,6 +191,30 @@ namespace ReportingPlus.Tests
             });
         }
         [Fact]
+        public void RankColumnPaintsItsRanks()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
+                designer.Size = new System.Drawing.Size(600, 400);
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                CubeDocument document = designer.CurrentDocument;
+                CubeColumn rank = document.AddActiveColumn(null);
+                rank.Analysis = CubeColumn.ActiveColumnAnalysisEnum.AnalysisRank;
+                document.horizontalColumn[1] = document.horizontalColumn[0]; // ranks the regions: rank, then Region
+                document.horizontalColumn[0] = rank.ColumnIndex;
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(600, 400))
+                    designer.Cube.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, 600, 400));
+
+                Assert.Equal(new[] { 2, 2, 1, 1 }, rank.Column.integerData.Take(4));
+            });
+        }
+
+        [Fact]
         public void PieChartSavesAsAnSvgDocument()
         {
             Shown(delegate
