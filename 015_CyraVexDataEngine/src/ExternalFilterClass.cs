@@ -68,8 +68,8 @@ namespace CyraVex.DataEngine
 
 		private void CreatePredicate(StringBuilder code, DataSpace dataSpace)
 		{
-		    // The first filter uses a LogicalOperator with no case here, so nothing is prefixed.
-		    // Each later filter opens a parenthesis here that is closed after its inner predicate.
+		    // Every filter, the first too (joined to the measure's own filter), opens a parenthesis
+		    // here that is closed after its inner predicate.
 		    switch(LogicalOperator) 
             {
             case FilterLogicalOperatorEnum.And:

@@ -15,8 +15,8 @@ namespace CyraVex.DataEngine
         EndsWith
     }
 
-    /// <summary>How a predicate joins the one before it (None for the first)</summary>
-    public enum FilterLogicalOperatorEnum { None, And, Or, AndNot, OrNot }
+    /// <summary>How a predicate joins the one before it; And, the default, is left out of the XML</summary>
+    public enum FilterLogicalOperatorEnum { And, Or, AndNot, OrNot }
 
     /// <summary>Database rights of a dimension member (DimensionSpace.GetRights)</summary>
     [System.Flags]
