@@ -64,7 +64,7 @@ namespace CyraVex.Controls.Cube
         internal void Apply_Click()
         {
             column.Column.Formula.Expression = txtExpression.Text;
-            column.Column.CoreText = txtName.Text;
+            column.Column.ApplicationText = txtName.Text;
             column.Aggregation = AggregateFunction.External;
             if (OnApply != null)
                 OnApply(-3);

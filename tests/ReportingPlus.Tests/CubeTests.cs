@@ -159,7 +159,7 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void SavedCubeOpensWithItsCalculatedColumn()
+        public void SavedCubeOpensWithItsCalculatedColumnAndFilters()
         {
             Shown(delegate
             {
@@ -172,10 +172,20 @@ namespace ReportingPlus.Tests
                 layout.Template.CyraVexDataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(0, 0, "sales", (int)CyraVexDocument.DocumentType.ExternalDataSpace, "sales", data.ToArray());
                 layout.Template.SaveWithData = true;
                 layout.SetDataSpace(dataSpace);
+                CubeDocument document = layout.Designer.CurrentDocument;
                 CalcProps calculation = new CalcProps();
-                calculation.Column = layout.Designer.CurrentDocument.AddCalculatedColumn(null, ColumnBase.ColumnType.type_Double);
+                calculation.Column = document.AddCalculatedColumn(null, ColumnBase.ColumnType.type_Double);
+                calculation.Controls.OfType<TextBox>().First(t => !t.Multiline).Text = "Revenue";
                 calculation.Controls.OfType<TextBox>().Single(t => t.Multiline).Text = "[Result] = [Amount] * 2;";
                 calculation.Apply_Click();
+                dataSpace.Dimensions[0].SetDisableState(2, DimensionSpace.OBJECT_DIRECTLY_DISABLED); // South out
+                ConditionalPopupControl condition = new ConditionalPopupControl(document.cubeColumn.Single(c => c.Column.Name == "Amount"));
+                ComboBox[] boxes = condition.Controls.OfType<ComboBox>().ToArray();
+                boxes[0].SelectedIndex = Array.IndexOf(new[] { "=", "≠", "≈", ">", "≥", "<", "≤" }, ">");
+                boxes[1].Text = "15";
+                condition.ApplyFilter();
+                dataSpace.ApplyFilter();
+                Assert.Equal(1, document.Measure.EnabledRows);
                 CyraVexDocument saved = new CyraVexDocument(null) { Type = CyraVexDocument.DocumentType.Cube };
                 layout.Save(saved);
                 form.Controls.Remove(layout);
@@ -184,12 +194,15 @@ namespace ReportingPlus.Tests
                 CubeLayout reopened = Host(form, out box);
                 reopened.Open(saved);
 
-                CubeDocument document = reopened.Designer.CurrentDocument;
+                document = reopened.Designer.CurrentDocument;
                 CubeColumn calculated = document.cubeColumn.Single(c => c.Status == CubeColumn.CubeColumnStatusEnum.Calculated);
-                Assert.Equal(200, calculated.Compute(document.Measure.Index, 0, document.Measure.EnabledRows));
+                Assert.Equal(1, document.Measure.EnabledRows); // North's 20: South filtered out, 10 not above 15
+                Assert.Equal(40, calculated.Compute(document.Measure.Index, 0, document.Measure.EnabledRows));
+                Assert.Equal("Revenue", calculated.Column.Text);
                 Assert.Equal(new[] { "Sales" }, box.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
             });
         }
+
         [Fact]
         public void RankColumnPaintsItsRanks()
         {
