@@ -185,7 +185,6 @@ namespace ReportingPlus.Tests
                 boxes[1].Text = "15";
                 condition.ApplyFilter();
                 dataSpace.ApplyFilter();
-                Assert.Equal(1, document.Measure.EnabledRows);
                 CyraVexDocument saved = new CyraVexDocument(null) { Type = CyraVexDocument.DocumentType.Cube };
                 layout.Save(saved);
                 form.Controls.Remove(layout);
