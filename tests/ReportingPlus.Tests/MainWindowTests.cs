@@ -61,6 +61,28 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ABadFileFromTheCommandLineIsReportedAndTheWindowStays()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            File.WriteAllText(file, "garbage");
+            Exception reported = null;
+            System.Threading.ThreadExceptionEventHandler report = (sender, e) => reported = e.Exception;
+            Application.ThreadException += report;
+            using (Designer designer = new Designer(new[] { file }))
+            {
+                designer.Show();
+
+                Assert.IsType<System.Xml.XmlException>(reported);
+                Assert.True(designer.Visible);
+                Assert.Null(designer.ActiveSite);
+                // The failed report's box went with its tab.
+                Assert.False(designer.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<ReportTemplateBox>()).Single().Visible);
+            }
+            Application.ThreadException -= report;
+            File.Delete(file);
+        }
+
+        [Fact]
         public void AnOldVersionOpensUnderItsWholeNameAsARepositoryDocument()
         {
             string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");

@@ -78,12 +78,20 @@ namespace ReportingPlus.Editor
             }
             toolsMenu.Visible = toolsMenu.DropDownItems.Count > 0;
             // Opened once the window shows, so a file that fails to open reports through the
-            // program's error dialog and the window stays.
+            // program's error dialog and the window stays. Mono lets an exception of Shown escape
+            // Application.Run, so it is handed to ThreadException here.
             Shown += delegate
             {
                 foreach (string arg in args)
                 {
-                    OpenFile(arg);
+                    try
+                    {
+                        OpenFile(arg);
+                    }
+                    catch (Exception e)
+                    {
+                        Application.OnThreadException(e);
+                    }
                 }
             };
         }
@@ -279,14 +287,14 @@ namespace ReportingPlus.Editor
             }
             stripPanel.Controls.Clear();
             active = site;
+            foreach (Control box in boxPanel.Controls)
+            {
+                box.Visible = site != null && box == site.Box;
+            }
             if (site == null)
             {
                 grid.SelectedObject = null;
                 return;
-            }
-            foreach (Control box in boxPanel.Controls)
-            {
-                box.Visible = box == site.Box;
             }
             if (site.Box != null)
             {
