@@ -83,6 +83,31 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ACubeWhoseWizardIsCancelledClosesWithoutAskingToSave()
+        {
+            int dialogs = 0;
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    dialogs++;
+                    form.Close();
+                }
+            };
+            using (Designer designer = new Designer(new string[0]))
+            {
+                timer.Start();
+                designer.CreateLayout(new CyraVex.Designer.Cube.PlugIn(), CyraVexDocument.DocumentType.WiseCube);
+                timer.Stop();
+
+                // Only the wizard: no "Save changes?" prompt, and no tab left.
+                Assert.Equal(1, dialogs);
+                Assert.Null(designer.ActiveSite);
+            }
+        }
+
+        [Fact]
         public void AnOldVersionOpensUnderItsWholeNameAsARepositoryDocument()
         {
             string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");

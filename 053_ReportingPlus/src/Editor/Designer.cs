@@ -22,6 +22,8 @@ namespace ReportingPlus.Editor
         private Dictionary<IPlugIn, IBox> staticBoxes = new Dictionary<IPlugIn, IBox>();
         private List<Site> sites = new List<Site>();
         private Site active;
+        // A layout closing itself (CloseLayout): its tab closes without asking to save.
+        private Site closing;
 
         private MenuStrip menu = new MenuStrip();
         private ToolStripMenuItem newMenu = new ToolStripMenuItem("&New");
@@ -394,7 +396,7 @@ namespace ReportingPlus.Editor
             {
                 return false;
             }
-            if (site.State == StreamState.Changed)
+            if (site.State == StreamState.Changed && site != closing)
             {
                 switch (MessageBox.Show(this, "Save changes to " + site.Tab.Text + "?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
                 {
@@ -497,7 +499,9 @@ namespace ReportingPlus.Editor
             Site site = Find(layout);
             if (site != null)
             {
+                closing = site;
                 tabs.CloseTab(site.Tab, false);
+                closing = null;
             }
         }
 
