@@ -80,6 +80,26 @@ namespace ReportingPlus.Tests
             }
         }
 
+        [Fact]
+        public void ClosingARepositoryDocumentsTabReleasesTheLockItsOpenTook()
+        {
+            CyraVexDocument document = new CyraVexDocument(Context.Client.Connection) { Name = "Notes", ParentId = CyraVexDocument.GetCreateHome(Context.Client.Connection).Id, Type = CyraVexDocument.DocumentType.Other, Content = new byte[] { 7 } };
+            document.Save(false, true, true);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.AddPlugIn(new TextPlugIn());
+                // As File > Open does with the document chosen.
+                OpenSaveDialog.LockDocumentAfterOpenDialog(designer, document);
+                designer.OpenLayout(document);
+
+                designer.CloseLayout(designer.ActiveSite.Layout);
+            }
+
+            CyraVexDocument stored = new CyraVexDocument(Context.Client.Connection);
+            stored.Load(document.IdStr);
+            Assert.Null(stored.LockUser);
+        }
+
         /// <summary>A plug-in whose documents are one byte.</summary>
         class TextPlugIn : IPlugIn
         {

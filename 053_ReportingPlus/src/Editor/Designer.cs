@@ -424,6 +424,11 @@ namespace ReportingPlus.Editor
                 ((Control)site.Box).Dispose();
             }
             site.Layout.Close();
+            // Releases the lock File > Open took on a repository document (not another user's).
+            if (site.Document != null && !site.Document.ReadOnly)
+            {
+                site.Document.UnLock();
+            }
             return true;
         }
 
