@@ -98,12 +98,12 @@ namespace CyraVex.Service.Client.Manager {
         /// <summary>執行搜尋並執行步驟，搜尋在網路上有執行 Service 的機器</summary>
         /// <param name="targetStep">搜尋步驟</param>
         public void Search(SearchStep targetStep) {
+            List<string> addresses = new List<string>();
+
             try {
                 // 設定為可執行
                 this.SetAsyncFlag(true);
                 this.SetAsyncCount(0);
-
-                List<string> addresses = new List<string>();
 
                 // The local machine is always probed first, even when the directory lists no
                 // computers.
@@ -149,7 +149,13 @@ namespace CyraVex.Service.Client.Manager {
                         }
                     }
                 }
+            } catch (Exception ex) {
+                // Where there is no directory to list (Mono has no WinNT provider), the local
+                // machine is still probed below.
+                Logger.Error(ex);
+            }
 
+            try {
                 // 判斷是否可執行
                 if (this.GetAsyncFlag()) {
                     // All connects start at once. The only time limit is the polling loop below,
@@ -314,7 +320,7 @@ namespace CyraVex.Service.Client.Manager {
         /// <summary>執行啟動動作</summary>
         /// <param name="design">設計中與否</param>
         public static void Start(Boolean design) {
-            if (!ApplicationDeployment.IsNetworkDeployed) {
+            if (!IsNetworkDeployed()) {
                 ServiceClientManager serviceClientManager = null;
 
                 try {
@@ -377,20 +383,41 @@ namespace CyraVex.Service.Client.Manager {
                     }
                 }
             } else {
-                // A network-deployed instance never pings the service and never checks for
-                // updates. It only reports to the portal, and only when both uri and id are
-                // present in the activation query.
-                if (ApplicationDeployment.CurrentDeployment.ActivationUri != null) {
-                    String query = ApplicationDeployment.CurrentDeployment.ActivationUri.Query;
+                StartNetworkDeployed();
+            }
+        }
 
-                    if (!string.IsNullOrEmpty(query)) {
-                        NameValueCollection nc = HttpUtility.ParseQueryString(query);
+        /// <summary>
+        /// Whether the program was deployed from the network. Mono's System.Deployment has no
+        /// ApplicationDeployment (TypeLoadException): a program run by Mono is not network-deployed.
+        /// The type is named only in the methods below, so Start itself compiles under Mono.
+        /// </summary>
+        private static bool IsNetworkDeployed() {
+            try {
+                return NetworkDeployed();
+            } catch (TypeLoadException) {
+                return false;
+            }
+        }
 
-                        if (!string.IsNullOrEmpty(nc["uri"]) && !string.IsNullOrEmpty(nc["id"])) {
-                            // Only the id is URL-encoded. The uri is used exactly as it came from
-                            // the query.
-                            ThreadPool.QueueUserWorkItem(new WaitCallback(NetworkDeployed_Ping), nc["uri"] + "?id=" + HttpUtility.UrlEncode(nc["id"]));
-                        }
+        private static bool NetworkDeployed() {
+            return ApplicationDeployment.IsNetworkDeployed;
+        }
+
+        private static void StartNetworkDeployed() {
+            // A network-deployed instance never pings the service and never checks for
+            // updates. It only reports to the portal, and only when both uri and id are
+            // present in the activation query.
+            if (ApplicationDeployment.CurrentDeployment.ActivationUri != null) {
+                String query = ApplicationDeployment.CurrentDeployment.ActivationUri.Query;
+
+                if (!string.IsNullOrEmpty(query)) {
+                    NameValueCollection nc = HttpUtility.ParseQueryString(query);
+
+                    if (!string.IsNullOrEmpty(nc["uri"]) && !string.IsNullOrEmpty(nc["id"])) {
+                        // Only the id is URL-encoded. The uri is used exactly as it came from
+                        // the query.
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(NetworkDeployed_Ping), nc["uri"] + "?id=" + HttpUtility.UrlEncode(nc["id"]));
                     }
                 }
             }

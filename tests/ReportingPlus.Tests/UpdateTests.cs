@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using CyraVex.ApplicationSettings;
+using CyraVex.Client;
 using CyraVex.Service.Client;
+using CyraVex.Service.Client.Manager;
 using CyraVex.Service.Client.Update;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
@@ -10,6 +14,28 @@ namespace ReportingPlus.Tests
 {
     public class UpdateTests
     {
+        [Fact]
+        public void TheServiceClientStartsOfflineWhenNoServiceAnswersAndItsAddressIsCancelled()
+        {
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                ServiceForm form = Application.OpenForms.OfType<ServiceForm>().FirstOrDefault();
+                if (form != null)
+                {
+                    timer.Stop();
+                    form.Close();
+                }
+            };
+            timer.Start();
+
+            // As the program starts; under Mono it threw a TypeLoadException (no ApplicationDeployment).
+            ServiceClientManager.Start(true);
+
+            Assert.False(CyraVexClient.Online);
+            CyraVexClient.Online = true;
+        }
+
         [Fact]
         public void TheUpdaterIsUnpackedFromTheDownloadedUpdate()
         {

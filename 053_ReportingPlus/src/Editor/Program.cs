@@ -1,4 +1,5 @@
 using CyraVex.Log;
+using CyraVex.Service.Client.Manager;
 using System;
 using System.Threading;
 using System.Windows.Forms;
@@ -24,6 +25,10 @@ namespace ReportingPlus.Editor
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
+            // The CyraVex service client of the designer: asks once for the service's address when
+            // none answers, offers a client update, reads the certificate's functions.
+            ServiceClientManager.Start(true);
+
             Designer designer = new Designer(args);
 
             f = designer;
@@ -31,6 +36,7 @@ namespace ReportingPlus.Editor
 
             // Runs only after the designer window closes and the message loop returns.
             LicenseProxy.LicenseInstance.StoreActivity();
+            ServiceClientManager.Stop(true);
         }
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
