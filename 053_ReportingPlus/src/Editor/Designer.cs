@@ -54,6 +54,8 @@ namespace ReportingPlus.Editor
 
             ToolStripMenuItem file = new ToolStripMenuItem("&File");
             file.DropDownItems.Add("Co&nnect...", null, delegate { Connect(); });
+            ToolStripItem password = file.DropDownItems.Add("Change &Password...", null, delegate { using (PasswordForm f = new PasswordForm(Context.Client)) f.ShowDialog(this); });
+            file.DropDownOpening += delegate { password.Enabled = Context.Client != null; };
             file.DropDownItems.Add(newMenu);
             file.DropDownItems.Add("&Open...", null, delegate { OpenFile(null); });
             file.DropDownItems.Add("&Save", null, delegate { if (active != null) Save(active, false); });
