@@ -61,6 +61,53 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ABadFileFromTheCommandLineIsReportedAndTheWindowStays()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            File.WriteAllText(file, "garbage");
+            Exception reported = null;
+            System.Threading.ThreadExceptionEventHandler report = (sender, e) => reported = e.Exception;
+            Application.ThreadException += report;
+            using (Designer designer = new Designer(new[] { file }))
+            {
+                designer.Show();
+
+                Assert.IsType<System.Xml.XmlException>(reported);
+                Assert.True(designer.Visible);
+                Assert.Null(designer.ActiveSite);
+                // The failed report's box went with its tab.
+                Assert.False(designer.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<ReportTemplateBox>()).Single().Visible);
+            }
+            Application.ThreadException -= report;
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ACubeWhoseWizardIsCancelledClosesWithoutAskingToSave()
+        {
+            int dialogs = 0;
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    dialogs++;
+                    form.Close();
+                }
+            };
+            using (Designer designer = new Designer(new string[0]))
+            {
+                timer.Start();
+                designer.CreateLayout(new CyraVex.Designer.Cube.PlugIn(), CyraVexDocument.DocumentType.WiseCube);
+                timer.Stop();
+
+                // Only the wizard: no "Save changes?" prompt, and no tab left.
+                Assert.Equal(1, dialogs);
+                Assert.Null(designer.ActiveSite);
+            }
+        }
+
+        [Fact]
         public void AnOldVersionOpensUnderItsWholeNameAsARepositoryDocument()
         {
             string repository = Path.Combine(Path.GetTempPath(), "rp-qa-" + Guid.NewGuid().ToString("N") + ".sdf");

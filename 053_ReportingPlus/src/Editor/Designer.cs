@@ -22,6 +22,8 @@ namespace ReportingPlus.Editor
         private Dictionary<IPlugIn, IBox> staticBoxes = new Dictionary<IPlugIn, IBox>();
         private List<Site> sites = new List<Site>();
         private Site active;
+        // A layout closing itself (CloseLayout): its tab closes without asking to save.
+        private Site closing;
 
         private MenuStrip menu = new MenuStrip();
         private ToolStripMenuItem newMenu = new ToolStripMenuItem("&New");
@@ -52,6 +54,8 @@ namespace ReportingPlus.Editor
 
             ToolStripMenuItem file = new ToolStripMenuItem("&File");
             file.DropDownItems.Add("Co&nnect...", null, delegate { Connect(); });
+            ToolStripItem password = file.DropDownItems.Add("Change &Password...", null, delegate { using (PasswordForm f = new PasswordForm(Context.Client)) f.ShowDialog(this); });
+            file.DropDownOpening += delegate { password.Enabled = Context.Client != null; };
             file.DropDownItems.Add(newMenu);
             file.DropDownItems.Add("&Open...", null, delegate { OpenFile(null); });
             file.DropDownItems.Add("&Save", null, delegate { if (active != null) Save(active, false); });
@@ -78,12 +82,20 @@ namespace ReportingPlus.Editor
             }
             toolsMenu.Visible = toolsMenu.DropDownItems.Count > 0;
             // Opened once the window shows, so a file that fails to open reports through the
-            // program's error dialog and the window stays.
+            // program's error dialog and the window stays. Mono lets an exception of Shown escape
+            // Application.Run, so it is handed to ThreadException here.
             Shown += delegate
             {
                 foreach (string arg in args)
                 {
-                    OpenFile(arg);
+                    try
+                    {
+                        OpenFile(arg);
+                    }
+                    catch (Exception e)
+                    {
+                        Application.OnThreadException(e);
+                    }
                 }
             };
         }
@@ -279,14 +291,14 @@ namespace ReportingPlus.Editor
             }
             stripPanel.Controls.Clear();
             active = site;
+            foreach (Control box in boxPanel.Controls)
+            {
+                box.Visible = site != null && box == site.Box;
+            }
             if (site == null)
             {
                 grid.SelectedObject = null;
                 return;
-            }
-            foreach (Control box in boxPanel.Controls)
-            {
-                box.Visible = box == site.Box;
             }
             if (site.Box != null)
             {
@@ -386,7 +398,7 @@ namespace ReportingPlus.Editor
             {
                 return false;
             }
-            if (site.State == StreamState.Changed)
+            if (site.State == StreamState.Changed && site != closing)
             {
                 switch (MessageBox.Show(this, "Save changes to " + site.Tab.Text + "?", Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
                 {
@@ -414,6 +426,11 @@ namespace ReportingPlus.Editor
                 ((Control)site.Box).Dispose();
             }
             site.Layout.Close();
+            // Releases the lock File > Open took on a repository document (not another user's).
+            if (site.Document != null && !site.Document.ReadOnly)
+            {
+                site.Document.UnLock();
+            }
             return true;
         }
 
@@ -489,7 +506,9 @@ namespace ReportingPlus.Editor
             Site site = Find(layout);
             if (site != null)
             {
+                closing = site;
                 tabs.CloseTab(site.Tab, false);
+                closing = null;
             }
         }
 
