@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DalnoVo;
@@ -558,9 +560,23 @@ namespace CyraVex.Controls.Cube
                 // When the legend is shown, it is drawn in a strip of MATRIX_SCROLL_SIZE at the
                 // right edge, and the chart gets the rest of the width.
                 int xRightMargin = cubeDocument.ViewLegend ? MATRIX_SCROLL_SIZE : 0;
-                MetaGraphics mg = fileName.EndsWith(".svg", StringComparison.OrdinalIgnoreCase)
-                                      ? (MetaGraphics) new SVGGraphics()
-                                      : new EMFGraphics();
+                // SVG and EMF are written by their graphics; the raster formats are drawn on a
+                // bitmap, which is saved in the format its extension names.
+                string extension = Path.GetExtension(fileName).ToLowerInvariant();
+                ImageFormat format = null;
+                switch (extension)
+                {
+                    case ".png": format = ImageFormat.Png; break;
+                    case ".jpg": format = ImageFormat.Jpeg; break;
+                    case ".gif": format = ImageFormat.Gif; break;
+                    case ".bmp": format = ImageFormat.Bmp; break;
+                    case ".svg": case ".emf": break;
+                    default: throw new NotSupportedException(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ImageType", new object[] { fileName }));
+                }
+                Bitmap bitmap = format == null ? null : new Bitmap(Width, Height);
+                MetaGraphics mg = bitmap != null ? new BitmapGraphics(bitmap)
+                                  : extension == ".svg" ? (MetaGraphics) new SVGGraphics()
+                                  : new EMFGraphics();
                 // The event map is replaced by the one produced for this drawing.
                 eventManager = renderer.Draw(mg, new RectangleF(0, 0, Width - xRightMargin, Height));
                 if (xRightMargin > 0)
@@ -568,8 +584,13 @@ namespace CyraVex.Controls.Cube
                     renderer.Legend.Draw(renderer, mg, new RectangleF(Width - xRightMargin, 0, xRightMargin, Height));
                 }
                 // The image is written before the graphics object is disposed.
-                mg.Save(fileName);
+                if (bitmap != null)
+                    bitmap.Save(fileName, format);
+                else
+                    mg.Save(fileName);
                 mg.Dispose();
+                if (bitmap != null)
+                    bitmap.Dispose();
             }
         }
 
