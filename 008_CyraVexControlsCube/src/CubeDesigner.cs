@@ -2191,7 +2191,8 @@ namespace CyraVex.Controls.Cube
                             // Optional property: exporters without DoNotMergeCells are still used.
                             if (notMerge != null)
                                 notMerge.SetValue(export, exportType == 1, null);
-                            string tempFileName = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Cube.xlsx";
+                            // A new user may have no such folder yet.
+                            string tempFileName = Path.Combine(Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)).FullName, "Cube.xlsx");
                             try
                             {
                                 export.Export(cube, tempFileName);
