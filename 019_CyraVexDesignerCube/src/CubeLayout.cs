@@ -152,7 +152,7 @@ namespace CyraVex.Designer.Cube
                 {
                     List<string> filter = new List<string>();
                     foreach (CyraVexDocument.DocumentType type in types)
-                        filter.Add(type + "|*" + CyraVexDocument.GetExtension(type));
+                        filter.Add(CyraVex.Resources.Text.Get("Document.Type." + type) + "|*" + CyraVexDocument.GetExtension(type));
                     dialog.Filter = string.Join("|", filter.ToArray());
                     if (dialog.ShowDialog(this) == DialogResult.OK)
                         document = OpenSaveDialog.LoadDocument(dialog.FileName, new CyraVexDocument(null));
@@ -172,6 +172,12 @@ namespace CyraVex.Designer.Cube
             }
             if (document == null)
                 return;
+            // As the main window's Open: a file of no data space type is answered, not taken.
+            if (Array.IndexOf(types, document.Type) < 0)
+            {
+                MessageBox.Show(this, "No data space in " + Path.GetFileName(document.Name) + ".", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             // A local file has no repository id: its path stands for it.
             template.CyraVexDataSpace = new CyraVexDataSpace(document.Id, document.ParentId, document.IdStr ?? document.Name, (int)document.Type, Path.GetFileNameWithoutExtension(document.Name), document.Content);
             template.HiddenMeasureSpaces.Clear();
