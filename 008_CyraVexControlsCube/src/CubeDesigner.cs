@@ -2692,7 +2692,8 @@ namespace CyraVex.Controls.Cube
         {
             try
             {
-                return Assembly.Load(assemblyName).GetType(assemblyName + "." + className).GetMethod(methodName).Invoke(null, parameters);
+                // The former assemblies (CyraVex.XLSManager, ...) are built into this one.
+                return Assembly.GetExecutingAssembly().GetType(assemblyName + "." + className).GetMethod(methodName).Invoke(null, parameters);
             }
             catch (Exception e)
             {
