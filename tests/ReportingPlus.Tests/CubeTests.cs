@@ -214,6 +214,74 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ChartSavesAsAPngImage()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
+                designer.Size = new System.Drawing.Size(600, 400);
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                designer.Cube.ControlType = 1;
+                designer.Cube.Refresh();
+                string file = Path.Combine(Path.GetTempPath(), "CubeTests.png");
+
+                designer.Cube.SaveChartAs(file);
+
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(file))
+                    Assert.Equal(System.Drawing.Imaging.ImageFormat.Png, image.RawFormat);
+                Assert.Throws<NotSupportedException>(() => designer.Cube.SaveChartAs(Path.ChangeExtension(file, ".xyz")));
+            });
+        }
+
+        /// <summary>Answers the next file dialog with a file name, as a user types it and presses OK</summary>
+        static void Answer(string fileName)
+        {
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+                if (dialog.AcceptButton == null)
+                    return;
+                Application.Idle -= idle;
+                dialog.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = fileName;
+                dialog.AcceptButton.PerformClick();
+            };
+            Application.Idle += idle;
+        }
+
+        [Fact]
+        public void ExcelFormImportReadsBackAValueChangedInTheExportedSheet()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
+                designer.CreateControl();
+                DataSpace dataSpace = Sales();
+                designer.SetDataSpace(dataSpace);
+                string file = Path.Combine(Path.GetTempPath(), "CubeTests.xls");
+                File.Delete(file); // else the dialog asks to overwrite it
+                Answer(file);
+                Assert.Equal(file, CyraVex.XLSManager.XLSDialogManager.ShowExportDialog(dataSpace));
+                NPOI.HSSF.UserModel.HSSFWorkbook form;
+                using (FileStream stream = File.OpenRead(file))
+                    form = new NPOI.HSSF.UserModel.HSSFWorkbook(stream);
+                Assert.Equal("North", form.GetSheetAt(0).GetRow(1).GetCell(0).StringCellValue);
+                form.GetSheetAt(0).GetRow(1).GetCell(1).SetCellValue(15);
+                using (FileStream stream = File.Create(file))
+                    form.Write(stream);
+
+                Answer(file);
+                // the Excel form's item (the export menu's first item has the same text)
+                designer.CubeToolStrip.Items.OfType<ToolStripDropDownItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripItem>()).Last(i => i.Text == "Import from Excel").PerformClick();
+
+                Assert.Equal(15, dataSpace.Measures[0].Columns[1].doubleData[0].Value); // Amount of the first row
+            });
+        }
+
+        [Fact]
         public void TextDimensionOfACsvDataSpaceFiltersItsRows()
         {
             string csv = Path.Combine(Path.GetTempPath(), "CubeTests.csv");
