@@ -310,8 +310,7 @@ namespace ReportingPlus.Tests
                     form.Write(stream);
 
                 Answer(file);
-                // the Excel form's item (the export menu's first item has the same text)
-                designer.CubeToolStrip.Items.OfType<ToolStripDropDownItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripItem>()).Last(i => i.Text == "Import from Excel").PerformClick();
+                designer.CubeToolStrip.Items.OfType<ToolStripDropDownItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripItem>()).Single(i => i.Text == "Import from Excel").PerformClick();
 
                 Assert.Equal(15, dataSpace.Measures[0].Columns[1].doubleData[0].Value); // Amount of the first row
             });
