@@ -3615,6 +3615,9 @@ namespace CyraVex.Controls.Cube
             this.toolVectorColumn});
             this.toolAdvanced.Enabled = false;
             this.toolAdvanced.DropDownOpening += new EventHandler(toolAdvance_DropDownOpening);
+            // Its items are for design mode (Design enables it); Mono's keyboard opens a disabled
+            // drop-down (Left onto the button, then Down), so a closed one stays closed.
+            this.toolAdvanced.DropDown.Opening += delegate(object sender, System.ComponentModel.CancelEventArgs e) { e.Cancel = !toolAdvanced.Enabled; };
             //
             // toolNumeric
             //

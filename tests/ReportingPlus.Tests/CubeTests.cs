@@ -203,6 +203,28 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void AdvancedMenuOpensOnlyInDesignMode()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = new CubeDesigner();
+                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
+                designer.CreateControl();
+                designer.SetDataSpace(Sales());
+                ToolStripDropDownButton advanced = (ToolStripDropDownButton)typeof(CubeDesigner).GetField("toolAdvanced", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(designer);
+
+                advanced.ShowDropDown(); // what Mono's keyboard does on the disabled button (Left onto it, then Down)
+                Assert.False(advanced.DropDown.Visible);
+
+                designer.Design = true;
+                advanced.ShowDropDown();
+                Assert.True(advanced.DropDown.Visible);
+                advanced.DropDownItems[0].PerformClick(); // Numeric values
+                Assert.Single(designer.CurrentDocument.cubeColumn, c => c.Status == CubeColumn.CubeColumnStatusEnum.Calculated);
+            });
+        }
+
+        [Fact]
         public void RankColumnPaintsItsRanks()
         {
             Shown(delegate
