@@ -89,15 +89,24 @@ namespace ReportingPlus.Tests
             }
         }
 
+        /// <summary>A designer on the shown form (disposed with it, not left to the finalizer), of the given size unless empty, showing dataSpace</summary>
+        static CubeDesigner ShownDesigner(DataSpace dataSpace, System.Drawing.Size size)
+        {
+            CubeDesigner designer = new CubeDesigner();
+            Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer);
+            if (!size.IsEmpty)
+                designer.Size = size;
+            designer.CreateControl();
+            designer.SetDataSpace(dataSpace);
+            return designer;
+        }
+
         [Fact]
         public void ExportWritesTheCubesCellsSummedByRegion()
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.CreateControl();
-                designer.SetDataSpace(Sales());
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty);
                 string file = Path.Combine(Path.GetTempPath(), "CubeTests.xlsx");
 
                 new CyraVex.CubeExporter.ExcelExporterXLSX().Export(designer.Cube, file);
@@ -116,11 +125,8 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.CreateControl();
                 DataSpace dataSpace = Sales();
-                designer.SetDataSpace(dataSpace);
+                CubeDesigner designer = ShownDesigner(dataSpace, System.Drawing.Size.Empty);
                 CubeDocument document = designer.CurrentDocument;
                 DimensionSpace region = dataSpace.Dimensions[0];
                 CubeNavigatorItem step = new CubeNavigatorItem(CubeNavigatorItemEnum.DimensionFilter);
@@ -141,10 +147,7 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.CreateControl();
-                designer.SetDataSpace(Sales());
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty);
                 CubeDocument document = designer.CurrentDocument;
                 ConditionalPopupControl condition = new ConditionalPopupControl(document.cubeColumn.Single(c => c.Column.Name == "Amount"));
                 ComboBox[] boxes = condition.Controls.OfType<ComboBox>().ToArray();
@@ -207,10 +210,7 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.CreateControl();
-                designer.SetDataSpace(Sales());
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty);
                 ToolStripDropDownButton advanced = (ToolStripDropDownButton)typeof(CubeDesigner).GetField("toolAdvanced", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(designer);
 
                 advanced.ShowDropDown(); // what Mono's keyboard does on the disabled button (Left onto it, then Down)
@@ -229,11 +229,7 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.Size = new System.Drawing.Size(600, 400);
-                designer.CreateControl();
-                designer.SetDataSpace(Sales());
+                CubeDesigner designer = ShownDesigner(Sales(), new System.Drawing.Size(600, 400));
                 CubeDocument document = designer.CurrentDocument;
                 CubeColumn rank = document.AddActiveColumn(null);
                 rank.Analysis = CubeColumn.ActiveColumnAnalysisEnum.AnalysisRank;
@@ -253,11 +249,7 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.Size = new System.Drawing.Size(600, 400);
-                designer.CreateControl();
-                designer.SetDataSpace(Sales());
+                CubeDesigner designer = ShownDesigner(Sales(), new System.Drawing.Size(600, 400));
                 designer.Cube.ControlType = 3;
                 designer.Cube.Refresh();
                 string file = Path.Combine(Path.GetTempPath(), "CubeTests.svg");
@@ -276,11 +268,7 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.Size = new System.Drawing.Size(600, 400);
-                designer.CreateControl();
-                designer.SetDataSpace(Sales());
+                CubeDesigner designer = ShownDesigner(Sales(), new System.Drawing.Size(600, 400));
                 designer.Cube.ControlType = 1;
                 designer.Cube.Refresh();
                 string file = Path.Combine(Path.GetTempPath(), "CubeTests.png");
@@ -314,11 +302,8 @@ namespace ReportingPlus.Tests
         {
             Shown(delegate
             {
-                CubeDesigner designer = new CubeDesigner();
-                Application.OpenForms[Application.OpenForms.Count - 1].Controls.Add(designer); // disposed with the form, not left to the finalizer
-                designer.CreateControl();
                 DataSpace dataSpace = Sales();
-                designer.SetDataSpace(dataSpace);
+                CubeDesigner designer = ShownDesigner(dataSpace, System.Drawing.Size.Empty);
                 string file = Path.Combine(Path.GetTempPath(), "CubeTests.xls");
                 File.Delete(file); // else the dialog asks to overwrite it
                 Answer(file);
