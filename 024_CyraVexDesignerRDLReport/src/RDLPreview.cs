@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using CyraVex.Client;
+using CyraVex.Document.Template.Dashboard.Item;
 using CyraVex.Document.Template.RDLReport;
 using CyraVex.Resources;
 using CyraVex.Rdl.Viewer;
@@ -44,6 +47,10 @@ namespace CyraVex.Designer.RDLReport
             buffer.Position = 0;
             Report rdlReport = new Report();
             rdlReport.Load(buffer, client, document.ProcesingDataSpace);
+            // The report's charts draw the dashboard charts it keeps for them (by chart name).
+            foreach (KeyValuePair<string, IXmlSerializable> kept in document.Extensions.Items)
+                if (kept.Value is ChartItem)
+                    rdlReport.AddChartTemplate(kept.Key, ((ChartItem)kept.Value).GetChart());
             // An empty Source means loading produced no error text; any text in it is shown
             // instead of the preview.
             if (String.IsNullOrEmpty(rdlReport.Source))

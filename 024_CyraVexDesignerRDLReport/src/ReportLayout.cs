@@ -2284,6 +2284,10 @@ namespace CyraVex.Designer.RDLReport
 
 		private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
+			// A chart's picture follows what the grid set (its kept chart's type).
+			ChartElement chart = this.PropertyGrid.SelectedObject as ChartElement;
+			if (chart != null)
+				chart.RenderingBitmap = null;
 			this.SetStreamChanged();
 			this.Invalidate();
 			this.PropertyGrid.Refresh();

@@ -90,6 +90,35 @@ namespace ReportingPlus.Tests
             File.Delete(file);
         }
 
+        [Fact]
+        public void PreviewDrawsTheKeptChartsPie()
+        {
+            ReportDocumentLayout document = new ReportDocumentLayout(null);
+            document.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(ReportEngineTests.Rdl, "", "11in"))));
+            document.RenderType = ReportDocumentLayout.RenderTypeEnum.CyraVex;
+            document.ProcesingDataSpace = ReportEngineTests.Sales(0);
+            ChartItem kept = new ChartItem(new DefaultDocumentFactory());
+            kept.Type = CyraVex.Document.Template.Dashboard.Enums.Item.ChartType.Pie;
+            document.Extensions.Items.Add("chart1", kept);
+            using (RDLPreview preview = new RDLPreview())
+            {
+                preview.Start(null, document);
+                CyraVex.Rdl.Viewer.ReportViewer viewer = (CyraVex.Rdl.Viewer.ReportViewer)preview.Controls[0];
+                ReportEngineTests.WaitForReport(viewer);
+                CyraVex.Rdl.Render.ChartElement rendered = (CyraVex.Rdl.Render.ChartElement)viewer.PageSplitter.EvaluatedRaport.BodyContainer.Children.Find(e => e is CyraVex.Rdl.Render.ChartElement);
+                using (Bitmap bitmap = new Bitmap(200, 200))
+                {
+                    using (Graphics g = Graphics.FromImage(bitmap))
+                        rendered.RenderChart(new WindowsGraphics(g), 0, 0, 200, 200);
+                    // North's slice (left, below the middle) and South's (upper right): two colours, where
+                    // the columns leave both places white.
+                    Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(70, 90).ToArgb());
+                    Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(130, 50).ToArgb());
+                    Assert.NotEqual(bitmap.GetPixel(70, 90), bitmap.GetPixel(130, 50));
+                }
+            }
+        }
+
         static IEnumerable<GridItem> Items(GridItem item)
         {
             yield return item;

@@ -254,7 +254,7 @@ namespace ReportingPlus.Tests
         }
 
         /// <summary>Lets the viewer's evaluation (a worker thread) finish and its pages show.</summary>
-        static void WaitForReport(CyraVex.Rdl.Viewer.ReportViewer viewer)
+        internal static void WaitForReport(CyraVex.Rdl.Viewer.ReportViewer viewer)
         {
             System.Reflection.FieldInfo progress = typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("progressControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             for (int i = 0; i < 200 && (viewer.PageSplitter == null || viewer.PageSplitter.Pages.Count == 0 || progress.GetValue(viewer) != null); i++)

@@ -88,7 +88,8 @@ namespace CyraVex.Designer.RDLReport.Element
 		}
 
 		/// <summary>
-		/// Draws the chart's picture: frame, title, and bars, lines or a pie by its type.
+		/// Draws the chart's picture: frame, title, and bars, lines or a pie by its type (the kept
+		/// dashboard chart's in the CyraVex render type).
 		/// </summary>
 		public override void RenderImage()
 		{
@@ -100,18 +101,19 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				g.Clear(System.Drawing.Color.White);
 				g.DrawRectangle(Pens.Gray, 0, 0, b.Width - 1, b.Height - 1);
-				string title = item.Title != null && !string.IsNullOrEmpty(item.Title.Caption) ? item.Title.Caption : item.Type.ToString();
+				string type = PropertyObject == ActualChart ? ActualChart.Type.ToString() : item.Type.ToString();
+				string title = item.Title != null && !string.IsNullOrEmpty(item.Title.Caption) ? item.Title.Caption : type;
 				g.DrawString(title, SystemFonts.DefaultFont, Brushes.Black, 4, 2);
 				Rectangle plot = new Rectangle(8, 20, b.Width - 16, b.Height - 28);
 				if (plot.Width > 0 && plot.Height > 0)
 				{
-					if (item.Type == ChartTypeEn.Pie || item.Type == ChartTypeEn.Doughnut)
+					if (type == "Pie" || type == "Doughnut")
 					{
 						int d = System.Math.Min(plot.Width, plot.Height);
 						g.FillPie(Brushes.SteelBlue, plot.X, plot.Y, d, d, 0, 250);
 						g.FillPie(Brushes.Orange, plot.X, plot.Y, d, d, 250, 110);
 					}
-					else if (item.Type == ChartTypeEn.Line || item.Type == ChartTypeEn.Scatter)
+					else if (type == "Line" || type == "Scatter" || type == "LineSpline")
 						g.DrawLines(Pens.SteelBlue, new Point[] { new Point(plot.Left, plot.Bottom - plot.Height / 3), new Point(plot.Left + plot.Width / 3, plot.Top + plot.Height / 3), new Point(plot.Left + 2 * plot.Width / 3, plot.Bottom - plot.Height / 2), new Point(plot.Right, plot.Top) });
 					else
 						for (int i = 0; i < 4; i++)

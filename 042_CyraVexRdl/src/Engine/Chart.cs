@@ -73,19 +73,17 @@ namespace CyraVex.Rdl.Engine.Chart
 
         /// <summary>
         /// The renderer's chart for the data: the report's chart template of this name when it
-        /// has one, else a pie or a bar/line/area chart after the RDL chart type.
+        /// has one (its own type and series), else a pie or a bar/line/area chart after the RDL
+        /// chart type; a bar/line/area chart without series gets one per series of the data.
         /// </summary>
         internal BasicChart CreateChart(IChartDataModel data)
         {
-            BasicChart chart = (Name == null ? null : Report.GetChartTemplate(Name)) ?? new BasicChart();
+            BasicChart template = Name == null ? null : Report.GetChartTemplate(Name);
+            BasicChart chart = template ?? new BasicChart();
             chart.Data = data;
-            if (type == "Pie" || type == "Doughnut")
-            {
-                chart.ChartType = BasicChart.ChartTypeEnum.Pie;
-                return chart;
-            }
-            chart.ChartType = BasicChart.ChartTypeEnum.Mixed;
-            if (chart.MixedProperties.Series.Count == 0)
+            if (template == null)
+                chart.ChartType = type == "Pie" || type == "Doughnut" ? BasicChart.ChartTypeEnum.Pie : BasicChart.ChartTypeEnum.Mixed;
+            if (chart.ChartType == BasicChart.ChartTypeEnum.Mixed && chart.MixedProperties.Series.Count == 0)
             {
                 ChartSeriesTypeEnum seriesType = type == "Line" ? ChartSeriesTypeEnum.Line : type == "Area" ? ChartSeriesTypeEnum.Area : ChartSeriesTypeEnum.Bar;
                 for (int i = 0; i < data.SeriesCount; i++)

@@ -907,11 +907,14 @@ namespace CyraVex.Rdl.Engine {
       this._embeddedImages[img.Name] = img;
     }
 
+    /// <summary>
+    /// The chart the report's chart of this name draws, in place of one read with the document.
+    /// </summary>
     internal void AddChartTemplate(string name, BasicChart chart) {
       if (this.chartTemplates == null) {
         this.chartTemplates = new Dictionary<string, BasicChart>();
       }
-      this.chartTemplates.Add(name, chart);
+      this.chartTemplates[name] = chart;
     }
 
     internal BasicChart GetChartTemplate(string name) {
