@@ -41,6 +41,12 @@ namespace CyraVex.Controls.Cube
             return redo;
         }
 
+        /// <summary>The text of the step's kind, which the undo and redo entries show.</summary>
+        public override string ToString()
+        {
+            return CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), type.ToString());
+        }
+
         public void Dispose()
         {
             spaces.Clear();
