@@ -332,6 +332,8 @@ namespace CyraVex.Rdl.Viewer
 			
 			if (printDlg.ShowDialog(this) == DialogResult.OK)
 			{
+				// The preview control left its own (preview) controller on the shared document.
+				printDlg.Document.PrintController = new StandardPrintController();
 				printDlg.Document.Print();				
 			}
 		}
