@@ -1058,6 +1058,10 @@ namespace CyraVex.Controls.Cube
                         documentBase = d;
                     }
 	            }
+                // The load works on the current document: with none shown (the first measure
+                // space has no columns), the named one is shown.
+                if (currentDocument == null)
+                    CurrentDocument = (CubeDocument)documentBase;
             }
 
             if (cube != null)

@@ -93,6 +93,9 @@ namespace CyraVex.Designer.Cube
             template = new CubeTemplate();
             template.DocumentPropertyChanged += new CubeTemplate.SimpleEventDelegate(template_DocumentPropertyChanged);
             template.Open(d);
+            // The grid was handed the layout's first template when its tab was shown.
+            if (propertyGrid != null)
+                propertyGrid.SelectedObject = template;
             if (template.SaveWithData && template.ProcesingDataSpace.LoadedMeasures > 0)
                 dataSpace = template.ProcesingDataSpace;
             else

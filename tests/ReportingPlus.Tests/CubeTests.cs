@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using CyraVex.Controls.Cube;
 using CyraVex.DataEngine;
+using CyraVex.Designer.Controls.Property;
 using CyraVex.Designer.Cube;
 using CyraVex.Designer.PlugIn;
+using CyraVex.Document.Template.ExternalDataSpace;
 using CyraVex.Objects;
 using DocumentFormat.OpenXml.Packaging;
 using Xunit;
@@ -60,17 +64,20 @@ namespace ReportingPlus.Tests
             return dataSpace;
         }
 
-        /// <summary>The cube's layout and box made as the host makes them, shown in a form</summary>
-        static CubeLayout Host(Form form, out CubeDesignerBox box)
+        /// <summary>The cube's layout, box and property grid made as the host makes them, shown in a form: the layout is active (its tab shown) before a document opens in it</summary>
+        static CubeLayout Host(Form form, out CubeDesignerBox box, out SimplePropertyGrid grid)
         {
             IPlugIn plugIn = new PlugIn();
             box = (CubeDesignerBox)Activator.CreateInstance(plugIn.BoxType);
             CubeLayout layout = (CubeLayout)Activator.CreateInstance(plugIn.LayoutType);
             layout.Dock = DockStyle.Fill;
             form.Controls.Add(layout);
+            form.Controls.Add(grid = new SimplePropertyGrid());
             layout.LoopBack = new LoopBack();
             layout.Box = box;
+            layout.PropertyGrid = grid;
             box.CurrentLayout = layout;
+            layout.Active = true;
             return layout;
         }
 
@@ -164,44 +171,69 @@ namespace ReportingPlus.Tests
         [Fact]
         public void SavedCubeOpensWithItsCalculatedColumnAndFilters()
         {
+            // The data space as its designer saves it: Space 1 (a database source never set up: no columns, no rows), then Space 3 over a CSV file
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(folder, "sales.csv"), "Region;Product;Qty;Price\nNorth;Apple;10;2.5\nNorth;Pear;4;3\nSouth;Apple;6;2.5\nSouth;Pear;8;3\nNorth;Apple;5;2.5\nEast;Pear;3;3\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            eds.Add(new ExternalMeasureSpace { Name = "Space 1" }).Add(new ExternalSource { Type = ExternalSource.SourceType.DataBase });
+            ExternalMeasureSpace sales = new ExternalMeasureSpace { Name = "Space 3" };
+            ExternalSource source = sales.Add(new ExternalSource { Type = ExternalSource.SourceType.Path, SourceConnection = Path.Combine(folder, "sales.csv"), SourceDefinition = "1\t0\t2\t0\t\t." });
+            eds.Add(sales);
+            source.Update();
+            for (int i = 0; i < 2; i++) // Region and Product become dimensions
+            {
+                ExternalDimensionSpace dimension = new ExternalDimensionSpace { Name = sales.Fields[i].ColumnName };
+                eds.Dimensions.Add(dimension);
+                sales.Fields[i].ConvertToDimension = dimension.Id = 100 + i;
+            }
+            using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folder, "sales.i3edl"), Encoding.UTF8))
+                eds.WriteToXml(writer);
             Shown(delegate
             {
                 CubeDesignerBox box;
+                SimplePropertyGrid grid;
                 Form form = (Form)Application.OpenForms[Application.OpenForms.Count - 1];
-                CubeLayout layout = Host(form, out box);
-                DataSpace dataSpace = Sales();
-                MemoryStream data = new MemoryStream();
-                dataSpace.Serialize(data);
-                layout.Template.CyraVexDataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(0, 0, "sales", (int)CyraVexDocument.DocumentType.ExternalDataSpace, "sales", data.ToArray());
-                layout.Template.SaveWithData = true;
-                layout.SetDataSpace(dataSpace);
-                CubeDocument document = layout.Designer.CurrentDocument;
+                CubeLayout layout = Host(form, out box, out grid);
+                Answer(Path.Combine(folder, "sales.i3edl"));
+                layout.ChooseCyraVexDataSpace(); // the wizard's data space
+                layout.ShowDataSpace();
+                CubeDocument document = layout.Designer.CurrentDocument = layout.Designer.CubeDocuments[1];
+                document.verticalColumn[0] = document.horizontalColumn[0]; // Region to the columns, Product stays in the rows
+                document.horizontalColumn[0] = document.horizontalColumn[1];
+                document.verticalCount = document.horizontalCount = 1;
+                DimensionSpace region = layout.DataSpace.Dimensions[0];
+                region.SetDisableState(Array.IndexOf(region.IDStr, "East"), DimensionSpace.OBJECT_DIRECTLY_DISABLED);
+                ConditionalPopupControl condition = new ConditionalPopupControl(document.cubeColumn.Single(c => c.Column.Text == "Qty"));
+                ComboBox[] boxes = condition.Controls.OfType<ComboBox>().ToArray();
+                boxes[0].SelectedIndex = Array.IndexOf(new[] { "=", "≠", "≈", ">", "≥", "<", "≤" }, "≥");
+                boxes[1].Text = "5";
+                condition.ApplyFilter();
+                layout.DataSpace.ApplyFilter();
                 CalcProps calculation = new CalcProps();
                 calculation.Column = document.AddCalculatedColumn(null, ColumnBase.ColumnType.type_Double);
                 calculation.Controls.OfType<TextBox>().First(t => !t.Multiline).Text = "Revenue";
-                calculation.Controls.OfType<TextBox>().Single(t => t.Multiline).Text = "[Result] = [Amount] * 2;";
+                calculation.Controls.OfType<TextBox>().Single(t => t.Multiline).Text = "[Result] = [C7] * [C8];"; // Qty * Price
                 calculation.Apply_Click();
-                dataSpace.Dimensions[0].SetDisableState(2, DimensionSpace.OBJECT_DIRECTLY_DISABLED); // South out
-                ConditionalPopupControl condition = new ConditionalPopupControl(document.cubeColumn.Single(c => c.Column.Name == "Amount"));
-                ComboBox[] boxes = condition.Controls.OfType<ComboBox>().ToArray();
-                boxes[0].SelectedIndex = Array.IndexOf(new[] { "=", "≠", "≈", ">", "≥", "<", "≤" }, ">");
-                boxes[1].Text = "15";
-                condition.ApplyFilter();
-                dataSpace.ApplyFilter();
                 CyraVexDocument saved = new CyraVexDocument(null) { Type = CyraVexDocument.DocumentType.Cube };
                 layout.Save(saved);
                 form.Controls.Remove(layout);
                 layout.Close();
 
-                CubeLayout reopened = Host(form, out box);
+                CubeLayout reopened = Host(form, out box, out grid);
                 reopened.Open(saved);
 
                 document = reopened.Designer.CurrentDocument;
+                Func<int[], int, string[]> texts = (columns, count) => columns.Take(count).Select(c => document.cubeColumn[c].Column.Text).ToArray();
+                Assert.Equal("Space 3", document.Measure.Text);
+                Assert.Equal(new[] { "Product" }, texts(document.HorizontalColumn, document.HorizontalCount));
+                Assert.Equal(new[] { "Region" }, texts(document.VerticalColumn, document.VerticalCount));
+                Assert.Equal(1, reopened.DataSpace.Dimensions[0].FilteredDirectly); // East out
+                Assert.Equal(4, document.Measure.EnabledRows); // and North's Qty 4 below 5
                 CubeColumn calculated = document.cubeColumn.Single(c => c.Status == CubeColumn.CubeColumnStatusEnum.Calculated);
-                Assert.Equal(1, document.Measure.EnabledRows); // North's 20: South filtered out, 10 not above 15
-                Assert.Equal(40, calculated.Compute(document.Measure.Index, 0, document.Measure.EnabledRows));
                 Assert.Equal("Revenue", calculated.Column.Text);
-                Assert.Equal(new[] { "Sales" }, box.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(29 * 10.5, calculated.Compute(document.Measure.Index, 0, document.Measure.EnabledRows)); // the 4 rows' Qty times their Price
+                Assert.Equal("sales", ((CyraVex.Document.Template.Cube.CubeTemplate)grid.SelectedObject).CyraVexDataSpace.ToString());
+                Assert.Equal(new[] { "Space 1", "Space 3" }, box.Tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
             });
         }
 
