@@ -248,10 +248,20 @@ namespace DecisionEngine
                     case ArrayTypeEnum.String:
                         sb.AppendLine("if (value != null) foreach (string v in value) {");
                         break;
+                    case ArrayTypeEnum.Date:
+                        sb.AppendLine("if (value != null) foreach (DateTime d in value) { string v = System.Xml.XmlConvert.ToString(d, System.Xml.XmlDateTimeSerializationMode.RoundtripKind); ");
+                        break;
+                    case ArrayTypeEnum.Object:
+                        sb.AppendLine("if (value != null) foreach (object o in value) { string v = System.Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture); ");
+                        break;
                     default:
                         sb.AppendLine("{ string v = value; ");
                         break;
                 }
+            }
+            else if (DataType == ColumnBase.ExternalTypeEnum.Date)
+            {
+                sb.AppendLine("{ string v = value == DateTime.MinValue ? null : System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind); ");
             }
             else
             {
