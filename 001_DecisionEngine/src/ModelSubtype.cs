@@ -53,12 +53,17 @@ namespace DecisionEngine
         }
         private void CompleteStructure(string[] path, ModelColumn field, int index)
         {
+            if (path.Length == 0)
+            {
+                Columns.Add(field);
+                return;
+            }
             if (Subtypes == null)
             {
                 Subtypes = new Dictionary<string, ModelSubtype>();
             }
-            // An empty split array makes path[0] throw; a path made only of dots, such as ".",
-            // would do this.
+            // An empty split array, from a path made only of dots such as ".", keeps the field
+            // at this level.
             string name = path[index];
             ModelSubtype node;
             if (!Subtypes.TryGetValue(name, out node))
