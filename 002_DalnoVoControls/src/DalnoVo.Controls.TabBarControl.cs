@@ -542,8 +542,8 @@ namespace DalnoVo.Controls
         /// <param name="item">Nuovo item.</param>
         public void Add(TabBarItem item)
         {
-            // Adding a tab also makes it the selected one, which in single-select mode replaces
-            // the previous selection.
+            // Adding a tab also makes it the selected one, which replaces the previous
+            // selection.
             if (item != null)
             {
                 this.items.Add(item);
@@ -686,7 +686,7 @@ namespace DalnoVo.Controls
                 if (flag)
                 {
                     // rimuove tutti i tab attualmente selezionati o seleziona il tab
-                    if (!this.multiSelect || multi)
+                    if (!this.multiSelect || !multi)
                     {
                         // nasconde gli items
                         while (this.selected.Count > 0)
@@ -1751,8 +1751,8 @@ namespace DalnoVo.Controls
 
                     if (this.dragItem != null && this.dragItem.Enabled)
                     {
-                        // Ctrl-click means a multi-click. Through SelectItem it replaces the
-                        // selection even in multi-select mode, while a plain click toggles.
+                        // Ctrl-click means a multi-click. In multi-select mode it extends or
+                        // toggles the selection, while a plain click replaces it.
                         this.SelectItem(dragItem, (Control.ModifierKeys & Keys.Control) == Keys.Control, true);
                         this.Refresh();
                     }
