@@ -99,14 +99,17 @@ namespace DalnoVo.Controls
 		}
 
 		/// <summary>
-		/// The new control takes the width and visibility of the one it replaces, so swapping
+		/// The new control takes the split-side size and visibility of the one it replaces, so swapping
 		/// panels keeps the layout.
 		/// </summary>
 		public void ApplyControl(Control c)
 		{
 			if(c != null && hotSpotControl != null)
 			{
-				c.Width = hotSpotControl.Width;
+				if(vertical)
+					c.Width = hotSpotControl.Width;
+				else
+					c.Height = hotSpotControl.Height;
 				c.Visible = hotSpotControl.Visible;
 			}
 			hotSpotControl = c;
