@@ -840,6 +840,7 @@ namespace DalnoVo.Controls
 					if (srcInd != dstInd)
 					{
 						TabPageItem Page = Tabs[srcInd];
+						var tabsBefore = new List<TabPageItem>(Tabs);
 						Tabs.RemoveAt(srcInd);
 						Tabs.Insert(dstInd, Page);
 						if (AfterTabsSwapped != null)
@@ -857,10 +858,14 @@ namespace DalnoVo.Controls
 						Refresh();
 						// The menu is kept in the same order as Tabs, and each Tag is set again to
 						// its new index.
-						menu.Items.RemoveAt(srcInd);
-						menu.Items.Insert(dstInd, src);
+						menu.Items.Remove(src);
+						int menuInd = 0;
+						for (int i = 0; i < dstInd; i++)
+							if (!Tabs[i].Hidden)
+								menuInd++;
+						menu.Items.Insert(menuInd, src);
 						for (int i = 0; i < menu.Items.Count; i++)
-							menu.Items[i].Tag = i;
+							menu.Items[i].Tag = GetTabIndex(tabsBefore[(int)menu.Items[i].Tag]);
 					}
 				}
 				menu.Tag = null;
@@ -912,6 +917,7 @@ namespace DalnoVo.Controls
 				if (showCloseButtonOnPages)
 				{
 					int tx = rotateTab ? -e.Y : e.X;
+					int mx = rotateTab ? -mouseLocation.Y : mouseLocation.X;
 					for (int i = 0; i < Tabs.Count; i++)
 					{
 						int pos = Tabs[i].position;
@@ -920,7 +926,7 @@ namespace DalnoVo.Controls
 						{
 							// The close happens only if the press was also inside the close zone
 							// of this same tab.
-							if (mouseLocation.X >= pos || mouseLocation.X + 18 <= pos)
+							if (mx >= pos || mx + 18 <= pos)
 								break;
 							close = Tabs[i];
 							break;
