@@ -1546,9 +1546,10 @@ namespace DalnoVo.Controls
                 // is refused.
                 if (!allowInternalCrossDrop)
                 {
-                    while (sore.internalParent != null)
-                        sore = sore.internalParent;
-                    if (sore != root)
+                    TreeItem top = sore;
+                    while (top != null && top.internalParent != null)
+                        top = top.internalParent;
+                    if (top != root)
                     {
                         draggedMethod = InternalDropResult.Cancel;
                         e.Effect = DragDropEffects.None;
