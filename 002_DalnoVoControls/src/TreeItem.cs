@@ -723,7 +723,7 @@ namespace DalnoVo.Controls
 
 						// Searches from the root, so the result can lie anywhere in this item's
 						// tree, not only below it.
-						return Find(findItem, rootItem);
+						return rootItem.Find(findItem, rootItem);
 				}
 
 				/// <summary>
@@ -742,7 +742,7 @@ namespace DalnoVo.Controls
 						while (node != null) {
 								if (node.internalChild != null)
 										node = node.internalChild;
-								else if (node.internalNextNode == null) {
+								else if (node.internalNextNode == null && node != subRoot) {
 										while ((node = node.internalParent) != null) {
 
 												// Climbing back to subRoot means its subtree is
