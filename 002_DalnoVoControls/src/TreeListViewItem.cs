@@ -133,6 +133,9 @@ namespace DalnoVo.Controls {
 		public void Sort(IComparer comparer) {
 
 			// Child groups are saved before Clear and set again, as the root sort does.
+			bool wasExpanded = this.Expanded;
+			if (wasExpanded)
+				this.Expanded = false;
 			if (this.ChildItems.Count > 1) {
 				ListViewItem[] items = this.ChildItems.ToAray();
 				Array.Sort(items, comparer);
@@ -151,6 +154,8 @@ namespace DalnoVo.Controls {
 					(item as TreeListViewItem).Sort(comparer);
 				}
 			}
+			if (wasExpanded)
+				this.Expanded = true;
 		}
 
 		/// <summary>
