@@ -11,6 +11,8 @@ namespace DalnoVo.Controls.Grid
 	{
 		private ComboBox cb;
 
+		private string outsideText = string.Empty;
+
 		public ComboBox Combo { get { return cb; } }
 
 		public ComboEditor(object[] value)
@@ -87,11 +89,11 @@ namespace DalnoVo.Controls.Grid
 		{
 			get
 			{
-				// With no selection the text is returned, which keeps a value set from outside the
-				// item list.
+				// With no selection the text of the last value set is returned, which keeps a value
+				// set from outside the item list.
 				if (cb.SelectedIndex == -1)
 				{
-					return cb.Text;
+					return outsideText;
 				}
 				else
 				{
@@ -101,13 +103,14 @@ namespace DalnoVo.Controls.Grid
 			set
 			{
 				cb.SelectedItem = value;
+				// A null value shows as empty text.
+				outsideText = (value != null) ? value.ToString() : string.Empty;
 				// SelectedItem ignores a value that is not in the list; this check detects that
-				// case and shows the value as text instead.
+				// case and keeps the value as text instead.
 				if (cb.SelectedItem != value)
 				{
 					cb.SelectedIndex = -1;
-					// A null value shows as empty text.
-					cb.Text = (value != null) ? value.ToString() : string.Empty;
+					cb.Text = outsideText;
 				}
 			}
 		}
