@@ -316,18 +316,18 @@ namespace DalnoVo.Controls.Grid
 				switch (baseType)
 				{
 					case DataType.DateTime:
-						// A null value throws here, since the cast needs a DateTime; a NaN double
-						// fails in FromOADate.
-						edtp.Value = (DateTime)value;
+						// A null value clears the date; a NaN double does the same in the double
+						// modes.
+						edtp.Value = (value == null) ? null : (object)(DateTime)value;
 						break;
 
 					case DataType.Double:
-						edtp.Value = DateTime.FromOADate((double)value);
+						edtp.Value = double.IsNaN((double)value) ? null : (object)DateTime.FromOADate((double)value);
 						break;
 
 					case DataType.Double2:
 						// Reverses the Double2 shift: 44998 is read as OA date 45000.
-						edtp.Value = DateTime.FromOADate((double)value + 2.0);
+						edtp.Value = double.IsNaN((double)value) ? null : (object)DateTime.FromOADate((double)value + 2.0);
 						break;
 
 					default:
@@ -344,7 +344,8 @@ namespace DalnoVo.Controls.Grid
 			{
 				// The filter applies only after a user accept, with an operator chosen and a value
 				// present.
-				return (active == true) && (ConditionType != FilterConditionType.None) && (ConditionValue != null);
+				object v = ConditionValue;
+				return (active == true) && (ConditionType != FilterConditionType.None) && (v != null) && !(v is double && double.IsNaN((double)v));
 			}
 			set
 			{
