@@ -73,9 +73,9 @@ namespace DalnoVo.Controls.Grid
 
 			protected override void OnCloseUp(EventArgs e)
 			{
-				// A keyboard-closed calendar leaves the empty state so the chosen date becomes
+				// A closed calendar leaves the empty state so the chosen date becomes
 				// visible.
-				if (MouseButtons == MouseButtons.None && flag == true)
+				if (flag == true)
 				{
 					Format = f;
 					CustomFormat = cf;
