@@ -168,7 +168,9 @@ namespace DalnoVo.Controls.Grid {
 		public DrawScheme Scheme {
 			get { return this.drawScheme; }
 			set {
+				this.drawScheme.OnValueChanged -= new DrawScheme.ValueChanged(DrawScheme_OnValueChanged);
 				this.drawScheme = value;
+				this.drawScheme.OnValueChanged += new DrawScheme.ValueChanged(DrawScheme_OnValueChanged);
 				ApplyScheme();
 				RefreshGraphic();
 			}
@@ -246,8 +248,8 @@ namespace DalnoVo.Controls.Grid {
 			// Ignored without data or when ActivePresent is off in the selection mode.
 			if(this.dataModel != null && this.dataModel.GetColumnCount() > 0 && this.dataModel.GetRowCount() > 0 && (this.selectionMode & SelectMode.ActivePresent) > 0) {
 				this.activeCellInfo = new ActiveInfo();
-				// Clamped to 0..count, not count - 1; RefreshLayout later clamps to count - 1.
-				this.activeCellInfo.X = Math.Max(0, Math.Min(x, this.dataModel.GetColumnCount()));
+				// Column clamped to 0..count - 1; row clamped to 0..count, RefreshLayout later clamps it to count - 1.
+				this.activeCellInfo.X = Math.Max(0, Math.Min(x, this.dataModel.GetColumnCount() - 1));
 				this.activeCellInfo.Y = Math.Max(0, Math.Min(y, this.dataModel.GetRowCount()));
 				ApplyActiveSelection(false);
 			}
@@ -371,11 +373,11 @@ namespace DalnoVo.Controls.Grid {
 		}
 
 		public void SetStartX(int x) {
-			this.vScrollBar.Value = Math.Max(this.vScrollBar.Minimum, Math.Min(this.vScrollBar.Maximum, x));
+			this.hScrollBar.Value = Math.Max(this.hScrollBar.Minimum, Math.Min(this.hScrollBar.Maximum, x));
 		}
 
 		public void SetStartY(int y) {
-			this.hScrollBar.Value = Math.Max(this.hScrollBar.Minimum, Math.Min(this.hScrollBar.Maximum, y));
+			this.vScrollBar.Value = Math.Max(this.vScrollBar.Minimum, Math.Min(this.vScrollBar.Maximum, y));
 		}
 
 		public void SetAutoColumnWidth(int c) {
@@ -1298,7 +1300,7 @@ namespace DalnoVo.Controls.Grid {
 						i.Visible = false;
 					}
 				}
-				else if(0 <= p.X && p.X <= this.dataModel.GetColumnCount()) {
+				else if(0 <= p.X && p.X < this.dataModel.GetColumnCount()) {
 					if(this.columns[p.X].Visible) {
 						int[] bs = GetVisibleColumnArray();
 						if(Array.IndexOf(bs, p.X) != -1) {
