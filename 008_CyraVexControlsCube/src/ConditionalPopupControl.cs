@@ -297,8 +297,7 @@ namespace CyraVex.Controls.Cube
             decimalType type2 = (decimalType) 0;
             foreach (long num9 in set2)
             {
-              type2.Value = num9;
-              list2.Add((double) type2);
+              list2.Add(BitConverter.Int64BitsToDouble(num9));
             }
             list2.Sort();
             foreach (double num10 in list2)
