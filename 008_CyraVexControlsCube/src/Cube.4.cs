@@ -348,9 +348,9 @@ namespace CyraVex.Controls.Cube
 							if (o is int)
 							{
 								int i = (int)o;
-								// Only positive member indexes are copied, so member 0 is never
-								// put on the clipboard.
-								if (i > 0)
+								// Only non-negative member indexes are copied, as in the filter
+								// code.
+								if (i >= 0)
 									textTable.AppendLine(elementArray.Caption[i]);
 							}
 						}
@@ -368,9 +368,9 @@ namespace CyraVex.Controls.Cube
 					}
 					break;
 			}
-			// The clipboard was cleared first, so if the column type matches no case, an empty
-			// text replaces what was there before.
-			Clipboard.SetText(textTable.ToString());
+			// The clipboard was cleared first, so if nothing was collected it is left empty.
+			if (textTable.Length > 0)
+				Clipboard.SetText(textTable.ToString());
 		}
 
 		private void CreateGlass()
