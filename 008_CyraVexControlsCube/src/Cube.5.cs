@@ -351,11 +351,11 @@ namespace CyraVex.Controls.Cube {
                         if(findElement != vUniqueScroll[verticalIndex[j]] || j == n) {
                             int[] last = currentMeasure.Index;
                             currentMeasure.Index = verticalIndex;
-                            // When the block reaches the last row, j itself belongs to the block,
-                            // so the inclusive end is j. Otherwise the end is j-1. A block
+                            // When the block reaches the last row and j itself belongs to the block,
+                            // the inclusive end is j. Otherwise the end is j-1. A block
                             // starting on the last row is never sorted, because the inner loop
                             // does not run.
-                            currentMeasure.Sort(cubeDocument.commonColumn, cubeDocument.verticalCount, i, j - (j == n ? 0 : 1), navigationTable, cubeDocument.verticalCount);
+                            currentMeasure.Sort(cubeDocument.commonColumn, cubeDocument.verticalCount, i, j - (findElement == vUniqueScroll[verticalIndex[j]] ? 0 : 1), navigationTable, cubeDocument.verticalCount);
                             currentMeasure.Index = last;
                             return;
                         }
