@@ -1043,7 +1043,7 @@ namespace CyraVex.Controls.Cube
 				if (this.SelectEditedRegion() < 0)
 					return null;
 
-				for (int i = this.editedRowStart; i < this.editedRowStop; i++)
+				for (int i = this.editedRowStart; i >= 0 && i < this.editedRowStop; i++)
 				{
 					int value = column.integerData[currentMeasure.Index[i]];
 					if (!mentioned.Contains(value))
