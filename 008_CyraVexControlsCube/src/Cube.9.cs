@@ -852,7 +852,11 @@ namespace CyraVex.Controls.Cube
                 case 2:
                 case 3:
                     {
-                        ColumnBase column = (cubeEditor.cmbColumns.SelectedItem as CubeColumn).Column;
+                        if (!(cubeEditor.cmbColumns.SelectedItem is CubeColumn cell))
+                        {
+                            return false;
+                        }
+                        ColumnBase column = cell.Column;
                         bool isDouble = column.DataType == ColumnBase.ColumnType.type_Double;
                         doubleType totalForCell = 0;
                         int validCells = 0;
