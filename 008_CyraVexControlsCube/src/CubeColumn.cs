@@ -487,7 +487,11 @@ namespace CyraVex.Controls.Cube
             // Level is only written when it or the expand state differs from zero. When it is
             // absent, loading resets both to 0.
             if (this.ExpandState != 0 || this.Level != 0)
+            {
                 xml.WriteAttributeString(XML_TOKEN_LEVEL, this.Level.ToString());
+                if (this.ExpandState < 0)
+                    xml.WriteAttributeString(XML_TOKEN_EXPAND, "1");
+            }
 
             for (int i = 0; i < this.Highlights.Length; i++)
             {
@@ -556,7 +560,7 @@ namespace CyraVex.Controls.Cube
                     this.Level = Int32.Parse(s);
                     s = xml.GetAttribute(XML_TOKEN_EXPAND);
                     // An Exp value of "1" loads as -1 and anything else as +1. The serializer
-                    // shown does not write Exp.
+                    // writes Exp only for -1.
                     this.ExpandState = s == "1" ? -1 : +1;
                 }
 
