@@ -2506,6 +2506,8 @@ namespace CyraVex.Controls.Cube
             LoadDesigner();
             int elementIndex = 0;
             FindElement(contextElement, ref elementIndex);
+            if (elementIndex < 0)
+                elementIndex = listRows.ListElements.IndexOf(contextElement);
             ChangeView(new List<int>(new int[] { column.ColumnIndex }), contextListNumber, elementIndex, 0);
             Mode = DesignerMode.Dynamic;
             columnProps.Mode = ColumnProps.ModeEnum.Calculations;
