@@ -476,7 +476,7 @@ namespace CyraVex.Controls.Cube
             {
                 if (dimension.LoadedRows <= 0)
                 {
-                    dimension = null;
+                    this.dimension = null;
                     return;
                 }
                 vScroll.Value = 0;
