@@ -89,7 +89,7 @@ namespace CyraVex.Controls.Cube {
 			// At most 15 horizontal columns are kept. Adding one more moves the last of them to
 			// the available list first.
 			if(horizontalCount >= 15) {
-				InsertColumn(ref availableColumn, ref availableCount, horizontalColumn[horizontalCount--]);
+				InsertColumn(ref availableColumn, ref availableCount, horizontalColumn[--horizontalCount]);
 			}
 			InsertColumn(ref horizontalColumn, ref horizontalCount, result.ColumnIndex);
 			return result;
@@ -369,6 +369,7 @@ namespace CyraVex.Controls.Cube {
 		/// levels+1..2*levels.
 		/// </summary>
 		private void AnalysePareto(int count, CubeColumn cubeCol) {
+			if(count == 0) return;
 			int[] output = cubeCol.Column.integerData;
 			for(int i = 0; i < count; i++) activeSort[i] = i;
 			SortActiveColumn(0, count - 1);
@@ -492,6 +493,7 @@ namespace CyraVex.Controls.Cube {
 		/// rest id, ActiveData[7] + 1.
 		/// </summary>
 		private void AnalyseRank(int count, CubeColumn cubeCol) {
+			if(count == 0) return;
 			int[] output = cubeCol.Column.integerData;
 			for(int i = 0; i < count; i++) activeSort[i] = i;
 			SortActiveColumn(0, count - 1);
@@ -864,8 +866,8 @@ namespace CyraVex.Controls.Cube {
 
 		/// <summary>
 		/// Finds the minimum and maximum over enabled non-null values. If all values are null, both
-		/// stay 0. Scale is stored as 1 / range squared, so a squared difference times Scale is in
-		/// range units. A zero range uses scale 1.
+		/// stay 0. Scale is stored as 1 / range, so a difference times Scale is in range units. A
+		/// zero range uses scale 1.
 		/// </summary>
 		private void ComputeDescriptorForDouble(ColumnStatsDescriptor descriptor) {
 			doubleType[] data = descriptor.Column.doubleData;
@@ -891,7 +893,6 @@ namespace CyraVex.Controls.Cube {
 			descriptor.Max = max;
 			max -= min;
 			descriptor.Scale = (max == 0) ? 1 : 1 / max;
-			descriptor.Scale *= descriptor.Scale;
 		}
 
 		/// <summary>
