@@ -1161,9 +1161,24 @@ namespace CyraVex.Controls.Cube
                     {
                         column.Calculation = null;
                         cubeColumn.RemoveAt(index);
+                        ShiftColumns(verticalColumn, verticalCount, index);
+                        ShiftColumns(horizontalColumn, horizontalCount, index);
+                        ShiftColumns(measureColumn, measureCount, index);
+                        ShiftColumns(availableColumn, availableCount, index);
+                        ShiftColumns(hiddenColumn, hiddenCount, index);
                         index--;
                     }
+                    else
+                        column.ColumnIndex = index;
                 }
+            }
+        }
+        private static void ShiftColumns(int[] columns, int counter, int removed)
+        {
+            for (int loop = 0; loop < counter; loop++)
+            {
+                if (columns[loop] > removed)
+                    columns[loop] -= 1;
             }
         }
         internal void CorrectLevels()
