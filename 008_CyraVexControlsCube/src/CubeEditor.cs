@@ -257,7 +257,7 @@ internal class CubeEditor : UserControl, ILocalizable
         }
         if (input != ushort.MaxValue)
         {
-            txtValue.SelectionStart = txtValue.SelectionLength;
+            txtValue.SelectionStart = txtValue.Text.Length;
         }
     }
 
@@ -395,9 +395,9 @@ internal class CubeEditor : UserControl, ILocalizable
                     mode &= 252;
                     mode |= 16;
                 }
-                // With || this passes whenever newValue differs from either EMPTY_VALUE or
-                // oldValue, so Apply is skipped only when both hold at once.
-                if (newValue != (doubleType)EMPTY_VALUE || newValue != oldValue)
+                // This passes only when newValue differs from EMPTY_VALUE and, unless it is a
+                // constant for every row, from oldValue, so Apply is skipped otherwise.
+                if (newValue != (doubleType)EMPTY_VALUE && (newValue != oldValue || (mode & 16) != 0))
                 {
                     this.Apply(this, oldValue, newValue, mode);
                 }
