@@ -529,6 +529,7 @@ namespace CyraVex.Controls.Cube.Debug {
 		int[] debugBreakPoints = new int[1024];
 		int debugBreakPointsCount;
 		string debugCalculationError;
+		volatile bool suspendPending;
 
 		DebugRefreshDelegate DebugRefreshEvent;
 		DebugRefreshDelegate FinishEvent;
@@ -877,10 +878,10 @@ namespace CyraVex.Controls.Cube.Debug {
 					if ((debugLine / LINE_INFO) != mathColumn && spacePos > 0) {
 						debugLine = mathColumn * LINE_INFO + 1;
 						debugRow = row;
-						// The text before ':' names the space that raised the error; & 0xff keeps
-						// the result at 0 or more, so the column space branch is never taken.
-						int debugIndex = dataSpace.ConvertNameToIndex(message.Substring(0, spacePos)) & 0xff;
-						debugSpace = debugIndex < 0 ? column.Space as MeasureSpace : dataSpace.Measures[debugIndex];
+						// The text before ':' names the space that raised the error; & 0xff is
+						// applied to a found index, and a name not found uses the column space.
+						int debugIndex = dataSpace.ConvertNameToIndex(message.Substring(0, spacePos));
+						debugSpace = debugIndex < 0 ? column.Space as MeasureSpace : dataSpace.Measures[debugIndex & 0xff];
 					}
 					// The message starts after ": ", hence the +2.
 					debugCalculationError = spacePos < 0 ? message : message.Substring(spacePos + 2);
@@ -908,11 +909,19 @@ namespace CyraVex.Controls.Cube.Debug {
 		void RestartThread(int breakPoint) {
 			this.dataSpace.Eval.DebugLine = this.dataSpace.Eval.Mask == 0 ? 0 : breakPoint;
 			if (thread == null) {
+				this.suspendPending = false;
 				thread = new Thread(new ThreadStart(this.CalculationThread));
 				thread.Start();
 			}
-			else if (thread.ThreadState == ThreadState.Suspended) {
-				thread.Resume();
+			else {
+				// A stop just approved by the UI may not have suspended the worker yet.
+				while (this.suspendPending && thread.ThreadState != ThreadState.Suspended) {
+					Thread.Sleep(1);
+				}
+				this.suspendPending = false;
+				if (thread.ThreadState == ThreadState.Suspended) {
+					thread.Resume();
+				}
 			}
 		}
 
@@ -1260,7 +1269,7 @@ namespace CyraVex.Controls.Cube.Debug {
 			TreeItem initial = this.treeCalcOrder.CurrentNode;
 			TreeItem node = initial == null ? this.treeCalcOrder.Root : initial;
 			while (true) {
-				node = node.NextSibling;
+				node = node == this.treeCalcOrder.Root ? this.treeCalcOrder.Root.Child : node.NextSibling;
 				if (node == null) {
 					node = this.treeCalcOrder.Root;
 				}
@@ -1274,7 +1283,7 @@ namespace CyraVex.Controls.Cube.Debug {
 					this.treeCalcOrder.Refresh();
 					break;
 				}
-				if (node == initial) {
+				if (node == (initial == null ? this.treeCalcOrder.Root : initial)) {
 					break;
 				}
 			}
@@ -1846,6 +1855,7 @@ namespace CyraVex.Controls.Cube.Debug {
 				debugCalculationError = null;
 			}
 
+			this.suspendPending = true;
 			return true;
 		}
 	}
