@@ -700,6 +700,11 @@ namespace CyraVex.Controls.Cube
 				default:
 					return base.ProcessDialogKey(keyData);
 			}
+			if (raiseRefresh && listElement.Count == 0)
+			{
+				selectedIndex = -1;
+				raiseRefresh = false;
+			}
 			if (raiseRefresh)
 			{
 				// Keyboard navigation always replaces the selection with the single row under the
@@ -1096,7 +1101,7 @@ namespace CyraVex.Controls.Cube
 			// When ManageLevel is set, hovering over the left icon strip marks the whole target
 			// row as a nesting target instead of drawing an insertion line, unless the row is one
 			// of the dragged items.
-			if (ManageLevel && xPosition < BITMAP_SIZE)
+			if (ManageLevel && xPosition < BITMAP_SIZE && listElement.Count > 0)
 			{
 				int target = yPosition / rowSize + vScrollValue;
 				if (target >= listElement.Count)
