@@ -223,7 +223,7 @@ namespace CyraVex.Controls.Cube
             // The field order and hex width here must match the parsing in btnPasteVisuals_Click.
             Clipboard.SetData("CubeFormat", string.Format("{0:X8}\t{1:X8}\t{2:X8}\t{3}",
                 editFirstColor.Value.ToArgb(), editSecondColor.Value.ToArgb(), editForeColor.Value.ToArgb(),
-                cmbFormat.Enabled ? cubeColumn.Format : "!"));
+                cmbFormat.Enabled && cubeColumn != null ? cubeColumn.Format : "!"));
         }
         #endregion
         #region [====== Methods ======]
@@ -433,6 +433,8 @@ namespace CyraVex.Controls.Cube
             // not write col.ToString() back as the application text; the column is then attached
             // again.
             CubeColumn col = cubeColumn;
+            if (col == null)
+                return;
             cubeColumn = null;
             txtLocalName.Text = col.ToString();
             cubeColumn = col;
