@@ -52,9 +52,9 @@ namespace CyraVex.Controls.DecisionEngine
     {
         internal override string DocumentStartElement { get { return "<Envelope xmlns=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">\n<Body>\n<Compute xmlns=\"http://vendor.example/CyraVex/DecisionEngine/\">\n<request>\n{0}<RequestId>string</RequestId>"; } }
         /// <summary>
-        /// The closing text starts with U+FEFF, written right before the request closing tag.
+        /// The closing text starts with the request closing tag.
         /// </summary>
-        internal override string DocumentEndElement { get { return "\ufeff</request>\n</Compute>\n</Body>\n</Envelope>"; } }
+        internal override string DocumentEndElement { get { return "</request>\n</Compute>\n</Body>\n</Envelope>"; } }
         /// <summary>
         /// Null wrappers make rows follow each other directly, with no enclosing table element.
         /// </summary>
