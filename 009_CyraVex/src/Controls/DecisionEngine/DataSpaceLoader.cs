@@ -33,8 +33,9 @@ namespace CyraVex.Controls.DecisionEngine
                 loadingProgressForm = new LoadingProgressForm(primary.Spaces.Count, primary.Dimensions.Count);
 
                 Task<DataSpace> builder = Task.Factory.StartNew(primary.GetDataSpace);
+                loadingProgressForm.Shown += (s, e) => builder.ContinueWith(t => ((Form)s).DialogResult = DialogResult.OK, TaskScheduler.FromCurrentSynchronizationContext());
 
-                // ShowDialog blocks until the load handler sets DialogResult on the finish event;
+                // ShowDialog blocks until the load handler sets DialogResult on the finish event or the task ends;
                 // after that, Result either waits for the task or rethrows its failure.
                 loadingProgressForm.ShowDialog();
                 loadingProgressForm.Dispose();
