@@ -217,7 +217,7 @@ namespace CyraVex.Controls.DecisionEngine
                             mapper.Values[detail.Row - 1] = detail.DateValue.ToString(
                                 (int)detail.NumericValue == detail.NumericValue ?
                                     "yyyy-MM-dd" :
-                                    "yyyy-MM-dd HH:mm:ss");
+                                    "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                             break;
                         case ServiceDetail.VariableType.Numeric:
                             mapper.Values[detail.Row - 1] = detail.NumericValue.ToString(CultureInfo.InvariantCulture);
