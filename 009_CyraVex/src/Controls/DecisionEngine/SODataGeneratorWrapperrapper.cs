@@ -398,6 +398,7 @@ namespace CyraVex.Controls.DecisionEngine
             string name = ServiceLibrary.CorrectName(column.ToString().Substring(column.Path==null?0 : column.Path.Length));
             Insert(formater.NextBlock(position), level, formater.ArrayStartElement, name);
             arrayType array = (arrayType)column.stringData[row];
+            int written = 0;
             for (int i = 0; i < array.Count; i++)
             {
                 string value;
@@ -423,9 +424,8 @@ namespace CyraVex.Controls.DecisionEngine
                 }
                 else
                     continue;
-                // Separator uses the item index, so a skipped first item leaves the next JSON item
-                // with a leading comma.
-                Insert(formater.NextBlock(i), level + 1, string.Empty, null);
+                // Separator counts only written items, so a skipped item leaves no extra comma.
+                Insert(formater.NextBlock(written++), level + 1, string.Empty, null);
                 Insert(null, 0, arrayType >= 8 ? formater.ArrayItemStartElement : formater.ArrayItemStartTypedElement, typeName);
                 Insert(null, 0, "{0}", value);
                 Insert(null, 0, arrayType >= 8 ? formater.ArrayItemEndElement : formater.ArrayItemEndTypedElement, typeName);
@@ -462,8 +462,8 @@ namespace CyraVex.Controls.DecisionEngine
                         }
                     }
 
-                    // Entries are created only when the parent exists, yet the Add below runs
-                    // either way.
+                    // Entries are created only when the parent exists, and the Add below runs
+                    // only then.
                     if (parent != null && !links.ContainsKey(link))
                         links.Add(link, new List<HierarchyLink>());
 
@@ -480,7 +480,8 @@ namespace CyraVex.Controls.DecisionEngine
 
                     // A child with no belongs-to column to the parent gets a null indexer, so
                     // every child row is written under each parent row.
-                    links[link].Add(new HierarchyLink(measure, hierarchyColumn == null ? null : hierarchyColumn.integerData));
+                    if (parent != null)
+                        links[link].Add(new HierarchyLink(measure, hierarchyColumn == null ? null : hierarchyColumn.integerData));
                 }
             }
         }
