@@ -307,8 +307,6 @@ namespace CyraVex.Controls.ExpressionEditor
 
                 // Lets ExtendedErrorHandler map an error on this column back to the formula's ids.
                 formulaColumn.CoreText = fi.Serialize();
-
-                base.AddColumn(Measures[0], formulaColumn);
             }
 
             Code = CompilationDataSpace.DataSpaceInternalTypes + extensionCode;
