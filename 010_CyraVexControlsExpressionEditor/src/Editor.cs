@@ -185,10 +185,9 @@ namespace CyraVex.Controls.ExpressionEditor
 						//special case for the lookup
 						if(allColumns != null){
 							// Searches backwards from the token start for the nearest "LookUp(" by
-							// ordinal comparison. A match at index 0 is ignored because of the > 0
-							// test.
+							// ordinal comparison. A match at index 0 counts as well.
 							int posStart = text.LastIndexOf("LookUp(",startOffset, StringComparison.Ordinal);
-							if(posStart > 0){
+							if(posStart >= 0){
 								int posEnd = 0;
 								// Counts parentheses from the LookUp call up to the token. A
 								// positive posEnd means the token is inside a LookUp call that is
@@ -218,8 +217,8 @@ namespace CyraVex.Controls.ExpressionEditor
 					}
 				}
 				//vlastne mame zacatek parsovani tokenu
-				if(c == startDelimiter && i > 0){
-					char previous = text[i - 1];
+				if(c == startDelimiter){
+					char previous = i > 0 ? text[i - 1] : '\0';
 					if(!char.IsLetterOrDigit(previous) && previous != startDelimiter && previous != stopDelimiter){
 						// If a second start delimiter comes before a stop delimiter, this moves
 						// the token start to it, so only the innermost opening counts.
@@ -614,7 +613,7 @@ namespace CyraVex.Controls.ExpressionEditor
 			ArrayCompletion.UpdateCompletionData(ActiveTextAreaControl.TextArea.Document.TextContent,
 																					ActiveTextAreaControl.Caret.Offset);
 			// The window covers the range from the start of the typed prefix to the caret. The
-			// flag is set even when ShowCompletionWindow returns null.
+			// flag is set only when ShowCompletionWindow returns a window.
 			window = DDCodeCompletionWindow.ShowCompletionWindow(ParentForm, this, arrayCompletion,
 																													 ExtendedView,
 																													 ActiveTextAreaControl.Caret.Offset - pre.Length,
@@ -622,8 +621,8 @@ namespace CyraVex.Controls.ExpressionEditor
 			if(window != null)
 			{
 				window.Disposed += window_Disposed;
+				CompletionWindowVisible = true;
 			}
-			CompletionWindowVisible = true;
 		}
 
 		private void ActiveTextAreaControl_MouseWheel(object sender, MouseEventArgs e)
