@@ -312,18 +312,25 @@ namespace CyraVex.Controls.ExpressionEditor
 			if (fileConfiguration != null)
 			{
 				BinaryReader br = new BinaryReader(fileConfiguration);
-
-				ctrlLeft = br.ReadInt32();
-				ctrlTop = br.ReadInt32();
-				ctrlWidth = br.ReadInt32();
-				ctrlHeight = br.ReadInt32();
-				Int32 m = br.ReadInt32();
-				showDetailFunction = (m & 1) > 0;
-				showSimpleEditor = (m & 2) > 0;
-				showLineNumbers = (m & 4) > 0;
-				isMaximized = (m & 8) > 0;
-
-				br.Close();
+				try
+				{
+					ctrlLeft = br.ReadInt32();
+					ctrlTop = br.ReadInt32();
+					ctrlWidth = br.ReadInt32();
+					ctrlHeight = br.ReadInt32();
+					Int32 m = br.ReadInt32();
+					showDetailFunction = (m & 1) > 0;
+					showSimpleEditor = (m & 2) > 0;
+					showLineNumbers = (m & 4) > 0;
+					isMaximized = (m & 8) > 0;
+				}
+				catch (IOException)
+				{
+				}
+				finally
+				{
+					br.Close();
+				}
 			}
 
 			// Group 3 is the method or variable name. The callers rely on Groups.Count == 4.
@@ -2210,7 +2217,7 @@ namespace CyraVex.Controls.ExpressionEditor
 			{
 				ICompletionData[] cd = null;
 
-				editor.Text = text;
+				editor.Text = FromToReplace(text, false);
 
 				EditorDialog_OnGetCompletionData(out cd, text, 0);
 
