@@ -72,9 +72,9 @@ namespace CyraVex.Controls.ExpressionEditor
 					{
 						stat.Type = TokenType.Recalculate;
 					}
-					// Any token not in fieldNames is marked NonVariable, even after being marked
-					// Recalculate, so the Recalculate type survives only for known field names.
-					if (!fieldNames.ContainsKey(stat.Token))
+					// Any other token not in fieldNames is marked NonVariable; a token marked
+					// Recalculate keeps that type.
+					else if (!fieldNames.ContainsKey(stat.Token))
 					{
 						stat.Type = TokenType.NonVariable;
 					}
