@@ -10,6 +10,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 using ResourceText = CyraVex.Resources.Text;
@@ -280,8 +281,8 @@ namespace CyraVex.Controls.ExpressionEditor
 
             editor.MarkErrorsOnDelimitedKeywords = true;
             // The stored expression uses ids. back=true turns each id form into the bracketed name
-            // for display, so "[C1] > 5" becomes "[Price] > 5". Every occurrence of the id text is
-            // replaced, wherever it stands.
+            // for display, so "[C1] > 5" becomes "[Price] > 5". Only whole-word occurrences of the
+            // id text are replaced.
             editor.Text = FromToReplace(_expression, true);
             Type t = GetType();
 
@@ -744,14 +745,28 @@ namespace CyraVex.Controls.ExpressionEditor
         /// </summary>
         private static void ReplaceInBuffer(StringBuilder buffer, string from, string to, bool back)
         {
-            if (back)
+            string find = back ? to : from;
+            string replacement = back ? from : to;
+            string pattern = Regex.Escape(find);
+
+            if (IsIdentifierChar(find[0]))
             {
-                buffer.Replace(to, from);
+                pattern = @"(?<![\w])" + pattern;
             }
-            else
+
+            if (IsIdentifierChar(find[find.Length - 1]))
             {
-                buffer.Replace(from, to);
+                pattern = pattern + @"(?![\w])";
             }
+
+            string result = Regex.Replace(buffer.ToString(), pattern, m => replacement);
+            buffer.Length = 0;
+            buffer.Append(result);
+        }
+
+        private static bool IsIdentifierChar(char c)
+        {
+            return char.IsLetterOrDigit(c) || c == '_';
         }
 
 		/// <summary>
