@@ -481,8 +481,8 @@ namespace CyraVex.Controls.Grid
 
 		void FilterLocal(FilterCondition fc)
 		{
-			// fc.ColumnIndex is used here without mapping through columnModel.
-			ColumnBase c = measureSpace.Columns[fc.ColumnIndex];
+			// fc.ColumnIndex is mapped through columnModel to the cube column.
+			ColumnBase c = measureSpace.Columns[columnModel[fc.ColumnIndex]];
 
 			ExternalFilterClass filter = new ExternalFilterClass();
 			filter.ColumnName = c.Name;
@@ -557,9 +557,9 @@ namespace CyraVex.Controls.Grid
 		public virtual int GetRowSpanAt(int r, int c)
 		{
 			if (rowSpanEnabled)
-				if (c < measureSpace.LoadedColumns)
+				if (c < columnModel.Count)
 					if (r < measureSpace.EnabledRows)
-						return measureSpace.Columns[c].GetSequence(r, measureSpace.EnabledRows-1, measureSpace.Index) - r;
+						return measureSpace.Columns[columnModel[c]].GetSequence(r, measureSpace.EnabledRows-1, measureSpace.Index) - r;
 			
 			return 1;
 		}
