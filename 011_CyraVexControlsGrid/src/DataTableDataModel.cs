@@ -240,9 +240,9 @@ namespace CyraVex.Controls.Grid
 						case FilterConditionType.Like:
 							if (value != null)
 							{
-								// Value is embedded directly in the LIKE pattern; only quotes are
-								// escaped.
-								filter.Append(" LIKE '%" + value + "%'");
+								// Value is embedded in the LIKE pattern with quotes and pattern
+								// characters escaped.
+								filter.Append(" LIKE '%" + EscapeLikeValue(value) + "%'");
 							}
 							else
 								filter.Append(" IS NOT NULL");
@@ -268,6 +268,20 @@ namespace CyraVex.Controls.Grid
 			// Inside [..], backslash and ] are escaped with a backslash; backslashes are escaped
 			// first so the added ones aren't doubled.
 			return (name != null) ? name.Replace("\\", "\\\\").Replace("]", "\\]") : null;
+		}
+
+		private static string EscapeLikeValue(string value)
+		{
+			// Pattern characters are wrapped in brackets so they match literally.
+			StringBuilder sb = new StringBuilder(value.Length);
+			foreach (char ch in value)
+			{
+				if (ch == '*' || ch == '%' || ch == '[' || ch == ']')
+					sb.Append('[').Append(ch).Append(']');
+				else
+					sb.Append(ch);
+			}
+			return sb.ToString();
 		}
 	}
 }
