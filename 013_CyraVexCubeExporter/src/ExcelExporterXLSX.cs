@@ -775,6 +775,8 @@ namespace CyraVex.CubeExporter
 
             plusTable = cube.NavigationTable;
             matrixScroll = cube.MatrixTable;
+            mergeList.Clear();
+            formatList.Clear();
             // This is a copy of the current culture with '.' as the decimal separator, used to
             // render format samples.
             invariantFormat = new CultureInfo(Thread.CurrentThread.CurrentCulture.Name);
