@@ -127,6 +127,8 @@ namespace CyraVex.Data.Context.Controls
 				{
 					strap.Value = 0;
 				}
+
+				Refresh();
 			}
 		}
 
@@ -629,6 +631,19 @@ namespace CyraVex.Data.Context.Controls
 						if (select == drop.Index)
 						{
 							select = n;
+						}
+
+						if (selectedIndex == drop.Index)
+						{
+							selectedIndex = n;
+						}
+						else if (drop.Index < selectedIndex && selectedIndex <= n)
+						{
+							selectedIndex--;
+						}
+						else if (n <= selectedIndex && selectedIndex < drop.Index)
+						{
+							selectedIndex++;
 						}
 
 						dragIndex = -1;
