@@ -752,8 +752,9 @@ namespace CyraVex.DataEngine
                     int s = ReferenceSpace.LoadedRows; 
                     if (s < (uIndex - lIndex) * 7 && s < 5094) {
                         SortByCount(lIndex, uIndex, index, s);
+                        Array.Reverse(index, lIndex, uIndex - lIndex + 1);
                     } else
-                        SortIntegerDescent(lIndex, uIndex, index as int[]);
+                        SortIntegerAscend(lIndex, uIndex, index as int[]);
                     break;
                 case ColumnType.type_Double:
                     SortDoubleAscend(lIndex, uIndex, index);
@@ -2200,6 +2201,15 @@ namespace CyraVex.DataEngine
                     r.doubleData = new doubleType[length];
                     int len = doubleData.Length;
                     for (int l = 0; l < length; l++) r.doubleData[l].Value = l < len ? doubleData[l].Value : -1E307;
+                }
+            }
+            if (decimalData != null)
+            {
+                if (noAlloc) r.decimalData = decimalData; else
+                {
+                    r.decimalData = new decimalType[length];
+                    int len = decimalData.Length;
+                    for (int l = 0; l < length; l++) r.decimalData[l].Value = l < len ? decimalData[l].Value : decimal.MinValue;
                 }
             }
             return r;
