@@ -1243,10 +1243,10 @@ namespace CyraVex.DataEngine
 									idCounter = 0; // it is sufficient
 								}
 
-								variable.SQLForDirectObjects += " AND ObjectId" + gd.Dimension + (exclude ? " NOT " : string.Empty) + " in (";
 								int groupIdx = CheckRelationBetweenGroups(variable, gd);
 								if (groupIdx >= 0)
 								{
+									variable.SQLForDirectObjects += " AND ObjectId" + gd.Dimension + (exclude ? " NOT " : string.Empty) + " in (";
 									if (variable.Groups[groupIdx] == gd.GroupId)
 									{
 										variable.SQLForDirectObjects += sb.ToString() + ")";
@@ -1998,21 +1998,28 @@ namespace CyraVex.DataEngine
 						schemaTable = GetSchemeForBulk(cb2tableName); //_pl,_de,_en
 						PrepareTableColumns(measure, schemaTable, columnList);
 						CreateTableForBulk(schemaTable);
+						bool refused = false;
 						for (int startPosition = 0; startPosition < measure.LoadedRows; )
 						{
 							// A return of 0 or less ends the loop. This covers the -1 refusal and
 							// also an empty measure.
 							if ((startPosition = FulFilData(measure, schemaTable, columnList, startPosition)) <= 0)
+							{
+								refused = true;
 								break;
+							}
 							if (startPosition >= BULK_PACKAGE)
 								GC.Collect();  //forced call of GC
 							BulkCopy(schemaTable);
 						}
 						// DeleteData returns false when no column asks for deletion, and an update
-						// is run instead. An insert always follows.
-						if (!DeleteData(cb2tableName, schemaTable, columnList))
-							UpdateData(cb2tableName, schemaTable, columnList);  //alternative when all decisions for delete are shifted to 0
-						InsertData(cb2tableName, schemaTable, columnList);
+						// is run instead. An insert follows unless the save was refused.
+						if (!refused)
+						{
+							if (!DeleteData(cb2tableName, schemaTable, columnList))
+								UpdateData(cb2tableName, schemaTable, columnList);  //alternative when all decisions for delete are shifted to 0
+							InsertData(cb2tableName, schemaTable, columnList);
+						}
 						DeleteTable(schemaTable.TableName);
 						schemaTable.Dispose(); schemaTable = null;
 					}
@@ -2382,14 +2389,14 @@ namespace CyraVex.DataEngine
 				FillMeasure(localMeasures[i]);
 
 			// When the measure is made only of dimensions, the preloaded measures are added to the
-			// data space directly. They fill slots starting at index 1, which overwrites whatever
-			// was stored there.
+			// data space directly. They are appended after the measures already loaded.
 			if (measure.DimensionCount == measure.LoadedColumns)
 			{
+				Array.Resize(ref dataSpace.Measures, dataSpace.LoadedMeasures + localMeasures.Length);
 				for (int i = 0; i < localMeasures.Length; i++)
 				{
 					localMeasures[i].DataSpace = dataSpace;
-					dataSpace.Measures[i + 1] = localMeasures[i];
+					dataSpace.Measures[dataSpace.LoadedMeasures + i] = localMeasures[i];
 				}
 				dataSpace.LoadedMeasures += localMeasures.Length;
 				return;
@@ -2456,7 +2463,7 @@ namespace CyraVex.DataEngine
 								int indx = vd.ListOfDirectObjects.IndexOf(ds.GroupIdStr);
 								// An empty list entry right after the group name means "all
 								// objects", so that dimension is treated as unused.
-								if (indx < 0 || indx >= vd.ListOfDirectObjects.Count || !string.IsNullOrEmpty(vd.ListOfDirectObjects[indx + 1]))
+								if (indx < 0 || indx + 1 >= vd.ListOfDirectObjects.Count || !string.IsNullOrEmpty(vd.ListOfDirectObjects[indx + 1]))
 									break; //not empty list -> break as if it was dimension variable
 								use = false; //exception for empty in list of direct objects list 
 								break;  //Done
