@@ -95,7 +95,7 @@ namespace CyraVex.DataEngine
         {
             if (OperationError != null)
             {
-                foreach (OracleErrorCollection eol in (System.Collections.ArrayList)e.Errors)
+                foreach (OracleError eol in (System.Collections.ArrayList)e.Errors)
                     OperationError(this, OperationStatus.DataBaseError, e.Message, e);
             }
         }
@@ -249,7 +249,7 @@ namespace CyraVex.DataEngine
             }
             else
             {
-                wherePart.Append(" AND v.Start BETWEEN ").Append(date).Append(" AND ")
+                wherePart.Append(" AND v.StartORA BETWEEN ").Append(date).Append(" AND ")
                     .Append(temporalDate.ResolveDate(baseDate, variable.DateDescription.Stop, variable.Granularity));
             }
 
@@ -474,7 +474,7 @@ namespace CyraVex.DataEngine
 
 				command.Parameters.Add(prm);
 				object result = command.ExecuteScalar();
-				return result == null ? -1 : (int)result;
+				return result == null ? -1 : Convert.ToInt32(result);
 			}
 			catch
 			{

@@ -13,6 +13,8 @@ namespace Oracle.DataAccess.Client
 
     public class OracleErrorCollection : ArrayList { }
 
+    public class OracleError { }
+
     public class OracleInfoMessageEventArgs : EventArgs
     {
         public OracleErrorCollection Errors { get; } = new OracleErrorCollection();
