@@ -389,6 +389,7 @@ namespace CyraVex.DataEngine
             ReorderTab(Rights, source, destination);
             for (int i = 0; i < LoadedColumns; i++)
                 ReorderTab(Columns[i], source, destination);
+            CreateIndexForIDs();
         }
 
         void ReorderTab<T>(T[] tab, int source, int destination)
@@ -670,10 +671,11 @@ namespace CyraVex.DataEngine
             #region Column Data
 
             for (int i = 0; i < LoadedColumns; i++)
-            {
                 Columns[i].Deserialize(stream, LoadedRows);
+            for (int i = 0; i < LoadedColumns; i++)
+            {
                 // The OrderBy column is treated as a parent column, and the rows are reordered
-                // into tree order as soon as it is read.
+                // into tree order once all columns are read.
                 if (Columns[i].Name == OrderBy)
                     ReconstructParentChildTree(Columns[i]);
             }
@@ -701,7 +703,10 @@ namespace CyraVex.DataEngine
             // Rows not reachable from the root, for example those in a parent cycle, cause the
             // tree to be rejected and the rows to stay unchanged.
             if (currentPosition != LoadedRows)
+            {
+                CreateIndexForIDs();
                 return false;
+            }
 
             // Maps each old row number to its new position, so parent references can be renumbered
             // after the rows move.
@@ -872,7 +877,7 @@ namespace CyraVex.DataEngine
 
             if (Index != null)
                 for (int i = 0; i < Index.Length; i++)
-                    Index[i] = 0;
+                    Index[i] = i;
 
             if (ID != null)
                 for (int i = 1; i < ID.Length; i++)
