@@ -180,8 +180,7 @@ namespace CyraVex.DataEngine
             {
                 return result;
             }
-            // A miss is cached as -1 as well, so later lookups for a missing column skip the
-            // linear scan.
+            // A miss is not cached, so a column loaded later can still be found.
             result = -1;
             for (int i = 0; i < ts.LoadedColumns; i++)
             {
@@ -193,7 +192,7 @@ namespace CyraVex.DataEngine
             }
             // Add cannot throw here, because TryGetValue above has just returned false for this
             // key.
-            quickColumnSearch.Add(colName, result);
+            if (result >= 0) quickColumnSearch.Add(colName, result);
             return result;
         }
 
@@ -1040,6 +1039,7 @@ namespace CyraVex.DataEngine
             // it is searched.
             fastSearchMeasures.Clear();
             sortedTabs.Clear();
+            quickColumnSearch = null;
             findIndexer = null;
             tabStr = null;
             tabDbl = null;
@@ -1070,6 +1070,7 @@ namespace CyraVex.DataEngine
                 }
             }
             // Clearing the find state makes FindNext fail until InitFind is called again.
+            quickColumnSearch = null;
             findIndexer = null;
             tabStr = null;
             tabDbl = null;
