@@ -901,6 +901,7 @@ namespace CyraVex.DataEngine
       ExternalFilter = null;
       RowFilter = null;
       lastMapper = null;
+      lastIndex = -1;
       for (int i = 0; i < LoadedColumns; i++)
         Columns[i].Reset(allocatedRows);
     }
@@ -984,6 +985,7 @@ namespace CyraVex.DataEngine
               {
                 UInt32[] newModel = ParentChildModel;
                 ParentChildModel = new UInt32[Index.Length];
+                (hash.Comparer as RowMeasureComparer).Refresh(this);
                 for (int j = 0; j < newModel.Length; j++)
                   ParentChildModel[j] = newModel[j];
               }
