@@ -158,7 +158,7 @@ namespace CyraVex.DataEngine
     /// </summary>
     public override int GetHashCode()
     {
-      return variable.GetHashCode() ^ field.GetHashCode();
+      return ((variable == null) ? 0 : variable.GetHashCode()) ^ field.GetHashCode();
     }
     public override bool Equals(object obj)
     {
