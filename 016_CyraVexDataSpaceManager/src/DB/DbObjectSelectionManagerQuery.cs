@@ -322,6 +322,7 @@ ORDER BY vg.DimensionId";
             // zasania faktow .. imieniem stalych
             string sourceTable2 = CreateFactTable(formula, baseDate, variableLevels, languageSuffix, query);
 
+            int insertStart = query.Length;
             query.Append("INSERT INTO [").Append(dimension.TableSource).Append("] WITH (TABLOCK) ");
 
             if (formula.RankValue == 0)
@@ -398,7 +399,7 @@ ORDER BY vg.DimensionId";
                     query.Append(" ORDER BY ").Append(formula.Predicate).Append(formula.RankValue > 0 ? " DESC" : " ASC");
                     if (aggregationLevels == 1 && variableLevels.Count > 1)
                     {
-                        query.Insert(30 + dimension.TableSource.Length, "SELECT DISTINCT Id, Rights FROM (");
+                        query.Insert(insertStart + 30 + dimension.TableSource.Length, "SELECT DISTINCT Id, Rights FROM (");
                         query.Append(") o");
                     }
                 }
