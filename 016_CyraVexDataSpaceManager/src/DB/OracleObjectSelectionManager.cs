@@ -61,7 +61,7 @@ namespace CyraVex.DataSpace.Manager.DB
 		/// </summary>
 		internal override string DeleteTemporaryTableIndex {
 			get {
-				return "DROP INDEX {0}IDX ON {0}";
+				return "DROP INDEX {0}IDX";
 			}
 		}
 		
@@ -341,7 +341,7 @@ namespace CyraVex.DataSpace.Manager.DB
 				}
 				String tableName = CreateTemporaryTableName(null);
 				query.Append("CREATE TABLE ").Append(tableName).Append(" AS SELECT * FROM ("); 
-				query.Append("SELECT * , ROW_NUMBER() OVER (PARTITION BY ")
+				query.Append("SELECT ").Append(factTable).Append(".* , ROW_NUMBER() OVER (PARTITION BY ")
 				     .Append(unionFields)
 				     .Append(" ORDER BY ")
 				     .Append(unionFields)
