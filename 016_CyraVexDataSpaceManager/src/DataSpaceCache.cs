@@ -159,6 +159,7 @@ namespace CyraVex.DataSpace.Manager
                             {
                                 // needs to update the cache
                                 cacheEntry.Clear();
+                                cacheEntry.ModifyTime = cacheTag.ModifyTime;
                             }
                             cacheEntry.Set(dataSpace);
                         }
