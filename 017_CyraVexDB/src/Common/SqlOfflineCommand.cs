@@ -36,7 +36,7 @@ namespace CyraVex.DB.Common
 
         /// <summary>
         /// Each ISNULL( is replaced with CONVERT( tinyint, COALESCE(, and an extra ")" is inserted
-        /// at the first ")" after it to close the CONVERT. Example: "SELECT isnull(a,0) FROM t"
+        /// at the matching ")" to close the CONVERT. Example: "SELECT isnull(a,0) FROM t"
         /// becomes "SELECT CONVERT( tinyint, COALESCE(a,0)) FROM t". The result is always tinyint.
         /// </summary>
         private void CorrectCommand()
@@ -53,9 +53,8 @@ namespace CyraVex.DB.Common
 
                 int epos;
                 // The ")" is inserted before the splice, so the search uses original offsets. It
-                // finds the first ")" after the name, which for nested calls belongs to the inner
-                // call.
-                if ((epos = query.IndexOf(")", spos)) > 0)
+                // finds the ")" that matches the bracket after the name, skipping nested calls.
+                if ((epos = FindClosingBracket(query, spos)) > 0)
                 {
                     query = query.Insert(epos, ")");
                 }
@@ -69,6 +68,24 @@ namespace CyraVex.DB.Common
             {
                 command.CommandText = query;
             }
+        }
+
+        private static int FindClosingBracket(string query, int start)
+        {
+            var depth = 0;
+            for (var i = start; i < query.Length; i++)
+            {
+                if (query[i] == '(')
+                {
+                    depth++;
+                }
+                else if (query[i] == ')' && --depth == 0)
+                {
+                    return i;
+                }
+            }
+
+            return -1;
         }
 
         public override int ExecuteNonQuery()
