@@ -103,9 +103,16 @@ namespace CyraVex.DB.Common
 
             protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
             {
-                // Returns null instead of throwing when the service refuses to begin a
-                // transaction. DbCommon stores that null and carries on without a transaction.
-                return Proxy.WebDbBeginTransaction() != DbCode.ERR_NO_ERRORS ? null : new WebTransaction(this);
+                // Throws, with the code in the message, when the service refuses to begin a
+                // transaction.
+                var result = Proxy.WebDbBeginTransaction();
+
+                if (result != DbCode.ERR_NO_ERRORS)
+                {
+                    throw new Exception("proxy begin transaction error. " + result);
+                }
+
+                return new WebTransaction(this);
             }
 
             public override void ChangeDatabase(string databaseName)
