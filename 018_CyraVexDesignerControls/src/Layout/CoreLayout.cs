@@ -1857,7 +1857,7 @@ namespace CyraVex.Designer.Controls.Layout
 
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
 		{
-			if (this.AutomaticAddingEnabled)
+			if (this.AutomaticAddingEnabled && !this.readOnly)
 			{
 				Point p = this.ToBase(e.Location);
 				ItemContext context = this.GetCurrent(p.X, p.Y);
@@ -2561,11 +2561,11 @@ namespace CyraVex.Designer.Controls.Layout
 			List<ArrayItemTrack> change = new List<ArrayItemTrack>();
 			//
 			List<IElement> selecteds = this.GetSelected();
-			for (int i = selecteds.Count - 1; i >= 0; i--)
+			for (int i = 0; i < selecteds.Count; i++)
 			{
 				int index = this.items.IndexOf(selecteds[i]);
-				// index - 1 is -1 for an item already at the front; what MoveAt does with that is
-				// left to SynchList.
+				// An item at the front, or behind a selected item that could not move, stays.
+				if (index == 0 || this.items[index - 1].Selected) continue;
 				this.items.MoveAt(index, index - 1);
 				change.Add(new ArrayItemTrack(selecteds[i], index, index - 1));
 			}
@@ -2585,9 +2585,11 @@ namespace CyraVex.Designer.Controls.Layout
 			List<ArrayItemTrack> change = new List<ArrayItemTrack>();
 			//
 			List<IElement> selecteds = this.GetSelected();
-			for (int i = 0; i < selecteds.Count; i++)
+			for (int i = selecteds.Count - 1; i >= 0; i--)
 			{
 				int index = this.items.IndexOf(selecteds[i]);
+				// An item at the back, or before a selected item that could not move, stays.
+				if (index == this.items.Count - 1 || this.items[index + 1].Selected) continue;
 				this.items.MoveAt(index, index + 1);
 				change.Add(new ArrayItemTrack(selecteds[i], index, index + 1));
 			}
