@@ -126,7 +126,7 @@ namespace CyraVex.Designer.Controls.Layout
                 {
                     // Leave goes to the old item before enter on the new one, so an element never
                     // sees two enters without a leave between them.
-                    if (forEvent != null && forEvent != context.Item)
+                    if (forEvent != context.Item)
                     {
                         if (forEvent is ICustomElement)
                             ((ICustomElement)forEvent).OnMouseLeave(this, arg);
