@@ -249,7 +249,7 @@ namespace CyraVex.Designer.Controls.Property
 			set
 			{
 				original = value;
-				object[] clone = value;
+				object[] clone = (value != null) ? (object[]) value.Clone() : null;
 				if (clone != null)
 				{
 					for (int i = 0; i < clone.Length; i++)
