@@ -104,8 +104,8 @@ namespace CyraVex.Designer.Controls.Undo
 				{
 					UndoItem item = array[index];
 
-					// Steps run in insertion order, not in reverse.
-					for (int i = 0; i < item.Steps.Count; ++i)
+					// Steps run in reverse insertion order.
+					for (int i = item.Steps.Count - 1; i >= 0; --i)
 					{
 						item.Steps[i].Undo();
 					}
