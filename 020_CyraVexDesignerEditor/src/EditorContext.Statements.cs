@@ -699,7 +699,19 @@ namespace CyraVex.Designer.Editor
 			public bool Remove( Statement item )
 			{
 				// Short-circuit: if the id is not present, the data type list is not touched.
-				return ( byId.Remove( item.Id ) && byDataType[ item.DataType ].Remove( item ) );
+				if( !byId.Remove( item.Id ) )
+					return false;
+
+				List<Statement> statements = byDataType[ item.DataType ];
+				int index = statements.IndexOf( item );
+				if( index < 0 )
+					return false;
+
+				statements.RemoveAt( index );
+				if( index < SortStart[ item.DataType ] )
+					SortStart[ item.DataType ] = SortStart[ item.DataType ] - 1;
+
+				return true;
 			}
 
 			void ICollection<Statement>.CopyTo( Statement[] array, int arrayIndex )
