@@ -192,6 +192,7 @@ namespace CyraVex.Designer.Editor
         private Int32 dragStopIndex;
 
         private String info;
+        private Int32 clicks;
 
         #region Controls.
 
@@ -984,6 +985,7 @@ namespace CyraVex.Designer.Editor
                 if (SetCurrent(item))
                     Refresh();
 
+                clicks = e.Clicks;
                 dragStart = e.Location;
                 dragStop = e.Location;
                 dragStartIndex = -1;
@@ -1048,7 +1050,7 @@ namespace CyraVex.Designer.Editor
 
                 if (dragStartIndex != -1 && dragStopIndex != -1)
                     DisplayPopUp();
-                else if (e.Clicks < 2)
+                else if (clicks < 2)
                 {
                     if (eventType == EditorEventType.SingleClick)
                     {
@@ -1182,15 +1184,15 @@ namespace CyraVex.Designer.Editor
         }
 
         /// <summary>
-        /// Math.Max(1, …) is used because after undoing to the first entry backIndex is 0, and the
-        /// next state to restore is entry 1. The extra snapshot pushed by Undo is dropped once it
+        /// After an Undo backIndex is the entry being shown, so the next state to restore is the
+        /// entry after it; after undoing to the first entry that is entry 1. The extra snapshot pushed by Undo is dropped once it
         /// has been restored, so history returns to its earlier shape.
         /// </summary>
         private void Redo()
         {
-            if (back.Count > 1 && backIndex < back.Count)
+            if (back.Count > 1 && backIndex < back.Count - 1)
             {
-                Int32 index = Math.Max(1, backIndex);
+                Int32 index = backIndex + 1;
 
                 Clear(false);
                 List<EditorItem> l = back[index];
@@ -1206,7 +1208,7 @@ namespace CyraVex.Designer.Editor
                     backIndex = index;
                 }
                 else
-                    backIndex = index + 1;
+                    backIndex = index;
 
                 Refresh();
             }
