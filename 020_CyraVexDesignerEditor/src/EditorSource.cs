@@ -46,6 +46,7 @@ namespace CyraVex.Designer.Editor
         this.Formula = string.Empty;
         string data = string.Empty;
         bool isComment = false;
+        int lines = 0;
         foreach (string s in buffer.Split(new string[] { Environment.NewLine }, StringSplitOptions.None))
         {
           if (isComment)
@@ -57,7 +58,7 @@ namespace CyraVex.Designer.Editor
           if (s.StartsWith(EDITOR_COMMENT_START))
             isComment = true;
           if (!isComment)
-            this.Formula += s;
+            this.Formula += (lines++ > 0 ? Environment.NewLine : string.Empty) + s;
         }
 
         this.Items.Clear();
