@@ -272,7 +272,7 @@ namespace CyraVex.Designer.Editor.Forms
       this.selectV.Items.Clear();
       this.selectF.Items.Clear();
 
-      if (this.context != null)
+      if (this.context != null && this.statement != null)
       {
         // Fülle den Statement Selektor
         foreach (EditorContext.VariableStatement statement in this.context.Variables.GetStatements(this.statement.DataType))
@@ -370,7 +370,7 @@ namespace CyraVex.Designer.Editor.Forms
         // Three tries in order: current culture, then invariant, then invariant with commas turned
         // into points. For example, "3,5" parses under a German culture, and under an English one
         // it still gives 3.5 through the third try.
-        if (Double.TryParse(this.selectC.Text, out r) == true ||
+        if (Double.TryParse(this.selectC.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out r) == true ||
             Double.TryParse(this.selectC.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out r) == true ||
             Double.TryParse(this.selectC.Text.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out r) == true)
         {
