@@ -112,11 +112,13 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
                     leftCorner += 32;
                 }
 
-                // item comes from an as-cast and could be null when an entry is not a
-                // DoubleLineItem.
-                window.DrawString(item.Title, mainFont, mainBrush, leftCorner, e.Bounds.Y + 2);
+                // item comes from an as-cast; an entry that is not a DoubleLineItem is drawn by its
+                // text only.
+                window.DrawString(item != null ? item.Title : Items[index].ToString(), mainFont, mainBrush, leftCorner, e.Bounds.Y + 2);
 
-                window.DrawString(item.Description, this.Font, DescBrush, leftCorner + 4, e.Bounds.Y + 22);
+                if (item != null) {
+                    window.DrawString(item.Description, this.Font, DescBrush, leftCorner + 4, e.Bounds.Y + 22);
+                }
 
                 if (ApplyButtonVisible && (e.State & DrawItemState.Selected) == DrawItemState.Selected) {
                     // The button rectangle is remembered from the selected item's last paint so
