@@ -879,7 +879,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
             int i, enumOpenParenthesis = 0;
             int entryWord = 0, innerWHERE = 0;
 
-            int begin_bracket = 0, DivCorrect= 0;
+            int begin_bracket = 0, DivCorrect= 0, begin_quote = 0;
 
             bool reloadComma = false;
 
@@ -919,6 +919,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
                                 break;
                             case '\'':
                                 outputRTF.Append(@"\cf4");
+                                begin_quote = inputTextPosition;
                                 mode = 4;
                                 break;
                             case '*':
@@ -1051,7 +1052,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
                             break;
 
                         case 4: // quotes ''
-                            if (currentchar == '\'') {
+                            if (currentchar == '\'' && inputTextPosition != begin_quote) {
                                 outputRTF.Append(@"\cf0 ");
                                 mode = 0;
                             }
@@ -1066,7 +1067,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls {
 
                         case 16:
                             if (currentchar == ']') {
-                                if (!this.SQLColorCheck) {
+                                if (this.SQLColorCheck) {
                                     string insert = inputText.Substring(begin_bracket, inputTextPosition - begin_bracket + 1);
                                     string before = (this.workingPopup.DataSource == null) || this.workingPopup.DataSource.Find(insert) >= 0 ? @"\cf1 " : @"\ulwave\cf2 ";
                                     // The tags are inserted only after ']' is seen, at the

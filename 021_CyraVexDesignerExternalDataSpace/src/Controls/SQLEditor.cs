@@ -243,7 +243,8 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
         }
         internal override int Find(string key)
         {
-            return BinarySearch(key);
+            // Names are kept without brackets, so a bracketed name is looked up without them.
+            return BinarySearch(key.Trim(LeftBracket, ']'));
         }
     }
 
