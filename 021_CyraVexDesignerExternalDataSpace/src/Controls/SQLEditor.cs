@@ -501,6 +501,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 MoveSelection(-SelectedIndex);
                 // The selection counts as valid only if the top entry starts with the typed
                 // phrase.
+                if (phrase.Length > 0 && phrase[0] == LeftBracket) { phrase = phrase.Remove(0, 1); }
                 correct = dataSource.GetPhrase(0).IndexOf(phrase, StringComparison.InvariantCultureIgnoreCase) == 0;
                 Invalidate();
             }
