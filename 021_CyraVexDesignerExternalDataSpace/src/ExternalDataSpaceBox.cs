@@ -60,8 +60,8 @@ namespace CyraVex.Designer.ExternalDataSpace
         }
 
         /// <summary>
-        /// After a drag within a tree, sends the tree's new top-level order to the layout. This
-        /// assumes the layout is an ExternalDataSpaceLayout.
+        /// After a drag within a tree, sends the tree's new top-level order to the layout. Nothing
+        /// is sent while no ExternalDataSpaceLayout is set.
         /// </summary>
         void Reorder_DragDrop(object sender, DragEventArgs e)
         {
@@ -71,7 +71,9 @@ namespace CyraVex.Designer.ExternalDataSpace
                 List<ExternalElement> elements = new List<ExternalElement>();
                 for (TreeElement elem = tree.Root.Child as TreeElement; elem != null; elem = elem.NextNode as TreeElement)
                     elements.Add(elem.Link);
-                (this.layout as ExternalDataSpaceLayout).Reorder(elements);
+                ExternalDataSpaceLayout layout = this.layout as ExternalDataSpaceLayout;
+                if (layout != null)
+                    layout.Reorder(elements);
             }
         }
 
