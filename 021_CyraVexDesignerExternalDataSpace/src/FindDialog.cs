@@ -148,7 +148,9 @@ namespace CyraVex.Designer.ExternalDataSpace
                         }
                         else
                         {
-                            (mylayout.ActiveSpace as ExternalDataSpaceControl).menuFilterLoadedRowstem_Click(null, null);
+                            ExternalDataSpaceControl spaceControl = mylayout.ActiveSpace as ExternalDataSpaceControl;
+                            if (spaceControl != null)
+                                spaceControl.menuFilterLoadedRowstem_Click(null, null);
                         }
                     }
                 }
