@@ -216,15 +216,14 @@ namespace CyraVex.Designer.ExternalDataSpace {
 			// exists but lacks the name, they get -23.
 			bool unknown = this.fieldList.Tag == null;
 			this.treeFields.Root.Clear();
-			// Splitting on both '\r' and '\n' with empty entries removed accepts either line
-			// ending style.
-			string[] elements = definition.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+			// Splitting on "\r\n", '\n' or '\r' accepts either line ending style and keeps empty
+			// lines in place.
+			string[] elements = definition.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 			for (int i = 0; i < elements.Length; i++) {
 				string element = elements[i];
-				if (string.IsNullOrEmpty(element)) continue;
-				// Only the first non-empty line is the table name, so a definition with no table
-				// name line shifts every entry up by one.
+				// The first line is always the table name, even when it is empty.
 				if (i == 0) { this.tableName.Text = element; continue; }
+				if (string.IsNullOrEmpty(element)) continue;
 				if (element[0] == '~') { this.txtWhereFilter.Text = element.Substring(1); continue; }
 				// Setting Text selects a matching item; if Text then differs from the element, no
 				// item matched and a placeholder item is added so the field survives and shows as
