@@ -537,11 +537,13 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 				try
 				{
-					// A failed Update with no error text shows no message, and the import still
-					// goes ahead with whatever the source now holds.
+					// Update returns false for a new source even when it succeeds, so only a failure
+					// with error text shows the message and stops the import.
 					if(!src.Update() && !String.IsNullOrEmpty(src.SourceError))
 					{
 						MessageBox.Show(src.SourceError, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						editor.Dispose();
+						return;
 					}
 
 					// Tag 0 imports the schema only, 1 imports the schema and data, and 2 imports
