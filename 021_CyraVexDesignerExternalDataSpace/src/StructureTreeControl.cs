@@ -218,8 +218,10 @@ namespace CyraVex.Designer.ExternalDataSpace
                     // IsMultiRow.
                     int btype = (mSpace.Settings >> 11) & 3;
                     // With btype 0 the index is 3 or 4 by IsMultiRow; with btype 1..3 it is 5..7,
-                    // so btype 3 gives 7, which is past the seven-entry basicImage array.
-                    img = basicImage[btype == 0 ? (mSpace.IsMultiRow ? 4 : 3) : 4 + btype];
+                    // so btype 3 gives 7, which is past the seven-entry basicImage array and falls
+                    // back to DefaultImage.
+                    int rowIndex = btype == 0 ? (mSpace.IsMultiRow ? 4 : 3) : 4 + btype;
+                    img = rowIndex < basicImage.Length ? basicImage[rowIndex] : DefaultImage;
                     graphics.DrawString(mSpace.Name, boldFont, Brushes.Black, X + 32, Y + 2, StringFormat.GenericTypographic);
 
                     // The marks start after the measured name width plus 18; each mark first adds
