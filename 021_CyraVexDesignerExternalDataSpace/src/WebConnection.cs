@@ -169,7 +169,10 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 		private void MacroMenu_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
 		{
-			// Reading this assumes the source has a parent and a grandparent.
+			// Macros belong to the grandparent of the source. Without one, nothing happens.
+			if (this.source.Parent == null || this.source.Parent.Parent == null)
+				return;
+
 			var macros = this.source.Parent.Parent.Macros;
 
 			if (e.ClickedItem == null)
@@ -217,6 +220,9 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 		private void MacroMenu_DropDownOpening(object sender, EventArgs e)
 		{
+			if (this.source.Parent == null || this.source.Parent.Parent == null)
+				return;
+
 			var macros = this.source.Parent.Parent.Macros;
 			var menu = sender as ToolStripMenuItem;
 
@@ -500,7 +506,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				{ 
 					return string.Format("{0}\n{1}\n{2}\n{3}\n{4}\n{5}\n{6}\n{7}", 
 						txtAddress.Text, txtMethod.Text,
-						txtMethod.Tag, cmbProxy.SelectedIndex, cmbType.SelectedIndex, 
+						(txtMethod.Tag as string ?? string.Empty).Replace("\r", " ").Replace("\n", " "), cmbProxy.SelectedIndex, cmbType.SelectedIndex, 
 						txtUser.Text, txtPassword.Text,
 						txtTimeout.Text);
 				}
