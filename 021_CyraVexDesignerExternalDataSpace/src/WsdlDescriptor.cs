@@ -30,7 +30,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
 			// flag. Missing lines become empty strings.
 			string[] sources = new string[0];
 			if (source.SourceConnection != null) {
-				sources = source.SourceConnection.Split('\n', '\r');
+				sources = source.SourceConnection.Replace("\r\n", "\n").Split('\n', '\r');
 			}
 			string webService = sources.Length > 0 ? sources[0] : string.Empty;
 			string operationName = sources.Length > 1 ? sources[1] : string.Empty;
@@ -173,7 +173,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
 			// Fix any schemaLocation in the xsd
 			foreach (XmlSchemaObject include in currentSchema.Includes) {
 				// Only xs:import is followed. xs:include and xs:redefine entries are skipped.
-				if (!(include is XmlSchemaImport))
+				if (!(include is XmlSchemaImport) || string.IsNullOrEmpty(((XmlSchemaExternal)include).SchemaLocation))
 					continue;
 
 				Uri u = new Uri(new Uri(mainWsdlUrl), ((XmlSchemaExternal)include).SchemaLocation);
@@ -300,7 +300,7 @@ namespace CyraVex.Designer.ExternalDataSpace {
 
 		private void WsdlComplexType(ServiceDescriptionImporter serviceSchemas, XmlSchemaComplexType element, HashSet<XmlQualifiedName> recursiveTypes, XmlTextWriter xml) {
 			// If detect recursive type, just return
-			if (recursiveTypes.Contains(element.QualifiedName)) {
+			if (!element.QualifiedName.IsEmpty && recursiveTypes.Contains(element.QualifiedName)) {
 				return;
 			}
 
