@@ -320,14 +320,14 @@ namespace CyraVex.Designer.RDLReport
 			{
 				cbLabelsFontCanBeIncreasedUpTo.Items.Add(item);				
 			}
-			cbLabelsFontCanBeIncreasedUpTo.Text = chartAxis.MinFontSize.ToString();
+			cbLabelsFontCanBeIncreasedUpTo.Text = chartAxis.MaxFontSize.ToString();
 
 			chbLabelsFontCanBeDecreasedTo.Checked = !chartAxis.PreventFontShring;
 			foreach (string item in StyleNames.FontSizeNames)
 			{
 				cbLabelsFontCanBeDecreasedTo.Items.Add(item);
 			}
-			cbLabelsFontCanBeDecreasedTo.Text = chartAxis.MaxFontSize.ToString();
+			cbLabelsFontCanBeDecreasedTo.Text = chartAxis.MinFontSize.ToString();
 
 			chbLabelsLabelsCanBeOffset.Checked = !chartAxis.PreventLabelOffset;
 			// The checkbox means any rotation other than None. It is set before its combo is
@@ -795,10 +795,10 @@ namespace CyraVex.Designer.RDLReport
 			chartAxis.LabelsAutoFitDisabled = rbLabelsDisableAutoFit.Checked;
 
 			chartAxis.PreventFontGrow = !chbLabelsFontCanBeIncreasedUpTo.Checked;
-			chartAxis.MinFontSize = Unit.Parse(cbLabelsFontCanBeIncreasedUpTo.Text);
+			chartAxis.MaxFontSize = Unit.Parse(cbLabelsFontCanBeIncreasedUpTo.Text);
 
 			chartAxis.PreventFontShring = !chbLabelsFontCanBeDecreasedTo.Checked;
-			chartAxis.MaxFontSize = Unit.Parse(cbLabelsFontCanBeDecreasedTo.Text);
+			chartAxis.MinFontSize = Unit.Parse(cbLabelsFontCanBeDecreasedTo.Text);
 
 			chartAxis.PreventLabelOffset = !chbLabelsLabelsCanBeOffset.Checked;
 			// When the rotation checkbox is unchecked, its handler has already set this combo to
