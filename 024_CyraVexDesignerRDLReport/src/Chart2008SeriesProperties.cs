@@ -429,6 +429,8 @@ namespace CyraVex.Designer.RDLReport
       }
       else
       {
+        if (chartMarker.Style == null)
+          chartMarker.Style = new Style();
         this.cbAppearanceMarkerSize.Text = chartMarker.Size.ToString();
         this.cbAppearanceShowMarkers.Checked = true;
         // Marker colours are stored as expressions and shown as texts; SaveData reverses this
@@ -837,10 +839,23 @@ namespace CyraVex.Designer.RDLReport
           chartArea.ChartThreeDProperties = null;
       }
 
-      // An empty drawing style drops the whole CustomProperties collection, not only the
-      // DrawingStyle entry.
+      // An empty drawing style drops only the DrawingStyle entry; the collection is removed when
+      // nothing else remains.
       if (String.IsNullOrEmpty(this.drawingStyle))
-        this.chartSeries.CustomProperties = null;
+      {
+        if (this.chartSeries.CustomProperties != null)
+        {
+          CustomProperties kept = null;
+          foreach (CustomProperty cp in this.chartSeries.CustomProperties)
+            if (cp.Name != "DrawingStyle")
+            {
+              if (kept == null)
+                kept = new CustomProperties();
+              kept.Add(cp);
+            }
+          this.chartSeries.CustomProperties = kept;
+        }
+      }
       else
       {
         bool found = false;
