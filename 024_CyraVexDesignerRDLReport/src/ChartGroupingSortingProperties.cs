@@ -364,7 +364,7 @@ namespace CyraVex.Designer.RDLReport
 			
 			// SortByCollection is created only when the grid has rows; with no rows a null
 			// collection stays null.
-			if (this.dataGridViewSorting.Rows.Count > 0)
+			if (this.Sorting != null && this.dataGridViewSorting.Rows.Count > 0)
 			{
 				if (this.Sorting.SortByCollection == null)
 				{
@@ -1385,7 +1385,8 @@ namespace CyraVex.Designer.RDLReport
             "Bottom N",
             "Top %",
             "Bottom %",
-            "In"});
+            "In",
+            "Between"});
 			this.FiltersOperator.Name = "FiltersOperator";
 			this.FiltersOperator.Width = 70;
 			//
