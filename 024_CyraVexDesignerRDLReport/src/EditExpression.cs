@@ -1443,6 +1443,7 @@ namespace CyraVex.Designer.RDLReport {
             // "0" for Float and Integer, "Test" for String, and an empty string for any other
             // type.
             var parameters = new List<ReportParameter>();
+            if(testReport.ReportParameters != null)
             foreach(CyraVex.Document.Template.RDLReport.ReportParameter parameter in testReport.ReportParameters) {
                 if(string.IsNullOrEmpty(parameter.Prompt)) {
                     parameter.Prompt = " ";
@@ -1499,6 +1500,8 @@ namespace CyraVex.Designer.RDLReport {
                 if(showError) {
                     new ExceptionDialog(ex).ShowDialog();
                 }
+            } finally {
+                localReport.Dispose();
             }
             return false;
         }

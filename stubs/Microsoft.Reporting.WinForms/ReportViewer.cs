@@ -91,6 +91,10 @@ namespace Microsoft.Reporting.WinForms
 		{
 		}
 
+		public void Dispose()
+		{
+		}
+
 		public void ExecuteReportInSandboxAppDomain()
 		{
 		}
