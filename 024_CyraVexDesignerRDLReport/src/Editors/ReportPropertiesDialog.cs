@@ -694,6 +694,8 @@ namespace CyraVex.Designer.RDLReport.Editors
             // przywraca ds w domu
             if (origDataSpace != null)
                 this.reportLayout.Document.DataSpace = origDataSpace;
+            else
+                this.reportLayout.Document.DataSpace = null;
         }
 
         #endregion
