@@ -226,8 +226,8 @@ namespace CyraVex.Designer.RDLReport.Element
                 RenderingReport.PageHeader = new PageHeader(new Unit(0));
                 RenderingReport.PageFooter = new PageFooter(new Unit(0));
 
-                // A single string parameter named "Doomy" is declared. When no client parameters
-                // are passed, it is supplied with the value "Doomy" before refreshing.
+                // A single string parameter named "Doomy" is declared. It is supplied with the
+                // value "Doomy" before refreshing, together with any client parameters.
                 RenderingReport.ReportParameters = new ReportParameterCollection();
                 CyraVex.Document.Template.RDLReport.ReportParameter parameter =
                     new CyraVex.Document.Template.RDLReport.ReportParameter("Doomy", DataTypeEnum.String);
@@ -539,6 +539,7 @@ namespace CyraVex.Designer.RDLReport.Element
                     Microsoft.Reporting.WinForms.ReportParameter p = new Microsoft.Reporting.WinForms.ReportParameter("Doomy", "Doomy");
                     if (parameters != null)
                     {
+                        parameters.Add(p);
                         RenderingReportViewer.LocalReport.SetParameters(parameters);
                     }
                     else
