@@ -813,11 +813,14 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 System.Drawing.Image img = EmbeddedImageInfo.Image;
             }
-            // The cached bitmap is disposed and cleared, so a later paint or size change reloads
-            // it instead of using a disposed one.
+            // A Database or External cached bitmap is disposed, and the cache is cleared, so a
+            // later paint or size change reloads it instead of using a disposed one.
             if (image != null)
             {
-                image.Dispose();
+                if ((item.Source == SourceEnum.Database) || (item.Source == SourceEnum.External))
+                {
+                    image.Dispose();
+                }
                 image = null;
             }
         }
