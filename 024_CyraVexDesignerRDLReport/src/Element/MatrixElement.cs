@@ -2206,10 +2206,10 @@ namespace CyraVex.Designer.RDLReport.Element
                         if ((me != null) && (me.Item == matrix))
                         {
                             me.CreateChildrens();
+                            me.UpdateMatrixSizeFromCells();
+                            me.UpdateChildrenSizes();
                         }
                     }
-                    UpdateMatrixSizeFromCells();
-                    UpdateChildrenSizes();
                 }
             }
             UpdatePropertyGrid();
@@ -2879,6 +2879,7 @@ namespace CyraVex.Designer.RDLReport.Element
         /// </summary>
         private void ToggleColumnsAndRows(Matrix m)
         {
+            Matrix item = m;
             List<ColumnGrouping> columnGroupings = new List<ColumnGrouping>();
             List<RowGrouping> rowGroupings = new List<RowGrouping>();
 
