@@ -178,6 +178,10 @@ namespace CyraVex.Designer.RDLReport.Element
 								parentChildren.RemoveAt(0);
 							}
 							parentChildren.Add(newMember);
+							if (parentMember != null && parentMember.TablixMembers == null)
+							{
+								parentMember.TablixMembers = parentChildren;
+							}
 						}
 						// A header widens the row hierarchy by one column. ParentRows must include
 						// the new header's size before IncreaseHeaders runs.
