@@ -611,7 +611,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                             if (colCount > columnIndex)
                                             {
                                                 cell.CellContents.ColSpan = cell.CellContents.ColSpan + 1;
-                                                row.TablixCells.Insert(childIndex, new TablixCell());
+                                                row.TablixCells.Insert(childIndex + 1, new TablixCell());
                                                 break;
                                             }
                                         }
@@ -669,8 +669,9 @@ namespace CyraVex.Designer.RDLReport.Element
                             // TablixWidth vergrößern
                             this.item.Width = this.item.Width + this.InsertedColWidth;
 
-                            // Each corner cell widens by one column and an empty corner cell is
-                            // added per row, so the corner stays as wide as the row headers.
+                            // The last corner cell with contents widens by one column and an empty
+                            // corner cell is added per row, so the corner stays as wide as the row
+                            // headers.
                             if (this.item.TablixCorner != null && this.item.TablixCorner.TablixCornerRows != null)
                             {
                                 for (int r = 0; r < this.item.TablixCorner.TablixCornerRows.Count; r++)
@@ -678,12 +679,13 @@ namespace CyraVex.Designer.RDLReport.Element
                                     TablixCornerRow cornerRow = this.item.TablixCorner.TablixCornerRows[r];
                                     if (cornerRow != null && cornerRow.TablixCornerCells != null)
                                     {
-                                        for (int cellIndex = 0; cellIndex < cornerRow.TablixCornerCells.Count; cellIndex++)
+                                        for (int cellIndex = cornerRow.TablixCornerCells.Count - 1; cellIndex >= 0; cellIndex--)
                                         {
                                             TablixCornerCell cornerCell = cornerRow.TablixCornerCells[cellIndex];
                                             if (cornerCell != null && cornerCell.CellContents != null)
                                             {
                                                 cornerCell.CellContents.ColSpan = cornerCell.CellContents.ColSpan + 1;
+                                                break;
                                             }
                                         }
                                         cornerRow.TablixCornerCells.Add(new TablixCornerCell());
