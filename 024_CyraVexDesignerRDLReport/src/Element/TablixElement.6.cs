@@ -150,7 +150,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
                                 item.Width = item.Width + InsertedColWidth;
 
-                                // Each corner row widens its existing corner cells by one column
+                                // Each corner row widens its last corner cell by one column
                                 // and appends a placeholder cell. This keeps the corner as wide as
                                 // the row-header area, which just gained a column.
                                 if ((item.TablixCorner != null) && (item.TablixCorner.TablixCornerRows != null))
@@ -160,12 +160,13 @@ namespace CyraVex.Designer.RDLReport.Element
                                         TablixCornerRow row = item.TablixCorner.TablixCornerRows[i];
                                         if ((row != null) && (row.TablixCornerCells != null))
                                         {
-                                            for (int j = 0; j < row.TablixCornerCells.Count; j++)
+                                            for (int j = row.TablixCornerCells.Count - 1; j >= 0; j--)
                                             {
                                                 TablixCornerCell cell = row.TablixCornerCells[j];
                                                 if ((cell != null) && (cell.CellContents != null))
                                                 {
                                                     cell.CellContents.ColSpan = cell.CellContents.ColSpan + 1;
+                                                    break;
                                                 }
                                             }
                                             TablixCornerCell newCell = new TablixCornerCell();
