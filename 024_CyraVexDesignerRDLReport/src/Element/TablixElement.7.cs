@@ -45,7 +45,8 @@ namespace CyraVex.Designer.RDLReport.Element {
 				cellContents.ColSpan = maxColumnLayer;
 				cellContents.RowSpan = maxRowLayer;
 
-				cellContents.ReportItem = CreateTextBox("tmpName", "", new Style());
+				cellContents.ReportItem = CreateTextBox(
+					ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", new Style());
 				item.TablixCorner.TablixCornerRows[0].TablixCornerCells[0].CellContents = cellContents;
 			}
 
