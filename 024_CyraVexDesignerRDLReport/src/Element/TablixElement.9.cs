@@ -278,6 +278,12 @@ namespace CyraVex.Designer.RDLReport.Element
 							expressionText, style);
 					}
 
+					if (parent == null)
+					{
+						member.TablixMembers = new TablixMembers();
+						parent = member.TablixMembers;
+					}
+
 					while (parent.Count > 0)
 					{
 						newMember.TablixMembers.Add(parent[0]);
