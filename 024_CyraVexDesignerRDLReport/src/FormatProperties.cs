@@ -229,33 +229,33 @@ namespace CyraVex.Designer.RDLReport
             // Lists are tried in the order Number, Date, Time, Percentage, Currency, and the first
             // one containing s wins. Setting the type reloads lbFormat and overwrites the text
             // box, and SelectFormat then reselects the exact entry.
-            string s = format + "|";
+            string s = "|" + format + "|";
             if (string.IsNullOrEmpty(format))
             {
                 lbType.SelectedIndex = 0;
                 SelectFormat(format);
             }
-            else if (txtFormatsNumber.Contains(s)) 
+            else if (("|" + txtFormatsNumber).Contains(s)) 
             {
                 lbType.SelectedItem = txtNumber;
                 SelectFormat(format);
             }
-            else if (txtFormatsDate.Contains(s)) 
+            else if (("|" + txtFormatsDate).Contains(s)) 
             {
                 lbType.SelectedItem = txtDate;
                 SelectFormat(format);
             }
-            else if (txtFormatsTime.Contains(s)) 
+            else if (("|" + txtFormatsTime).Contains(s)) 
             {
                 lbType.SelectedItem = txtTime;
                 SelectFormat(format);
             }
-            else if (txtFormatPercentage.Contains(s)) 
+            else if (("|" + txtFormatPercentage).Contains(s)) 
             {
                 lbType.SelectedItem = txtPercentage;
                 SelectFormat(format);
             }
-            else if (txtFormatCurrency.Contains(s)) 
+            else if (("|" + txtFormatCurrency).Contains(s)) 
             {
                 lbType.SelectedItem = txtCurrency;
                 SelectFormat(format);
