@@ -23,7 +23,7 @@ namespace CyraVex.Designer.RDLReport
         string dataSetText;
         List<EmbeddedImageInfo> EmbeddedImages;
         /// <summary>
-        /// Set only by EditDatabaseImageProperties.
+        /// Loaded from the image by LoadData and set by EditDatabaseImageProperties.
         /// </summary>
         string MimeType;
 
@@ -188,10 +188,11 @@ namespace CyraVex.Designer.RDLReport
                 }
                 catch
                 {
+                    return IdStr;
                 }
             }
-            // An empty id, a missing document or any exception from the lookup all give "".
-            // Callers treat "" as "no report".
+            // An empty id or a missing document gives "". An exception from the lookup gives the
+            // id itself. Callers treat "" as "no report".
             return "";
         }
 
@@ -332,6 +333,7 @@ namespace CyraVex.Designer.RDLReport
             {
                 this.rbImageSourceDatabase.Checked = true;
                 this.cbDatabaseImage.Text = reportLayout.Document.ConvertValues2Texts(dataSetText, image.Value);
+                this.MimeType = image.MIMEType;
             }
             if (EmbeddedImages != null)
             {
@@ -426,8 +428,8 @@ namespace CyraVex.Designer.RDLReport
                     // The text box is read-only. The report changes only through the browse
                     // dialog, which sets the name and the id together.
                     this.tbNavigationGoToReport.Text = GetNameOfDocument(ri.Action.Drillthrough.ReportName);
-                    // DrillThroughReportIdStr is taken only when the stored id resolves to a
-                    // document name. If GetNameOfDocument returns "", the id stays empty, and
+                    // DrillThroughReportIdStr is taken only when GetNameOfDocument returns a
+                    // non-empty text. If GetNameOfDocument returns "", the id stays empty, and
                     // SaveData then sets the action to null on OK.
                     if (!string.IsNullOrEmpty(this.tbNavigationGoToReport.Text))
                     {
@@ -495,7 +497,8 @@ namespace CyraVex.Designer.RDLReport
             // The sizing combo holds SizingEnumItem objects, so the enum value is read from the
             // item and not from the shown text.
             SizingEnumItem size = (SizingEnumItem)this.cbImageSizing.SelectedItem;
-            this.image.Sizing = size.value;
+            if (size != null)
+                this.image.Sizing = size.value;
             // Choosing the expression option with an empty expression falls back to the Hidden
             // flag, which is then false, so the image is saved as visible.
             if (rbVisibilityExpression.Checked && !string.IsNullOrEmpty(cbVisibilityExpression.Text))
