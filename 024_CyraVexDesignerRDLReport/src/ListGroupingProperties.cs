@@ -158,7 +158,7 @@ namespace CyraVex.Designer.RDLReport
         private void LoadData()
         {
             textBoxName.Text = Grouping.Name;
-            comboBoxParentGroup.Text = Grouping.Parent;
+            comboBoxParentGroup.Text = ReportLayout.Document.ConvertValues2Texts(this.dataSetText, Grouping.Parent);
 
             foreach (string groupExpression in Grouping.GroupExpressions)
             {
@@ -225,7 +225,7 @@ namespace CyraVex.Designer.RDLReport
         private void SaveData()
         {
             Grouping.Name = ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(textBoxName.Text, true);
-            Grouping.Parent = comboBoxParentGroup.Text;
+            Grouping.Parent = ReportLayout.Document.ConvertTexts2Values(this.dataSetText, comboBoxParentGroup.Text);
 
             // Cleared first so the grid is the only source of the expressions and their order.
             Grouping.GroupExpressions.Clear();
