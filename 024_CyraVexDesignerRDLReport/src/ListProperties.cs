@@ -1571,7 +1571,8 @@ namespace CyraVex.Designer.RDLReport
             "Bottom N",
             "Top %",
             "Bottom %",
-            "In"});
+            "In",
+            "Between"});
             this.FiltersOperator.Name = "FiltersOperator";
             this.FiltersOperator.Width = 70;
             // 
