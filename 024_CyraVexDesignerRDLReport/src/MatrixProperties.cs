@@ -253,11 +253,11 @@ namespace CyraVex.Designer.RDLReport
         }
 
         /// <summary>
-        /// This checks the name exactly as typed. SaveData stores a normalized form of it.
+        /// This checks the normalized form of the name, the same form that SaveData stores.
         /// </summary>
         private bool CheckNameIsUnique()
         {
-            return reportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text, matrix);
+            return reportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true), matrix);
         }
 
         /// <summary>
