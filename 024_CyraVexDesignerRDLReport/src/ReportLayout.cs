@@ -542,7 +542,7 @@ namespace CyraVex.Designer.RDLReport
 
 
 		/// <summary>
-		/// Snaps one element and, if children are included, its subtree. The report element itself
+		/// Converts or snaps one element and, if children are included, its subtree. The report element itself
 		/// is never moved or resized, but its children are still visited.
 		/// </summary>
 		private void ChangeUnits(BaseElement item, bool includeChildren, bool snapToGrid, Unit.UnitType destinationType)
@@ -558,15 +558,19 @@ namespace CyraVex.Designer.RDLReport
 
 				if (snapToGrid)
 				{ if (item.Left.Value != 0) item.Left = this.SnapUnitToGrid(item.Left, destinationType); }
+				else item.Left = item.Left.ConvertTo(destinationType);
 
 				if (snapToGrid)
 				{ if (item.Top.Value != 0) item.Top = this.SnapUnitToGrid(item.Top, destinationType); }
+				else item.Top = item.Top.ConvertTo(destinationType);
 
 				if (snapToGrid)
 				{ item.Width = this.SnapUnitToGrid(item.Width, destinationType); }
+				else item.Width = item.Width.ConvertTo(destinationType);
 
 				if (snapToGrid)
 				{ item.Height = this.SnapUnitToGrid(item.Height, destinationType); }
+				else item.Height = item.Height.ConvertTo(destinationType);
 
 				item.ParentMove = oldparentmove;				
 			}
