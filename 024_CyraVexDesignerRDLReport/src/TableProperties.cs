@@ -904,12 +904,12 @@ namespace CyraVex.Designer.RDLReport
 		}
 
 		/// <summary>
-		/// Tests the name exactly as typed in the text box, with this table passed to the document
-		/// check.
+		/// Tests the name in the normalized form that SaveData stores, with this table passed to
+		/// the document check.
 		/// </summary>
 		private bool CheckNameIsUnique()
 		{
-			return reportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text, table);
+			return reportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true), table);
 		}
 
 		/// <summary>
@@ -1658,7 +1658,8 @@ namespace CyraVex.Designer.RDLReport
             "Bottom N",
             "Top %",
             "Bottom %",
-            "In"});
+            "In",
+            "Between"});
 			this.FiltersOperator.Name = "FiltersOperator";
 			this.FiltersOperator.Width = 70;
 			// 
