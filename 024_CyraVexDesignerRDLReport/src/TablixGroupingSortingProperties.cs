@@ -773,7 +773,7 @@ namespace CyraVex.Designer.RDLReport
 			// Sorting page
 			if (sortExpressions != null && sortExpressions.SortByCollection != null)
 				sortExpressions.SortByCollection.Clear();
-			if (dataGridViewSorting.Rows.Count > 0)
+			if (sortExpressions != null && dataGridViewSorting.Rows.Count > 0)
 			{
 				if (sortExpressions.SortByCollection == null)
 					sortExpressions.SortByCollection = new List<SortBy>();
@@ -793,6 +793,8 @@ namespace CyraVex.Designer.RDLReport
 
 
 			// Visibility page
+			if (visibility == null)
+				return;
 			if (radioButtonVisibilityExpression.Checked)
 				visibility.Expression = reportLayout.Document.ConvertTexts2Values(dataSetText, textBoxVisibilityExpression.Text);
 			else if (radioButtonVisibilityHidden.Checked)
@@ -1725,7 +1727,8 @@ namespace CyraVex.Designer.RDLReport
             "Bottom N",
             "Top %",
             "Bottom %",
-            "In"});
+            "In",
+            "Between"});
 			this.FiltersOperator.Name = "FiltersOperator";
 			this.FiltersOperator.Width = 70;
 			// 
