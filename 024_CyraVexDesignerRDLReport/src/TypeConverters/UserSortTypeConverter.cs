@@ -35,7 +35,7 @@ namespace CyraVex.Designer.RDLReport.TypeConverters
             // lists instead of an exception.
             var element = context.Instance as BaseElement;
             var editElement = element?.Context as ReportTemplateElementContext;
-            var document = editElement?.Layout.Document;
+            var document = editElement?.Layout?.Document;
             var rdlReport = document?.Report;
 
             var textBoxWork = element as TextBoxElement;
