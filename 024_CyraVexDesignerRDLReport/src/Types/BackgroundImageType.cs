@@ -195,6 +195,7 @@ namespace CyraVex.Designer.RDLReport.Types
     {
       this.item = item;
       this.layout = layout;
+      mimeType = item.MIMEType;
 
       image = null;
       try
