@@ -88,8 +88,10 @@ namespace CyraVex.Document.DiffViewer
                 CompareMacros(document, documentDiff, mapDocument, mapDiff);
 
             }
-            catch (Exception)
-            {}
+            catch (Exception ex)
+            {
+                dv.AddError(string.Empty, ex.GetType().Name, ex.Message);
+            }
 
             dv.Show(description, freeDocDiff);
         }
@@ -1067,7 +1069,7 @@ namespace CyraVex.Document.DiffViewer
 
         /// <summary>
         /// Replaces bracketed field ids with field names using the map. For example, with "!7"
-        /// mapped to a field named Amount, "x+[7]" becomes "x+[Amount]". Unknown ids are left as
+        /// mapped to a field named Amount, "x+[C7]" becomes "x+[Amount]". Unknown ids are left as
         /// written.
         /// </summary>
         string ConvertFormula(string formula, Dictionary<string, ExternalElement> map)
@@ -1081,8 +1083,8 @@ namespace CyraVex.Document.DiffViewer
             int indexBegin = 0, indexOutput = 0;
             while ((indexBegin = formula.IndexOf('[', indexBegin) + 1) > 0)
             {
-                // indexBegin is one past '[', so the id runs from indexBegin+1 up to ']'. An empty
-                // "[]" gives an empty key, which is never in the map.
+                // indexBegin is one past '[' of a column token "[C<id>]", so the id runs from
+                // indexBegin+1 up to ']'. An empty "[]" gives an empty key, which is never in the map.
                 int indexEnd = formula.IndexOf(']', indexBegin);
                 if (indexEnd < indexBegin)
                 {
