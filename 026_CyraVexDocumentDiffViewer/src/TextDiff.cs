@@ -80,8 +80,8 @@ namespace CyraVex.Document.DiffViewer {
         else
           identical++;
 
-      // The suffix scan can recount characters already counted by the prefix scan.
-      for (int j = 1; j < length; j++)
+      // The suffix scan stops where the prefix scan ended, so no character is counted twice.
+      for (int j = 1; j <= length - i; j++)
         if (find[find.Length - j] != txt[txt.Length - j])
           break;
         else
