@@ -394,10 +394,10 @@ namespace CyraVex.Document.Template.Cube
                 ms.Position = xtreader.LinePosition;
 
                 // Reads until two consecutive zero bytes, leaving the stream just after them at
-                // the start of the data.
+                // the start of the data, or until the end of the stream.
                 do
                 {
-                } while (ms.ReadByte() != 0 || ms.ReadByte() != 0);
+                } while (ms.Position < ms.Length && (ms.ReadByte() != 0 || ms.ReadByte() != 0));
 
                 try
                 {
