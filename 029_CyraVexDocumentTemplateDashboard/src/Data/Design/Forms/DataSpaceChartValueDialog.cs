@@ -528,9 +528,19 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 
         private void bSerieToRight_Click(object sender, EventArgs e)
         {
+            var set = new HashSet<string>();
+
+            for (DalnoVo.Controls.TreeItem item = tSerieRight.Root.Child; item != null; item = item.NextNode)
+            {
+                set.Add(((ColumnTreeItem)item).Column.Name);
+            }
+
             foreach (DalnoVo.Controls.TreeItem item in tSerieLeft.SelectedItems())
             {
-                tSerieRight.Root.AddLast(new ColumnTreeItem(((ColumnTreeItem)item).Column));
+                if (set.Add(((ColumnTreeItem)item).Column.Name))
+                {
+                    tSerieRight.Root.AddLast(new ColumnTreeItem(((ColumnTreeItem)item).Column));
+                }
             }
 
             tSerieRight.Refresh();
