@@ -350,12 +350,12 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
                         // Index 1 needs at least two entries in the default format array;
                         // otherwise setting SelectedIndex throws.
                         this.cbFormat.SelectedIndex = 1;
-                        if (this.FormatEnabled) this.cbFormat.Enabled = true;
+                        if (this.lFormat.Enabled) this.cbFormat.Enabled = true;
                         break;
                     case DataSpaceOperation.ColumnType.Number:
                         this.cbFormat.Items.AddRange(CyraVex.Types.Format.DefaultFormat.GetNumberFormatArray());
                         this.cbFormat.SelectedIndex = 1;
-                        if (this.FormatEnabled) this.cbFormat.Enabled = true;
+                        if (this.lFormat.Enabled) this.cbFormat.Enabled = true;
                         break;
                     // String columns get no format entries, and the format box is disabled.
                     case DataSpaceOperation.ColumnType.String:
