@@ -981,6 +981,12 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 				}
 				// This replaces the series built by the Value setter above, so series settings
 				// come from the file, not from defaults.
+				if (styleOnly && this.Series != null)
+				{
+					// Series not present in the file keep their current settings.
+					for (int i = series.Count; i < this.Series.Length; i++)
+						series.Add(this.Series[i]);
+				}
 				Series = series.ToArray();
 			}
 
@@ -1036,9 +1042,8 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 						break;
 					}
 				}
-				// This goes through the MixedYAxes setter, so loaded axes beyond the previous
-				// count are forced to Right placement.
-				MixedYAxes = axes.ToArray();
+				// This bypasses the MixedYAxes setter, so loaded axes keep their saved placement.
+				mixedYAxes = axes.ToArray();
 			}
 			else
 			{
