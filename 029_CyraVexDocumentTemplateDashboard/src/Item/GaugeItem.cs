@@ -714,14 +714,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
             // Files written before the Version attribute existed read back as version 0. Their
             // zone colours are re-based to alpha 200 so old gauges keep a translucent look.
             // WriteXml always writes Version 1, so this step runs once per old file and never
-            // again after a save. A null entry in Zones, from an empty Zone element, is not
+            // again after a save. A null entry in Zones, from an empty Zone element, is
             // skipped here.
             if (version == 0 && this.Zones != null)
             {
 
                 foreach (GaugeZone zone in this.Zones)
                 {
-                    if (zone.Color != null)
+                    if (zone != null && zone.Color != null)
                     {
                         // Color.FromArgb(200, c) keeps the RGB of c and only replaces its alpha.
                         // For example (255, 38, 166, 154) becomes (200, 38, 166, 154).
@@ -1006,10 +1006,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
                         Renderer.Gauge.GaugeIndicator gaugeIndicator = new Renderer.Gauge.GaugeIndicator(gauge);
                         // Needle.Scale is 1-based and is clamped into 0..Scales.Length-1. For
                         // example, Scale 3 with two scales gives index 1, and Scale 0 gives index
-                        // 0. Unlike the zone loop below, this line reads Scales.Length without a
-                        // null check, so a gauge with needles but no Scales element throws here
-                        // and the whole draw ends in the catch.
-                        gaugeIndicator.ScaleNumber = Math.Max(0, Math.Min(this.Scales.Length - 1, needle.Scale - 1));
+                        // 0. As in the zone loop below, with no scales the count is treated as 1,
+                        // so every needle maps to scale index 0.
+                        gaugeIndicator.ScaleNumber = Math.Max(0, Math.Min((this.Scales != null ? this.Scales.Length : 1) - 1, needle.Scale - 1));
                         gaugeIndicator.Value = (float)needle.Value.GetValue(this.Context.Data);
                         gaugeIndicator.Shape = (int)needle.Style.Shape;
                         gaugeIndicator.RadiusInner = (float)needle.Style.RadiusInner;
