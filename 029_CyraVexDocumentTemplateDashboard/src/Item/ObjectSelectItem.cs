@@ -498,7 +498,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
                 {
                     this.Dimension = new DataSpaceDimension(reader);
                 }
-                reader.ReadTo("DimensionLimit");
+                reader.ReadTo("DimensionLimit", this.Tag);
                 // The element name is checked again after each ReadTo because an older or shorter
                 // file may lack the element, and the reader then stops elsewhere.
                 if (reader.Name == "DimensionLimit" && !reader.IsEmptyElement)
