@@ -719,6 +719,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
                     {
                         foreach (StatusCase e in this.Cases)
                         {
+                            if (e == null)
+                                continue;
                             double minimum = e.Minimum.GetValue(this.Context.Data);
                             // An unset constant bound (type Value, result NaN) is treated as
                             // open-ended, so the case reaches down to double.MinValue. A NaN from
@@ -752,6 +754,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
                     {
                         foreach (StatusPoint pt in this.Points)
                         {
+                            if (pt == null)
+                                continue;
                             // Point matching compares values rounded to the nearest integer, so a
                             // point of 1 matches a data value of 1.4 but not 1.6. Math.Round uses
                             // banker's rounding here, so 0.5 rounds to 0 and 1.5 rounds to 2. A
@@ -779,6 +783,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
             {
                 foreach (StatusCustom c in this.Customs)
                 {
+                    if (c == null)
+                        continue;
                     double minimum = c.Minimum.GetValue(this.Context.Data);
                     // These are the same open-ended bound rules as for cases: a NaN from a
                     // constant bound widens the range, and a NaN from any other type disables that
