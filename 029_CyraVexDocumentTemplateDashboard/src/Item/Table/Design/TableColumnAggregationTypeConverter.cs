@@ -90,7 +90,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 											break;
 										}
 
-										allType = DataSpaceOperation.ColumnType.String;
+										allType = DataSpaceOperation.ColumnType.Unknown;
 										break;
 									}
 								case DataSpaceOperation.ColumnType.Number:
@@ -112,8 +112,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 				}
 			}
 
-			// For a date column only None, Maximum and Minimum apply. String and Number fall
-			// through to the full enum list.
+			// For a date column only None, Maximum and Minimum apply. String (recorded as Unknown)
+			// gets the counting list, and Number falls through to the full enum list.
 			if (allType != DataSpaceOperation.ColumnType.Unknown)
 			{
 				if (allType == DataSpaceOperation.ColumnType.Date)
