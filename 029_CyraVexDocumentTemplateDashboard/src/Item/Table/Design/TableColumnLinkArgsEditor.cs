@@ -160,8 +160,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 							return retDim.ToArray();
 						}
 					}
-					// Null is returned when the item has no data context.
-					return null;
+					// The current value is kept when the item has no data context.
+					return value;
 				}
 			}
 			return null;
