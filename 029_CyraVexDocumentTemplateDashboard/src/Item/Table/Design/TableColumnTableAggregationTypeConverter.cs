@@ -91,7 +91,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 											break;
 										}
 
-										allType = DataSpaceOperation.ColumnType.String;
+										allType = DataSpaceOperation.ColumnType.Unknown;
 										break;
 									}
 								case DataSpaceOperation.ColumnType.Number:
@@ -114,8 +114,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table.Design
 				}
 			}
 
-			// For a date column only None, Maximum and Minimum apply. String and Number fall
-			// through to the full enum list.
+			// For a date column only None, Maximum and Minimum apply. A string column, held as
+			// Unknown, gets the restricted list below. Number falls through to the full enum list.
 			if (allType != DataSpaceOperation.ColumnType.Unknown)
 			{
 				if (allType == DataSpaceOperation.ColumnType.Date)
