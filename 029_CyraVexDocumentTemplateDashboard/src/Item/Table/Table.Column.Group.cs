@@ -210,11 +210,16 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 							}
 							else
 							{
-								// In a style-only load, a position with no existing format is
-								// dropped. Any later entries then shift down one slot.
+								// In a style-only load, a position with no existing format stays
+								// empty, so later entries keep their positions. Entries past the
+								// current list are dropped.
 								if (this.Formats != null && fs.Count < this.Formats.Length)
 								{
 									f = this.Formats[fs.Count];
+									if (f == null)
+									{
+										fs.Add(null);
+									}
 								}
 							}
 
