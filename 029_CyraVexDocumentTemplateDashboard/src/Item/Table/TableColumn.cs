@@ -1000,7 +1000,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                 if (!styleOnly)
                     Args = args.ToArray();
             }
-            else
+            else if (!styleOnly)
                 Args = null;
 
             XmlUtil.ReadTo(reader, "ProgressSegments", Tag);
