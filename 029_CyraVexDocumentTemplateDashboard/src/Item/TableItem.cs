@@ -1198,6 +1198,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 										DrawBack.Items.Add(new DrawItemInfo(b, DrawInfoType.Cell, new Point(i,j)));
 									}
 								}
+								foreach (Bitmap sb in l) if (sb != null) sb.Dispose();
 							}
 							break;
 						default:
