@@ -739,10 +739,10 @@ namespace CyraVex.Document.Template.Dashboard.Item
                     if (dim != null && dim.ID.Length > 1)
                     {
                         // The end date is taken from the last loaded row, not from the end of the
-                        // ID array. With LoadedRows of 0, the index is -1 and throws; Draw catches
-                        // and logs the exception.
+                        // ID array. With fewer than two loaded rows it falls back to the date at
+                        // ID[1], since index 0 is never read as a date.
                         descriptions.Add(
-                            GetDateTimeDescription(new CyraVex.Types.Time.DatePoint(CyraVex.Types.Time.Granularity.DAY, dim.ID[dim.LoadedRows - 1]).GetDateTime())
+                            GetDateTimeDescription(new CyraVex.Types.Time.DatePoint(CyraVex.Types.Time.Granularity.DAY, dim.ID[Math.Max(dim.LoadedRows - 1, 1)]).GetDateTime())
                         );
                     }
                 }
