@@ -109,16 +109,17 @@ namespace CyraVex.Document.Template.Dashboard.Responsive.Layout
 				}
 
 				// A nested grid is read only when the id resolved to a ResponsiveGridItem. A
-				// FakeItem placeholder skips the nested grid.
-				if (this.Item != null)
+				// FakeItem placeholder or an unknown id skips over the nested grid.
+				if (reader.GetAttribute ("Type") == "Grid")
 				{
-					if (reader.GetAttribute ("Type") == "Grid")
+					ResponsiveGridItem gridItem = this.Item as ResponsiveGridItem;
+					if (gridItem != null)
 					{
-						ResponsiveGridItem gridItem = this.Item as ResponsiveGridItem;
-						if (gridItem != null)
-						{
-							gridItem.Grid.ReadXml (reader);
-						}
+						gridItem.Grid.ReadXml (reader);
+					}
+					else
+					{
+						reader.Skip ();
 					}
 				}
 			}
