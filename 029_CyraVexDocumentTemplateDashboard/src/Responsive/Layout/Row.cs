@@ -99,7 +99,7 @@ namespace CyraVex.Document.Template.Dashboard.Responsive.Layout
     			{
     				if (omitItemId == null || cell.Item.Id != omitItemId)
     				{
-						for (int i = cell.X; i <= cell.X + cell.Span; i++)
+						for (int i = cell.X; i < cell.X + cell.Span; i++)
 						{
 							result[i] = true;
 						}
