@@ -57,11 +57,11 @@ namespace CyraVex.Document.Template.Dashboard.UI.Design
             if (value != null && value != null)
             {
                 string str = value.ToString();
-                // Splits at the first comma only, so colour text that contains commas does not
-                // parse as two colours.
+                // Text that reads as one whole colour is solid. Otherwise splits at the first
+                // comma only, so colour text that contains commas does not parse as two colours.
                 int i = str.IndexOf(",");
 
-                if (i != -1)
+                if (i != -1 && !IsColorText(context, culture, str))
                 {
                     TypeConverter col = TypeDescriptor.GetConverter(typeof(Color));
                     if (col != null)
@@ -88,6 +88,19 @@ namespace CyraVex.Document.Template.Dashboard.UI.Design
                 }
             }
             return null;
+        }
+
+        private static bool IsColorText(ITypeDescriptorContext context, CultureInfo culture, string str)
+        {
+            try
+            {
+                TypeDescriptor.GetConverter(typeof(Color)).ConvertFrom(context, culture, str);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }
