@@ -61,11 +61,11 @@ namespace CyraVex.Document.Template.Dashboard.UI.Design
             if (value != null && value != null)
             {
                 string str = value.ToString();
-                // A comma marks a gradient. Colour text that itself contains a comma, such as an
-                // RGB triple, is split at the first comma.
+                // A single comma marks a gradient. Colour text with more than one comma, such as an
+                // RGB triple, is read as one colour.
                 int i = str.IndexOf(",");
 
-                if (i != -1)
+                if (i != -1 && str.IndexOf(",", i + 1) == -1)
                 {
                     TypeConverter col = TypeDescriptor.GetConverter(typeof(Color));
                     if (col != null)
