@@ -844,11 +844,11 @@ namespace CyraVex.Document.Template.Dashboard.Util
                 {
                     if (!String.IsNullOrEmpty(selection.ObjectFilter))
                     {
-                        // Turns a wildcard pattern into a regex. "." is escaped first, then "?"
-                        // becomes one character and "*" becomes any run. Example: "a*.txt" becomes
+                        // Turns a wildcard pattern into a regex. All regex metacharacters are escaped
+                        // first, then "?" becomes one character and "*" becomes any run. Example: "a*.txt" becomes
                         // "a.*\.txt". The match is not anchored and ignores case, so a caption
                         // containing the pattern anywhere counts as a match.
-                        Regex r = new Regex(selection.ObjectFilter.Replace(".", "\\.").Replace("?", ".").Replace("*", ".*"), RegexOptions.IgnoreCase);
+                        Regex r = new Regex(Regex.Escape(selection.ObjectFilter).Replace("\\?", ".").Replace("\\*", ".*"), RegexOptions.IgnoreCase);
                         for (int i = 0; i < dimensionSpace.LoadedRows; i++)
                         {
                             Boolean f = r.Match(dimensionSpace.Caption[i]).Success;
@@ -1068,7 +1068,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                                     // count are restored.
                                                     if (loadRowCount != measureSpace.LoadedRows)
                                                     {
-                                                        Array.Copy((Array)measureSpace.Index, enableRowCount, (Array)measureSpace.Index, enableRowCount + 1, measureSpace.LoadedRows - enableRowCount);
+                                                        Array.Copy((Array)measureSpace.Index, enableRowCount, (Array)measureSpace.Index, enableRowCount + 1, loadRowCount - enableRowCount);
                                                         measureSpace.Index[enableRowCount] = index;
                                                         measureSpace.EnabledRows = enableRowCount + 1;
                                                     }
