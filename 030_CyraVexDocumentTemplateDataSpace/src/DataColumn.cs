@@ -1423,6 +1423,9 @@ namespace CyraVex.Document.Template.DataSpace {
 		/// <summary>Cache pro převodník vzorců</summary>
 		private static Dictionary<string, string> formulaCache = new Dictionary<string, string>();
 
+		/// <summary>Prostor, pro který platí obsah cache převodníku vzorců</summary>
+		private static SpaceDef formulaCacheSpace;
+
 		/// <summary>
 		/// Dekóduje ID sloupce na jména sloupců v převedeném vzorci
 		/// z "[Group.Field]/[sGroup.sField]" na "[Name]/[sName]".
@@ -1452,6 +1455,12 @@ namespace CyraVex.Document.Template.DataSpace {
 
 			// Výstupní hodnota
 			string newValue = formula;
+
+			// Cache platí jen pro jeden prostor
+			if (formulaCacheSpace != space) {
+				formulaCache.Clear();
+				formulaCacheSpace = space;
+			}
 
 			// Prohledávání cache
 			if (formulaCache.TryGetValue(formula, out newValue)) {
