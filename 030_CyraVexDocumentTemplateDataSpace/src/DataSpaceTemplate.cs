@@ -1563,15 +1563,15 @@ namespace CyraVex.Document.Template.DataSpace
             {
                 throw new ArgumentOutOfRangeException("measureSpace", String.Format("MeasureSpace {0} does not exist.", measureSpace.ToString()));
             }
-            // ret starts false and is combined with and-assignment, so this method always returns
-            // false whatever the deletions report.
+            // ret is set by the primary deletion and then combined with and-assignment with the
+            // deeper deletions.
             bool ret = false;
 
             // first delete the reference to who the caller wants
             DimensionSpaceDef m = measureSpace.GetTimeDimension(timeDimensionType);
             if (m != null)
             {
-                ret &= this.DeleteDimensionFromMeasureSpace(m, measureSpace);
+                ret = this.DeleteDimensionFromMeasureSpace(m, measureSpace);
             }
 
             // then delete the references to all the deeper time dimensions
@@ -2367,6 +2367,7 @@ namespace CyraVex.Document.Template.DataSpace
                     this.code = xml.GetAttribute(XML_ATTR_CODE);
                     this.initCode = xml.GetAttribute(XML_ATTR_INITCODE);
                     this.columnSettings = Helper.TryParseEnum<ColumnSettingsFlagEnum>(xml.GetAttribute("Settings"), DEFAULT_SETTINGS);
+                    this.Description = (Strings.ObjectDescription)String.Empty;
                 }
                 else
                 {
@@ -2718,10 +2719,9 @@ namespace CyraVex.Document.Template.DataSpace
                         {
                             if (String.IsNullOrEmpty(id))
                             {
-                                // Description entries without an id are appended after a newline,
-                                // so a read starting from an empty description begins with a
-                                // newline.
-                                Description = (Strings.ObjectDescription)((string)Description + Environment.NewLine + xml.Value);
+                                // Description entries without an id are appended after a newline
+                                // when the description already holds text.
+                                Description = (Strings.ObjectDescription)(String.IsNullOrEmpty((string)Description) ? xml.Value : (string)Description + Environment.NewLine + xml.Value);
                             }
                             else
                             {
