@@ -628,7 +628,7 @@ namespace CyraVex.Document.Template.DataSpace
 				DimensionSpaceDef c = o.RefObject as DimensionSpaceDef ;
 				if ( c != null )
 				{
-					c.ClearState(onlyUpper) ;
+					c.ClearState(true) ;
 					c.TemporaryState = 0 ;
 				}
 			}
@@ -642,8 +642,9 @@ namespace CyraVex.Document.Template.DataSpace
 		/// </summary>
 		internal void FillUpHierarchy ( System.Collections.Hashtable hash )
 		{
-			if ( hash.Contains( Group ) ) return ;
-			hash.Add ( Group , this ) ;
+			string key = Group ?? string.Empty ;
+			if ( hash.Contains( key ) ) return ;
+			hash.Add ( key , this ) ;
 			
 			foreach ( ReferenceColumn column in refColumns )
 			{
