@@ -1040,11 +1040,14 @@ namespace CyraVex.Document.Template.DataSpace
                 // one, its index now equals Count and the promoted column stays where it is.
                 // Example: with 3 columns, removing the one at index 2 leaves Count 2, so no move
                 // happens.
-                if (((RefFHigherColumn != null) && (index != -1)) && (index < this.refColumns.Count))
+                if ((RefFHigherColumn != null) && (index != -1))
                 {
                     RefFHigherColumn.IsBaseReference = true;
-                    this.refColumns.Remove(RefFHigherColumn);
-                    this.refColumns.Insert(index, RefFHigherColumn);
+                    if (index < this.refColumns.Count)
+                    {
+                        this.refColumns.Remove(RefFHigherColumn);
+                        this.refColumns.Insert(index, RefFHigherColumn);
+                    }
                 }
             }
             return flag;
@@ -1348,6 +1351,7 @@ namespace CyraVex.Document.Template.DataSpace
             def.Description = this.Description;
             def.AdditiveModel = this.AdditiveModel;
             def.AdditiveModelFirst = this.AdditiveModelFirst;
+            def.AdditiveModelRange = this.AdditiveModelRange;
             // Maps each old column or reference name to its name in the copy. Formulas and the
             // filter are rewritten through it at the end. Dictionary.Add throws on a duplicate
             // key, so each old name may be mapped only once.
