@@ -87,6 +87,8 @@ namespace CyraVex.Document.Template.DataSpace
 				// XmlConvert throws when the Type attribute is missing or not a number.
 				type = XmlConvert.ToInt32 ( xml.GetAttribute(XML_ATTR_TYPE)) ;
 				reference = xml.GetAttribute(XML_ATTR_REFERENCE) ;
+				if ( xml.IsEmptyElement )
+					return ;
 				
 				// Reads up to the matching Column end element, so the reader is left at the end of
 				// this column.
