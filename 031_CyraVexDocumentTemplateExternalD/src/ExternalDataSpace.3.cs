@@ -280,10 +280,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                         object oldDescription;
                         if (uniqueIds.TryGetValue(idObject, out oldDescription))
                         {
-                            // Compares by reference, so boxed equal values still count as
-                            // different. Once the description has been set to null, later repeats
+                            // Compares by value, so boxed equal values count as the same. Once
+                            // the description has been set to null, later repeats
                             // are not reported again.
-                            if (oldDescription != description && oldDescription != null)
+                            if (oldDescription != null && !object.Equals(oldDescription, description))
                             {
                                 uniqueIds[idObject] = null;
                                 if (ExternalMessenger != null)
