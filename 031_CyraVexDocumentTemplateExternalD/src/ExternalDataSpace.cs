@@ -110,8 +110,16 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         { }
 
         public ExternalDataSpace(Stream stream)
-            : this(new XmlTextReader(stream))
+            : this(CreateReader(stream))
         { }
+
+        private static XmlReader CreateReader(Stream stream)
+        {
+            XmlTextReader reader = new XmlTextReader(stream);
+            reader.DtdProcessing = DtdProcessing.Ignore;
+            reader.XmlResolver = null;
+            return reader;
+        }
         #endregion
         #region Methods
         /// <summary>
