@@ -47,7 +47,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 conn.Open();
 
                 if (String.IsNullOrEmpty(source.SourceDefinition)) // has no source definition
+                {
+                    conn.Dispose();
                     return null;
+                }
 
                 command = conn.CreateCommand();
                 command.CommandText = source.ApplyMacro(source.SourceDefinition);
