@@ -138,8 +138,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             "SELECT TOP 1 @ServiceMainId = Id FROM dbo.[ServiceMain] (nolock) WHERE [TokenId] = " + values[1] + " AND [Model] = " + values[2] + "\n" +
                             "SELECT [Row],[Variable],[Flag],[StringValue],[NumericValue] from ServiceDetail where ServiceMainId = @ServiceMainId and Space = " + values[3] + "\n" +
                             "END";
-                    // Returns true whenever more than three tokens follow, even if values[0]
-                    // matches neither keyword and CommandText stays unset.
+                    else
+                        return false;
+                    // Reached only when values[0] matched one of the keywords and CommandText
+                    // has been set.
                     return true;
                 }
             }
