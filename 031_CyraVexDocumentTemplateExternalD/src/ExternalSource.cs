@@ -457,6 +457,14 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             {
                 SourceConnection = SourceConnection.Replace(oldMacroName, "<<" + newMacroName + ">>");
             }            
+            if (SourceDefinition != null && SourceDefinition.IndexOf(oldMacroName, System.StringComparison.Ordinal) >= 0)
+            {
+                result = true;
+                if (!string.IsNullOrEmpty(newMacroName))
+                {
+                    SourceDefinition = SourceDefinition.Replace(oldMacroName, "<<" + newMacroName + ">>");
+                }
+            }
             if (type == SourceType.WebService && Data != null && Data.IndexOf(oldMacroName, System.StringComparison.Ordinal) >= 0)
             {
                 result = true;
