@@ -888,7 +888,11 @@ namespace CyraVex.Document.Template.Portfolio
 					// A criterion is never moved into itself or into its own subtree, since that
 					// would form a cycle.
 					if (currentCriterion != null && currentCriterion != targetCriterion && !targetCriterion.IsChildOf(currentCriterion)) {
-						currentCriterion.parentCriterion.Criteria.Remove(currentCriterion);
+						if (currentCriterion.parentCriterion != null) {
+							currentCriterion.parentCriterion.Criteria.Remove(currentCriterion);
+						} else {
+							currentCriterion.parentProject.Criteria.Remove(currentCriterion);
+						}
 						if (targetCriterion.criteria.Contains(currentCriterion)) {
 							targetCriterion.criteria.Remove(currentCriterion);
 						}
@@ -918,7 +922,11 @@ namespace CyraVex.Document.Template.Portfolio
 				for (int i = 0; i < criteriaToMove.Count; i++) {
 					Criterion currentCriterion = criteriaToMove[i];
 					if (currentCriterion != null && currentCriterion != targetCriterion && !targetCriterion.IsChildOf(currentCriterion)) {
-						currentCriterion.parentCriterion.Criteria.Remove(currentCriterion);
+						if (currentCriterion.parentCriterion != null) {
+							currentCriterion.parentCriterion.Criteria.Remove(currentCriterion);
+						} else {
+							currentCriterion.parentProject.Criteria.Remove(currentCriterion);
+						}
 						if (targetCriterion.parentCriterion.criteria.Contains(currentCriterion)) {
 							targetCriterion.parentCriterion.criteria.Remove(currentCriterion);
 						}
@@ -949,7 +957,11 @@ namespace CyraVex.Document.Template.Portfolio
 				for (int i = criteriaToMove.Count - 1; i >= 0; i--) {
 					Criterion currentCriterion = criteriaToMove[i];
 					if (currentCriterion != null && currentCriterion != targetCriterion && !targetCriterion.IsChildOf(currentCriterion)) {
-						currentCriterion.parentCriterion.Criteria.Remove(currentCriterion);
+						if (currentCriterion.parentCriterion != null) {
+							currentCriterion.parentCriterion.Criteria.Remove(currentCriterion);
+						} else {
+							currentCriterion.parentProject.Criteria.Remove(currentCriterion);
+						}
 						if (targetCriterion.parentCriterion.criteria.Contains(currentCriterion)) {
 							targetCriterion.parentCriterion.criteria.Remove(currentCriterion);
 						}
