@@ -93,12 +93,15 @@ namespace CyraVex.Document.Template.Portfolio
 		}
 
 		/// <summary>
-		/// Throws if criterion is null, which the reader constructor leaves unset when the id
+		/// Writes no id if criterion is null, which the reader constructor leaves unset when the id
 		/// attribute is missing or unknown.
 		/// </summary>
 		protected override void WriteAttributes(XmlWriter writer)
 		{
-			writer.WriteAttributeString(XML_ATTR_CRITERIONID, criterion.Id);
+			if (criterion != null)
+			{
+				writer.WriteAttributeString(XML_ATTR_CRITERIONID, criterion.Id);
+			}
 		}
 
 		protected override void WriteElements(XmlWriter writer)
