@@ -462,24 +462,30 @@ namespace CyraVex.Document.Template.Portfolio
         public string GetNameFromFieldId(string id)
         {
             // The names of the ranges are joined with "_". For "dC1r2dC2r1" with ranges named High
-            // and Low, the result is "High_Low". The i-th segment is looked up in the (i-1)-th
-            // dimension, so the segment order must match Dimensions.
+            // and Low, the result is "High_Low". The i-th segment is looked up in the i-th
+            // dimension that has ranges, so the segment order must match Dimensions.
             string ret = string.Empty;
             string[] ids = id.Split(new char[] { 'd' });
+            int dimIdx = -1;
             for (int i = 1; i < ids.Length; i++)
             {
                 // Takes the number after 'r' as the range id and parses it as an integer.
                 int range = Convert.ToInt32(ids[i].Split(new char[] { 'r' })[1]);
+                dimIdx++;
+                while (Dimensions[dimIdx].Ranges.Count == 0)
+                {
+                    dimIdx++;
+                }
                 if (i > 1)
                 {
                     ret += "_";
                 }
                 Range rng = null;
-                for (int j = 0; j < Dimensions[i - 1].Ranges.Count; j++)
+                for (int j = 0; j < Dimensions[dimIdx].Ranges.Count; j++)
                 {
-                    if (Dimensions[i - 1].Ranges[j].Id == range)
+                    if (Dimensions[dimIdx].Ranges[j].Id == range)
                     {
-                        rng = Dimensions[i - 1].Ranges[j];
+                        rng = Dimensions[dimIdx].Ranges[j];
                         break;
                     }
                 }
