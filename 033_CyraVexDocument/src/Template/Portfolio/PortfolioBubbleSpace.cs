@@ -140,21 +140,21 @@ namespace CyraVex.Document.Template.Portfolio
             }
 
             // axis y
-            if (!String.IsNullOrEmpty(Params.AxisYCriterionId) && (pos == 1))
+            if (!String.IsNullOrEmpty(Params.AxisYCriterionId))
             {
                 xml.WriteAttributeString(XML_ATTRIB_C + pos.ToString(), Params.AxisYCriterionId);
                 pos++;
             }
 
             // radius
-            if (!String.IsNullOrEmpty(Params.RadiusCriterionId) && (pos == 2))
+            if (!String.IsNullOrEmpty(Params.RadiusCriterionId))
             {
                 xml.WriteAttributeString(XML_ATTRIB_C + pos.ToString(), Params.RadiusCriterionId);
                 pos++;
             }
 
             // color
-            if (!String.IsNullOrEmpty(Params.ColorCriterionId) && (pos == 3))
+            if (!String.IsNullOrEmpty(Params.ColorCriterionId))
             {
                 xml.WriteAttributeString(XML_ATTRIB_C + pos.ToString(), Params.ColorCriterionId);
                 pos++;
