@@ -696,8 +696,8 @@ namespace CyraVex.Document.Template.Portfolio
         #region Overrided methods
 
         /// <summary>
-        /// Documents compare by id while the hash stays per instance, so equal documents can hash
-        /// differently in sets and dictionaries.
+        /// Documents compare and hash by id, so equal documents hash alike in sets and
+        /// dictionaries.
         /// </summary>
         public override bool Equals(Object obj)
         {
@@ -710,7 +710,7 @@ namespace CyraVex.Document.Template.Portfolio
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (id == null) ? 0 : id.GetHashCode();
         }
 
         #endregion
