@@ -139,6 +139,7 @@ namespace CyraVex.Document.Template.Portfolio
                         else
                             buffer.Append("case @\"").Append(parameter.Replace("\"", "\"\"")).AppendLine("\": ");
                     }
+                    int resultStart = buffer.Length;
                     buffer.Append("[Result]=(");
                     double totalLevel = 0;
                     for (int j = 0; j < criterion.Criteria.Count; j++)
@@ -177,7 +178,7 @@ namespace CyraVex.Document.Template.Portfolio
                         }
                         totalLevel += weight.Value;
                     }
-                    // A zero weight total writes "0)", e.g. "[Result]=(...0);", which keeps the
+                    // A zero weight total replaces the terms with "[Result]=(0);", which keeps the
                     // division below from being by zero.
                     if (totalLevel != 0.0D)
                     {
@@ -191,7 +192,8 @@ namespace CyraVex.Document.Template.Portfolio
                     }
                     else
                     {
-                        buffer.Append("0)");
+                        buffer.Length = resultStart;
+                        buffer.Append("[Result]=(0)");
                     }
                     buffer.AppendLine(";");
                     if (switchFlag)
