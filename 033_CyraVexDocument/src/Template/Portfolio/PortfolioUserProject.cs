@@ -55,6 +55,7 @@ namespace CyraVex.Document.Template.Portfolio
             if (index >= 0)
             {
                 // 跳过指定的元素
+                if (!reader.IsEmptyElement)
                 while (reader.Read())
                 {
                     // A nested element with the same name would end the skip too early.
