@@ -78,7 +78,15 @@ namespace CyraVex.Document.Template.Portfolio
         public virtual double Value
         {
             get { return value; }
-            set { this.value = value; }
+            set
+            {
+                if (parentDimension != null && value != this.value && parentDimension.Ranges.ContainsValue(this))
+                {
+                    parentDimension.Ranges.Add(value, this);
+                    parentDimension.Ranges.Remove(this.value);
+                }
+                this.value = value;
+            }
         }
 
         /// <summary>
@@ -235,8 +243,8 @@ namespace CyraVex.Document.Template.Portfolio
             /// <param name="range">Range to add to list</param>
             public void Add(Range range)
             {
-                // The list stays sorted by value. Changing a range's Value afterwards does not
-                // re-sort it or change its key.
+                // The list stays sorted by value. Changing a range's Value afterwards moves it to
+                // its new key.
                 this.Add(range.Value, range);
             }
         }
