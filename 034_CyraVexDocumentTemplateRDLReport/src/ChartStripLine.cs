@@ -113,10 +113,12 @@ namespace CyraVex.Document.Template.RDLReport
             if (textOrientation != TextOrientation.Auto)
                 writer.WriteElementString("TextOrientation", textOrientation.ToString());
 
-            // ToolTip is read in LoadFromXML but never written here, so a tool tip is lost when
-            // the strip line is saved again.
+            // ToolTip is written after ActionInfo, in the same order LoadFromXML reads it.
             if (actionInfo != null)
                 actionInfo.Write(writer, version);
+
+            if (!string.IsNullOrEmpty(toolTip))
+                writer.WriteElementString("ToolTip", toolTip);
 
             if (!string.IsNullOrEmpty(interval))
                 writer.WriteElementString("Interval", interval);
