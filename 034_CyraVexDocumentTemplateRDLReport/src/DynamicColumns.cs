@@ -117,7 +117,8 @@ namespace CyraVex.Document.Template.RDLReport
                 this.Subtotal.Write(writer, version);
 
             //ReportItems
-            this.reportItems.Write(writer, version);
+            if (this.reportItems != null)
+                this.reportItems.Write(writer, version);
 
             //Visibility
             if (this.visibility != null)
