@@ -15,7 +15,7 @@ namespace CyraVex.Document.Template.RDLReport
 
         #region ÇÊµå & ÇÁ·ÎÆÛÆ¼
         /// <summary>
-        /// Null after the parameterless constructor; Write then dereferences it unless ReportItem
+        /// Null after the parameterless constructor; Write then omits it unless ReportItem
         /// has been set first.
         /// </summary>
         private ReportItemCollection reportItems;
@@ -121,7 +121,8 @@ namespace CyraVex.Document.Template.RDLReport
                 this.Subtotal.Write(writer, version);
 
             //ReportItems
-            this.reportItems.Write(writer, version);
+            if (this.reportItems != null)
+                this.reportItems.Write(writer, version);
 
             //Visibility
             if (this.visibility != null)
