@@ -153,7 +153,7 @@ namespace CyraVex.Document.Template.RDLReport
       if (image == null)
         return null;
 
-      // XPNG has no branch here and is saved as BMP, while its MIME type still says x-png.
+      // XPNG is saved as PNG, matching its x-png MIME type.
       System.Drawing.Imaging.ImageFormat imageFormat = System.Drawing.Imaging.ImageFormat.Bmp;
       if (type == MimeTypeEn.BMP)
         imageFormat = System.Drawing.Imaging.ImageFormat.Bmp;
@@ -161,7 +161,7 @@ namespace CyraVex.Document.Template.RDLReport
         imageFormat = System.Drawing.Imaging.ImageFormat.Gif;
       else if (type == MimeTypeEn.JPG)
         imageFormat = System.Drawing.Imaging.ImageFormat.Jpeg;
-      else if (type == MimeTypeEn.PNG)
+      else if (type == MimeTypeEn.PNG || type == MimeTypeEn.XPNG)
         imageFormat = System.Drawing.Imaging.ImageFormat.Png;
 
       MemoryStream ms = new MemoryStream();
