@@ -106,7 +106,7 @@ namespace CyraVex.Document.Template.RDLReport
 
       // The Name attribute is required; without it this line throws.
       this.name = node.Attributes["Name"].Value;
-      foreach (System.Xml.XmlNode child in node.ChildNodes)
+      foreach (System.Xml.XmlNode child in new System.Collections.Generic.List<System.Xml.XmlNode>(System.Linq.Enumerable.Cast<System.Xml.XmlNode>(node.ChildNodes)))
       {
         if (child.Name == "DataField")
         {
@@ -123,8 +123,8 @@ namespace CyraVex.Document.Template.RDLReport
         }
         else
         {
-          // AppendChild moves the child out of the source node, which shortens node.ChildNodes
-          // while the loop runs over it.
+          // AppendChild moves the child out of the source node, so the loop runs over a copy of
+          // node.ChildNodes.
           if (internalXmlNode == null)
           {
             internalXmlNode = node.OwnerDocument.CreateElement("CustomProperties");
