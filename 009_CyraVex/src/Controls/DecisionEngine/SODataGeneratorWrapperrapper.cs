@@ -297,6 +297,12 @@ namespace CyraVex.Controls.DecisionEngine
 
             private void CompleteStructure(string[] path, ColumnBase field, int index)
             {
+                // A path made only of dots, such as ".", splits to nothing and keeps the field here.
+                if (path.Length == 0)
+                {
+                    Columns.Add(field);
+                    return;
+                }
                 if (SubTypes == null)
                     SubTypes = new Dictionary<string, SubtypeField>();
 
