@@ -39,5 +39,22 @@ namespace ReportingPlus.Tests
             Assert.Equal(FilterConditionType.Greater, condition.ConditionType);
             Assert.Equal("m", condition.ConditionValue);
         }
+
+        [Fact]
+        public void DateFilterWithNoDateIsNotAppliedAndItsEmptyValueCanBeSetBack()
+        {
+            DateTimeFilterEditor filter = new DateTimeFilterEditor(DateTimeFilterEditor.DataType.Double);
+            filter.OnFilterEvent += (editor, e) => { };
+            // Choosing "=" accepts the filter while no date is entered.
+            filter.Control.Controls.OfType<ComboBox>().Single().SelectedIndex = 3;
+
+            Assert.False(filter.Active);
+            filter.ConditionValue = filter.ConditionValue;
+            Assert.True(double.IsNaN((double)filter.ConditionValue));
+
+            DateTimeFilterEditor dateFilter = new DateTimeFilterEditor();
+            dateFilter.ConditionValue = dateFilter.ConditionValue;
+            Assert.Null(dateFilter.ConditionValue);
+        }
     }
 }

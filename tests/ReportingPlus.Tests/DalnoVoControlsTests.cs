@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using DalnoVo.Controls;
 using Xunit;
 
@@ -30,6 +31,23 @@ namespace ReportingPlus.Tests
 
             Assert.False(control.CloseTab(tab, true));
             Assert.Contains(tab, control.Tabs);
+        }
+
+        [Fact]
+        public void MultiSelectTabBarExtendsOnMultiSelectAndReplacesOnPlainSelect()
+        {
+            TabBarControl bar = new TabBarControl { MultiSelect = true };
+            TabBarItem a = new TabBarItem(new Panel(), "a"), b = new TabBarItem(new Panel(), "b"), c = new TabBarItem(new Panel(), "c");
+            bar.Add(a);
+            bar.Add(b);
+            bar.Add(c);
+
+            bar.Select(a);
+            bar.Select(b, true);
+            Assert.Equal(new[] { a, b }, bar.SelectedItems);
+
+            bar.Select(c);
+            Assert.Equal(new[] { c }, bar.SelectedItems);
         }
     }
 }
