@@ -117,16 +117,13 @@ namespace DalnoVo.Controls.Grid
 
 			protected override void OnCloseUp(EventArgs e)
 			{
-				// Closing the calendar without a mouse pick still shows the date again, so the
-				// control does not stay blank after a keyboard selection.
-				if (MouseButtons == MouseButtons.None)
+				// Closing the calendar shows the date again, so the control does not stay blank
+				// after a pick that did not change the date (such as today's).
+				if (flag == true)
 				{
-					if (flag == true)
-					{
-						Format = this.f;
-						CustomFormat = this.cf;
-						flag = false;
-					}
+					Format = this.f;
+					CustomFormat = this.cf;
+					flag = false;
 				}
 				base.OnCloseUp(e);
 			}
