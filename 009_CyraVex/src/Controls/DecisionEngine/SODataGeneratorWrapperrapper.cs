@@ -81,7 +81,7 @@ namespace CyraVex.Controls.DecisionEngine
         /// 36526, a midnight date.
         /// </summary>
         internal override string Date(double value)
-        { return string.Format("\"{0:yyyy-MM-ddTHH:mm:ss}\"", DateTime.FromOADate(value + 2)); }
+        { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "\"{0:yyyy-MM-ddTHH:mm:ss}\"", DateTime.FromOADate(value + 2)); }
     }
 
     internal class ServiceDataGenerator
