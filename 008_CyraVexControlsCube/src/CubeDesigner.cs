@@ -2530,6 +2530,8 @@ namespace CyraVex.Controls.Cube
             LoadDesigner();
             int elementIndex = 0;
             FindElement(contextElement, ref elementIndex);
+            if (elementIndex < 0)
+                elementIndex = listMeasures.ListElements.IndexOf(contextElement);
             ChangeView(new List<int>(new int[] { column.ColumnIndex }), contextListNumber, elementIndex + 1, 0);
             Mode = DesignerMode.Dynamic;
             columnProps.Mode = ColumnProps.ModeEnum.Calculations;
