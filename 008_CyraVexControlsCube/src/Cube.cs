@@ -163,7 +163,7 @@ namespace CyraVex.Controls.Cube {
 			CyraVex.DataEngine.ColumnBase column=cc.Column;
 			int firstIndex=0, lastIndex=0, offset=0;
 			int range=rightMatrixRange-leftMatrixRange;
-			// matrixScroll holds one block of vScrollCount+1 positions per visible matrix column;
+			// matrixScroll holds one block of vScrollCount positions per visible matrix column;
 			// each pass adds that block's offset of this category and its row count, and the
 			// counts summed across blocks give the row range.
 			for (int t=0;t<range;t++) {
