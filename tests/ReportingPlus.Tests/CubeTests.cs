@@ -169,6 +169,42 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ConditionOffersTheValuesOfADoubleColumn()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty);
+                ConditionalPopupControl condition = new ConditionalPopupControl(designer.CurrentDocument.cubeColumn.Single(c => c.Column.Name == "Amount"));
+
+                Assert.Equal(new[] { "10", "20", "30", "40" }, (List<string>)condition.Controls.OfType<ComboBox>().ToArray()[1].DataSource);
+            });
+        }
+
+        [Fact]
+        public void SavedMeasureKeepsItsExpandedLevel()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty);
+                CubeColumn amount = designer.CurrentDocument.cubeColumn.Single(c => c.Column.Name == "Amount");
+                amount.Level = 1;
+                amount.ExpandState = CubeColumn.CubeColumnExpandEnum.ExpandOn;
+                StringBuilder saved = new StringBuilder();
+                using (XmlWriter writer = XmlWriter.Create(saved))
+                    amount.Serialize(writer);
+                amount.ExpandState = CubeColumn.CubeColumnExpandEnum.ExpandOff;
+
+                using (XmlReader reader = XmlReader.Create(new StringReader(saved.ToString())))
+                {
+                    reader.MoveToContent();
+                    Assert.True(amount.Deserialize(reader));
+                }
+
+                Assert.Equal(CubeColumn.CubeColumnExpandEnum.ExpandOn, amount.ExpandState);
+            });
+        }
+
+        [Fact]
         public void SavedCubeOpensWithItsCalculatedColumnAndFilters()
         {
             // The data space as its designer saves it: Space 1 (a database source never set up: no columns, no rows), then Space 3 over a CSV file
@@ -273,6 +309,30 @@ namespace ReportingPlus.Tests
                     designer.Cube.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, 600, 400));
 
                 Assert.Equal(new[] { 2, 2, 1, 1 }, rank.Column.integerData.Take(4));
+            });
+        }
+
+        [Fact]
+        public void DeactivatedParetoColumnComputesWhenTheFilterLeavesNoRows()
+        {
+            Shown(delegate
+            {
+                DataSpace dataSpace = Sales();
+                CubeDesigner designer = ShownDesigner(dataSpace, System.Drawing.Size.Empty);
+                CubeDocument document = designer.CurrentDocument;
+                CubeColumn pareto = document.AddActiveColumn(null);
+                pareto.Analysis = CubeColumn.ActiveColumnAnalysisEnum.AnalysisPareto;
+                document.horizontalColumn[1] = document.horizontalColumn[0]; // Pareto of the regions
+                document.horizontalColumn[0] = pareto.ColumnIndex;
+                document.ChangeActiveColumn(pareto);
+                DimensionSpace region = dataSpace.Dimensions[0];
+                for (int i = 0; i < region.LoadedRows; i++)
+                    region.SetDisableState(i, DimensionSpace.OBJECT_DIRECTLY_DISABLED);
+                dataSpace.ApplyFilter();
+
+                document.ComputeDeactiveColumn(pareto); // as a loaded perspective does
+
+                Assert.Equal(0, document.Measure.EnabledRows);
             });
         }
 
