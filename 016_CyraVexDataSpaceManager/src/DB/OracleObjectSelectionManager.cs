@@ -345,11 +345,11 @@ namespace CyraVex.DataSpace.Manager.DB
 				     .Append(unionFields)
 				     .Append(" ORDER BY ")
 				     .Append(unionFields)
-				     .AppendLine(", Start DESC) As locRowCount");
+				     .AppendLine(", StartORA DESC) As locRowCount");
 				query.Append(" FROM ")
 				     .AppendLine(factTable);
 				baseDate.ResolveDate(baseDate, formula.DateRange.Start, baseDate.Granularity);
-				query.Append(" WHERE DataVersionId = 0 and Start <= ")
+				query.Append(" WHERE DataVersionId = 0 and StartORA <= ")
 				     .Append(baseDate.Date);
 				query.AppendLine(") res"); 
 				query.AppendLine(" WHERE locRowCount = 1"); 
