@@ -56,5 +56,24 @@ namespace ReportingPlus.Tests
             dateFilter.ConditionValue = dateFilter.ConditionValue;
             Assert.Null(dateFilter.ConditionValue);
         }
+
+        [Fact]
+        public void ContainsFilterFindsTextWithPatternCharacters()
+        {
+            System.Data.DataTable table = new System.Data.DataTable();
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("50% off");
+            table.Rows.Add("5 off");
+            table.Rows.Add("a*b [c]");
+            CyraVex.Controls.Grid.DataTableDataModel model = new CyraVex.Controls.Grid.DataTableDataModel(table);
+
+            model.Filter(new[] { new FilterCondition(0, "Name", FilterConditionType.Like, "50%") });
+            Assert.Equal(1, model.GetRowCount());
+            Assert.Equal("50% off", model.GetDataAt(0, 0));
+
+            model.Filter(new[] { new FilterCondition(0, "Name", FilterConditionType.Like, "*b [c") });
+            Assert.Equal(1, model.GetRowCount());
+            Assert.Equal("a*b [c]", model.GetDataAt(0, 0));
+        }
     }
 }

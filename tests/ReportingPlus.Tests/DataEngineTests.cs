@@ -126,5 +126,55 @@ namespace ReportingPlus.Tests
             Assert.Equal(3, copy.Measures[0].LoadedRows);
             Assert.Equal(6, copy.Columns[copy.ConvertNameToIndex("C2")].doubleData[0].Value);
         }
+
+        [Fact]
+        public void DeserializedTreeDimensionKeepsEachRowsColumnsWithItsCaption()
+        {
+            DataSpace dataSpace = new DataSpace();
+            DimensionSpace dimension = new DimensionSpace(8) { Name = "D1", OrderBy = "Parent" };
+            dataSpace.AddDimension(dimension);
+            dimension.AddRow(1, "Child");
+            dimension.AddRow(2, "Root");
+            ColumnBase parent = new ColumnBase(ColumnBase.ColumnType.type_Int32) { Name = "Parent" };
+            ColumnBase label = new ColumnBase(ColumnBase.ColumnType.type_String) { Name = "Label" };
+            dataSpace.AddColumn(dimension, parent);
+            dataSpace.AddColumn(dimension, label);
+            parent.integerData[1] = 2;
+            label.stringData[1] = "Child";
+            label.stringData[2] = "Root";
+            MemoryStream stream = new MemoryStream();
+            dataSpace.Serialize(stream);
+            stream.Position = 0;
+
+            DimensionSpace copy = DataSpace.CreateDataSpace(stream, false).Dimensions[0];
+
+            Assert.Equal(new[] { "Root", "Child" }, new[] { copy.Caption[1], copy.Caption[2] });
+            Assert.Equal(new[] { "Root", "Child" }, new[] { copy.Columns[1].stringData[1], copy.Columns[1].stringData[2] });
+        }
+
+        [Fact]
+        public void MeasureTakesValuesAgainAfterItIsResetAndReloaded()
+        {
+            DimensionSpace dimension = new DimensionSpace(8) { Name = "D1" };
+            dimension.AddRow(1, "A");
+            MeasureSpace measure = new MeasureSpace(16) { Name = "M1" };
+            measure.AddColumn(new ColumnBase(ColumnBase.ColumnType.type_Int32) { ReferenceSpace = dimension });
+            measure.ExtendSpace();
+            measure.EstablishSpace();
+            ColumnBase amount = new ColumnBase(ColumnBase.ColumnType.type_Double);
+            measure.AddColumn(amount);
+            new DataSpace().AddMeasure(measure);
+            measure.AddRows(1);
+            measure.BookmarkRow[0] = 1;
+            measure.InsertRow(true);
+            measure.SetValue(1, 5.0);
+
+            measure.Reset();
+            measure.BookmarkRow[0] = 1;
+            measure.InsertRow(true);
+            measure.SetValue(1, 7.0);
+
+            Assert.Equal(7.0, amount.doubleData[measure.Index[0]].Value);
+        }
     }
 }
