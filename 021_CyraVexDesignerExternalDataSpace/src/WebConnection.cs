@@ -451,7 +451,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				string[] connections = new string[0];
 				if (source.SourceConnection != null)
 				{
-					connections = source.SourceConnection.Split(new char[] { '\r', '\n' });
+					connections = source.SourceConnection.Replace("\r\n", "\n").Split(new char[] { '\r', '\n' });
 				}
 
 				txtAddress.Text = connections.Length > 0 ? connections[0] : string.Empty;
