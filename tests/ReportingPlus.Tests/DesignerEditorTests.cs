@@ -35,5 +35,30 @@ namespace ReportingPlus.Tests
             Assert.Equal(EditorSource.FromSourceInfo.CrcFail, read.FromSource(Packed().Replace("Sales * 2", "Sales * 3")));
             Assert.Equal(3, read.Items.Count);
         }
+
+        [Fact]
+        public void FormulaOfSeveralLinesReadsBackWhole()
+        {
+            EditorSource source = new EditorSource();
+            source.Formula = "Sales" + System.Environment.NewLine + "* 2";
+            source.Items.Add(new EditorSource.VariableSource("Sales", EditorContext.DataType.Double));
+            EditorSource read = new EditorSource();
+
+            Assert.Equal(EditorSource.FromSourceInfo.Ok, read.FromSource(source.ToSource()));
+            Assert.Equal(source.Formula, read.Formula);
+        }
+
+        [Fact]
+        public void VariableAddedAfterARemovedDefaultIsKept()
+        {
+            EditorContext context = new EditorContext();
+            EditorContext.VariableStatement first = new EditorContext.VariableStatement("first", "first", "First", "first", "", EditorContext.DataType.Double);
+            context.Variables.AddDefault(first);
+
+            Assert.True(context.Variables.Remove(first));
+            EditorContext.VariableStatement second = new EditorContext.VariableStatement("second", "second", "Second", "second", "", EditorContext.DataType.Double);
+            context.Variables.Add(second);
+            Assert.True(context.Variables.Contains(second));
+        }
     }
 }

@@ -79,6 +79,21 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void IsNullAroundAnAggregateRuns()
+        {
+            DbCommon db = DbFactory.GetInstance(connection);
+            db.Open();
+            try
+            {
+                Assert.Equal(root.Id, Convert.ToInt32(db.CreateCommand("SELECT isnull(max(Id), 0) FROM Document").ExecuteScalar()));
+            }
+            finally
+            {
+                db.Close();
+            }
+        }
+
+        [Fact]
         public void DbFactoryPicksTheLayerByConnection()
         {
             Assert.IsType<WebCommon>(DbFactory.GetInstance(Connection(ConfigurationInfo.DatabaseType.Oracle, ConfigurationInfo.ConnectionType.Uri)));
