@@ -490,7 +490,8 @@ namespace CyraVex.Designer.RDLReport
 			"Bottom N",
 			"Top %",
 			"Bottom %",
-			"In"});
+			"In",
+			"Between"});
 			this.FiltersOperator.Name = "FiltersOperator";
 			this.FiltersOperator.Width = 70;
 			// 
