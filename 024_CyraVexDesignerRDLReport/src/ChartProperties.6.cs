@@ -1948,7 +1948,8 @@ namespace CyraVex.Designer.RDLReport
             "Bottom N",
             "Top %",
             "Bottom %",
-            "In"});
+            "In",
+            "Between"});
 			this.FiltersOperator.Name = "FiltersOperator";
 			this.FiltersOperator.Width = 70;
 			// 
