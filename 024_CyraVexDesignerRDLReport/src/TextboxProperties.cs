@@ -1032,7 +1032,7 @@ namespace CyraVex.Designer.RDLReport
 
         private bool CheckNameIsUnique()
         {
-            return (reportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text,textbox));
+            return (reportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true),textbox));
         }
 
         /// <summary>
