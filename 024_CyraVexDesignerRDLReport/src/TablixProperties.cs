@@ -748,11 +748,11 @@ namespace CyraVex.Designer.RDLReport
     }
 
     /// <summary>
-    /// This checks the text as typed, while SaveData stores the normalized form.
+    /// This checks the normalized form of the text, the same form that SaveData stores.
     /// </summary>
     private bool CheckNameIsUnique()
     {
-      return reportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text, tablix);
+      return reportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true), tablix);
     }
 
     private void TableProperties_FormClosing(object sender, FormClosingEventArgs e)
