@@ -144,11 +144,12 @@ namespace CyraVex.Designer.RDLReport
         }
 
         /// <summary>
-        /// This checks the text in the name box as typed. list.List is passed along with the name.
+        /// This checks the normalized form of the name, the same form that SaveData stores.
+        /// list.List is passed along with the name.
         /// </summary>
         private bool CheckNameIsUnique()
         {
-            return reportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text, list.List);
+            return reportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true), list.List);
         }
 
         private void ListProperties_FormClosing(object sender, FormClosingEventArgs e)
