@@ -101,11 +101,11 @@ namespace CyraVex.Designer.RDLReport
         }
 
         /// <summary>
-        /// Checks the text box value, not the normalized name that SaveData stores.
+        /// Checks the normalized name that SaveData stores.
         /// </summary>
         bool CheckNameIsUnique()
         {
-            return reportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text, image);
+            return reportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true), image);
         }
 
         /// <summary>
