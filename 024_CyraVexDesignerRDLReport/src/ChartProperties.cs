@@ -296,7 +296,7 @@ namespace CyraVex.Designer.RDLReport
 		private bool CheckNameIsUnique()
 		{
 			// Data
-			return ReportLayout.Document.CheckReportItemNameIsUnique(tbGeneralName.Text, OriginalChart);
+			return ReportLayout.Document.CheckReportItemNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(tbGeneralName.Text, true), OriginalChart);
 		}
 
 		/// <summary>
