@@ -129,8 +129,9 @@ namespace CyraVex.Designer.RDLReport
                     else
                     {
                         rbNavigationGoToReport.Checked = true;
-                        // If the report cannot be found or read, the name is empty and the id is
-                        // not kept, so saving yields None until a new report is chosen.
+                        // If the report cannot be found, the name is empty and the id is not kept,
+                        // so saving yields None until a new report is chosen. If it cannot be
+                        // read, the id is shown and kept.
                         this.tbNavigationGoToReport.Text = GetNameOfDocument(actionInfo.Action.Drillthrough.ReportName);
                         if (!String.IsNullOrEmpty(this.tbNavigationGoToReport.Text))
                         {
@@ -344,8 +345,8 @@ namespace CyraVex.Designer.RDLReport
         }
 
         /// <summary>
-        /// Returns "" for an empty id, a document that is not found, or any exception while loading
-        /// it.
+        /// Returns "" for an empty id or a document that is not found, and the id itself for any
+        /// exception while loading it.
         /// </summary>
         private string GetNameOfDocument(string IdStr)
         {
@@ -358,7 +359,7 @@ namespace CyraVex.Designer.RDLReport
                         return document.Name;
                 }
                 catch (Exception)
-                { }
+                { return IdStr; }
             }
 
             return "";
