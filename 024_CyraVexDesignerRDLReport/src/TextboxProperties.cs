@@ -421,8 +421,8 @@ namespace CyraVex.Designer.RDLReport
 
 
         /// <summary>
-        /// Returns an empty string for an empty id, an unknown document or any lookup exception.
-        /// Callers treat an empty name as "no report".
+        /// Returns an empty string for an empty id or an unknown document, and the id itself for any
+        /// lookup exception. Callers treat an empty name as "no report".
         /// </summary>
         private string GetNameOfDocument(string IdStr)
         {
@@ -434,7 +434,7 @@ namespace CyraVex.Designer.RDLReport
                     if (doc != null)
                         return doc.Name;
                 }
-                catch (Exception) { }
+                catch (Exception) { return IdStr; }
             }
             return "";
         }
@@ -603,11 +603,12 @@ namespace CyraVex.Designer.RDLReport
                     // below replaces that value with a fresh clone.
                     rbNavigationGoToReport.Checked = true;
                     // The stored report name is a document id. It is shown as the resolved
-                    // document name, or as empty if the id cannot be resolved.
+                    // document name, as empty if the id is unknown, or as the id itself if the
+                    // lookup fails.
                     tbNavigationGoToReport.Text = GetNameOfDocument(ri.Action.Drillthrough.ReportName);
-                    // The stored id is kept only if it still resolves to a document name. If it
-                    // does not, the id stays empty, and saving with "Go to report" selected but no
-                    // new report picked removes the action altogether.
+                    // The stored id is kept unless it is unknown. If it is unknown, the id stays
+                    // empty, and saving with "Go to report" selected but no new report picked
+                    // removes the action altogether.
                     if (!String.IsNullOrEmpty(tbNavigationGoToReport.Text))
                         DrillThroughReportIdStr = ri.Action.Drillthrough.ReportName;
                     if (ri.Action.Drillthrough.Parameters != null)
