@@ -137,7 +137,7 @@ namespace CyraVex.Designer.RDLReport
 		private void LoadData()
 		{
 			this.textBoxName.Text = this.Grouping.Name;
-			this.comboBoxParentGroup.Text = this.Grouping.Parent;
+			this.comboBoxParentGroup.Text = this.ReportLayout.Document.ConvertValues2Texts(this.dataSetText, this.Grouping.Parent);
 			
 			string val;
 			foreach(string value in this.Grouping.GroupExpressions)
@@ -255,7 +255,7 @@ namespace CyraVex.Designer.RDLReport
 			// The stored name is the normalized form of the text box, while the uniqueness check
 			// in FormClosing compares the raw text.
 			this.Grouping.Name = CyraVex.Designer.RDLReport.ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(this.textBoxName.Text,true);
-			this.Grouping.Parent = this.comboBoxParentGroup.Text;
+			this.Grouping.Parent = this.ReportLayout.Document.ConvertTexts2Values(this.dataSetText, this.comboBoxParentGroup.Text);
 			// Group expressions are rebuilt from the grid in row order; the rows always hold a
 			// value because the expression handlers remove a row when its expression is emptied.
 			this.Grouping.GroupExpressions.Clear();
