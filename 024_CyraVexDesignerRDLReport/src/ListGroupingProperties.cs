@@ -46,12 +46,11 @@ namespace CyraVex.Designer.RDLReport
         }
 
         /// <summary>
-        /// Checks the name as typed. SaveData stores the normalized form, which may differ from
-        /// this text.
+        /// Checks the normalized form of the name, the same form that SaveData stores.
         /// </summary>
         private bool CheckGroupNameIsUnique()
         {
-            if (ReportLayout.Document.CheckGroupNameIsUnique(textBoxName.Text, Grouping))
+            if (ReportLayout.Document.CheckGroupNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(textBoxName.Text, true), Grouping))
             {
                 return true;
             }
