@@ -438,7 +438,7 @@ namespace CyraVex.Designer.RDLReport
                 grouping = rowGrouping.DynamicRows.Grouping;
             // Context must be set before OK is pressed: it is dereferenced here without a null
             // check.
-            if (!context.Layout.Document.CheckGroupNameIsUnique(textBoxName.Text, grouping))
+            if (!context.Layout.Document.CheckGroupNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(textBoxName.Text, true), grouping))
                 return false;
             return true;
         }
