@@ -387,7 +387,7 @@ namespace CyraVex.Designer.RDLReport
 			// The member's own group is passed so that keeping its current name is not reported as
 			// a clash. A new group passes null. This needs context and its Layout.Document to be
 			// non-null.
-			if (context.Layout.Document.CheckGroupNameIsUnique(textBoxName.Text, group))
+			if (context.Layout.Document.CheckGroupNameIsUnique(ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(textBoxName.Text, true), group))
 				return true;
 			return false;
 
