@@ -252,8 +252,8 @@ namespace CyraVex.Designer.RDLReport
 
 		private void SaveData()
 		{
-			// The stored name is the normalized form of the text box, while the uniqueness check
-			// in FormClosing compares the raw text.
+			// The stored name is the normalized form of the text box, which the uniqueness check
+			// in FormClosing also uses.
 			this.Grouping.Name = CyraVex.Designer.RDLReport.ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(this.textBoxName.Text,true);
 			this.Grouping.Parent = this.ReportLayout.Document.ConvertTexts2Values(this.dataSetText, this.comboBoxParentGroup.Text);
 			// Group expressions are rebuilt from the grid in row order; the rows always hold a
@@ -806,18 +806,19 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		private bool CheckGroupNameIsUnique()
 		{
+			string newName = ReportDocumentLayout.Simple_CLS_Compliant_Normalizator(this.textBoxName.Text, true);
 			// the unchanged name is accepted
-			if(this.OldGroupName == this.textBoxName.Text)
+			if(this.OldGroupName == newName)
 				return true;
 			// if the name is already in the groups name list
 			foreach(string name in this.OldGroupNamesList)
 			{
 				// The comparison is exact and case-sensitive.
-				if(this.textBoxName.Text == name)
+				if(newName == name)
 					return false;
 			}
 			// otherwise let the document check it
-			if(this.ReportLayout.Document.CheckGroupNameIsUnique(this.textBoxName.Text, this.Grouping))
+			if(this.ReportLayout.Document.CheckGroupNameIsUnique(newName, this.Grouping))
 				return true;
 			return false;
 		}
