@@ -48,6 +48,18 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void CustomFormatEndingLikeAListedFormatIsKept()
+        {
+            // "dd" ends the listed yyyy-MM-dd and "ss" ends HH:mm:ss; neither is a listed format.
+            using (FormatProperties day = new FormatProperties("en-US", "dd"))
+            using (FormatProperties seconds = new FormatProperties("en-US", "ss"))
+            {
+                Assert.Equal("dd", day.Format);
+                Assert.Equal("ss", seconds.Format);
+            }
+        }
+
+        [Fact]
         public void DataSetsComeFromTheMeasuresOfTheDataSpace()
         {
             DataSpace dataSpace = new DataSpace();

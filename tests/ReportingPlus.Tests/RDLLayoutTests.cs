@@ -173,6 +173,50 @@ namespace ReportingPlus.Tests
             File.Delete(file);
         }
             [Fact]
+        public void ChangeUnitsWithoutSnappingConvertsTheItems()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            CyraVex.Designer.Controls.Unit.Unit.UnitType from = CyraVex.Designer.Controls.Unit.Unit.DefaultType == CyraVex.Designer.Controls.Unit.Unit.UnitType.Mm
+                ? CyraVex.Designer.Controls.Unit.Unit.UnitType.Cm : CyraVex.Designer.Controls.Unit.Unit.UnitType.Mm;
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null);
+            Textbox sales = new Textbox("Textbox1", "Sales");
+            sales.Left = new CyraVex.Designer.Controls.Unit.Unit(20, from);
+            sales.Width = new CyraVex.Designer.Controls.Unit.Unit(40, from);
+            saved.Report.Body.ReportItems.Add(sales);
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                // The dialog is left as it opens: the default unit, snapping off.
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms)
+                        if (form is ChangeUnitsDialog)
+                        {
+                            timer.Stop();
+                            form.DialogResult = DialogResult.OK;
+                            return;
+                        }
+                };
+                timer.Start();
+                typeof(ReportLayout).GetMethod("BtnChangeUnits_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(layout, new object[] { null, EventArgs.Empty });
+                designer.SaveFile(designer.ActiveSite, file);
+            }
+            Report rdl = Report.LoadFromStream(new MemoryStream(File.ReadAllBytes(file)));
+            File.Delete(file);
+            ReportItem item = rdl.Body.ReportItems[0];
+            Assert.Equal(CyraVex.Designer.Controls.Unit.Unit.DefaultType, item.Left.Type);
+            Assert.Equal(new CyraVex.Designer.Controls.Unit.Unit(20, from).ConvertTo(item.Left.Type).Value, item.Left.Value, 1);
+            Assert.Equal(new CyraVex.Designer.Controls.Unit.Unit(40, from).ConvertTo(item.Width.Type).Value, item.Width.Value, 1);
+        }
+
+        [Fact]
         public void DataThatCannotLoadIsReported()
         {
             string repository = Path.Combine(Path.GetTempPath(), "rp-report-" + Guid.NewGuid().ToString("N") + ".sdf");
