@@ -1026,6 +1026,8 @@ namespace CyraVex.Document.Template.Dashboard.Item
                 {
                     foreach (GaugeZone gaugeZone in this.Zones)
                     {
+                        if (gaugeZone == null)
+                            continue;
                         Renderer.Gauge.GaugeZone zone = new Renderer.Gauge.GaugeZone(gauge);
                         // With no scales, the count is treated as 1, so every zone maps to scale
                         // index 0. For example, Scale 5 with three scales gives index 2.
