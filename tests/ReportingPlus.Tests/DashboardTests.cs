@@ -10,6 +10,8 @@ using CyraVex.Document.Template.Dashboard.Data.Def;
 using CyraVex.Document.Template.Dashboard.Factory;
 using CyraVex.Document.Template.Dashboard.Item;
 using CyraVex.Document.Template.Dashboard.Item.Base;
+using CyraVex.Document.Template.Dashboard.Item.Chart;
+using CyraVex.Document.Template.Dashboard.Responsive.Layout;
 using Xunit;
 
 namespace ReportingPlus.Tests
@@ -181,6 +183,62 @@ namespace ReportingPlus.Tests
             // The selection's filter is taken off again: the whole measure counts without it.
             text.Value.Selections.Clear();
             Assert.Equal("16", text.GetTextString());
+        }
+
+        [Fact]
+        public void ChartItemKeepsTheSavedPlacementOfMixedYAxes()
+        {
+            ChartItem chart = new ChartItem(new DefaultDocumentFactory());
+            chart.Type = CyraVex.Document.Template.Dashboard.Enums.Item.ChartType.Mixed;
+            chart.Value = SalesByRegion();
+            chart.MixedYAxes = new[] { (ChartYAxis)chart.Factory.GetSubItem("ChartYAxis", chart), (ChartYAxis)chart.Factory.GetSubItem("ChartYAxis", chart) };
+            chart.MixedYAxes[0].Placement = CyraVex.Document.Template.Dashboard.Enums.Item.ChartYAxisPlacement.Left;
+            string xml = Xml(chart);
+
+            ChartItem read = new ChartItem(new DefaultDocumentFactory());
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
+            {
+                read.ReadXml(reader);
+            }
+
+            Assert.Equal(CyraVex.Document.Template.Dashboard.Enums.Item.ChartYAxisPlacement.Left, read.MixedYAxes[0].Placement);
+            Assert.Equal(xml, Xml(read));
+        }
+
+        [Fact]
+        public void GaugeFromAnOldFileWithAnEmptyZoneLoadsAndDraws()
+        {
+            DashboardDocument document = new DashboardDocument(null);
+            GaugeItem gauge = new GaugeItem(document.Factory);
+            gauge.Bounds = new Rectangle(0, 0, 200, 200);
+            gauge.Zones[1] = null;
+            // Files from before the Version attribute read as version 0.
+            string xml = Xml(gauge).Replace(" Version=\"1\"", "");
+
+            GaugeItem read = new GaugeItem(document.Factory);
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml)))
+            {
+                read.ReadXml(reader);
+            }
+            document.Items.Add(read);
+            using (Bitmap bitmap = new Bitmap(200, 200))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                document.Draw(g, new RectangleF(0, 0, 200, 200));
+            }
+
+            Assert.Null(read.Zones[1]);
+            Assert.NotNull(read.DrawBack);
+        }
+
+        [Fact]
+        public void ResponsiveRowMarksExactlyTheColumnsItsCellsSpan()
+        {
+            Row row = new Row(null);
+            row.Cells.Add(new Cell(null) { X = 0, Span = 3, Item = new Cell.FakeItem { Id = "a" } });
+            row.Cells.Add(new Cell(null) { X = 6, Span = 6, Item = new Cell.FakeItem { Id = "b" } });
+
+            Assert.Equal(new[] { true, true, true, false, false, false, true, true, true, true, true, true }, row.GetOccupiedColumns());
         }
     }
 }
