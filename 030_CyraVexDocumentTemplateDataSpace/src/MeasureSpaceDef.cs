@@ -1574,7 +1574,7 @@ namespace CyraVex.Document.Template.DataSpace
                 DimensionSpaceDef refObject = column.RefObject as DimensionSpaceDef;
                 if (refObject != null)
                 {
-                    DimensionSpaceDef def3 = bindings[refObject.Group] as DimensionSpaceDef;
+                    DimensionSpaceDef def3 = bindings[refObject.Group ?? string.Empty] as DimensionSpaceDef;
                     if (def3 != null)
                     {
                         this.refColumns.Remove(column);
