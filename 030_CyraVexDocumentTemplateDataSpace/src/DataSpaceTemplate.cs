@@ -328,7 +328,7 @@ namespace CyraVex.Document.Template.DataSpace
         /// </summary>
         /// <param name="stream">Stream assumed as containing valid xml data</param>
         public DataSpaceTemplate(Stream stream)
-            : this(new XmlTextReader(stream))
+            : this(new XmlTextReader(stream) { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null })
         { }
 
         /// <summary>
@@ -2818,7 +2818,7 @@ namespace CyraVex.Document.Template.DataSpace
                 {
                     // Read errors are swallowed and reported only as false; the definition may be
                     // partly replaced by then.
-                    xml = new XmlTextReader(stream);
+                    xml = new XmlTextReader(stream) { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
                     this.ReadXml(xml);
                     ret = true;
                 }
