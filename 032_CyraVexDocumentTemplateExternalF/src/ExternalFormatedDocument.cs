@@ -266,12 +266,13 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
         }
 
         /// <summary>
-        /// The resolver is cleared so that reading never loads external DTDs or entities named in
-        /// the document.
+        /// DTDs are ignored and the resolver is cleared so that reading never expands entities or
+        /// loads external DTDs or entities named in the document.
         /// </summary>
         private static XmlReader CreateReader(Stream stream)
         {
             XmlTextReader reader = new XmlTextReader(stream);
+            reader.DtdProcessing = DtdProcessing.Ignore;
             reader.XmlResolver = null;
             return reader;
         }
