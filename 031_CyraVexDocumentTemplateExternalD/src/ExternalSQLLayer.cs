@@ -28,7 +28,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 string query = source.SourceDefinition;
 
                 if (string.IsNullOrEmpty(query))
+                {
+                    connection.Close();
                     return null;
+                }
 
                 command = connection.CreateCommand();
                 query = source.ApplyMacro(query);
