@@ -24,7 +24,10 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 				conn.Open();
 
 				if (String.IsNullOrEmpty(source.SourceDefinition)) // has no source definition
+				{
+					conn.Close();
 					return null;
+				}
 
 				command = conn.CreateCommand();
 				command.CommandTimeout = 500;
