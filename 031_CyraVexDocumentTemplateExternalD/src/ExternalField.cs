@@ -686,7 +686,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                             : "nullDouble");
                 else
                 {
-                    presentationTypeMatrix = GenerateExternalFormula(aggregation);
+                    presentationTypeMatrix = GenerateExternalFormula(aggregation == "SingleValue" ? "Max" : aggregation);
                     // Removes the leading '=' so the aggregate can sit inside the IIF
                     // expression.
                     if (presentationTypeMatrix.Length > 0)
