@@ -29,5 +29,35 @@ namespace ReportingPlus.Tests
             Assert.Equal("V1.F1", variable.ToString());
             Assert.Equal(Granularity.Year, variable.Granularity);
         }
+
+        [Fact]
+        public void DescriptionIsReadBackAsSavedAndDoesNotGrowOnReopen()
+        {
+            DataSpaceTemplate template = new DataSpaceTemplate();
+            template.Description = "Plan";
+            MemoryStream stream = new MemoryStream();
+            Assert.True(template.Save(stream, null));
+
+            DataSpaceTemplate read = new DataSpaceTemplate(stream.ToArray());
+            Assert.Equal("Plan", (string)read.Description);
+            Assert.True(read.Open(new MemoryStream(stream.ToArray())));
+            Assert.Equal("Plan", (string)read.Description);
+        }
+
+        [Fact]
+        public void DeletingTheLastBaseDimensionMakesItsHigherDimensionTheBase()
+        {
+            DataSpaceTemplate template = new DataSpaceTemplate();
+            DimensionSpaceDef region = template.AddNewDimension("G1", "Region");
+            DimensionSpaceDef city = template.AddNewDimension("G2", "City");
+            template.AddDimensionRelation(city, region);
+            MeasureSpaceDef sales = template.AddMeasureSpace("Sales");
+            template.AddMeasureSpaceDimensionRelation(sales, region, false);
+            template.AddMeasureSpaceDimensionRelation(sales, city, true);
+
+            Assert.True(template.DeleteDimensionFromMeasureSpace(city, sales));
+
+            Assert.True(Assert.Single(sales.RefColumns).IsBaseReference);
+        }
     }
 }

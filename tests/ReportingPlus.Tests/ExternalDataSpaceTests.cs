@@ -214,5 +214,34 @@ namespace ReportingPlus.Tests
             Assert.Equal("Assembly=Microsoft.Data.Sqlite;SqliteConnection;Data Source=x.db", source.SourceConnection);
             Assert.DoesNotContain("x.db", text.ToString());
         }
+
+        [Fact]
+        public void DimensionKeepsTheDescriptionOfARepeatedIdWithTheSameDescription()
+        {
+            string sales = TempFile(".csv", "Region;Amount\nN;10.5\n"), regions = TempFile(".csv", "Code;Name\nN;North\nN;North\nS;South\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            AddSpace(eds, ExternalSource.SourceType.Path, sales, CSV_DEFINITION).Update();
+            ExternalDimensionSpace dimension = new ExternalDimensionSpace { Name = "Region", Identity = "Code", Description = "Name" };
+            ExternalSource source = new ExternalSource { Type = ExternalSource.SourceType.Path, SourceConnection = regions, SourceDefinition = CSV_DEFINITION };
+            dimension.Add(source);
+            eds.Add(dimension);
+            source.Update();
+
+            DimensionSpace loaded = eds.GetDataSpace().Dimensions[0];
+
+            int row = Array.IndexOf(loaded.IDStr, "N");
+            Assert.True(row >= 0);
+            Assert.Equal("North", loaded.Caption[row]);
+        }
+
+        [Fact]
+        public void RenamingAMacroRenamesItInTheSourceDefinition()
+        {
+            ExternalSource source = new ExternalSource { Type = ExternalSource.SourceType.DataBase, SourceConnection = "Data Source=ora", SourceDefinition = "SELECT * FROM Sales WHERE Year = <<Year>>" };
+
+            Assert.True(source.RefactorMacro("FiscalYear", "Year"));
+
+            Assert.Equal("SELECT * FROM Sales WHERE Year = <<FiscalYear>>", source.SourceDefinition);
+        }
     }
 }
