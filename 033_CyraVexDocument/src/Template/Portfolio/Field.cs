@@ -147,8 +147,9 @@ namespace CyraVex.Document.Template.Portfolio
             if (parentModel != null)
             {
                 // Field ids are dimension segments split on 'd', each a pair split on 'r'. Segment
-                // 0 is skipped, so segment i pairs with Dimensions[i - 1].
+                // 0 is skipped, so segment i pairs with the i-th dimension that has ranges.
                 string[] dims = id.Split(DIMENSION_SEPARATOR);
+                int dimIdx = -1;
 
                 // The count starts at 1, because the first dimension
                 // (daterage) is not part of the actual fields.
@@ -159,7 +160,12 @@ namespace CyraVex.Document.Template.Portfolio
                     Range range = null;
                     // Of the each range id pair, the first is the dimension
                     // Criterion id, and the second is the range id
-                    Range.RangeList rangeList = parentModel.Dimensions[i - 1].Ranges;
+                    dimIdx++;
+                    while (parentModel.Dimensions[dimIdx].Ranges.Count == 0)
+                    {
+                        dimIdx++;
+                    }
+                    Range.RangeList rangeList = parentModel.Dimensions[dimIdx].Ranges;
                     int rangeId;
                     // An unparsable range id or a missing pair item falls back to the first range.
                     // A segment with no 'r' makes pair[1] throw.
