@@ -140,8 +140,8 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         }
 
         /// <summary>
-        /// Encodes the image in the format given by type. XPNG and other unlisted values are saved
-        /// as BMP, so the bytes can differ from the MIME type that is recorded.
+        /// Encodes the image in the format given by type. XPNG is saved as PNG; other unlisted
+        /// values are saved as BMP.
         /// </summary>
         public static string GetBase64Image(System.Drawing.Image image, MimeTypeEn type)
         {
@@ -154,7 +154,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 imageFormat = ImageFormat.Gif;
             else if (type == MimeTypeEn.JPG)
                 imageFormat = ImageFormat.Jpeg;
-            else if (type == MimeTypeEn.PNG)
+            else if (type == MimeTypeEn.PNG || type == MimeTypeEn.XPNG)
                 imageFormat = ImageFormat.Png;
             else
                 imageFormat = ImageFormat.Bmp;
