@@ -663,7 +663,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 			#region ReportItems
 
 			//报表项
-			reportItems.Write(writer);
+			if (reportItems != null) reportItems.Write(writer);
 
 			#endregion
 
@@ -828,7 +828,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 			#region ReportItems
 
 			//报表项
-			reportItems.Write(writer);
+			if (reportItems != null) reportItems.Write(writer);
 
 			#endregion
 
