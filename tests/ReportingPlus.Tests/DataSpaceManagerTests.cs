@@ -22,5 +22,17 @@ namespace ReportingPlus.Tests
 
             Assert.IsType<PortfolioDataSpace>(DataSpaceManager.CreateDataSpace((int)CyraVexDocument.DocumentType.PortfolioTemplate, content.ToArray()));
         }
+
+        [Fact]
+        public void AModelNamesItsFieldsPastADimensionWithoutRanges()
+        {
+            PortfolioUserProject project = new PortfolioUserProject();
+            Model model = new Model(project, "Bets");
+            new Dimension(model, new Criterion(project, null, "Size")).Ranges.Clear();
+            Dimension risk = new Dimension(model, new Criterion(project, null, "Risk"));
+
+            Assert.Equal("default", model.StrategicFields[0].Text);
+            Assert.Same(risk.Ranges[0], model.StrategicFields[0].GetRanges()[0]);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Text;
 using CyraVex.Designer.Controls.Unit;
@@ -77,6 +78,29 @@ namespace ReportingPlus.Tests
 
             foreach (string element in new[] { "Visible", "Margin", "IntervalType", "IntervalOffsetType", "LabelIntervalType", "LabelIntervalOffsetType", "AllowLabelRotation" })
                 Assert.Null(document.DocumentElement[element]);
+        }
+
+        [Fact]
+        public void AnXPngEmbeddedImageIsStoredAsPng()
+        {
+            using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(2, 2))
+            {
+                byte[] bytes = System.Convert.FromBase64String(EmbeddedImage.CreateEmbeddedImage("Logo", MimeTypeEn.XPNG, image).Base64Image);
+
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, bytes.Take(4).ToArray());
+            }
+        }
+
+        [Fact]
+        public void AFieldKeepsTheChildrenAfterAnUnknownOne()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<Field Name=\"Amount\"><rd:UserDefined xmlns:rd=\"urn:rd\">true</rd:UserDefined><DataField>Amount</DataField><TypeName>System.Decimal</TypeName></Field>");
+
+            Field field = new Field(document.DocumentElement);
+
+            Assert.Equal("Amount", field.DataFieldOfValue);
+            Assert.Equal("System.Decimal", field.TypeName);
         }
     }
 }
