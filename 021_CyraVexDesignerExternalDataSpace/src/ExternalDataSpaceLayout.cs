@@ -2524,9 +2524,10 @@ namespace CyraVex.Designer.ExternalDataSpace
 			
 			MemoryStream buffer = new MemoryStream(d.Content);
 			XmlTextReader reader = new XmlTextReader(buffer);
-			// XmlResolver is null, so external entities and DTDs in the stored content are not
-			// resolved.
+			// XmlResolver is null and DTDs are ignored, so entities in the stored content are
+			// neither resolved nor expanded.
 			reader.XmlResolver = null;
+			reader.DtdProcessing = DtdProcessing.Ignore;
 			document.ReadFromXml(reader);
 			buffer.Close();
 			buffer.Dispose();
