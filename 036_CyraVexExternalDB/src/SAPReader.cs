@@ -109,6 +109,8 @@ namespace CyraVex.External.DB
                     // would produce. Lines are not trimmed, so a line holding only spaces stays in
                     // the list.
                     fieldNames = new List<string>(source.SourceDefinition.Split(new char[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries));
+                    // An empty first line is the empty table name, so the first field is not taken for it.
+                    if (source.SourceDefinition[0] == '\r' || source.SourceDefinition[0] == '\n') fieldNames.Insert(0, string.Empty);
                     if (fieldNames.Count > 0)
                     {
                         where = fieldNames[fieldNames.Count - 1];
