@@ -243,7 +243,8 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
         }
         internal override int Find(string key)
         {
-            return BinarySearch(key);
+            // Names are kept without brackets, so a bracketed name is looked up without them.
+            return BinarySearch(key.Trim(LeftBracket, ']'));
         }
     }
 
@@ -500,6 +501,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 MoveSelection(-SelectedIndex);
                 // The selection counts as valid only if the top entry starts with the typed
                 // phrase.
+                if (phrase.Length > 0 && phrase[0] == LeftBracket) { phrase = phrase.Remove(0, 1); }
                 correct = dataSource.GetPhrase(0).IndexOf(phrase, StringComparison.InvariantCultureIgnoreCase) == 0;
                 Invalidate();
             }

@@ -81,7 +81,7 @@ namespace CyraVex.Controls.DecisionEngine
         /// 36526, a midnight date.
         /// </summary>
         internal override string Date(double value)
-        { return string.Format("\"{0:yyyy-MM-ddTHH:mm:ss}\"", DateTime.FromOADate(value + 2)); }
+        { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "\"{0:yyyy-MM-ddTHH:mm:ss}\"", DateTime.FromOADate(value + 2)); }
     }
 
     internal class ServiceDataGenerator
@@ -297,6 +297,12 @@ namespace CyraVex.Controls.DecisionEngine
 
             private void CompleteStructure(string[] path, ColumnBase field, int index)
             {
+                // A path made only of dots, such as ".", splits to nothing and keeps the field here.
+                if (path.Length == 0)
+                {
+                    Columns.Add(field);
+                    return;
+                }
                 if (SubTypes == null)
                     SubTypes = new Dictionary<string, SubtypeField>();
 
@@ -398,6 +404,7 @@ namespace CyraVex.Controls.DecisionEngine
             string name = ServiceLibrary.CorrectName(column.ToString().Substring(column.Path==null?0 : column.Path.Length));
             Insert(formater.NextBlock(position), level, formater.ArrayStartElement, name);
             arrayType array = (arrayType)column.stringData[row];
+            int written = 0;
             for (int i = 0; i < array.Count; i++)
             {
                 string value;
@@ -423,9 +430,8 @@ namespace CyraVex.Controls.DecisionEngine
                 }
                 else
                     continue;
-                // Separator uses the item index, so a skipped first item leaves the next JSON item
-                // with a leading comma.
-                Insert(formater.NextBlock(i), level + 1, string.Empty, null);
+                // Separator counts only written items, so a skipped item leaves no extra comma.
+                Insert(formater.NextBlock(written++), level + 1, string.Empty, null);
                 Insert(null, 0, arrayType >= 8 ? formater.ArrayItemStartElement : formater.ArrayItemStartTypedElement, typeName);
                 Insert(null, 0, "{0}", value);
                 Insert(null, 0, arrayType >= 8 ? formater.ArrayItemEndElement : formater.ArrayItemEndTypedElement, typeName);
@@ -462,8 +468,8 @@ namespace CyraVex.Controls.DecisionEngine
                         }
                     }
 
-                    // Entries are created only when the parent exists, yet the Add below runs
-                    // either way.
+                    // Entries are created only when the parent exists, and the Add below runs
+                    // only then.
                     if (parent != null && !links.ContainsKey(link))
                         links.Add(link, new List<HierarchyLink>());
 
@@ -480,7 +486,8 @@ namespace CyraVex.Controls.DecisionEngine
 
                     // A child with no belongs-to column to the parent gets a null indexer, so
                     // every child row is written under each parent row.
-                    links[link].Add(new HierarchyLink(measure, hierarchyColumn == null ? null : hierarchyColumn.integerData));
+                    if (parent != null)
+                        links[link].Add(new HierarchyLink(measure, hierarchyColumn == null ? null : hierarchyColumn.integerData));
                 }
             }
         }
