@@ -294,7 +294,6 @@ namespace CyraVex.Controls.Cube
           case ColumnBase.ExternalTypeEnum.typeDouble:
           {
             List<double> list2 = new List<double>(set2.Count);
-            decimalType type2 = (decimalType) 0;
             foreach (long num9 in set2)
             {
               list2.Add(BitConverter.Int64BitsToDouble(num9));
