@@ -323,12 +323,11 @@ namespace CyraVex.Document.Template.RDLReport
         internal override void CorrectSize()
         {
             //¿ìÂÊÀ¸·Î¼­¿ì È®ÀåÇØ¹ö¸± °¡´É¼ºÀÌ ÀÖÀ¸¹Ç·Î Ã¹¹øÂ° ¿­ÀÇ ³ÐÀÌ¸¸ Æ÷±¸·Î Àâ´Â´Ù.
-            int matrixColumnsWidth = 0;
+            double matrixColumnsWidth = 0;
 
-            // Each width is cut to whole inches before summing, e.g. 1.5in + 1.5in gives 1 + 1 =
-            // 2.
+            // Each width is converted to inches before summing, e.g. 1.5in + 1.5in gives 3.
             foreach (MatrixColumn col in matrixColumns)
-                matrixColumnsWidth += (int)CyraVex.Designer.Controls.Unit.Unit.ConvertTo(col.Width.Value, col.Width.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
+                matrixColumnsWidth += CyraVex.Designer.Controls.Unit.Unit.ConvertTo(col.Width.Value, col.Width.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
 
             // Any dynamic column with a subtotal doubles the summed width once; break stops it
             // doubling again.
@@ -344,25 +343,25 @@ namespace CyraVex.Document.Template.RDLReport
 
             //ÇàÀÇ µÎ²²¸¸Å­ »©ÁÜ
             foreach (RowGrouping rowGroup in rowGroupings)
-                matrixColumnsWidth += (int)CyraVex.Designer.Controls.Unit.Unit.ConvertTo(rowGroup.Width.Value, rowGroup.Width.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
+                matrixColumnsWidth += CyraVex.Designer.Controls.Unit.Unit.ConvertTo(rowGroup.Width.Value, rowGroup.Width.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
 
-            // The total is in whole inches, so it can be smaller than the true width.
-            Width = new CyraVex.Designer.Controls.Unit.Unit(matrixColumnsWidth, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
+            // The total is in inches.
+            Width = new CyraVex.Designer.Controls.Unit.Unit((float)matrixColumnsWidth, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
 
             ////////////////////////
             //¼¼·Î·Î±âÀÌ´Ô.
-            int matrixRowsHeight = 0;
+            double matrixRowsHeight = 0;
 
-            // The height is the header heights plus the row heights, each cut to whole inches,
-            // e.g. 0.25in + 0.5in + 0.5in gives 0.
+            // The height is the header heights plus the row heights, each converted to inches,
+            // e.g. 0.25in + 0.5in + 0.5in gives 1.25.
             foreach (ColumnGrouping col in columnGroupings)
-                matrixRowsHeight += (int)CyraVex.Designer.Controls.Unit.Unit.ConvertTo(col.Height.Value, col.Height.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
+                matrixRowsHeight += CyraVex.Designer.Controls.Unit.Unit.ConvertTo(col.Height.Value, col.Height.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
 
             foreach (MatrixRow row in matrixRows)
-                matrixRowsHeight += (int)CyraVex.Designer.Controls.Unit.Unit.ConvertTo(row.Height.Value, row.Height.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
+                matrixRowsHeight += CyraVex.Designer.Controls.Unit.Unit.ConvertTo(row.Height.Value, row.Height.Type, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
 
-            // Height, like width, is kept in whole inches.
-            Height = new CyraVex.Designer.Controls.Unit.Unit(matrixRowsHeight, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
+            // Height, like width, is kept in inches.
+            Height = new CyraVex.Designer.Controls.Unit.Unit((float)matrixRowsHeight, CyraVex.Designer.Controls.Unit.Unit.UnitType.Inch);
         }
     }
 }
