@@ -86,7 +86,7 @@ namespace CyraVex.Document.Template.RDLReport
             {
                 if (n.Name == "Value")
                     this.Value = n.InnerText;
-                else if (n.Name == "Omit")
+                else if (n.Name == "Omit" || n.Name == "Ommit")
                     this.Ommit = (n.InnerText.ToUpper() == "TRUE" ? true : false);
             }
         }
