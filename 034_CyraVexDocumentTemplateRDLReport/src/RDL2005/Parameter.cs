@@ -93,11 +93,10 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             this.name = node.Attributes["Name"].Value;
             foreach (XmlNode childNode in node.ChildNodes)
             {
-                // The reader looks for "Omit", not the "Ommit" that Write emits, so a written true
-                // flag comes back false.
+                // The reader accepts both "Omit" and the "Ommit" that Write emits.
                 if (childNode.Name == "Value")
                     this.Value = childNode.InnerText;
-                else if (childNode.Name == "Omit")
+                else if (childNode.Name == "Omit" || childNode.Name == "Ommit")
                     this.Ommit = childNode.InnerText.ToUpper() == "TRUE";
             }
         }
