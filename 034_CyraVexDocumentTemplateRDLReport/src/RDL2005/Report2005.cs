@@ -547,18 +547,22 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 else if (cNode.Name == "Left" && !string.IsNullOrEmpty(cNode.InnerText))
                 {
                     this.Left =(BorderStyleEnum) Enum.Parse(typeof(BorderStyleEnum), cNode.InnerText);
+                    this.leftSet = true;
                 }
                 else if (cNode.Name == "Right" && !string.IsNullOrEmpty(cNode.InnerText))
                 {
                     this.Right = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), cNode.InnerText);
+                    this.rightSet = true;
                 }
                 else if (cNode.Name == "Top" && !string.IsNullOrEmpty(cNode.InnerText))
                 {
                     this.Top = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), cNode.InnerText);
+                    this.topSet = true;
                 }
                 else if (cNode.Name == "Bottom" && !string.IsNullOrEmpty(cNode.InnerText))
                 {
                     this.Bottom = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), cNode.InnerText);
+                    this.bottomSet = true;
                 }
             }
         }
@@ -570,8 +574,8 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         public void Write(XmlWriter writer)
         {
             writer.WriteStartElement(XmlName);
-            // Default is always written; a side is written only when it holds a style other than
-            // None.
+            // Default is always written; a side is written only when it is set, by a style other
+            // than None or by loading.
             writer.WriteElementString("Default", this.Default.ToString());
             if (this.leftSet)
             {
