@@ -450,10 +450,12 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             {
                 reportItem = value;
                 // Keeps the collection that Write serializes in step with the single ReportItem
-                // property. The indexer assignment requires the collection to already hold one
-                // item; a cell built with the parameterless constructor, or loaded without
-                // ReportItems, has an empty collection, and setting ReportItem then throws.
-                reportItems[0] = reportItem;
+                // property. An empty collection, as in a cell built with the parameterless
+                // constructor or loaded without ReportItems, receives the item as its first entry.
+                if ( reportItems.Count == 0 )
+                    reportItems.Add( reportItem );
+                else
+                    reportItems[0] = reportItem;
             }
         }
 
