@@ -36,8 +36,8 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         }
 
         /// <summary>
-        /// Does not chain to the default constructor. It creates the Axis first, so LoadFromXML can
-        /// call it without a null check.
+        /// Does not chain to the default constructor. It creates the Axis first, and LoadFromXML
+        /// loads into it.
         /// </summary>
         public ValueAxis(XmlNode node)
         {
@@ -83,6 +83,8 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                     continue;
                 if (subnode.Name == "Axis")
                 {
+                    if (axis == null)
+                        axis = new Axis();
                     axis.LoadFromXML(subnode);
                 }
             }
