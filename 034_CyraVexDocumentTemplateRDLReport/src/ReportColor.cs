@@ -88,7 +88,7 @@ namespace CyraVex.Document.Template.RDLReport
         }
         public override int GetHashCode()
         {
-            return ToString().GetHashCode();
+            return (ToString() ?? string.Empty).GetHashCode();
         }
         private static string GetColorName(Color color)
         {
