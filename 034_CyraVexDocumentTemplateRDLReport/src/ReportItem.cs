@@ -366,11 +366,11 @@ namespace CyraVex.Document.Template.RDLReport
 		internal virtual void CorrectSize()
 		{
 		    
-			// Sizes are cut to whole inches. For example, 2.7in becomes 2, and the result is
-			// written back as 2in even when nothing grew.
-			int maxWidth = (int)Unit.ConvertTo(Width.Value, Width.Type, Unit.UnitType.Inch);
+			// Sizes are converted to inches, and the result is written back in inches even when
+			// nothing grew.
+			double maxWidth = Unit.ConvertTo(Width.Value, Width.Type, Unit.UnitType.Inch);
 
-			int maxHeight = (int)Unit.ConvertTo(Height.Value, Height.Type, Unit.UnitType.Inch);
+			double maxHeight = Unit.ConvertTo(Height.Value, Height.Type, Unit.UnitType.Inch);
 
 			
 			// Children are found by reflection, so any subclass exposing a ReportItems collection
@@ -392,9 +392,9 @@ namespace CyraVex.Document.Template.RDLReport
 
 				// Left is added to Width as a raw number in Width's unit. The sum is right only
 				// when both share a unit, for example 1in + 2in gives 3.
-				int xCoord = (int)Unit.ConvertTo((ri.Left.Value + ri.Width.Value), ri.Width.Type, Unit.UnitType.Inch);
+				double xCoord = Unit.ConvertTo((ri.Left.Value + ri.Width.Value), ri.Width.Type, Unit.UnitType.Inch);
 
-				int yCoord = (int)Unit.ConvertTo((ri.Top.Value + ri.Height.Value), ri.Height.Type, Unit.UnitType.Inch);
+				double yCoord = Unit.ConvertTo((ri.Top.Value + ri.Height.Value), ri.Height.Type, Unit.UnitType.Inch);
 
 
 				if (xCoord > maxWidth)
@@ -404,9 +404,9 @@ namespace CyraVex.Document.Template.RDLReport
 					maxHeight = yCoord;
 			}
 
-			Width = new Unit(maxWidth, Unit.UnitType.Inch);
+			Width = new Unit((float)maxWidth, Unit.UnitType.Inch);
 
-			Height = new Unit(maxHeight, Unit.UnitType.Inch);
+			Height = new Unit((float)maxHeight, Unit.UnitType.Inch);
 		}
 		#endregion
 
