@@ -529,11 +529,10 @@ namespace CyraVex.Document.Template.RDLReport
 				DefaultValue.Write(writer, version, this.DataType == DataTypeEnum.Float);
 			}
 			writer.WriteElementString("AllowBlank", this.AllowBlank.ToString().ToLower());
-			// The Nullable element is written only for single-value parameters, and it takes the
-			// AllowBlank value rather than the Nullable property.
+			// The Nullable element is written only for single-value parameters.
 			if (!this.MultiValue)
 			{
-				writer.WriteElementString("Nullable", this.AllowBlank.ToString().ToLower());
+				writer.WriteElementString("Nullable", this.Nullable.ToString().ToLower());
 			}
 			if (!String.IsNullOrEmpty(this.Prompt))
 			{
