@@ -144,8 +144,7 @@ namespace CyraVex.Document.Template.RDLReport
         }
 
         /// <summary>
-        /// The three in-range colours are written with no null check, so a range built in code must
-        /// have all three set before it is saved, or the call throws.
+        /// Each of the three in-range colours is written only when it is set.
         /// </summary>
         public void Write(XmlWriter writer, RDLVersion.Version version)
         {
@@ -169,9 +168,9 @@ namespace CyraVex.Document.Template.RDLReport
                 writer.WriteElementString("EndWidth", this.endWidth);
             }
             // Colours are written by their report colour name.
-            writer.WriteElementString("InRangeBarPointerColor", this.inRangeBarPointerColor.GetReportColorName());
-            writer.WriteElementString("InRangeLabelColor", this.inRangeLabelColor.GetReportColorName());
-            writer.WriteElementString("InRangeTickMarksColor", this.inRangeTickMarksColor.GetReportColorName());
+            if (!this.inRangeBarPointerColor.IsEmpty) writer.WriteElementString("InRangeBarPointerColor", this.inRangeBarPointerColor.GetReportColorName());
+            if (!this.inRangeLabelColor.IsEmpty) writer.WriteElementString("InRangeLabelColor", this.inRangeLabelColor.GetReportColorName());
+            if (!this.inRangeTickMarksColor.IsEmpty) writer.WriteElementString("InRangeTickMarksColor", this.inRangeTickMarksColor.GetReportColorName());
             writer.WriteElementString("Placement", this.placement.ToString());
             if (!string.IsNullOrEmpty(this.toolTip))
             {
