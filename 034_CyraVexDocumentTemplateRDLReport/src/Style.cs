@@ -540,11 +540,14 @@ namespace CyraVex.Document.Template.RDLReport
 
             FontWeight = FontWeightEnum.Normal.ToString();
             FontStyle = FontStyleEnum.Normal.ToString();
-            // The font style is compared for equality, so Bold|Italic matches neither branch and
-            // both settings stay Normal.
-            if (font.Style == System.Drawing.FontStyle.Italic)
+            // Italic and bold are read as separate flags, so Bold|Italic sets both settings.
+            if ((font.Style & System.Drawing.FontStyle.Italic) != 0)
+            {
                 FontStyle = FontStyleEnum.Italic.ToString();
-            else if (font.Style == System.Drawing.FontStyle.Bold)
+                if ((font.Style & System.Drawing.FontStyle.Bold) != 0)
+                    FontWeight = FontWeightEnum.Bold.ToString();
+            }
+            else if ((font.Style & System.Drawing.FontStyle.Bold) != 0)
                 FontWeight = FontWeightEnum.Bold.ToString();
             else
                 FontStyle = FontStyleEnum.Normal.ToString();
