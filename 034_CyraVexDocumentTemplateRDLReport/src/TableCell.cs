@@ -45,9 +45,16 @@ namespace CyraVex.Document.Template.RDLReport
             set
             {
                 this.reportItem = value;
-                // This replaces slot 0 and never appends. On a cell that was built empty, or
-                // loaded without ReportItems, the indexer throws ArgumentOutOfRangeException.
-                this.reportItems[0] = this.reportItem;
+                // This replaces slot 0, or appends when the cell was built empty or loaded
+                // without ReportItems.
+                if (this.reportItems.Count == 0)
+                {
+                    this.reportItems.Add(this.reportItem);
+                }
+                else
+                {
+                    this.reportItems[0] = this.reportItem;
+                }
             }
         }
 
