@@ -210,6 +210,8 @@ namespace CyraVex.Document.Template.RDLReport
 				// Copies the textbox style onto the first paragraph and its first text run before
 				// writing, so paragraph-based formats carry it; this changes the paragraphs as a
 				// side effect.
+				if (paragraphs == null)
+					paragraphs = new Paragraphs((String)null);
 				this.DefaultParagraphStyle = this.Style;
 				paragraphs.Write(writer, version);
 			}
