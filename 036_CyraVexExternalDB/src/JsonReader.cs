@@ -79,6 +79,7 @@ namespace CyraVex.External.DB
                     if (chr == '}')
                     {
                         stream.Read();
+                        ReadWhitespacesAndGetChar();
                         //объект закончен
                         Push(new StackElement(JsonStateEnum.ObjectEnd, null, null));
                     }
