@@ -179,11 +179,10 @@ namespace CyraVex.External.DB
 
                 //загружаем данные
                 bool goNext;
-                // One call per chunk index. Each piece sends chunk number spliterCounter, or its
-                // last chunk if it has fewer, and the loop repeats while any piece still has more.
-                // Chunks of different pieces are paired by index, not combined: pieces with 3 and
-                // 1 chunks give the calls (1,1), (2,1) and (3,1). Rows from all calls go into one
-                // table.
+                // One call per combination of chunks. Call number spliterCounter picks each piece's
+                // chunk by counting through the pieces like digits, and the loop repeats until every
+                // combination has been sent: pieces with 3 and 2 chunks give six calls. Rows from
+                // all calls go into one table.
                 do
                 {
                     spliterCounter++;
@@ -196,13 +195,11 @@ namespace CyraVex.External.DB
                         // removed first.
                         tableOptions.Clear();
                         RfcStructureMetadata optionMetadata = repo.GetStructureMetadata("RFC_DB_OPT");
+                        long stride = 1;
                         foreach (List<List<string>> optList in optionList)
                         {
-                            int innerCounter = spliterCounter;
-                            if (innerCounter < optList.Count)
-                                goNext = true;
-                            else
-                                innerCounter = optList.Count;
+                            int innerCounter = (int)((spliterCounter - 1) / stride % optList.Count) + 1;
+                            stride *= optList.Count;
                             foreach (string optLine in optList[innerCounter - 1])
                             {
                                 IRfcStructure structureLine = optionMetadata.CreateStructure();
@@ -210,6 +207,7 @@ namespace CyraVex.External.DB
                                 tableOptions.Append(structureLine);
                             }
                         }
+                        goNext = spliterCounter < stride;
                     }
                     iFunction.Invoke(dest);
                     foreach (IRfcStructure iStruct in resultData)
@@ -230,8 +228,8 @@ namespace CyraVex.External.DB
                             int backOffset = len;
                             while (--backOffset >= offset && wa[backOffset] <= ' ');
                             string inValue = wa.Substring(offset, backOffset - offset + 1);
-                            // A blank field becomes "", which date and number columns cannot
-                            // parse.
+                            // A blank field becomes "", which date and number columns store as
+                            // DBNull.
                             dataRow[fdata.Fieldname] = ConvertValue(inValue, fdata);
                             offset = len;
                         }
@@ -273,11 +271,11 @@ namespace CyraVex.External.DB
                 return errorMessage;
             StringBuilder sb = new StringBuilder(errorMessage);
             sb.AppendLine().AppendLine();
+            long stride = 1;
             foreach (List<List<string>> optList in optionList)
             {
-                int innerCounter = spliterCounter;
-                if (innerCounter >= optList.Count)
-                    innerCounter = optList.Count;
+                int innerCounter = (int)((spliterCounter - 1) / stride % optList.Count) + 1;
+                stride *= optList.Count;
                 innerCounter--;
                 List<string> strings = optList[innerCounter];
                 int omitIndex = strings.Count >= 7 ? 1 : strings.Count;
@@ -428,8 +426,8 @@ namespace CyraVex.External.DB
             object result = inValue;
             if (fieldData.ResultType == typeof(DateTime))
             {
-                // These two placeholder dates become DBNull.
-                if (inValue.Equals(INFINITYPAST_SAP) || inValue.Equals(INFINITYFUTURE_SAP))
+                // These two placeholder dates and a blank value become DBNull.
+                if (inValue.Trim().Length == 0 || inValue.Equals(INFINITYPAST_SAP) || inValue.Equals(INFINITYFUTURE_SAP))
                     result = DBNull.Value;
                 else
                     result = DateTime.ParseExact(inValue, "yyyyMMdd", new DateTimeFormatInfo());
@@ -438,7 +436,10 @@ namespace CyraVex.External.DB
             {
                 // Only a trailing minus is accepted. "1234.50-" gives -1234.5, while "-5" or an
                 // exponent throws FormatException.
-                result = double.Parse(inValue.Trim(), NumberStyles.AllowTrailingSign | NumberStyles.AllowDecimalPoint, numberFormatInfo);
+                if (inValue.Trim().Length == 0)
+                    result = DBNull.Value;
+                else
+                    result = double.Parse(inValue.Trim(), NumberStyles.AllowTrailingSign | NumberStyles.AllowDecimalPoint, numberFormatInfo);
             }
             return result;
         }
