@@ -208,7 +208,7 @@ namespace CyraVex.External.DB
 					if (currentParentIdIndex >= 0)
 					{
 						if (depth >= 0)
-							data[currentParentIdIndex] = xmlContext[0].Id;
+							data[currentParentIdIndex] = xmlContext[depth].Id;
 					}
 					dataTable.Rows.Add(data);
 				}
@@ -230,7 +230,7 @@ namespace CyraVex.External.DB
 		/// </summary>
 		void ReadXMLArea(Stream dataStream, string area)
 		{
-			ParseRegion parseTask = GetArea(area);
+			ParseRegion parseTask = GetArea(area) ?? new ParseRegion();
 			// An empty area means the whole document is scanned from the start; otherwise scanning
 			// waits until an element with the area's name opens.
 			int scanArea = string.IsNullOrEmpty(parseTask.Area) ? 0 : -1;
@@ -366,7 +366,7 @@ namespace CyraVex.External.DB
 		/// </summary>
 		void ReadJSONArea(Stream dataStream, string area)
 		{
-			ParseRegion parseTask = GetArea(area);
+			ParseRegion parseTask = GetArea(area) ?? new ParseRegion();
 			// An area that is empty or starts with '{' scans from the root.
 			int scanArea = string.IsNullOrEmpty(parseTask.Area) || parseTask.Area[0] == '{' ? 0 : -1;
 			DataRow dataRow = null;
@@ -384,7 +384,8 @@ namespace CyraVex.External.DB
 							dataTable.Rows.Add(dataRow);
 						// The count drops on every closing object even before the area starts, so
 						// it goes negative and the area-name test keeps working.
-						scanArea--;
+						if (--scanArea <= 0)
+							scanArea = -1;
 						continue;
 					}
 					if (state == JsonReader.JsonStateEnum.ObjectStart || state == JsonReader.JsonStateEnum.ArrayStart)
@@ -415,8 +416,8 @@ namespace CyraVex.External.DB
 							dataRow = dataTable.NewRow();
 						}
 					}
-					else if (state == JsonReader.JsonStateEnum.ArrayEnd)
-						scanArea--;
+					else if (state == JsonReader.JsonStateEnum.ArrayEnd && --scanArea <= 0)
+						scanArea = -1;
 				}
 			}
 			catch (Exception ex)
@@ -516,7 +517,7 @@ namespace CyraVex.External.DB
 				srcData = RemoveNull(srcData);
 				// The first character of the cleaned body picks JSON or XML headers. They go in at
 				// the front, so headers from the body come later and override them in SetHeaders.
-				if (srcData[0] == '{' || srcData[0] == '[')
+				if (srcData.Length > 0 && (srcData[0] == '{' || srcData[0] == '['))
 				{
 					headerParameters.Insert(0, new KeyValuePair<string, string>("Content-Type", "application/json"));
 					headerParameters.Insert(0, new KeyValuePair<string, string>("Accept", "application/json"));
@@ -537,6 +538,8 @@ namespace CyraVex.External.DB
 				reqStream.Write(byteSend, 0, byteSend.Length);
 				reqStream.Close();
 			}
+			else if (securityMethod == "1")
+				webRequest.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(userName + ":" + password)));
 			byte[] data = null;
 			WebResponse webResponse = null;
 			try
