@@ -55,6 +55,7 @@ namespace CyraVex.Forms.GridEditor
 
 			ResumeLayout();
 			grid.Focus(); // must do this after the Dock
+			base.OnShown(e);
 		}
 
 		protected override void OnClosing(CancelEventArgs e)
