@@ -562,6 +562,8 @@ namespace CyraVex.Forms.Messages
 				// 设置结果
 				Tag = DialogResult.Cancel;
 			}
+			if (defaultIndex >= 0 && defaultIndex < pBottom.Controls.Count)
+				defaultControl = pBottom.Controls[pBottom.Controls.Count - 1 - defaultIndex];
 			// 调整尺寸
 			DoSize();
 			// 显示文本
@@ -619,6 +621,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.Cancel;
+				if (defaultButton == MessageBoxButton.Cancel) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.Abort)) == MessageBoxButton.Abort)
 			{
@@ -628,6 +631,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.Abort;
+				if (defaultButton == MessageBoxButton.Abort) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.Ignore)) == MessageBoxButton.Ignore)
 			{
@@ -637,6 +641,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.Ignore;
+				if (defaultButton == MessageBoxButton.Ignore) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.Retry)) == MessageBoxButton.Retry)
 			{
@@ -646,6 +651,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.Retry;
+				if (defaultButton == MessageBoxButton.Retry) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.Ok)) == MessageBoxButton.Ok)
 			{
@@ -655,6 +661,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.Ok;
+				if (defaultButton == MessageBoxButton.Ok) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.No)) == MessageBoxButton.No)
 			{
@@ -664,6 +671,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.No;
+				if (defaultButton == MessageBoxButton.No) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.NoToAll)) == MessageBoxButton.NoToAll)
 			{
@@ -673,6 +681,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.NoToAll;
+				if (defaultButton == MessageBoxButton.NoToAll) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.Yes)) == MessageBoxButton.Yes)
 			{
@@ -682,6 +691,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.Yes;
+				if (defaultButton == MessageBoxButton.Yes) defaultControl = b;
 			}
 			if ((buttons & (MessageBoxButton.YesToAll)) == MessageBoxButton.YesToAll)
 			{
@@ -691,6 +701,7 @@ namespace CyraVex.Forms.Messages
 				AcceptButton = b;
 				// 设置结果
 				Tag = Tag ?? MessageBoxResult.YesToAll;
+				if (defaultButton == MessageBoxButton.YesToAll) defaultControl = b;
 			}
 			// 调整尺寸
 			DoSize();
@@ -706,7 +717,7 @@ namespace CyraVex.Forms.Messages
 		{
 			defaultIndex = defaultButton;
 			// 添加按钮
-			if (buttons != null)
+			if (buttons != null && buttons.Length > 0)
 			{
 				for (int i = 0; i < buttons.Length; i++)
 				{
@@ -723,7 +734,7 @@ namespace CyraVex.Forms.Messages
 			}
 			else
 			{
-				// A null array still gets one localized OK button with result 0, so the dialog can
+				// A null or empty array still gets one localized OK button with result 0, so the dialog can
 				// always be closed with a value.
 				Button b = DoButton(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "SimpleExceptionBox.Ok"), 0);
 				// 设置触发键
@@ -732,6 +743,8 @@ namespace CyraVex.Forms.Messages
 				// 设置结果
 				Tag = Tag ?? 0;
 			}
+			if (defaultIndex >= 0 && defaultIndex < pBottom.Controls.Count)
+				defaultControl = pBottom.Controls[defaultIndex];
 			// 调整尺寸
 			DoSize();
 			// 显示文本
