@@ -101,6 +101,11 @@ namespace CyraVex.Log
 				{
 					stream = OpenStream(ChangeAbsolutePathForWebParent(this.path));
 
+					if (stream == null)
+					{
+						throw new IOException("Log file could not be opened: " + this.path);
+					}
+
 					if (stream != null)
 					{
 						stream.AutoFlush = this.autoFlush;
@@ -181,7 +186,7 @@ namespace CyraVex.Log
 			// assembly's directory instead of the working directory.
 			if (Process.GetCurrentProcess().ProcessName == "w3wp" && path.Substring(0, 1) == ".")
 			{
-				string prefix = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).AbsolutePath) + "\\..";
+				string prefix = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath) + "\\..";
 
 				if (path.Substring(0, 2) == "..")
 				{
