@@ -293,8 +293,8 @@ namespace CyraVex.Log
 					if (config.Options.AssemblyVersion || config.Options.FileVersion)
 					{
 						XmlElement xOptions = doc.CreateElement(ConfigConst.OPTIONS);
-						xOptions.SetAttribute(ConfigConst.OPTIONS_ASSEMBLY_VERSION, config.Options.AssemblyVersion.ToString());
-						xOptions.SetAttribute(ConfigConst.OPTIONS_FILE_VERSION, config.Options.FileVersion.ToString());
+						xOptions.SetAttribute(ConfigConst.OPTIONS_ASSEMBLY_VERSION, XmlConvert.ToString(config.Options.AssemblyVersion));
+						xOptions.SetAttribute(ConfigConst.OPTIONS_FILE_VERSION, XmlConvert.ToString(config.Options.FileVersion));
 						doc.DocumentElement.AppendChild(xOptions);
 					}
 
@@ -332,8 +332,13 @@ namespace CyraVex.Log
 								}
 							}
 
-							xLog.SetAttribute(ConfigConst.LOG_APPEND, appender.Append.ToString());
-							xLog.SetAttribute(ConfigConst.LOG_FLUSH, appender.AutoFlush.ToString());
+							xLog.SetAttribute(ConfigConst.LOG_APPEND, XmlConvert.ToString(appender.Append));
+							xLog.SetAttribute(ConfigConst.LOG_FLUSH, XmlConvert.ToString(appender.AutoFlush));
+
+							if (appender.FileFormat != null && appender.FileFormat.Length > 0)
+							{
+								xLog.SetAttribute(ConfigConst.LOG_FORMAT, appender.FileFormat);
+							}
 
 							if (appender.BufferSize > -1)
 							{
@@ -375,7 +380,7 @@ namespace CyraVex.Log
 
 								xType.SetAttribute(ConfigConst.TYPE_VALUE, logger.Level);
 								xType.SetAttribute(ConfigConst.TYPE_LOG, logger.AppenderName);
-								doc.DocumentElement.AppendChild(xType);
+								doc.SelectSingleNode(path.ToString()).AppendChild(xType);
 							}
 						}
 					}
@@ -473,7 +478,11 @@ namespace CyraVex.Log
 
 			if (file != null)
 			{
-				ConfigRead(file.FullName);
+				try
+				{
+					ConfigRead(file.FullName);
+				}
+				catch (XmlException) { }
 			}
 		}
 
