@@ -1485,6 +1485,8 @@ namespace CyraVex.Objects
             result.idStr = idStr;
             result.name = name;
             result.type = type;
+            result.versionNumber = versionNumber;
+            result.versionDescription = versionDescription;
             result.createTime = createTime;
             result.modifyTime = modifyTime;
             result.modifyUser = modifyUser;
