@@ -67,7 +67,7 @@ namespace CyraVex.Objects.DB
                 }
 
                 // This fallback lookup is by numeric Id when IdStr is null or not found. A match
-                // means an update, but the update below still filters by IdStr.
+                // means an update; the stored IdStr is then read so the update below finds the row.
                 if (requireDocumentCreation)
                 {
                     command = dbCommon.CreateCommand(SelectDocumentNameById);
@@ -93,6 +93,13 @@ namespace CyraVex.Objects.DB
                     }
 
                     reader.Close();
+
+                    if (!requireDocumentCreation)
+                    {
+                        command = dbCommon.CreateCommand(SelectDocumentIdIdStrFromIdentity);
+                        command.Parameters.Add(dbCommon.CreateParameter("id", DbType.Int32, document.Id));
+                        document.IdStr = (string)command.ExecuteScalar();
+                    }
                 }
 
 
