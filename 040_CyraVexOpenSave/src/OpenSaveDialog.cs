@@ -1781,7 +1781,7 @@ namespace CyraVex.OpenSave {
 						}
 						if((keyData & Keys.KeyCode) == Keys.A) {
 							OnSelect();
-						} else if((keyData & Keys.KeyCode) == Keys.V) {
+						} else if((keyData & Keys.KeyCode) == Keys.V && this.bDocumentPaste.Enabled) {
 							OnPaste();
 						} else if((keyData & Keys.KeyCode) == Keys.X) {
 							OnCut();
@@ -2253,14 +2253,14 @@ namespace CyraVex.OpenSave {
 						}
 					}
 					if(orginId > 0) {
-						if(!this.ValidateVersionNumber()) {
+						if(this.saveItem != null && !this.ValidateVersionNumber()) {
 							String localErrMsg = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.InvalidVersionNumber", this.saveItem.VersionNumber);
 							DisplayLocalizedBox("Message.Error", localErrMsg, MessageBoxIcon.Error, MessageBoxButtons.OK);
 							return;
 						} else {
 							// Stored as "major.minor". Example: spinners 2 and 4 give "2.4".
-							SaveItem.VersionNumber = String.Format("{0}.{1}", this.numVersionMajor.Value, this.numVersionMinor.Value);
-							SaveItem.VersionDescription = this.edVersionDescription.Text;
+							if(SaveItem != null) SaveItem.VersionNumber = String.Format("{0}.{1}", this.numVersionMajor.Value, this.numVersionMinor.Value);
+							if(SaveItem != null) SaveItem.VersionDescription = this.edVersionDescription.Text;
 							if(DisplayLocalizedBox("Message.Warning", "Message.Overwrite.Text", MessageBoxIcon.Information, MessageBoxButtons.OKCancel) == DialogResult.OK) {
 								if(SaveItem != null) {
 									for(int i = 0; i < this.displaySpace.Items.Count; i++) {
