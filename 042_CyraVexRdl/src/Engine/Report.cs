@@ -237,13 +237,12 @@ namespace CyraVex.Rdl.Engine {
       string functionName = null;
       int columnIndex = dataSpace.ConvertNameToIndex(_dataSets.DataField(columnName));
       if (columnIndex >= 0) {
-        source.Append("Private Function ");
         ColumnBase column = dataSpace.Columns[columnIndex];
         if ((column.Type & ColumnBase.ColumnType.reference_Dimension) != 0) {
           int dimensionIndex = dataSpace.ConvertNameToIndex(column.ReferenceName);
           if (dimensionIndex >= 0) {
             functionName = "D" + columnName;
-            source.Append(functionName).Append("(ctx As CyraVex.Rdl.Runtime.Context) As ").AppendLine(debugMode ? "Object" : "String");
+            source.Append("Private Function ").Append(functionName).Append("(ctx As CyraVex.Rdl.Runtime.Context) As ").AppendLine(debugMode ? "Object" : "String");
             source.Append("  Dim index As Integer = DataSpace.Columns(").Append(columnIndex).AppendLine(").integerData(ctx.CurrentRow)");
             source.Append("  Return DataSpace.Dimensions(").Append(dimensionIndex).AppendLine(").Caption(index)");
             source.AppendLine("End Function");
@@ -258,7 +257,7 @@ namespace CyraVex.Rdl.Engine {
         }
         else {
           functionName = "C" + columnName;
-          source.Append(functionName).Append("(ctx As CyraVex.Rdl.Runtime.Context) As ");
+          source.Append("Private Function ").Append(functionName).Append("(ctx As CyraVex.Rdl.Runtime.Context) As ");
           if (column.Dictionary == null) {
             if (column.doubleData != null) {
               source.AppendLine(debugMode ? "Object" : "CyraVex.DataEngine.doubleType");
@@ -288,8 +287,10 @@ namespace CyraVex.Rdl.Engine {
             source.Append("  Return DataSpace.Columns(").Append(columnIndex).AppendLine(").Dictionary.GetDescription(val)");
           }
         }
-        source.AppendLine("End Function");
-        functionNames.Add(columnName, functionName);
+        if (functionName != null) {
+          source.AppendLine("End Function");
+          functionNames.Add(columnName, functionName);
+        }
       }
       return functionName;
     }
