@@ -111,7 +111,7 @@ namespace CyraVex.Rdl.Render
         }
         internal virtual void SetChildSizes()
         {
-            if (Parent != null)
+            if (Parent != null && (Flag & ElementStatusEnum.IsVisibleNow) != 0)
             {
                 if (MatchParentWidth)
                 {
@@ -321,7 +321,10 @@ namespace CyraVex.Rdl.Render
             foreach (Element el in (this as Container).Children)
             {
                 if(el.ToggleElement == toSearch)
-                    el.ToggleTree(toggle);
+                {
+                    if (el is Container)
+                        el.ToggleTree(toggle);
+                }
                 else if(el.IsContainer)
                     el.ToggleTree(toSearch, toggle);
             }
