@@ -46,7 +46,7 @@ namespace CyraVex.Rdl.Render
 				                           (int)(rect.Height * embeddedImage.ImageData.VerticalResolution / (scaleMul * 72) + 0.75));
 				Graphics graph = System.Drawing.Graphics.FromImage(bitmap);
 				// Drawn unscaled at the origin, so anything past the bitmap's edges is cut off.
-				graph.DrawImage(embeddedImage.ImageData, 0, 0);
+				graph.DrawImage(embeddedImage.ImageData, 0, 0, embeddedImage.ImageData.Width, embeddedImage.ImageData.Height);
 				graph.Dispose();
 				return bitmap;
 			}
