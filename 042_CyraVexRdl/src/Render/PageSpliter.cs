@@ -163,7 +163,7 @@ namespace CyraVex.Rdl.Render
             {
                 int start = name.LastIndexOf('_');
                 int crossPos = name.LastIndexOf('x');
-                if (crossPos > 0 && start > 0)
+                if (crossPos > start && start > 0)
                 {
                     int width, height;
                     if (!int.TryParse(name.Substring(start + 1, crossPos - (start + 1)), out width))
@@ -174,7 +174,7 @@ namespace CyraVex.Rdl.Render
 
                     int flag = 0; // Bude nastaveno true to je enforce;
                     if (width <= 0)
-                        width = originalWidth;
+                        width = originalWidth + LeftMargin + RightMargin;
                     else
                         flag |= 2; // bitová hodnota
 
@@ -686,7 +686,7 @@ namespace CyraVex.Rdl.Render
             this.BodyHeight -= resize;
             // resize becomes the offset that turns an absolute top into a page Y. A parent's Y is
             // only ever raised, never lowered.
-            resize += this.CurrentTopGap - this.CurrentTop;
+            resize = this.CurrentTopGap - this.CurrentTop;
 
             // climb up and recompute height of all containers where this flow element belongs
             // it is good for RepeatWith features !
@@ -825,6 +825,7 @@ namespace CyraVex.Rdl.Render
             int before = 0;
             int prev = 0;
             pageFold.Clear();
+            cachePage.Clear();
             pageFold.Add(prev); // začátek je vždy
 
             foreach (int pos in positions)
