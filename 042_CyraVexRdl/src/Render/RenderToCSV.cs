@@ -26,6 +26,7 @@ namespace CyraVex.Rdl.Render
         public byte[] Render(EvaluatedReport evaluatedReport)
         {
             stopEvaluating = false;
+            currentRow = -1;
 
             // zapsání do paměti proudu
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
@@ -46,6 +47,7 @@ namespace CyraVex.Rdl.Render
         public byte[] Render(PageSpliter pageSplitter)
         {
             stopEvaluating = false;
+            currentRow = -1;
 
             // zapsání do paměti proudu
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
