@@ -833,10 +833,9 @@ namespace CyraVex.Rdl.Render
 
 
                 System.Drawing.Image img = imgItem.GetImage(Rectangle.Empty, 0);
-                // A missing image returns 0. If the workbook then has no pictures, 0 becomes -1 at
-                // the end.
+                // A missing image returns -1, so the caller skips the element.
                 if (img == null)
-                    return 0;
+                    return -1;
 
                 if (pictureCache == null)
                     pictureCache = new Dictionary<int, int>();
