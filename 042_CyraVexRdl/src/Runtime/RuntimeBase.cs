@@ -616,15 +616,17 @@ namespace CyraVex.Rdl.Runtime
         /// <returns></returns>
         object Min(ExpressionExecDelegate fn, Context ctxt, int top)
         {
-            // Follows the same rules as Max with the comparison reversed.
+            // Follows the same rules as Max with the comparison reversed, except that a double
+            // Nothing value is replaced by the next value and never replaces a real one.
             object minObj = null;
             for (int i = 0; i <= top; i++)
             {
                 ctxt.RowIndex = i;
                 object obj = fn(ctxt);
-                if (minObj == null)
+                if (minObj == null || (minObj is doubleType && ((doubleType)minObj).Value == nullDouble.Value))
                     minObj = obj;
-                else if ((obj as IComparable).CompareTo(minObj) < 0)
+                else if (!(obj is doubleType && ((doubleType)obj).Value == nullDouble.Value) &&
+                    (obj as IComparable).CompareTo(minObj) < 0)
                     minObj = obj;
             }
             return minObj;
