@@ -584,7 +584,8 @@ namespace CyraVex.Rdl.Viewer {
 					// toggle a row.
 					if (lastOperationInEditor)
 						return false;
-					XorState(Index[selectedIndex]);
+					if (dimension != null)
+						XorState(Index[selectedIndex]);
 					Refresh();
 					break;
 				case Keys.Return:
