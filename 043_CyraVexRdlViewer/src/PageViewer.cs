@@ -107,6 +107,11 @@ namespace CyraVex.Rdl.Viewer
 				scrollTimer.Dispose();
 				scrollTimer = null;
 			}
+			if (disposing && currentView != null)
+			{
+				currentView.Dispose();
+				currentView = null;
+			}
 			base.Dispose(disposing);
 		}
 
@@ -228,7 +233,10 @@ namespace CyraVex.Rdl.Viewer
 			// The bitmap is reused when the size is unchanged; it is cleared by the fill below
 			// before redrawing.
 			if (currentView == null || currentView.Width != w || currentView.Height != h)
+			{
+				if (currentView != null) currentView.Dispose();
 				currentView = new Bitmap(w, h, PixelFormat.Format32bppPArgb);
+			}
 
 			Graphics g = Graphics.FromImage(currentView);
 			g.FillRectangle(pageSpliter.PageColor, 0, 0, w, h);
