@@ -103,6 +103,7 @@ namespace CyraVex.Rdl.Viewer
                 // The value is always set as a one-element ArrayList, the same form that
                 // ParamValidValues.Init and AcceptSelection use.
                 parameter.Value = newValue;
+                PreparePresentation();
 			}
 		}
 
@@ -117,6 +118,7 @@ namespace CyraVex.Rdl.Viewer
                 // trip unchanged.
                 newValue.Add(datePicker.Value.ToOADate() - 2);
                 parameter.Value = newValue;
+                PreparePresentation();
             }
 		}
 
