@@ -340,8 +340,9 @@ namespace CyraVex.Rdl.Viewer
 					parameter.HasChanged = true;
 					if (parameter.MultiValue)
 					{
-						// Assumes selectedIndex >= 0; with no current item this indexes -1.
-						items[selectedIndex].Selected = !items[selectedIndex].Selected;
+						// With no current item there is nothing to toggle.
+						if (selectedIndex >= 0)
+							items[selectedIndex].Selected = !items[selectedIndex].Selected;
 						Refresh();
 					}
 					else Visible = false;
@@ -425,6 +426,7 @@ namespace CyraVex.Rdl.Viewer
 			// Row 0 is the filter row, so idx < 0 means the filter row was clicked. Only its
 			// right-hand buttons are handled.
 			Int32 idx = e.Y / rowSize - 1;
+			if (idx >= visibledRows) return;
 			if (idx < 0)
 			{
 				Int32 btns = e.X - (Width - MaskRightSize.Width);
