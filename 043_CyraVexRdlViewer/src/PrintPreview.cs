@@ -411,8 +411,8 @@ namespace CyraVex.Rdl.Viewer
 
 					// Converts the dialog's 1-based range to 0-based, clamps it to the split page
 					// count, keeps from <= to, and writes the result back to the dialog range.
-					printerPageFrom = pd.PrinterSettings.PrintRange == PrintRange.SomePages ? pd.PrinterSettings.FromPage - 1 : 0;
-					printerPageTo = pd.PrinterSettings.PrintRange == PrintRange.SomePages ? pd.PrinterSettings.ToPage - 1 : printerPageSpliter.Pages.Count - 1;
+					printerPageFrom = printStart == DateTime.MaxValue && pd.PrinterSettings.PrintRange == PrintRange.SomePages ? pd.PrinterSettings.FromPage - 1 : 0;
+					printerPageTo = printStart == DateTime.MaxValue && pd.PrinterSettings.PrintRange == PrintRange.SomePages ? pd.PrinterSettings.ToPage - 1 : printerPageSpliter.Pages.Count - 1;
 					
 					if (printerPageFrom < 0)
 					{
@@ -432,7 +432,7 @@ namespace CyraVex.Rdl.Viewer
 						printerPageTo = printerPageSpliter.Pages.Count - 1;
 					}
 
-					if (pd.PrinterSettings.PrintRange == PrintRange.SomePages)
+					if (printStart == DateTime.MaxValue && pd.PrinterSettings.PrintRange == PrintRange.SomePages)
 					{
 						pd.PrinterSettings.FromPage = printerPageFrom + 1;
 						pd.PrinterSettings.ToPage = printerPageTo + 1;
