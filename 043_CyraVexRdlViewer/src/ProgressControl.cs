@@ -191,6 +191,11 @@ namespace CyraVex.Rdl.Viewer
 
 		void rendererObject_ProgressEvaluating(object sender, int stage, string stageMessage)
 		{
+			if (InvokeRequired)
+			{
+				BeginInvoke(new ProgressEvaluatingDelegate(rendererObject_ProgressEvaluating), sender, stage, stageMessage);
+				return;
+			}
 			if (stageMessage != null)
 			{
 				subProcessing = stageMessage;
