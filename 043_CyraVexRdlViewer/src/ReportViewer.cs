@@ -623,7 +623,8 @@ namespace CyraVex.Rdl.Viewer
                     switch (pageSize)
                     {
                         case 1:
-                            viewer.PageHeight = mainReport.PageHeight;
+                            if (mainReport != null)
+                                viewer.PageHeight = mainReport.PageHeight;
                             break;
                         case 2:
                             // The height is three quarters of the client area below the toolbar,
