@@ -342,6 +342,7 @@ namespace CyraVex.Renderer.Chart.Base
 
 				// compute next index
 				Index++;
+				if(this.VisibleCategory==0) break;
 				// Wraps to 0 after the last category so scrolled charts continue from the start.
 				idxcat= (idxcat+1) % this.VisibleCategory;
 
