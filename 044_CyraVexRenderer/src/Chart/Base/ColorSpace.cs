@@ -403,6 +403,8 @@ namespace CyraVex.Renderer.Chart.Base
 		{
 			minimalColorValue=0;
 			maximalColorValue=COLOR_TABLE-1;
+			// The palette overwrites the gradient, so it must be rebuilt on next request.
+			this.colorTableIsCorrect=false;
 			// Identity scale, so value n picks entry n.
 			colorSpaceScale=(COLOR_TABLE-1)/(maximalColorValue-minimalColorValue);
 
@@ -420,7 +422,7 @@ namespace CyraVex.Renderer.Chart.Base
 				// Detail overrides replace palette entries by detail position.
 				if(mode == (DataCollectionLabel.Detail))
 				{
-					for(int i=0; i<data.DetailsCount; i++)
+					for(int i=0; i<data.DetailsCount && i<COLOR_TABLE; i++)
 					{
 						if(labeledColor.TryGetValue(data.GetDetail(i), out fillColor))
 							this.InsertColor(i, fillColor);
