@@ -196,13 +196,12 @@ namespace CyraVex.Renderer.Chart.Base
 					break;
 
 				case DockPositionEnum.Left:
-					// Half of X+Width and Y+Height; this matches the centre only when rect starts
-					// at the origin.
-					float centerX = (rect.X + rect.Width) * 0.5f;
-					float centerY = (rect.Y + rect.Height) * 0.5f;
+					// The centre of rect, wherever rect starts.
+					float centerX = rect.X + rect.Width * 0.5f;
+					float centerY = rect.Y + rect.Height * 0.5f;
 					// The frame is placed in rotated coordinates around the centre, so it runs
 					// along the height of rect.
-					frame = new RectangleF(-centerY, -centerX, rect.Height, captionMeasure);
+					frame = new RectangleF(-rect.Height * 0.5f, -rect.Width * 0.5f, rect.Height, captionMeasure);
 
 					canvas.TranslateTransform(centerX, centerY);
 					canvas.RotateTransform(-90);
@@ -215,9 +214,9 @@ namespace CyraVex.Renderer.Chart.Base
 					break;
 
 				case DockPositionEnum.Right:
-					centerX = (rect.X + rect.Width) * 0.5f;
-					centerY = (rect.Y + rect.Height) * 0.5f;
-					frame = new RectangleF(-centerY, -centerX, rect.Height, captionMeasure);
+					centerX = rect.X + rect.Width * 0.5f;
+					centerY = rect.Y + rect.Height * 0.5f;
+					frame = new RectangleF(-rect.Height * 0.5f, -rect.Width * 0.5f, rect.Height, captionMeasure);
 
 					canvas.TranslateTransform(centerX, centerY);
 					canvas.RotateTransform(90);
