@@ -166,7 +166,7 @@ namespace CyraVex.Renderer.Chart.Base
 				if(this.labelFont != null)
 				{
 					double textValue = v;
-					if(LabelAlignment)						
+					if(LabelAlignment && this.valueAlignment != 0)						
 						textValue /= k;
 
 					canvas.DrawString(this.FormatValue(textValue), this.labelFont, txtBrush, 0, ticY, sf);
