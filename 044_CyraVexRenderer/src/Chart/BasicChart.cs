@@ -6,6 +6,7 @@ using CyraVex.Renderer.Chart.Pie;
 using CyraVex.Renderer.Chart.Base;
 using CyraVex.Renderer.Chart.Mixed;
 using System.Xml;
+using System.Globalization;
 using CyraVex.Types.Util;
 using CyraVex.Rendering;
 namespace CyraVex.Renderer.Chart {
@@ -273,8 +274,8 @@ namespace CyraVex.Renderer.Chart {
 
 		/// <summary>
 		/// Reads the attributes of the "Data" element. Missing non-pie attributes keep their
-		/// current values, while missing pie attributes reset to defaults. Parse uses the current
-		/// culture and throws on malformed text.
+		/// current values, while missing pie attributes reset to defaults. Pie values parse with the
+		/// invariant culture, the others with the current culture; Parse throws on malformed text.
 		/// </summary>
 		private void MajorPorperties(XmlReader reader) {
 			var a = reader.GetAttribute("Type");
@@ -299,15 +300,15 @@ namespace CyraVex.Renderer.Chart {
 			if (a != null)
 				this.BubbleProperties.AxisCorrection = bool.Parse(a) ? BubbleProperties.AxiscorrectionEnum.AxisAll : BubbleProperties.AxiscorrectionEnum.None;
 			a = reader.GetAttribute("PieDisplacement");
-			this.PieProperties.Displacement = (a == null) ? 0.12f : float.Parse(a);
+			this.PieProperties.Displacement = (a == null) ? 0.12f : float.Parse(a, CultureInfo.InvariantCulture);
 			a = reader.GetAttribute("PieMerging");
 			// Stored as a percentage: 0.05 becomes a RestLimit of 5.
-			this.PieProperties.RestLimit = (a == null) ? 0 : (float.Parse(a) * 100f);
+			this.PieProperties.RestLimit = (a == null) ? 0 : (float.Parse(a, CultureInfo.InvariantCulture) * 100f);
 			a = reader.GetAttribute("PieAngle");
-			this.PieProperties.InitialAngle = (a == null) ? 0 : float.Parse(a);
+			this.PieProperties.InitialAngle = (a == null) ? 0 : float.Parse(a, CultureInfo.InvariantCulture);
 			a = reader.GetAttribute("PieHeight");
 			// The value is halved, so the default 0.16 is stored as 0.08.
-			this.PieProperties.SliceRelativeHeight = ((a == null) ? 0.16f : float.Parse(a)) * 0.5f;
+			this.PieProperties.SliceRelativeHeight = ((a == null) ? 0.16f : float.Parse(a, CultureInfo.InvariantCulture)) * 0.5f;
 			a = reader.GetAttribute("PieKeepRatio");
 			this.PieProperties.KeepRatio = (a == null) ? true : bool.Parse(a);
 			a = reader.GetAttribute("PieShadowStyle");
