@@ -110,6 +110,7 @@ namespace CyraVex.Renderer.Chart {
 						canvas.FillRectangle(lGB, placeRect);
 						lGB.Dispose();
 						}
+					if ((rect.Right > center_x) && (rect.Bottom > center_y)) {
 					placeRect = new RectangleF(center_x, center_y, rect.Right - center_x, rect.Bottom - center_y);
 					lGB = new PathGradientBrush(new PointF[]{
 						new PointF(placeRect.Left, placeRect.Top),
@@ -127,6 +128,7 @@ namespace CyraVex.Renderer.Chart {
 					lGB.CenterPoint = new PointF(placeRect.Left, placeRect.Top);
 					canvas.FillRectangle(lGB, placeRect);
 					lGB.Dispose();
+						}
 					if ((center_x > rect.X) && (rect.Bottom > center_y)) {
 						placeRect = new RectangleF(rect.X, center_y, center_x - rect.X, rect.Bottom - center_y);
 						lGB = new PathGradientBrush(new PointF[]{
