@@ -90,6 +90,8 @@ namespace CyraVex.Renderer.Chart
 				s.StartValue = 0.0;
 				s.StopValue = 100.0;
 			}
+			if (s.StartValue == s.StopValue)
+				s.StopValue += 1;
 			if (axis.ValueAlignmentDbl != 0)
 			{	//fix to alignments
 				s.StopValue = Math.Ceiling(s.StopValue / axis.ValueAlignmentDbl) * axis.ValueAlignmentDbl;
