@@ -507,9 +507,9 @@ namespace CyraVex.Renderer.Chart
                 iterator.Reset();
                 while(iterator.MoveNext())
                 {
-                    // Rows at depth lastLevel or above are category rows. Only deeper rows, which
-                    // exist only when a detail column was appended to the iteration, are detail
-                    // rows.
+                    // A row at depth lastLevel or above starts a category. With a detail column
+                    // appended to the iteration, every row, that one included, is also a detail
+                    // row.
                     if(iterator.IterationDepth <= lastLevel)
                     {
                         // Each entry is a lower index into the measure space. Readers map it
@@ -657,6 +657,10 @@ namespace CyraVex.Renderer.Chart
             foreach(DataEngineSortElement sortElement in sortList)
             {
                 int n = sortElement.Index;
+                if(n < 0)
+                {
+                    continue;
+                }
                 double ad = values[n][a];
                 double bd = values[n][b];
                 if(double.IsNaN(ad))
