@@ -93,6 +93,7 @@ namespace CyraVex.Rendering
             {
                 // The raw recorded bytes are copied as they are, which gives a valid EMF only
                 // because the metafile recording has been finished.
+                meta.Dispose();
                 Stream output = File.Open(fileName, FileMode.Create);
                 stream.WriteTo(output);
                 output.Close();
@@ -114,6 +115,7 @@ namespace CyraVex.Rendering
         {
             // The metafile must be disposed before the copy so that its records are flushed into
             // the backing stream; after this the object can no longer be drawn on or saved.
+            canvas.Dispose();
             meta.Dispose();
             stream.WriteTo(output);
 
