@@ -213,9 +213,9 @@ namespace CyraVex.Rendering
 		
 		private XPen Convert(Pen pen)
 		{
-			// The key is color and width only. Pens that differ just in dash, cap or join share
-			// the first cached XPen.
+			// The key combines color, width and dash style.
 			int key = pen.Color.GetHashCode() ^ pen.Width.GetHashCode();
+			key = key * 31 + (int)pen.DashStyle;
 			
 			XPen res;
 			if (!penCache.TryGetValue(key, out res))
