@@ -132,7 +132,7 @@ namespace CyraVex.Types.Compare {
           }
 
           if (equality == 0) {
-            equality = yr - xr;
+            equality = y[i] - x[i];
           }
         }
       }
