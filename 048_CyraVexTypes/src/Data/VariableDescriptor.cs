@@ -423,10 +423,19 @@ namespace CyraVex.Types.Data {
     #region GetHashCode
 
     /// <summary>
-    /// Uses reference identity, so two equal descriptors can have different hash codes.
+    /// Combines the id, expression, condition, aggregation and version, so equal descriptors share
+    /// a hash code.
     /// </summary>
     public override int GetHashCode() {
-      return base.GetHashCode();
+      unchecked {
+        int hash = 17;
+        hash = hash * 31 + (id != null ? id.GetHashCode() : 0);
+        hash = hash * 31 + (Expression != null ? Expression.GetHashCode() : 0);
+        hash = hash * 31 + (Condition != null ? Condition.GetHashCode() : 0);
+        hash = hash * 31 + (int)Aggregation;
+        hash = hash * 31 + (versionId != null ? versionId.GetHashCode() : 0);
+        return hash;
+      }
     }
 
     #endregion
@@ -434,15 +443,18 @@ namespace CyraVex.Types.Data {
     #region Implements IComparable
 
     /// <summary>
-    /// For unequal objects this orders by the difference of hash codes; with reference hash codes
-    /// that order is arbitrary.
+    /// For unequal objects this orders by hash code; null sorts before any descriptor.
     /// </summary>
     int IComparable.CompareTo(object obj) {
       if (Equals(obj)) {
         return 0;
       }
 
-      return GetHashCode() - obj.GetHashCode();
+      if (obj == null) {
+        return 1;
+      }
+
+      return GetHashCode().CompareTo(obj.GetHashCode());
     } 
     
     #endregion
