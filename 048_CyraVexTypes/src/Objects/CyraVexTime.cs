@@ -494,10 +494,19 @@ namespace CyraVex.Types.Objects
             // Granularities without a matching cycle fall back to Daily. With a Daily cycle of
             // Period 1, the count then becomes a count of days.
             time.Cycle.Type = GetCycleType(granularity);
+            // The start is moved to the first day of its period, so the first period's date is
+            // not before the start and is counted.
+            if (granularity == Granularity.Monthly || granularity == Granularity.Quarterly)
+                time.TimeStart.Align.Month = true;
+            if (granularity == Granularity.Quarterly)
+                time.TimeStart.Align.Quarter = true;
             // A weekly cycle with no weekday selected generates nothing. Selecting Monday gives
             // exactly one date per week to match the counted periods.
             if (granularity == Granularity.Weekly)
+            {
                 time.Cycle.Weekly.Monday = true;
+                time.TimeStart.BaseTime = dateBegin.AddDays(-(((int)dateBegin.DayOfWeek + 6) % 7));
+            }
             return time;
         }
 
@@ -788,7 +797,7 @@ namespace CyraVex.Types.Objects
                         while (Cycle.Monthly.DayNumber < 29 || dt < dtMaximum);
                     }
                     else
-                        while (dt <= dtEnd)
+                        while (new DateTime(dt.Year, dt.Month, 1) <= dtEnd)
                         {
                             try
                             {
@@ -2038,7 +2047,8 @@ namespace CyraVex.Types.Objects
 
         /// <summary>
         /// The alignments apply one after another. Month sets day 1. Quarter, HalfYear and Year
-        /// move the month to the first of its period and keep the current day. Example: 15 May with
+        /// move the month to the first of its period and keep the current day, limited to that
+        /// month's length. Example: 15 May with
         /// Quarter gives 15 April, and with Month as well gives 1 April.
         /// </summary>
         private DateTime GetAlign (DateTime dt, CyraVexTimeAlign align)
@@ -2046,7 +2056,10 @@ namespace CyraVex.Types.Objects
             if (align.Month)
                 dt = new DateTime(dt.Year, dt.Month, 1);
             if (align.Quarter)
-                dt = new DateTime(dt.Year, (((dt.Month - 1) / 3) * 3) + 1, dt.Day);
+            {
+                int quarterMonth = (((dt.Month - 1) / 3) * 3) + 1;
+                dt = new DateTime(dt.Year, quarterMonth, Math.Min(dt.Day, DateTime.DaysInMonth(dt.Year, quarterMonth)));
+            }
             if (align.HalfYear)
                 dt = new DateTime(dt.Year, (((dt.Month - 1) / 6) * 6) + 1, dt.Day);
             if (align.Year)
