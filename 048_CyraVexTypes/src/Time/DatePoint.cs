@@ -510,7 +510,7 @@ namespace CyraVex.Types.Time
 
         public override Boolean Equals(Object obj)
         {
-            return CompareTo(obj) == 0;
+            return (obj is DatePoint) && CompareTo(obj) == 0;
         }
 
         public Int32 CompareTo(Object obj)
