@@ -140,9 +140,9 @@ namespace CyraVex.Types.Time
         internal static void SetDate(Int32 year, Int32 week)
         {
             if (!isModelCorrect) ApplyModel();
-            // Returns at once when the shared state already holds this week, without moving
-            // weekInternalDate.
-            if (weekYear == year && weekNumber == week)
+            // Returns at once when the shared state already holds the first day of this week,
+            // without moving weekInternalDate.
+            if (weekYear == year && weekNumber == week && weekDay == 1 && weekInternalDate == weekBeginning)
                 return;
             // Searches for week 1 of the year with the descending comparer, then steps back week-1
             // entries to reach the requested week. A miss gives a negative index and therefore -1
