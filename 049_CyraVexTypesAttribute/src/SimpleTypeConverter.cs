@@ -137,8 +137,8 @@ namespace CyraVex.Types.Attribute
                 type = value.GetType().GetProperty(props[k].Name);
                 // Under a read-only parent, a child stays editable only if its own
                 // ReadOnlyAttribute says false; without that attribute it becomes read-only.
-                // context is not checked for null here.
-                if (type != null && context.PropertyDescriptor != null && context.PropertyDescriptor.IsReadOnly) 
+                // context may be null when the converter is queried directly.
+                if (type != null && context != null && context.PropertyDescriptor != null && context.PropertyDescriptor.IsReadOnly) 
                 {
                     ReadOnlyAttribute[] attributeArray2 = (ReadOnlyAttribute[])type.GetCustomAttributes(typeof(ReadOnlyAttribute), false);
                     if (attributeArray2.Length > 0)
