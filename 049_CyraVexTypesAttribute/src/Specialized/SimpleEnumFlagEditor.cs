@@ -58,9 +58,9 @@ namespace CyraVex.Types.Attribute.Specialized
                         }
                         // Fills the box with all possible options.
                         FlagItem item = new FlagItem((Int32)info.GetValue(names[i]), names[i]);
-                        // Any shared bit checks an item, so a combined member such as Both = A|B
-                        // shows as checked when only A is set.
-                        box.Items.Add(item, (item.Flag & enabled) > 0);
+                        // An item is checked only when all of its bits are set, so a combined member
+                        // such as Both = A|B stays unchecked when only A is set.
+                        box.Items.Add(item, (item.Flag != 0) && ((item.Flag & enabled) == item.Flag));
                     }
 
                     //Displays a custom user interface (UI) in the editor's drop-down area.
