@@ -145,7 +145,7 @@ namespace CyraVex.Types.Attribute.Specialized
                         FlagItem item = new FlagItem((1L << i), text);
                         // Rows from index 2 map to bit i - 2; values must hold at least length
                         // entries.
-                        box.Items.Add(item, ((item.Flag & enabled) > 0));
+                        box.Items.Add(item, ((item.Flag & enabled) != 0));
                     }
 
                     //Displays a custom user interface (UI) in the editor's drop-down area.
