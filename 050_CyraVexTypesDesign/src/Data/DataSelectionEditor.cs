@@ -49,10 +49,10 @@ namespace CyraVex.Types.Design.Data
 		{
 			using (ContextSelectionDialog dialog = new ContextSelectionDialog())
 			{
-				// The cast below throws when the owner is some other non-null type.
+				// The cast below yields null when the owner is some other type.
 				if (context.Instance != null)
 				{
-					CyraVexDataSpace space = (CyraVexDataSpace)context.Instance;
+					CyraVexDataSpace space = context.Instance as CyraVexDataSpace;
 					if (space != null && space.Data != null)
 					{
 						// Unlike the sub-editors, the dialog starts from the value being edited
