@@ -29,8 +29,8 @@ namespace CyraVex.Types.Design.Data
 			VariableDescriptorDesigner vdd = null;
 
 			// Multi-select: any component that is not a VariableDescriptorDesigner, or whose
-			// granularity is None, returns null. Because of the break, only the first one is
-			// checked and then used as the source.
+			// granularity is None, returns null. Every one is checked, and the first one is
+			// used as the source.
 			if (context.Instance is object[])
 			{
 				instances = context.Instance as object[];
@@ -43,7 +43,7 @@ namespace CyraVex.Types.Design.Data
 					if (vdd == null)
 					{
 						vdd = (VariableDescriptorDesigner)o;
-						break;
+						continue;
 					}
 				}
 			}
@@ -68,6 +68,7 @@ namespace CyraVex.Types.Design.Data
 				else
 				{
 					dateRange = (DateRangeDescriptor)base.EditValue(context, provider, value);
+					return dateRange;
 				}
 			}
 
