@@ -144,7 +144,7 @@ namespace CyraVex.UserSettings.Manager.DB
                 dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    dict.Add(dr.GetString(0), dr.GetString(1));
+                    dict.Add(dr.GetString(0), dr.IsDBNull(1) ? string.Empty : dr.GetString(1));
                 }
                 return dict;
             }
@@ -183,7 +183,7 @@ namespace CyraVex.UserSettings.Manager.DB
                     // key are skipped instead of throwing.
                     if (dict.ContainsKey(key) == false)
                     {
-                        dict.Add(key, dr.GetString(1));
+                        dict.Add(key, dr.IsDBNull(1) ? string.Empty : dr.GetString(1));
                     }
                 }
                 return dict;
