@@ -115,7 +115,7 @@ namespace CyraVex.UserSettings.Manager.DB
 
         internal override void DeleteUserSettings(int userId, string pattern, string docIdStr)
         {
-            base.DeleteUserSettings(userId, pattern, NotNull(docIdStr));
+            base.DeleteUserSettings(userId, pattern?.Replace('*', '%'), NotNull(docIdStr));
         }
     }
 }
