@@ -50,10 +50,11 @@ namespace ReportingPlus.Editor
         /// <param name="e"></param>
         private void btn_VersionClick(object sender, EventArgs e)
         {
-            //Set all SecurityProtocol in .NET to be sure that server certifikate is validated
+            //Set only current TLS SecurityProtocol versions in .NET for the server connection
             int val = 0;
             foreach (int item in Enum.GetValues(typeof(SecurityProtocolType)))
-                val |= item;
+                if (item >= (int)SecurityProtocolType.Tls12)
+                    val |= item;
             System.Net.ServicePointManager.SecurityProtocol = (System.Net.SecurityProtocolType)val;
             CookieContainer cookies = new CookieContainer();
             HttpWebRequest wr = (HttpWebRequest)WebRequest.Create("https://downloads.example/wp-content/uploads/SetupInfo.txt");
@@ -62,7 +63,16 @@ namespace ReportingPlus.Editor
             wr.Proxy = System.Net.WebRequest.GetSystemWebProxy();
             if (wr.Proxy != null)
                 wr.Proxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
-            DateTime dateStamp = ((HttpWebResponse)wr.GetResponse()).LastModified;
+            DateTime dateStamp;
+            try
+            {
+                dateStamp = ((HttpWebResponse)wr.GetResponse()).LastModified;
+            }
+            catch (WebException ex)
+            {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             dateStamp = dateStamp.AddDays(-2);
             DateTime lastWrite = System.IO.File.GetLastWriteTime(Application.ExecutablePath);
             if (dateStamp > lastWrite)
