@@ -81,25 +81,29 @@ namespace CyraVex.Document.Template.RDLReport
                 else if (childNode.Name == "Left" && !string.IsNullOrEmpty(childNode.InnerText))
                 {
                     this.Left = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), childNode.InnerText);
+                    leftSet = true;
                 }
                 else if (childNode.Name == "Right" && !string.IsNullOrEmpty(childNode.InnerText))
                 {
                     this.Right = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), childNode.InnerText);
+                    rightSet = true;
                 }
                 else if (childNode.Name == "Top" && !string.IsNullOrEmpty(childNode.InnerText))
                 {
                     this.Top = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), childNode.InnerText);
+                    topSet = true;
                 }
                 else if (childNode.Name == "Bottom" && !string.IsNullOrEmpty(childNode.InnerText))
                 {
                     this.Bottom = (BorderStyleEnum)Enum.Parse(typeof(BorderStyleEnum), childNode.InnerText);
+                    bottomSet = true;
                 }
             }
         }
 
         /// <summary>
-        /// A side is written only when its flag is set, so a side set to None is never written and
-        /// reads back as Default.
+        /// A side is written only when its flag is set, so a side set to None through its property
+        /// is never written and reads back as Default; a loaded side keeps its flag.
         /// </summary>
         public void Write(XmlWriter writer)
         {
