@@ -37,8 +37,7 @@ namespace CyraVex.Document.Template.RDLReport
     /// <param name="node"></param>
     public ValueAxis(System.Xml.XmlNode node)
     {
-      // The Axis must exist before LoadFromXML, which loads into it in place; loading an instance
-      // that has no Axis throws.
+      // LoadFromXML loads into the Axis in place, and creates it when it is missing.
       axis = new Axis();
       LoadFromXML(node);
     }
@@ -86,6 +85,8 @@ namespace CyraVex.Document.Template.RDLReport
         {
           if (child.Name == "Axis")
           {
+            if (axis == null)
+              axis = new Axis();
             axis.LoadFromXML(child);
           }
         }
