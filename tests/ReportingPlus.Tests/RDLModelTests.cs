@@ -102,5 +102,16 @@ namespace ReportingPlus.Tests
             Assert.Equal("Amount", field.DataFieldOfValue);
             Assert.Equal("System.Decimal", field.TypeName);
         }
+
+        [Fact]
+        public void ABorderSideLoadedAsNoneStaysNone()
+        {
+            string xml = "<Report><Body><ReportItems><Textbox Name=\"Title\"><Value>Sales</Value><Style><BorderStyle>" +
+                "<Default>Solid</Default><Left>None</Left></BorderStyle></Style></Textbox></ReportItems></Body></Report>";
+
+            Report read = ReadBack(Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(xml))), RDLVersion.Version.RDL2008);
+
+            Assert.Equal(BorderStyleEnum.None, read.Body.ReportItems[0].Style.BorderStyle.GetBorderStyle(LocationEnum.Left));
+        }
     }
 }
