@@ -625,20 +625,15 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             FontWeight = FontWeightEnum.Normal.ToString();
             FontStyle = FontStyleEnum.Normal.ToString();
 
-            // Matched by equality, not by flag: only exactly Italic or exactly Bold changes a
-            // value, so Bold|Italic, or either with Underline or Strikeout, leaves both Normal.
-            // Underline and Strikeout never reach TextDecoration.
-            if (font.Style == System.Drawing.FontStyle.Italic)
+            // Italic and Bold are read as separate flags, so Bold|Italic sets both, also with
+            // Underline or Strikeout. Underline and Strikeout never reach TextDecoration.
+            if ((font.Style & System.Drawing.FontStyle.Italic) != 0)
             {
                 FontStyle = FontStyleEnum.Italic.ToString();
             }
-            else if (font.Style == System.Drawing.FontStyle.Bold)
+            if ((font.Style & System.Drawing.FontStyle.Bold) != 0)
             {
                 FontWeight = FontWeightEnum.Bold.ToString();
-            }
-            else
-            {
-                FontStyle = FontStyleEnum.Normal.ToString();
             }
         }
     }
