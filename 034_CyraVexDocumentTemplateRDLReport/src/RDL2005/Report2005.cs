@@ -973,9 +973,9 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // The hash is taken from the expression text, matching Equals, but it throws when the
-            // expression is null, as in default(ReportColor).
-            return this.ToString().GetHashCode();
+            // The hash is taken from the expression text, matching Equals; a null expression, as
+            // in default(ReportColor), hashes as the empty one.
+            return (this.ToString() ?? string.Empty).GetHashCode();
         }
 
         #region Static Function
