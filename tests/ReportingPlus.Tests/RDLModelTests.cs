@@ -16,6 +16,25 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ParameterThatAllowsBlankButNotNullIsReadBackNotNullable()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            report.ReportParameters = new ReportParameterCollection();
+            report.ReportParameters.Add(new ReportParameter("Region", DataTypeEnum.String) { AllowBlank = true, Nullable = false });
+
+            Assert.False(ReadBack(report, RDLVersion.Version.RDL2008).ReportParameters[0].Nullable);
+        }
+
+        [Fact]
+        public void TextboxLoadedWithoutValueIsSavedAgain()
+        {
+            Report report = Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(
+                "<Report><Body><ReportItems><Textbox Name=\"Empty\"><CanGrow>true</CanGrow></Textbox></ReportItems></Body></Report>")));
+
+            Assert.Equal("Empty", ReadBack(report, RDLVersion.Version.RDL2008).Body.ReportItems[0].Name);
+        }
+
+        [Fact]
         public void ReportItemsAreWrittenAndReadBack()
         {
             Report report = new Report(new Unit(300), new Unit(200));
