@@ -101,6 +101,7 @@ namespace CyraVex.External.DB
                     if (chr == ']')
                     {
                         stream.Read();
+                        ReadWhitespacesAndGetChar();
                         //массив закончен
                         Push(new StackElement(JsonStateEnum.ArrayEnd, null, null));
                     }
