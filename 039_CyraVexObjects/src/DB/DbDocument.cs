@@ -496,6 +496,12 @@ namespace CyraVex.Objects.DB
                         isAdd = false;
                     }
                     dbDataReader.Close();
+                    if (!isAdd)
+                    {
+                        dbCommand = dbCommon.CreateCommand(SelectDocumentIdIdStrFromIdentity);
+                        dbCommand.Parameters.Add(dbCommon.CreateParameter("id", DbType.INTEGER, document.Id));
+                        document.IdStr = (string)dbCommand.ExecuteScalar();
+                    }
                 }
                 if (isAdd)
                 {
