@@ -873,6 +873,7 @@ namespace CyraVex.Forms.Messages
 				this.defaultControl.Focus();
 				this.defaultControl = null;
 			}
+			base.OnShown(e);
 		}
 
 		protected override void Dispose(bool disposing)
