@@ -94,6 +94,7 @@ namespace CyraVex.Forms.AppInfo
 
 			// Runs once the list is filled, so the last column can stretch to the width left.
 			libraryDisplay_Resize(null, null);
+			base.OnShown(e);
 		}
 
 		/// <summary>
