@@ -104,6 +104,7 @@ namespace CyraVex.Controls.DecisionEngine
 				txtRequestId.SelectAll();
 				txtRequestId.Focus();
 			}
+			base.OnShown(e);
 		}
 
 		protected override void OnClosed(EventArgs e)
