@@ -79,6 +79,20 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void SavingADocumentKnownOnlyByItsIdUpdatesItsRow()
+        {
+            CyraVexDocument document = NewDocument();
+            Assert.Equal(0, document.Save(false, true, false));
+            CyraVexDocument byId = NewDocument();
+            byId.Id = document.Id;
+            byId.Name = "Costs";
+
+            Assert.Equal(0, byId.Save(false, true, false));
+            Assert.Empty(CyraVexDocument.GetDocuments(connection, root.IdStr, "Sales"));
+            Assert.Single(CyraVexDocument.GetDocuments(connection, root.IdStr, "Costs"));
+        }
+
+        [Fact]
         public void IsNullAroundAnAggregateRuns()
         {
             DbCommon db = DbFactory.GetInstance(connection);

@@ -137,6 +137,30 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void WebSourceReadsAnXmlReplyWithoutAnArea()
+        {
+            ExternalSource source = AddSpace(new ExternalDataSpace(), ExternalSource.SourceType.WebService, "", "schemeName,0,a,0");
+            source.Data = "<root><item a=\"1\"/><item a=\"2\"/></root>";
+
+            DbDataReader reader = source.GetData(CommandBehavior.Default);
+            Assert.True(reader.Read());
+            Assert.Equal("item", reader.GetString(0));
+            Assert.Equal("1", reader.GetString(1));
+        }
+
+        [Fact]
+        public void WebSourceStopsReadingJsonRowsWhenTheAreaCloses()
+        {
+            ExternalSource source = AddSpace(new ExternalDataSpace(), ExternalSource.SourceType.WebService, "", "data,name,0");
+            source.Data = "{\"data\":[{\"name\":\"North\"}],\"meta\":{\"name\":\"page\"}}";
+
+            DbDataReader reader = source.GetData(CommandBehavior.Default);
+            Assert.True(reader.Read());
+            Assert.Equal("North", reader.GetString(0));
+            Assert.False(reader.Read());
+        }
+
+        [Fact]
         public void OracleSourceFailsAsWithNoServerAndKeepsTheMessage()
         {
             ExternalDataSpace eds = new ExternalDataSpace();
