@@ -174,6 +174,25 @@ namespace ReportingPlus.Tests
                 texts.Where(t => t.IsVisible && t.Parent.IsVisible).Select(t => t.Text));
         }
 
+        [Fact]
+        public void CtrlClickOnAToggleThatShowsATextOpensIt()
+        {
+            string rdl = string.Format(Rdl, "", "11in").Replace("<Textbox Name='d2'>", "<Textbox Name='d2'><Visibility><Hidden>true</Hidden><ToggleItem>d1</ToggleItem></Visibility>");
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(rdl)), null, Sales(0));
+            EvaluatedReport evaluated = report.Evaluate();
+            List<TextElement> texts = Elements(evaluated.BodyContainer).OfType<TextElement>().ToList();
+            TextElement toggle = texts.First(t => t.Text == "North");
+
+            // What the viewer (PageViewer) does on a Ctrl+click on the toggle.
+            toggle.IsOpen = true;
+            evaluated.BodyContainer.ToggleTree(toggle, toggle.IsOpen);
+            evaluated.SetSizes();
+
+            Assert.True(texts.First(t => t.Text == "10").IsVisible);
+        }
+
         static IEnumerable<Element> Elements(Element element)
         {
             yield return element;
@@ -192,6 +211,52 @@ namespace ReportingPlus.Tests
             report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("=Sum(Fields!Amount.Value)</Value></Textbox>", "=Sum(Fields!Amount.Value</Value></Textbox>"))), null, Sales(0));
 
             Assert.Contains("g2", report.Source);
+        }
+
+        [Fact]
+        public void FieldOfADimensionColumnWhoseDimensionIsMissingStillCompiles()
+        {
+            DataSpace dataSpace = Sales(0);
+            dataSpace.AddColumn(dataSpace.Measures[0], new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension) { Name = "Kind", ReferenceName = "Kinds" });
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<Value>Region</Value>", "<Value>=Fields!Kind.Value</Value>"))), null, dataSpace);
+
+            Assert.Equal(string.Empty, report.Source);
+        }
+
+        [Fact]
+        public void MinSkipsMissingValues()
+        {
+            DataSpace dataSpace = Sales(1);
+            dataSpace.Columns[1].doubleData[3] = doubleType.NULL_DOUBLE;
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("=Sum(Fields!Amount.Value)</Value></Textbox>", "=Min(Fields!Amount.Value)</Value></Textbox>"))), null, dataSpace);
+
+            Assert.Contains("2.50", Texts(report.Evaluate().BodyContainer));
+        }
+
+        [Fact]
+        public void PageBreakItemWithAnXInItsNameLaysOut()
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<Table Name='table1'>", "<Table Name='PageIndex_2'>").Replace("<Grouping Name='byRegion'>", "<Grouping Name='byRegion'><PageBreakAtStart>true</PageBreakAtStart>")
+                .Replace("<Footer>", "<Header><TableRows><TableRow><Height>0.25in</Height><TableCells><TableCell><ReportItems><Textbox Name='gh'><Value>=Fields!Area.Value</Value></Textbox></ReportItems></TableCell></TableCells></TableRow></TableRows></Header><Footer>"))), null, Sales(0));
+
+            Assert.True(Pages(report).Pages.Count > 1);
+        }
+
+        [Fact]
+        public void XlsExportLeavesOutAnImageThatDoesNotLoad()
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("</ReportItems></Body>", "<Image Name='logo'><Source>Embedded</Source><Value>logo</Value><Top>2in</Top><Left>4in</Left><Width>1in</Width><Height>1in</Height></Image></ReportItems></Body>"))), null, Sales(0));
+
+            ISheet sheet = new HSSFWorkbook(new MemoryStream(new RenderToXls().Render(Pages(report)))).GetSheetAt(0);
+            Assert.Single(((HSSFPatriarch)sheet.DrawingPatriarch).Children);
         }
 
         [Fact]
