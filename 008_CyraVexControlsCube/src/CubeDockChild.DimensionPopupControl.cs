@@ -146,7 +146,8 @@ namespace CyraVex.Controls.Cube
                 case (Keys.Menu | Keys.Control | Keys.Alt):
                     return true;
                 case (Keys.Control | Keys.Space):
-                    XorState(Index[selectedIndex]);
+                    if (dimension != null)
+                        XorState(Index[selectedIndex]);
                     this.Refresh();
                     return true;
                 case (Keys.Enter):
