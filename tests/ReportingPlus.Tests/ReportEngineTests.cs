@@ -18,6 +18,53 @@ namespace ReportingPlus.Tests
 {
     public class ReportEngineTests
     {
+        /// <summary>Loads Rdl (no filter, 11in pages) over Sales(0) with the given report parameters.</summary>
+        static Report WithParameters(string parameters)
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<DataSets>", "<ReportParameters>" + parameters + "</ReportParameters><DataSets>"))), null, Sales(0));
+            Assert.Equal(string.Empty, report.Source);
+            return report;
+        }
+
+        [Fact]
+        public void GenerateHandsTheTypedParameterToTheDimensionFilter()
+        {
+            Report report = WithParameters("<ReportParameter Name='Region'><DataType>String</DataType></ReportParameter>"
+                + "<ReportParameter Name='DimensionFilter'><DataType>String</DataType><Hidden>true</Hidden></ReportParameter>");
+            using (Form form = new Form())
+            {
+                CyraVex.Rdl.Viewer.ReportViewer viewer = new CyraVex.Rdl.Viewer.ReportViewer { Dock = DockStyle.Fill };
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.SetReport(report);
+                WaitForReport(viewer);
+                Control panel = (Control)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("paramsPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewer);
+                System.Windows.Forms.TextBox text = panel.Controls.OfType<CyraVex.Rdl.Viewer.ParamEditor>().Single().Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                text.Text = "South";
+                typeof(Control).GetMethod("OnLostFocus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(text, new object[] { EventArgs.Empty });
+
+                panel.Controls.OfType<Button>().Single().PerformClick();
+                WaitForReport(viewer);
+                Assert.Equal("South    ", report.ReportParameters["DimensionFilter"].Value);
+            }
+        }
+
+        [Fact]
+        public void SpaceInAMultiValueListWithNoCurrentItemTicksNothing()
+        {
+            Report report = WithParameters("<ReportParameter Name='Region'><DataType>String</DataType><MultiValue>true</MultiValue><ValidValues><ParameterValues>"
+                + "<ParameterValue><Value>North</Value></ParameterValue><ParameterValue><Value>South</Value></ParameterValue></ParameterValues></ValidValues></ReportParameter>");
+            ReportParameter region = report.ReportParameters["Region"];
+            using (CyraVex.Rdl.Viewer.ParameterPopup popup = new CyraVex.Rdl.Viewer.ParameterPopup(region))
+            {
+                typeof(CyraVex.Rdl.Viewer.ParamValidValues).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(popup.Content, new object[] { new Message(), Keys.Space });
+                Assert.DoesNotContain(region.GetValidValues(), v => v.Selected);
+            }
+        }
+
         /// <summary>
         /// A table over the data set Sales (measure M1; its field Area reads the column Region): a header, a footer per region with the
         /// region's sum, the detail rows and a footer with the total; a column chart beside it.
