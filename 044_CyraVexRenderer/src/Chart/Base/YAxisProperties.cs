@@ -190,7 +190,7 @@ namespace CyraVex.Renderer.Chart.Base
 				{
 					double textValue = v;
 
-					if(LabelAlignment)						
+					if(LabelAlignment && this.valueAlignment != 0)						
 						textValue /= k;
 
 					string text = FormatValue(textValue);
