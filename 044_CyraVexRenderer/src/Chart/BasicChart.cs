@@ -274,8 +274,8 @@ namespace CyraVex.Renderer.Chart {
 
 		/// <summary>
 		/// Reads the attributes of the "Data" element. Missing non-pie attributes keep their
-		/// current values, while missing pie attributes reset to defaults. Pie values parse with the
-		/// invariant culture, the others with the current culture; Parse throws on malformed text.
+		/// current values, while missing pie attributes reset to defaults. Decimal values parse with
+		/// the invariant culture; Parse throws on malformed text.
 		/// </summary>
 		private void MajorPorperties(XmlReader reader) {
 			var a = reader.GetAttribute("Type");
@@ -289,13 +289,13 @@ namespace CyraVex.Renderer.Chart {
 				this.MixedProperties.CategoryGap = int.Parse(a);
 			a = reader.GetAttribute("MixedEnforceAxisValue");
 			if (a != null)
-				this.MixedProperties.EnforceValueOnAxis = float.Parse(a);
+				this.MixedProperties.EnforceValueOnAxis = float.Parse(a, CultureInfo.InvariantCulture);
 			a = reader.GetAttribute("BubbleCircleMinimumSize");
 			if (a != null)
 				this.BubbleProperties.MinimalCircleSize = int.Parse(a);
 			a = reader.GetAttribute("BubbleCircleMaximumSize");
 			if (a != null)
-				this.BubbleProperties.MaximalCircleSize = double.Parse(a);
+				this.BubbleProperties.MaximalCircleSize = double.Parse(a, CultureInfo.InvariantCulture);
 			a = reader.GetAttribute("BubbleCircleEntireSize");
 			if (a != null)
 				this.BubbleProperties.AxisCorrection = bool.Parse(a) ? BubbleProperties.AxiscorrectionEnum.AxisAll : BubbleProperties.AxiscorrectionEnum.None;
