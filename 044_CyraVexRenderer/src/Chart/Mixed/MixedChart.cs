@@ -48,9 +48,9 @@ namespace CyraVex.Renderer.Chart.Mixed
             System.Drawing.RectangleF[] rectAxis = mixedProperties.DrawAndRecalculateAxis(canvas, ref rect, eventManager);
             eventManager.Add(new RendererEventItem(new RectangleF(rect.Left, rect.Bottom, rect.Width, categoryAxisSize), RendererEventItemEnum.CategoryAxis, 0, 0, 0));
 
-            // When the axes use up the plot, nothing is drawn but the color table is still
-            // prepared.
-            if (rect.Width > 0 && rect.Height > 0)
+            // When the axes use up the plot or there are no categories, nothing is drawn but the
+            // color table is still prepared.
+            if (rect.Width > 0 && rect.Height > 0 && dataModel.CategoryCount > 0)
             {
                 CalculateCategorySize(canvas, rect);
                 settings.CategoryAxis.Draw(canvas, rect, settings.AreaColor, dataModel);
