@@ -317,6 +317,27 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void PdfExportDrawsADashedLineAfterASolidOneDashed()
+        {
+            string lines = "<Line Name='solid'><Top>2.5in</Top><Width>4in</Width><Height>0in</Height><Style><BorderStyle><Default>Solid</Default></BorderStyle></Style></Line>"
+                + "<Line Name='dashed'><Top>2.75in</Top><Width>4in</Width><Height>0in</Height><Style><BorderStyle><Default>Dashed</Default></BorderStyle></Style></Line>";
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("</ReportItems></Body>", lines + "</ReportItems></Body>"))), null, Sales(0));
+            MemoryStream pdf = new MemoryStream();
+            new RenderToPdf().Render(Pages(report), pdf);
+
+            // The page's content is the first stream; the dashed line sets a dash array.
+            byte[] bytes = pdf.ToArray();
+            string raw = Encoding.GetEncoding("ISO-8859-1").GetString(bytes);
+            Match stream = Regex.Match(raw, @"stream\r?\n");
+            int start = stream.Index + stream.Length + 2;
+            MemoryStream content = new MemoryStream();
+            new DeflateStream(new MemoryStream(bytes, start, raw.IndexOf("endstream", start, StringComparison.Ordinal) - start), CompressionMode.Decompress).CopyTo(content);
+            Assert.Matches(@"\[\d[\d ]*\]0 d", Encoding.ASCII.GetString(content.ToArray()));
+        }
+
+        [Fact]
         public void ExportsHoldTheReportsValues()
         {
             PageSpliter pages = Pages(Load(Sales(0)));
