@@ -173,5 +173,28 @@ namespace ReportingPlus.Tests
             Assert.Equal(CyraVex.Resources.Text.Get("Granularity.Anonymous"), converter.ConvertTo(null, null, Granularity.unlimited, typeof(string)));
             Assert.Equal(Granularity.Monthly, converter.ConvertFrom(null, null, CyraVex.Resources.Text.Get("Granularity.Monthly")));
         }
+
+        [Fact]
+        public void MonthlyScheduleFromTheQuarterOf31MayKeepsItsLastMonth()
+        {
+            CyraVexTime time = new CyraVexTime();
+            time.TimeStart.Type = CyraVexTime.TimeType.Constant;
+            time.TimeStart.BaseTime = new DateTime(2021, 5, 31);
+            time.TimeStart.Align.Quarter = true;
+            time.TimeStop.Type = CyraVexTime.PeriodType.Relative;
+            time.TimeStop.Adjust.Month = 1;
+            time.TimeStop.Adjust.Day = -10;
+            time.Cycle.Type = CyraVexTime.CycleType.Monthly;
+            time.Cycle.Monthly.DayNumber = 10;
+
+            Assert.Equal(new DateTime(2021, 4, 30), time.GetTimeStartPreview());
+            Assert.Equal(new[] { new DatePoint(new DateTime(2021, 5, 10)), new DatePoint(new DateTime(2021, 6, 10)) }, time.ToDatePointArray());
+        }
+
+        [Fact]
+        public void CyrillicNamesOfOneLengthAreNotEqual()
+        {
+            Assert.NotEqual(0, CyraVex.Types.Compare.StringComparer.Compare("Москва", "Самара"));
+        }
     }
 }
