@@ -56,7 +56,7 @@ namespace CyraVex.Types.Design.Data
 			PropertyDescriptorCollection pdc = base.GetProperties(context, value, attributes);
 			// When the owner is not a CyraVexDataSpace, the sub-properties keep their default
 			// converters and editors.
-			CyraVexDataSpace space = (context.Instance as CyraVexDataSpace);
+			CyraVexDataSpace space = (context?.Instance as CyraVexDataSpace);
 			if (space != null)
 			{
 				foreach (PropertyDescriptor pd in pdc)
