@@ -239,5 +239,30 @@ namespace ReportingPlus.Tests
             Assert.Equal(UITypeEditorEditStyle.None, new CyraVexDocumentEditor().GetEditStyle(null));
             Assert.Equal(UITypeEditorEditStyle.None, new DataSelectionEditor().GetEditStyle(null));
         }
+
+        [Fact]
+        public void TheSelectionOfSeveralSelectedSpacesKeepsItsValue()
+        {
+            DataSelection selection = new DataSelection();
+            GridContext context = new GridContext(new object[] { Space((int)CyraVexDocument.DocumentType.DataSpace), Space((int)CyraVexDocument.DocumentType.DataSpace) }, null);
+
+            Assert.Same(selection, new DataSelectionEditor().EditValue(context, null, selection));
+        }
+
+        [Fact]
+        public void CancellingTheDateRangeOfSeveralVariablesLeavesThemAsTheyWere()
+        {
+            object[] variables = new object[2];
+            for (int i = 0; i < variables.Length; i++)
+                variables[i] = new VariableDescriptorDesigner(XmlReader.Create(new StringReader("<Variable Id=\"Sales\" Field=\"Value\"/>"))) { Granularity = Granularity.Monthly };
+            DateRangeDescriptor second = ((VariableDescriptorDesigner)variables[1]).DateDescription;
+            second.Start.YearDescriptor = -1;
+            UITypeEditor editor = (UITypeEditor)TypeDescriptor.GetProperties(variables[0])["DateDescription"].GetEditor(typeof(UITypeEditor));
+            WhenShown<DateRangeEditorDialog>(dialog => ((Button)dialog.CancelButton).PerformClick());
+
+            // The grid gives null as the value of ranges that differ.
+            Assert.Null(editor.EditValue(new GridContext(variables, null), null, null));
+            Assert.Same(second, ((VariableDescriptorDesigner)variables[1]).DateDescription);
+        }
     }
 }
