@@ -16,6 +16,25 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void ParameterThatAllowsBlankButNotNullIsReadBackNotNullable()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            report.ReportParameters = new ReportParameterCollection();
+            report.ReportParameters.Add(new ReportParameter("Region", DataTypeEnum.String) { AllowBlank = true, Nullable = false });
+
+            Assert.False(ReadBack(report, RDLVersion.Version.RDL2008).ReportParameters[0].Nullable);
+        }
+
+        [Fact]
+        public void TextboxLoadedWithoutValueIsSavedAgain()
+        {
+            Report report = Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(
+                "<Report><Body><ReportItems><Textbox Name=\"Empty\"><CanGrow>true</CanGrow></Textbox></ReportItems></Body></Report>")));
+
+            Assert.Equal("Empty", ReadBack(report, RDLVersion.Version.RDL2008).Body.ReportItems[0].Name);
+        }
+
+        [Fact]
         public void ReportItemsAreWrittenAndReadBack()
         {
             Report report = new Report(new Unit(300), new Unit(200));
@@ -101,6 +120,17 @@ namespace ReportingPlus.Tests
 
             Assert.Equal("Amount", field.DataFieldOfValue);
             Assert.Equal("System.Decimal", field.TypeName);
+        }
+
+        [Fact]
+        public void ABorderSideLoadedAsNoneStaysNone()
+        {
+            string xml = "<Report><Body><ReportItems><Textbox Name=\"Title\"><Value>Sales</Value><Style><BorderStyle>" +
+                "<Default>Solid</Default><Left>None</Left></BorderStyle></Style></Textbox></ReportItems></Body></Report>";
+
+            Report read = ReadBack(Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(xml))), RDLVersion.Version.RDL2008);
+
+            Assert.Equal(BorderStyleEnum.None, read.Body.ReportItems[0].Style.BorderStyle.GetBorderStyle(LocationEnum.Left));
         }
     }
 }

@@ -18,6 +18,53 @@ namespace ReportingPlus.Tests
 {
     public class ReportEngineTests
     {
+        /// <summary>Loads Rdl (no filter, 11in pages) over Sales(0) with the given report parameters.</summary>
+        static Report WithParameters(string parameters)
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<DataSets>", "<ReportParameters>" + parameters + "</ReportParameters><DataSets>"))), null, Sales(0));
+            Assert.Equal(string.Empty, report.Source);
+            return report;
+        }
+
+        [Fact]
+        public void GenerateHandsTheTypedParameterToTheDimensionFilter()
+        {
+            Report report = WithParameters("<ReportParameter Name='Region'><DataType>String</DataType></ReportParameter>"
+                + "<ReportParameter Name='DimensionFilter'><DataType>String</DataType><Hidden>true</Hidden></ReportParameter>");
+            using (Form form = new Form())
+            {
+                CyraVex.Rdl.Viewer.ReportViewer viewer = new CyraVex.Rdl.Viewer.ReportViewer { Dock = DockStyle.Fill };
+                form.Controls.Add(viewer);
+                form.Show();
+                viewer.SetReport(report);
+                WaitForReport(viewer);
+                Control panel = (Control)typeof(CyraVex.Rdl.Viewer.ReportViewer).GetField("paramsPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewer);
+                System.Windows.Forms.TextBox text = panel.Controls.OfType<CyraVex.Rdl.Viewer.ParamEditor>().Single().Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                text.Text = "South";
+                typeof(Control).GetMethod("OnLostFocus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(text, new object[] { EventArgs.Empty });
+
+                panel.Controls.OfType<Button>().Single().PerformClick();
+                WaitForReport(viewer);
+                Assert.Equal("South    ", report.ReportParameters["DimensionFilter"].Value);
+            }
+        }
+
+        [Fact]
+        public void SpaceInAMultiValueListWithNoCurrentItemTicksNothing()
+        {
+            Report report = WithParameters("<ReportParameter Name='Region'><DataType>String</DataType><MultiValue>true</MultiValue><ValidValues><ParameterValues>"
+                + "<ParameterValue><Value>North</Value></ParameterValue><ParameterValue><Value>South</Value></ParameterValue></ParameterValues></ValidValues></ReportParameter>");
+            ReportParameter region = report.ReportParameters["Region"];
+            using (CyraVex.Rdl.Viewer.ParameterPopup popup = new CyraVex.Rdl.Viewer.ParameterPopup(region))
+            {
+                typeof(CyraVex.Rdl.Viewer.ParamValidValues).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(popup.Content, new object[] { new Message(), Keys.Space });
+                Assert.DoesNotContain(region.GetValidValues(), v => v.Selected);
+            }
+        }
+
         /// <summary>
         /// A table over the data set Sales (measure M1; its field Area reads the column Region): a header, a footer per region with the
         /// region's sum, the detail rows and a footer with the total; a column chart beside it.
@@ -174,6 +221,25 @@ namespace ReportingPlus.Tests
                 texts.Where(t => t.IsVisible && t.Parent.IsVisible).Select(t => t.Text));
         }
 
+        [Fact]
+        public void CtrlClickOnAToggleThatShowsATextOpensIt()
+        {
+            string rdl = string.Format(Rdl, "", "11in").Replace("<Textbox Name='d2'>", "<Textbox Name='d2'><Visibility><Hidden>true</Hidden><ToggleItem>d1</ToggleItem></Visibility>");
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(rdl)), null, Sales(0));
+            EvaluatedReport evaluated = report.Evaluate();
+            List<TextElement> texts = Elements(evaluated.BodyContainer).OfType<TextElement>().ToList();
+            TextElement toggle = texts.First(t => t.Text == "North");
+
+            // What the viewer (PageViewer) does on a Ctrl+click on the toggle.
+            toggle.IsOpen = true;
+            evaluated.BodyContainer.ToggleTree(toggle, toggle.IsOpen);
+            evaluated.SetSizes();
+
+            Assert.True(texts.First(t => t.Text == "10").IsVisible);
+        }
+
         static IEnumerable<Element> Elements(Element element)
         {
             yield return element;
@@ -195,6 +261,52 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void FieldOfADimensionColumnWhoseDimensionIsMissingStillCompiles()
+        {
+            DataSpace dataSpace = Sales(0);
+            dataSpace.AddColumn(dataSpace.Measures[0], new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension) { Name = "Kind", ReferenceName = "Kinds" });
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<Value>Region</Value>", "<Value>=Fields!Kind.Value</Value>"))), null, dataSpace);
+
+            Assert.Equal(string.Empty, report.Source);
+        }
+
+        [Fact]
+        public void MinSkipsMissingValues()
+        {
+            DataSpace dataSpace = Sales(1);
+            dataSpace.Columns[1].doubleData[3] = doubleType.NULL_DOUBLE;
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("=Sum(Fields!Amount.Value)</Value></Textbox>", "=Min(Fields!Amount.Value)</Value></Textbox>"))), null, dataSpace);
+
+            Assert.Contains("2.50", Texts(report.Evaluate().BodyContainer));
+        }
+
+        [Fact]
+        public void PageBreakItemWithAnXInItsNameLaysOut()
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("<Table Name='table1'>", "<Table Name='PageIndex_2'>").Replace("<Grouping Name='byRegion'>", "<Grouping Name='byRegion'><PageBreakAtStart>true</PageBreakAtStart>")
+                .Replace("<Footer>", "<Header><TableRows><TableRow><Height>0.25in</Height><TableCells><TableCell><ReportItems><Textbox Name='gh'><Value>=Fields!Area.Value</Value></Textbox></ReportItems></TableCell></TableCells></TableRow></TableRows></Header><Footer>"))), null, Sales(0));
+
+            Assert.True(Pages(report).Pages.Count > 1);
+        }
+
+        [Fact]
+        public void XlsExportLeavesOutAnImageThatDoesNotLoad()
+        {
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("</ReportItems></Body>", "<Image Name='logo'><Source>Embedded</Source><Value>logo</Value><Top>2in</Top><Left>4in</Left><Width>1in</Width><Height>1in</Height></Image></ReportItems></Body>"))), null, Sales(0));
+
+            ISheet sheet = new HSSFWorkbook(new MemoryStream(new RenderToXls().Render(Pages(report)))).GetSheetAt(0);
+            Assert.Single(((HSSFPatriarch)sheet.DrawingPatriarch).Children);
+        }
+
+        [Fact]
         public void ChartWithoutDataSetOrCategoriesRenders()
         {
             Report report = new Report();
@@ -202,6 +314,27 @@ namespace ReportingPlus.Tests
             report.Load(new MemoryStream(Encoding.UTF8.GetBytes(Regex.Replace(string.Format(Rdl, "", "11in").Replace("<Type>Column</Type><DataSetName>Sales</DataSetName>", "<Type>Column</Type>"), @"<CategoryGroupings>.*</CategoryGroupings>", ""))), null, Sales(0));
 
             Assert.Contains("<svg", new RenderToSvg().Render(Pages(report), 0));
+        }
+
+        [Fact]
+        public void PdfExportDrawsADashedLineAfterASolidOneDashed()
+        {
+            string lines = "<Line Name='solid'><Top>2.5in</Top><Width>4in</Width><Height>0in</Height><Style><BorderStyle><Default>Solid</Default></BorderStyle></Style></Line>"
+                + "<Line Name='dashed'><Top>2.75in</Top><Width>4in</Width><Height>0in</Height><Style><BorderStyle><Default>Dashed</Default></BorderStyle></Style></Line>";
+            Report report = new Report();
+            report.QuietMode = true;
+            report.Load(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(Rdl, "", "11in").Replace("</ReportItems></Body>", lines + "</ReportItems></Body>"))), null, Sales(0));
+            MemoryStream pdf = new MemoryStream();
+            new RenderToPdf().Render(Pages(report), pdf);
+
+            // The page's content is the first stream; the dashed line sets a dash array.
+            byte[] bytes = pdf.ToArray();
+            string raw = Encoding.GetEncoding("ISO-8859-1").GetString(bytes);
+            Match stream = Regex.Match(raw, @"stream\r?\n");
+            int start = stream.Index + stream.Length + 2;
+            MemoryStream content = new MemoryStream();
+            new DeflateStream(new MemoryStream(bytes, start, raw.IndexOf("endstream", start, StringComparison.Ordinal) - start), CompressionMode.Decompress).CopyTo(content);
+            Assert.Matches(@"\[\d[\d ]*\]0 d", Encoding.ASCII.GetString(content.ToArray()));
         }
 
         [Fact]
