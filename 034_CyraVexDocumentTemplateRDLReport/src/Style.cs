@@ -542,15 +542,9 @@ namespace CyraVex.Document.Template.RDLReport
             FontStyle = FontStyleEnum.Normal.ToString();
             // Italic and bold are read as separate flags, so Bold|Italic sets both settings.
             if ((font.Style & System.Drawing.FontStyle.Italic) != 0)
-            {
                 FontStyle = FontStyleEnum.Italic.ToString();
-                if ((font.Style & System.Drawing.FontStyle.Bold) != 0)
-                    FontWeight = FontWeightEnum.Bold.ToString();
-            }
-            else if ((font.Style & System.Drawing.FontStyle.Bold) != 0)
+            if ((font.Style & System.Drawing.FontStyle.Bold) != 0)
                 FontWeight = FontWeightEnum.Bold.ToString();
-            else
-                FontStyle = FontStyleEnum.Normal.ToString();
         }
     }
 
