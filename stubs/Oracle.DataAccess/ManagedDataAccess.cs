@@ -1,5 +1,5 @@
 // Stand-in for Oracle.ManagedDataAccess (ODP.NET), which NuGet does not serve for net48: the
-// members 017_CyraVexDB calls. There is no Oracle client here, so opening a connection fails with
+// members CyraVex.DB calls. There is no Oracle client here, so opening a connection fails with
 // an OracleException, and nothing past it can run.
 using System;
 using System.Data;

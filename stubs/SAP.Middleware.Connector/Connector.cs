@@ -1,4 +1,4 @@
-// Stand-in for SAP.Middleware.Connector (SAP .NET Connector 3, not served by NuGet): the types 036's
+// Stand-in for SAP.Middleware.Connector (SAP .NET Connector 3, not served by NuGet): the types CyraVex.External.DB's
 // SAP reader names. There is no SAP connector here, so asking for a destination fails as it does
 // when no SAP system answers; nothing past that point is ever reached.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for System.Data.SqlServerCe (SQL Server Compact), which NuGet does not serve for net48:
-// the members 017_CyraVexDB calls, over a SQLite file (Microsoft.Data.Sqlite). "Data Source" names
+// the members CyraVex.DB calls, over a SQLite file (Microsoft.Data.Sqlite). "Data Source" names
 // the file; "Max Database Size" is dropped; GETDATE() and LEN() (the length without trailing
 // blanks) are functions of the connection.
 using System.Data;

@@ -24,7 +24,7 @@ using Xunit;
 
 namespace ReportingPlus.Tests
 {
-    /// <summary>050's converters and editors, called as the property grid calls them.</summary>
+    /// <summary>CyraVex.Types.Design's converters and editors, called as the property grid calls them.</summary>
     public class TypesDesignTests
     {
         /// <summary>The grid's view of one property of one object.</summary>
