@@ -18,17 +18,14 @@ namespace CyraVex.Designer.RDLReport.Element
             if (SelectedCell != null)
             {
                 TablixMember tablixMember = this.GetRowHierarchyMemberForReportItem(this.SelectedCell);
-                bool flag = tablixMember != null && this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null;
-                if (flag)
+                if (tablixMember != null && this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null)
                 {
                     int rowIndex = 0;
-                    bool flag2 = !this.GetRightMemberNumberForMember(this.item.TablixRowHierarchy.TablixMembers, tablixMember, ref rowIndex);
-                    if (flag2)
+                    if (!this.GetRightMemberNumberForMember(this.item.TablixRowHierarchy.TablixMembers, tablixMember, ref rowIndex))
                     {
                         return;
                     }
-                    bool flag3 = this.item.TablixBody != null && this.item.TablixBody.TablixRows != null;
-                    if (flag3)
+                    if (this.item.TablixBody != null && this.item.TablixBody.TablixRows != null)
                     {
                         TablixRow tablixRow = new TablixRow();
                         tablixRow.TablixCells = new TablixCells();
@@ -44,8 +41,7 @@ namespace CyraVex.Designer.RDLReport.Element
                         {
                             TablixCell tablixCell = row.TablixCells[i];
                             TablixCell tablixCell2 = new TablixCell();
-                            bool flag4 = tablixCell.CellContents != null;
-                            if (flag4)
+                            if (tablixCell.CellContents != null)
                             {
                                 tablixCell2.CellContents = new CellContents();
                                 tablixCell2.CellContents.ColSpan = tablixCell.CellContents.ColSpan;
@@ -67,8 +63,7 @@ namespace CyraVex.Designer.RDLReport.Element
                     // it, which is the selected member whenever the insert succeeded.
                     for (int i = 0; i < tablixMembers.Count; i++)
                     {
-                        bool flag5 = tablixMembers[i] == tablixMember2 && i - 1 >= 0;
-                        if (flag5)
+                        if (tablixMembers[i] == tablixMember2 && i - 1 >= 0)
                         {
                             tablixMember2.HideIfNoRows = tablixMembers[i - 1].HideIfNoRows;
                             tablixMember2.KeepTogether = tablixMembers[i - 1].KeepTogether;
@@ -86,20 +81,17 @@ namespace CyraVex.Designer.RDLReport.Element
                 else
                 {
                     TablixMember columnHierarchyMemberForReportItem = this.GetColumnHierarchyMemberForReportItem(this.SelectedCell);
-                    bool flag6 = columnHierarchyMemberForReportItem != null && columnHierarchyMemberForReportItem.TablixHeader != null && this.item.TablixColumnHierarchy != null && this.item.TablixColumnHierarchy.TablixMembers != null;
-                    if (flag6)
+                    if (columnHierarchyMemberForReportItem != null && columnHierarchyMemberForReportItem.TablixHeader != null && this.item.TablixColumnHierarchy != null && this.item.TablixColumnHierarchy.TablixMembers != null)
                     {
                         List<TablixMember> list = new List<TablixMember>();
-                        bool flag7 = this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, list);
-                        if (flag7)
+                        if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, list))
                         {
                             // Zero in the selected header's unit type, so summing the ancestor
                             // header sizes does not mix units.
                             Unit unit = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
                             foreach (TablixMember current in list)
                             {
-                                bool flag8 = current.TablixHeader != null;
-                                if (flag8)
+                                if (current.TablixHeader != null)
                                 {
                                     unit += current.TablixHeader.Size;
                                 }
@@ -109,8 +101,7 @@ namespace CyraVex.Designer.RDLReport.Element
                             Unit unit2 = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
                             this.InsertColumnHierarchyHeaderOnBelow(this.item.TablixColumnHierarchy, unit, unit2, columnHierarchyMemberForReportItem);
                             this.item.Height = this.item.Height + this.InsertedRowHeight;
-                            bool flag9 = this.item.TablixCorner != null && this.item.TablixCorner.TablixCornerRows != null;
-                            if (flag9)
+                            if (this.item.TablixCorner != null && this.item.TablixCorner.TablixCornerRows != null)
                             {
                                 // Holds the cell count of the last non-null corner row and is used
                                 // as the width of the new corner row. If no row qualifies, the new
@@ -119,15 +110,13 @@ namespace CyraVex.Designer.RDLReport.Element
                                 for (int j = 0; j < this.item.TablixCorner.TablixCornerRows.Count; j++)
                                 {
                                     TablixCornerRow tablixCornerRow = this.item.TablixCorner.TablixCornerRows[j];
-                                    bool flag10 = tablixCornerRow != null && tablixCornerRow.TablixCornerCells != null;
-                                    if (flag10)
+                                    if (tablixCornerRow != null && tablixCornerRow.TablixCornerCells != null)
                                     {
                                         cornerCellCount = tablixCornerRow.TablixCornerCells.Count;
                                         for (int i = 0; i < tablixCornerRow.TablixCornerCells.Count; i++)
                                         {
                                             TablixCornerCell tablixCornerCell = tablixCornerRow.TablixCornerCells[i];
-                                            bool flag11 = tablixCornerCell != null && tablixCornerCell.CellContents != null;
-                                            if (flag11)
+                                            if (tablixCornerCell != null && tablixCornerCell.CellContents != null)
                                             {
                                                 CellContents cellContents = tablixCornerCell.CellContents;
                                                 int rowSpan = cellContents.RowSpan;
@@ -160,13 +149,11 @@ namespace CyraVex.Designer.RDLReport.Element
             moveRowCount = -1;
             insertRowFirstIndex = -1;
             rowHierarchyIndex = -1;
-            bool flag = this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null;
-            if (flag)
+            if (this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null)
             {
                 TablixMember tablixMember = this.GetRowHierarchyMemberForReportItem(SelectedCell);
                 tablixMember = this.GetSingleItemUpperParent(null, this.item.TablixRowHierarchy.TablixMembers, tablixMember) as TablixMember;
-                bool flag2 = tablixMember != null;
-                if (flag2)
+                if (tablixMember != null)
                 {
                     int actIndex = 0;
                     return this.PrepareMoveCellLeft(this.item.TablixRowHierarchy.TablixMembers, tablixMember, ref moveRowFirstIndex, ref moveRowCount, ref insertRowFirstIndex, ref rowHierarchyIndex, ref actIndex);
@@ -176,8 +163,7 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void mi_MoveRowUp(object sender, EventArgs e)
         {
-            bool flag = this.SelectedCell != null;
-            if (flag)
+            if (this.SelectedCell != null)
             {
                 int moveRowFirstIndex = -1;
                 int moveRowCount = 0;
@@ -186,16 +172,14 @@ namespace CyraVex.Designer.RDLReport.Element
                 TablixMembers tablixMembers = this.PrepareMoveRowUp(this.SelectedCell, ref moveRowFirstIndex, ref moveRowCount, ref insertRowFirstIndex, ref rowHierarchyIndex);
                 // rowHierarchyIndex must be above zero because the member swaps with its
                 // predecessor at rowHierarchyIndex - 1; the first sibling cannot move up.
-                bool flag2 = tablixMembers != null && moveRowFirstIndex != -1 && moveRowCount > 0 && insertRowFirstIndex != -1 && rowHierarchyIndex > 0;
-                if (flag2)
+                if (tablixMembers != null && moveRowFirstIndex != -1 && moveRowCount > 0 && insertRowFirstIndex != -1 && rowHierarchyIndex > 0)
                 {
                     // The member is moved first and the body rows after, so hierarchy order and
                     // row order agree once both steps finish.
                     TablixMember value = tablixMembers[rowHierarchyIndex];
                     tablixMembers.Remove(value);
                     tablixMembers.Insert(rowHierarchyIndex - 1, value);
-                    bool flag3 = this.item.TablixBody != null && this.item.TablixBody.TablixRows != null;
-                    if (flag3)
+                    if (this.item.TablixBody != null && this.item.TablixBody.TablixRows != null)
                     {
                         for (int i = 0; i < moveRowCount; i++)
                         {
@@ -220,13 +204,11 @@ namespace CyraVex.Designer.RDLReport.Element
             moveRowCount = -1;
             insertRowFirstIndex = -1;
             rowHierarchyIndex = -1;
-            bool flag = this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null;
-            if (flag)
+            if (this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null)
             {
                 TablixMember tablixMember = this.GetRowHierarchyMemberForReportItem(SelectedCell);
                 tablixMember = this.GetSingleItemUpperParent(null, this.item.TablixRowHierarchy.TablixMembers, tablixMember) as TablixMember;
-                bool flag2 = tablixMember != null;
-                if (flag2)
+                if (tablixMember != null)
                 {
                     int actIndex = 0;
                     return this.PrepareMoveCellRight(this.item.TablixRowHierarchy.TablixMembers, tablixMember, ref moveRowFirstIndex, ref moveRowCount, ref insertRowFirstIndex, ref rowHierarchyIndex, ref actIndex);
@@ -236,8 +218,7 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void mi_MoveRowDown(object sender, EventArgs e)
         {
-            bool flag = this.SelectedCell != null;
-            if (flag)
+            if (this.SelectedCell != null)
             {
                 int moveRowFirstIndex = -1;
                 int moveRowCount = 0;
@@ -246,14 +227,12 @@ namespace CyraVex.Designer.RDLReport.Element
                 TablixMembers tablixMembers = this.PrepareMoveRowDown(this.SelectedCell, ref moveRowFirstIndex, ref moveRowCount, ref insertRowFirstIndex, ref rowHierarchyIndex);
                 // Unlike moving up, this only checks for -1; the check that a following sibling
                 // exists at rowHierarchyIndex + 1 is left to PrepareMoveCellRight.
-                bool flag2 = tablixMembers != null && moveRowFirstIndex != -1 && moveRowCount > 0 && insertRowFirstIndex != -1 && rowHierarchyIndex != -1;
-                if (flag2)
+                if (tablixMembers != null && moveRowFirstIndex != -1 && moveRowCount > 0 && insertRowFirstIndex != -1 && rowHierarchyIndex != -1)
                 {
                     TablixMember value = tablixMembers[rowHierarchyIndex];
                     tablixMembers.Remove(value);
                     tablixMembers.Insert(rowHierarchyIndex + 1, value);
-                    bool flag3 = this.item.TablixBody != null && this.item.TablixBody.TablixRows != null;
-                    if (flag3)
+                    if (this.item.TablixBody != null && this.item.TablixBody.TablixRows != null)
                     {
                         for (int i = 0; i < moveRowCount; i++)
                         {
@@ -278,20 +257,17 @@ namespace CyraVex.Designer.RDLReport.Element
             deleteRowFirstIndex = -1;
             deleteRowCount = -1;
             rowHierarchyIndex = -1;
-            bool flag = this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null;
-            if (flag)
+            if (this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null)
             {
                 TablixMember tablixMember = this.GetRowHierarchyMemberForReportItem(SelectedCell);
                 tablixMember = this.GetSingleItemUpperParent(null, this.item.TablixRowHierarchy.TablixMembers, tablixMember) as TablixMember;
-                bool flag2 = tablixMember != null;
-                if (flag2)
+                if (tablixMember != null)
                 {
                     int actIndex = 0;
                     TablixMembers result = this.PrepareDeleteCells(this.item.TablixRowHierarchy.TablixMembers, tablixMember, ref deleteRowFirstIndex, ref deleteRowCount, ref rowHierarchyIndex, ref actIndex);
                     // When the member spans every body row, the count is forced to zero so the
                     // caller refuses the delete and the body never ends up with no rows.
-                    bool flag3 = this.item.TablixBody != null && this.item.TablixBody.TablixRows != null && this.item.TablixBody.TablixRows.Count == deleteRowCount;
-                    if (flag3)
+                    if (this.item.TablixBody != null && this.item.TablixBody.TablixRows != null && this.item.TablixBody.TablixRows.Count == deleteRowCount)
                     {
                         deleteRowCount = 0;
                     }
@@ -303,15 +279,13 @@ namespace CyraVex.Designer.RDLReport.Element
         private void PrepareDeleteRowFromColumnHierarchy(ReportItem selectedCell, ref Unit offset, ref Unit height, ref bool found)
         {
             found = false;
-            bool flag = this.item.TablixColumnHierarchy == null;
-            if (!flag)
+            if (this.item.TablixColumnHierarchy != null)
             {
                 // actOffset keeps the starting offset while offset is updated by reference to the
                 // offset where the matched header begins.
                 Unit actOffset = offset;
                 TablixMember hierarchyMemberWithOffsetForReportItem = this.GetHierarchyMemberWithOffsetForReportItem(this.item.TablixColumnHierarchy.TablixMembers, selectedCell, ref offset, actOffset);
-                bool flag2 = hierarchyMemberWithOffsetForReportItem != null && hierarchyMemberWithOffsetForReportItem.TablixHeader != null;
-                if (flag2)
+                if (hierarchyMemberWithOffsetForReportItem != null && hierarchyMemberWithOffsetForReportItem.TablixHeader != null)
                 {
                     found = true;
                     // The header's full size is deleted, so a header taller than one row is
@@ -322,8 +296,7 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void mi_DeleteRow(object sender, EventArgs e)
         {
-            bool flag = this.SelectedCell != null;
-            if (flag)
+            if (this.SelectedCell != null)
             {
                 int deleteRowFirstIndex = -1;
                 int deleteRowCount = 0;
@@ -331,16 +304,14 @@ namespace CyraVex.Designer.RDLReport.Element
                 // The row hierarchy is tried first; only when it yields nothing usable does the
                 // selection count as a column header row.
                 TablixMembers tablixMembers = this.PrepareDeleteRow(this.SelectedCell, ref deleteRowFirstIndex, ref deleteRowCount, ref rowHierarchyIndex);
-                bool flag2 = tablixMembers != null && deleteRowFirstIndex != -1 && deleteRowCount > 0 && rowHierarchyIndex != -1;
-                if (flag2)
+                if (tablixMembers != null && deleteRowFirstIndex != -1 && deleteRowCount > 0 && rowHierarchyIndex != -1)
                 {
                     TablixMember value = tablixMembers[rowHierarchyIndex];
                     tablixMembers.Remove(value);
                     // The corner is rebuilt right after the member is removed, before body rows
                     // go, so header depth and corner rows stay in step.
                     this.UpdateCornerForHierarchy();
-                    bool flag3 = this.item.TablixBody != null && this.item.TablixBody.TablixRows != null;
-                    if (flag3)
+                    if (this.item.TablixBody != null && this.item.TablixBody.TablixRows != null)
                     {
                         for (int i = 0; i < deleteRowCount; i++)
                         {
@@ -361,10 +332,9 @@ namespace CyraVex.Designer.RDLReport.Element
                 {
                     Unit offset = new Unit(0f);
                     Unit height = new Unit(0f);
-                    bool flag4 = false;
-                    this.PrepareDeleteRowFromColumnHierarchy(this.SelectedCell, ref offset, ref height, ref flag4);
-                    bool flag5 = flag4;
-                    if (flag5)
+                    bool found = false;
+                    this.PrepareDeleteRowFromColumnHierarchy(this.SelectedCell, ref offset, ref height, ref found);
+                    if (found)
                     {
                         Unit actOffset = new Unit(0f);
                         this.DeleteHeadersFromHierarchy(this.item.TablixColumnHierarchy.TablixMembers, offset, height, actOffset);
@@ -380,12 +350,10 @@ namespace CyraVex.Designer.RDLReport.Element
         private TablixMember GetColumnGroupMember(ReportItem selectedCell)
         {
             TablixMember columnHierarchyMemberForReportItem = this.GetColumnHierarchyMemberForReportItem(selectedCell);
-            bool flag = columnHierarchyMemberForReportItem != null;
             TablixMember result;
-            if (flag)
+            if (columnHierarchyMemberForReportItem != null)
             {
-                bool flag2 = columnHierarchyMemberForReportItem.Group != null;
-                if (flag2)
+                if (columnHierarchyMemberForReportItem.Group != null)
                 {
                     result = columnHierarchyMemberForReportItem;
                     return result;
@@ -397,8 +365,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 for (int i = list.Count - 1; i > -1; i--)
                 {
                     TablixMember tablixMember = list[i];
-                    bool flag3 = tablixMember != null && tablixMember.Group != null;
-                    if (flag3)
+                    if (tablixMember != null && tablixMember.Group != null)
                     {
                         result = tablixMember;
                         return result;
@@ -410,17 +377,14 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void RemoveVisibilityReference(TablixMembers members, string name)
         {
-            bool flag = members == null;
-            if (!flag)
+            if (members != null)
             {
                 for (int i = 0; i < members.Count; i++)
                 {
                     TablixMember tablixMember = members[i];
-                    bool flag2 = tablixMember != null;
-                    if (flag2)
+                    if (tablixMember != null)
                     {
-                        bool flag3 = tablixMember.Visibility != null && tablixMember.Visibility.ToggleItem == name;
-                        if (flag3)
+                        if (tablixMember.Visibility != null && tablixMember.Visibility.ToggleItem == name)
                         {
                             // A visibility toggle pointing at a text box that is about to be
                             // removed is cleared, so no member refers to a missing item.
@@ -434,40 +398,33 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void RemoveVisibilityReference(string name)
         {
-            bool flag = this.item.TablixColumnHierarchy != null;
-            if (flag)
+            if (this.item.TablixColumnHierarchy != null)
             {
                 this.RemoveVisibilityReference(this.item.TablixColumnHierarchy.TablixMembers, name);
             }
-            bool flag2 = this.item.TablixRowHierarchy != null;
-            if (flag2)
+            if (this.item.TablixRowHierarchy != null)
             {
                 this.RemoveVisibilityReference(this.item.TablixRowHierarchy.TablixMembers, name);
             }
         }
         private void HideHeadersFromHierarchy(TablixMembers members, Unit offset, Unit size, Unit actOffset)
         {
-            bool flag = members == null;
-            if (!flag)
+            if (members != null)
             {
                 for (int i = 0; i < members.Count; i++)
                 {
                     TablixMember tablixMember = members[i];
-                    bool flag2 = tablixMember != null;
-                    if (flag2)
+                    if (tablixMember != null)
                     {
-                        bool flag3 = tablixMember.TablixHeader != null;
-                        if (flag3)
+                        if (tablixMember.TablixHeader != null)
                         {
                             // offset is where the hidden band starts, and actOffset is where this
                             // member's header starts.
-                            bool flag4 = actOffset < offset;
-                            if (flag4)
+                            if (actOffset < offset)
                             {
                                 // A header crossing the band's start only shrinks; it keeps its
                                 // contents.
-                                bool flag5 = actOffset + tablixMember.TablixHeader.Size > offset;
-                                if (flag5)
+                                if (actOffset + tablixMember.TablixHeader.Size > offset)
                                 {
                                     tablixMember.TablixHeader.Size -= size;
                                 }
@@ -481,8 +438,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                 // A header starting inside the band shrinks if it is taller than
                                 // the band. Otherwise it is removed, and any remaining band height
                                 // is taken from its children.
-                                bool flag6 = size < tablixMember.TablixHeader.Size;
-                                if (flag6)
+                                if (size < tablixMember.TablixHeader.Size)
                                 {
                                     tablixMember.TablixHeader.Size -= size;
                                 }
@@ -491,13 +447,11 @@ namespace CyraVex.Designer.RDLReport.Element
                                     TablixMembers tablixMembers = tablixMember.TablixMembers;
                                     // When the header exactly equals the band size, the children
                                     // are left unchanged.
-                                    bool flag7 = tablixMembers != null && size > tablixMember.TablixHeader.Size;
-                                    if (flag7)
+                                    if (tablixMembers != null && size > tablixMember.TablixHeader.Size)
                                     {
                                         this.HideHeadersFromHierarchy(tablixMembers, offset, size - tablixMember.TablixHeader.Size, actOffset + tablixMember.TablixHeader.Size);
                                     }
-                                    bool flag8 = tablixMember.TablixHeader.CellContents != null && tablixMember.TablixHeader.CellContents.ReportItem != null;
-                                    if (flag8)
+                                    if (tablixMember.TablixHeader.CellContents != null && tablixMember.TablixHeader.CellContents.ReportItem != null)
                                     {
                                         this.RemoveVisibilityReference(tablixMember.TablixHeader.CellContents.ReportItem.Name);
                                     }
@@ -507,8 +461,7 @@ namespace CyraVex.Designer.RDLReport.Element
                         }
                         else
                         {
-                            bool flag9 = tablixMember.TablixMembers != null;
-                            if (flag9)
+                            if (tablixMember.TablixMembers != null)
                             {
                                 // A member with no header takes up no height, so its children are
                                 // checked at the same offset.
@@ -521,9 +474,8 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private int GetColumnIndexForMember(TablixMembers members, TablixMember member, int actIndex, ref int spanCount)
         {
-            bool flag = members == null;
             int result;
-            if (flag)
+            if (members == null)
             {
                 result = -1;
             }
@@ -537,16 +489,14 @@ namespace CyraVex.Designer.RDLReport.Element
                         // Each member covers as many leaf columns as its subtree spans, so
                         // siblings after it start that many columns further on.
                         int memberSpanCount = GetSpanCount(tablixMember.TablixMembers);
-                        bool flag2 = tablixMember == member;
-                        if (flag2)
+                        if (tablixMember == member)
                         {
                             spanCount = memberSpanCount;
                             result = actIndex;
                             return result;
                         }
                         int columnIndexForMember = this.GetColumnIndexForMember(tablixMember.TablixMembers, member, actIndex, ref spanCount);
-                        bool flag3 = columnIndexForMember != -1;
-                        if (flag3)
+                        if (columnIndexForMember != -1)
                         {
                             result = columnIndexForMember;
                             return result;
@@ -566,25 +516,20 @@ namespace CyraVex.Designer.RDLReport.Element
             // is not a template context.
             string codeName = "Default";
             ReportTemplateElementContext reportTemplateElementContext = base.Context as ReportTemplateElementContext;
-            bool flag = reportTemplateElementContext != null;
-            if (flag)
+            if (reportTemplateElementContext != null)
             {
-                bool flag2 = this.wizard == TablixWizardType.TableWizard;
-                if (flag2)
+                if (this.wizard == TablixWizardType.TableWizard)
                 {
-                    bool flag3 = reportTemplateElementContext.Layout.Document.TableWizardDataExists(base.Name);
-                    if (flag3)
+                    if (reportTemplateElementContext.Layout.Document.TableWizardDataExists(base.Name))
                     {
                         codeName = reportTemplateElementContext.Layout.Document.GetTableWizardData(base.Name).Style;
                     }
                 }
                 else
                 {
-                    bool flag4 = this.wizard == TablixWizardType.MatrixWizard;
-                    if (flag4)
+                    if (this.wizard == TablixWizardType.MatrixWizard)
                     {
-                        bool flag5 = reportTemplateElementContext.Layout.Document.MatrixWizardDataExists(base.Name);
-                        if (flag5)
+                        if (reportTemplateElementContext.Layout.Document.MatrixWizardDataExists(base.Name))
                         {
                             codeName = reportTemplateElementContext.Layout.Document.GetMatrixWizardData(base.Name).Style;
                         }
@@ -596,36 +541,29 @@ namespace CyraVex.Designer.RDLReport.Element
         private object GetWizardData()
         {
             ReportTemplateElementContext reportTemplateElementContext = base.Context as ReportTemplateElementContext;
-            bool flag = reportTemplateElementContext != null;
-            if (flag)
+            if (reportTemplateElementContext != null)
             {
-                bool flag2 = this.wizard == TablixWizardType.ListWizard;
-                if (flag2)
+                if (this.wizard == TablixWizardType.ListWizard)
                 {
-                    bool flag3 = reportTemplateElementContext.Layout.Document.ListWizardDataExists(base.Name);
-                    if (flag3)
+                    if (reportTemplateElementContext.Layout.Document.ListWizardDataExists(base.Name))
                     {
                         return reportTemplateElementContext.Layout.Document.GetListWizardData(base.Name);
                     }
                 }
                 else
                 {
-                    bool flag4 = this.wizard == TablixWizardType.TableWizard;
-                    if (flag4)
+                    if (this.wizard == TablixWizardType.TableWizard)
                     {
-                        bool flag5 = reportTemplateElementContext.Layout.Document.TableWizardDataExists(base.Name);
-                        if (flag5)
+                        if (reportTemplateElementContext.Layout.Document.TableWizardDataExists(base.Name))
                         {
                             return reportTemplateElementContext.Layout.Document.GetTableWizardData(base.Name);
                         }
                     }
                     else
                     {
-                        bool flag6 = this.wizard == TablixWizardType.MatrixWizard;
-                        if (flag6)
+                        if (this.wizard == TablixWizardType.MatrixWizard)
                         {
-                            bool flag7 = reportTemplateElementContext.Layout.Document.MatrixWizardDataExists(base.Name);
-                            if (flag7)
+                            if (reportTemplateElementContext.Layout.Document.MatrixWizardDataExists(base.Name))
                             {
                                 return reportTemplateElementContext.Layout.Document.GetMatrixWizardData(base.Name);
                             }
@@ -637,26 +575,22 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void ShowHeadersForHierarchy(TablixMembers members, Unit offset, int hierarchyIndex, Unit actOffset, int actHierarchyIndex, Unit size, bool tableRowHeaders)
         {
-            bool flag = members == null;
-            if (!flag)
+            if (members != null)
             {
                 foreach (TablixMember current in members)
                 {
-                    bool flag2 = current.TablixHeader != null;
-                    if (flag2)
+                    if (current.TablixHeader != null)
                     {
                         // A header already spanning past the insertion offset grows to cover the
                         // new row instead of getting a child header.
-                        bool flag3 = actOffset + current.TablixHeader.Size > offset;
-                        if (flag3)
+                        if (actOffset + current.TablixHeader.Size > offset)
                         {
                             current.TablixHeader.Size += size;
                         }
                         else
                         {
-                            bool flag4 = actOffset + current.TablixHeader.Size == offset;
                             bool growHeader;
-                            if (flag4)
+                            if (actOffset + current.TablixHeader.Size == offset)
                             {
                                 // When a header ends exactly at the offset, a leaf or ungrouped
                                 // member grows. A grouped member passes the new row down to its
@@ -681,20 +615,17 @@ namespace CyraVex.Designer.RDLReport.Element
                     {
                         // A headerless member gets a new header only at the insertion offset and
                         // once at or below the target depth, or when it is a leaf or ungrouped.
-                        bool flag8 = actOffset == offset && (actHierarchyIndex >= hierarchyIndex || current.TablixMembers == null || current.Group == null);
-                        if (flag8)
+                        if (actOffset == offset && (actHierarchyIndex >= hierarchyIndex || current.TablixMembers == null || current.Group == null))
                         {
                             string text = "";
-                            bool flag9 = current.Group != null && current.Group.GroupExpressions != null && current.Group.GroupExpressions.Count > 0;
-                            if (flag9)
+                            if (current.Group != null && current.Group.GroupExpressions != null && current.Group.GroupExpressions.Count > 0)
                             {
                                 text = current.Group.GroupExpressions[0];
                             }
                             Style style = this.CreateWizardStyle(actHierarchyIndex);
                             // A non-static bitwise AND of bools; ungrouped row headers take the
                             // style one level up.
-                            bool flag10 = current.Group == null & tableRowHeaders;
-                            if (flag10)
+                            if (current.Group == null & tableRowHeaders)
                             {
                                 style = this.CreateWizardStyle(actHierarchyIndex - 1);
                             }
@@ -717,20 +648,16 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void ColumnGroupProperties(TablixMember member)
         {
-            bool flag = member != null;
-            if (flag)
+            if (member != null)
             {
                 using (TablixGroupingSortingProperties tablixGroupingSortingProperties = new TablixGroupingSortingProperties(this.ReportLayout, this.DataSetName, member, false, false, base.Context as ReportTemplateElementContext, null))
                 {
-                    bool flag2 = tablixGroupingSortingProperties.ShowDialog() == DialogResult.OK;
-                    if (flag2)
+                    if (tablixGroupingSortingProperties.ShowDialog() == DialogResult.OK)
                     {
-                        bool flag3 = member.TablixHeader != null && !tablixGroupingSortingProperties.HeaderVisible;
-                        if (flag3)
+                        if (member.TablixHeader != null && !tablixGroupingSortingProperties.HeaderVisible)
                         {
                             List<TablixMember> list = new List<TablixMember>();
-                            bool flag4 = this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, list);
-                            if (flag4)
+                            if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, list))
                             {
                                 // The header's own size is hidden, starting at the summed height
                                 // of its ancestors' headers.
@@ -739,8 +666,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                 Unit unit2 = new Unit(0f);
                                 foreach (TablixMember current in list)
                                 {
-                                    bool flag5 = current.TablixHeader != null;
-                                    if (flag5)
+                                    if (current.TablixHeader != null)
                                     {
                                         unit2 += current.TablixHeader.Size;
                                     }
@@ -753,12 +679,10 @@ namespace CyraVex.Designer.RDLReport.Element
                         }
                         else
                         {
-                            bool flag6 = member.TablixHeader == null && tablixGroupingSortingProperties.HeaderVisible;
-                            if (flag6)
+                            if (member.TablixHeader == null && tablixGroupingSortingProperties.HeaderVisible)
                             {
                                 List<TablixMember> list2 = new List<TablixMember>();
-                                bool flag7 = this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, list2);
-                                if (flag7)
+                                if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, list2))
                                 {
                                     Unit actOffset2 = new Unit(0f);
                                     Unit unit3 = new Unit(0f);
@@ -769,8 +693,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                     int hierarchyIndex = 0;
                                     foreach (TablixMember current in list2)
                                     {
-                                        bool flag8 = current.TablixHeader != null;
-                                        if (flag8)
+                                        if (current.TablixHeader != null)
                                         {
                                             unit3 += current.TablixHeader.Size;
                                         }
@@ -799,8 +722,7 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private void mi_ColumnGroupProperties(object sender, EventArgs e)
         {
-            bool flag = this.SelectedCell != null;
-            if (flag)
+            if (this.SelectedCell != null)
             {
                 TablixMember columnGroupMember = this.GetColumnGroupMember(this.SelectedCell);
                 this.ColumnGroupProperties(columnGroupMember);
@@ -808,9 +730,8 @@ namespace CyraVex.Designer.RDLReport.Element
         }
         private bool hierarchyContainsMember(TablixMembers members, TablixMember member)
         {
-            bool flag = members == null;
             bool result;
-            if (flag)
+            if (members == null)
             {
                 result = false;
             }
@@ -819,15 +740,13 @@ namespace CyraVex.Designer.RDLReport.Element
                 for (int i = 0; i < members.Count; i++)
                 {
                     TablixMember tablixMember = members[i];
-                    bool flag2 = tablixMember == member;
-                    if (flag2)
+                    if (tablixMember == member)
                     {
                         result = true;
                         return result;
                     }
                     // Depth-first search; a member found at any nesting level counts as contained.
-                    bool flag3 = this.hierarchyContainsMember(tablixMember.TablixMembers, member);
-                    if (flag3)
+                    if (this.hierarchyContainsMember(tablixMember.TablixMembers, member))
                     {
                         result = true;
                         return result;
