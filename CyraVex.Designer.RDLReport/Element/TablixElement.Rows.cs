@@ -40,35 +40,35 @@ namespace CyraVex.Designer.RDLReport.Element
                         for (int i = 0; i < row.TablixCells.Count; i++)
                         {
                             TablixCell tablixCell = row.TablixCells[i];
-                            TablixCell tablixCell2 = new TablixCell();
+                            TablixCell newCell = new TablixCell();
                             if (tablixCell.CellContents != null)
                             {
-                                tablixCell2.CellContents = new CellContents();
-                                tablixCell2.CellContents.ColSpan = tablixCell.CellContents.ColSpan;
-                                tablixCell2.CellContents.RowSpan = tablixCell.CellContents.RowSpan;
+                                newCell.CellContents = new CellContents();
+                                newCell.CellContents.ColSpan = tablixCell.CellContents.ColSpan;
+                                newCell.CellContents.RowSpan = tablixCell.CellContents.RowSpan;
                                 // The text box copies the template cell's style and starts with
                                 // empty text. This cast assumes every cell's report item is a
                                 // StyleItem.
-                                tablixCell2.CellContents.ReportItem = CreateTextBox(base.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", ((StyleItem)tablixCell.CellContents.ReportItem).Style);
+                                newCell.CellContents.ReportItem = CreateTextBox(base.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", ((StyleItem)tablixCell.CellContents.ReportItem).Style);
                             }
-                            tablixRow.TablixCells.Add(tablixCell2);
+                            tablixRow.TablixCells.Add(newCell);
                         }
                     }
                     int memberIndex = -1;
                     TablixMembers tablixMembers = this.GetParentForMember(this.item.TablixRowHierarchy.TablixMembers, tablixMember, ref memberIndex);
                     // The copied member goes right after the selected member within its parent,
                     // matching the body row inserted at rowIndex + 1.
-                    TablixMember tablixMember2 = this.CopyMember(null, tablixMembers, memberIndex + 1, this.GetAdjacentGroupMember(tablixMembers, tablixMember));
+                    TablixMember newMember = this.CopyMember(null, tablixMembers, memberIndex + 1, this.GetAdjacentGroupMember(tablixMembers, tablixMember));
                     // The new member takes its paging and visibility flags from the sibling before
                     // it, which is the selected member whenever the insert succeeded.
                     for (int i = 0; i < tablixMembers.Count; i++)
                     {
-                        if (tablixMembers[i] == tablixMember2 && i - 1 >= 0)
+                        if (tablixMembers[i] == newMember && i - 1 >= 0)
                         {
-                            tablixMember2.HideIfNoRows = tablixMembers[i - 1].HideIfNoRows;
-                            tablixMember2.KeepTogether = tablixMembers[i - 1].KeepTogether;
-                            tablixMember2.KeepWithGroup = tablixMembers[i - 1].KeepWithGroup;
-                            tablixMember2.RepeatOnNewPage = tablixMembers[i - 1].RepeatOnNewPage;
+                            newMember.HideIfNoRows = tablixMembers[i - 1].HideIfNoRows;
+                            newMember.KeepTogether = tablixMembers[i - 1].KeepTogether;
+                            newMember.KeepWithGroup = tablixMembers[i - 1].KeepWithGroup;
+                            newMember.RepeatOnNewPage = tablixMembers[i - 1].RepeatOnNewPage;
                         }
                     }
                     // The tablix grows by exactly the inserted height, so the layout does not need
@@ -83,23 +83,23 @@ namespace CyraVex.Designer.RDLReport.Element
                     TablixMember columnHierarchyMemberForReportItem = this.GetColumnHierarchyMemberForReportItem(this.SelectedCell);
                     if (columnHierarchyMemberForReportItem != null && columnHierarchyMemberForReportItem.TablixHeader != null && this.item.TablixColumnHierarchy != null && this.item.TablixColumnHierarchy.TablixMembers != null)
                     {
-                        List<TablixMember> list = new List<TablixMember>();
-                        if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, list))
+                        List<TablixMember> ancestors = new List<TablixMember>();
+                        if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, ancestors))
                         {
                             // Zero in the selected header's unit type, so summing the ancestor
                             // header sizes does not mix units.
-                            Unit unit = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
-                            foreach (TablixMember current in list)
+                            Unit offset = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
+                            foreach (TablixMember current in ancestors)
                             {
                                 if (current.TablixHeader != null)
                                 {
-                                    unit += current.TablixHeader.Size;
+                                    offset += current.TablixHeader.Size;
                                 }
                             }
                             // A zero-sized second argument; the new header row's size is set by
                             // InsertColumnHierarchyHeaderOnBelow.
-                            Unit unit2 = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
-                            this.InsertColumnHierarchyHeaderOnBelow(this.item.TablixColumnHierarchy, unit, unit2, columnHierarchyMemberForReportItem);
+                            Unit actualOffset = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
+                            this.InsertColumnHierarchyHeaderOnBelow(this.item.TablixColumnHierarchy, offset, actualOffset, columnHierarchyMemberForReportItem);
                             this.item.Height = this.item.Height + this.InsertedRowHeight;
                             if (this.item.TablixCorner != null && this.item.TablixCorner.TablixCornerRows != null)
                             {
@@ -128,11 +128,11 @@ namespace CyraVex.Designer.RDLReport.Element
                                         }
                                     }
                                 }
-                                TablixCornerRow tablixCornerRow2 = new TablixCornerRow();
-                                this.item.TablixCorner.TablixCornerRows.Add(tablixCornerRow2);
+                                TablixCornerRow newCornerRow = new TablixCornerRow();
+                                this.item.TablixCorner.TablixCornerRows.Add(newCornerRow);
                                 for (int i = 0; i < cornerCellCount; i++)
                                 {
-                                    tablixCornerRow2.TablixCornerCells.Add(new TablixCornerCell());
+                                    newCornerRow.TablixCornerCells.Add(new TablixCornerCell());
                                 }
                             }
                             CreateChildrens();
@@ -187,9 +187,9 @@ namespace CyraVex.Designer.RDLReport.Element
                             // later source indexes unchanged and the rows keep their order.
                             int index = moveRowFirstIndex + i;
                             int insertIndex = insertRowFirstIndex + i;
-                            TablixRow value2 = this.item.TablixBody.TablixRows[index];
-                            this.item.TablixBody.TablixRows.Remove(value2);
-                            this.item.TablixBody.TablixRows.Insert(insertIndex, value2);
+                            TablixRow movedRow = this.item.TablixBody.TablixRows[index];
+                            this.item.TablixBody.TablixRows.Remove(movedRow);
+                            this.item.TablixBody.TablixRows.Insert(insertIndex, movedRow);
                         }
                     }
                     CreateChildrens();
@@ -241,9 +241,9 @@ namespace CyraVex.Designer.RDLReport.Element
                             // because removing a row ahead of the target shifts it up by one.
                             int index = moveRowFirstIndex;
                             int insertIndex = insertRowFirstIndex - 1;
-                            TablixRow value2 = this.item.TablixBody.TablixRows[index];
-                            this.item.TablixBody.TablixRows.Remove(value2);
-                            this.item.TablixBody.TablixRows.Insert(insertIndex, value2);
+                            TablixRow movedRow = this.item.TablixBody.TablixRows[index];
+                            this.item.TablixBody.TablixRows.Remove(movedRow);
+                            this.item.TablixBody.TablixRows.Insert(insertIndex, movedRow);
                         }
                     }
                     CreateChildrens();
@@ -317,8 +317,8 @@ namespace CyraVex.Designer.RDLReport.Element
                         {
                             // Always reads the same index because each removal shifts the next row
                             // to be deleted into that slot.
-                            TablixRow value2 = this.item.TablixBody.TablixRows[deleteRowFirstIndex];
-                            this.item.TablixBody.TablixRows.Remove(value2);
+                            TablixRow deletedRow = this.item.TablixBody.TablixRows[deleteRowFirstIndex];
+                            this.item.TablixBody.TablixRows.Remove(deletedRow);
                         }
                     }
                     CreateChildrens();
@@ -358,13 +358,13 @@ namespace CyraVex.Designer.RDLReport.Element
                     result = columnHierarchyMemberForReportItem;
                     return result;
                 }
-                List<TablixMember> list = new List<TablixMember>();
-                this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, list);
+                List<TablixMember> ancestors = new List<TablixMember>();
+                this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, ancestors);
                 // Ancestors are walked from the end of the list, so the closest grouped ancestor
                 // is the one returned.
-                for (int i = list.Count - 1; i > -1; i--)
+                for (int i = ancestors.Count - 1; i > -1; i--)
                 {
-                    TablixMember tablixMember = list[i];
+                    TablixMember tablixMember = ancestors[i];
                     if (tablixMember != null && tablixMember.Group != null)
                     {
                         result = tablixMember;
@@ -656,22 +656,22 @@ namespace CyraVex.Designer.RDLReport.Element
                     {
                         if (member.TablixHeader != null && !tablixGroupingSortingProperties.HeaderVisible)
                         {
-                            List<TablixMember> list = new List<TablixMember>();
-                            if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, list))
+                            List<TablixMember> ancestors = new List<TablixMember>();
+                            if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, ancestors))
                             {
                                 // The header's own size is hidden, starting at the summed height
                                 // of its ancestors' headers.
-                                Unit unit = member.TablixHeader.Size;
+                                Unit headerSize = member.TablixHeader.Size;
                                 Unit actOffset = new Unit(0f);
-                                Unit unit2 = new Unit(0f);
-                                foreach (TablixMember current in list)
+                                Unit offset = new Unit(0f);
+                                foreach (TablixMember current in ancestors)
                                 {
                                     if (current.TablixHeader != null)
                                     {
-                                        unit2 += current.TablixHeader.Size;
+                                        offset += current.TablixHeader.Size;
                                     }
                                 }
-                                this.HideHeadersFromHierarchy(this.item.TablixColumnHierarchy.TablixMembers, unit2, unit, actOffset);
+                                this.HideHeadersFromHierarchy(this.item.TablixColumnHierarchy.TablixMembers, offset, headerSize, actOffset);
                                 this.UpdateCornerForHierarchy();
                                 CreateChildrens();
                                 UpdateParentSize(true, false);
@@ -681,30 +681,30 @@ namespace CyraVex.Designer.RDLReport.Element
                         {
                             if (member.TablixHeader == null && tablixGroupingSortingProperties.HeaderVisible)
                             {
-                                List<TablixMember> list2 = new List<TablixMember>();
-                                if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, list2))
+                                List<TablixMember> ancestors = new List<TablixMember>();
+                                if (this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, member, ancestors))
                                 {
-                                    Unit actOffset2 = new Unit(0f);
-                                    Unit unit3 = new Unit(0f);
+                                    Unit actOffset = new Unit(0f);
+                                    Unit offset = new Unit(0f);
                                     int spanCount = 0;
                                     int columnIndex = 0;
                                     // The returned index is not used; only spanCount is set here.
                                     this.GetColumnIndexForMember(this.item.TablixColumnHierarchy.TablixMembers, member, columnIndex, ref spanCount);
                                     int hierarchyIndex = 0;
-                                    foreach (TablixMember current in list2)
+                                    foreach (TablixMember current in ancestors)
                                     {
                                         if (current.TablixHeader != null)
                                         {
-                                            unit3 += current.TablixHeader.Size;
+                                            offset += current.TablixHeader.Size;
                                         }
                                         // Depth counts every ancestor, including ones with no
-                                        // header, while unit3 sums only the actual header heights.
+                                        // header, while offset sums only the actual header heights.
                                         hierarchyIndex++;
                                     }
                                     int actHierarchyIndex = 0;
                                     // false means column headers, so grouped members never fall
                                     // back to the parent level's wizard style.
-                                    this.ShowHeadersForHierarchy(this.item.TablixColumnHierarchy.TablixMembers, unit3, hierarchyIndex, actOffset2, actHierarchyIndex, this.InsertedRowHeight, false);
+                                    this.ShowHeadersForHierarchy(this.item.TablixColumnHierarchy.TablixMembers, offset, hierarchyIndex, actOffset, actHierarchyIndex, this.InsertedRowHeight, false);
                                     this.UpdateCornerForHierarchy();
                                     CreateChildrens();
                                     UpdateParentSize(true, false);
