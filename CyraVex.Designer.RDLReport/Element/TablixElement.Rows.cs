@@ -88,7 +88,7 @@ namespace CyraVex.Designer.RDLReport.Element
                         {
                             // Zero in the selected header's unit type, so summing the ancestor
                             // header sizes does not mix units.
-                            Unit offset = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
+                            Unit offset = new Unit(0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
                             foreach (TablixMember current in ancestors)
                             {
                                 if (current.TablixHeader != null)
@@ -98,7 +98,7 @@ namespace CyraVex.Designer.RDLReport.Element
                             }
                             // A zero-sized second argument; the new header row's size is set by
                             // InsertColumnHierarchyHeaderOnBelow.
-                            Unit actualOffset = new Unit((float)0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
+                            Unit actualOffset = new Unit(0f, columnHierarchyMemberForReportItem.TablixHeader.Size.Type);
                             this.InsertColumnHierarchyHeaderOnBelow(this.item.TablixColumnHierarchy, offset, actualOffset, columnHierarchyMemberForReportItem);
                             this.item.Height = this.item.Height + this.InsertedRowHeight;
                             if (this.item.TablixCorner != null && this.item.TablixCorner.TablixCornerRows != null)
