@@ -2304,8 +2304,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
         private TableRow CreateTableRow(TableRow baseRow)
         {
-            TableRow row = new TableRow(baseRow.Height);
-            return row;
+            return new TableRow(baseRow.Height);
         }
 
         /// <summary>

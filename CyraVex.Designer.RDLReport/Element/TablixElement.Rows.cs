@@ -350,13 +350,11 @@ namespace CyraVex.Designer.RDLReport.Element
         private TablixMember GetColumnGroupMember(ReportItem selectedCell)
         {
             TablixMember columnHierarchyMemberForReportItem = this.GetColumnHierarchyMemberForReportItem(selectedCell);
-            TablixMember result;
             if (columnHierarchyMemberForReportItem != null)
             {
                 if (columnHierarchyMemberForReportItem.Group != null)
                 {
-                    result = columnHierarchyMemberForReportItem;
-                    return result;
+                    return columnHierarchyMemberForReportItem;
                 }
                 List<TablixMember> ancestors = new List<TablixMember>();
                 this.GetParentsForMember(this.item.TablixColumnHierarchy.TablixMembers, columnHierarchyMemberForReportItem, ancestors);
@@ -367,13 +365,11 @@ namespace CyraVex.Designer.RDLReport.Element
                     TablixMember tablixMember = ancestors[i];
                     if (tablixMember != null && tablixMember.Group != null)
                     {
-                        result = tablixMember;
-                        return result;
+                        return tablixMember;
                     }
                 }
             }
-            result = null;
-            return result;
+            return null;
         }
         private void RemoveVisibilityReference(TablixMembers members, string name)
         {
@@ -492,14 +488,12 @@ namespace CyraVex.Designer.RDLReport.Element
                         if (tablixMember == member)
                         {
                             spanCount = memberSpanCount;
-                            result = actIndex;
-                            return result;
+                            return actIndex;
                         }
                         int columnIndexForMember = this.GetColumnIndexForMember(tablixMember.TablixMembers, member, actIndex, ref spanCount);
                         if (columnIndexForMember != -1)
                         {
-                            result = columnIndexForMember;
-                            return result;
+                            return columnIndexForMember;
                         }
                         // The running index moves only past subtrees that do not contain the
                         // target.
@@ -742,14 +736,12 @@ namespace CyraVex.Designer.RDLReport.Element
                     TablixMember tablixMember = members[i];
                     if (tablixMember == member)
                     {
-                        result = true;
-                        return result;
+                        return true;
                     }
                     // Depth-first search; a member found at any nesting level counts as contained.
                     if (this.hierarchyContainsMember(tablixMember.TablixMembers, member))
                     {
-                        result = true;
-                        return result;
+                        return true;
                     }
                 }
                 result = false;
