@@ -426,20 +426,20 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             TablixRowHierarchy rh = null;
             TablixMember member = null;
-            TablixMembers members1 = null;
-            TablixMembers members2 = new TablixMembers();
+            TablixMembers oldMembers = null;
+            TablixMembers newMembers = new TablixMembers();
 
             List<ReportItem> reportItems = new List<ReportItem>();
             // ist der Einstiegspunkt der TablixRowHierarchy?
             if (parent is TablixRowHierarchy)
             {
                 rh = parent as TablixRowHierarchy;
-                members1 = rh.TablixMembers;
+                oldMembers = rh.TablixMembers;
             }
             else if (parent is TablixMember)
             {
                 member = parent as TablixMember;
-                members1 = member.TablixMembers;
+                oldMembers = member.TablixMembers;
             }
 
             // At the matching depth every member of this level gets a new parent whose header is
@@ -449,21 +449,21 @@ namespace CyraVex.Designer.RDLReport.Element
                 // korrekte Position gefunden
                 if (rh != null)
                 {
-                    // The new list replaces the old one before it is filled; members1 still holds
+                    // The new list replaces the old one before it is filled; oldMembers still holds
                     // the old members, which are re-parented below.
-                    rh.TablixMembers = members2;
+                    rh.TablixMembers = newMembers;
                 }
                 else if (member != null)
                 {
-                    member.TablixMembers = members2;
+                    member.TablixMembers = newMembers;
                 }
-                if (members1 != null)
+                if (oldMembers != null)
                 {
-                    for (int i = 0; i < members1.Count; i++)
+                    for (int i = 0; i < oldMembers.Count; i++)
                     {
-                        TablixMember src = members1[i];
+                        TablixMember src = oldMembers[i];
                         TablixMember dest = new TablixMember();
-                        members2.Add(dest);
+                        newMembers.Add(dest);
                         dest.TablixMembers = new TablixMembers();
                         dest.TablixMembers.Add(src);
                         dest.FixedData = src.FixedData;
@@ -512,11 +512,11 @@ namespace CyraVex.Designer.RDLReport.Element
             else if (actualOffset < desiredOffset)
             {
                 // gehe abwärts, um nach Headern zu suchen
-                if (members1 != null)
+                if (oldMembers != null)
                 {
-                    for (int i = 0; i < members1.Count; i++)
+                    for (int i = 0; i < oldMembers.Count; i++)
                     {
-                        TablixMember m = members1[i];
+                        TablixMember m = oldMembers[i];
                         // A member without a header adds no width to the offset, so its children
                         // are still looked for at the same depth.
                         InsertRowHierarchyHeaderOnLeft(m, desiredOffset, actualOffset + (m.TablixHeader == null ? new Unit() : m.TablixHeader.Size));
