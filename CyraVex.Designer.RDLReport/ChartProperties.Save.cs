@@ -217,54 +217,54 @@ namespace CyraVex.Designer.RDLReport
                 {
                     // Expression texts are converted to values in the context of the selected data
                     // set.
-                    string expression1 = ReportLayout.Document.ConvertTexts2Values(cbDataDataSetName.Text, row.Cells["FiltersExpression"].Value.ToString());
-                    string theOperator1 = row.Cells["FiltersOperator"].Value.ToString();
+                    string filterExpression = ReportLayout.Document.ConvertTexts2Values(cbDataDataSetName.Text, row.Cells["FiltersExpression"].Value.ToString());
+                    string operatorText = row.Cells["FiltersOperator"].Value.ToString();
                     // Equal is kept for any operator text the switch does not list.
-                    OperatorEnum operator1 = OperatorEnum.Equal;
-                    switch (theOperator1)
+                    OperatorEnum filterOperator = OperatorEnum.Equal;
+                    switch (operatorText)
                     {
                         case "=":
-                            operator1 = OperatorEnum.Equal;
+                            filterOperator = OperatorEnum.Equal;
                             break;
                         case "Like":
-                            operator1 = OperatorEnum.Like;
+                            filterOperator = OperatorEnum.Like;
                             break;
                         case "!=":
-                            operator1 = OperatorEnum.NotEqual;
+                            filterOperator = OperatorEnum.NotEqual;
                             break;
                         case ">":
-                            operator1 = OperatorEnum.GreaterThan;
+                            filterOperator = OperatorEnum.GreaterThan;
                             break;
                         case ">=":
-                            operator1 = OperatorEnum.GreaterThanOrEqual;
+                            filterOperator = OperatorEnum.GreaterThanOrEqual;
                             break;
                         case "<":
-                            operator1 = OperatorEnum.LessThan;
+                            filterOperator = OperatorEnum.LessThan;
                             break;
                         case "<=":
-                            operator1 = OperatorEnum.LessThanOrEqual;
+                            filterOperator = OperatorEnum.LessThanOrEqual;
                             break;
                         case "Top N":
-                            operator1 = OperatorEnum.TopN;
+                            filterOperator = OperatorEnum.TopN;
                             break;
                         case "Bottom N":
-                            operator1 = OperatorEnum.BottomN;
+                            filterOperator = OperatorEnum.BottomN;
                             break;
                         case "Top %":
-                            operator1 = OperatorEnum.TopPercent;
+                            filterOperator = OperatorEnum.TopPercent;
                             break;
                         case "Bottom %":
-                            operator1 = OperatorEnum.BottomPercent;
+                            filterOperator = OperatorEnum.BottomPercent;
                             break;
                         case "In":
-                            operator1 = OperatorEnum.In;
+                            filterOperator = OperatorEnum.In;
                             break;
                         case "Between":
-                            operator1 = OperatorEnum.Between;
+                            filterOperator = OperatorEnum.Between;
                             break;
                     }
 
-                    Filter filter = new Filter(expression1, operator1);
+                    Filter filter = new Filter(filterExpression, filterOperator);
 
                     // A filter has at most one value here; an empty or missing value cell leaves
                     // the list empty.

@@ -355,11 +355,11 @@ namespace CyraVex.Designer.RDLReport
                 // Rows missing either an expression or an operator are skipped without notice.
                 if (r.Cells["FiltersExpression"].Value != null && r.Cells["FiltersOperator"].Value != null)
                 {
-                    string tmp1 = reportLayout.Document.ConvertTexts2Values(cbGeneralDataSetName.Text, r.Cells["FiltersExpression"].Value.ToString());
-                    string tmp2 = r.Cells["FiltersOperator"].Value.ToString();
+                    string filterExpression = reportLayout.Document.ConvertTexts2Values(cbGeneralDataSetName.Text, r.Cells["FiltersExpression"].Value.ToString());
+                    string operatorText = r.Cells["FiltersOperator"].Value.ToString();
                     // An operator text not listed below is saved as Equal.
                     OperatorEnum eop = OperatorEnum.Equal;
-                    switch (tmp2)
+                    switch (operatorText)
                     {
                         case "=":
                             eop = OperatorEnum.Equal;
@@ -401,17 +401,17 @@ namespace CyraVex.Designer.RDLReport
                             eop = OperatorEnum.Between;
                             break;
                     }
-                    Filter f = new Filter(tmp1, eop);
+                    Filter f = new Filter(filterExpression, eop);
                     // The value list is emptied so the saved filter holds zero or one value. The
                     // grid keeps only one.
                     f.FilterValues.Clear();
                     if (r.Cells["FiltersValue"].Value != null)
                     {
-                        string tmp3 = reportLayout.Document.ConvertTexts2Values(cbGeneralDataSetName.Text, r.Cells["FiltersValue"].Value.ToString());
+                        string filterValue = reportLayout.Document.ConvertTexts2Values(cbGeneralDataSetName.Text, r.Cells["FiltersValue"].Value.ToString());
                         // A value that converts to an empty string is not added, which leaves the
                         // filter with no values.
-                        if (tmp3 != "")
-                            f.FilterValues.Add(tmp3);
+                        if (filterValue != "")
+                            f.FilterValues.Add(filterValue);
                     }
                     if (matrix.Filters == null)
                         matrix.Filters = new FilterCollection();
