@@ -95,18 +95,18 @@ namespace CyraVex.Designer.RDLReport
 			{
 				if (xml.Name == "WizardField" && xml.IsStartElement())
 				{
-					WizardField obj = null;
+					WizardField field = null;
 					try
 					{
-						obj = new WizardField(xml);
+						field = new WizardField(xml);
 					}
 					finally
 					{
-						if (obj != null)
+						if (field != null)
 						{
 							// Uses Add, so a second WizardField with a FieldName already read
 							// throws ArgumentException.
-							base.Add(obj.FieldName, obj);
+							base.Add(field.FieldName, field);
 						}
 					}
 				}
