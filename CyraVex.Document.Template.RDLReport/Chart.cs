@@ -207,31 +207,31 @@ namespace CyraVex.Document.Template.RDLReport
 		/// </summary>
 		public bool SetChartSubtype(ChartTypeEn chartType, SubtypeEn subtype)
 		{
-			bool flag = false;
+			bool allowed = false;
 			switch (chartType)
 			{
 			case ChartTypeEn.Column:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Stacked || subtype == SubtypeEn.PercentStacked)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Bar:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Stacked || subtype == SubtypeEn.PercentStacked)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Line:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Smooth)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Pie:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Exploded)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Scatter:
@@ -240,43 +240,43 @@ namespace CyraVex.Document.Template.RDLReport
 				case SubtypeEn.Plain:
 				case SubtypeEn.Line:
 				case SubtypeEn.SmoothLine:
-					flag = true;
+					allowed = true;
 					break;
 				}
 				break;
 			case ChartTypeEn.Bubble:
 				if (subtype == SubtypeEn.Plain)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Area:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Stacked || subtype == SubtypeEn.PercentStacked)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Doughnut:
 				if (subtype == SubtypeEn.Plain || subtype == SubtypeEn.Exploded)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			case ChartTypeEn.Stock:
 				if (subtype == SubtypeEn.HighLowClose || subtype == SubtypeEn.OpenHighLowClose || subtype == SubtypeEn.Candlestick)
 				{
-					flag = true;
+					allowed = true;
 				}
 				break;
 			}
-			if (flag)
+			if (allowed)
 			{
 				// This goes through the Type setter, which resets the subtype, so the requested
 				// subtype has to be assigned after it.
 				Type = chartType;
 				this.subtype = subtype;
 			}
-			return flag;
+			return allowed;
 		}
 		public override void Write(XmlWriter writer, RDLVersion.Version version)
 		{

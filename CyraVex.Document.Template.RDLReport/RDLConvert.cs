@@ -12,35 +12,35 @@ namespace CyraVex.Document.Template.RDLReport
         /// the list's items, and the single row member carries the list's grouping. That row
         /// repeats once per group, or once per data row when the list has no grouping.
         /// </summary>
-        public static Tablix ToTablix(List l)
+        public static Tablix ToTablix(List list)
         {
             Tablix tablix = new Tablix();
-            tablix.Name = l.Name;
+            tablix.Name = list.Name;
 
             tablix.TablixBody = new TablixBody();
             tablix.TablixBody.TablixColumns = new TablixColumns();
             TablixColumn tablixColumn = new TablixColumn();
-            tablixColumn.Width = l.Width;
+            tablixColumn.Width = list.Width;
             tablix.TablixBody.TablixColumns.Add(tablixColumn);
             tablix.TablixBody.TablixRows = new TablixRows();
             TablixRow tablixRow = new TablixRow();
-            tablixRow.Height = l.Height;
+            tablixRow.Height = list.Height;
             tablix.TablixBody.TablixRows.Add(tablixRow);
             tablixRow.TablixCells = new TablixCells();
             TablixCell tablixCell = new TablixCell();
             tablixRow.TablixCells.Add(tablixCell);
             tablixCell.CellContents = new CellContents();
-            Rectangle rectangle1 = new Rectangle();
-            tablixCell.CellContents.ReportItem = rectangle1;
-            rectangle1.Name = "Rectangle_" + l.Name;
+            Rectangle rectangle = new Rectangle();
+            tablixCell.CellContents.ReportItem = rectangle;
+            rectangle.Name = "Rectangle_" + list.Name;
             // The list's item collection is given to the rectangle as is, without copying, so the
             // items now belong to the cell. Their positions stay relative to the list, which the
             // rectangle puts at 0,0 with the same size.
-            rectangle1.ReportItems = l.ReportItems;
-            rectangle1.Width = l.Width;
-            rectangle1.Height = l.Height;
-            rectangle1.Top = new Unit(0f);
-            rectangle1.Left = new Unit(0f);
+            rectangle.ReportItems = list.ReportItems;
+            rectangle.Width = list.Width;
+            rectangle.Height = list.Height;
+            rectangle.Top = new Unit(0f);
+            rectangle.Left = new Unit(0f);
 
             tablix.TablixColumnHierarchy = new TablixColumnHierarchy();
             tablix.TablixColumnHierarchy.TablixMembers = new TablixMembers();
@@ -51,33 +51,33 @@ namespace CyraVex.Document.Template.RDLReport
             tablix.TablixRowHierarchy.TablixMembers = new TablixMembers();
             tablixMember = new TablixMember();
             tablix.TablixRowHierarchy.TablixMembers.Add(tablixMember);
-            tablixMember.Group = l.Grouping;
+            tablixMember.Group = list.Grouping;
             // A list without a grouping still needs a group on the row member, so it repeats for
             // each data row. The name comes from the list name so it is unique in the report.
             if (tablixMember.Group == null)
             {
                 tablixMember.Group = new Grouping();
-                tablixMember.Group.Name = l.Name + "_Details_Group";
+                tablixMember.Group.Name = list.Name + "_Details_Group";
             }
-            tablixMember.SortExpressions = l.Sorting;
+            tablixMember.SortExpressions = list.Sorting;
 
-            tablix.KeepTogether = l.KeepTogether;
-            tablix.DataSetName = l.DataSetName;
-            tablix.PageBreakAtStart = l.PageBreakAtStart;
-            tablix.PageBreakAtEnd = l.PageBreakAtEnd;
-            tablix.Top = l.Top;
-            tablix.Left = l.Left;
-            tablix.Height = l.Height;
-            tablix.Width = l.Width;
-            tablix.ZIndex = l.ZIndex;
-            tablix.Visibility = l.Visibility;
-            tablix.Action = l.Action;
-            tablix.Bookmark = l.Bookmark;
-            tablix.Filters = l.Filters;
-            tablix.Label = l.Label;
-            tablix.RepeatWith = l.RepeatWith;
-            tablix.ToolTip = l.ToolTip;
-            tablix.Style = l.Style;
+            tablix.KeepTogether = list.KeepTogether;
+            tablix.DataSetName = list.DataSetName;
+            tablix.PageBreakAtStart = list.PageBreakAtStart;
+            tablix.PageBreakAtEnd = list.PageBreakAtEnd;
+            tablix.Top = list.Top;
+            tablix.Left = list.Left;
+            tablix.Height = list.Height;
+            tablix.Width = list.Width;
+            tablix.ZIndex = list.ZIndex;
+            tablix.Visibility = list.Visibility;
+            tablix.Action = list.Action;
+            tablix.Bookmark = list.Bookmark;
+            tablix.Filters = list.Filters;
+            tablix.Label = list.Label;
+            tablix.RepeatWith = list.RepeatWith;
+            tablix.ToolTip = list.ToolTip;
+            tablix.Style = list.Style;
 
             return tablix;
         }

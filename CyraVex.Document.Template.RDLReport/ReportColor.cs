@@ -69,22 +69,22 @@ namespace CyraVex.Document.Template.RDLReport
         /// </summary>
         public override bool Equals(object obj)
         {
-           string str1 = obj.ToString();
-           string str2 = this.ToString();
+           string otherText = obj.ToString();
+           string thisText = this.ToString();
 
-            if (string.IsNullOrEmpty(str1) || string.IsNullOrEmpty(str2))
+            if (string.IsNullOrEmpty(otherText) || string.IsNullOrEmpty(thisText))
             {
-                if (string.IsNullOrEmpty(str1) && !string.IsNullOrEmpty(str2))
+                if (string.IsNullOrEmpty(otherText) && !string.IsNullOrEmpty(thisText))
                 {
                     return false;
                 }
-                else if (string.IsNullOrEmpty(str2) && !string.IsNullOrEmpty(str1))
+                else if (string.IsNullOrEmpty(thisText) && !string.IsNullOrEmpty(otherText))
                 {
                     return false;
                 }
                 return true;
             }
-            return str1.Equals(str2);
+            return otherText.Equals(thisText);
         }
         public override int GetHashCode()
         {

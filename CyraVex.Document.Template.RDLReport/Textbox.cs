@@ -243,50 +243,50 @@ namespace CyraVex.Document.Template.RDLReport
 
 			base.LoadFromXML(node);			
 			
-			foreach(XmlNode node2 in node.ChildNodes)
+			foreach(XmlNode child in node.ChildNodes)
 			{
-				if (node2.Name == "Value")
+				if (child.Name == "Value")
 				{
-					Value = node2.InnerText;
+					Value = child.InnerText;
 				}
 
 				// Both Value and Paragraphs replace the paragraphs, so if both appear, the later
 				// one wins.
-				if (node2.Name == "Paragraphs")
+				if (child.Name == "Paragraphs")
 				{
-					paragraphs = new Paragraphs(node2);
+					paragraphs = new Paragraphs(child);
 				}
 
-				if (node2.Name == "CanGrow")
+				if (child.Name == "CanGrow")
 				{
 					// Convert.ToBoolean throws FormatException for anything other than "true" or
 					// "false" in any case.
-					CanGrow = System.Convert.ToBoolean(node2.InnerText);
+					CanGrow = System.Convert.ToBoolean(child.InnerText);
 				}
 
-				if (node2.Name == "UserSort")
+				if (child.Name == "UserSort")
 				{
-					sort = new UserSort(node2);
+					sort = new UserSort(child);
 				}
 
-				if (node2.Name == "CanShrink")
+				if (child.Name == "CanShrink")
 				{
-					CanShrink = System.Convert.ToBoolean(node2.InnerText);
+					CanShrink = System.Convert.ToBoolean(child.InnerText);
 				}
 
-				if (node2.Name == "HideDuplicates")
+				if (child.Name == "HideDuplicates")
 				{
-					HideDuplicates = node2.InnerText;
+					HideDuplicates = child.InnerText;
 				}
-				if (node2.Name == "ToggleImage")
+				if (child.Name == "ToggleImage")
 				{
-					this.ToggleImage = new ToggleImage(node2);
+					this.ToggleImage = new ToggleImage(child);
 				}
 				// An empty element keeps the current value; Enum.Parse is case-sensitive and
 				// throws on an unknown name.
-				if (node2.Name == "DataElementStyle" && !String.IsNullOrEmpty(node2.InnerText))
+				if (child.Name == "DataElementStyle" && !String.IsNullOrEmpty(child.InnerText))
 				{
-					this.DataElementStyle = (DataElementStyleEnum)Enum.Parse(typeof(DataElementStyleEnum), node2.InnerText);
+					this.DataElementStyle = (DataElementStyleEnum)Enum.Parse(typeof(DataElementStyleEnum), child.InnerText);
 				}
 			}
 		}

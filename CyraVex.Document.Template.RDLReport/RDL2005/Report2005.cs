@@ -945,15 +945,15 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         {
             // A null or empty expression on either side only equals another null or empty one. Any
             // object is compared through its ToString, and a null obj throws.
-            string value1 = obj.ToString();
-            string value2 = this.ToString();
-            if (string.IsNullOrEmpty(value1) || string.IsNullOrEmpty(value2))
+            string otherText = obj.ToString();
+            string thisText = this.ToString();
+            if (string.IsNullOrEmpty(otherText) || string.IsNullOrEmpty(thisText))
             {
-                if (string.IsNullOrEmpty(value1) && !string.IsNullOrEmpty(value2))
+                if (string.IsNullOrEmpty(otherText) && !string.IsNullOrEmpty(thisText))
                 {
                     return false;
                 }
-                else if (string.IsNullOrEmpty(value2) && !string.IsNullOrEmpty(value1))
+                else if (string.IsNullOrEmpty(thisText) && !string.IsNullOrEmpty(otherText))
                 {
                     return false;
                 }
@@ -963,7 +963,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 }
             }
 
-            return  value1.Equals(value2);
+            return  otherText.Equals(thisText);
                 
         }
 
