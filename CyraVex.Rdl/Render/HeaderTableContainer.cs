@@ -8,14 +8,14 @@ namespace CyraVex.Rdl.Render
         }
 
         /// <summary>
-        /// i2 keeps its place in the lowest row across all upper cells, so columns are matched left
+        /// lowerIndex keeps its place in the lowest row across all upper cells, so columns are matched left
         /// to right. Elements outside a table cell are not sized and take no room.
         /// </summary>
         private void EvaluateSize(Container upperRow, Container lowestRow)
         {
             int left = 0;
-            int i2 = 0;
-            int i3 = 0;
+            int lowerIndex = 0;
+            int sharedSpanLeft = 0;
 
             foreach (Element child in upperRow.Children)
             {
@@ -24,46 +24,46 @@ namespace CyraVex.Rdl.Render
                 while (sElement != null && !(sElement is Engine.Table.Cell))
                     sElement = sElement.Parent;
 
-                Engine.Table.Cell child2 = sElement as Engine.Table.Cell;
+                Engine.Table.Cell upperCell = sElement as Engine.Table.Cell;
 
-                if (child2 != null)
+                if (upperCell != null)
                 {
                     int numCol = 0;
-                    while (numCol < child2.ColSpan)
+                    while (numCol < upperCell.ColSpan)
                     {
-                        sElement = lowestRow.Children[i2].ReportElement;
+                        sElement = lowestRow.Children[lowerIndex].ReportElement;
                         while (sElement != null && !(sElement is Engine.Table.Cell))
                             sElement = sElement.Parent;
 
-                        Engine.Table.Cell child3 = sElement as Engine.Table.Cell;
-                        if (child3 != null)
+                        Engine.Table.Cell lowerCell = sElement as Engine.Table.Cell;
+                        if (lowerCell != null)
                         {
-                            numCol += child3.ColSpan;
+                            numCol += lowerCell.ColSpan;
 
-                            // When a lower cell spans more than the upper cell, i3 holds the lower
+                            // When a lower cell spans more than the upper cell, sharedSpanLeft holds the lower
                             // index for several upper cells, which keep their own widths. Example:
-                            // a span of 3 under spans of 1 gives i3 = 3, and the index moves on
+                            // a span of 3 under spans of 1 gives sharedSpanLeft = 3, and the index moves on
                             // after the third upper cell.
-                            if (i3 <= 0)
+                            if (sharedSpanLeft <= 0)
                             {
-                                if (child3.ColSpan > child2.ColSpan)
-                                    i3 = child3.ColSpan - child2.ColSpan + 1;
+                                if (lowerCell.ColSpan > upperCell.ColSpan)
+                                    sharedSpanLeft = lowerCell.ColSpan - upperCell.ColSpan + 1;
                             }
                         }
                         else
                             numCol++;
 
                         // Hidden lower cells use up their columns but add no width.
-                        if (lowestRow.Children[i2].IsVisible)
+                        if (lowestRow.Children[lowerIndex].IsVisible)
                         {
-                            if (i3 <= 0)
-                                width += lowestRow.Children[i2]._renderedWidth;
+                            if (sharedSpanLeft <= 0)
+                                width += lowestRow.Children[lowerIndex]._renderedWidth;
                             else
                                 width += child._renderedWidth;
                         }
 
-                        if (--i3 <= 0)
-                            i2++;
+                        if (--sharedSpanLeft <= 0)
+                            lowerIndex++;
 
                     }
 

@@ -635,12 +635,12 @@ namespace CyraVex.Rdl.Render
         {
             // This builds a column label of at most two letters. Column 27 gives "AB". Row numbers
             // in the label are 1-based.
-            int row1 = column / 26;
-            int col1 = column % 26;
+            int firstLetter = column / 26;
+            int secondLetter = column % 26;
 
             return sheet.SheetName + "!" +
-                    (row1 > 0 ? ((char)(row1 + 64)).ToString() : string.Empty) +
-                    ((char)(col1 + 65)).ToString() + (row + 1).ToString();
+                    (firstLetter > 0 ? ((char)(firstLetter + 64)).ToString() : string.Empty) +
+                    ((char)(secondLetter + 65)).ToString() + (row + 1).ToString();
         }
         void SetValue(TextElement textItem, ICell cell)
         {

@@ -842,19 +842,19 @@ namespace CyraVex.Rdl.Runtime
                     return o;
 
                 // Convert result to double for percentile processing
-                doubleType dO;
+                doubleType lowerValue;
                 if (o is doubleType)
-                    dO = (doubleType)o;
+                    lowerValue = (doubleType)o;
                 else if (o is decimalType)
-                    dO = (doubleType)((decimalType)o);
+                    lowerValue = (doubleType)((decimalType)o);
                 else
-                    dO = (doubleType)((double)o);
+                    lowerValue = (doubleType)((double)o);
 
                 // Handle have value falling in-between sample values
-                double a = value - recordNumber;
+                double upperWeight = value - recordNumber;
                 // An exact position needs no second row.
-                if (a == 0)
-                    return dO;      // detected percentile has no fraction component
+                if (upperWeight == 0)
+                    return lowerValue;      // detected percentile has no fraction component
 
                 // Need straddling record
                 recordNumber = recordNumber + 1;
@@ -864,27 +864,27 @@ namespace CyraVex.Rdl.Runtime
                 {   // went off the end
                     // No upper row exists, so the same row is read again and the weighted result
                     // equals its value.
-                    a = .5;
+                    upperWeight = .5;
                     ctxt.RowIndex = recordNumber - 1;
                 }
 
                 o = fn(ctxt);
                 // Convert result to double for percentile processing
-                doubleType dO2;
+                doubleType upperValue;
                 if (o is doubleType)
-                    dO2 = (doubleType)o;
+                    upperValue = (doubleType)o;
                 else if (o is decimalType)
-                    dO2 = (doubleType)((decimalType)o);
+                    upperValue = (doubleType)((decimalType)o);
                 else
-                    dO2 = (doubleType)((double)o);
+                    upperValue = (doubleType)((double)o);
 
                 // Calculate interpolated value
                 if (type == 1)	// caclulate median
-                    a = .5;
+                    upperWeight = .5;
                 // Type 1 forces equal weights. With value 0.5 and 4 rows the position is 1.5, so
                 // the result is the mean of rows 1 and 2. With 5 rows the position is 2.0, and the
                 // early return gives row 2 alone.
-                return (doubleType)a * dO2 + (doubleType)(1 - a) * dO;
+                return (doubleType)upperWeight * upperValue + (doubleType)(1 - upperWeight) * lowerValue;
             }
             finally
             {
