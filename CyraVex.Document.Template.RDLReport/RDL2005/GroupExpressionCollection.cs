@@ -25,7 +25,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             if (this.Count == 0)
                 return;
             writer.WriteStartElement(GroupExpressionCollection.XmlName);
-            foreach (string groupExpression in (List<string>)this)
+            foreach (string groupExpression in this)
                 writer.WriteElementString("GroupExpression", groupExpression);
             writer.WriteEndElement();
         }

@@ -36,7 +36,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 		/// <summary>
 		/// New lines get a solid border by default so they are visible when first drawn.
 		/// </summary>
-		public Line() : base((string)null)
+		public Line() : base(null)
 		{
 			this.Style.BorderStyle.Default = BorderStyleEnum.Solid;
 		}
@@ -52,7 +52,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 		/// shows only the border read from the XML.
 		/// </summary>
 		public Line(XmlNode node)
-            : base((string)null)
+            : base(null)
 		{
 			LoadFromXML(node);
 		}

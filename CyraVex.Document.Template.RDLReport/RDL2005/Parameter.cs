@@ -103,7 +103,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 
         public object Clone()
         {
-            return (object)new Parameter(this.Name, this.Value)
+            return new Parameter(this.Name, this.Value)
             {
                 Ommit = this.Ommit
             };

@@ -28,7 +28,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             if (this.Count == 0)
                 return;
             writer.WriteStartElement(ParameterCollection.XmlName);
-            foreach (Parameter parameter in (List<Parameter>)this)
+            foreach (Parameter parameter in this)
                 parameter.Write(writer);
             writer.WriteEndElement();
         }
@@ -50,9 +50,9 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         public object Clone()
         {
             ParameterCollection parameterCollection = new ParameterCollection();
-            foreach (Parameter parameter in (List<Parameter>)this)
+            foreach (Parameter parameter in this)
                 parameterCollection.Add(parameter.Clone() as Parameter);
-            return (object)parameterCollection;
+            return parameterCollection;
         }
     }
 }

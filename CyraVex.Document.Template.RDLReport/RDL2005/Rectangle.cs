@@ -68,7 +68,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         /// before adding items.
         /// </summary>
         public Rectangle()
-            : base((string)null)
+            : base(null)
         {
         }
 
@@ -78,7 +78,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         }
 
         public Rectangle(XmlNode node)
-            : base((string)null)
+            : base(null)
         {
             this.LoadFromXML(node);
         }

@@ -27,7 +27,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             if (this.Count < 1)
                 return;
             writer.WriteStartElement(ReportItemCollection.XmlName);
-            foreach (ReportItem reportItem in (List<ReportItem>)this)
+            foreach (ReportItem reportItem in this)
                 reportItem.Write(writer);
             writer.WriteEndElement();
         }

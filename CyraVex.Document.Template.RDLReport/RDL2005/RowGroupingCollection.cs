@@ -28,7 +28,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             if (this.Count == 0)
                 return;
             writer.WriteStartElement(RowGroupingCollection.XmlName);
-            foreach (RowGrouping rowGrouping in (List<RowGrouping>)this)
+            foreach (RowGrouping rowGrouping in this)
                 rowGrouping.Write(writer);
             writer.WriteEndElement();
         }

@@ -37,12 +37,12 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         }
 
         public SortBy()
-            : this((string)null, DirectionEnum.Ascending)
+            : this(null, DirectionEnum.Ascending)
         {
         }
 
         public SortBy(XmlNode node)
-            : this((string)null, DirectionEnum.Ascending)
+            : this(null, DirectionEnum.Ascending)
         {
             this.LoadFromXML(node);
         }

@@ -25,7 +25,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             if (this.Count == 0)
                 return;
             writer.WriteStartElement(StaticColumnCollection.XmlName);
-            foreach (StaticColumn staticColumn in (List<StaticColumn>)this)
+            foreach (StaticColumn staticColumn in this)
                 staticColumn.Write(writer);
             writer.WriteEndElement();
         }

@@ -28,7 +28,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             if (this.Count == 0)
                 return;
             writer.WriteStartElement(StaticRowCollection.XmlName);
-            foreach (StaticRow staticRow in (List<StaticRow>)this)
+            foreach (StaticRow staticRow in this)
                 staticRow.Write(writer);
             writer.WriteEndElement();
         }

@@ -62,7 +62,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         }
 
         public Subreport()
-            : this((string)null, (string)null, CyraVex.Designer.Controls.Unit.Unit.Empty)
+            : this(null, null, CyraVex.Designer.Controls.Unit.Unit.Empty)
         {
         }
 

@@ -84,11 +84,11 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             this.LoadFromXML(node);
         }
 
-		public Textbox() : this((string)null, (string)null) 
+		public Textbox() : this(null, null) 
 		{
 		}
 
-		public Textbox(string name) : this(name, (string)null) 
+		public Textbox(string name) : this(name, null) 
 		{
 		}
 
