@@ -546,9 +546,7 @@ namespace CyraVex.Document.Template.RDLReport
             // Closing the writer flushes buffered output into the builder. Reading the builder
             // before this point can miss the end of the document.
             xmlWriter.Close();
-            string result = builder.ToString();
-
-            return result;
+            return builder.ToString();
         }
 
 
@@ -573,9 +571,7 @@ namespace CyraVex.Document.Template.RDLReport
 
             Serialize(xmlWriter, version);
             xmlWriter.Close();
-            string result = builder.ToString();
-
-            return result;
+            return builder.ToString();
         }
         public void Serialize(Stream stream)
         {

@@ -167,9 +167,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
             // ToArray copies the whole buffer whatever the position, so resetting the position is
             // not needed here.
             byte[] imageBytes = stream.ToArray();
-            string base64string = Convert.ToBase64String(imageBytes, 0, imageBytes.Length);
-
-            return base64string;
+            return Convert.ToBase64String(imageBytes, 0, imageBytes.Length);
         }
 
         public static System.Drawing.Image GetImageFromBase64(string base64)
