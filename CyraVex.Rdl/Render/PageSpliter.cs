@@ -172,17 +172,17 @@ namespace CyraVex.Rdl.Render
                     if (!int.TryParse(name.Substring(crossPos + 1), out height))
                         height = -1;
 
-                    int flag = 0; // Bude nastaveno true to je enforce;
+                    int enforceFlags = 0; // Bude nastaveno true to je enforce;
                     if (width <= 0)
                         width = originalWidth + LeftMargin + RightMargin;
                     else
-                        flag |= 2; // bitová hodnota
+                        enforceFlags |= 2; // bitová hodnota
 
                     if (height <= 0)
                         height = originalHeight;
                     else
-                        flag |= 1; // bitová hodnota
-                    pageEnforceFlag = flag;
+                        enforceFlags |= 1; // bitová hodnota
+                    pageEnforceFlag = enforceFlags;
 
                     BodyWidth = width - LeftMargin - RightMargin; // Should be enforce
                     BodyHeight = (height < MAXIMAL_PAGE_SIZE) ? height - TopMargin - BottomMargin - headerPage.BodyHeight - footerPage.BodyHeight : MAXIMAL_PAGE_SIZE; // Should be enforce
