@@ -462,12 +462,12 @@ namespace CyraVex.Document.Template.RDLReport
 
             foreach (string name in names.GetKeys())
             {
-                object obj = names[name];
+                object entry = names[name];
                 // An entry holds a list when several collected items share a name. Each of them
                 // takes its own counter value, so duplicates come out different.
-                if(obj is List<object>)
+                if(entry is List<object>)
                 {
-                    foreach(object o in (List<object>)obj)
+                    foreach(object o in (List<object>)entry)
                     {
                         ReportItem ri = o as ReportItem;
                         if(ri != null)
@@ -479,7 +479,7 @@ namespace CyraVex.Document.Template.RDLReport
                 }
                 else
                 {
-                    ReportItem ri = obj as ReportItem;
+                    ReportItem ri = entry as ReportItem;
                     if (ri != null)
                     {
                         ri.Name = prefix + "_" + ri.Name + "_" + identity.ToString();
