@@ -80,10 +80,10 @@ namespace CyraVex.Rdl.Render
             {
                 if (child.IsContainer)
                 {
-                    Container child2 = child as Container;
-                    if (child2.Children.Count > 0)
+                    Container childContainer = child as Container;
+                    if (childContainer.Children.Count > 0)
                     {
-                        TextElement textElement = child2.Children[0] as TextElement;
+                        TextElement textElement = childContainer.Children[0] as TextElement;
                         if (textElement != null)
                             child.Height = textElement.RecalculateSize(child.Width);
                     }
