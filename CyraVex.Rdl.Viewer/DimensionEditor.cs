@@ -685,12 +685,12 @@ namespace CyraVex.Rdl.Viewer {
 			// Row 0 is the mask/header row, so it maps to -1, and list rows map to 0 and up.
 			int i = e.Y / rowSize - 1;
 			if (i < 0) {
-				int i2 = e.X - (Width - MaskRightSize.Width);
-				if (i2 >= 0) {
-					i2 = e.X - (Width - MaskRightSize.Width);
-					if (i2 >= 0) {
+				int maskX = e.X - (Width - MaskRightSize.Width);
+				if (maskX >= 0) {
+					maskX = e.X - (Width - MaskRightSize.Width);
+					if (maskX >= 0) {
 						// Left cell gives state 0 (ticked), right cell gives state 1 (unticked).
-						ApplyMask(i2 < BITMAP_SIZE ? 0 : 1);
+						ApplyMask(maskX < BITMAP_SIZE ? 0 : 1);
 						Refresh();
 					} //if
 				} //if
