@@ -779,7 +779,7 @@ namespace CyraVex.Rdl.Viewer
 				if (bottomGap > 0) screenCanvas.FillRectangle(Brushes.White, 0, h - bottomGap, vScroll.Left - w, bottomGap);
 
 				if (NavigatorStatus > 0)
-					screenCanvas.DrawImage(NavigatorStatus == 1 ? navigatorDownImage : navigatorUpImage, Width - 27 - (vScroll.Visible ? vScroll.Width : 0), 0);
+					screenCanvas.DrawImage(NavigatorStatus == (int)NavigatorStatusEnum.Open ? navigatorDownImage : navigatorUpImage, Width - 27 - (vScroll.Visible ? vScroll.Width : 0), 0);
 			}
 			else
 			{
@@ -846,8 +846,8 @@ namespace CyraVex.Rdl.Viewer
 			// vertical scrollbar when it is shown.
 			if (NavigatorStatus > 0 && e.Y < 14 && e.X >= Width - 25 - (vScroll.Visible ? vScroll.Width : 0))
 			{
-				NavigatorStatus = NavigatorStatus == 1 ? 2 : 1;
-				ElementContext(this, null, NavigatorStatus == 1 ? ElementActionEnum.CollapseNavigator : ElementActionEnum.ExpandNavigator);
+				NavigatorStatus = NavigatorStatus == (int)NavigatorStatusEnum.Open ? (int)NavigatorStatusEnum.Hidden : (int)NavigatorStatusEnum.Open;
+				ElementContext(this, null, NavigatorStatus == (int)NavigatorStatusEnum.Open ? ElementActionEnum.CollapseNavigator : ElementActionEnum.ExpandNavigator);
 				return;
 			}
 

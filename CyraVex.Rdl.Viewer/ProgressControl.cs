@@ -33,9 +33,9 @@ namespace CyraVex.Rdl.Viewer
 
 		internal ProgressControl(ReportViewer viewer, int documentType)
 		{
-			this.progressProcessing = (documentType == 2 ? 1 : 0);
+			this.progressProcessing = (documentType == (int)ProcessAction.ReportExecution ? 1 : 0);
 			Assembly thisExe = System.Reflection.Assembly.GetExecutingAssembly();
-			lblProcessing = Resources.Text.GetLocal(thisExe, documentType == 2 ? "Processing" : "Exporting");
+			lblProcessing = Resources.Text.GetLocal(thisExe, documentType == (int)ProcessAction.ReportExecution ? "Processing" : "Exporting");
 			progressImage = Resources.Graphic.GetLocalImage(thisExe, "Progress.png");
 
 			Button btn = new Button();
@@ -280,13 +280,13 @@ namespace CyraVex.Rdl.Viewer
 			this.fileName = fileName;
 			switch (docType)
 			{
-				case 0:
+				case (int)ProcessAction.XLSRendering:
 					thread = new Thread(new ThreadStart(EvaluateExcel));
 					break;
-				case 1:
+				case (int)ProcessAction.PDFRendering:
 					thread = new Thread(new ThreadStart(EvaluatePDF));
 					break;
-				case 2:
+				case (int)ProcessAction.ReportExecution:
 					thread = new Thread(new ThreadStart(EvaluateReport));
 					break;
 			}

@@ -193,7 +193,7 @@ namespace CyraVex.Rdl.Viewer
                 // again only in EnableReport when bit 2 of the flags is set.
                 progressControl = new ProgressControl(this, (int)ProcessAction.ReportExecution | (int)ProcessAction.ReportRendering);
                 progressControl.CreateControl();
-                progressControl.StartProcessing(2, null, checkFilter);
+                progressControl.StartProcessing((int)ProcessAction.ReportExecution, null, checkFilter);
             }
             LayoutReport();
             return 0;
@@ -564,7 +564,7 @@ namespace CyraVex.Rdl.Viewer
                     file = file.Substring(0, point) + ".pdf";
                 progressControl = new ProgressControl(this, (int)ProcessAction.PDFRendering);
                 progressControl.CreateControl();
-                progressControl.StartProcessing(1, file, false);
+                progressControl.StartProcessing((int)ProcessAction.PDFRendering, file, false);
 			}
         }
 
@@ -601,7 +601,7 @@ namespace CyraVex.Rdl.Viewer
                 }
                 progressControl = new ProgressControl(this, (int)ProcessAction.XLSRendering);
                 progressControl.CreateControl();
-                progressControl.StartProcessing(0, file, false);
+                progressControl.StartProcessing((int)ProcessAction.XLSRendering, file, false);
 			}
         }
         
