@@ -205,8 +205,8 @@ namespace CyraVex.Rdl.Viewer
 			this.filterText = defaultTxt;
 			this.TabStop = true;
 			this.SetStyle(ControlStyles.Opaque | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
-			Assembly a = Assembly.GetExecutingAssembly();
-			this.lupa = Graphic.GetLocalImage(a, "lupa.png");
+			Assembly thisExe = Assembly.GetExecutingAssembly();
+			this.lupa = Graphic.GetLocalImage(thisExe, "lupa.png");
 			this.text = new TextBox();
 			this.text.BorderStyle = BorderStyle.None;
 			// The text box shows only while the filter is typed; otherwise OnPaint draws its text

@@ -729,9 +729,9 @@ namespace CyraVex.Rdl.Viewer
 
         public void Localize()
         {
-            Assembly a = Assembly.GetExecutingAssembly();
-            this.toolPageSizeLabel.Text = CyraVex.Resources.Text.GetLocal(a, "PageSize");
-            this.lblFind.Text = CyraVex.Resources.Text.GetLocal(a, "Find");
+            Assembly thisExe = Assembly.GetExecutingAssembly();
+            this.toolPageSizeLabel.Text = CyraVex.Resources.Text.GetLocal(thisExe, "PageSize");
+            this.lblFind.Text = CyraVex.Resources.Text.GetLocal(thisExe, "Find");
 
             // Clearing Items resets the selection, so it is saved first and restored afterwards.
             // On the first call it is -1, which falls back to item 0.
@@ -739,32 +739,32 @@ namespace CyraVex.Rdl.Viewer
 
             this.toolPageSize.Items.Clear();
             this.toolPageSize.Items.AddRange(new object[] {
-				    CyraVex.Resources.Text.GetLocal(a, "DocFlow"),
-				    CyraVex.Resources.Text.GetLocal(a, "DocProject"),
-				    CyraVex.Resources.Text.GetLocal(a, "DocHeight"),
-				    CyraVex.Resources.Text.GetLocal(a, "A4Ver"),
-				    CyraVex.Resources.Text.GetLocal(a, "A4Hor")});
+				    CyraVex.Resources.Text.GetLocal(thisExe, "DocFlow"),
+				    CyraVex.Resources.Text.GetLocal(thisExe, "DocProject"),
+				    CyraVex.Resources.Text.GetLocal(thisExe, "DocHeight"),
+				    CyraVex.Resources.Text.GetLocal(thisExe, "A4Ver"),
+				    CyraVex.Resources.Text.GetLocal(thisExe, "A4Hor")});
             this.ChangePageSize(lastSel < 0 ? 0 : lastSel);
 
-            pageTxt = CyraVex.Resources.Text.GetLocal(a, "of");
+            pageTxt = CyraVex.Resources.Text.GetLocal(thisExe, "of");
             if (viewer != null)
                 this.viewer_PageChanged(null);
 
-            this.toolNext.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "NextPage");
-            this.toolPrev.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "PrevPage");
-            this.toolFirst.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "FirstPage");
-            this.toolLast.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "LastPage");
+            this.toolNext.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "NextPage");
+            this.toolPrev.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "PrevPage");
+            this.toolFirst.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "FirstPage");
+            this.toolLast.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "LastPage");
 
-            this.toolGoToNext.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "FindNext");
-            this.toolGoToPrev.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "FindPrev");
+            this.toolGoToNext.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "FindNext");
+            this.toolGoToPrev.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "FindPrev");
 
-            this.toolPDF.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "ExportPDF");
-            this.toolPDF.DropDownItems[0].Text = CyraVex.Resources.Text.GetLocal(a, "ExportToDoc");
-            this.toolPDF.DropDownItems[1].Text = CyraVex.Resources.Text.GetLocal(a, "ExportToFile");
-            this.toolXLS.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "ExportXLS");
-            this.toolXLS.DropDownItems[0].Text = CyraVex.Resources.Text.GetLocal(a, "ExportToDoc");
-            this.toolXLS.DropDownItems[1].Text = CyraVex.Resources.Text.GetLocal(a, "ExportToFile");
-            this.toolPrint.ToolTipText = CyraVex.Resources.Text.GetLocal(a, "PrintPreview");
+            this.toolPDF.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "ExportPDF");
+            this.toolPDF.DropDownItems[0].Text = CyraVex.Resources.Text.GetLocal(thisExe, "ExportToDoc");
+            this.toolPDF.DropDownItems[1].Text = CyraVex.Resources.Text.GetLocal(thisExe, "ExportToFile");
+            this.toolXLS.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "ExportXLS");
+            this.toolXLS.DropDownItems[0].Text = CyraVex.Resources.Text.GetLocal(thisExe, "ExportToDoc");
+            this.toolXLS.DropDownItems[1].Text = CyraVex.Resources.Text.GetLocal(thisExe, "ExportToFile");
+            this.toolPrint.ToolTipText = CyraVex.Resources.Text.GetLocal(thisExe, "PrintPreview");
         }
 
         #endregion
