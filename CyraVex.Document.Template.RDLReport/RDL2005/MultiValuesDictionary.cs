@@ -35,8 +35,8 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 			// holding both, in the order added.
 			if (dict.ContainsKey(name))
 			{
-				object a = dict[name];
-				List<object> lst = a as List<object>;
+				object existing = dict[name];
+				List<object> lst = existing as List<object>;
 
 				// Once a list is stored, further values are appended to it. A value that is itself
 				// a List of object is taken for that list, so adding one as the first value makes
@@ -48,7 +48,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 				}
 
 				lst = new List<object>();
-				lst.Add(a);
+				lst.Add(existing);
 				lst.Add(o);
 
 				dict.Remove(name);
