@@ -167,13 +167,13 @@ namespace CyraVex.Rdl.Viewer {
 		/// Returns whether the popup changed anything since the last call, and clears that flag.
 		/// </summary>
 		public bool AcceptChanges() {
-			bool r = false;
+			bool changed = false;
 			if (dimPopup != null) {
-				r = dimPopup.Content.HasChanged;
+				changed = dimPopup.Content.HasChanged;
 				dimPopup.Content.HasChanged = false;
 			}
 			actualChanges = Brushes.Black;
-			return r;
+			return changed;
 		} //AcceptChanges
 
 		/// <summary>
@@ -181,14 +181,14 @@ namespace CyraVex.Rdl.Viewer {
 		/// a "Name: value" pair.
 		/// </summary>
 		public string GetSelectedValues() {
-			string r = actualValue == null ? string.Empty : actualValue; 
-			if (r == allString) 
-				r = string.Empty;
-			if (r == nothingString)
-				r = string.Empty;
-			return string.IsNullOrEmpty(r)
+			string selected = actualValue == null ? string.Empty : actualValue; 
+			if (selected == allString) 
+				selected = string.Empty;
+			if (selected == nothingString)
+				selected = string.Empty;
+			return string.IsNullOrEmpty(selected)
 				? string.Empty
-				: dimension.Text + ": " + r;
+				: dimension.Text + ": " + selected;
 		} //GetSelectedValues
 		#endregion
 
