@@ -1401,7 +1401,7 @@ namespace CyraVex.Document.Template.Dashboard.Item {
 		{
 			BasicChart chart = new BasicChart();
 			chart.Data = this.GetDataModel();
-			switch ((CyraVex.Document.Template.Dashboard.Enums.Item.ChartType) this.Type)
+			switch (this.Type)
 			{
 				case Enums.Item.ChartType.Bubble:
 					chart.ChartType = BasicChart.ChartTypeEnum.Bubble;

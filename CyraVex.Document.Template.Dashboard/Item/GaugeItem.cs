@@ -477,7 +477,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
             XmlUtil.ReadTo(reader, "Common");
             if (styleOnly == false)
             {
-                this.LinkType = (Enums.Item.LinkType)XmlUtil.ToInt32(reader.GetAttribute("LinkType"), (int)0);
+                this.LinkType = (Enums.Item.LinkType)XmlUtil.ToInt32(reader.GetAttribute("LinkType"), 0);
                 this.LinkUrl = reader.GetAttribute("LinkUrl");
                 this.LinkTab = XmlUtil.ToBool(reader.GetAttribute("LinkTab"), false);
                 this.LinkConfirm = XmlUtil.ToBool(reader.GetAttribute("LinkConfirm"), false);

@@ -850,14 +850,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
         {
             rectangleColor = new UI.ShapeColorInfo();
             rectangleColor.Type = Enums.System.ColorType.Solid;
-            rectangleColor.Color = Color.FromArgb((int)0xFF, (int)0x70, (int)0x43);
+            rectangleColor.Color = Color.FromArgb(0xFF, 0x70, 0x43);
             rectangleColor.GradientColor = Color.White;
             rectangleColor.GradientType = Enums.System.GradientType.ForwardDiagonal;
             rectangleColor.Transparency = 0.25;
             RectangleBorderStyle = Enums.Item.ShapeBorderStyle.Solid;
             rectangleBorderColor = new UI.ShapeColorInfo();
             rectangleBorderColor.Type = Enums.System.ColorType.Solid;
-            rectangleBorderColor.Color = Color.FromArgb((int)0x70, (int)0x70, (int)0x70);
+            rectangleBorderColor.Color = Color.FromArgb(0x70, 0x70, 0x70);
             rectangleBorderColor.GradientColor = Color.White;
             rectangleBorderColor.Transparency = 0.25;
             rectangleBorderWidth = 1;
@@ -944,14 +944,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
         {
             ellipseColor = new UI.ShapeColorInfo();
             ellipseColor.Type = Enums.System.ColorType.Solid;
-            ellipseColor.Color = Color.FromArgb((int)0xFF, (int)0xAB, (int)0x91);
+            ellipseColor.Color = Color.FromArgb(0xFF, 0xAB, 0x91);
             ellipseColor.GradientColor = Color.White;
             ellipseColor.GradientType = Enums.System.GradientType.ForwardDiagonal;
             ellipseColor.Transparency = 0.25;
             EllipseBorderStyle = Enums.Item.ShapeBorderStyle.Solid;
             ellipseBorderColor = new UI.ShapeColorInfo();
             ellipseBorderColor.Type = Enums.System.ColorType.Solid;
-            ellipseBorderColor.Color = Color.FromArgb((int)0x70, (int)0x70, (int)0x70);
+            ellipseBorderColor.Color = Color.FromArgb(0x70, 0x70, 0x70);
             ellipseBorderColor.GradientColor = Color.White;
             ellipseBorderColor.Transparency = 0.25;
             ellipseBorderWidth = 1;
@@ -1028,14 +1028,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
         {
             arrowColor = new UI.ShapeColorInfo();
             arrowColor.Type = Enums.System.ColorType.Solid;
-            arrowColor.Color = Color.FromArgb((int)0x4D, (int)0xB6, (int)0xAC);
+            arrowColor.Color = Color.FromArgb(0x4D, 0xB6, 0xAC);
             arrowColor.GradientColor = Color.White;
             arrowColor.GradientType = Enums.System.GradientType.ForwardDiagonal;
             arrowColor.Transparency = 0.25;
             ArrowBorderStyle = Enums.Item.ShapeBorderStyle.Solid;
             arrowBorderColor = new UI.ShapeColorInfo();
             arrowBorderColor.Type = Enums.System.ColorType.Solid;
-            arrowBorderColor.Color = Color.FromArgb((int)0x70, (int)0x70, (int)0x70);
+            arrowBorderColor.Color = Color.FromArgb(0x70, 0x70, 0x70);
             arrowBorderColor.GradientColor = Color.White;
             arrowBorderColor.Transparency = 0.25;
             arrowBorderWidth = 1;
@@ -1203,14 +1203,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
             equationShape = Enums.Item.EquationShape.Addition;
             equationColor = new UI.ShapeColorInfo();
             equationColor.Type = Enums.System.ColorType.Solid;
-            equationColor.Color = Color.FromArgb((int)0x00, (int)0x79, (int)0x6B);
+            equationColor.Color = Color.FromArgb(0x00, 0x79, 0x6B);
             equationColor.GradientColor = Color.White;
             equationColor.GradientType = Enums.System.GradientType.ForwardDiagonal;
             equationColor.Transparency = 0.25;
             EquationBorderStyle = Enums.Item.ShapeBorderStyle.Solid;
             equationBorderColor = new UI.ShapeColorInfo();
             equationBorderColor.Type = Enums.System.ColorType.Solid;
-            equationBorderColor.Color = Color.FromArgb((int)0x70, (int)0x70, (int)0x70);
+            equationBorderColor.Color = Color.FromArgb(0x70, 0x70, 0x70);
             equationBorderColor.GradientColor = Color.White;
             equationBorderColor.Transparency = 0.25;
             equationBorderWidth = 1;

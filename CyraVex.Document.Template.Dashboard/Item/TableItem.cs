@@ -417,7 +417,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						}
 						// Iteration key order is groups first, then the extra string columns. The
 						// depth index i used below relies on this order.
-						Context.Data.Iterator.Add(((ColumnSpace)m).Name, l.ToArray());
+						Context.Data.Iterator.Add(m.Name, l.ToArray());
 						
 						List<String> xcs = new List<String>();
 						
@@ -895,9 +895,9 @@ namespace CyraVex.Document.Template.Dashboard.Item
 					// Rights are combined with AND over all non-date dimensions, so a single
 					// dimension element without Write makes the row read-only.
 					for (int i = 0; i < measureSpace.DimensionCount; i++) {
-						DimensionSpace ds = ((ColumnSpace)measureSpace).Columns[i].ReferenceSpace as DimensionSpace;
+						DimensionSpace ds = measureSpace.Columns[i].ReferenceSpace as DimensionSpace;
 						if (ds != null) {
-							int j = ((ColumnSpace)measureSpace).Columns[i].integerData[r];
+							int j = measureSpace.Columns[i].integerData[r];
 							if (!DataSpaceOperation.DateType(ds.GroupIdStr))
 								d &= ds.GetRights(j);
 						}
@@ -973,7 +973,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						for (int i = 0; i < ms.DimensionCount; i++) {
 							// Stops at the first dimension that is not covered. The flag is set
 							// only when the loop reaches the last dimension.
-							if (!cols.Contains((ms as ColumnSpace).Columns[i].Name)) break;
+							if (!cols.Contains(ms.Columns[i].Name)) break;
 							else if (i == ms.DimensionCount - 1) f = true;
 						}
 					}

@@ -1005,7 +1005,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                         int[] backupIndex = measureSpace.Index != null ? new int[measureSpace.Index.Length] : null;
                                         if (backupIndex != null)
                                         {
-                                            Array.Copy((Array)measureSpace.Index, backupIndex, backupIndex.Length);
+                                            Array.Copy(measureSpace.Index, backupIndex, backupIndex.Length);
                                         }
 
                                         int enableRowCount = measureSpace.EnabledRows;
@@ -1068,7 +1068,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                                     // count are restored.
                                                     if (loadRowCount != measureSpace.LoadedRows)
                                                     {
-                                                        Array.Copy((Array)measureSpace.Index, enableRowCount, (Array)measureSpace.Index, enableRowCount + 1, loadRowCount - enableRowCount);
+                                                        Array.Copy(measureSpace.Index, enableRowCount, measureSpace.Index, enableRowCount + 1, loadRowCount - enableRowCount);
                                                         measureSpace.Index[enableRowCount] = index;
                                                         measureSpace.EnabledRows = enableRowCount + 1;
                                                     }

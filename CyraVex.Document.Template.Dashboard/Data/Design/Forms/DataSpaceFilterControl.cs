@@ -751,18 +751,18 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
         // gets a placeholder child for every loaded dimension that FindPath reaches.
         for (int i = 0; i < measureSpace.DimensionCount; ++i)
         {
-          DimensionSpace dimensionSpace = (DimensionSpace)((ColumnSpace)measureSpace).Columns[i].ReferenceSpace;
+          DimensionSpace dimensionSpace = (DimensionSpace)measureSpace.Columns[i].ReferenceSpace;
 
           if (dimensionSpace != null)
           {
             SelectionTreeItem selectionTreeItem = new SelectionTreeItem(context, dimensionSpace);
 
             root.Add(selectionTreeItem);
-            for (int j = 0; j < ((ColumnSpace)measureSpace).DataSpace.LoadedDimensions; ++j)
+            for (int j = 0; j < measureSpace.DataSpace.LoadedDimensions; ++j)
             {
-              DimensionSpace dimension = ((ColumnSpace)measureSpace).DataSpace.Dimensions[j];
+              DimensionSpace dimension = measureSpace.DataSpace.Dimensions[j];
 
-              if (dimensionSpace.FindPath(dimension) < ((ColumnSpace)measureSpace).DataSpace.LoadedDimensions)
+              if (dimensionSpace.FindPath(dimension) < measureSpace.DataSpace.LoadedDimensions)
               {
                 selectionTreeItem.Add(new DimensionTreeItem(context, dimension, true));
               }
@@ -798,11 +798,11 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
 
         selectionTreeItem.Expanded = true;
         root.Add(selectionTreeItem);
-        for (int i = 0; i < ((ColumnSpace)dimensionSpace).DataSpace.LoadedDimensions; ++i)
+        for (int i = 0; i < dimensionSpace.DataSpace.LoadedDimensions; ++i)
         {
-          DimensionSpace dimension = ((ColumnSpace)dimensionSpace).DataSpace.Dimensions[i];
+          DimensionSpace dimension = dimensionSpace.DataSpace.Dimensions[i];
 
-          if (dimensionSpace.FindPath(dimension) < ((ColumnSpace)dimensionSpace).DataSpace.LoadedDimensions)
+          if (dimensionSpace.FindPath(dimension) < dimensionSpace.DataSpace.LoadedDimensions)
           {
             selectionTreeItem.Add(new DimensionTreeItem(context, dimension, true));
           }

@@ -151,7 +151,7 @@ namespace CyraVex.Document.Template.Dashboard.Data.Design.Forms
             return new DataSpaceValue
             {
                 Aggregation = this.cbAggregation.SelectedItem != null ?
-                    (AggregationType)((AggregationComboItem)this.cbAggregation.SelectedItem).Aggregation : AggregationType.None,
+                    ((AggregationComboItem)this.cbAggregation.SelectedItem).Aggregation : AggregationType.None,
                 Column = (DataSpaceColumn)this.cbColumn.SelectedItem,
                 FormatString = this.cbFormat.Text,
                 Measure = (DataSpaceMeasure)this.cbMeasure.SelectedItem,
