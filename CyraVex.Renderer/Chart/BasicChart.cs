@@ -175,7 +175,7 @@ namespace CyraVex.Renderer.Chart {
 			// draw legend
 			if (Legend.LegendRectangle.Width > 0) {
 				if (Legend.LegendRectangle.Height > 0) {
-					canvas.StartRegion("chartLegend",(Dictionary<string,string>)null,true);
+					canvas.StartRegion("chartLegend",null,true);
 					Legend.Draw(this, canvas, legend, false);
 					canvas.EndRegion();
 					if (rem!=null)
