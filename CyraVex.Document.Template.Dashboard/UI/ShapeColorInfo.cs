@@ -195,9 +195,7 @@ namespace CyraVex.Document.Template.Dashboard.UI
                 }
             }
 
-            SolidBrush colorBrush = new SolidBrush(Color.FromArgb(((int)((1 - transparency) * 255)), this.Color));
-
-            return colorBrush;
+            return new SolidBrush(Color.FromArgb(((int)((1 - transparency) * 255)), this.Color));
         }
 
         #endregion

@@ -313,8 +313,7 @@ namespace CyraVex.Renderer.Chart.Base
             SizeF size = canvas.MeasureString(label, font);
             float measuredWidth = (size.Width * (float)Math.Abs(Math.Cos(DegreeToRadian(angle)))) + ((size.Height * (float)Math.Abs(Math.Sin(DegreeToRadian(angle)))));
             float measuredHeight = (size.Height * (float)Math.Abs(Math.Cos(DegreeToRadian(angle)))) + ((size.Width * (float)Math.Abs(Math.Sin(DegreeToRadian(angle)))));
-            SizeF locSize = new SizeF(measuredWidth, measuredHeight);
-            return locSize;
+            return new SizeF(measuredWidth, measuredHeight);
         }
 
         /// <summary> Performs <see cref="Math.Floor(double)"/> on each element of a given array.</summary>
