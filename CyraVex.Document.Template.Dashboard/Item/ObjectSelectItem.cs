@@ -670,14 +670,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
                             {
                                 HashSet<string> set = new HashSet<string>();
                                 set.Add(dimensionSpace.GroupIdStr);
-                                for (int num = 0; num < Context.Data.LoadedDimensions; num++)
+                                for (int i = 0; i < Context.Data.LoadedDimensions; i++)
                                 {
                                     // FindPath returns a value below LoadedDimensions when a path
                                     // to this dimension exists; the dimension itself is excluded
                                     // because its group id was added before the loop.
-                                    if (Context.Data.Dimensions[num] != dimensionSpace && Context.Data.Dimensions[num].FindPath(dimensionSpace) < Context.Data.LoadedDimensions)
+                                    if (Context.Data.Dimensions[i] != dimensionSpace && Context.Data.Dimensions[i].FindPath(dimensionSpace) < Context.Data.LoadedDimensions)
                                     {
-                                        set.Add(Context.Data.Dimensions[num].GroupIdStr);
+                                        set.Add(Context.Data.Dimensions[i].GroupIdStr);
                                     }
                                 }
                                 foreach (GroupSelection groupSelection in dimensionSelection.Groups)

@@ -268,16 +268,16 @@ namespace CyraVex.Document.Template.Dashboard.Item
         }
         private void Editable_Method(SimpleAttributes sa)
         {
-            bool flag = false;
+            bool canEdit = false;
 
             // The editable option is offered only under the same conditions that the Editable
             // getter checks. It is then further limited to values bound to a writable column.
             if (this.Mode == Enums.Item.StatusMode.Default && this.Type == Enums.Item.StatusType.Point && this.LinkType == Enums.Item.LinkType.None)
             {
-                flag = this.EditableFlag();
+                canEdit = this.EditableFlag();
             }
 
-            sa.IsReadOnly = !flag;
+            sa.IsReadOnly = !canEdit;
         }
 
 
@@ -819,7 +819,7 @@ namespace CyraVex.Document.Template.Dashboard.Item
         /// </summary>
         internal bool EditableFlag()
         {
-            bool flag = false;
+            bool canEdit = false;
 
             if (this.value != null)
             {
@@ -830,12 +830,12 @@ namespace CyraVex.Document.Template.Dashboard.Item
                         CyraVex.DataEngine.ColumnBase columnBase = DataSpaceOperation.GetColumnBase(this.Context.Data, this.value.Column.Name);
                         if (columnBase != null && !columnBase.IsReadOnly)
                         {
-                            flag = true;
+                            canEdit = true;
                         }
                     }
                 }
             }
-            return flag;
+            return canEdit;
         }
 
 

@@ -623,18 +623,18 @@ namespace CyraVex.Document.Template.Dashboard.Item
 										for (int j = 0; j < ret.Data.Count; j++)
 										{
 											TableProgressValue v = (TableProgressValue)ret.Data[j][i];
-											double d1 = (double)v.Value;
+											double number = (double)v.Value;
 											// The value is clamped to [min,max] and then scaled.
 											// For example, min 0, max 200 and value 50 give 0.25,
 											// and value 250 gives 1.
-											v.Percent = (Math.Min(max, Math.Max(min, d1)) - min)/(max - min);
+											v.Percent = (Math.Min(max, Math.Max(min, number)) - min)/(max - min);
 											switch(Columns[i].ProgressValue)
 											{
 												case Enums.Item.TableColumnStringType.Percent:
 													v.Text = FormatValue(v.Percent, DefaultFormat.GetPercentFormat(string.Empty));
 													break;
 												case Enums.Item.TableColumnStringType.Value:
-													v.Text = FormatValue(d1, Columns[i].Format);
+													v.Text = FormatValue(number, Columns[i].Format);
 													break;
 											}
 										}
@@ -777,13 +777,13 @@ namespace CyraVex.Document.Template.Dashboard.Item
 											// "Total" level with the footer aggregation.
 											// Footer.Format, when set, overrides the column
 											// format.
-											double d1 = Context.Data.Iterator.GetDouble(Value.Columns[i].Name, DataSpaceOperation.GetAgregation(Columns[i].FooterAgregation), "Total");
-											ret.Footer[i] = new TableFooterValue(d1);
+											double total = Context.Data.Iterator.GetDouble(Value.Columns[i].Name, DataSpaceOperation.GetAgregation(Columns[i].FooterAgregation), "Total");
+											ret.Footer[i] = new TableFooterValue(total);
 											if (Cs[i].Dictionary != null) {
-												ret.Footer[i].Text = Cs[i].Dictionary.GetDescription(d1);
+												ret.Footer[i].Text = Cs[i].Dictionary.GetDescription(total);
 												ret.Footer[i].Dictionary = true;
 											}
-											else ret.Footer[i].Text = FormatValue(d1, !string.IsNullOrEmpty(Footer.Format) ? Footer.Format : Columns[i].Format);
+											else ret.Footer[i].Text = FormatValue(total, !string.IsNullOrEmpty(Footer.Format) ? Footer.Format : Columns[i].Format);
 										}
 										else {
 											ret.Footer[i] = new TableFooterValue(double.NaN);
@@ -796,13 +796,13 @@ namespace CyraVex.Document.Template.Dashboard.Item
 										break;
 									case ColumnBase.ColumnType.type_String:
 										if (Columns[i].FooterAgregation != Enums.Data.TableAggregationType.None) {
-											string d1 = Context.Data.Iterator.GetString(Value.Columns[i].Name, DataSpaceOperation.GetAgregation(Columns[i].FooterAgregation), "Total");
-											ret.Footer[i] = new TableFooterValue(d1);
+											string total = Context.Data.Iterator.GetString(Value.Columns[i].Name, DataSpaceOperation.GetAgregation(Columns[i].FooterAgregation), "Total");
+											ret.Footer[i] = new TableFooterValue(total);
 											if (Cs[i].Dictionary != null) {
-												ret.Footer[i].Text = Cs[i].Dictionary.GetDescription(d1);
+												ret.Footer[i].Text = Cs[i].Dictionary.GetDescription(total);
 												ret.Footer[i].Dictionary = true;
 											}
-											else ret.Footer[i].Text = d1;
+											else ret.Footer[i].Text = total;
 										}
 										else {
 											ret.Footer[i] = new TableFooterValue(string.Empty);
@@ -881,13 +881,13 @@ namespace CyraVex.Document.Template.Dashboard.Item
 		}
 
 		/// <summary>
-		/// Records the element id of each key from level 0 through index. Only leaf rows (flag)
+		/// Records the element id of each key from level 0 through index. Only leaf rows (leaf true)
 		/// check the row rights for editing.
 		/// </summary>
-		private DataSpaceValueTrace GetDataSpaceValueTrace(DataSpace dataSpace, MeasureSpace measureSpace, DataSpaceIterator iterator, List<string> l, int index, bool flag) {
+		private DataSpaceValueTrace GetDataSpaceValueTrace(DataSpace dataSpace, MeasureSpace measureSpace, DataSpaceIterator iterator, List<string> l, int index, bool leaf) {
 			DataSpaceValueTrace trace = new DataSpaceValueTrace();
 			for (int i = 0; i <= index; i++) trace.Trace.Add(DataSpaceOperation.GetColumnBase(dataSpace, l[i]).ReferenceName, new DataSpaceValueTrace.TraceInfo(iterator.GetElementId(l[i]), iterator.GetElementIdStr(l[i])));
-			if (flag) {
+			if (leaf) {
 				int r = iterator.GetRowNumberForEdit();
 				if (r != -1) {
 					trace.Editable = true;
@@ -1493,14 +1493,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
 							if (data.Data[i][j].Value != null)
 								if (dic[j]) hr[data.HeadingDepth + 1 + j] = Convert.ChangeType(data.Data[i][j].Text, types[j]);
 								else if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
-									double d1 = double.NaN;
-									if (double.TryParse(data.Data[i][j].Value.ToString(), out d1))
-										if (!double.IsNaN(d1)) {
-											d1 += 2;
+									double number = double.NaN;
+									if (double.TryParse(data.Data[i][j].Value.ToString(), out number))
+										if (!double.IsNaN(number)) {
+											number += 2;
 											if (fmt[j]) {
-												if (-657435 < d1 && d1 < 2958466) hr[data.HeadingDepth + 1 + j] = DateTime.FromOADate(d1).ToString(columns[j].Format);
+												if (-657435 < number && number < 2958466) hr[data.HeadingDepth + 1 + j] = DateTime.FromOADate(number).ToString(columns[j].Format);
 											}
-											else hr[data.HeadingDepth + 1 + j] = d1.ToString();
+											else hr[data.HeadingDepth + 1 + j] = number.ToString();
 										}
 										else hr[data.HeadingDepth + 1 + j] = string.Empty;
 									else hr[data.HeadingDepth + 1 + j] = string.Empty;
@@ -1548,14 +1548,14 @@ namespace CyraVex.Document.Template.Dashboard.Item
 						hr[0] = data.GetHeadingValue(i).Text;
 						for (int j = 0; j < data.ColumnCount; j++)
 							if (cbs[j].ExternalType == ColumnBase.ExternalTypeEnum.typeDate) {
-								double d1 = double.NaN;
-								if (double.TryParse(data.Data[i][j].Value.ToString(), out d1))
-									if (!double.IsNaN(d1)) {
-										d1 += 2;
+								double number = double.NaN;
+								if (double.TryParse(data.Data[i][j].Value.ToString(), out number))
+									if (!double.IsNaN(number)) {
+										number += 2;
 										if (fmt[j]) {
-											if (-657435 < d1 && d1 < 2958466) hr[j + 1] = DateTime.FromOADate(d1).ToString(columns[j].Format);
+											if (-657435 < number && number < 2958466) hr[j + 1] = DateTime.FromOADate(number).ToString(columns[j].Format);
 										}
-										else hr[j + 1] = d1.ToString();
+										else hr[j + 1] = number.ToString();
 									}
 									else hr[j + 1] = string.Empty;
 								else hr[j + 1] = string.Empty;

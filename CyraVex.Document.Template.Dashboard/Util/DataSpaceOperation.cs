@@ -947,17 +947,17 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                     MeasureSpace measureSpace = columnBase.Space as MeasureSpace;
                                     if (measureSpace != null)
                                     {
-                                        int[] index2 = new int[measureSpace.DimensionCount];
-                                        for (int i = 0; i < index2.Length; i++)
+                                        int[] dimensionRows = new int[measureSpace.DimensionCount];
+                                        for (int i = 0; i < dimensionRows.Length; i++)
                                         {
-                                            index2[i] = -1;
+                                            dimensionRows[i] = -1;
                                         }
 
                                         // ErrorCode is cleared here, so bits set by earlier calls
                                         // do not make this call fail. Every dimension is checked
                                         // before failing, so all key errors are reported together.
                                         dataSpaceValueTrace.ErrorCode = 0;
-                                        for (int i = 0; i < index2.Length; i++)
+                                        for (int i = 0; i < dimensionRows.Length; i++)
                                         {
                                             DimensionSpace dimensionSpace = measureSpace.Columns[i].ReferenceSpace as DimensionSpace;
                                             if (dimensionSpace != null)
@@ -970,21 +970,21 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                                     // covers members whose numeric ID is not positive.
                                                     if (DateType(dimensionSpace.GroupIdStr))
                                                     {
-                                                        index2[i] = SearchArray(dimensionSpace.ID, dimensionSpace.LoadedRows, traceInfo.Id);
+                                                        dimensionRows[i] = SearchArray(dimensionSpace.ID, dimensionSpace.LoadedRows, traceInfo.Id);
                                                     }
                                                     else if (traceInfo.Id > 0)
                                                     {
-                                                        index2[i] = SearchArray(dimensionSpace.ID, dimensionSpace.LoadedRows, traceInfo.Id);
+                                                        dimensionRows[i] = SearchArray(dimensionSpace.ID, dimensionSpace.LoadedRows, traceInfo.Id);
                                                     }
                                                     else
                                                     {
-                                                        index2[i] = SearchArray(dimensionSpace.IDStr, dimensionSpace.LoadedRows, traceInfo.IdStr);
+                                                        dimensionRows[i] = SearchArray(dimensionSpace.IDStr, dimensionSpace.LoadedRows, traceInfo.IdStr);
                                                     }
                                                 }
 
                                                 // A dimension missing from the trace also gives -1
                                                 // here and is reported as a key error.
-                                                if (index2[i] == -1)
+                                                if (dimensionRows[i] == -1)
                                                 {
                                                     dataSpaceValueTrace.ErrorCode |= (int)DataSpaceValueTrace.ErrorEnum.UpdateKeyError;
                                                 }
@@ -1022,7 +1022,7 @@ namespace CyraVex.Document.Template.Dashboard.Util
                                         measureSpace.EnabledRows = measureSpace.LoadedRows;
                                         measureSpace.Sort(indexes);
 
-                                        measureSpace.BookmarkRow = index2;
+                                        measureSpace.BookmarkRow = dimensionRows;
                                         // InsertRow(true) returns the row for the bookmarked key
                                         // combination, which is either an existing row or a new
                                         // one. A new row raises LoadedRows.

@@ -96,12 +96,12 @@ namespace CyraVex.Document.Template.Dashboard.Design.Item
             return context.PropertyDescriptor.GetValue(context.Instance);
         }
 
-        private DashboardSubItem Copy(DashboardSubItem item, bool flag)
+        private DashboardSubItem Copy(DashboardSubItem item, bool enabled)
         {
             if (item != null)
             {
                 DashboardSubItem copy = this.XmlCopy(item);
-                this.SetFlag(copy, flag);
+                this.SetEnabled(copy, enabled);
 
                 return copy; 
             }
@@ -146,7 +146,7 @@ namespace CyraVex.Document.Template.Dashboard.Design.Item
             return null;
         }
 
-        private void SetFlag(DashboardSubItem item, bool flag)
+        private void SetEnabled(DashboardSubItem item, bool enabled)
         {
             if(item != null)
             {
@@ -155,7 +155,7 @@ namespace CyraVex.Document.Template.Dashboard.Design.Item
                 PropertyInfo info = item.GetType().GetProperty("Enabled");
                 if (info != null)
                 {
-                    info.SetValue(item, flag, null);
+                    info.SetValue(item, enabled, null);
                 }
             }
         }

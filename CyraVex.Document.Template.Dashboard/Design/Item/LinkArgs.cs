@@ -244,7 +244,7 @@ namespace CyraVex.Document.Template.Dashboard.Design.Item
                                 continue;
                             }
 
-                            int value1 = items.Count + 1;
+                            int groupNumber = items.Count + 1;
 
                             foreach(CustomComboItem tmp in items)
                             {                               
@@ -253,12 +253,12 @@ namespace CyraVex.Document.Template.Dashboard.Design.Item
                                 if (ds.FindPath(tmp.DimensionSpace) < item.Context.Data.LoadedDimensions ||
                                     tmp.DimensionSpace.FindPath(ds) < item.Context.Data.LoadedDimensions)
                                 {
-                                    value1 = tmp.Hash;
+                                    groupNumber = tmp.Hash;
                                     break;
                                 }
                             }
 
-                            items.Add(new CustomComboItem(ds, value1));
+                            items.Add(new CustomComboItem(ds, groupNumber));
                         }
 
                         // Sorting must come before filling the box, because the separator lines

@@ -99,7 +99,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
         /// </summary>
         private void Type_Method(SimpleAttributes sa)
         {
-            bool flag = true;
+            bool typeEditable = true;
 
             if (Item.Columns != null)
             {
@@ -122,7 +122,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                         // A non-numeric source locks the type.
                         if (cb.DataType != ColumnBase.ColumnType.type_Decimal && cb.DataType != ColumnBase.ColumnType.type_Int32)
                         {
-                            flag = false;
+                            typeEditable = false;
                             break;
                         }
 
@@ -130,13 +130,13 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                             break;
 
                         // A numeric column with a dictionary also locks the type.
-                        flag = false;
+                        typeEditable = false;
                         break;
                     }
                 }
             }
 
-            sa.IsReadOnly = !flag;
+            sa.IsReadOnly = !typeEditable;
         }
 
         private int width;
@@ -656,7 +656,7 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
         /// </summary>
         private void Editable_Method(SimpleAttributes sa)
         {
-            bool flag = false;
+            bool canEdit = false;
 
             if (Item.Columns != null)
             {
@@ -670,14 +670,14 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
                             if (Item.Value == null || Item.Value.Columns == null || i >= Item.Value.Columns.Count)
                                 break;
 
-                            flag = Item.EditableFlag(Item.Value.Columns[i]);
+                            canEdit = Item.EditableFlag(Item.Value.Columns[i]);
                             break;
                         }
                     }
                 }
             }
 
-            sa.IsReadOnly = !flag;
+            sa.IsReadOnly = !canEdit;
         }
 
         private TableColumnLink link;
