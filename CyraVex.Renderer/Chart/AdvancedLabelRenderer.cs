@@ -210,18 +210,18 @@ namespace CyraVex.Renderer.Chart
             }
             string[] labels = new string[listaPunktow.Count];
             RectangleF[] labelRects = new RectangleF[listaPunktow.Count];
-            int j1 = kolekcjaSerii.Count;
+            int seriesLeft = kolekcjaSerii.Count;
             int counter = 0;
             string format = string.Empty;
             int dateFormat = 0;
             Font lFont = null;
             // Walks points in reverse so it can consume the series from the last one. counter
             // counts down each series' points.
-            for (int i1 = listaPunktow.Count - 1; i1 >= 0; i1--)
+            for (int i = listaPunktow.Count - 1; i >= 0; i--)
             {
                 if (counter <= 0)
                 {
-                    LabelDataCollection cc = kolekcjaSerii[--j1];
+                    LabelDataCollection cc = kolekcjaSerii[--seriesLeft];
                     format = cc.serie.LabelsFormat;
                     switch (format)
                     {
@@ -242,7 +242,7 @@ namespace CyraVex.Renderer.Chart
                     counter = cc.serieCount;
                 }
                 counter--;
-                LabelData pPoint = listaPunktow[i1];
+                LabelData pPoint = listaPunktow[i];
                 // A NaN value means no label. Its rect stays empty (Width 0), which the later
                 // passes use to skip it.
                 if (!double.IsNaN(pPoint.Value))
@@ -257,8 +257,8 @@ namespace CyraVex.Renderer.Chart
                     // for drawing.
                     newRect.Width = (int)(oFactSize.Width + 1f);
                     newRect.Height = (int)(oFactSize.Height + 1f);
-                    labelRects[i1] = newRect;
-                    labels[i1] = label;
+                    labelRects[i] = newRect;
+                    labels[i] = label;
                 }
             }
             SolidBrush symbolBrush = new SolidBrush(Color.Black);
@@ -266,23 +266,23 @@ namespace CyraVex.Renderer.Chart
             PointF[] shape = null;
             float symbolSize = 0f;
             int actShape = 0;
-            int j3 = 0;
-            int counter2 = 0;
+            int seriesIndex = 0;
+            int seriesPointsLeft = 0;
             Pen outlinePen = null;
             string serieStr = (-1).ToString();
             Dictionary<string, string> dicParams = new Dictionary<string, string>() { { "data-serie", serieStr } };
             // First pass: symbols and leader lines, grouped per series in regions. All lines are
             // drawn before any label box so that boxes paint over them.
-            for (int i2 = 0; i2 < listaPunktow.Count; i2++)
+            for (int i = 0; i < listaPunktow.Count; i++)
             {
-                if (counter2 <= 0)
+                if (seriesPointsLeft <= 0)
                 {
-                    if (j3 > 0)
+                    if (seriesIndex > 0)
                         canvas.EndRegion();
-                    dicParams["data-serie"] = j3.ToString();
+                    dicParams["data-serie"] = seriesIndex.ToString();
                     canvas.StartRegion("serieLabelsLines", dicParams, true);
-                    counter2 = kolekcjaSerii[j3].serieCount;
-                    SerieProperites sp = kolekcjaSerii[j3].serie;
+                    seriesPointsLeft = kolekcjaSerii[seriesIndex].serieCount;
+                    SerieProperites sp = kolekcjaSerii[seriesIndex].serie;
                     labelFrame.Color = sp.Color;
                     symbolBrush.Color = sp.ShapeColor;
                     symbolSize = sp.ShapeSize;
@@ -291,7 +291,7 @@ namespace CyraVex.Renderer.Chart
                     {
                         if (sp.ShapeOutline)
                         {
-                            int detail = kolekcjaSerii[j3].detailNumber;
+                            int detail = kolekcjaSerii[seriesIndex].detailNumber;
                             // With a detail number, the outline and leader colour both come from
                             // the colour space.
                             outlinePen = detail < 0 ? new Pen(sp.ShapeOutlineColor, sp.BorderWidth) : new Pen(labelFrame.Color = colorSpace.GetColor(detail), sp.BorderWidth);
@@ -300,13 +300,13 @@ namespace CyraVex.Renderer.Chart
                             outlinePen = null;
                         shape = AdvancedLabelRenderer.PointShapes[actShape];
                     }
-                    j3++;
+                    seriesIndex++;
                 }
-                counter2--;
+                seriesPointsLeft--;
                 canvas.StartRegion("seriePoint",null,true);
                 if (symbolSize > 0f)
                 {
-                    LabelData pOtherPoint = listaPunktow[i2];
+                    LabelData pOtherPoint = listaPunktow[i];
                     canvas.TranslateTransform(pOtherPoint.X, pOtherPoint.Y);
                     canvas.ScaleTransform(symbolSize, symbolSize);
                     canvas.FillPolygon(symbolBrush, shape);
@@ -315,11 +315,11 @@ namespace CyraVex.Renderer.Chart
                     canvas.ResetTransform();
                 }
                 canvas.EndRegion();
-                RectangleF labelRect = labelRects[i2];
+                RectangleF labelRect = labelRects[i];
                 canvas.StartRegion("serieLine", null, true);
                 if (labelRect.Width > 0f)
                 {
-                    LabelData pOtherPoint = listaPunktow[i2];
+                    LabelData pOtherPoint = listaPunktow[i];
                     // The leader runs to the bottom edge centre of a label above the point, or to
                     // the top edge centre of a label below it.
                     canvas.DrawLine(labelFrame, pOtherPoint.X, pOtherPoint.Y, labelRect.Left + labelRect.Width * 0.5f, labelRect.Top + (labelRect.Top < pOtherPoint.Y ? labelRect.Height : 0));
@@ -332,36 +332,36 @@ namespace CyraVex.Renderer.Chart
                 canvas.EndRegion();
             SolidBrush labelBrush = new SolidBrush(Color.Black);
             SolidBrush fillBrush = new SolidBrush(Color.White);
-            j3 = 0;
-            counter2 = 0;
+            seriesIndex = 0;
+            seriesPointsLeft = 0;
             // Second pass: white-filled, framed label boxes with their text.
-            for (int i2 = 0; i2 < listaPunktow.Count; i2++)
+            for (int i = 0; i < listaPunktow.Count; i++)
             {
-                if (counter2 <= 0)
+                if (seriesPointsLeft <= 0)
                 {
-                    if (j3 > 0)
+                    if (seriesIndex > 0)
                         canvas.EndRegion();
-                    dicParams["data-serie"] = j3.ToString();
+                    dicParams["data-serie"] = seriesIndex.ToString();
                     canvas.StartRegion("serieLabels", dicParams, true);
-                    counter2 = kolekcjaSerii[j3].serieCount;
-                    SerieProperites sp = kolekcjaSerii[j3].serie;
+                    seriesPointsLeft = kolekcjaSerii[seriesIndex].serieCount;
+                    SerieProperites sp = kolekcjaSerii[seriesIndex].serie;
                     lFont = sp.LabelsFont;
                     if (lFont == null)
                         lFont = Utils.DefaultFont;
-                    int detail = kolekcjaSerii[j3].detailNumber;
+                    int detail = kolekcjaSerii[seriesIndex].detailNumber;
                     labelBrush.Color = detail < 0 ? (sp.LabelsColor.IsEmpty ? sp.Color : sp.LabelsColor) : colorSpace.GetColor(detail);
                     labelFrame.Color = detail < 0 ? sp.Color : labelBrush.Color;
                     symbolBrush.Color = sp.ShapeColor;
-                    j3++;
+                    seriesIndex++;
                 }
-                counter2--;
-                RectangleF labelRect = labelRects[i2];
+                seriesPointsLeft--;
+                RectangleF labelRect = labelRects[i];
                 canvas.StartRegion("serieLabel",null,true);
                 if (labelRect.Width > 0f)
                 {
                     canvas.FillRectangle(fillBrush, labelRect);
                     canvas.DrawRectangle(labelFrame, labelRect);
-                    canvas.DrawString(labels[i2], lFont, labelBrush, labelRect, labelFormat);
+                    canvas.DrawString(labels[i], lFont, labelBrush, labelRect, labelFormat);
                 }
                 canvas.EndRegion();
             }

@@ -115,11 +115,11 @@ namespace CyraVex.Renderer.Gauge
             object fpath = canvas.GraphicsPathCreate();
             canvas.GraphicsPathAddArc(outRect, temparc, sweepAngle);
             tmp=(temparc+sweepAngle+90)*Math.PI/180;
-            double tmp2 = radius*RadiusInner;
+            double innerRadius = radius*RadiusInner;
             canvas.GraphicsPathAddLine((float)(Math.Sin(tmp) * rad),
                 (float)(-Math.Cos(tmp) * rad),
-                (float)(Math.Sin(tmp) * tmp2),
-                (float)(-Math.Cos(tmp) * tmp2));
+                (float)(Math.Sin(tmp) * innerRadius),
+                (float)(-Math.Cos(tmp) * innerRadius));
             // rad becomes the inset amount, so after Inflate the inner arc has radius RadiusInner
             // * radius.
             rad -= radius * (RadiusInner <= 0 ? 0.0001f : RadiusInner);

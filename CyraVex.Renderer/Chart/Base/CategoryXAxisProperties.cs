@@ -257,7 +257,7 @@ namespace CyraVex.Renderer.Chart.Base
 
 			// Ticks and labels sit at the centre of each slot.
 			float curX= rect.Left+(int)(0.5f*distance);
-			Dictionary<string, string> tulibute = new Dictionary<string, string>() { { "data-categoryindex", string.Empty } };
+			Dictionary<string, string> attributes = new Dictionary<string, string>() { { "data-categoryindex", string.Empty } };
 			// Runs at least once, so an empty rect still gets one category drawn.
 			do
 			{
@@ -268,9 +268,9 @@ namespace CyraVex.Renderer.Chart.Base
 				canvas.FillRectangle(Index % 2 == 0 ? oddBrush : evenBrush, ((float)rect.Left + (float)Index * distance), (float)rect.Top, distance, rect.Height);
 
 				//draw category level
-				tulibute["data-categoryindex"] = idxcat.ToString();
+				attributes["data-categoryindex"] = idxcat.ToString();
 				// Groups this category's labels under its index for the region consumer.
-				canvas.StartRegion("categoryLabel", tulibute, true);
+				canvas.StartRegion("categoryLabel", attributes, true);
 				for(int l= 0; l<dataModel.CategoryLevelCount; l++)
 				{
 					//check overlapping of last level category string

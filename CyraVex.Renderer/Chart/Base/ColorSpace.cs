@@ -335,9 +335,9 @@ namespace CyraVex.Renderer.Chart.Base
 			double R= colorMinimal.R;
 			double G= colorMinimal.G;
 			double B= colorMinimal.B;
-			double dd1= (double)(med_color.R-colorMinimal.R)/(double)medium;
-			double dd2= (double)(med_color.G-colorMinimal.G)/(double)medium;
-			double dd3= (double)(med_color.B-colorMinimal.B)/(double)medium;
+			double stepR= (double)(med_color.R-colorMinimal.R)/(double)medium;
+			double stepG= (double)(med_color.G-colorMinimal.G)/(double)medium;
+			double stepB= (double)(med_color.B-colorMinimal.B)/(double)medium;
 			// proceed to the end of values
 			for(int i=0; i<medium; i++)
 			{
@@ -350,17 +350,17 @@ namespace CyraVex.Renderer.Chart.Base
 				penTable[i]= new Pen( fillColor, 1);
 
 				// move to next color point
-				R+= dd1;
-				G+= dd2;
-				B+= dd3;
+				R+= stepR;
+				G+= stepG;
+				B+= stepB;
 			}
 
 			// Inserts Medium::Maximal colors
 
 			// init params
-			dd1= (double)(colorMaximal.R-med_color.R)/(double)(COLOR_TABLE-medium-1);
-			dd2= (double)(colorMaximal.G-med_color.G)/(double)(COLOR_TABLE-medium-1);
-			dd3= (double)(colorMaximal.B-med_color.B)/(double)(COLOR_TABLE-medium-1);
+			stepR= (double)(colorMaximal.R-med_color.R)/(double)(COLOR_TABLE-medium-1);
+			stepG= (double)(colorMaximal.G-med_color.G)/(double)(COLOR_TABLE-medium-1);
+			stepB= (double)(colorMaximal.B-med_color.B)/(double)(COLOR_TABLE-medium-1);
 
 			// proceed to the end of values
 			for(int i=medium; i<COLOR_TABLE; i++)
@@ -373,9 +373,9 @@ namespace CyraVex.Renderer.Chart.Base
 				penTable[i]= new Pen( fillColor, 1);
 
 				// move to next color point
-				R+= dd1;
-				G+= dd2;
-				B+= dd3;
+				R+= stepR;
+				G+= stepG;
+				B+= stepB;
 			}
 
 			this.colorTableIsCorrect=true;

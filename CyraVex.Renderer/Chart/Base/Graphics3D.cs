@@ -285,16 +285,16 @@ namespace CyraVex.Renderer.Chart.Base
 
 			// draw sides
 			Pen pen= new Pen(Utils.GetBrighterColor(color));
-			Pen pen1= new Pen(color);
+			Pen frontPen= new Pen(color);
 
 			// Right and top faces use the brighter colour, the front the plain one; no outline is
 			// drawn.
 			graphics.FillPolygon(pen.Brush, rightPointF);
-			graphics.FillPolygon(pen1.Brush, frontPointF);
+			graphics.FillPolygon(frontPen.Brush, frontPointF);
 			graphics.FillPolygon(pen.Brush, topPointF);
 
 			// clear resources
-			pen1.Dispose();
+			frontPen.Dispose();
 			pen.Dispose();
 		}
 		
