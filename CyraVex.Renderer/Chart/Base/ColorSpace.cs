@@ -24,8 +24,8 @@ namespace CyraVex.Renderer.Chart.Base
 		}
 
 		// elaborated user data
-		private SolidBrush[] brushTable=new SolidBrush[512];
-		private Pen[] penTable=new Pen[512];
+		private SolidBrush[] brushTable=new SolidBrush[COLOR_TABLE];
+		private Pen[] penTable=new Pen[COLOR_TABLE];
 		private bool  colorTableIsCorrect;
 		private double colorSpaceScale;
 		Color[] userColorTable;
@@ -410,7 +410,7 @@ namespace CyraVex.Renderer.Chart.Base
 
 			Color[] col= (this.userColorTable==null || this.userColorTable.Length==0) ? colorTable : this.userColorTable;
 
-			for(int i= 0; i<512; i += 1)
+			for(int i= 0; i<COLOR_TABLE; i += 1)
 			{
 				this.InsertColor(i, col[i%col.Length]);
 			}
