@@ -17,27 +17,27 @@ namespace CyraVex.Controls.Cube
 		/// </summary>
 		private void DrawHorizontalHeader(Graphics canvas, float left, float top, float height)
 		{
-			float num = left;
+			float spanLeft = left;
 			// Height is cut down to a whole number of rows, e.g. height 100 with rowSize 18 gives
 			// 5 rows and 90 pixels.
-			int num2 = (int)(height / (float)this.rowSize);
+			int rowCount = (int)(height / (float)this.rowSize);
 			int rowSize = this.rowSize;
-			height = (float)(num2 * this.rowSize);
-			// num3 is the last Y at which a new block of measureCountVert rows can still start;
+			height = (float)(rowCount * this.rowSize);
+			// lastBlockTop is the last Y at which a new block of measureCountVert rows can still start;
 			// when fewer than one block fits, one inner row height is used so at least the first
 			// block is drawn.
-			float num3 = height - (float)(rowSize * this.measureCountVert) - 1f;
-			if (num3 < 0f)
+			float lastBlockTop = height - (float)(rowSize * this.measureCountVert) - 1f;
+			if (lastBlockTop < 0f)
 			{
-				num3 = (float)this.rowInnerSize;
+				lastBlockTop = (float)this.rowInnerSize;
 			}
-			num3 += top;
+			lastBlockTop += top;
 			// From here on height is an absolute bottom in control coordinates, so span heights
 			// are clipped against it.
 			height += this.cubeOffsetY - 1f;
 			if (!this.showMeasureInColumn)
 			{
-				this.tempRect = new RectangleF(num, top, (float)this.defaultHorizontalSize, (float)this.rowInnerSize);
+				this.tempRect = new RectangleF(spanLeft, top, (float)this.defaultHorizontalSize, (float)this.rowInnerSize);
 			}
 			if (this.cubeDocument.horizontalCount > 0)
 			{
@@ -46,14 +46,14 @@ namespace CyraVex.Controls.Cube
 					// Each dimension level starts one column to the right of the previous level,
 					// spaced by its column width.
 					int width = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[i]].Width;
-					this.tempSpan[i] = new RectangleF(num, top, (float)(width - 1), this.showMeasureInColumn ? ((float)this.rowInnerSize) : 0f);
-					num += (float)width;
+					this.tempSpan[i] = new RectangleF(spanLeft, top, (float)(width - 1), this.showMeasureInColumn ? ((float)this.rowInnerSize) : 0f);
+					spanLeft += (float)width;
 				}
 				// vScrollValue counts measure rows, so dividing by measureCountVert gives the
 				// first visible data row and the remainder gives how many of its measure rows are
 				// already scrolled off.
-				int num4 = this.vScrollValue / this.measureCountVert;
-				int num5 = this.vScrollValue - num4 * this.measureCountVert;
+				int scrollRow = this.vScrollValue / this.measureCountVert;
+				int scrolledMeasureRows = this.vScrollValue - scrollRow * this.measureCountVert;
 				for (int j = 0; j < this.cubeDocument.horizontalCount; j++)
 				{
 					// -1 makes NextHeader treat every level as changed, so the first visible row
@@ -62,96 +62,96 @@ namespace CyraVex.Controls.Cube
 				}
 				// A negative entry is a summary row; the header of the row it summarizes is loaded
 				// first so the level captions match that group.
-				if (this.vColumnScroll[num4] < 0)
+				if (this.vColumnScroll[scrollRow] < 0)
 				{
-					int num6 = this.CorrectSummaryPosition(num4);
-					this.NextHeader(this.vColumnScroll[num6], this.cubeDocument.horizontalCount, this.cubeDocument.horizontalColumn);
+					int summarizedRow = this.CorrectSummaryPosition(scrollRow);
+					this.NextHeader(this.vColumnScroll[summarizedRow], this.cubeDocument.horizontalCount, this.cubeDocument.horizontalColumn);
 				}
-				this.NextHeader(this.vColumnScroll[num4], this.cubeDocument.horizontalCount, this.cubeDocument.horizontalColumn);
-				int num7 = 0;
-				while (num7 != -1)
+				this.NextHeader(this.vColumnScroll[scrollRow], this.cubeDocument.horizontalCount, this.cubeDocument.horizontalColumn);
+				int changedLevels = 0;
+				while (changedLevels != -1)
 				{
 					// Each pass looks one row ahead; the returned bit mask marks the levels whose
 					// value changes after the current row, which is where the current span ends.
-					num7 = this.NextHeader(this.vColumnScroll[++num4], this.cubeDocument.horizontalCount, this.cubeDocument.horizontalColumn);
+					changedLevels = this.NextHeader(this.vColumnScroll[++scrollRow], this.cubeDocument.horizontalCount, this.cubeDocument.horizontalColumn);
 					// Stop after the last row, or when the deepest level has passed the last
 					// position a full block can start at.
-					if (num4 == this.vScrollCount || this.tempSpan[this.maximalHorizontal].Y >= num3)
+					if (scrollRow == this.vScrollCount || this.tempSpan[this.maximalHorizontal].Y >= lastBlockTop)
 					{
-						num7 = -1;
+						changedLevels = -1;
 					}
-					int num8 = 0;
-					int num9 = 1;
+					int level = 0;
+					int levelBit = 1;
 					int second_DIM = Cube.SECOND_DIM;
-					// Bit num9 and flag second_DIM move together with the level index num8, one
+					// The bit levelBit and the flag second_DIM move together with level, one
 					// bit per level.
-					while (num8 <= this.maximalHorizontal)
+					while (level <= this.maximalHorizontal)
 					{
-						if ((num7 & num9) > 0)
+						if ((changedLevels & levelBit) > 0)
 						{
-							float width2 = this.tempSpan[num8].Width;
-							int num10 = this.vColumnScroll[num4 - 1];
-							int num11 = this.cubeDocument.horizontalCount - num8 - 1;
-							bool flag;
-							if (num10 >= 0)
+							float savedWidth = this.tempSpan[level].Width;
+							int rowEntry = this.vColumnScroll[scrollRow - 1];
+							int expandable = this.cubeDocument.horizontalCount - level - 1;
+							bool isClosed;
+							if (rowEntry >= 0)
 							{
-								flag = ((this.navigationTable[num10] & second_DIM) == 0);
+								isClosed = ((this.navigationTable[rowEntry] & second_DIM) == 0);
 							}
 							else
 							{
 								// For a summary row the level is encoded as value / -1024; the
-								// span is a subtotal only on that level, and num11 = -1 marks it
+								// span is a subtotal only on that level, and expandable = -1 marks it
 								// as having no expand icon.
-								flag = (num8 == num10 / -1024);
-								if (flag)
+								isClosed = (level == rowEntry / -1024);
+								if (isClosed)
 								{
-									num11 = -1;
+									expandable = -1;
 								}
 							}
 							// A subtotal or non-expandable span covers all deeper levels too, so
 							// its width takes in every deeper column plus the one-pixel
 							// separators.
-							if (flag)
+							if (isClosed)
 							{
-								for (int i2 = num8 + 1; i2 <= this.maximalHorizontal; i2++)
+								for (int deeper = level + 1; deeper <= this.maximalHorizontal; deeper++)
 								{
-									this.tempSpan[num8].Width = this.tempSpan[num8].Width + (this.tempSpan[i2].Width + 1f);
+									this.tempSpan[level].Width = this.tempSpan[level].Width + (this.tempSpan[deeper].Width + 1f);
 								}
 							}
 							if (!this.showMeasureInColumn)
 							{
 								// When measures are stacked in rows, the span grows by the
 								// remaining measure rows of this data row, minus the separator.
-								this.tempSpan[num8].Height = this.tempSpan[num8].Height + (float)(this.rowSize * (this.measureCountVert - num5) - 1);
+								this.tempSpan[level].Height = this.tempSpan[level].Height + (float)(this.rowSize * (this.measureCountVert - scrolledMeasureRows) - 1);
 							}
 							// Clip the span at the visible bottom so partially visible groups do
 							// not draw past the grid.
-							if (this.tempSpan[num8].Bottom >= height)
+							if (this.tempSpan[level].Bottom >= height)
 							{
-								this.tempSpan[num8].Height = height - this.tempSpan[num8].Y;
+								this.tempSpan[level].Height = height - this.tempSpan[level].Y;
 							}
-							CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[num8]];
-							int parentChildLevel = Cube.GetParentChildLevel(cubeColumn.Column, this.tempIntHeader[num8]);
-							this.DrawCell(canvas, this.tempSpan[num8], cubeColumn, this.CheckHorizontalQueue(num8, num4 - 1), num11, flag, this.captionHeader[num8], this.headerVerticalFormat, parentChildLevel);
-							if (num11 > 0)
+							CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[level]];
+							int parentChildLevel = Cube.GetParentChildLevel(cubeColumn.Column, this.tempIntHeader[level]);
+							this.DrawCell(canvas, this.tempSpan[level], cubeColumn, this.CheckHorizontalQueue(level, scrollRow - 1), expandable, isClosed, this.captionHeader[level], this.headerVerticalFormat, parentChildLevel);
+							if (expandable > 0)
 							{
 								// Records on-screen which rows have an expandable header at this
 								// level, for later hit testing of plus/minus.
-								this.navigationOnScreen[(int)(this.tempSpan[num8].Y - top) / this.rowSize] |= second_DIM;
+								this.navigationOnScreen[(int)(this.tempSpan[level].Y - top) / this.rowSize] |= second_DIM;
 							}
 							// The next span at this level starts right after the one just drawn,
 							// with its height reset and the saved width restored.
-							this.tempSpan[num8].Y += this.tempSpan[num8].Height + 1f;
-							this.tempSpan[num8].Height = (float)(this.showMeasureInColumn ? this.rowInnerSize : 0);
-							this.tempSpan[num8].Width = width2;
+							this.tempSpan[level].Y += this.tempSpan[level].Height + 1f;
+							this.tempSpan[level].Height = (float)(this.showMeasureInColumn ? this.rowInnerSize : 0);
+							this.tempSpan[level].Width = savedWidth;
 							// After a merged span the deeper levels restart below it, and no
 							// deeper level is drawn for this row.
-							if (flag)
+							if (isClosed)
 							{
-								for (int j2 = num8 + 1; j2 <= this.maximalHorizontal; j2++)
+								for (int deeper = level + 1; deeper <= this.maximalHorizontal; deeper++)
 								{
-									this.tempSpan[j2].Y = this.tempSpan[num8].Y;
-									this.tempSpan[j2].Height = (float)(this.showMeasureInColumn ? (this.rowSize * this.measureCountVert - 1) : 0);
+									this.tempSpan[deeper].Y = this.tempSpan[level].Y;
+									this.tempSpan[deeper].Height = (float)(this.showMeasureInColumn ? (this.rowSize * this.measureCountVert - 1) : 0);
 								}
 								break;
 							}
@@ -160,15 +160,15 @@ namespace CyraVex.Controls.Cube
 						{
 							// Level value unchanged: extend the open span by this row's measure
 							// rows instead of drawing it.
-							this.tempSpan[num8].Height = this.tempSpan[num8].Height + (float)(this.rowSize * (this.measureCountVert - num5));
+							this.tempSpan[level].Height = this.tempSpan[level].Height + (float)(this.rowSize * (this.measureCountVert - scrolledMeasureRows));
 						}
-						num8++;
-						num9 <<= 1;
+						level++;
+						levelBit <<= 1;
 						second_DIM <<= 1;
 					}
 					// Only the first visible data row can be partly scrolled; later rows use all
 					// their measure rows.
-					num5 = 0;
+					scrolledMeasureRows = 0;
 				}
 			}
 			else
@@ -178,7 +178,7 @@ namespace CyraVex.Controls.Cube
 				this.tempSpan[0].Width = 0f;
 				this.tempSpan[0].X = -1f;
 				this.tempSpan[0].Y = (float)(this.measureCountVert * this.rowInnerSize);
-				num = 1f;
+				spanLeft = 1f;
 			}
 			if (!this.showMeasureInColumn)
 			{
@@ -198,8 +198,8 @@ namespace CyraVex.Controls.Cube
 				this.tempSpan[i].Y = (float)(i * this.rowSize);
 				this.tempSpan[i].Height = (float)this.rowInnerSize;
 			}
-			int num = this.hScrollValue / this.measureCountHoriz;
-			int num2 = this.hScrollValue - num * this.measureCountHoriz;
+			int scrollColumn = this.hScrollValue / this.measureCountHoriz;
+			int measure = this.hScrollValue - scrollColumn * this.measureCountHoriz;
 			// The first columnPosition slots belong to the row-header columns, so data columns are
 			// recorded after them.
 			this.columnPositionCount = this.maximalHorizontal + (this.showMeasureInColumn ? 1 : 2);
@@ -212,8 +212,8 @@ namespace CyraVex.Controls.Cube
 			}
 			// Loads the header values of the first visible column before the loop looks ahead to
 			// the next.
-			this.NextHeader(this.currentMeasure.Index[this.hColumnScroll[num]], this.cubeDocument.verticalCount, this.cubeDocument.verticalColumn);
-			while (num < this.hScrollCount)
+			this.NextHeader(this.currentMeasure.Index[this.hColumnScroll[scrollColumn]], this.cubeDocument.verticalCount, this.cubeDocument.verticalColumn);
+			while (scrollColumn < this.hScrollCount)
 			{
 				if (this.showMeasureInColumn)
 				{
@@ -221,12 +221,12 @@ namespace CyraVex.Controls.Cube
 					{
 						this.BrushReset();
 					}
-					// Resume at the partly scrolled measure only for the first group; num2 is
+					// Resume at the partly scrolled measure only for the first group; measure is
 					// reset to 0 afterwards.
-					while (num2 < this.measureCountHoriz)
+					while (measure < this.measureCountHoriz)
 					{
-						int num3 = this.measureHierarchy[num2];
-						CubeColumn cubeColumn = this.cubeDocument.cubeColumn[num3];
+						int measureIndex = this.measureHierarchy[measure];
+						CubeColumn cubeColumn = this.cubeDocument.cubeColumn[measureIndex];
 						this.tempRect.Width = (float)(cubeColumn.Width - 1);
 						RectangleF rect = new RectangleF(this.tempRect.Location, this.tempRect.Size);
 						// Nested measure captions move down by their level, and their height
@@ -234,7 +234,7 @@ namespace CyraVex.Controls.Cube
 						rect.Y += (float)(cubeColumn.Level * this.rowSize);
 						rect.Height += (float)((this.measureHierarchyDepth - cubeColumn.Level) * this.rowSize);
 						int expandState = cubeColumn.ExpandState;
-						this.DrawCell(canvas, rect, cubeColumn, this.CheckMeasureQueue(Cube.MINIMAL_SIZE, num2), (expandState == 0) ? 0 : 1, expandState > 0, null, this.measureHorizontalFormat, 0);
+						this.DrawCell(canvas, rect, cubeColumn, this.CheckMeasureQueue(Cube.MINIMAL_SIZE, measure), (expandState == 0) ? 0 : 1, expandState > 0, null, this.measureHorizontalFormat, 0);
 						if (cubeColumn.FilterState > 0)
 						{
 							canvas.DrawImage(this.popupCondition[cubeColumn.FilterState], rect.Left, rect.Bottom - 9f);
@@ -251,13 +251,10 @@ namespace CyraVex.Controls.Cube
 						for (int i = 0; i < cubeColumn.Level; i++)
 						{
 							rect.Y -= (float)this.rowSize;
-							Brush brush = this.GetBrush(cubeColumn.Level - i - 1, num2);
+							Brush brush = this.GetBrush(cubeColumn.Level - i - 1, measure);
 							canvas.FillRectangle(brush, rect);
 						}
-						int[] array = this.columnPosition;
-						int num4 = this.columnPositionCount;
-						this.columnPositionCount = num4 + 1;
-						array[num4] = (int)this.tempRect.X;
+						this.columnPosition[this.columnPositionCount++] = (int)this.tempRect.X;
 						this.tempRect.Offset(this.tempRect.Width + 1f, 0f);
 						// Stop once the column starts beyond the visible width; later columns
 						// would be clipped anyway.
@@ -265,27 +262,24 @@ namespace CyraVex.Controls.Cube
 						{
 							break;
 						}
-						num2++;
+						measure++;
 					}
-					num2 = 0;
+					measure = 0;
 				}
 				else
 				{
-					int[] array2 = this.columnPosition;
-					int num5 = this.columnPositionCount;
-					this.columnPositionCount = num5 + 1;
-					array2[num5] = (int)this.tempRect.X;
+					this.columnPosition[this.columnPositionCount++] = (int)this.tempRect.X;
 					this.tempRect.X += (float)this.defaultHorizontalSize;
 				}
-				// num6 holds the navigation flags of the group just finished, taken before num
+				// groupFlags holds the navigation flags of the group just finished, taken before scrollColumn
 				// moves to the next group.
-				int num6 = this.navigationTable[this.currentMeasure.Index[this.hColumnScroll[num++]]];
-				int num7;
+				int groupFlags = this.navigationTable[this.currentMeasure.Index[this.hColumnScroll[scrollColumn++]]];
+				int changedLevels;
 				// At the end of data or of the visible area every open span is closed, and the
 				// pending captions are copied so the closing spans show them.
-				if (num >= this.hScrollCount || this.tempRect.X >= (float)this.visibleWidth)
+				if (scrollColumn >= this.hScrollCount || this.tempRect.X >= (float)this.visibleWidth)
 				{
-					num7 = -1;
+					changedLevels = -1;
 					for (int j = 0; j < this.cubeDocument.verticalCount; j++)
 					{
 						this.captionHeader[j] = this.captionNextHeader[j];
@@ -293,32 +287,32 @@ namespace CyraVex.Controls.Cube
 				}
 				else
 				{
-					num7 = this.NextHeader(this.currentMeasure.Index[this.hColumnScroll[num]], this.cubeDocument.verticalCount, this.cubeDocument.verticalColumn);
+					changedLevels = this.NextHeader(this.currentMeasure.Index[this.hColumnScroll[scrollColumn]], this.cubeDocument.verticalCount, this.cubeDocument.verticalColumn);
 				}
 				int k = 0;
-				int num8 = 1;
+				int levelBit = 1;
 				while (k < this.maximalVertical)
 				{
-					if ((num7 & num8) > 0)
+					if ((changedLevels & levelBit) > 0)
 					{
 						// A level whose navigation bit is clear cannot expand, so its cell also
 						// spans all deeper rows.
-						bool flag = (num6 & num8) == 0;
+						bool isClosed = (groupFlags & levelBit) == 0;
 						this.tempSpan[k].Width = this.tempRect.X - this.tempSpan[k].X - 1f;
-						if (flag)
+						if (isClosed)
 						{
 							this.tempSpan[k].Height = (float)((this.maximalVertical - k) * this.rowSize - 1);
 						}
-						int num9 = this.cubeDocument.verticalCount - k - 1;
+						int expandable = this.cubeDocument.verticalCount - k - 1;
 						CubeColumn cubeColumn2 = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[k]];
-						this.DrawCell(canvas, this.tempSpan[k], cubeColumn2, this.CheckVerticalQueue(k, num - 1), num9, flag, this.captionHeader[k], this.headerVerticalFormat, 0);
-						if (num9 > 0)
+						this.DrawCell(canvas, this.tempSpan[k], cubeColumn2, this.CheckVerticalQueue(k, scrollColumn - 1), expandable, isClosed, this.captionHeader[k], this.headerVerticalFormat, 0);
+						if (expandable > 0)
 						{
-							this.navigationOnScreen[this.GetHorizontalIndex((int)this.tempSpan[k].X)] |= num8;
+							this.navigationOnScreen[this.GetHorizontalIndex((int)this.tempSpan[k].X)] |= levelBit;
 						}
 						// The next span at this level starts at the current right edge.
 						this.tempSpan[k].X = this.tempRect.X;
-						if (flag)
+						if (isClosed)
 						{
 							for (int l = k + 1; l < this.cubeDocument.verticalCount; l++)
 							{
@@ -329,7 +323,7 @@ namespace CyraVex.Controls.Cube
 						}
 					}
 					k++;
-					num8 <<= 1;
+					levelBit <<= 1;
 				}
 				if (this.tempRect.X >= (float)this.visibleWidth)
 				{
@@ -353,8 +347,8 @@ namespace CyraVex.Controls.Cube
 			// matrixPosition covers several column groups of vScrollCount rows each; the remainder
 			// picks the row.
 			matrixPosition %= this.vScrollCount;
-			int num = this.vColumnScroll[matrixPosition] / -1024;
-			ColumnBase column2 = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[num]].Column;
+			int summaryLevel = this.vColumnScroll[matrixPosition] / -1024;
+			ColumnBase groupColumn = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[summaryLevel]].Column;
 			// The low 8 bits hold the summary's aggregate function; MATRIX_VISIBLE_SIZE in those
 			// bits means the measure's own aggregation is used.
 			AggregateFunction aggregateFunction = (AggregateFunction)(this.vColumnScroll[matrixPosition] & 255);
@@ -362,24 +356,24 @@ namespace CyraVex.Controls.Cube
 			{
 				aggregateFunction = cubeColumn.Aggregation;
 			}
-			double num2 = double.NaN;
+			double value = double.NaN;
 			switch (column.DataType)
 			{
 			case ColumnBase.ColumnType.type_Double:
 			case ColumnBase.ColumnType.type_Decimal:
 				// Codes below 16 are plain aggregates; higher codes aggregate across the grouping
-				// column, for the level in num.
+				// column, for the level in summaryLevel.
 				if ((int)aggregateFunction < 16)
 				{
-					num2 = ((cubeColumn.Calculation == null) ? column.Aggregate(this.currentMeasure.Index, currentRow, nextRow, aggregateFunction) : cubeColumn.Calculation(this.currentMeasure.Index, currentRow, nextRow));
+					value = ((cubeColumn.Calculation == null) ? column.Aggregate(this.currentMeasure.Index, currentRow, nextRow, aggregateFunction) : cubeColumn.Calculation(this.currentMeasure.Index, currentRow, nextRow));
 				}
 				else if (cubeColumn.Calculation == null)
 				{
-					num2 = column.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, cubeColumn.Aggregation, column2, aggregateFunction, num);
+					value = column.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, cubeColumn.Aggregation, groupColumn, aggregateFunction, summaryLevel);
 				}
 				else
 				{
-					num2 = cubeColumn.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, column2, aggregateFunction);
+					value = cubeColumn.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, groupColumn, aggregateFunction);
 				}
 				break;
 			case ColumnBase.ColumnType.type_Int32:
@@ -389,24 +383,24 @@ namespace CyraVex.Controls.Cube
 				{
 					if ((int)aggregateFunction < 16)
 					{
-						num2 = column.AggregateByReference(this.currentMeasure.Index, currentRow, nextRow, dataColumn, aggregateFunction);
+						value = column.AggregateByReference(this.currentMeasure.Index, currentRow, nextRow, dataColumn, aggregateFunction);
 					}
 					else
 					{
-						num2 = cubeColumn.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, column2, aggregateFunction);
+						value = cubeColumn.SuperAggregate(this.currentMeasure.Index, currentRow, nextRow, groupColumn, aggregateFunction);
 					}
 				}
 				break;
 			}
 			}
 			// NaN means no value, so only the background stays.
-			if (double.IsNaN(num2))
+			if (double.IsNaN(value))
 			{
 				return;
 			}
 			// Positive infinity stands for several distinct values and is shown as the
 			// SET_OF_VALUES text.
-			if (double.IsPositiveInfinity(num2))
+			if (double.IsPositiveInfinity(value))
 			{
 				canvas.DrawString(Cube.SET_OF_VALUES, this.cellFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
@@ -416,12 +410,12 @@ namespace CyraVex.Controls.Cube
 			aggregateFunction &= (AggregateFunction)15;
 			if (aggregateFunction == (AggregateFunction)2 || aggregateFunction == (AggregateFunction)3)
 			{
-				canvas.DrawString(num2.ToString(), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
+				canvas.DrawString(value.ToString(), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
 			}
 			if (aggregateFunction == (AggregateFunction)7)
 			{
-				canvas.DrawString(num2.ToString("#0.0000"), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
+				canvas.DrawString(value.ToString("#0.0000"), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
 			}
 			if (column.ExternalType != ColumnBase.ExternalTypeEnum.typeDate)
@@ -434,17 +428,17 @@ namespace CyraVex.Controls.Cube
 				}
 				if (multiDictionary != null)
 				{
-					canvas.DrawString(multiDictionary.GetDescription(num2), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
+					canvas.DrawString(multiDictionary.GetDescription(value), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 					return;
 				}
-				canvas.DrawString(num2.ToString(cubeColumn.Format), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
+				canvas.DrawString(value.ToString(cubeColumn.Format), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
 			}
 			// For dates, function 0 with a format other than "T" shows FAKE_DATE instead of a
 			// date.
 			if (aggregateFunction != (AggregateFunction)0 || cubeColumn.Format == "T")
 			{
-				this.contextDate.DateTime = num2;
+				this.contextDate.DateTime = value;
 				canvas.DrawString(this.contextDate.ToString(cubeColumn.Format), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
 			}
@@ -457,15 +451,15 @@ namespace CyraVex.Controls.Cube
 		/// </summary>
 		private void DrawMeasureCell(Graphics canvas, CubeColumn cubeColumn, int matrixPosition)
 		{
-			int num = this.matrixScroll[matrixPosition];
-			int num2 = matrixPosition + 1;
-			int num3 = this.matrixScroll[num2];
+			int rowStart = this.matrixScroll[matrixPosition];
+			int nextPosition = matrixPosition + 1;
+			int rowStop = this.matrixScroll[nextPosition];
 			// Summary entries between rows are skipped to find where the row range ends.
-			while (num3 < 0)
+			while (rowStop < 0)
 			{
-				num3 = this.matrixScroll[++num2];
+				rowStop = this.matrixScroll[++nextPosition];
 			}
-			bool flag = true;
+			bool normal = true;
 			// Selection runs by rows or by columns depending on selectedQueueLevel, so the cell's
 			// top or left edge is tested against the selected ranges.
 			if (this.selectedQueueLevel < Cube.VERT_HORIZ_SPLITER)
@@ -474,7 +468,7 @@ namespace CyraVex.Controls.Cube
 				{
 					if (this.selectionRangeStart[i] <= this.tempRect.Top && this.selectionRangeStop[i] > this.tempRect.Top)
 					{
-						flag = false;
+						normal = false;
 						break;
 					}
 				}
@@ -485,46 +479,46 @@ namespace CyraVex.Controls.Cube
 				{
 					if (this.selectionRangeStart[j] <= this.tempRect.Left && this.selectionRangeStop[j] > this.tempRect.Left)
 					{
-						flag = false;
+						normal = false;
 						break;
 					}
 				}
 			}
-			if (num < 0)
+			if (rowStart < 0)
 			{
-				this.DrawMeasureSummary(canvas, cubeColumn, num, num3, matrixPosition, flag);
+				this.DrawMeasureSummary(canvas, cubeColumn, rowStart, rowStop, matrixPosition, normal);
 				return;
 			}
 			// An empty range means the value combination has no data, shown with the non-Cartesian
 			// background.
-			if (num == num3)
+			if (rowStart == rowStop)
 			{
-				canvas.FillRectangle(flag ? this.falseCartesianBackBrush : this.cellSelectionBackBrush, this.tempRect);
+				canvas.FillRectangle(normal ? this.falseCartesianBackBrush : this.cellSelectionBackBrush, this.tempRect);
 				return;
 			}
 			ColumnBase column = cubeColumn.Column;
-			if (flag)
+			if (normal)
 			{
-				canvas.FillRectangle((column.IsParentChildCalculated && !this.currentMeasure.RowIsEdited(num)) ? this.falseCartesianBackBrush : this.cellBackBrush, this.tempRect);
+				canvas.FillRectangle((column.IsParentChildCalculated && !this.currentMeasure.RowIsEdited(rowStart)) ? this.falseCartesianBackBrush : this.cellBackBrush, this.tempRect);
 			}
 			else
 			{
 				canvas.FillRectangle(this.cellSelectionBackBrush, this.tempRect);
 			}
 			StringFormat stringFormat = this.cellFormat;
-			double num4;
+			double value;
 			string text;
 			// The low two bits of Type give the base column kind; bit 16 marks a reference column.
 			switch ((ColumnBase.ColumnType)((int)column.Type & 3))
 			{
 			case ColumnBase.ColumnType.type_Double:
 			case ColumnBase.ColumnType.type_Decimal:
-				num4 = ((cubeColumn.Calculation == null) ? column.Aggregate(this.currentMeasure.Index, num, num3, cubeColumn.Aggregation) : cubeColumn.Calculation(this.currentMeasure.Index, num, num3));
-				if (double.IsNaN(num4))
+				value = ((cubeColumn.Calculation == null) ? column.Aggregate(this.currentMeasure.Index, rowStart, rowStop, cubeColumn.Aggregation) : cubeColumn.Calculation(this.currentMeasure.Index, rowStart, rowStop));
+				if (double.IsNaN(value))
 				{
 					return;
 				}
-				if (double.IsPositiveInfinity(num4))
+				if (double.IsPositiveInfinity(value))
 				{
 					canvas.DrawString(Cube.SET_OF_VALUES, this.cellFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 					return;
@@ -536,46 +530,46 @@ namespace CyraVex.Controls.Cube
 					{
 						if (aggregation != (AggregateFunction)2 && aggregation != (AggregateFunction)3 && aggregation != (AggregateFunction)7)
 						{
-							this.contextDate.DateTime = num4;
+							this.contextDate.DateTime = value;
 							text = this.contextDate.ToString(cubeColumn.Format);
 						}
 						else
 						{
-							text = num4.ToString();
+							text = value.ToString();
 						}
 					}
-					else if (num + 1 < num3 && cubeColumn.Format != "T")
+					else if (rowStart + 1 < rowStop && cubeColumn.Format != "T")
 					{
 						text = Cube.FAKE_DATE;
 					}
 					else if (column.Dictionary == null)
 					{
-						this.contextDate.DateTime = num4;
+						this.contextDate.DateTime = value;
 						text = this.contextDate.ToString(cubeColumn.Format);
 					}
 					else
 					{
-						text = column.Dictionary.GetDescription(num4);
+						text = column.Dictionary.GetDescription(value);
 					}
 				}
 				else if (column.Dictionary == null)
 				{
-					text = num4.ToString(cubeColumn.Format);
+					text = value.ToString(cubeColumn.Format);
 				}
 				else
 				{
 					// A dictionary column with a format is drawn as a slider instead of text.
 					if (!string.IsNullOrEmpty(cubeColumn.Format))
 					{
-						this.RenderSlider(canvas, this.tempRect, column, num4);
+						this.RenderSlider(canvas, this.tempRect, column, value);
 						return;
 					}
-					text = column.Dictionary.GetDescription(num4);
+					text = column.Dictionary.GetDescription(value);
 				}
-				this.DrawHighlight(cubeColumn, num, canvas, num4);
+				this.DrawHighlight(cubeColumn, rowStart, canvas, value);
 				break;
 			case ColumnBase.ColumnType.type_String:
-				text = column.AggregateForString(this.currentMeasure.Index, num, num3, cubeColumn.Aggregation);
+				text = column.AggregateForString(this.currentMeasure.Index, rowStart, rowStop, cubeColumn.Aggregation);
 				if (cubeColumn.Aggregation != (AggregateFunction)2 && cubeColumn.Aggregation != (AggregateFunction)3)
 				{
 					stringFormat = this.cellTextFormat;
@@ -603,7 +597,7 @@ namespace CyraVex.Controls.Cube
 					if (dataColumn.DataType == ColumnBase.ColumnType.type_String)
 					{
 						stringFormat = this.cellTextFormat;
-						text = column.AggregateByReferenceForString(this.currentMeasure.Index, num, num3, dataColumn, cubeColumn.Aggregation);
+						text = column.AggregateByReferenceForString(this.currentMeasure.Index, rowStart, rowStop, dataColumn, cubeColumn.Aggregation);
 						if (dataColumn.Dictionary != null)
 						{
 							text = dataColumn.Dictionary.GetDescription(text);
@@ -611,27 +605,27 @@ namespace CyraVex.Controls.Cube
 					}
 					else
 					{
-						num4 = column.AggregateByReference(this.currentMeasure.Index, num, num3, dataColumn, cubeColumn.Aggregation);
-						if (double.IsNaN(num4))
+						value = column.AggregateByReference(this.currentMeasure.Index, rowStart, rowStop, dataColumn, cubeColumn.Aggregation);
+						if (double.IsNaN(value))
 						{
 							return;
 						}
-						this.DrawHighlight(cubeColumn, num, canvas, num4);
+						this.DrawHighlight(cubeColumn, rowStart, canvas, value);
 						if (dataColumn.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
 						{
-							this.contextDate.DateTime = num4;
-							text = ((dataColumn.Dictionary != null) ? dataColumn.Dictionary.GetDescription(num4) : this.contextDate.ToString(cubeColumn.Format));
+							this.contextDate.DateTime = value;
+							text = ((dataColumn.Dictionary != null) ? dataColumn.Dictionary.GetDescription(value) : this.contextDate.ToString(cubeColumn.Format));
 						}
 						else
 						{
-							text = ((dataColumn.Dictionary != null) ? dataColumn.Dictionary.GetDescription(num4) : num4.ToString(cubeColumn.Format));
+							text = ((dataColumn.Dictionary != null) ? dataColumn.Dictionary.GetDescription(value) : value.ToString(cubeColumn.Format));
 						}
 					}
 				}
 				else
 				{
 					stringFormat = this.cellTextFormat;
-					text = column.AggregateForDimension(this.currentMeasure.Index, num, num3, AggregateFunction.Nothing);
+					text = column.AggregateForDimension(this.currentMeasure.Index, rowStart, rowStop, AggregateFunction.Nothing);
 				}
 				break;
 			}
@@ -649,7 +643,7 @@ namespace CyraVex.Controls.Cube
 			{
 				return;
 			}
-			int num = 0;
+			int iconOffset = 0;
 			for (int i = 0; i < 2; i++)
 			{
 				HighlightColumn highlightColumn = cubeColumn.Highlights[i];
@@ -676,37 +670,37 @@ namespace CyraVex.Controls.Cube
 					}
 					if (image != null)
 					{
-						canvas.DrawImage(image, this.tempRect.X + (float)num, this.tempRect.Y);
+						canvas.DrawImage(image, this.tempRect.X + (float)iconOffset, this.tempRect.Y);
 					}
 					// Each highlight slot takes SLIDER_SIZE pixels, so following icons and the bar
 					// move right.
-					num += Cube.SLIDER_SIZE;
+					iconOffset += Cube.SLIDER_SIZE;
 				}
 			}
-			HighlightColumn highlightColumn2 = cubeColumn.Highlights[2];
-			if (highlightColumn2 != null)
+			HighlightColumn barColumn = cubeColumn.Highlights[2];
+			if (barColumn != null)
 			{
 				// The bar is (value - Level0) * Level1 pixels, held to 0..100; e.g. Level0 10,
 				// Level1 2, value 40 gives 60.
-				int num2 = (int)((numericValue - highlightColumn2.ComputedLevel0) * (double)highlightColumn2.ComputedLevel1);
-				if (num2 < 0)
+				int barWidth = (int)((numericValue - barColumn.ComputedLevel0) * (double)barColumn.ComputedLevel1);
+				if (barWidth < 0)
 				{
-					num2 = 0;
+					barWidth = 0;
 				}
 				// Values past 100 set a ">>" marker drawn at the bar's right end.
-				bool flag = num2 > 100;
-				if (num2 > 100)
+				bool overflow = barWidth > 100;
+				if (barWidth > 100)
 				{
-					num2 = 100;
+					barWidth = 100;
 				}
-				if (highlightColumn2.ImageTop == null)
+				if (barColumn.ImageTop == null)
 				{
-					highlightColumn2.PrepareProgress();
+					barColumn.PrepareProgress();
 				}
-				canvas.DrawImageUnscaledAndClipped(highlightColumn2.ImageTop, new Rectangle((int)this.tempRect.X + num, (int)this.tempRect.Y + 2, num2, 14));
-				if (flag)
+				canvas.DrawImageUnscaledAndClipped(barColumn.ImageTop, new Rectangle((int)this.tempRect.X + iconOffset, (int)this.tempRect.Y + 2, barWidth, 14));
+				if (overflow)
 				{
-					canvas.DrawString(">>", this.Font, Brushes.Black, (float)((int)this.tempRect.X + num + 84), (float)((int)this.tempRect.Y + 2));
+					canvas.DrawString(">>", this.Font, Brushes.Black, (float)((int)this.tempRect.X + iconOffset + 84), (float)((int)this.tempRect.Y + 2));
 				}
 			}
 		}
@@ -723,28 +717,28 @@ namespace CyraVex.Controls.Cube
 				return;
 			}
 			string descriptionAndProgress = column.Dictionary.GetDescriptionAndProgress(ref number);
-			int num = ((List<MultiDictionaryItem>)column.Dictionary).Count - 1;
-			if (num > 0)
+			int segmentCount = ((List<MultiDictionaryItem>)column.Dictionary).Count - 1;
+			if (segmentCount > 0)
 			{
-				float num2 = rect.Width / (float)num;
-				float num3 = rect.X + 2f;
-				for (int i = 0; i < num; i++)
+				float segmentWidth = rect.Width / (float)segmentCount;
+				float offset = rect.X + 2f;
+				for (int i = 0; i < segmentCount; i++)
 				{
-					canvas.FillRectangle(column.IsReadOnly ? Brushes.WhiteSmoke : Brushes.BlanchedAlmond, num3, rect.Y + 1f, num2 - 2f, rect.Height - 2f);
-					num3 += num2;
+					canvas.FillRectangle(column.IsReadOnly ? Brushes.WhiteSmoke : Brushes.BlanchedAlmond, offset, rect.Y + 1f, segmentWidth - 2f, rect.Height - 2f);
+					offset += segmentWidth;
 				}
 				// A negative result marks an out-of-range value: -1 shows "<<" and is pinned to 0,
 				// others show ">>" and are pinned to the end.
 				if (number < 0.0)
 				{
 					canvas.DrawString((number == -1.0) ? "<<" : ">>", this.headerFont, Brushes.Red, rect.X, rect.Y);
-					number = ((number == -1.0) ? 0.0 : ((double)num));
+					number = ((number == -1.0) ? 0.0 : ((double)segmentCount));
 				}
 				// The fill reaches number segments; e.g. width 100, 4 segments, number 2 fills 50
 				// pixels.
-				num3 = (float)(num2 * number);
-				canvas.FillRectangle(this.sliderBrush, rect.X, rect.Y, num3, rect.Height);
-				canvas.FillRectangle(Brushes.RoyalBlue, rect.X + num3, rect.Y + 1f, 2f, rect.Height - 2f);
+				offset = (float)(segmentWidth * number);
+				canvas.FillRectangle(this.sliderBrush, rect.X, rect.Y, offset, rect.Height);
+				canvas.FillRectangle(Brushes.RoyalBlue, rect.X + offset, rect.Y + 1f, 2f, rect.Height - 2f);
 			}
 			canvas.DrawString(descriptionAndProgress, this.cellFont, this.cellForeBrush, rect, this.cellFormat);
 		}
@@ -762,21 +756,21 @@ namespace CyraVex.Controls.Cube
 				width = this.tempRect.X + 1f;
 			}
 			this.tempRect.Height = (float)this.rowInnerSize;
-			int num = this.hScrollValue / this.measureCountHoriz;
-			int num2 = this.hScrollValue % this.measureCountHoriz;
+			int group = this.hScrollValue / this.measureCountHoriz;
+			int measure = this.hScrollValue % this.measureCountHoriz;
 			// The matrix holds vScrollCount entries per column group, starting at leftMatrixRange.
-			int num3 = this.vScrollCount * (num - this.leftMatrixRange);
+			int groupMatrixStart = this.vScrollCount * (group - this.leftMatrixRange);
 			while (this.tempRect.X < width)
 			{
-				int num4 = this.vScrollValue;
-				CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.measureHierarchy[num2]];
+				int row = this.vScrollValue;
+				CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.measureHierarchy[measure]];
 				this.tempRect.Width = (float)(cubeColumn.Width - 1);
 				this.tempRect.Y = top;
 				while (this.tempRect.Y <= height)
 				{
-					this.DrawMeasureCell(canvas, cubeColumn, num3 + num4);
+					this.DrawMeasureCell(canvas, cubeColumn, groupMatrixStart + row);
 					this.tempRect.Y += (float)this.rowSize;
-					if (++num4 == this.vScrollCount)
+					if (++row == this.vScrollCount)
 					{
 						break;
 					}
@@ -784,11 +778,11 @@ namespace CyraVex.Controls.Cube
 				this.tempRect.X += this.tempRect.Width + 1f;
 				// After the last measure of a group, the next column group starts at the next
 				// matrix block.
-				if (++num2 >= this.measureCountHoriz)
+				if (++measure >= this.measureCountHoriz)
 				{
-					num2 = 0;
-					num++;
-					num3 += this.vScrollCount;
+					measure = 0;
+					group++;
+					groupMatrixStart += this.vScrollCount;
 				}
 			}
 			return this.tempRect.Y;
@@ -804,48 +798,48 @@ namespace CyraVex.Controls.Cube
 			this.tempRect.X = left;
 			this.tempRect.Height = (float)this.rowInnerSize;
 			this.tempRect.Width = (float)(this.defaultHorizontalSize - 1);
-			float num = (float)(this.rowSize * this.measureCountVert);
-			float num2 = 0f;
-			int num3 = this.vScrollCount * (this.hScrollValue - this.leftMatrixRange);
+			float dataRowHeight = (float)(this.rowSize * this.measureCountVert);
+			float lowestY = 0f;
+			int columnMatrixStart = this.vScrollCount * (this.hScrollValue - this.leftMatrixRange);
 			do
 			{
-				int num4 = this.vScrollValue / this.measureCountVert;
-				int num5 = this.vScrollValue % this.measureCountVert;
-				int num6 = num4;
+				int row = this.vScrollValue / this.measureCountVert;
+				int measure = this.vScrollValue % this.measureCountVert;
+				int dataRow = row;
 				for (int i = 0; i < this.measureCountVert; i++)
 				{
-					CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.measureHierarchy[num5]];
+					CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.measureHierarchy[measure]];
 					this.tempRect.Y = top + (float)(i * this.rowSize);
 					while (this.tempRect.Y <= height)
 					{
-						this.DrawMeasureCell(canvas, cubeColumn, num3 + num4);
-						if (this.tempRect.Y > num2)
+						this.DrawMeasureCell(canvas, cubeColumn, columnMatrixStart + row);
+						if (this.tempRect.Y > lowestY)
 						{
-							num2 = this.tempRect.Y;
+							lowestY = this.tempRect.Y;
 						}
 						// The next cell of the same measure is one whole data row lower.
-						this.tempRect.Y += num;
-						if (++num4 >= this.vScrollCount)
+						this.tempRect.Y += dataRowHeight;
+						if (++row >= this.vScrollCount)
 						{
 							break;
 						}
 					}
-					if (++num5 == this.measureCountVert)
+					if (++measure == this.measureCountVert)
 					{
-						num5 = 0;
-						if (++num6 >= this.vScrollCount)
+						measure = 0;
+						if (++dataRow >= this.vScrollCount)
 						{
 							break;
 						}
 					}
-					num4 = num6;
+					row = dataRow;
 				}
 				this.tempRect.X += this.tempRect.Width + 1f;
-				num3 += this.vScrollCount;
+				columnMatrixStart += this.vScrollCount;
 			}
 			while (this.tempRect.X < width);
 			// Returns the bottom of the lowest drawn row.
-			return num2 + (float)this.rowSize;
+			return lowestY + (float)this.rowSize;
 		}
 
 		private float DrawDimensionAndMeasure(Graphics canvas, float width, float height)
@@ -863,35 +857,35 @@ namespace CyraVex.Controls.Cube
 
 		private void DrawPlusMinusLevels(Graphics canvas)
 		{
-			int num = this.maximalHorizontal;
+			int lastFoldLevel = this.maximalHorizontal;
 			if (this.cubeDocument.horizontalCount == 0)
 			{
 				return;
 			}
 			// The deepest visible level gets no plus/minus icons when it is the last row
 			// dimension.
-			if (num + 1 >= this.cubeDocument.horizontalCount)
+			if (lastFoldLevel + 1 >= this.cubeDocument.horizontalCount)
 			{
-				num--;
+				lastFoldLevel--;
 			}
 			for (int i = 0; i <= this.maximalHorizontal; i++)
 			{
 				CubeColumn cubeColumn = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[i]];
 				ColumnBase column = cubeColumn.Column;
-				float num2 = (float)(this.columnPosition[i] + 2);
-				float num3 = this.cubeOffsetY - 13f - (float)this.navigatorGap;
-				canvas.DrawImage(this.popupIconFilter[cubeColumn.FilterState], num2, num3);
-				if (i <= num)
+				float x = (float)(this.columnPosition[i] + 2);
+				float y = this.cubeOffsetY - 13f - (float)this.navigatorGap;
+				canvas.DrawImage(this.popupIconFilter[cubeColumn.FilterState], x, y);
+				if (i <= lastFoldLevel)
 				{
-					num2 += 14f;
-					canvas.DrawImage(this.plusIcon, num2, num3);
-					num2 += 14f;
-					canvas.DrawImage(this.minusIcon, num2, num3);
+					x += 14f;
+					canvas.DrawImage(this.plusIcon, x, y);
+					x += 14f;
+					canvas.DrawImage(this.minusIcon, x, y);
 				}
-				num2 += 14f;
+				x += 14f;
 				// Caption width leaves room for three icons when plus/minus are drawn, else for
 				// the filter icon only.
-				RectangleF rectangleF = new RectangleF(num2, num3 + 1f, (float)(cubeColumn.Width - Cube.BMP_SIZE * ((i <= num) ? 3 : 1) - 4), 14f);
+				RectangleF rectangleF = new RectangleF(x, y + 1f, (float)(cubeColumn.Width - Cube.BMP_SIZE * ((i <= lastFoldLevel) ? 3 : 1) - 4), 14f);
 				if (rectangleF.Width > 0f)
 				{
 					Brush brush = new LinearGradientBrush(rectangleF, Color.Black, SystemColors.AppWorkspace, 0f);
@@ -899,17 +893,17 @@ namespace CyraVex.Controls.Cube
 					brush.Dispose();
 				}
 			}
-			int num4 = this.maximalVertical;
-			if (num4 >= this.cubeDocument.verticalCount)
+			int lastVerticalFoldLevel = this.maximalVertical;
+			if (lastVerticalFoldLevel >= this.cubeDocument.verticalCount)
 			{
-				num4--;
+				lastVerticalFoldLevel--;
 			}
 			for (int j = 0; j < this.maximalVertical; j++)
 			{
 				CubeColumn cubeColumn2 = this.cubeDocument.cubeColumn[this.cubeDocument.verticalColumn[j]];
 				ColumnBase column2 = cubeColumn2.Column;
 				canvas.DrawImage(this.popupIconFilter[cubeColumn2.FilterState], this.cubeOffsetX - 13f - 2f, (float)(j * this.rowSize + this.navigatorGap));
-				if (j < num4)
+				if (j < lastVerticalFoldLevel)
 				{
 					canvas.DrawImage(this.minusIcon, this.cubeOffsetX - 26f - 3f, (float)(j * this.rowSize + this.navigatorGap));
 					canvas.DrawImage(this.plusIcon, this.cubeOffsetX - 39f - 4f, (float)(j * this.rowSize + this.navigatorGap));
@@ -941,54 +935,54 @@ namespace CyraVex.Controls.Cube
 			// equals LastCalculationCounter.
 			this.cellForeBrushCalculated = ((this.currentMeasure != null && ((ColumnSpace)this.currentMeasure).DataSpace.CalculationCounter == this.LastCalculationCounter) ? Brushes.Tomato : Brushes.Black);
 			this.selectionCounter = 0;
-			float num;
-			float num2;
+			float right;
+			float bottom;
 			if (this.currentMeasure != null && this.currentMeasure.EnabledRows > 0)
 			{
 				for (int i = 0; i < Cube.MAX_ROWS_COLUMNS; i++)
 				{
 					this.navigationOnScreen[i] = 0;
 				}
-				num = this.DrawVerticalHeader(graphics);
-				if (num > (float)base.Width)
+				right = this.DrawVerticalHeader(graphics);
+				if (right > (float)base.Width)
 				{
-					num = (float)base.Width;
+					right = (float)base.Width;
 				}
 				// 18 pixels are held back for the vertical scroll bar.
-				num2 = this.DrawDimensionAndMeasure(graphics, num - 18f, (float)this.visibleHeight - this.cubeOffsetY);
+				bottom = this.DrawDimensionAndMeasure(graphics, right - 18f, (float)this.visibleHeight - this.cubeOffsetY);
 			}
 			else
 			{
-				num = 0f;
-				num2 = 0f;
+				right = 0f;
+				bottom = 0f;
 			}
-			float num3 = num - this.cubeOffsetX;
-			if (num3 > 0f)
+			float lineLength = right - this.cubeOffsetX;
+			if (lineLength > 0f)
 			{
-				for (float num4 = this.cubeOffsetY + (float)this.rowInnerSize; num4 < num2; num4 += (float)this.rowSize)
+				for (float lineY = this.cubeOffsetY + (float)this.rowInnerSize; lineY < bottom; lineY += (float)this.rowSize)
 				{
-					graphics.FillRectangle(this.lineBrush, this.cubeOffsetX, num4, num3, 1f);
+					graphics.FillRectangle(this.lineBrush, this.cubeOffsetX, lineY, lineLength, 1f);
 				}
-				num3 = num2 - this.cubeOffsetY;
+				lineLength = bottom - this.cubeOffsetY;
 				// Grid lines start after the header column boundaries.
 				for (int j = this.maximalHorizontal + (this.showMeasureInColumn ? 2 : 3); j <= this.columnPositionCount; j++)
 				{
-					graphics.FillRectangle(this.lineBrush, (float)(this.columnPosition[j] - 1), this.cubeOffsetY, 1f, num3);
+					graphics.FillRectangle(this.lineBrush, (float)(this.columnPosition[j] - 1), this.cubeOffsetY, 1f, lineLength);
 				}
 			}
 			graphics.FillRectangle(this.lineBrush, (float)this.visibleWidth, (float)this.visibleHeight, 18f, 18f);
 			graphics.FillRectangle(SystemBrushes.AppWorkspace, 0f, 0f, this.cubeOffsetX, this.cubeOffsetY);
-			if (num < (float)this.visibleWidth && this.cubeOffsetX < num)
+			if (right < (float)this.visibleWidth && this.cubeOffsetX < right)
 			{
-				graphics.FillRectangle(SystemBrushes.AppWorkspace, num, 0f, (float)this.visibleWidth - num, (float)this.visibleHeight);
+				graphics.FillRectangle(SystemBrushes.AppWorkspace, right, 0f, (float)this.visibleWidth - right, (float)this.visibleHeight);
 			}
-			if (num == 0f)
+			if (right == 0f)
 			{
-				num = (float)this.visibleWidth;
+				right = (float)this.visibleWidth;
 			}
-			if (num2 < (float)this.visibleHeight)
+			if (bottom < (float)this.visibleHeight)
 			{
-				graphics.FillRectangle(SystemBrushes.AppWorkspace, 0f, num2, num, (float)this.visibleHeight - num2);
+				graphics.FillRectangle(SystemBrushes.AppWorkspace, 0f, bottom, right, (float)this.visibleHeight - bottom);
 			}
 			if (this.resizeMouseState == Cube.ResizeMouseState.WithinResize)
 			{
