@@ -349,10 +349,10 @@ namespace CyraVex.Controls.Cube
 			matrixPosition %= this.vScrollCount;
 			int summaryLevel = this.vColumnScroll[matrixPosition] / -1024;
 			ColumnBase groupColumn = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[summaryLevel]].Column;
-			// The low 8 bits hold the summary's aggregate function; MATRIX_VISIBLE_SIZE in those
+			// The low 8 bits hold the summary's aggregate function; AggregateFunction.Inherit in those
 			// bits means the measure's own aggregation is used.
 			AggregateFunction aggregateFunction = (AggregateFunction)(this.vColumnScroll[matrixPosition] & 255);
-			if (aggregateFunction == (AggregateFunction)Cube.MATRIX_VISIBLE_SIZE)
+			if (aggregateFunction == AggregateFunction.Inherit)
 			{
 				aggregateFunction = cubeColumn.Aggregation;
 			}
@@ -363,7 +363,7 @@ namespace CyraVex.Controls.Cube
 			case ColumnBase.ColumnType.type_Decimal:
 				// Codes below 16 are plain aggregates; higher codes aggregate across the grouping
 				// column, for the level in summaryLevel.
-				if ((int)aggregateFunction < 16)
+				if (aggregateFunction < AggregateFunction.SumOfComponents)
 				{
 					value = ((cubeColumn.Calculation == null) ? column.Aggregate(this.currentMeasure.Index, currentRow, nextRow, aggregateFunction) : cubeColumn.Calculation(this.currentMeasure.Index, currentRow, nextRow));
 				}
@@ -381,7 +381,7 @@ namespace CyraVex.Controls.Cube
 				ColumnBase dataColumn = cubeColumn.DataColumn;
 				if (dataColumn != null && dataColumn.stringData == null)
 				{
-					if ((int)aggregateFunction < 16)
+					if (aggregateFunction < AggregateFunction.SumOfComponents)
 					{
 						value = column.AggregateByReference(this.currentMeasure.Index, currentRow, nextRow, dataColumn, aggregateFunction);
 					}
@@ -407,13 +407,13 @@ namespace CyraVex.Controls.Cube
 			}
 			// Only the low 4 bits select the display format; codes 2 and 3 print as plain numbers,
 			// 7 with four decimals.
-			aggregateFunction &= (AggregateFunction)15;
-			if (aggregateFunction == (AggregateFunction)2 || aggregateFunction == (AggregateFunction)3)
+			aggregateFunction &= AggregateFunction.LowOrderMask;
+			if (aggregateFunction == AggregateFunction.Count || aggregateFunction == AggregateFunction.CountNotNull)
 			{
 				canvas.DrawString(value.ToString(), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
 			}
-			if (aggregateFunction == (AggregateFunction)7)
+			if (aggregateFunction == AggregateFunction.StandardDeviation)
 			{
 				canvas.DrawString(value.ToString("#0.0000"), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
 				return;
@@ -436,7 +436,7 @@ namespace CyraVex.Controls.Cube
 			}
 			// For dates, function 0 with a format other than "T" shows FAKE_DATE instead of a
 			// date.
-			if (aggregateFunction != (AggregateFunction)0 || cubeColumn.Format == "T")
+			if (aggregateFunction != AggregateFunction.Sum || cubeColumn.Format == "T")
 			{
 				this.contextDate.DateTime = value;
 				canvas.DrawString(this.contextDate.ToString(cubeColumn.Format), this.summaryFont, this.cellForeBrush, this.tempRect, this.cellFormat);
@@ -526,9 +526,9 @@ namespace CyraVex.Controls.Cube
 				if (column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
 				{
 					AggregateFunction aggregation = cubeColumn.Aggregation;
-					if (aggregation != (AggregateFunction)0)
+					if (aggregation != AggregateFunction.Sum)
 					{
-						if (aggregation != (AggregateFunction)2 && aggregation != (AggregateFunction)3 && aggregation != (AggregateFunction)7)
+						if (aggregation != AggregateFunction.Count && aggregation != AggregateFunction.CountNotNull && aggregation != AggregateFunction.StandardDeviation)
 						{
 							this.contextDate.DateTime = value;
 							text = this.contextDate.ToString(cubeColumn.Format);
@@ -570,7 +570,7 @@ namespace CyraVex.Controls.Cube
 				break;
 			case ColumnBase.ColumnType.type_String:
 				text = column.AggregateForString(this.currentMeasure.Index, rowStart, rowStop, cubeColumn.Aggregation);
-				if (cubeColumn.Aggregation != (AggregateFunction)2 && cubeColumn.Aggregation != (AggregateFunction)3)
+				if (cubeColumn.Aggregation != AggregateFunction.Count && cubeColumn.Aggregation != AggregateFunction.CountNotNull)
 				{
 					stringFormat = this.cellTextFormat;
 					if (column.Dictionary != null)

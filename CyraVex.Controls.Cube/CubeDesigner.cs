@@ -1341,7 +1341,7 @@ namespace CyraVex.Controls.Cube
             CompileDataSpaceForDynamicColumns();
             foreach (CubeDocument d in cubeDocuments)
                 foreach (CubeColumn c in d.cubeColumn)
-                    if ((c.Column.Formula != null) && ((int)c.Aggregation == -1))
+                    if ((c.Column.Formula != null) && (c.Aggregation == AggregateFunction.External))
                     {
                         d.CompileFunctionsForMeasures();
                         break;
