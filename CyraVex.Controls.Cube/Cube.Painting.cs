@@ -29,7 +29,7 @@ namespace CyraVex.Controls.Cube
 			float lastBlockTop = height - (float)(rowSize * this.measureCountVert) - 1f;
 			if (lastBlockTop < 0f)
 			{
-				lastBlockTop = (float)this.rowInnerSize;
+				lastBlockTop = this.rowInnerSize;
 			}
 			lastBlockTop += top;
 			// From here on height is an absolute bottom in control coordinates, so span heights
@@ -37,7 +37,7 @@ namespace CyraVex.Controls.Cube
 			height += this.cubeOffsetY - 1f;
 			if (!this.showMeasureInColumn)
 			{
-				this.tempRect = new RectangleF(spanLeft, top, (float)this.defaultHorizontalSize, (float)this.rowInnerSize);
+				this.tempRect = new RectangleF(spanLeft, top, (float)this.defaultHorizontalSize, this.rowInnerSize);
 			}
 			if (this.cubeDocument.horizontalCount > 0)
 			{
@@ -46,7 +46,7 @@ namespace CyraVex.Controls.Cube
 					// Each dimension level starts one column to the right of the previous level,
 					// spaced by its column width.
 					int width = this.cubeDocument.cubeColumn[this.cubeDocument.horizontalColumn[i]].Width;
-					this.tempSpan[i] = new RectangleF(spanLeft, top, (float)(width - 1), this.showMeasureInColumn ? ((float)this.rowInnerSize) : 0f);
+					this.tempSpan[i] = new RectangleF(spanLeft, top, (float)(width - 1), this.showMeasureInColumn ? this.rowInnerSize : 0f);
 					spanLeft += (float)width;
 				}
 				// vScrollValue counts measure rows, so dividing by measureCountVert gives the
@@ -142,7 +142,7 @@ namespace CyraVex.Controls.Cube
 							// The next span at this level starts right after the one just drawn,
 							// with its height reset and the saved width restored.
 							this.tempSpan[level].Y += this.tempSpan[level].Height + 1f;
-							this.tempSpan[level].Height = (float)(this.showMeasureInColumn ? this.rowInnerSize : 0);
+							this.tempSpan[level].Height = (this.showMeasureInColumn ? this.rowInnerSize : 0);
 							this.tempSpan[level].Width = savedWidth;
 							// After a merged span the deeper levels restart below it, and no
 							// deeper level is drawn for this row.
@@ -177,7 +177,7 @@ namespace CyraVex.Controls.Cube
 				// start at X = 0.
 				this.tempSpan[0].Width = 0f;
 				this.tempSpan[0].X = -1f;
-				this.tempSpan[0].Y = (float)(this.measureCountVert * this.rowInnerSize);
+				this.tempSpan[0].Y = this.measureCountVert * this.rowInnerSize;
 				spanLeft = 1f;
 			}
 			if (!this.showMeasureInColumn)
@@ -196,7 +196,7 @@ namespace CyraVex.Controls.Cube
 			{
 				this.tempSpan[i].X = this.cubeOffsetX;
 				this.tempSpan[i].Y = (float)(i * this.rowSize);
-				this.tempSpan[i].Height = (float)this.rowInnerSize;
+				this.tempSpan[i].Height = this.rowInnerSize;
 			}
 			int scrollColumn = this.hScrollValue / this.measureCountHoriz;
 			int measure = this.hScrollValue - scrollColumn * this.measureCountHoriz;
@@ -205,7 +205,7 @@ namespace CyraVex.Controls.Cube
 			this.columnPositionCount = this.maximalHorizontal + (this.showMeasureInColumn ? 1 : 2);
 			this.tempRect.X = this.cubeOffsetX;
 			this.tempRect.Y = (float)(this.maximalVertical * this.rowSize);
-			this.tempRect.Height = (float)(this.rowSize + this.rowInnerSize);
+			this.tempRect.Height = this.rowSize + this.rowInnerSize;
 			for (int j = 0; j < this.cubeDocument.verticalCount; j++)
 			{
 				this.tempNextIntHeader[j] = -1;
@@ -243,7 +243,7 @@ namespace CyraVex.Controls.Cube
 						{
 							this.SetBrush(cubeColumn);
 						}
-						rect.Height = (float)this.rowInnerSize;
+						rect.Height = this.rowInnerSize;
 						rect.X -= 1f;
 						rect.Width += 1f;
 						// The rows above a nested measure are filled with the brush of each parent
@@ -318,7 +318,7 @@ namespace CyraVex.Controls.Cube
 							{
 								this.tempSpan[l].X = this.tempRect.X;
 							}
-							this.tempSpan[k].Height = (float)this.rowInnerSize;
+							this.tempSpan[k].Height = this.rowInnerSize;
 							break;
 						}
 					}
@@ -682,7 +682,7 @@ namespace CyraVex.Controls.Cube
 			{
 				// The bar is (value - Level0) * Level1 pixels, held to 0..100; e.g. Level0 10,
 				// Level1 2, value 40 gives 60.
-				int barWidth = (int)((numericValue - barColumn.ComputedLevel0) * (double)barColumn.ComputedLevel1);
+				int barWidth = (int)((numericValue - barColumn.ComputedLevel0) * barColumn.ComputedLevel1);
 				if (barWidth < 0)
 				{
 					barWidth = 0;
@@ -755,7 +755,7 @@ namespace CyraVex.Controls.Cube
 			{
 				width = this.tempRect.X + 1f;
 			}
-			this.tempRect.Height = (float)this.rowInnerSize;
+			this.tempRect.Height = this.rowInnerSize;
 			int group = this.hScrollValue / this.measureCountHoriz;
 			int measure = this.hScrollValue % this.measureCountHoriz;
 			// The matrix holds vScrollCount entries per column group, starting at leftMatrixRange.
@@ -796,7 +796,7 @@ namespace CyraVex.Controls.Cube
 		{
 			height += top - (float)this.rowSize;
 			this.tempRect.X = left;
-			this.tempRect.Height = (float)this.rowInnerSize;
+			this.tempRect.Height = this.rowInnerSize;
 			this.tempRect.Width = (float)(this.defaultHorizontalSize - 1);
 			float dataRowHeight = (float)(this.rowSize * this.measureCountVert);
 			float lowestY = 0f;
@@ -959,7 +959,7 @@ namespace CyraVex.Controls.Cube
 			float lineLength = right - this.cubeOffsetX;
 			if (lineLength > 0f)
 			{
-				for (float lineY = this.cubeOffsetY + (float)this.rowInnerSize; lineY < bottom; lineY += (float)this.rowSize)
+				for (float lineY = this.cubeOffsetY + this.rowInnerSize; lineY < bottom; lineY += (float)this.rowSize)
 				{
 					graphics.FillRectangle(this.lineBrush, this.cubeOffsetX, lineY, lineLength, 1f);
 				}
