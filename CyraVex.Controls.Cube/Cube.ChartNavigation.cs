@@ -827,7 +827,7 @@ namespace CyraVex.Controls.Cube
         /// </summary>
         bool OnSemiManipulatorDown(Point e)
         {
-            if((e.X < 18) && (e.Y > (Height - 18)))
+            if((e.X < MANIPULATOR_SIZE) && (e.Y > (Height - MANIPULATOR_SIZE)))
             {
                 ScrollState = ScrollState > 0 ? 0 : 1;
                 Invalidate();

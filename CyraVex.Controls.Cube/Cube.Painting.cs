@@ -949,7 +949,7 @@ namespace CyraVex.Controls.Cube
 					right = (float)base.Width;
 				}
 				// 18 pixels are held back for the vertical scroll bar.
-				bottom = this.DrawDimensionAndMeasure(graphics, right - 18f, (float)this.visibleHeight - this.cubeOffsetY);
+				bottom = this.DrawDimensionAndMeasure(graphics, right - Cube.SCROLL_SIZE, (float)this.visibleHeight - this.cubeOffsetY);
 			}
 			else
 			{
@@ -970,7 +970,7 @@ namespace CyraVex.Controls.Cube
 					graphics.FillRectangle(this.lineBrush, (float)(this.columnPosition[j] - 1), this.cubeOffsetY, 1f, lineLength);
 				}
 			}
-			graphics.FillRectangle(this.lineBrush, (float)this.visibleWidth, (float)this.visibleHeight, 18f, 18f);
+			graphics.FillRectangle(this.lineBrush, (float)this.visibleWidth, (float)this.visibleHeight, Cube.SCROLL_SIZE, Cube.SCROLL_SIZE);
 			graphics.FillRectangle(SystemBrushes.AppWorkspace, 0f, 0f, this.cubeOffsetX, this.cubeOffsetY);
 			if (right < (float)this.visibleWidth && this.cubeOffsetX < right)
 			{
@@ -1031,11 +1031,11 @@ namespace CyraVex.Controls.Cube
 				// Scroll bars take an 18-pixel strip at the right and bottom, so the grid area is
 				// 18 pixels smaller each way.
 				this.visibledRows = base.Height / this.rowSize;
-				this.visibleWidth = base.Width - 18;
-				this.visibleHeight = base.Height - 18;
+				this.visibleWidth = base.Width - Cube.SCROLL_SIZE;
+				this.visibleHeight = base.Height - Cube.SCROLL_SIZE;
 				this.SetScrolls();
-				this.vScroll.SetBounds(this.visibleWidth, 0, 18, this.visibleHeight);
-				this.hScroll.SetBounds(0, this.visibleHeight, this.visibleWidth, 18);
+				this.vScroll.SetBounds(this.visibleWidth, 0, Cube.SCROLL_SIZE, this.visibleHeight);
+				this.hScroll.SetBounds(0, this.visibleHeight, this.visibleWidth, Cube.SCROLL_SIZE);
 			}
 		}
 	}

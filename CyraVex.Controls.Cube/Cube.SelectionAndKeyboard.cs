@@ -547,7 +547,7 @@ namespace CyraVex.Controls.Cube
 				// When the cursor passes the visible columns, widths are subtracted going left
 				// from the cursor until the space (width minus scrollbar and header offset) runs
 				// out; the loop end then gives the first column that still fits.
-				int tmpWidth = this.Width - 18 - (int)this.cubeOffsetX; //Space for visible columns in cube document
+				int tmpWidth = this.Width - SCROLL_SIZE - (int)this.cubeOffsetX; //Space for visible columns in cube document
 				temporary = cursorVPosition;
 				for (; temporary > 0 && tmpWidth >= 0; temporary--)
 				{
@@ -569,7 +569,7 @@ namespace CyraVex.Controls.Cube
 				// Within the visible range, the overflow past the right edge of the cursor column
 				// is measured and the scroll advanced column by column until it fits, never past
 				// the cursor itself.
-				int tmpWidth = this.columnPosition[temporary + (this.maximalHorizontal) + 2] - this.Width + 18;
+				int tmpWidth = this.columnPosition[temporary + (this.maximalHorizontal) + 2] - this.Width + SCROLL_SIZE;
 				if (tmpWidth > 0)
 				{
 					while (tmpWidth >= 0 && hScrollValue < this.cursorVPosition)

@@ -114,10 +114,10 @@ namespace CyraVex.Controls.Cube
 			columnSaveImage = (Bitmap)Resources.Graphic.GetLocalImage(Assembly.GetExecutingAssembly(), "ColumnSave.png");
 
 			vScroll.Scroll += new ScrollEventHandler(VScroll);
-			vScroll.Width = 18;
+			vScroll.Width = SCROLL_SIZE;
 			this.Controls.Add(vScroll);
 			hScroll.Scroll += new ScrollEventHandler(HScroll);
-			hScroll.Height = 18;
+			hScroll.Height = SCROLL_SIZE;
 			this.Controls.Add(hScroll);
 
 			cellFormat.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.LineLimit;
