@@ -48,7 +48,7 @@ namespace CyraVex.Controls.Cube
       this.buttonFormat.Alignment = StringAlignment.Center;
       this.buttonFormat.LineAlignment = StringAlignment.Center;
       // Height of the AND/OR buttons, the space left in a row under the 20-pixel operator box.
-      int num = this.RowSize - 24;
+      int buttonHeight = this.RowSize - 24;
       Font font = new Font("Verdana", 10f);
       for (int i = 0; i < MAX_CONDITION; i++)
       {
@@ -75,14 +75,14 @@ namespace CyraVex.Controls.Cube
         this.buttonAnd[i].Text = "∏";
         // Buttons sit at the bottom of row i, so ConditionalPopup_Click recovers i from button.Top
         // / RowSize.
-        this.buttonAnd[i].SetBounds(0, ((i + 1)*this.RowSize) - num + 1, num + 4, num);
+        this.buttonAnd[i].SetBounds(0, ((i + 1)*this.RowSize) - buttonHeight + 1, buttonHeight + 4, buttonHeight);
         this.Controls.Add(this.buttonAnd[i]);
         this.buttonOr[i] = new Button();
         this.buttonOr[i].Tag = 1;
         this.buttonOr[i].Click += new EventHandler(this.ConditionalPopup_Click);
         this.buttonOr[i].Font = this.buttonFont;
         this.buttonOr[i].Text = "∑";
-        this.buttonOr[i].SetBounds(num + 3, ((i + 1)*this.RowSize) - num + 1, num + 3, num);
+        this.buttonOr[i].SetBounds(buttonHeight + 3, ((i + 1)*this.RowSize) - buttonHeight + 1, buttonHeight + 3, buttonHeight);
         this.Controls.Add(this.buttonOr[i]);
       }
       this.isTimeFormat = cubeColumn.Format == "T";
@@ -116,21 +116,21 @@ namespace CyraVex.Controls.Cube
       Button button = sender as Button;
       if (button != null)
       {
-        // num is the 1-based row of the clicked button, so num is also the index of the next row.
-        int num = (button.Top/this.RowSize) + 1;
-        if (num < this.operatorValue.Length)
+        // nextRow is the 1-based row of the clicked button, so it is also the index of the next row.
+        int nextRow = (button.Top/this.RowSize) + 1;
+        if (nextRow < this.operatorValue.Length)
         {
-          this.operatorValue[num - 1].Tag = button.Tag;
+          this.operatorValue[nextRow - 1].Tag = button.Tag;
           // Only adds a row when the clicked row is the last visible one; otherwise only the logic
           // of an existing join changes.
-          if (((num*this.RowSize) + 1) >= base.Height)
+          if (((nextRow*this.RowSize) + 1) >= base.Height)
           {
             // The newly added row gets AND/OR buttons only if another row can still follow it.
-            this.buttonAnd[num].Enabled = this.buttonOr[num].Enabled = (num + 1) < MAX_CONDITION;
-            this.textValue[num].Enabled = this.operatorValue[num].Enabled = true;
-            this.operatorValue[num].SelectedIndex = this.operatorValue[num - 1].SelectedIndex;
-            this.operatorValue[num].Tag = null;
-            this.textValue[num].Text = string.Empty;
+            this.buttonAnd[nextRow].Enabled = this.buttonOr[nextRow].Enabled = (nextRow + 1) < MAX_CONDITION;
+            this.textValue[nextRow].Enabled = this.operatorValue[nextRow].Enabled = true;
+            this.operatorValue[nextRow].SelectedIndex = this.operatorValue[nextRow - 1].SelectedIndex;
+            this.operatorValue[nextRow].Tag = null;
+            this.textValue[nextRow].Text = string.Empty;
             base.Height += this.RowSize;
           }
           base.Refresh();
@@ -147,12 +147,12 @@ namespace CyraVex.Controls.Cube
     private void LoadUniqueValues()
     {
       int i;
-      int num4;
+      int row;
       doubleType[] doubleData;
       decimalType[] decimalData;
       string[] stringData;
       int[] index;
-      int num3;
+      int emptyCount;
       if (this.column == null)
       {
         return;
@@ -172,47 +172,47 @@ namespace CyraVex.Controls.Cube
       decimalData = this.column.decimalData;
       stringData = this.column.stringData;
       index = space.Index;
-      num3 = 0;
+      emptyCount = 0;
       if (this.column.Dictionary != null)
       {
         switch (dataType)
         {
           case ColumnBase.ColumnType.type_Double:
-            for (num4 = 0; num4 < space.EnabledRows; num4++)
+            for (row = 0; row < space.EnabledRows; row++)
             {
               // -1E+307 is the empty marker for Double; for Decimal it is decimal.MinValue, and
               // for String an empty string.
-              if (doubleData[index[num4]] == (doubleType) (-1E+307))
+              if (doubleData[index[row]] == (doubleType) (-1E+307))
               {
-                num3 = 1;
+                emptyCount = 1;
                 break;
               }
             }
             break;
 
           case ColumnBase.ColumnType.type_String:
-            for (num4 = 0; num4 < space.EnabledRows; num4++)
+            for (row = 0; row < space.EnabledRows; row++)
             {
-              if (stringData[index[num4]] == string.Empty)
+              if (stringData[index[row]] == string.Empty)
               {
-                num3 = 1;
+                emptyCount = 1;
                 break;
               }
             }
             break;
 
           case ColumnBase.ColumnType.type_Decimal:
-            for (num4 = 0; num4 < space.EnabledRows; num4++)
+            for (row = 0; row < space.EnabledRows; row++)
             {
-              if (decimalData[index[num4]] == (decimalType) decimal.MinValue)
+              if (decimalData[index[row]] == (decimalType) decimal.MinValue)
               {
-                num3 = 1;
+                emptyCount = 1;
                 break;
               }
             }
             break;
         }
-        if (num3 > 0)
+        if (emptyCount > 0)
         {
           list.Add(this.emptyValue);
         }
@@ -223,69 +223,69 @@ namespace CyraVex.Controls.Cube
       }
       else
       {
-        long num5;
-        long num6;
+        long doubleBits;
+        long decimalBits;
         string str;
-        HashSet<string> set = new HashSet<string>();
-        HashSet<long> set2 = new HashSet<long>();
-        int num2 = 0;
-        for (num4 = 0; num4 < space.EnabledRows; num4++)
+        HashSet<string> stringSet = new HashSet<string>();
+        HashSet<long> bitSet = new HashSet<long>();
+        int distinctCount = 0;
+        for (row = 0; row < space.EnabledRows; row++)
         {
-          int num7 = index[num4];
+          int rowIndex = index[row];
           switch (dataType)
           {
             case ColumnBase.ColumnType.type_Double:
               // Doubles are deduplicated by their bit pattern, so distinct values are compared
               // exactly.
-              num5 = BitConverter.DoubleToInt64Bits(doubleData[num7].Value);
+              doubleBits = BitConverter.DoubleToInt64Bits(doubleData[rowIndex].Value);
               // This bit pattern is that of -1E+307, the empty marker for Double and Decimal.
-              if (num5 == -23508523951557581L)
+              if (doubleBits == -23508523951557581L)
               {
-                num3++;
+                emptyCount++;
               }
-              else if (!set2.Contains(num5))
+              else if (!bitSet.Contains(doubleBits))
               {
-                set2.Add(num5);
-                num2++;
+                bitSet.Add(doubleBits);
+                distinctCount++;
               }
               break;
 
             case ColumnBase.ColumnType.type_String:
-              str = stringData[num7];
+              str = stringData[rowIndex];
               if (string.IsNullOrEmpty(str))
               {
-                num3++;
+                emptyCount++;
               }
-              else if (!set.Contains(str))
+              else if (!stringSet.Contains(str))
               {
-                set.Add(str);
-                num2++;
+                stringSet.Add(str);
+                distinctCount++;
               }
               break;
 
             case ColumnBase.ColumnType.type_Decimal:
-              num6 = BitConverter.DoubleToInt64Bits(
-                decimalData[num7].Value == decimal.MinValue ? -1E+307 : (double) decimalData[num7].Value);
-              if (num6 == -23508523951557581L)
+              decimalBits = BitConverter.DoubleToInt64Bits(
+                decimalData[rowIndex].Value == decimal.MinValue ? -1E+307 : (double) decimalData[rowIndex].Value);
+              if (decimalBits == -23508523951557581L)
               {
-                num3++;
+                emptyCount++;
               }
-              else if (!set2.Contains(num6))
+              else if (!bitSet.Contains(decimalBits))
               {
-                set2.Add(num6);
-                num2++;
+                bitSet.Add(decimalBits);
+                distinctCount++;
               }
               break;
           }
           // Stops after more than 1000 distinct values to keep the list short; the rest are not
           // offered.
-          if (num2 > 1000)
+          if (distinctCount > 1000)
           {
             break;
           }
         }
-        list = new List<string>(set.Count + set2.Count + 1);
-        if (num3 > 0)
+        list = new List<string>(stringSet.Count + bitSet.Count + 1);
+        if (emptyCount > 0)
         {
           list.Add(this.emptyValue);
         }
@@ -293,26 +293,26 @@ namespace CyraVex.Controls.Cube
         {
           case ColumnBase.ExternalTypeEnum.typeDouble:
           {
-            List<double> list2 = new List<double>(set2.Count);
-            foreach (long num9 in set2)
+            List<double> doubleList = new List<double>(bitSet.Count);
+            foreach (long bits in bitSet)
             {
-              list2.Add(BitConverter.Int64BitsToDouble(num9));
+              doubleList.Add(BitConverter.Int64BitsToDouble(bits));
             }
-            list2.Sort();
-            foreach (double num10 in list2)
+            doubleList.Sort();
+            foreach (double value in doubleList)
             {
-              list.Add(num10.ToString());
+              list.Add(value.ToString());
             }
             break;
           }
 
           case ColumnBase.ExternalTypeEnum.typeString:
           {
-            List<string> list4 = new List<string>(set);
-            list4.Sort();
-            foreach (string str3 in list4)
+            List<string> stringList = new List<string>(stringSet);
+            stringList.Sort();
+            foreach (string text in stringList)
             {
-              list.Add(str3);
+              list.Add(text);
             }
             break;
           }
@@ -320,26 +320,26 @@ namespace CyraVex.Controls.Cube
           case ColumnBase.ExternalTypeEnum.typeDecimal:
           case ColumnBase.ExternalTypeEnum.typeDate:
           {
-            List<double> list3 = new List<double>(set2.Count);
-            foreach (long num8 in set2)
+            List<double> numberList = new List<double>(bitSet.Count);
+            foreach (long bits in bitSet)
             {
-              list3.Add(BitConverter.Int64BitsToDouble(num8));
+              numberList.Add(BitConverter.Int64BitsToDouble(bits));
             }
-            list3.Sort();
+            numberList.Sort();
             if (this.column.ExternalType == ColumnBase.ExternalTypeEnum.typeDecimal)
             {
-              foreach (double num11 in list3)
+              foreach (double value in numberList)
               {
-                list.Add(num11.ToString());
+                list.Add(value.ToString());
               }
             }
             else
             {
               Cube.CubeDateTime time = new Cube.CubeDateTime();
               string format = this.isTimeFormat ? "T" : null;
-              foreach (double num12 in list3)
+              foreach (double value in numberList)
               {
-                time.DateTime = num12;
+                time.DateTime = value;
                 list.Add(time.ToString(format));
               }
             }
@@ -384,11 +384,11 @@ namespace CyraVex.Controls.Cube
       graphics.FillRectangle(SystemBrushes.Window, 0, 0, base.Width, base.Height);
       graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
       int index = 0;
-      int num2 = this.RowSize - this.operatorValue[0].Height;
+      int barHeight = this.RowSize - this.operatorValue[0].Height;
       // Draws the join label bar at the foot of each visible row, right of the buttons.
       for (int y = this.RowSize - 1; y < base.Height; y += this.RowSize)
       {
-        Rectangle bounds = new Rectangle(0x29, (y - num2) + 2, base.Width - 0x29, num2);
+        Rectangle bounds = new Rectangle(0x29, (y - barHeight) + 2, base.Width - 0x29, barHeight);
         ButtonRenderer.DrawButton(graphics, bounds, PushButtonState.Normal);
         string s = string.Empty;
         if (this.operatorValue[index].Tag != null)
@@ -438,20 +438,20 @@ namespace CyraVex.Controls.Cube
         {
           this.textValue[index].Enabled = this.operatorValue[index].Enabled = true;
           this.buttonAnd[index].Enabled = this.buttonOr[index].Enabled = (index + 1) < MAX_CONDITION;
-          object obj2 = filter.Arguments[0];
-          string str = obj2.ToString();
+          object argument = filter.Arguments[0];
+          string str = argument.ToString();
           if (str != "NULL")
           {
             if (this.column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate)
             {
-              if (obj2 is DateTime)
+              if (argument is DateTime)
               {
                 // Subtracts 2 days from the OLE date to match the day base CubeDateTime uses.
-                obj2 = ((DateTime) obj2).ToOADate() - 2.0;
+                argument = ((DateTime) argument).ToOADate() - 2.0;
               }
               Cube.CubeDateTime dt = new Cube.CubeDateTime();
-              double num2 = Convert.ToDouble(obj2);
-              dt.DateTime = num2;
+              double days = Convert.ToDouble(argument);
+              dt.DateTime = days;
               str = dt.ToString(this.isTimeFormat ? "T" : null);
             }
           }
@@ -501,87 +501,87 @@ namespace CyraVex.Controls.Cube
       ExternalFilterClass instance = null;
       if (this.column != null)
       {
-        int num = 0;
-        ExternalFilterClass class3 = null;
+        int logic = 0;
+        ExternalFilterClass previous = null;
         for (int i = 0; i < MAX_CONDITION; i++)
         {
           string text = this.textValue[i].Text;
           if (this.textValue[i].Enabled && !string.IsNullOrEmpty(text))
           {
-            ExternalFilterClass class4 = new ExternalFilterClass();
-            class4.ColumnName = this.column.Name;
-            class4.Operator = this.convertToOperator[this.operatorValue[i].SelectedIndex];
+            ExternalFilterClass predicate = new ExternalFilterClass();
+            predicate.ColumnName = this.column.Name;
+            predicate.Operator = this.convertToOperator[this.operatorValue[i].SelectedIndex];
             // The AND button's tag is 0, the OR button's 1.
-            class4.LogicalOperator = num == 1 ? FilterLogicalOperatorEnum.Or : FilterLogicalOperatorEnum.And;
+            predicate.LogicalOperator = logic == 1 ? FilterLogicalOperatorEnum.Or : FilterLogicalOperatorEnum.And;
             // Text starting with emptyValue, or equal to "NULL" in any case, becomes a NULL
             // argument.
             if ((text.IndexOf(this.emptyValue, StringComparison.OrdinalIgnoreCase) == 0) ||
                 (string.Compare(text, "NULL", true) == 0))
             {
-              class4.Arguments = new object[] {"NULL"};
+              predicate.Arguments = new object[] {"NULL"};
             }
             else if (this.column.Dictionary != null)
             {
-              class4.Arguments = new object[] {text};
+              predicate.Arguments = new object[] {text};
             }
             else
             {
-              double num2;
+              double number;
               switch (this.column.ExternalType)
               {
                 case ColumnBase.ExternalTypeEnum.typeDouble:
                 case ColumnBase.ExternalTypeEnum.typeDecimal:
-                  num2 = 0.0;
+                  number = 0.0;
                   // Text that cannot be parsed is sent as 0.
-                  double.TryParse(text, out num2);
-                  class4.Arguments = new object[] {num2};
+                  double.TryParse(text, out number);
+                  predicate.Arguments = new object[] {number};
                   break;
 
                 case ColumnBase.ExternalTypeEnum.typeString:
-                  class4.Arguments = new object[] {text};
+                  predicate.Arguments = new object[] {text};
                   break;
 
                 case ColumnBase.ExternalTypeEnum.typeDate:
                 {
-                  int num3;
-                  int num4;
-                  int num5;
+                  int hours;
+                  int minutes;
+                  int seconds;
                   if (this.isTimeFormat)
                   {
-                    num2 = 0.0;
+                    number = 0.0;
                     if (text.Length >= 8)
                     {
                       // Reads the last 8 characters as hh?mm?ss with one separator each; any
                       // leading text is a day count. Example: "1 12:00:00" gives 1 + 43200/86400 =
                       // 1.5.
-                      num5 = (text[text.Length - 1] - '0') + ((text[text.Length - 2] - '0')*10);
-                      num4 = (text[text.Length - 4] - '0') + ((text[text.Length - 5] - '0')*10);
-                      num3 = (text[text.Length - 7] - '0') + ((text[text.Length - 8] - '0')*10);
-                      double.TryParse(text.Substring(0, text.Length - 8), out num2);
-                      num2 += (((num5 + (num4*60)) + ((num3*60)*60))/86400.0);
+                      seconds = (text[text.Length - 1] - '0') + ((text[text.Length - 2] - '0')*10);
+                      minutes = (text[text.Length - 4] - '0') + ((text[text.Length - 5] - '0')*10);
+                      hours = (text[text.Length - 7] - '0') + ((text[text.Length - 8] - '0')*10);
+                      double.TryParse(text.Substring(0, text.Length - 8), out number);
+                      number += (((seconds + (minutes*60)) + ((hours*60)*60))/86400.0);
                     }
-                    class4.Arguments = new object[] {num2};
+                    predicate.Arguments = new object[] {number};
                   }
                   else
                   {
                     DateTime time;
                     DateTime.TryParse(text, out time);
-                    class4.Arguments = new object[] {time};
+                    predicate.Arguments = new object[] {time};
                   }
                   break;
                 }
               }
             }
-            if (class3 != null)
+            if (previous != null)
             {
-              class3.InnerPredicate = class4;
+              previous.InnerPredicate = predicate;
             }
-            class3 = class4;
+            previous = predicate;
             if (instance == null)
             {
-              instance = class4;
+              instance = predicate;
             }
-            num = (this.operatorValue[i].Tag != null) ? ((int) this.operatorValue[i].Tag) : 0;
+            logic = (this.operatorValue[i].Tag != null) ? ((int) this.operatorValue[i].Tag) : 0;
           }
         }
       }
@@ -601,15 +601,15 @@ namespace CyraVex.Controls.Cube
         MeasureSpace space = this.column.Space as MeasureSpace;
         if (space != null)
         {
-          ExternalFilterClass class2 = null;
+          ExternalFilterClass previous = null;
           ExternalFilterClass predicate = space.ExternalFilter;
           while (predicate != null)
           {
             if (predicate.ColumnName == this.column.Name)
             {
-              if (class2 != null)
+              if (previous != null)
               {
-                class2.NextPredicate = predicate.NextPredicate;
+                previous.NextPredicate = predicate.NextPredicate;
               }
               else
               {
@@ -619,14 +619,14 @@ namespace CyraVex.Controls.Cube
               predicate.NextPredicate = null;
               break;
             }
-            class2 = predicate;
+            previous = predicate;
             predicate = predicate.NextPredicate;
           }
-          ExternalFilterClass class3 = this.ConvertToFilter();
-          if (class3 != null)
+          ExternalFilterClass newFilter = this.ConvertToFilter();
+          if (newFilter != null)
           {
-            class3.NextPredicate = space.ExternalFilter;
-            space.ExternalFilter = class3;
+            newFilter.NextPredicate = space.ExternalFilter;
+            space.ExternalFilter = newFilter;
           }
           else if (predicate == null)
           {
