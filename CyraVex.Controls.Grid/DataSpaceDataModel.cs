@@ -570,34 +570,34 @@ namespace CyraVex.Controls.Grid
 		public class Columns
 		{
 			private MeasureSpace measureSpace;
-			private List<int> array;
+			private List<int> indexes;
 
 			public int Count
 			{
 				get
 				{
-					return array.Count;
+					return indexes.Count;
 				}
 			}
 
 			internal Columns(MeasureSpace measureSpace)
 			{
 				this.measureSpace = measureSpace;
-				this.array = new List<int>(measureSpace.LoadedColumns);
+				this.indexes = new List<int>(measureSpace.LoadedColumns);
 
 				for (int i = 0; i < measureSpace.LoadedColumns; i++)
-					array.Add(i);
+					indexes.Add(i);
 			}
 
 			public int this[int index]
 			{
 				get
 				{
-					return array[index];
+					return indexes[index];
 				}
 				set
 				{
-					array[index] = value;
+					indexes[index] = value;
 				}
 			}
 
@@ -605,9 +605,9 @@ namespace CyraVex.Controls.Grid
 			{
 				get
 				{
-					for (int i = 0; i < array.Count; i++)
-						if (measureSpace.Columns[array[i]].Name == name)
-							return array[i];
+					for (int i = 0; i < indexes.Count; i++)
+						if (measureSpace.Columns[indexes[i]].Name == name)
+							return indexes[i];
 					// The name lookup returns the cube column index, not the grid position, or -1
 					// when absent.
 					return -1;
@@ -616,7 +616,7 @@ namespace CyraVex.Controls.Grid
 
 			public void Add(int columnIndex)
 			{
-				array.Add(columnIndex);
+				indexes.Add(columnIndex);
 			}
 
 			public void Add(string columnName)
@@ -624,14 +624,14 @@ namespace CyraVex.Controls.Grid
 				for (int i = 0; i < measureSpace.LoadedColumns; i++)
 					if (measureSpace.Columns[i].Name == columnName)
 					{
-						array.Add(i);
+						indexes.Add(i);
 						return;
 					}
 			}
 
 			public void Insert(int index, int columnIndex)
 			{
-				array.Insert(index, columnIndex);
+				indexes.Insert(index, columnIndex);
 			}
 
 			public void Insert(int index, string columnName)
@@ -639,7 +639,7 @@ namespace CyraVex.Controls.Grid
 				for (int i = 0; i < measureSpace.LoadedColumns; i++)
 					if (measureSpace.Columns[i].Name == columnName)
 					{
-						array.Insert(index, i);
+						indexes.Insert(index, i);
 						return;
 					}
 			}
@@ -651,73 +651,73 @@ namespace CyraVex.Controls.Grid
 					{
 						// Removes the first displayed occurrence of the first cube column with
 						// that name.
-						return array.Remove(i);
+						return indexes.Remove(i);
 					}
 				return false;
 			}
 			
 			public void RemoveAt(int index)
 			{
-				array.RemoveAt(index);
+				indexes.RemoveAt(index);
 			}
 
 			public void Clear()
 			{
-				array.Clear();
+				indexes.Clear();
 			}
 		}
 
 		public class SortColumns
 		{
-			private List<int> array;
+			private List<int> indexes;
 
 			public int Count
 			{
 				get
 				{
-					return array.Count;
+					return indexes.Count;
 				}
 			}
 
 			internal SortColumns(MeasureSpace measureSpace)
 			{
-				array = new List<int>();
+				indexes = new List<int>();
 
 				// By default the sort uses every dimension column, in order.
 				for (int i = 0; i < measureSpace.DimensionCount; i++)
-					array.Add(i);
+					indexes.Add(i);
 			}
 
 			public int this[int index]
 			{
 				get
 				{
-					return array[index];
+					return indexes[index];
 				}
 				set
 				{
-					array[index] = value;
+					indexes[index] = value;
 				}
 			}
 
 			public void Add(int columnIndex)
 			{
-				array.Add(columnIndex);
+				indexes.Add(columnIndex);
 			}
 
 			public void Insert(int index, int columnIndex)
 			{
-				array.Insert(index, columnIndex);
+				indexes.Insert(index, columnIndex);
 			}
 
 			public void RemoveAt(int index)
 			{
-				array.RemoveAt(index);
+				indexes.RemoveAt(index);
 			}
 
 			public void Clear()
 			{
-				array.Clear();
+				indexes.Clear();
 			}
 		}
 	}
