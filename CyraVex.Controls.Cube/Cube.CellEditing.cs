@@ -984,7 +984,7 @@ namespace CyraVex.Controls.Cube
         /// </summary>
         private void ApplyValue(object sender, object oldValue, object newValue, int allocationMethod)
         {
-            bool flag = true;
+            bool applied = true;
             if (editedColumn == null)
             {
                 return;
@@ -1009,10 +1009,10 @@ namespace CyraVex.Controls.Cube
                         {
                             newValue = (doubleType)newValue * (doubleType)0.01;
                         }
-                        flag = ApplyDouble((doubleType)oldValue, (doubleType)newValue, allocationMethod, editedRowStart, editedRowStop, currentMeasure.Index);
+                        applied = ApplyDouble((doubleType)oldValue, (doubleType)newValue, allocationMethod, editedRowStart, editedRowStop, currentMeasure.Index);
                         // Parent-child columns pass the change on to child rows only after the
                         // parent rows were written.
-                        if (flag && editedColumn.IsParentChildCalculated)
+                        if (applied && editedColumn.IsParentChildCalculated)
                         {
                             ApplyForParentChild(allocationMethod, editedRowStart, editedRowStop, currentMeasure.Index);
                         }
@@ -1028,25 +1028,25 @@ namespace CyraVex.Controls.Cube
                         {
                             newValue = (doubleType)newValue * (doubleType)0.01;
                         }
-                        flag = ApplyDecimal((doubleType)oldValue, (doubleType)newValue, allocationMethod, editedRowStart, editedRowStop, currentMeasure.Index);
-                        if (flag && editedColumn.IsParentChildCalculated)
+                        applied = ApplyDecimal((doubleType)oldValue, (doubleType)newValue, allocationMethod, editedRowStart, editedRowStop, currentMeasure.Index);
+                        if (applied && editedColumn.IsParentChildCalculated)
                         {
                             ApplyForParentChild(allocationMethod, editedRowStart, editedRowStop, currentMeasure.Index);
                         }
                         break;
                     }
                 case ColumnBase.ColumnType.type_String:
-                    flag = ApplyString((string)oldValue, (string)newValue, allocationMethod);
+                    applied = ApplyString((string)oldValue, (string)newValue, allocationMethod);
                     break;
             }
             // Totals are only recalculated on success, but the grid is redrawn either way before
             // the message appears.
-            if (flag)
+            if (applied)
             {
                 CalculateAll();
             }
             Refresh();
-            if (!flag)
+            if (!applied)
             {
                 MessageBox.Show(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "AllocationError"), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "AllocTitle"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }

@@ -947,10 +947,10 @@ namespace CyraVex.Controls.Cube
 		{
 			if (e.Data.GetDataPresent(typeof(DragCubeElement)))
 			{
-				DragCubeElement obj = e.Data.GetData(typeof(DragCubeElement)) as DragCubeElement;
+				DragCubeElement dragElement = e.Data.GetData(typeof(DragCubeElement)) as DragCubeElement;
 				// Items from another list are accepted only if the first dragged item is not
 				// Referencial; reordering inside the same list is always allowed.
-				if (obj.IsMe(this) || obj.CubeColumns[obj.SelectedElements[0]].Status != CubeColumn.CubeColumnStatusEnum.Referencial)
+				if (dragElement.IsMe(this) || dragElement.CubeColumns[dragElement.SelectedElements[0]].Status != CubeColumn.CubeColumnStatusEnum.Referencial)
 				{
 					e.Effect = DragDropEffects.Move;
 					Point p = PointToClient(new Point(e.X, e.Y));
@@ -1004,8 +1004,8 @@ namespace CyraVex.Controls.Cube
 		{
 			if (e.Data.GetDataPresent(typeof(DragCubeElement)))
 			{
-				DragCubeElement obj = e.Data.GetData(typeof(DragCubeElement)) as DragCubeElement;
-				if (obj == null)
+				DragCubeElement dragElement = e.Data.GetData(typeof(DragCubeElement)) as DragCubeElement;
+				if (dragElement == null)
 				{
 					return;
 				}
@@ -1013,7 +1013,7 @@ namespace CyraVex.Controls.Cube
 				// plus 1), so dividing by rowSize gives the visible row and vScrollValue makes it
 				// a list index. Example: rowSize 30, dragLine 61, vScrollValue 4 gives target 6.
 				int target = dragLine / rowSize + vScrollValue;
-				if (obj.IsMe(this))
+				if (dragElement.IsMe(this))
 				{
 					if (dragLineWidth <= 0)
 					{
@@ -1035,7 +1035,7 @@ namespace CyraVex.Controls.Cube
 				{
 					target++;
 				}
-				((CubeDesigner)Parent.Parent).ChangeView(obj.SelectedElements, listNumber, target, level);
+				((CubeDesigner)Parent.Parent).ChangeView(dragElement.SelectedElements, listNumber, target, level);
 				// The designer has changed the lists by this point, so the list is sorted again
 				// and the selection cleared, because the old indices no longer match the rows.
 				Sort();
@@ -1044,9 +1044,9 @@ namespace CyraVex.Controls.Cube
 				dragLine = -10;
 				// When items came from another list, that list is repainted as well, since it has
 				// lost the moved items.
-				if (!obj.IsMe(this))
+				if (!dragElement.IsMe(this))
 				{
-					obj.Refresh();
+					dragElement.Refresh();
 				}
 				if (ApplyOnDrop != null)
 				{
