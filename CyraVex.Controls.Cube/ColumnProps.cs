@@ -262,9 +262,9 @@ namespace CyraVex.Controls.Cube {
             ColumnBase.ColumnType columnType = column.Column.DataType;
             // Highlights are offered only for Numeric or Money data or for Referencial columns.
             // Any other column hides the highlight editor and shows nothing in its place.
-            bool flag = columnType == ColumnBase.ColumnType.type_Double || columnType == ColumnBase.ColumnType.type_Decimal;
+            bool canHighlight = columnType == ColumnBase.ColumnType.type_Double || columnType == ColumnBase.ColumnType.type_Decimal;
             if (column.Status == CubeColumn.CubeColumnStatusEnum.Referencial) {
-                flag = true;
+                canHighlight = true;
             }
             switch (mode) {
                 case ModeEnum.Visual:
@@ -302,7 +302,7 @@ namespace CyraVex.Controls.Cube {
                     if (vectorProps != null) {
                         vectorProps.Visible = false;
                     }
-                    if (flag) {
+                    if (canHighlight) {
                         if (highlightProps == null) {
                             highlightProps = new HighlightProps();
                             highlightProps.SetBounds(0, LABEL_HEIGHT, 1000, 266);

@@ -331,23 +331,23 @@ namespace CyraVex.Controls.Cube
             int r = cursorHPosition - vScrollValue;
             int c = cursorVPosition - hScrollValue;
             int measure;
-            int index2;
+            int matrixIndex;
             if (showMeasureInColumn)
             {
                 measure = measureHierarchy[cursorVPosition % measureCountHoriz];
-                index2 = vScrollCount * (cursorVPosition / measureCountHoriz - leftMatrixRange) + cursorHPosition;
+                matrixIndex = vScrollCount * (cursorVPosition / measureCountHoriz - leftMatrixRange) + cursorHPosition;
             }
             else
             {
                 measure = measureHierarchy[cursorHPosition % measureCountVert];
-                index2 = vScrollCount * (cursorVPosition - leftMatrixRange) + cursorHPosition / measureCountVert;
+                matrixIndex = vScrollCount * (cursorVPosition - leftMatrixRange) + cursorHPosition / measureCountVert;
             }
-            editedRowStart = matrixScroll[index2];
+            editedRowStart = matrixScroll[matrixIndex];
             // Negative entries in matrixScroll do not mark a row boundary. The next non-negative
             // entry closes the range, so editedRowStop is the start of the following cell.
-            while (matrixScroll[++index2] < 0) { }
-            editedRowStop = matrixScroll[index2];
-            if (editedRowStart >= matrixScroll[index2])
+            while (matrixScroll[++matrixIndex] < 0) { }
+            editedRowStop = matrixScroll[matrixIndex];
+            if (editedRowStart >= matrixScroll[matrixIndex])
             {
                 return;
             }

@@ -2974,22 +2974,22 @@ namespace CyraVex.Controls.Cube
 
         #region color schema
         /// <summary>
-        /// Colours the columns listed in array[0..arrayCount-1] with a linear gradient from the
+        /// Colours the columns listed in columnIndexes[0..columnCount-1] with a linear gradient from the
         /// schema's start to its final colour. Example with 3 items and red going 49 to 224: step
         /// 87.5 gives 49, 136, 224. A single item gets the start colour. Text is black when
         /// brightness is over 128, otherwise white.
         /// </summary>
-        private void ApplyColors(int[] array, int arrayCount, int schemaNumber)
+        private void ApplyColors(int[] columnIndexes, int columnCount, int schemaNumber)
         {
-            arrayCount--;
+            columnCount--;
             Color startColor = SchemaStartColor[schemaNumber];
             Color finalColor = SchemaFinalColor[schemaNumber];
-            float stepR = (arrayCount > 0) ? (float)(finalColor.R - startColor.R) / arrayCount : 0f;
-            float stepG = (arrayCount > 0) ? (float)(finalColor.G - startColor.G) / arrayCount : 0f;
-            float stepB = (arrayCount > 0) ? (float)(finalColor.B - startColor.B) / arrayCount : 0f;
-            for (int t = 0; t <= arrayCount; t++)
+            float stepR = (columnCount > 0) ? (float)(finalColor.R - startColor.R) / columnCount : 0f;
+            float stepG = (columnCount > 0) ? (float)(finalColor.G - startColor.G) / columnCount : 0f;
+            float stepB = (columnCount > 0) ? (float)(finalColor.B - startColor.B) / columnCount : 0f;
+            for (int t = 0; t <= columnCount; t++)
             {
-                CubeColumn column = cube.Document.cubeColumn[array[t]];
+                CubeColumn column = cube.Document.cubeColumn[columnIndexes[t]];
                 if (column != null)
                 {
                     Color color = Color.FromArgb((int)(startColor.R + t * stepR), (int)(startColor.G + t * stepG), (int)(startColor.B + t * stepB));
