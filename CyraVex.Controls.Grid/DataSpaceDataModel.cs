@@ -217,7 +217,7 @@ namespace CyraVex.Controls.Grid
 						(object)column.integerData[r];
 				case ColumnBase.ColumnType.type_String: string s = column.stringData[r];
 					return (column.Dictionary != null) ? column.Dictionary.GetDescription(s) :
-						(object)s;
+						s;
 			}
 				return null;
 		}
