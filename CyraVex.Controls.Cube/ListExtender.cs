@@ -316,8 +316,7 @@ namespace CyraVex.Controls.Cube
 		{
 			get
 			{
-				int mode = (int)drawingMode;
-				return mode;
+				return (int)drawingMode;
 			}
 			set
 			{
@@ -331,8 +330,7 @@ namespace CyraVex.Controls.Cube
 		{
 			get
 			{
-				int v = (int)sortingMode;
-				return v;
+				return (int)sortingMode;
 			}
 			set
 			{
