@@ -160,8 +160,8 @@ namespace CyraVex.Designer.ExternalDataSpace
             if (dr == DialogResult.OK)
                 for (int i = 0; i < copiesMeasures.Count; i++)
                 {
-                    measures[i].HierarchyIn = (int)copiesMeasures[i].HierarchyIn;
-                    measures[i].HierarchyOut = (int)copiesMeasures[i].HierarchyOut;
+                    measures[i].HierarchyIn = copiesMeasures[i].HierarchyIn;
+                    measures[i].HierarchyOut = copiesMeasures[i].HierarchyOut;
                 }
 
             // A grid edit changes the source objects directly, so even a cancelled dialog reports

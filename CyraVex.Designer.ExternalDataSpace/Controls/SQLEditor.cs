@@ -102,8 +102,7 @@ namespace CyraVex.Designer.ExternalDataSpace.Controls
                 {
                     var asm = Assembly.GetExecutingAssembly(); // Oracle.ManagedDataAccess: its stand-in is built into this assembly
                     var type = asm.GetType("Oracle.ManagedDataAccess.Client.OracleConnection");
-                    var obj = Activator.CreateInstance(type, new object[] { connectionString });
-                    conn = obj as DbConnection;
+                    conn = Activator.CreateInstance(type, new object[] { connectionString }) as DbConnection;
                 }
                 else {
                     conn = new SqlConnection(connectionString);

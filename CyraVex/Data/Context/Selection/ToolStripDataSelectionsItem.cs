@@ -107,32 +107,32 @@ namespace CyraVex.Data.Context.Selection
     }
 
     public ToolStripDataSelectionsItem()
-      : base((Control) new System.Windows.Forms.ToolStrip())
+      : base(new System.Windows.Forms.ToolStrip())
     {
       this.combo = new ToolStripComboItem();
       this.combo.Combo.DropDownStyle = ComboBoxStyle.DropDownList;
       this.combo.OnDropDown += new ToolStripComboItem.DropDown(this.combo_OnDropDown);
       this.edit = new ToolStripButton();
       this.edit.DisplayStyle = ToolStripItemDisplayStyle.Image;
-      this.edit.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Edit.ico").ToBitmap();
+      this.edit.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Edit.ico").ToBitmap();
       this.edit.Visible = false;
       this.drop = new ToolStripDropDownButton();
-      this.drop.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
+      this.drop.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
       this.content = new ToolStripMenuItem();
-      this.content.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddDocument.ico").ToBitmap();
-      this.drop.DropDownItems.Add((ToolStripItem) this.content);
+      this.content.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddDocument.ico").ToBitmap();
+      this.drop.DropDownItems.Add(this.content);
       this.profile = new ToolStripMenuItem();
-      this.profile.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddProfile.ico").ToBitmap();
-      this.drop.DropDownItems.Add((ToolStripItem) this.profile);
+      this.profile.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddProfile.ico").ToBitmap();
+      this.drop.DropDownItems.Add(this.profile);
       this.add = new ToolStripButton();
       this.add.DisplayStyle = ToolStripItemDisplayStyle.Image;
-      this.add.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
+      this.add.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
       System.Windows.Forms.ToolStrip control = (System.Windows.Forms.ToolStrip) this.Control;
-      control.Renderer = (ToolStripRenderer) new ToolStripDataSelectionsItem.InternalToolStripRenderer();
+      control.Renderer = new ToolStripDataSelectionsItem.InternalToolStripRenderer();
       control.GripStyle = ToolStripGripStyle.Hidden;
-      control.Items.Add((ToolStripItem) this.combo);
-      control.Items.Add((ToolStripItem) this.edit);
-      control.Items.Add((ToolStripItem) this.drop);
+      control.Items.Add(this.combo);
+      control.Items.Add(this.edit);
+      control.Items.Add(this.drop);
       this.edit.Click += new EventHandler(this.edit_Click);
       this.content.Click += new EventHandler(this.content_Click);
       this.profile.Click += new EventHandler(this.profile_Click);
@@ -153,16 +153,16 @@ namespace CyraVex.Data.Context.Selection
       switch (type)
       {
         case ToolStripDataSelectionsItem.ModeType.Designer:
-          if (!control.Items.Contains((ToolStripItem) this.add))
+          if (!control.Items.Contains(this.add))
             break;
-          control.Items.Remove((ToolStripItem) this.add);
-          control.Items.Add((ToolStripItem) this.drop);
+          control.Items.Remove(this.add);
+          control.Items.Add(this.drop);
           break;
         case ToolStripDataSelectionsItem.ModeType.Explorer:
-          if (!control.Items.Contains((ToolStripItem) this.drop))
+          if (!control.Items.Contains(this.drop))
             break;
-          control.Items.Remove((ToolStripItem) this.drop);
-          control.Items.Add((ToolStripItem) this.add);
+          control.Items.Remove(this.drop);
+          control.Items.Add(this.add);
           break;
       }
     }
@@ -174,7 +174,7 @@ namespace CyraVex.Data.Context.Selection
     /// </summary>
     private void SetDocument(CyraVexDataSpace selection)
     {
-      this.SetComboSelection(selection != null ? selection.Selection : (DataSelection) null, ToolStripDataSelectionsItem.SelectionType.Document);
+      this.SetComboSelection(selection != null ? selection.Selection : null, ToolStripDataSelectionsItem.SelectionType.Document);
       this.add.Visible = this.Mode == ToolStripDataSelectionsItem.ModeType.Designer || (this.GetAttribute() & DataSelections.Attribute.RuntimeReadOnly) == 0;
       this.Enabled = selection != null;
     }
@@ -189,7 +189,7 @@ namespace CyraVex.Data.Context.Selection
       this.combo.Combo.Items.Clear();
       if (selection != null)
       {
-        this.combo.Combo.Items.Add((object) new ToolStripDataSelectionsItem.ComboItem(selection, type));
+        this.combo.Combo.Items.Add(new ToolStripDataSelectionsItem.ComboItem(selection, type));
         this.combo.Combo.SelectedIndex = 0;
       }
       this.edit.Enabled = this.mode == ToolStripDataSelectionsItem.ModeType.Designer || type == ToolStripDataSelectionsItem.SelectionType.Profile;
@@ -198,7 +198,7 @@ namespace CyraVex.Data.Context.Selection
     private DataSelection GetComboSelection()
     {
       if (this.combo.Combo.SelectedItem == null)
-        return (DataSelection) null;
+        return null;
       return ((ToolStripDataSelectionsItem.ComboItem) this.combo.Combo.SelectedItem).Selection;
     }
 
@@ -222,14 +222,14 @@ namespace CyraVex.Data.Context.Selection
     {
       this.form = new PanelForm();
       EditorStripItem editorStripItem1 = new EditorStripItem();
-      editorStripItem1.Tag = (object) ToolStripDataSelectionsItem.SelectionType.Document;
+      editorStripItem1.Tag = ToolStripDataSelectionsItem.SelectionType.Document;
       editorStripItem1.Image = ToolStripDataSelectionsItem.IMAGE_ICON_DOCUMENT;
       editorStripItem1.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Title");
       editorStripItem1.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Text");
       editorStripItem1.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) == DataSelections.Attribute.RuntimeFixed || this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Document;
       this.form.Strip.Items.Add(editorStripItem1);
       EditorStripItem editorStripItem2 = new EditorStripItem();
-      editorStripItem2.Tag = (object) ToolStripDataSelectionsItem.SelectionType.Profile;
+      editorStripItem2.Tag = ToolStripDataSelectionsItem.SelectionType.Profile;
       editorStripItem2.Image = ToolStripDataSelectionsItem.IMAGE_ICON_PROFILE;
       editorStripItem2.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Title");
       editorStripItem2.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Text");
@@ -263,12 +263,12 @@ namespace CyraVex.Data.Context.Selection
       if (this.form == null)
         return;
       this.form.Visible = false;
-      this.form = (PanelForm) null;
+      this.form = null;
     }
 
     private void DisplaySelection(ToolStripDataSelectionsItem.SelectionType type)
     {
-      DataSelection[] selection = (DataSelection[]) null;
+      DataSelection[] selection = null;
       switch (type)
       {
         case ToolStripDataSelectionsItem.SelectionType.Document:
@@ -276,7 +276,7 @@ namespace CyraVex.Data.Context.Selection
           {
             // Copies the collection into an array so the panel list doesn't hold the document's
             // live collection.
-            selection = new List<DataSelection>((IEnumerable<DataSelection>) this.document.Selections).ToArray();
+            selection = new List<DataSelection>(this.document.Selections).ToArray();
             break;
           }
           break;
@@ -304,7 +304,7 @@ namespace CyraVex.Data.Context.Selection
       if (selection == null)
         return;
       foreach (DataSelection selection1 in selection)
-        this.form.Select.Items.Add((EditorSelectItem) this.CreateItem(selection1, type));
+        this.form.Select.Items.Add(this.CreateItem(selection1, type));
     }
 
     /// <summary>
@@ -411,7 +411,7 @@ namespace CyraVex.Data.Context.Selection
     {
       if (!this.Delete(item.Selection, item.Type))
         return;
-      this.form.Select.Items.Remove((EditorSelectItem) item);
+      this.form.Select.Items.Remove(item);
       if (item.Type != ToolStripDataSelectionsItem.SelectionType.Document)
         return;
       this.FireChange();
@@ -456,14 +456,14 @@ namespace CyraVex.Data.Context.Selection
     {
       if (this.OnSelectionsChanged == null)
         return;
-      this.OnSelectionsChanged((object) this, new ToolStripDataSelectionsItem.SelectionsEventArgs(this.document.Selections));
+      this.OnSelectionsChanged(this, new ToolStripDataSelectionsItem.SelectionsEventArgs(this.document.Selections));
     }
 
     private void FireSelected(DataSelection selection)
     {
       if (this.OnSelectionSelected == null)
         return;
-      this.OnSelectionSelected((object) this, new ToolStripDataSelectionsItem.SelectionEventArgs(selection));
+      this.OnSelectionSelected(this, new ToolStripDataSelectionsItem.SelectionEventArgs(selection));
     }
 
     private void Select(ToolStripDataSelectionsItem.SelectionSelectItem item)
@@ -507,7 +507,7 @@ namespace CyraVex.Data.Context.Selection
           if (selectionArray != null)
           {
             List<DataSelection> dataSelectionList = new List<DataSelection>();
-            dataSelectionList.AddRange((IEnumerable<DataSelection>) selectionArray);
+            dataSelectionList.AddRange(selectionArray);
             for (int index = 0; index < dataSelectionList.Count; ++index)
             {
               if (dataSelectionList[index].Id == selection.Id)
@@ -574,7 +574,7 @@ namespace CyraVex.Data.Context.Selection
             string id = selection.Id;
             contextSelectionDialog.ShowNamePanel = true;
             contextSelectionDialog.Init(this.Client, this.Document.IdStr, selection);
-            if (((Form) contextSelectionDialog).ShowDialog() == DialogResult.OK)
+            if (contextSelectionDialog.ShowDialog() == DialogResult.OK)
             {
               // Restores the original Id on the returned object, so UpdateSelection and the combo
               // comparison still find the entry.
@@ -597,7 +597,7 @@ namespace CyraVex.Data.Context.Selection
             break;
           }
       }
-      return (DataSelection) null;
+      return null;
     }
 
     /// <summary>
@@ -614,7 +614,7 @@ namespace CyraVex.Data.Context.Selection
       {
         ToolStripDataSelectionsItem.SelectionNeededEventArgs eventArgs = new ToolStripDataSelectionsItem.SelectionNeededEventArgs();
         if (this.OnSelectionNeeded != null)
-          this.OnSelectionNeeded((object) this, eventArgs);
+          this.OnSelectionNeeded(this, eventArgs);
         if (eventArgs.Selection != null)
           selection = (DataSelection) eventArgs.Selection.Clone();
         flag = eventArgs.Editable;
@@ -634,7 +634,7 @@ namespace CyraVex.Data.Context.Selection
         if (businessObject != null)
           return businessObject.GetSelection(this.document.IdStr);
       }
-      return (DataSelection[]) null;
+      return null;
     }
 
     /// <summary>
@@ -647,7 +647,7 @@ namespace CyraVex.Data.Context.Selection
         dataSelectionList.Add(selectionSelectItem.Selection);
       if (dataSelectionList.Count > 0)
         return dataSelectionList.ToArray();
-      return (DataSelection[]) null;
+      return null;
     }
 
     private void SetProfileSelection(DataSelection[] selection)
@@ -805,7 +805,7 @@ namespace CyraVex.Data.Context.Selection
       List<DataSelection> dataSelectionList = new List<DataSelection>();
       DataSelection[] profileSelection = this.GetProfileSelection();
       if (profileSelection != null)
-        dataSelectionList.AddRange((IEnumerable<DataSelection>) profileSelection);
+        dataSelectionList.AddRange(profileSelection);
       dataSelectionList.Add(currentSelection);
       this.SetProfileSelection(dataSelectionList.ToArray());
     }
