@@ -181,9 +181,9 @@ namespace CyraVex.Designer.ExternalDataSpace
                 int flag = (int)field.Type;
                 if (field.ConvertToDimension >= 0)
                     flag = (field.ConvertToDimension == 0) ? 3 : 4;
-                bool link = (field.Settings & 2) != 0;
+                bool link = (field.Settings & (int)ExternalField.FieldSettings.FIELD) != 0;
                 if (link)
-                    flag = (((field.Settings & 8) != 0) ? 24 : 23);
+                    flag = (((field.Settings & (int)ExternalField.FieldSettings.ARRAY) != 0) ? 24 : 23);
                 graphics.DrawImage(ExpandComboBox.GetImage(flag), X + 6, Y + 2, 28, 28);
                 // The text colour shows the field kind. Links are navy, fields with no data column
                 // are green, formula fields are olive and all others are black.

@@ -71,7 +71,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             txtName.Text = field.ToString();
             // Settings equal to 2 alone means a normal folder. Any other value selects the
             // structure entry.
-            cmbType.InitSingleSelection(field.Settings == 2 ? 0 : 1);
+            cmbType.InitSingleSelection(field.Settings == (int)ExternalField.FieldSettings.FIELD ? 0 : 1);
             string desc = txtDescription.Text = field.Specification;
             var result = ShowDialog();
             if (result == DialogResult.OK)

@@ -332,7 +332,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				graphics.DrawImage(defaultImage, X, Y);
 				
 				// Mini Icone do source
-				bool isInput = (measure.Settings & 1) == 0, isStatic = (measure.Settings & 128) == 0;
+				bool isInput = (measure.Settings & 1) == 0, isStatic = (measure.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) == 0;
 
 				Image targetMini;
 				if (type == ExternalSource.SourceType.Internal)
@@ -458,7 +458,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			HierarchyOut = space.HierarchyOut;
 
 			// Automatically detect dynamic
-			if ((Settings & 128) == 0 && space.GetDynamicMacros().Count > 0)
+			if ((Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) == 0 && space.GetDynamicMacros().Count > 0)
 				Settings |= 64;
 		}
 

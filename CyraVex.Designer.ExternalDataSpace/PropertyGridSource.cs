@@ -243,9 +243,9 @@ namespace CyraVex.Designer.ExternalDataSpace
                 {
                     // Only bit 7 changes, so cardinality and other Settings bits are kept.
                     if (value == RefreshUI.Lock)
-                        ((ExternalMeasureSpace)source.Parent).Settings &= ~128;
+                        ((ExternalMeasureSpace)source.Parent).Settings &= ~(int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE;
                     else
-                        ((ExternalMeasureSpace)source.Parent).Settings |= 128;
+                        ((ExternalMeasureSpace)source.Parent).Settings |= (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE;
                 }
             }
         }

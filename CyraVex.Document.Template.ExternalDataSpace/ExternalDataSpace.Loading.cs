@@ -1079,7 +1079,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             for (int i = 0; i < fields.Count; i++)
             {
                 ExternalField field = fields[i];
-                if ((field.Settings & 2) == 0)
+                if ((field.Settings & (int)ExternalField.FieldSettings.FOLDER) == 0)
                 {
                     // Base flags shared with references and measures. Bit 1 marks a field used in
                     // a link, bit 4 a static external column, and 8 and 16/48 the hierarchy roles.
@@ -1115,7 +1115,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
             // derived from the source type, persistence, dynamic macros and hierarchy.
             int settings = 268369920 | (space.Settings & 6144);
             bool persistent = (space.Settings & 1) > 0;
-            bool dynamicData = (space.Settings & 128) > 0;
+            bool dynamicData = (space.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) > 0;
             // A measure with no sources counts as Internal.
             if ((space.Sources.Count > 0 ? space.Sources[0].Type : ExternalSource.SourceType.Internal) == ExternalSource.SourceType.Internal)
             {

@@ -23,7 +23,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
                 ExternalField field = fields[i];
                 // When bit 2 is set, the field gets no column of its own, but its sub-fields are
                 // still emitted.
-                bool externalField = (field.Settings & 2) == 0;
+                bool externalField = (field.Settings & (int)ExternalField.FieldSettings.FOLDER) == 0;
                 if (externalField)
                 {
                     xml.WriteStartElement("Column");

@@ -467,7 +467,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
 
         // Checks bit 4 (OUTPUT_SET); the default depends on Settings and on columnName, so
         // columnName must already be read.
-        if ((this.Settings & 4) == 0)
+        if ((this.Settings & (int)FieldSettings.OUTPUT_SET) == 0)
         {
           this.Settings |= this.DefaultOutput();
         }
@@ -480,7 +480,7 @@ namespace CyraVex.Document.Template.ExternalDataSpace
         
         // Folder fields keep no formula; an older formula with no Spec is cut to its text without
         // the first 10 and last 2 characters, e.g. length 20 gives 8 characters from index 10.
-        if ((this.Settings & 2) > 0)
+        if ((this.Settings & (int)FieldSettings.FOLDER) > 0)
         {
           if (this.Specification == null && this.formula != null && this.formula.Length > 12)
           {

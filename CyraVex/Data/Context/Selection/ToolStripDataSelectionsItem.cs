@@ -324,10 +324,10 @@ namespace CyraVex.Data.Context.Selection
           {
             switch (selectItemAction.Key)
             {
-              case "DEFAULT":
+              case ACTION_DEFAULT:
                 selectItemAction.Image = selectionSelectItem.Selection.Id != this.document.Selection.Id ? ToolStripDataSelectionsItem.IMAGE_ACTION_CIRCLE : ToolStripDataSelectionsItem.IMAGE_ACTION_OK;
                 break;
-              case "DELETE":
+              case ACTION_DELETE:
                 selectItemAction.Enabled = selectionSelectItem.Selection.Id != this.document.Selection.Id;
                 break;
             }
@@ -543,17 +543,17 @@ namespace CyraVex.Data.Context.Selection
         selectionSelectItem.Action = new EditorSelectItemAction[type == ToolStripDataSelectionsItem.SelectionType.Document ? 3 : 2];
         selectionSelectItem.Action[0] = new EditorSelectItemAction();
         selectionSelectItem.Action[0].Image = ToolStripDataSelectionsItem.IMAGE_ACTION_DELETE;
-        selectionSelectItem.Action[0].Key = "DELETE";
+        selectionSelectItem.Action[0].Key = ACTION_DELETE;
         selectionSelectItem.Action[0].Tooltip = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Action.Delete.Tooltip");
         selectionSelectItem.Action[1] = new EditorSelectItemAction();
         selectionSelectItem.Action[1].Image = ToolStripDataSelectionsItem.IMAGE_ACTION_EDIT;
-        selectionSelectItem.Action[1].Key = "EDIT";
+        selectionSelectItem.Action[1].Key = ACTION_EDIT;
         selectionSelectItem.Action[1].Tooltip = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Action.Edit.Tooltip");
         if (type == ToolStripDataSelectionsItem.SelectionType.Document)
         {
           selectionSelectItem.Action[2] = new EditorSelectItemAction();
           selectionSelectItem.Action[2].Image = ToolStripDataSelectionsItem.IMAGE_ACTION_CIRCLE;
-          selectionSelectItem.Action[2].Key = "DEFAULT";
+          selectionSelectItem.Action[2].Key = ACTION_DEFAULT;
           selectionSelectItem.Action[2].Tooltip = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Action.Default.Tooltip");
         }
       }
@@ -733,16 +733,16 @@ namespace CyraVex.Data.Context.Selection
     {
       switch (action.Key)
       {
-        case "DEFAULT":
+        case ACTION_DEFAULT:
           this.ActionDefault((ToolStripDataSelectionsItem.SelectionSelectItem) item);
           break;
-        case "EDIT":
+        case ACTION_EDIT:
           // The panel is closed before the modal edit dialog opens, so the two don't compete for
           // focus. The panel is rebuilt next time.
           this.CloseForm();
           this.ActionEdit((ToolStripDataSelectionsItem.SelectionSelectItem) item);
           break;
-        case "DELETE":
+        case ACTION_DELETE:
           this.ActionDelete((ToolStripDataSelectionsItem.SelectionSelectItem) item);
           break;
       }
