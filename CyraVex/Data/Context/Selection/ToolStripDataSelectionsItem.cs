@@ -172,11 +172,11 @@ namespace CyraVex.Data.Context.Selection
     /// document is set. Outside Designer, the add button is hidden once the selections carry
     /// RuntimeReadOnly.
     /// </summary>
-    private void SetDocument(CyraVexDataSpace selection)
+    private void SetDocument(CyraVexDataSpace document)
     {
-      this.SetComboSelection(selection != null ? selection.Selection : null, ToolStripDataSelectionsItem.SelectionType.Document);
+      this.SetComboSelection(document != null ? document.Selection : null, ToolStripDataSelectionsItem.SelectionType.Document);
       this.add.Visible = this.Mode == ToolStripDataSelectionsItem.ModeType.Designer || (this.GetAttribute() & DataSelections.Attribute.RuntimeReadOnly) == 0;
-      this.Enabled = selection != null;
+      this.Enabled = document != null;
     }
 
     /// <summary>
@@ -221,20 +221,20 @@ namespace CyraVex.Data.Context.Selection
     private void CreateForm()
     {
       this.form = new PanelForm();
-      EditorStripItem editorStripItem1 = new EditorStripItem();
-      editorStripItem1.Tag = ToolStripDataSelectionsItem.SelectionType.Document;
-      editorStripItem1.Image = ToolStripDataSelectionsItem.IMAGE_ICON_DOCUMENT;
-      editorStripItem1.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Title");
-      editorStripItem1.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Text");
-      editorStripItem1.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) == DataSelections.Attribute.RuntimeFixed || this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Document;
-      this.form.Strip.Items.Add(editorStripItem1);
-      EditorStripItem editorStripItem2 = new EditorStripItem();
-      editorStripItem2.Tag = ToolStripDataSelectionsItem.SelectionType.Profile;
-      editorStripItem2.Image = ToolStripDataSelectionsItem.IMAGE_ICON_PROFILE;
-      editorStripItem2.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Title");
-      editorStripItem2.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Text");
-      editorStripItem2.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) != DataSelections.Attribute.RuntimeFixed && this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Profile;
-      this.form.Strip.Items.Add(editorStripItem2);
+      EditorStripItem documentItem = new EditorStripItem();
+      documentItem.Tag = ToolStripDataSelectionsItem.SelectionType.Document;
+      documentItem.Image = ToolStripDataSelectionsItem.IMAGE_ICON_DOCUMENT;
+      documentItem.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Title");
+      documentItem.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Text");
+      documentItem.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) == DataSelections.Attribute.RuntimeFixed || this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Document;
+      this.form.Strip.Items.Add(documentItem);
+      EditorStripItem profileItem = new EditorStripItem();
+      profileItem.Tag = ToolStripDataSelectionsItem.SelectionType.Profile;
+      profileItem.Image = ToolStripDataSelectionsItem.IMAGE_ICON_PROFILE;
+      profileItem.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Title");
+      profileItem.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Text");
+      profileItem.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) != DataSelections.Attribute.RuntimeFixed && this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Profile;
+      this.form.Strip.Items.Add(profileItem);
       this.form.Strip.Visible = this.Mode == ToolStripDataSelectionsItem.ModeType.Designer || (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) != DataSelections.Attribute.RuntimeFixed;
       this.form.Strip.OnItemSelect += new EditorStrip.ItemSelect(this.Strip_OnItemSelect);
       this.form.Select.OnItemAction += new EditorSelect.ItemAction(this.Select_OnItemAction);
@@ -303,8 +303,8 @@ namespace CyraVex.Data.Context.Selection
       this.form.Select.Items.Clear();
       if (selection == null)
         return;
-      foreach (DataSelection selection1 in selection)
-        this.form.Select.Items.Add(this.CreateItem(selection1, type));
+      foreach (DataSelection entry in selection)
+        this.form.Select.Items.Add(this.CreateItem(entry, type));
     }
 
     /// <summary>
@@ -342,7 +342,7 @@ namespace CyraVex.Data.Context.Selection
     /// </summary>
     private void DisplaySelected(ToolStripDataSelectionsItem.SelectionType type)
     {
-      int num = -1;
+      int selectedIndex = -1;
       DataSelection comboSelection = this.GetComboSelection();
       if (comboSelection != null)
       {
@@ -351,12 +351,12 @@ namespace CyraVex.Data.Context.Selection
           ToolStripDataSelectionsItem.SelectionSelectItem selectionSelectItem = (ToolStripDataSelectionsItem.SelectionSelectItem) this.form.Select.Items[index];
           if (selectionSelectItem.Selection.Id == comboSelection.Id && selectionSelectItem.Type == type)
           {
-            num = index;
+            selectedIndex = index;
             break;
           }
         }
       }
-      this.form.Select.SelectedIndex = num;
+      this.form.Select.SelectedIndex = selectedIndex;
     }
 
     /// <summary>
@@ -387,14 +387,14 @@ namespace CyraVex.Data.Context.Selection
     private void ActionEdit(ToolStripDataSelectionsItem.SelectionSelectItem item)
     {
       DataSelection selection = item.Selection;
-      DataSelection selection2;
-      if ((selection2 = this.Edit(selection, item.Type, this.SelectionEdit)) == null)
+      DataSelection edited;
+      if ((edited = this.Edit(selection, item.Type, this.SelectionEdit)) == null)
         return;
       DataSelection comboSelection = this.GetComboSelection();
       if (selection != null && comboSelection != null && selection.Id == comboSelection.Id)
       {
-        this.SetComboSelection(selection2, item.Type);
-        this.FireSelected(selection2);
+        this.SetComboSelection(edited, item.Type);
+        this.FireSelected(edited);
       }
       else
       {
@@ -418,23 +418,23 @@ namespace CyraVex.Data.Context.Selection
     }
 
     /// <summary>
-    /// Reorders after a drag in the panel. oIndex is the old row position and nIndex the new one.
+    /// Reorders after a drag in the panel. oldIndex is the old row position and newIndex the new one.
     /// </summary>
-    private void ActionChange(ToolStripDataSelectionsItem.SelectionSelectItem item, int index1, int index2)
+    private void ActionChange(ToolStripDataSelectionsItem.SelectionSelectItem item, int oldIndex, int newIndex)
     {
       if (item.Type == ToolStripDataSelectionsItem.SelectionType.Document)
       {
         // Both indexes must lie in range before the move, or nothing is moved, but the change
         // event is still raised.
-        if (-1 < index1 && -1 < index2 && (index1 < this.document.Selections.Count && index2 < this.document.Selections.Count))
+        if (-1 < oldIndex && -1 < newIndex && (oldIndex < this.document.Selections.Count && newIndex < this.document.Selections.Count))
         {
           // The default is tracked by object rather than by index, because the move shifts
           // positions. For example, with the default at 2, moving item 0 to 3 leaves the default
           // at 1, and IndexOf recomputes it.
           DataSelection selection = this.document.Selection;
-          DataSelection dataSelection = this.document.Selections[index1];
-          this.document.Selections.RemoveAt(index1);
-          this.document.Selections.Insert(index2, dataSelection);
+          DataSelection dataSelection = this.document.Selections[oldIndex];
+          this.document.Selections.RemoveAt(oldIndex);
+          this.document.Selections.Insert(newIndex, dataSelection);
           this.document.Selections.DefaultIndex = this.document.Selections.IndexOf(selection);
         }
         this.FireChange();
@@ -478,10 +478,10 @@ namespace CyraVex.Data.Context.Selection
     /// </summary>
     private DataSelection Edit(DataSelection selection, ToolStripDataSelectionsItem.SelectionType type, ToolStripDataSelectionsItem.SelectionEditType edit)
     {
-      DataSelection selection1 = this.EditSelection(selection, edit);
-      if (selection1 != null)
-        this.UpdateSelection(selection, selection1, type);
-      return selection1;
+      DataSelection edited = this.EditSelection(selection, edit);
+      if (edited != null)
+        this.UpdateSelection(selection, edited, type);
+      return edited;
     }
 
     /// <summary>
@@ -609,7 +609,7 @@ namespace CyraVex.Data.Context.Selection
     private DataSelection GetCurrentSelection(ToolStripDataSelectionsItem.SelectionType type)
     {
       DataSelection selection = new DataSelection();
-      bool flag = true;
+      bool editable = true;
       if (this.mode == ToolStripDataSelectionsItem.ModeType.Explorer)
       {
         ToolStripDataSelectionsItem.SelectionNeededEventArgs eventArgs = new ToolStripDataSelectionsItem.SelectionNeededEventArgs();
@@ -617,9 +617,9 @@ namespace CyraVex.Data.Context.Selection
           this.OnSelectionNeeded(this, eventArgs);
         if (eventArgs.Selection != null)
           selection = (DataSelection) eventArgs.Selection.Clone();
-        flag = eventArgs.Editable;
+        editable = eventArgs.Editable;
       }
-      return this.Edit(selection, type, flag ? this.SelectionEdit : ToolStripDataSelectionsItem.SelectionEditType.Simple);
+      return this.Edit(selection, type, editable ? this.SelectionEdit : ToolStripDataSelectionsItem.SelectionEditType.Simple);
     }
 
     /// <summary>
@@ -661,37 +661,37 @@ namespace CyraVex.Data.Context.Selection
     }
 
     /// <summary>
-    /// Replaces the entry whose Id matches selection1 with selection2. For profiles the whole array
+    /// Replaces the entry whose Id matches original with edited. For profiles the whole array
     /// is read, patched and written back.
     /// </summary>
-    private void UpdateSelection(DataSelection selection1, DataSelection selection2, ToolStripDataSelectionsItem.SelectionType type)
+    private void UpdateSelection(DataSelection original, DataSelection edited, ToolStripDataSelectionsItem.SelectionType type)
     {
       switch (type)
       {
         case ToolStripDataSelectionsItem.SelectionType.Document:
           for (int index = 0; index < this.document.Selections.Count; ++index)
           {
-            if (this.document.Selections[index].Id == selection1.Id)
+            if (this.document.Selections[index].Id == original.Id)
             {
-              this.document.Selections[index] = selection2;
+              this.document.Selections[index] = edited;
               break;
             }
           }
           break;
         case ToolStripDataSelectionsItem.SelectionType.Profile:
-          DataSelection[] selection3 = this.GetProfileSelection();
-          if (selection3 != null)
+          DataSelection[] profileSelection = this.GetProfileSelection();
+          if (profileSelection != null)
           {
-            for (int index = 0; index < selection3.Length; ++index)
+            for (int index = 0; index < profileSelection.Length; ++index)
             {
-              if (selection3[index].Id == selection1.Id)
+              if (profileSelection[index].Id == original.Id)
               {
-                selection3[index] = selection2;
+                profileSelection[index] = edited;
                 break;
               }
             }
           }
-          this.SetProfileSelection(selection3);
+          this.SetProfileSelection(profileSelection);
           break;
       }
     }
@@ -770,11 +770,11 @@ namespace CyraVex.Data.Context.Selection
     private void edit_Click(object sender, EventArgs e)
     {
       ToolStripDataSelectionsItem.SelectionType comboType = this.GetComboType();
-      DataSelection selection2 = this.Edit(this.GetComboSelection(), comboType, this.SelectionEdit);
-      if (selection2 == null)
+      DataSelection edited = this.Edit(this.GetComboSelection(), comboType, this.SelectionEdit);
+      if (edited == null)
         return;
-      this.SetComboSelection(selection2, comboType);
-      this.FireSelected(selection2);
+      this.SetComboSelection(edited, comboType);
+      this.FireSelected(edited);
     }
 
     /// <summary>
