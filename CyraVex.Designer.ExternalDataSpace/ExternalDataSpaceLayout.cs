@@ -3424,10 +3424,10 @@ namespace CyraVex.Designer.ExternalDataSpace
 							);
 						}
 						
-						int len = 0;
+						int changedPairs = 0;
 						// The old link pairs are kept so the new set can be compared with them.
 						// Pairs whose columns cannot both be mapped are dropped without a report.
-						Dictionary<int, int> t = new Dictionary<int, int>(r1.LinkPair);
+						Dictionary<int, int> oldLinkPair = new Dictionary<int, int>(r1.LinkPair);
 						r1.LinkPair.Clear();
 						
 						foreach(KeyValuePair<int, int> pair in oReference.LinkPair)
@@ -3437,17 +3437,17 @@ namespace CyraVex.Designer.ExternalDataSpace
 							{
 								if(map.TryGetValue("C" + pair.Value.ToString(), out s2))
 								{
-									int s11 = int.Parse(s1.Substring(1)),
-									    s22 = int.Parse(s2.Substring(1));
-									r1.LinkPair.Add(s11, s22);	// direct semantic
-									len += t.ContainsKey(s11) && t[s11] == s22 ? 0 : 1;
+									int keyId = int.Parse(s1.Substring(1)),
+									    valueId = int.Parse(s2.Substring(1));
+									r1.LinkPair.Add(keyId, valueId);	// direct semantic
+									changedPairs += oldLinkPair.ContainsKey(keyId) && oldLinkPair[keyId] == valueId ? 0 : 1;
 								}
 							}
 						}
 						
 						// A change is reported when some pair is new or different, or when the
 						// count differs from the old set.
-						if(len > 0 || t.Count != oReference.LinkPair.Count)
+						if(changedPairs > 0 || oldLinkPair.Count != oReference.LinkPair.Count)
 						{
 							errorList.Add(-6, destSpace.Id, 1, "", destSpace.Name,
 								CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(), "combineRef")

@@ -178,13 +178,13 @@ namespace CyraVex.Designer.ExternalDataSpace
             ExternalField field = element.Link as ExternalField;
             if (field != null)
             {
-                int flag = (int)field.Type;
+                int imageIndex = (int)field.Type;
                 if (field.ConvertToDimension >= 0)
-                    flag = (field.ConvertToDimension == 0) ? 3 : 4;
+                    imageIndex = (field.ConvertToDimension == 0) ? 3 : 4;
                 bool link = (field.Settings & (int)ExternalField.FieldSettings.FIELD) != 0;
                 if (link)
-                    flag = (((field.Settings & (int)ExternalField.FieldSettings.ARRAY) != 0) ? 24 : 23);
-                graphics.DrawImage(ExpandComboBox.GetImage(flag), X + 6, Y + 2, 28, 28);
+                    imageIndex = (((field.Settings & (int)ExternalField.FieldSettings.ARRAY) != 0) ? 24 : 23);
+                graphics.DrawImage(ExpandComboBox.GetImage(imageIndex), X + 6, Y + 2, 28, 28);
                 // The text colour shows the field kind. Links are navy, fields with no data column
                 // are green, formula fields are olive and all others are black.
                 graphics.DrawString(field.ToString(), boldFont, link ? Brushes.Navy : field.ColumnName == null ? Brushes.ForestGreen : field.Formula != null ? Brushes.DarkOliveGreen : Brushes.Black, X + 28 + 8, Y + 1);

@@ -811,10 +811,10 @@ namespace CyraVex.External.DB
 			int j = 0;
 			for (int i = 0; i < message.Length; i++)
 			{
-				char str = char.ToLower(message[i]);
-				if (str > ' ')
+				char ch = char.ToLower(message[i]);
+				if (ch > ' ')
 				{
-					j ^= str * k;
+					j ^= ch * k;
 					k *= 37;
 				}
 			}

@@ -134,11 +134,11 @@ namespace DecisionEngine
         }
         public override bool Equals(object obj)
         {
-            DocumentInfo i = obj as DocumentInfo;
-            if (i == null)
+            DocumentInfo other = obj as DocumentInfo;
+            if (other == null)
                 return false;
             // Equality ignores name case and also requires the same DocumentType.
-            return (string.Compare(this.Name, i.Name, true) == 0 && DocumentType == i.DocumentType);
+            return (string.Compare(this.Name, other.Name, true) == 0 && DocumentType == other.DocumentType);
         }
         public override int GetHashCode()
         {
@@ -148,15 +148,15 @@ namespace DecisionEngine
         }
         public int CompareTo(object obj)
         {
-            DocumentInfo o2 = obj as DocumentInfo;
-            if (o2 == null)
+            DocumentInfo other = obj as DocumentInfo;
+            if (other == null)
                 return -1;
             // Orders by name ignoring case, then by DocumentType, so a model (18) sorts before a
             // flow (23) of the same name.
-            int q = string.Compare(Name, o2.Name, true);
-            if (q == 0)
-                q = DocumentType - o2.DocumentType;
-            return q;
+            int order = string.Compare(Name, other.Name, true);
+            if (order == 0)
+                order = DocumentType - other.DocumentType;
+            return order;
         }
 
         /// <summary>
