@@ -1901,7 +1901,7 @@ namespace CyraVex.Designer.ExternalDataSpace
         }
 
         /// <summary>
-        /// Reloads a source, defaulting to the first one, and rebuilds the tree. Its pending -4
+        /// Reloads a source, defaulting to the first one, and rebuilds the tree. Its pending CONNECTION
         /// entries are removed from the error list first.
         /// </summary>
         void UpdateSpace(ExternalSource source)
@@ -1909,7 +1909,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             if (source == null)
                 source = ((ExternalSpace)space).Sources[0];
 
-            errorList.Remove(-4, source.Id);
+            errorList.Remove((int)ERROR_LIST_STATUS.CONNECTION, source.Id);
 
             source.Update();
 

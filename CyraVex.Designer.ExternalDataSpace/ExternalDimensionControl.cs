@@ -278,10 +278,10 @@ namespace CyraVex.Designer.ExternalDataSpace
 
 				if (editor.Show(source) == DialogResult.OK)
 				{
-					// The old field list is cleared, and errors filed under -4 for this source are
+					// The old field list is cleared, and errors filed under CONNECTION for this source are
 					// removed, before source.Update runs.
 					source.Parent.Fields.Clear();
-					errorList.Remove(-4, source.Id);
+					errorList.Remove((int)ERROR_LIST_STATUS.CONNECTION, source.Id);
 					source.Update();
 
 					Update();
