@@ -860,9 +860,9 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                     if (slicedSets.Length != 0)
                         rdlName = slicedSets[0];
                     int remote = (slicedSets.Length > 1) ? int.Parse(slicedSets[1]) : 0;
-                    if (remote == 1) doumentType = 10;
-                    if (remote == 2) doumentType = 16;
-                    if (remote == 3) doumentType = 4;
+                    if (remote == 1) doumentType = (int)CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
+                    if (remote == 2) doumentType = (int)CyraVex.Objects.CyraVexDocument.DocumentType.Xls;
+                    if (remote == 3) doumentType = (int)CyraVex.Objects.CyraVexDocument.DocumentType.Pdf;
                     if (slicedSets.Length > 2 && slicedSets[2].Length > 0) name = slicedSets[2];
                     if (slicedSets.Length > 3 && slicedSets[3].Length > 0) description = slicedSets[3];
                     if (slicedSets.Length > 4 && slicedSets[4].Length > 0) outputType = int.Parse(slicedSets[4]);
@@ -890,12 +890,12 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                     // mode is 1.
                     RdlTemplatePath = (ForceRDL > 0 && template == 1)? path + "\\" + n + ".i3rdl" : null;
                     // In mode 2, additional data holds the supplied template, or the perspective
-                    // when the document type is 11. In mode 0, it holds the perspective for other
+                    // when the document type is Cube. In mode 0, it holds the perspective for other
                     // types.
                     SerializedAdditionalData = template == 2
-                    ? doumentType != 11 ? rdlContent : Encoding.UTF8.GetBytes(perspective)
+                    ? doumentType != (int)CyraVex.Objects.CyraVexDocument.DocumentType.Cube ? rdlContent : Encoding.UTF8.GetBytes(perspective)
                     : null;
-                    if (SerializedAdditionalData == null && template == 0 && doumentType != 11 && perspective != null)
+                    if (SerializedAdditionalData == null && template == 0 && doumentType != (int)CyraVex.Objects.CyraVexDocument.DocumentType.Cube && perspective != null)
                         SerializedAdditionalData = Encoding.UTF8.GetBytes(perspective);
                 }
                 catch { }
@@ -936,7 +936,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
         {
             // These defaults are set before SetSettings, so the remote kind in the settings can
             // override the document type.
-            doumentType = 11;
+            doumentType = (int)CyraVex.Objects.CyraVexDocument.DocumentType.Cube;
             fitToPage = 3;
             string rdlPath = SetSettings(settings, rdlContent, perspective);
             if (templates == null)
