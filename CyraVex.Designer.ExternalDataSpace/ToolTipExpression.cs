@@ -145,24 +145,24 @@ namespace CyraVex.Designer.ExternalDataSpace
             lineHeight = 0;
             lineWidth = 0;
             char znak = '\0';
-            int a = 0;
+            int column = 0;
             for (int i = 0; i < expression.Length; i++)
                 if ((znak = expression[i]) == '\n')
                 {
-                    if (a > lineWidth)
-                        lineWidth = a;
-                    a = 0;
+                    if (column > lineWidth)
+                        lineWidth = column;
+                    column = 0;
                     lineHeight++;
                 }
                 else
-                    a += znak == '\t' ? 4 : 1;
+                    column += znak == '\t' ? 4 : 1;
 
             // A trailing line without '\n' still counts. Text that ends in '\n' adds no extra
             // empty line, and an empty string gives one line of width 0.
             if (znak != '\n')
             {
-                if (a > lineWidth)
-                    lineWidth = a;
+                if (column > lineWidth)
+                    lineWidth = column;
                 lineHeight++;
             }
             formula = expression;
@@ -221,16 +221,16 @@ namespace CyraVex.Designer.ExternalDataSpace
         /// Выделение текста поиска
         /// </summary>
         /// <param name="canvas">Рабочая область Popup</param>
-        void MakrFindRegion(Graphics canvas)
+        void MarkFindRegion(Graphics canvas)
         {
-            int a = 0, top = 5;
+            int column = 0, top = 5;
             for (int i = 0; i < formula.Length; i++)
             {
                 char znak = formula[i];
                 switch (znak)
                 {
-                    case '\t': a += 4; break;
-                    case '\n': top += charHeight; a = 0; break;
+                    case '\t': column += 4; break;
+                    case '\n': top += charHeight; column = 0; break;
                     default:
                         {
                             // This is a cheap first-character check before the substring compare.
@@ -238,9 +238,9 @@ namespace CyraVex.Designer.ExternalDataSpace
                             char f = Char.ToUpper(znak);
                             if ((f == toFind[0]) && formula.Substring(i).StartsWith(toFind, StringComparison.OrdinalIgnoreCase))
                             {
-                                canvas.FillRectangle(Brushes.Yellow, LEFT_GAP + a * charWidth, top, toFind.Length * charWidth, charHeight);
+                                canvas.FillRectangle(Brushes.Yellow, LEFT_GAP + column * charWidth, top, toFind.Length * charWidth, charHeight);
                             }
-                            a++;
+                            column++;
                         }
                         break;
                 }
@@ -259,7 +259,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             canvas.DrawRectangle(Pens.Silver, 0, 0, Width - 1, Height - 1);
 
             if (toFind != null)
-                MakrFindRegion(canvas);
+                MarkFindRegion(canvas);
 
             int top = 5;
             int left = 4;

@@ -1087,10 +1087,10 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
 		{
 			internal int start;
 			internal int stop;
-			internal Range(int a, int b)
+			internal Range(int start, int stop)
 			{
-				start = a;
-				stop = b;
+				this.start = start;
+				this.stop = stop;
 			}
 			internal bool IsEmpty
 			{

@@ -153,14 +153,14 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
             }
             else
             {
-                int cnt = space.GroupingCount > 0 ?
+                int groupingCount = space.GroupingCount > 0 ?
                     space.GroupingCount : 0;
 
                 // Grouping fields, and fields with ConvertToDimension of zero or above, cycle
                 // through the eight palette entries by index (index 9 takes entry 1). All other
                 // fields get Gainsboro with black text.
                 int color_id =
-                    fieldIndex < cnt || field.ConvertToDimension >= 0 ?
+                    fieldIndex < groupingCount || field.ConvertToDimension >= 0 ?
                     fieldIndex % colorListFirst.Length : -1;
 
                 xml.WriteAttributeString("Color1", ColorTranslator.ToHtml(color_id >= 0 ? colorListFirst[color_id] : Color.Gainsboro));

@@ -334,14 +334,14 @@ namespace CyraVex.Data.Context.Controls
 		{
 			dragPoint = e.Location;
 
-			int at = -1;
-			int ac = -1;
+			int pressedItem = -1;
+			int pressedAction = -1;
 
 			for (int i = 0; i < items.Count; i++)
 			{
 				if (items[i].Bounds.Contains(e.Location))
 				{
-					at = i;
+					pressedItem = i;
 
 					if (items[i].Action != null)
 					{
@@ -351,10 +351,10 @@ namespace CyraVex.Data.Context.Controls
 							{
 								if (items[i].Action[j].Enabled)
 								{
-									ac = j;
+									pressedAction = j;
 								}
 
-								at = -1;
+								pressedItem = -1;
 
 								break;
 							}
@@ -365,10 +365,10 @@ namespace CyraVex.Data.Context.Controls
 				}
 			}
 
-			if ((select != at || selectAction != ac) || dragIndex != -1)
+			if ((select != pressedItem || selectAction != pressedAction) || dragIndex != -1)
 			{
-				select = at;
-				selectAction = ac;
+				select = pressedItem;
+				selectAction = pressedAction;
 
 				dragIndex = -1;
 
@@ -425,14 +425,14 @@ namespace CyraVex.Data.Context.Controls
 			// drag.
 			if (MouseButtons == MouseButtons.None)
 			{
-				int ht = -1;
-				int ha = -1;
+				int hoverItem = -1;
+				int hoverAction = -1;
 
 				for (int i = 0; i < items.Count; i++)
 				{
 					if (items[i].Bounds.Contains(e.Location))
 					{
-						ht = i;
+						hoverItem = i;
 
 						if (items[i].Action != null)
 						{
@@ -440,7 +440,7 @@ namespace CyraVex.Data.Context.Controls
 							{
 								if (items[i].Action[j].Bounds.Contains(e.Location))
 								{
-									ha = j;
+									hoverAction = j;
 
 									break;
 								}
@@ -451,10 +451,10 @@ namespace CyraVex.Data.Context.Controls
 					}
 				}
 
-				if (highlight != ht || highlightAction != ha || dragIndex != -1)
+				if (highlight != hoverItem || highlightAction != hoverAction || dragIndex != -1)
 				{
-					EditorSelectItem item = ht != -1 ? items[ht] : null;
-					EditorSelectItemAction itema = ha != -1 && item != null && item.Action != null ? items[ht].Action[ha] : null;
+					EditorSelectItem item = hoverItem != -1 ? items[hoverItem] : null;
+					EditorSelectItemAction hoverItemAction = hoverAction != -1 && item != null && item.Action != null ? items[hoverItem].Action[hoverAction] : null;
 
 					// The tooltip is cleared first so an item with no text shows none; the title
 					// is only replaced, never cleared.
@@ -467,9 +467,9 @@ namespace CyraVex.Data.Context.Controls
 							help.ToolTipTitle = item.ToolTipTitle;
 						}
 
-						if (itema != null && !String.IsNullOrEmpty(itema.Tooltip))
+						if (hoverItemAction != null && !String.IsNullOrEmpty(hoverItemAction.Tooltip))
 						{
-							help.SetToolTip(this, itema.Tooltip);
+							help.SetToolTip(this, hoverItemAction.Tooltip);
 						}
 						else if (item != null && !String.IsNullOrEmpty(item.ToolTipText))
 						{
@@ -477,9 +477,9 @@ namespace CyraVex.Data.Context.Controls
 						}
 					}
 
-					if (highlight != ht)
+					if (highlight != hoverItem)
 					{
-						highlight = ht;
+						highlight = hoverItem;
 
 						if (OnItemHighlight != null)
 						{
@@ -487,9 +487,9 @@ namespace CyraVex.Data.Context.Controls
 						}
 					}
 
-					if (highlightAction != ha)
+					if (highlightAction != hoverAction)
 					{
-						highlightAction = ha;
+						highlightAction = hoverAction;
 					}
 
 					if (dragIndex != -1)
