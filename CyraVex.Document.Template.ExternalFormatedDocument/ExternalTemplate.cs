@@ -266,7 +266,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
         public ExternalTemplate(string templatePath)
         {
             this.sourceType = ExternalTemplateTypeEnum.Folder;
-            this.documentType = 10;
+            this.documentType = (int)CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate;
             this.name = templatePath;
         }
 
