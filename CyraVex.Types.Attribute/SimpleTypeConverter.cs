@@ -58,7 +58,7 @@ namespace CyraVex.Types.Attribute
                         }
                         if (o != null)
                         {
-                            List<SimpleAttributes> list1 = new List<SimpleAttributes>();
+                            List<SimpleAttributes> browsableAttributes = new List<SimpleAttributes>();
                             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(o, attributes);
                             for (Int32 j = 0; j < properties.Count; j++)
                             {
@@ -71,38 +71,38 @@ namespace CyraVex.Types.Attribute
                                     MethodInfo methodInfo = attribute.GetDynamicMethod(o);
                                     if (methodInfo != null)
                                     {
-                                        Object[] o1 = new Object[] { propertyAttributes };
-                                        methodInfo.Invoke(o, o1);
+                                        Object[] dynamicArguments = new Object[] { propertyAttributes };
+                                        methodInfo.Invoke(o, dynamicArguments);
                                     }
                                 }
                                 if (propertyAttributes.IsBrowsable)
                                 {
-                                    list1.Add(propertyAttributes);
+                                    browsableAttributes.Add(propertyAttributes);
                                 }
                             }
-                            list1.Sort();
-                            List<String> strs = new List<String>(list1.Count);
-                            for (Int32 j = 0; j < list1.Count; j++)
+                            browsableAttributes.Sort();
+                            List<String> objectNames = new List<String>(browsableAttributes.Count);
+                            for (Int32 j = 0; j < browsableAttributes.Count; j++)
                             {
-                                strs.Add(list1[j].Name);
+                                objectNames.Add(browsableAttributes[j].Name);
                             }
                             // Keeps only names present in every object so far, in the order of the
                             // current object; for example {A,B,C} then {B,C,D} leaves {B,C}.
                             if (list != null)
                             {
-                                List<String> strs1 = new List<String>();
-                                for (Int32 j = 0; j < strs.Count; j++)
+                                List<String> commonNames = new List<String>();
+                                for (Int32 j = 0; j < objectNames.Count; j++)
                                 {
-                                    if (list.Contains(strs[j]))
+                                    if (list.Contains(objectNames[j]))
                                     {
-                                        strs1.Add(strs[j]);
+                                        commonNames.Add(objectNames[j]);
                                     }
                                 }
-                                list = strs1;
+                                list = commonNames;
                             }
                             else
                             {
-                                list = strs;
+                                list = objectNames;
                             }
                         }
                     }
@@ -117,93 +117,93 @@ namespace CyraVex.Types.Attribute
                 }
             }
             PropertyDescriptorCollection props = TypeDescriptor.GetProperties(value, attributes);
-            PropertyDescriptorCollection properties1 = new PropertyDescriptorCollection(null);
+            PropertyDescriptorCollection browsableProperties = new PropertyDescriptorCollection(null);
             for (Int32 k = 0; k < props.Count; k++)
             {
                 SimpleAttributes propertyAttribute;
-                PropertyInfo type;
+                PropertyInfo propertyInfo;
                 // Unmergeable properties are dropped only for a multi-selection, and not when the
                 // nested property belongs to an array type.
                 if (context != null && context.Instance is Object[] &&
                     (context.PropertyDescriptor == null || !context.PropertyDescriptor.ComponentType.IsArray))
                 {
-                    MergablePropertyAttribute attribute1 = (MergablePropertyAttribute)props[k].Attributes[typeof(MergablePropertyAttribute)];
-                    if (attribute1 != null && !attribute1.AllowMerge)
+                    MergablePropertyAttribute mergableAttribute = (MergablePropertyAttribute)props[k].Attributes[typeof(MergablePropertyAttribute)];
+                    if (mergableAttribute != null && !mergableAttribute.AllowMerge)
                     {
                         continue;
                     }
                 }
                 propertyAttribute = this.GetPropertyAttributes(props[k]);
-                type = value.GetType().GetProperty(props[k].Name);
+                propertyInfo = value.GetType().GetProperty(props[k].Name);
                 // Under a read-only parent, a child stays editable only if its own
                 // ReadOnlyAttribute says false; without that attribute it becomes read-only.
                 // context may be null when the converter is queried directly.
-                if (type != null && context != null && context.PropertyDescriptor != null && context.PropertyDescriptor.IsReadOnly) 
+                if (propertyInfo != null && context != null && context.PropertyDescriptor != null && context.PropertyDescriptor.IsReadOnly) 
                 {
-                    ReadOnlyAttribute[] attributeArray2 = (ReadOnlyAttribute[])type.GetCustomAttributes(typeof(ReadOnlyAttribute), false);
-                    if (attributeArray2.Length > 0)
+                    ReadOnlyAttribute[] readOnlyAttributes = (ReadOnlyAttribute[])propertyInfo.GetCustomAttributes(typeof(ReadOnlyAttribute), false);
+                    if (readOnlyAttributes.Length > 0)
                     {
-                        propertyAttribute.IsReadOnly = attributeArray2[0].IsReadOnly;
+                        propertyAttribute.IsReadOnly = readOnlyAttributes[0].IsReadOnly;
                     } 
                     else
                     {
                         propertyAttribute.IsReadOnly = true;
                     }
                 }
-                SimpleMethodAttribute attribute2 = (SimpleMethodAttribute)props[k].Attributes[typeof(SimpleMethodAttribute)];
-                if (attribute2 != null)
+                SimpleMethodAttribute methodAttribute = (SimpleMethodAttribute)props[k].Attributes[typeof(SimpleMethodAttribute)];
+                if (methodAttribute != null)
                 {
-                    MethodInfo info5 = attribute2.GetDynamicMethod(value);
-                    if (info5 != null)
+                    MethodInfo dynamicMethod = methodAttribute.GetDynamicMethod(value);
+                    if (dynamicMethod != null)
                     {
-                        Object[] objArray2 = new Object[] { propertyAttribute };
-                        info5.Invoke(value, objArray2);
+                        Object[] dynamicArguments = new Object[] { propertyAttribute };
+                        dynamicMethod.Invoke(value, dynamicArguments);
                     }
                 }
                 if (propertyAttribute.IsBrowsable)
                 {
-                    // flag and flag2 tell SimpleDescriptor whether the property declares its own
+                    // hasConverter and hasEditor tell SimpleDescriptor whether the property declares its own
                     // converter or editor.
-                    Boolean flag = false;
-                    if (type != null)
+                    Boolean hasConverter = false;
+                    if (propertyInfo != null)
                     {
-                        TypeConverterAttribute[] attributeArray3 = (TypeConverterAttribute[])type.GetCustomAttributes(typeof(TypeConverterAttribute), false);
-                        if (attributeArray3.Length > 0)
+                        TypeConverterAttribute[] converterAttributes = (TypeConverterAttribute[])propertyInfo.GetCustomAttributes(typeof(TypeConverterAttribute), false);
+                        if (converterAttributes.Length > 0)
                         {
-                            flag = true;
+                            hasConverter = true;
                         }
                     }
-                    Boolean flag2 = false;
-                    if (type != null)
+                    Boolean hasEditor = false;
+                    if (propertyInfo != null)
                     {
-                        EditorAttribute[] attributeArray4 = (EditorAttribute[])type.GetCustomAttributes(typeof(EditorAttribute), false);
-                        if (attributeArray4.Length > 0)
+                        EditorAttribute[] editorAttributes = (EditorAttribute[])propertyInfo.GetCustomAttributes(typeof(EditorAttribute), false);
+                        if (editorAttributes.Length > 0)
                         {
-                            flag2 = true;
+                            hasEditor = true;
                         }
                     }
-                    properties1.Add(new SimpleDescriptor(props[k], propertyAttribute, flag, flag2));
+                    browsableProperties.Add(new SimpleDescriptor(props[k], propertyAttribute, hasConverter, hasEditor));
                 }
             }
             if (list != null)
             {
                 // Names in list that this value lacks are skipped by Sort; properties missing from
                 // list follow the listed ones.
-                return properties1.Sort(list.ToArray());
+                return browsableProperties.Sort(list.ToArray());
             }
             // Single selection: order by the Sort order of SimpleAttributes.
-            List<SimpleAttributes> list2 = new List<SimpleAttributes>();
-            for (Int32 k = 0; k < properties1.Count; k++)
+            List<SimpleAttributes> orderedAttributes = new List<SimpleAttributes>();
+            for (Int32 k = 0; k < browsableProperties.Count; k++)
             {
-                list2.Add(((SimpleDescriptor)properties1[k]).SimpleAttributes);
+                orderedAttributes.Add(((SimpleDescriptor)browsableProperties[k]).SimpleAttributes);
             }
-            list2.Sort();
-            List<String> names = new List<String>(list2.Count);
-            for (Int32 k = 0; k < list2.Count; k++)
+            orderedAttributes.Sort();
+            List<String> names = new List<String>(orderedAttributes.Count);
+            for (Int32 k = 0; k < orderedAttributes.Count; k++)
             {
-                names.Add(list2[k].Name);
+                names.Add(orderedAttributes[k].Name);
             }
-            return properties1.Sort(names.ToArray());
+            return browsableProperties.Sort(names.ToArray());
         }
 
         /// <summary>Get the simple attributes for this property.</summary>
