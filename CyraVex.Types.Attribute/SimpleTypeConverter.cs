@@ -42,7 +42,7 @@ namespace CyraVex.Types.Attribute
                 if (this.multiObject != context.Instance)
                 {
                     Object[] objectArray = (Object[])context.Instance;
-                    for (Int32 i = 0; i < (Int32)objectArray.Length; i++)
+                    for (Int32 i = 0; i < objectArray.Length; i++)
                     {
                         Object o = objectArray[i];
                         if (context.PropertyDescriptor != null) 
