@@ -271,16 +271,16 @@ namespace CyraVex.Document.Template.DataSpace
             // columns.
             get
             {
-                bool flag = true;
+                bool allDefault = true;
                 foreach (DataColumn column in this.dataColumns)
                 {
                     if (!column.DefaultFormat.IsDefault)
                     {
-                        flag = false;
+                        allDefault = false;
                         break;
                     }
                 }
-                return flag;
+                return allDefault;
             }
         }
 
@@ -716,9 +716,9 @@ namespace CyraVex.Document.Template.DataSpace
                     column.WriteXml(xml);
                 }
             }
-            foreach (DataColumn column2 in this.dataColumns)
+            foreach (DataColumn dataColumn in this.dataColumns)
             {
-                column2.WriteXml(xml);
+                dataColumn.WriteXml(xml);
             }
             if (this.preLoader.Enabled)
             {
@@ -977,11 +977,11 @@ namespace CyraVex.Document.Template.DataSpace
         public bool CanDeleteDimension(string groupIdStr)
         {
             DimensionSpaceDef refDimension = null;
-            foreach (DimensionSpaceDef def2 in this.DataSpace.DimensionSpaces.GetDimsByGroup(groupIdStr))
+            foreach (DimensionSpaceDef groupDimension in this.DataSpace.DimensionSpaces.GetDimsByGroup(groupIdStr))
             {
                 foreach (ReferenceColumn column in this.refColumns)
                 {
-                    if ((column.RefObject == def2) && column.IsBaseReference)
+                    if ((column.RefObject == groupDimension) && column.IsBaseReference)
                     {
                         refDimension = column.RefObject as DimensionSpaceDef;
                         break;
@@ -993,10 +993,10 @@ namespace CyraVex.Document.Template.DataSpace
                 // Counts how many of that dimension's own references are also referenced here. A
                 // second such reference blocks deletion. With no base reference in the group,
                 // deletion is always allowed.
-                int num = 0;
-                foreach (ReferenceColumn column2 in refDimension.RefColumns)
+                int sharedCount = 0;
+                foreach (ReferenceColumn dimensionReference in refDimension.RefColumns)
                 {
-                    if (this.refColumns.Contains(column2.Reference) && (++num > 1))
+                    if (this.refColumns.Contains(dimensionReference.Reference) && (++sharedCount > 1))
                     {
                         return false;
                     }
@@ -1012,45 +1012,45 @@ namespace CyraVex.Document.Template.DataSpace
         /// </summary>
         internal bool DeleteDimensionRef(DimensionSpaceDef dimensionToDelete)
         {
-            bool flag = false;
+            bool removed = false;
             if (this.refColumns.Contains(dimensionToDelete.Name))
             {
-                ReferenceColumn RefFHigherColumn = null;
+                ReferenceColumn higherColumn = null;
                 int index = -1;
                 // Time dimensions never get a higher reference promoted in their place.
                 if (!this.DataSpace.IsTimeDimension(dimensionToDelete, TimeDimensionTypeEnum.AnyTimeDimension))
                 {
                     ReferenceColumn column = null;
-                    foreach (ReferenceColumn column2 in this.refColumns)
+                    foreach (ReferenceColumn candidate in this.refColumns)
                     {
-                        if (column2.IsBaseReference && (dimensionToDelete == (column2.RefObject as DimensionSpaceDef)))
+                        if (candidate.IsBaseReference && (dimensionToDelete == (candidate.RefObject as DimensionSpaceDef)))
                         {
-                            column = column2;
+                            column = candidate;
                             break;
                         }
                     }
                     if (column != null)
                     {
-                        RefFHigherColumn = this.FindHigherRef(dimensionToDelete);
+                        higherColumn = this.FindHigherRef(dimensionToDelete);
                         index = this.refColumns.IndexOf(column);
                     }
                 }
-                flag = this.refColumns.Remove(dimensionToDelete.Name);
+                removed = this.refColumns.Remove(dimensionToDelete.Name);
                 // After the removal the list is one shorter. If the removed column was the last
                 // one, its index now equals Count and the promoted column stays where it is.
                 // Example: with 3 columns, removing the one at index 2 leaves Count 2, so no move
                 // happens.
-                if ((RefFHigherColumn != null) && (index != -1))
+                if ((higherColumn != null) && (index != -1))
                 {
-                    RefFHigherColumn.IsBaseReference = true;
+                    higherColumn.IsBaseReference = true;
                     if (index < this.refColumns.Count)
                     {
-                        this.refColumns.Remove(RefFHigherColumn);
-                        this.refColumns.Insert(index, RefFHigherColumn);
+                        this.refColumns.Remove(higherColumn);
+                        this.refColumns.Insert(index, higherColumn);
                     }
                 }
             }
-            return flag;
+            return removed;
         }
 
         /// <summary>
@@ -1060,9 +1060,9 @@ namespace CyraVex.Document.Template.DataSpace
         private ReferenceColumn FindHigherRef(DimensionSpaceDef dimensionToDelete)
         {
             ReferenceColumn column = null;
-            foreach (ReferenceColumn column2 in dimensionToDelete.RefColumns)
+            foreach (ReferenceColumn dimensionReference in dimensionToDelete.RefColumns)
             {
-                DimensionSpaceDef refObject = column2.RefObject as DimensionSpaceDef;
+                DimensionSpaceDef refObject = dimensionReference.RefObject as DimensionSpaceDef;
                 if ((refObject != null) && this.refColumns.Contains(refObject.Name))
                 {
                     column = this.refColumns[refObject.Name];
@@ -1138,7 +1138,7 @@ namespace CyraVex.Document.Template.DataSpace
         /// </summary>
         internal DimensionSpaceDef GetTimeDimension(TimeDimensionTypeEnum timeDimType)
         {
-            string str = DataSpaceTemplate.GetTimeDimensionName(timeDimType);
+            string timeDimensionName = DataSpaceTemplate.GetTimeDimensionName(timeDimType);
             DimensionSpaceDef def = null;
             foreach (ReferenceColumn column in this.refColumns)
             {
@@ -1147,7 +1147,7 @@ namespace CyraVex.Document.Template.DataSpace
                     continue;
                 }
                 DimensionSpaceDef refObject = column.RefObject as DimensionSpaceDef;
-                if ((refObject != null) && (refObject.Group == str))
+                if ((refObject != null) && (refObject.Group == timeDimensionName))
                 {
                     def = refObject;
                     break;
@@ -1166,30 +1166,30 @@ namespace CyraVex.Document.Template.DataSpace
         public bool ReorderDimension(DimensionSpaceDef dimension, DimensionSpaceDef targetDimension)
         {
             ReferenceColumn column = null;
-            ReferenceColumn column2 = null;
-            foreach (ReferenceColumn column3 in this.refColumns)
+            ReferenceColumn targetColumn = null;
+            foreach (ReferenceColumn candidate in this.refColumns)
             {
-                if (column3.IsBaseReference)
+                if (candidate.IsBaseReference)
                 {
-                    if ((column == null) && (column3.RefObject == dimension))
+                    if ((column == null) && (candidate.RefObject == dimension))
                     {
-                        column = column3;
+                        column = candidate;
                     }
-                    if ((column2 == null) && (column3.RefObject == targetDimension))
+                    if ((targetColumn == null) && (candidate.RefObject == targetDimension))
                     {
-                        column2 = column3;
+                        targetColumn = candidate;
                     }
                 }
-                if ((column != null) && (column2 != null))
+                if ((column != null) && (targetColumn != null))
                 {
                     break;
                 }
             }
-            if ((column == null) || (column2 == null))
+            if ((column == null) || (targetColumn == null))
             {
                 return false;
             }
-            int index = this.refColumns.IndexOf(column2);
+            int index = this.refColumns.IndexOf(targetColumn);
             this.refColumns.Remove(column);
             this.refColumns.Insert(index, column);
             return true;
@@ -1360,81 +1360,81 @@ namespace CyraVex.Document.Template.DataSpace
             // collections of this measure space while the loop runs.
             foreach (DataColumn column in new System.Collections.Generic.List<DataColumn>(this.dataColumns))
             {
-                DataColumn column2;
+                DataColumn newColumn;
                 if (column.Variable != null)
                 {
                     // The DbType is passed as Undefined. The column's real settings come from
                     // CopyTo on the next lines, not from these arguments.
-                    column2 = this.DataSpace.AddMeasureSpaceDataColumn(def, column.Text, column.Variable.Id, column.Variable.Field, column.Variable.Granularity, DbType.Undefined, column.Variable.DBVariableGroupName, column.Variable.DBVariableName, (string) column.Variable.Description, (string) column.Variable.OutputFormat);
+                    newColumn = this.DataSpace.AddMeasureSpaceDataColumn(def, column.Text, column.Variable.Id, column.Variable.Field, column.Variable.Granularity, DbType.Undefined, column.Variable.DBVariableGroupName, column.Variable.DBVariableName, (string) column.Variable.Description, (string) column.Variable.OutputFormat);
                 }
                 else
                 {
-                    column2 = this.DataSpace.AddMeasureSpaceDataColumn(def, column.Text, null, null, Granularity.DYNAMIC, DbType.Undefined, null, null, null, null);
+                    newColumn = this.DataSpace.AddMeasureSpaceDataColumn(def, column.Text, null, null, Granularity.DYNAMIC, DbType.Undefined, null, null, null, null);
                 }
                 // Copies the column settings into the new column. The source's own column lists
                 // are passed, and the new column name and owner are passed as the targets.
-                column.CopyTo(column2, true, this.DataColumns, this.RefColumns, column2.Name, def);
-                replaceIds.Add(column.Name, column2.Name);
+                column.CopyTo(newColumn, true, this.DataColumns, this.RefColumns, newColumn.Name, def);
+                replaceIds.Add(column.Name, newColumn.Name);
             }
             // References are copied after the data columns, so a dimension that is already linked
             // on the copy is found here and mapped to that column instead of being added twice.
-            foreach (ReferenceColumn column3 in new System.Collections.Generic.List<ReferenceColumn>(this.refColumns))
+            foreach (ReferenceColumn reference in new System.Collections.Generic.List<ReferenceColumn>(this.refColumns))
             {
-                ReferenceColumn column4 = null;
-                if (column3.RefObjectType == DataSpaceObjectTypeEnum.MeasureSpace)
+                ReferenceColumn newReference = null;
+                if (reference.RefObjectType == DataSpaceObjectTypeEnum.MeasureSpace)
                 {
-                    column4 = this.DataSpace.AddMeasureSpaceRelation(def, (MeasureSpaceDef) column3.RefObject);
+                    newReference = this.DataSpace.AddMeasureSpaceRelation(def, (MeasureSpaceDef) reference.RefObject);
                 }
-                else if (column3.RefObjectType == DataSpaceObjectTypeEnum.DimensionSpace)
+                else if (reference.RefObjectType == DataSpaceObjectTypeEnum.DimensionSpace)
                 {
-                    bool flag = true;
-                    foreach (ReferenceColumn column5 in def.RefColumns)
+                    bool addRelation = true;
+                    foreach (ReferenceColumn existing in def.RefColumns)
                     {
                         // Dimensions are matched by referenced object name. An existing link is
                         // reused, and only its name goes into the map; its settings are not
                         // overwritten by CopyTo.
-                        if (column5.RefObjectName == column3.RefObjectName)
+                        if (existing.RefObjectName == reference.RefObjectName)
                         {
-                            flag = false;
-                            replaceIds.Add(column3.Name, column5.Name);
+                            addRelation = false;
+                            replaceIds.Add(reference.Name, existing.Name);
                             break;
                         }
                     }
-                    if (flag)
+                    if (addRelation)
                     {
-                        column4 = this.DataSpace.AddMeasureSpaceDimensionRelation(def, (DimensionSpaceDef) column3.RefObject, column3.IsBaseReference);
+                        newReference = this.DataSpace.AddMeasureSpaceDimensionRelation(def, (DimensionSpaceDef) reference.RefObject, reference.IsBaseReference);
                     }
                 }
-                if (column4 != null)
+                if (newReference != null)
                 {
-                    column3.CopyTo(column4);
-                    replaceIds.Add(column3.Name, column4.Name);
+                    reference.CopyTo(newReference);
+                    replaceIds.Add(reference.Name, newReference.Name);
                 }
             }
             // Formulas are rewritten only after every data column and reference exists on the
             // copy, because a formula may refer to any of them.
-            foreach (DataColumn column7 in def.dataColumns)
+            foreach (DataColumn copiedColumn in def.dataColumns)
             {
-                column7.Formula.ReplaceIds(replaceIds);
+                copiedColumn.Formula.ReplaceIds(replaceIds);
             }
             // Every measure space that references this one also gets a reference to the copy, with
             // the same settings. The copy's own link back to this measure space was already added
             // in the loop above.
-            foreach (MeasureSpaceDef def2 in this.DataSpace.MeasureSpaces)
+            foreach (MeasureSpaceDef measureSpace in this.DataSpace.MeasureSpaces)
             {
-                ReferenceColumn column8 = null;
-                foreach (ReferenceColumn column9 in def2.RefColumns)
+                ReferenceColumn relationToThis = null;
+                foreach (ReferenceColumn candidate in measureSpace.RefColumns)
                 {
-                    if ((column9.RefObjectType == DataSpaceObjectTypeEnum.MeasureSpace) && (column9.RefObject == this))
+                    if ((candidate.RefObjectType == DataSpaceObjectTypeEnum.MeasureSpace) && (candidate.RefObject == this))
                     {
-                        column8 = column9;
+                        relationToThis = candidate;
                         break;
                     }
                 }
-                if (column8 != null)
+                if (relationToThis != null)
                 {
-                    ReferenceColumn column10 = this.DataSpace.AddMeasureSpaceRelation(def2, def);
-                    column8.CopyTo(column10);
+                    ReferenceColumn relationToCopy = this.DataSpace.AddMeasureSpaceRelation(measureSpace, def);
+                    relationToThis.CopyTo(relationToCopy);
                 }
             }
             // The filter uses the same name mapping as the column formulas, so it points at the
@@ -1461,44 +1461,44 @@ namespace CyraVex.Document.Template.DataSpace
                 {
                     continue;
                 }
-                bool flag = false;
-                foreach (ReferenceColumn column2 in refMeasure.refColumns)
+                bool covered = false;
+                foreach (ReferenceColumn otherColumn in refMeasure.refColumns)
                 {
-                    if (!column2.IsBaseReference)
+                    if (!otherColumn.IsBaseReference)
                     {
                         continue;
                     }
-                    DimensionSpaceDef def3 = column2.RefObject as DimensionSpaceDef;
-                    if (def3 == null)
+                    DimensionSpaceDef otherDimension = otherColumn.RefObject as DimensionSpaceDef;
+                    if (otherDimension == null)
                     {
                         continue;
                     }
-                    if ((refObject == def3) || refObject.IsMasterDimension(def3))
+                    if ((refObject == otherDimension) || refObject.IsMasterDimension(otherDimension))
                     {
-                        flag = true;
+                        covered = true;
                         break;
                     }
-                    if ((this.DataSpace.IsTimeDimension(refObject, TimeDimensionTypeEnum.AnyTimeDimension) && this.DataSpace.IsTimeDimension(def3, TimeDimensionTypeEnum.AnyTimeDimension)))
+                    if ((this.DataSpace.IsTimeDimension(refObject, TimeDimensionTypeEnum.AnyTimeDimension) && this.DataSpace.IsTimeDimension(otherDimension, TimeDimensionTypeEnum.AnyTimeDimension)))
                     {
-                        flag = true;
+                        covered = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!covered)
                 {
                     // Checked only when no base reference matched. A column counts only when its
                     // conversion is switched on and names this dimension.
-                    foreach (DataColumn column3 in refMeasure.DataColumns)
+                    foreach (DataColumn dataColumn in refMeasure.DataColumns)
                     {
-                        ConvertToDimension convertToDimension = column3.ConvertToDimension;
+                        ConvertToDimension convertToDimension = dataColumn.ConvertToDimension;
                         if (((convertToDimension != null) && convertToDimension.Convert) && (refObject.Name == ((string) convertToDimension.RefDimension)))
                         {
-                            flag = true;
+                            covered = true;
                             break;
                         }
                     }
                 }
-                if (!flag)
+                if (!covered)
                 {
                     return false;
                 }
@@ -1518,9 +1518,9 @@ namespace CyraVex.Document.Template.DataSpace
             {
                 def.TemporaryState = def.GetDepth();
             }
-            foreach (DimensionSpaceDef def2 in this.RefDimensions())
+            foreach (DimensionSpaceDef refDimension in this.RefDimensions())
             {
-                def2.ClearState(true);
+                refDimension.ClearState(true);
             }
             foreach (ReferenceColumn column in this.refColumns)
             {
@@ -1548,10 +1548,10 @@ namespace CyraVex.Document.Template.DataSpace
                 }
             }
             dimension.ClearState(false);
-            foreach (ReferenceColumn column2 in this.refColumns)
+            foreach (ReferenceColumn column in this.refColumns)
             {
-                DimensionSpaceDef def3 = column2.RefObject as DimensionSpaceDef;
-                if ((def3 != null) && (def3.TemporaryState == 0))
+                DimensionSpaceDef refObject = column.RefObject as DimensionSpaceDef;
+                if ((refObject != null) && (refObject.TemporaryState == 0))
                 {
                     return true;
                 }
@@ -1574,12 +1574,12 @@ namespace CyraVex.Document.Template.DataSpace
                 DimensionSpaceDef refObject = column.RefObject as DimensionSpaceDef;
                 if (refObject != null)
                 {
-                    DimensionSpaceDef def3 = bindings[refObject.Group ?? string.Empty] as DimensionSpaceDef;
-                    if (def3 != null)
+                    DimensionSpaceDef boundDimension = bindings[refObject.Group ?? string.Empty] as DimensionSpaceDef;
+                    if (boundDimension != null)
                     {
                         this.refColumns.Remove(column);
-                        column.Reference = def3.Name;
-                        column.Text = def3.Text;
+                        column.Reference = boundDimension.Name;
+                        column.Text = boundDimension.Text;
                         this.refColumns.Insert(i, column);
                     }
                 }
