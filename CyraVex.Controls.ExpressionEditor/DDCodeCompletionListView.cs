@@ -214,29 +214,29 @@ namespace CyraVex.Controls.ExpressionEditor
             if (startText == null || startText.Length == 0) {
                 return;
             }
-            string str = startText.ToLower();
+            string typedText = startText.ToLower();
 
             // A leading '[' is stripped, and a match right after an item's own bracket counts as a
             // prefix match.
-            int b = str[0] == '[' ? 1 : 0;
+            int b = typedText[0] == '[' ? 1 : 0;
             if (b == 1)
-                str = str.Substring(1);
+                typedText = typedText.Substring(1);
 
             foreach (PriorityCompletionData s in completionData)
             {
-                string s1 = s.Text.ToLower();
-                var ind = s1.IndexOf(str, StringComparison.Ordinal);
+                string itemText = s.Text.ToLower();
+                var ind = itemText.IndexOf(typedText, StringComparison.Ordinal);
                 if (ind >= 0)
                 {
                     if (b > 0)
                     {
                         // For example, typing "[am" ranks "[Amount]" 0 and "Amount" 2, while
                         // typing "am" ranks "Amount" 0, "Sample" 1 and "[Amount]" 2.
-                        s.Priority = s1[0] == '[' ? (ind == b ? 0 : 1) : 2;
+                        s.Priority = itemText[0] == '[' ? (ind == b ? 0 : 1) : 2;
                     }
                     else
                     {
-                        s.Priority = s1[0] == '[' ? 2 : (ind == b ? 0 : 1);
+                        s.Priority = itemText[0] == '[' ? 2 : (ind == b ? 0 : 1);
                     }
                 }
                 else

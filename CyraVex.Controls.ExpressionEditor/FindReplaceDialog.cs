@@ -154,15 +154,15 @@ namespace CyraVex.Controls.ExpressionEditor
                 return;
             // Replace All always starts from the document start, whatever the caret position.
             textEditor.ActiveTextAreaControl.Caret.Position = textEditor.Document.OffsetToPosition(0);
-            int num = 0;
+            int replaceCount = 0;
             // Each hit leaves the match selected with the caret at its end, so the next search
             // continues after it.
             while(FindNext())
             {
                 ReplaceSelection();
-                num++;
+                replaceCount++;
             }
-            MessageBox.Show(string.Format(txtReplaceCountMessage, num), this.Text);
+            MessageBox.Show(string.Format(txtReplaceCountMessage, replaceCount), this.Text);
         }
 
         void Escape_KeyDown(object sender, KeyEventArgs e)

@@ -1832,13 +1832,13 @@ namespace CyraVex.Controls.ExpressionEditor
 
 				String name = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ExpressionEditor.ErrorFieldName");
 
-				string[] astr2 = editor.GetMarkedErrors();
+				string[] markedErrors = editor.GetMarkedErrors();
 
-				if (astr2.Length > 0)
+				if (markedErrors.Length > 0)
 				{
-					foreach (string str1 in astr2)
+					foreach (string markedError in markedErrors)
 					{
-						field = field + name + " " + str1 + "\r\n";
+						field = field + name + " " + markedError + "\r\n";
 					}
 				}
 			}
