@@ -435,16 +435,16 @@ namespace CyraVex.Document.Template.Portfolio
         {
             for (int i = 0; i < ids1.Length; i++)
             {
-                bool flag = false;
+                bool found = false;
                 for (int j = 0; j < ids2.Length; j++)
                 {
                     if (ids1[i] == ids2[j])
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
-                if (flag == false)
+                if (found == false)
                 {
                     return false;
                 }
