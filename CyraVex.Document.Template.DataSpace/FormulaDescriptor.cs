@@ -194,10 +194,10 @@ namespace CyraVex.Document.Template.DataSpace
 			Expression = xml.GetAttribute(XML_ATTR_EXPRESSION);
 			InitialValue = xml.GetAttribute(XML_ATTR_INITIAL_VALUE);
 			FinalBlock = xml.GetAttribute(XML_ATTR_FINAL_BLOCK) ;
-			string str = xml.GetAttribute(XML_ATTR_SETTINGS) ;
+			string settingsText = xml.GetAttribute(XML_ATTR_SETTINGS) ;
 			// A Settings value that is not a number makes int.Parse throw.
-			if ( str != null )
-				Settings = int.Parse ( str ) ;
+			if ( settingsText != null )
+				Settings = int.Parse ( settingsText ) ;
 		}
 		
 		public void WriteXml(System.Xml.XmlWriter xml)
