@@ -1945,20 +1945,20 @@ namespace CyraVex.Types.Objects
             {
                 xml.WriteStartElement("Minutely");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Minutely.Type));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Minutely.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Minutely.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Hourly)
             {
                 xml.WriteStartElement("Hourly");
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Hourly.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Hourly.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Daily)
             {
                 xml.WriteStartElement("Daily");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Daily.Type));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Daily.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Daily.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Weekly)
@@ -1987,41 +1987,41 @@ namespace CyraVex.Types.Objects
             {
                 xml.WriteStartElement("Monthly");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Monthly.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.Monthly.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.Monthly.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.Monthly.DayType));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.Monthly.Ordinal));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Monthly.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Monthly.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Quarterly)
             {
                 xml.WriteStartElement("Quarterly");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Quarterly.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.Quarterly.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.Quarterly.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.Quarterly.DayType));
-                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString((int)Cycle.Quarterly.MonthNumber));
+                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString(Cycle.Quarterly.MonthNumber));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.Quarterly.Ordinal));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Quarterly.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Quarterly.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.HalfAnually)
             {
                 xml.WriteStartElement("HalfAnually");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.HalfAnually.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.HalfAnually.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.HalfAnually.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.HalfAnually.DayType));
-                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString((int)Cycle.HalfAnually.MonthNumber));
+                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString(Cycle.HalfAnually.MonthNumber));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.HalfAnually.Ordinal));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.HalfAnually.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.HalfAnually.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Yearly)
             {
                 xml.WriteStartElement("Yearly");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Yearly.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.Yearly.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.Yearly.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.Yearly.DayType));
-                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString((int)Cycle.Yearly.MonthNumber));
+                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString(Cycle.Yearly.MonthNumber));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.Yearly.Ordinal));
                 xml.WriteEndElement();
             }
