@@ -525,9 +525,9 @@ namespace CyraVex.Document.Template.DataSpace
         [DefaultValue(false)]
         public bool ParentChildModel
         {
-            // Compares with 128, so this holds only if ParentChildModel is the single bit 128 in
-            // ColumnSettingsFlagEnum.
-            get { return ((int)(this.columnSettings & ColumnSettingsFlagEnum.ParentChildModel)) == 128; }
+            // True when the ParentChildModel bit (128 in ColumnSettingsFlagEnum) is set in
+            // columnSettings.
+            get { return ((int)(this.columnSettings & ColumnSettingsFlagEnum.ParentChildModel)) == (int)ColumnSettingsFlagEnum.ParentChildModel; }
             set
             {
                 if (value)
