@@ -195,8 +195,7 @@ namespace CyraVex.Document.Template.DataSpace
                 string newName = Helper.GetUniqueText(name, nameUids);
                 sb.Replace("Text=\"" + name + "\"", "Text=\"" + newName + "\"");
             }
-            string ret = sb.ToString();
-            return ret;
+            return sb.ToString();
         }
         /// <summary>
         /// Gets all ids.
@@ -1099,8 +1098,7 @@ namespace CyraVex.Document.Template.DataSpace
         {
             // Post-increment: returns the current value and advances, so each call yields a
             // distinct number within this instance.
-            int num = this.objectCounter++;
-            return num.ToString();
+            return (this.objectCounter++).ToString();
         }
         /// <summary>
         /// Actualizes the max number.
