@@ -50,8 +50,7 @@ namespace CyraVex.DataSpace.Manager
         {
             if (!String.IsNullOrEmpty(groupSelection.ObjectFilter))
             {
-                string s = groupSelection.ObjectFilter.Replace("[", "[[]").Replace("_", "[_]").Replace("%", "[%]").Replace("?", "_").Replace("*", "%");
-                return s;
+                return groupSelection.ObjectFilter.Replace("[", "[[]").Replace("_", "[_]").Replace("%", "[%]").Replace("?", "_").Replace("*", "%");
             }
             return null;
         }
