@@ -2129,20 +2129,20 @@ namespace CyraVex.Types.Objects
                 TimeType bt = XmlUtil.ToInt32(xml.GetAttribute("Type"), (int)TimeType.Today) == (int)TimeType.Constant ?
                     TimeType.Constant : TimeType.Today;
                 DateTime dt = XmlUtil.ToDateTime(xml.GetAttribute("BaseTime"), DateTime.Now);
-                PeriodPriority pp = (PeriodPriority)XmlUtil.ToInt32(xml.GetAttribute("Priority"), 0);
+                PeriodPriority stopPriority = (PeriodPriority)XmlUtil.ToInt32(xml.GetAttribute("Priority"), 0);
                 //Adjust
                 XmlUtil.ReadTo(xml, "Adjust");
-                CyraVexTimeAdjust a = new CyraVexTimeAdjust();
-                a.Year = XmlUtil.ToInt32(xml.GetAttribute("Year"), 0);
-                a.Month = XmlUtil.ToInt32(xml.GetAttribute("Month"), 0);
-                a.Day = XmlUtil.ToInt32(xml.GetAttribute("Day"), 0);
+                CyraVexTimeAdjust stopAdjust = new CyraVexTimeAdjust();
+                stopAdjust.Year = XmlUtil.ToInt32(xml.GetAttribute("Year"), 0);
+                stopAdjust.Month = XmlUtil.ToInt32(xml.GetAttribute("Month"), 0);
+                stopAdjust.Day = XmlUtil.ToInt32(xml.GetAttribute("Day"), 0);
                 //Align
                 XmlUtil.ReadTo(xml, "Align");
-                CyraVexTimeAlign a1 = new CyraVexTimeAlign();
-                a1.Year = XmlUtil.ToBool(xml.GetAttribute("Year"), false);
-                a1.HalfYear = XmlUtil.ToBool(xml.GetAttribute("HalfYear"), false);
-                a1.Quarter = XmlUtil.ToBool(xml.GetAttribute("Quarter"), false);
-                a1.Month = XmlUtil.ToBool(xml.GetAttribute("Month"), false);
+                CyraVexTimeAlign stopAlign = new CyraVexTimeAlign();
+                stopAlign.Year = XmlUtil.ToBool(xml.GetAttribute("Year"), false);
+                stopAlign.HalfYear = XmlUtil.ToBool(xml.GetAttribute("HalfYear"), false);
+                stopAlign.Quarter = XmlUtil.ToBool(xml.GetAttribute("Quarter"), false);
+                stopAlign.Month = XmlUtil.ToBool(xml.GetAttribute("Month"), false);
                 TimeStart.Adjust = adjust;
                 TimeStart.Align = align;
                 TimeStart.BaseTime = baseTime;
@@ -2150,9 +2150,9 @@ namespace CyraVex.Types.Objects
                 TimeStart.Type = today ? TimeType.Today : TimeType.Constant;
 
                 TimeStop.Count = count;
-                TimeStop.Adjust = a;
-                TimeStop.Align = a1;
-                TimeStop.Priority = pp;
+                TimeStop.Adjust = stopAdjust;
+                TimeStop.Align = stopAlign;
+                TimeStop.Priority = stopPriority;
                 TimeStop.Type = t;
             }
             else

@@ -532,11 +532,11 @@ namespace CyraVex.Types.Time
         public Int32 AddDate(Double years, Double months, Double days)
         {
             // NaN counts as zero, and fractions truncate toward zero.
-            Int32 tmp1 = (Double.IsNaN(years)) ? 0 : (Int32)(years);
-            Int32 tmp2 = (Double.IsNaN(months)) ? 0 : (Int32)(months);
-            Int32 tmp3 = (Double.IsNaN(days)) ? 0 : (Int32)(days);
-            return SetDate(year + YEAR2000 + tmp1,
-                 month + tmp2, day + tmp3);
+            Int32 yearNum = (Double.IsNaN(years)) ? 0 : (Int32)(years);
+            Int32 monthNum = (Double.IsNaN(months)) ? 0 : (Int32)(months);
+            Int32 dayNum = (Double.IsNaN(days)) ? 0 : (Int32)(days);
+            return SetDate(year + YEAR2000 + yearNum,
+                 month + monthNum, day + dayNum);
         }
 
         /// <summary>
