@@ -595,7 +595,7 @@ namespace CyraVex.DataEngine
                         if (size > newSize) size = newSize;
                         Array.Copy(doubleData, 0, newDoubleData, 0, size);
                     }
-                    for (int i = size; i < newSize; i++) newDoubleData[i].Value = -1E307;
+                    for (int i = size; i < newSize; i++) newDoubleData[i].Value = doubleType.NULL_DOUBLE;
                     doubleData = (doubleType[])newDoubleData;
                     break;
                 case ColumnBase.ColumnType.type_Decimal:
@@ -1208,7 +1208,7 @@ namespace CyraVex.DataEngine
             CacheElement c = new CacheElement(lIndex, uIndex, (int)aggregatorFunction | (level << 8) | 0x10000);
             if (cache != null && cache.Contains(c)) return c.Value;
 
-            double result = -1E307;
+            double result = doubleType.NULL_DOUBLE;
             double square = 0;
             int counter = 0;
             // The upper bound becomes inclusive for GetSequence. Each pass aggregates one run of
@@ -1237,7 +1237,7 @@ namespace CyraVex.DataEngine
                         break;
                     case AggregateFunction.MinOfComponents:
                         if (double.IsNaN(val)) break;
-                        if (result == -1E307) result = val; else if (val < result) result = val;
+                        if (result == doubleType.NULL_DOUBLE) result = val; else if (val < result) result = val;
                         break;
                     case AggregateFunction.MaxOfComponents:
                         if (val > result) result = val;
@@ -1268,13 +1268,13 @@ namespace CyraVex.DataEngine
                 case AggregateFunction.AverageOfComponents:
                     if (counter > 1)
                     {
-                        if (result != -1E307) result /= counter;
+                        if (result != doubleType.NULL_DOUBLE) result /= counter;
                     }
                     break;
                 case AggregateFunction.ExpectedValueOfComponents:
                     if (counter > 1)
                     {
-                        if (result != -1E307) result /= counter;
+                        if (result != doubleType.NULL_DOUBLE) result /= counter;
                     }
                     break;
                 case AggregateFunction.StandardDeviationOfComponents:
@@ -1287,7 +1287,7 @@ namespace CyraVex.DataEngine
                     break;
             }
             // A result still at the sentinel is reported as NaN.
-            c.Value = (result == -1E307) ? double.NaN : result;
+            c.Value = (result == doubleType.NULL_DOUBLE) ? double.NaN : result;
             if ((uIndex - lIndex) > CACHE_LIMIT)
             {
                 if (cache == null) cache = new HashSet<CacheElement>();
@@ -1309,24 +1309,24 @@ namespace CyraVex.DataEngine
         private double AggregateDouble (int[] index, int lIndex, int uIndex, AggregateFunction function) 
         {
             int counter = 0;
-            double result = -1E307;
+            double result = doubleType.NULL_DOUBLE;
             switch (function) {
 				case AggregateFunction.Sum:
 					// Finds the first non-empty value to seed result, so the sentinel is never
 					// part of a sum. lIndex is stepped past it by hand because break skips the
 					// loop increment.
 					for (;lIndex < uIndex; lIndex++) {
-						if ( (result = doubleData[index[lIndex]].Value) != -1E307) { lIndex++; break; }
+						if ( (result = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE) { lIndex++; break; }
 					}
                     for (;lIndex < uIndex; lIndex++) {
 						double val;
-                        if ((val = doubleData[index[lIndex]].Value) != -1E307)
+                        if ((val = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE)
                             result += val;
                     }
                     break;
                 case AggregateFunction.CountNotNull:
                     for (;lIndex < uIndex; lIndex++)
-                        if (doubleData[index[lIndex]].Value != -1E307) counter++;
+                        if (doubleData[index[lIndex]].Value != doubleType.NULL_DOUBLE) counter++;
                     result = counter;
                     break;
                 case AggregateFunction.Count:
@@ -1340,14 +1340,14 @@ namespace CyraVex.DataEngine
                     // values 2, empty and 4 average to 6/3 = 2, while ExpectedValue gives 3.
                     counter = uIndex - lIndex;
                     for (;lIndex < uIndex; lIndex++) {
-						if ( (result = doubleData[index[lIndex]].Value) != -1E307) { lIndex++; break; }
+						if ( (result = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE) { lIndex++; break; }
 					}
                     for (;lIndex < uIndex; lIndex++) {
 						double val;
-                        if ((val = doubleData[index[lIndex]].Value) != -1E307)
+                        if ((val = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE)
                             result += val;
 					}
-                    if (result != -1E307) result /= counter;
+                    if (result != doubleType.NULL_DOUBLE) result /= counter;
                     break;
                 case AggregateFunction.Max:
                     // No seeding is needed, since -1E307 is below every real value and an
@@ -1360,11 +1360,11 @@ namespace CyraVex.DataEngine
                     break;
                 case AggregateFunction.Min:
                     for (;lIndex < uIndex; lIndex++) {
-						if ( (result = doubleData[index[lIndex]].Value) != -1E307) { lIndex++; break; }
+						if ( (result = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE) { lIndex++; break; }
 					}
                     for (;lIndex < uIndex; lIndex++) {
 						double val = doubleData[index[lIndex]].Value;
-                        if (val != -1E307 && val < result)
+                        if (val != doubleType.NULL_DOUBLE && val < result)
                             result = val;
 					}
                     break;
@@ -1372,7 +1372,7 @@ namespace CyraVex.DataEngine
                     result = 0;
                     for (;lIndex < uIndex; lIndex++) {
 						double val;
-                        if ((val = doubleData[index[lIndex]].Value) != -1E307)
+                        if ((val = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE)
                         {
                             result += val;
                             counter++;
@@ -1380,7 +1380,7 @@ namespace CyraVex.DataEngine
 					}
                     // Divides only by non-empty rows. An all-empty range gives the sentinel, which
                     // becomes NaN.
-                    result = (counter == 0) ? -1E307 : result / counter;
+                    result = (counter == 0) ? doubleType.NULL_DOUBLE : result / counter;
                     break;
                 case AggregateFunction.StandardDeviation:
                     // Population deviation over non-empty rows. For example, 2 and 4 give mean 3
@@ -1388,7 +1388,7 @@ namespace CyraVex.DataEngine
                     double square = result = 0;
                     for (;lIndex < uIndex; lIndex++) {
 						double val;
-                        if ((val = doubleData[index[lIndex]].Value) != -1E307)
+                        if ((val = doubleData[index[lIndex]].Value) != doubleType.NULL_DOUBLE)
                         {
                             result += val;
                             square += val * val;
@@ -1407,14 +1407,14 @@ namespace CyraVex.DataEngine
                 case AggregateFunction.SingleValue:
 					result = doubleData[index[lIndex]].Value;
                     for (int i = lIndex; i < uIndex; i++)
-                        if (doubleData[index[i]].Value != -1E307)
+                        if (doubleData[index[i]].Value != doubleType.NULL_DOUBLE)
                             counter++;
                     //If measueRange got a several values, the result is [...]
                     if (uIndex - lIndex > 1 && counter > 0) result = double.PositiveInfinity;
                     break;
             }
             // The sentinel never leaves this method. It is reported as NaN.
-            return (result != -1E307) ? result : double.NaN;
+            return (result != doubleType.NULL_DOUBLE) ? result : double.NaN;
         }
 
         /// <summary>
@@ -1552,7 +1552,7 @@ namespace CyraVex.DataEngine
             else
             {
                 int beginSteam = lIndex;
-                result = -1E307;
+                result = doubleType.NULL_DOUBLE;
                 int sum = 0;
                 double temp;
                 int val;
@@ -1567,7 +1567,7 @@ namespace CyraVex.DataEngine
                         // seeds result, so the sentinel is never added into the sum.
                         if (distinctArray[val] != distinctSequencer) {	//computing of unique
                             distinctArray[val] = distinctSequencer;
-                            if ((result = refdata[val].Value) != -1E307) {
+                            if ((result = refdata[val].Value) != doubleType.NULL_DOUBLE) {
                                 lIndex++;
                                 break;
                             }
@@ -1580,7 +1580,7 @@ namespace CyraVex.DataEngine
 						{
                             distinctArray[s] = distinctSequencer;
 							double val1;
-							if ((val1 = refdata[s].Value) != -1E307)
+							if ((val1 = refdata[s].Value) != doubleType.NULL_DOUBLE)
 							{
 								result += val1;
 							}
@@ -1601,7 +1601,7 @@ namespace CyraVex.DataEngine
                             sum++;
                             distinctArray[val] = distinctSequencer;
                             //Only non-empty values in results
-                            if (refdata[val].Value != -1E307)
+                            if (refdata[val].Value != doubleType.NULL_DOUBLE)
                                 customCount++;
                         }
                     }
@@ -1618,7 +1618,7 @@ namespace CyraVex.DataEngine
                         {
                             distinctArray[s] = distinctSequencer;
 							double val1;
-                            if ((val1 = refdata[s].Value) != -1E307)
+                            if ((val1 = refdata[s].Value) != doubleType.NULL_DOUBLE)
                             {
                                 result += val1;
                                 sum++;
@@ -1629,7 +1629,7 @@ namespace CyraVex.DataEngine
                     // Average divides by all distinct referenced rows, empties included, while
                     // ExpectedValue divides by non-empty ones only. For example, distinct values
                     // 4, 8 and empty give Average 12/3 = 4 and ExpectedValue 12/2 = 6.
-                    result = (sum == 0) ? -1E307 :
+                    result = (sum == 0) ? doubleType.NULL_DOUBLE :
                         result / ((function == AggregateFunction.Average) ? cnt : sum);
                     break;
                 // Repeats cannot change a maximum, so no distinct stamping is done here. The
@@ -1648,7 +1648,7 @@ namespace CyraVex.DataEngine
                         if (distinctArray[val] != distinctSequencer)
                         {
                             distinctArray[val] = distinctSequencer;
-                            if ((result = refdata[val].Value) != -1E307) {
+                            if ((result = refdata[val].Value) != doubleType.NULL_DOUBLE) {
                                 lIndex++;
                                 break;
                             }
@@ -1661,7 +1661,7 @@ namespace CyraVex.DataEngine
                         {
                             distinctArray[val] = distinctSequencer;
                             temp = refdata[val].Value;
-                            if (temp != -1E307 && temp < result) result = temp;
+                            if (temp != doubleType.NULL_DOUBLE && temp < result) result = temp;
                         }
                     }
                     break;
@@ -1675,7 +1675,7 @@ namespace CyraVex.DataEngine
                         {
                             distinctArray[s] = distinctSequencer;
                             temp = refdata[s].Value;
-                            if (temp != -1E307)
+                            if (temp != doubleType.NULL_DOUBLE)
                             {
                                 result += temp;
                                 square += temp * temp;
@@ -1695,7 +1695,7 @@ namespace CyraVex.DataEngine
                 // uses the range width.
                 lIndex = beginSteam;
             }
-            c.Value = (result == -1E307) ? double.NaN : result;
+            c.Value = (result == doubleType.NULL_DOUBLE) ? double.NaN : result;
             if ((uIndex - lIndex) > CACHE_LIMIT)
             {
                 if (cache == null) cache = new HashSet<CacheElement>();
@@ -1999,7 +1999,7 @@ namespace CyraVex.DataEngine
             if (doubleData != null)
             {
                 int length = dataLength <= doubleData.Length ? dataLength : doubleData.Length;
-                for (int i = 0; i < length; i++) doubleData[i].Value = -1E307;
+                for (int i = 0; i < length; i++) doubleData[i].Value = doubleType.NULL_DOUBLE;
             }
             if (decimalData != null)
             {
@@ -2033,7 +2033,7 @@ namespace CyraVex.DataEngine
             {
                 // Out-of-range reads return the empty double marker, and out-of-range writes are
                 // ignored. The bound is LoadedRows, not the array length.
-                if (row < 0 || row >= Space.LoadedRows) return -1E307;
+                if (row < 0 || row >= Space.LoadedRows) return doubleType.NULL_DOUBLE;
                 return doubleData[row];
             }
             set
@@ -2072,7 +2072,7 @@ namespace CyraVex.DataEngine
                 // Values at or above 0x10000000 mark elements whose own value is rebuilt. They are
                 // cleared first so each run starts without earlier totals.
                 if (model[i] >= 0x10000000) { // i - is element
-                    if (doubleData != null) doubleData[i].Value = -1E307;
+                    if (doubleData != null) doubleData[i].Value = doubleType.NULL_DOUBLE;
                     else decimalData[i].Value = decimal.MinValue;
                 }
             }
@@ -2084,7 +2084,7 @@ namespace CyraVex.DataEngine
                     uint current = (uint)i;
                     doubleType val = (doubleData != null) ? doubleData[current] : (doubleType)decimalData[current];
                     // Empty rows contribute nothing and are skipped.
-                    if (val.Value == -1E307) continue;
+                    if (val.Value == doubleType.NULL_DOUBLE) continue;
                     while ((branch = model[current] & 0x07ffffff) != current) {
                         if (doubleData != null) doubleData[branch] += val;
                         else decimalData[branch] += val;
@@ -2200,7 +2200,7 @@ namespace CyraVex.DataEngine
                 {
                     r.doubleData = new doubleType[length];
                     int len = doubleData.Length;
-                    for (int l = 0; l < length; l++) r.doubleData[l].Value = l < len ? doubleData[l].Value : -1E307;
+                    for (int l = 0; l < length; l++) r.doubleData[l].Value = l < len ? doubleData[l].Value : doubleType.NULL_DOUBLE;
                 }
             }
             if (decimalData != null)

@@ -1881,7 +1881,7 @@ namespace CyraVex.DataEngine
 							{
 								case ColumnBase.ColumnType.type_Double:
 									double dbval = (double)cb.doubleData[iRow].Value;
-									if (dbval == -1e307) //-1e307 is assumed as mapped NULL
+									if (dbval == doubleType.NULL_DOUBLE) //-1e307 is assumed as mapped NULL
 										objects[rowpos] = null;
 									else if (table.Columns[rowpos].DataType != typeDateTime)
 										objects[rowpos] = dbval;
@@ -2168,7 +2168,7 @@ namespace CyraVex.DataEngine
 				if (doubleArrays != null)
 				{
 					foreach (doubleType[] ds in doubleArrays)
-						if (ds[index].Value != -1e307) //-1e307 is assumed as mapped NULL
+						if (ds[index].Value != doubleType.NULL_DOUBLE) //-1e307 is assumed as mapped NULL
 							return true;
 				}
 				if (decimalArrays != null)

@@ -473,7 +473,7 @@ namespace CyraVex.DataEngine
                 // Row 0 gets an extreme low value, which keeps the undefined row apart from real
                 // data.
                 if (col.doubleData != null)
-                    col.doubleData[0].Value = -1e307;
+                    col.doubleData[0].Value = doubleType.NULL_DOUBLE;
 
                 if (col.decimalData != null)
                     col.decimalData[0].Value = decimal.MinValue;

@@ -352,7 +352,7 @@ namespace CyraVex.DataEngine
             // treat as NULL.
             if (val == null || val is string)
             {
-                result.Value = -1e+307;
+                result.Value = doubleType.NULL_DOUBLE;
             }
             else if (val is doubleType)
             {
@@ -429,7 +429,7 @@ namespace CyraVex.DataEngine
         {
             // -1e+307 is the NULL sentinel and is passed through unchanged. Every helper below
             // follows the same rule.
-            if (value.Value == -1e+307) return value;
+            if (value.Value == doubleType.NULL_DOUBLE) return value;
             if (round == 0) value.Value = Math.Round(value.Value, 0, MidpointRounding.AwayFromZero);
             else
             {
@@ -465,7 +465,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Floor(doubleType value, int round)
         {
-            if (value.Value == -1e+307) return value;
+            if (value.Value == doubleType.NULL_DOUBLE) return value;
             if (round == 0) value.Value = Math.Floor(value.Value);
             else
             {
@@ -498,7 +498,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Ceiling(doubleType value, int round)
         {
-            if (value.Value == -1e+307) return value;
+            if (value.Value == doubleType.NULL_DOUBLE) return value;
             if (round == 0) value.Value = Math.Ceiling(value.Value);
             else
             {
@@ -530,7 +530,7 @@ namespace CyraVex.DataEngine
         public static doubleType Abs(doubleType a)
         {
             // A NULL input stays NULL instead of becoming +1e+307.
-            if (a.Value != -1e+307 && a.Value < 0.0) a.Value = -a.Value;
+            if (a.Value != doubleType.NULL_DOUBLE && a.Value < 0.0) a.Value = -a.Value;
             return a;
         }
 
@@ -544,8 +544,8 @@ namespace CyraVex.DataEngine
         {
             // With Max and Min, NULL on one side gives the other argument, so NULL is ignored. It
             // is not propagated.
-            if (a.Value == -1e+307) return b;
-            if (b.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return b;
+            if (b.Value == doubleType.NULL_DOUBLE) return a;
             if (a.Value < b.Value) return b;
             return a;
         }
@@ -558,8 +558,8 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Min(doubleType a, doubleType b)
         {
-            if (a.Value == -1e+307) return b;
-            if (b.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return b;
+            if (b.Value == doubleType.NULL_DOUBLE) return a;
             if (a.Value < b.Value) return a;
             return b;
         }
@@ -574,8 +574,8 @@ namespace CyraVex.DataEngine
         {
             // The other math helpers propagate NULL: if any argument is NULL, that NULL is the
             // result.
-            if (a.Value == -1e+307) return a;
-            if (b.Value == -1e+307) return b;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
+            if (b.Value == doubleType.NULL_DOUBLE) return b;
             // Results such as NaN or infinity from invalid input, for example Sqrt(-1), are
             // returned as they are and are not mapped to NULL.
             a.Value = Math.Pow(a.Value, b.Value);
@@ -589,7 +589,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Sqrt(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Sqrt(a.Value);
             return a;
         }
@@ -601,7 +601,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Exp(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Exp(a.Value);
             return a;
         }
@@ -613,7 +613,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Log(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Log(a.Value);
             return a;
         }
@@ -626,8 +626,8 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Log(doubleType a, doubleType b)
         {
-            if (a.Value == -1e+307) return a;
-            if (b.Value == -1e+307) return b;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
+            if (b.Value == doubleType.NULL_DOUBLE) return b;
             a.Value = Math.Log(a.Value, b.Value);
             return a;
         }
@@ -639,7 +639,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Log10(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Log10(a.Value);
             return a;
         }
@@ -651,7 +651,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Truncate(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Truncate(a.Value);
             return a;
         }
@@ -663,7 +663,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Sign(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Sign(a.Value);
             return a;
         }
@@ -675,7 +675,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Sin(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Sin(a.Value);
             return a;
         }
@@ -687,7 +687,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Cos(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Cos(a.Value);
             return a;
         }
@@ -699,7 +699,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Tan(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Tan(a.Value);
             return a;
         }
@@ -711,7 +711,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Sinh(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Sinh(a.Value);
             return a;
         }
@@ -723,7 +723,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Cosh(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Cosh(a.Value);
             return a;
         }
@@ -735,7 +735,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Tanh(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Tanh(a.Value);
             return a;
         }
@@ -747,7 +747,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Asin(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Asin(a.Value);
             return a;
         }
@@ -759,7 +759,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Acos(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Acos(a.Value);
             return a;
         }
@@ -771,7 +771,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Atan(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value = Math.Atan(a.Value);
             return a;
         }
@@ -784,8 +784,8 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType Atan(doubleType a, doubleType b)
         {
-            if (a.Value == -1e+307) return a;
-            if (b.Value == -1e+307) return b;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
+            if (b.Value == doubleType.NULL_DOUBLE) return b;
             // Math.Atan2(y, x) takes y first, so a is the y coordinate and b is the x coordinate.
             a.Value = Math.Atan2(a.Value, b.Value);
             return a;
@@ -798,7 +798,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType RadToDeg(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value *= 180 / (double)Math.PI;
             return a;
         }
@@ -810,7 +810,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static doubleType DegToRad(doubleType a)
         {
-            if (a.Value == -1e+307) return a;
+            if (a.Value == doubleType.NULL_DOUBLE) return a;
             a.Value *= Math.PI / 180;
             return a;
         }
@@ -841,7 +841,7 @@ namespace CyraVex.DataEngine
             // An unparseable date gives the NULL sentinel. Parsing uses the invariant culture, so
             // the local date format is not accepted.
             return (doubleType)(DateTime.TryParse(strDate, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out res) ?
-                res.ToOADate() - 2 : -1e+307);
+                res.ToOADate() - 2 : doubleType.NULL_DOUBLE);
         }
 
         /// <summary>
@@ -854,7 +854,7 @@ namespace CyraVex.DataEngine
         {
             DateTime res;
             return (doubleType)(DateTime.TryParseExact(strDate, strFormat, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out res) ?
-                res.ToOADate() - 2 : -1e+307);
+                res.ToOADate() - 2 : doubleType.NULL_DOUBLE);
         }
 
         /// <summary>
@@ -867,7 +867,7 @@ namespace CyraVex.DataEngine
             doubleType result;
             // Parsing is invariant: '.' is the decimal point, and thousands separators are not
             // accepted by this overload.
-            if (!double.TryParse(strNumber, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out result.Value)) result.Value = -1e+307;
+            if (!double.TryParse(strNumber, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out result.Value)) result.Value = doubleType.NULL_DOUBLE;
             return result;
         }
 
@@ -884,7 +884,7 @@ namespace CyraVex.DataEngine
             NumberFormatInfo fi = NumberFormatInfo.InvariantInfo.Clone() as NumberFormatInfo;
             fi.NumberDecimalSeparator = decimalChar.ToString();
             doubleType result;
-            if (!double.TryParse(strNumber, NumberStyles.Float, fi, out result.Value)) result.Value = -1e+307;
+            if (!double.TryParse(strNumber, NumberStyles.Float, fi, out result.Value)) result.Value = doubleType.NULL_DOUBLE;
             return result;
         }
 
@@ -903,7 +903,7 @@ namespace CyraVex.DataEngine
             doubleType result;
             // AllowThousands is added only here, so group separators are accepted only when a
             // grouping character is given.
-            if (!double.TryParse(strNumber, NumberStyles.Float | NumberStyles.AllowThousands, fi, out result.Value)) result.Value = -1e+307;
+            if (!double.TryParse(strNumber, NumberStyles.Float | NumberStyles.AllowThousands, fi, out result.Value)) result.Value = doubleType.NULL_DOUBLE;
             return result;
         }
 
@@ -915,7 +915,7 @@ namespace CyraVex.DataEngine
         /// <returns></returns>
         public static string ConvertToString(doubleType value, string format)
         {
-            if (value.Value == -1e+307) return string.Empty;
+            if (value.Value == doubleType.NULL_DOUBLE) return string.Empty;
             NumberFormatInfo fi = NumberFormatInfo.InvariantInfo;
             if (string.IsNullOrEmpty(format)) return value.Value.ToString(fi);
             // Any 'm' or 'M' in the format makes the value be treated as a date. The check runs
@@ -975,7 +975,7 @@ namespace CyraVex.DataEngine
         {
             // Zero, negative or NULL dates, and a start later than the stop, all give the NULL
             // sentinel -1e+307.
-            if (start.Value <= 0 || stop.Value <= 0 || start.Value > stop.Value) return -1e+307;
+            if (start.Value <= 0 || stop.Value <= 0 || start.Value > stop.Value) return doubleType.NULL_DOUBLE;
             // The fractional part is cut off, so only whole days are compared.
             DatePoint dpStart = new DatePoint(Granularity.Daily, (int)(double)start);
             DatePoint dpStop = new DatePoint(Granularity.Daily, (int)(double)stop);

@@ -719,7 +719,7 @@ namespace CyraVex.DataEngine
     internal void SetValue(doubleType[] data, double value, int initialPosition)
     {
       double number = data[Index[initialPosition]].Value;
-      if (number != -1e+307) value += number;
+      if (number != doubleType.NULL_DOUBLE) value += number;
       int current = initialPosition, next;
       do
       {

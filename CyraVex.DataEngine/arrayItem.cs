@@ -34,7 +34,7 @@ namespace CyraVex.DataEngine
         {
             // The -1e+307 marker stores null, so AsString returns empty text; other numbers use
             // invariant formatting.
-            return new arrayItem(value.Value == -1e+307 ? null : value.Value.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
+            return new arrayItem(value.Value == doubleType.NULL_DOUBLE ? null : value.Value.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         }
 
         public static implicit operator arrayItem(System.DateTime value)
