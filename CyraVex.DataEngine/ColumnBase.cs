@@ -1034,11 +1034,11 @@ namespace CyraVex.DataEngine
             // Dictionary columns are written with their value type in the low bits. For example, a
             // string dictionary 0x08 is stored as 0x0A, so the loaded type carries the real value
             // type.
-            int mask = (int)rtype & 0x0C;
+            int mask = (int)rtype & (int)ColumnType.mask_DBType;
             if ((rtype & ColumnType.type_Decimal_Dictionary) == ColumnType.type_Double_Dictionary)
                 rtype |= ColumnType.type_Double;
-            if (mask == 0x0C) rtype |= ColumnType.type_Decimal;
-            if (mask == 0x08) rtype |= ColumnType.type_String;
+            if (mask == (int)ColumnType.type_Decimal_Dictionary) rtype |= ColumnType.type_Decimal;
+            if (mask == (int)ColumnType.type_String_Dictionary) rtype |= ColumnType.type_String;
             xml.WriteAttributeString(COLUMN_TYPE, ((int)rtype).ToString());
             if (ReferenceName != null) xml.WriteAttributeString(COLUMN_REFERENCE, ReferenceName);
             // Double is the default external type and is not written, matching the constructor's
@@ -1065,10 +1065,10 @@ namespace CyraVex.DataEngine
             ColumnType mask = Type & ColumnType.type_Decimal;
             // The value type is chosen from the dictionary bits when present, so the stream holds
             // values rather than codes.
-            int dt = (int)Type & 0x0C;
-            if (dt == 0x04) mask = ColumnType.type_Double;
-            if (dt == 0x0C) mask = ColumnType.type_Decimal;
-            if (dt == 0x08) mask = ColumnType.type_String;
+            int dt = (int)Type & (int)ColumnType.mask_DBType;
+            if (dt == (int)ColumnType.type_Double_Dictionary) mask = ColumnType.type_Double;
+            if (dt == (int)ColumnType.type_Decimal_Dictionary) mask = ColumnType.type_Decimal;
+            if (dt == (int)ColumnType.type_String_Dictionary) mask = ColumnType.type_String;
             switch (mask)
             {
                 case ColumnType.type_Double:
@@ -1960,12 +1960,12 @@ namespace CyraVex.DataEngine
         {
             //Dictionary column aggregate data in column memory
             //For multiple dictionaries owner will replacing integerData by himself
-            if (((int)Type & 0x100) > 0 && (Type & ColumnType.type_Decimal) == 0)
+            if (((int)Type & (int)ColumnType.convertToDimension) > 0 && (Type & ColumnType.type_Decimal) == 0)
             {
                 // A column marked for conversion that still holds codes becomes a value column.
                 // The dictionary value type moves to the low bits, a value array of the same
                 // length is created, and the codes are dropped.
-                int s = ((int)Type & 0x0C) >> 2;
+                int s = ((int)Type & (int)ColumnType.mask_DBType) >> 2;
                 //Set temporary column as column of proper type
                 Type &= ~(ColumnType.type_Decimal_Dictionary);
                 Type |= (ColumnType)s; // Set datatype of dictionary value
