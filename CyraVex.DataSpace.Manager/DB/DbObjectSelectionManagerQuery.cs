@@ -357,7 +357,7 @@ ORDER BY vg.DimensionId";
                 }
             }
 
-            query.Append(") v ").Append(formula.SelectionType == 0 ? "INNER" : "RIGHT OUTER")
+            query.Append(") v ").Append(formula.SelectionType == SelectionType.ObjectsOnly ? "INNER" : "RIGHT OUTER")
                 .Append(" JOIN (SELECT o.*, {Link} as Link FROM [dbo].[").Append(sourceTable).Append("] o"); 
             string link = "o.Id";
             switch (GetHierarchy(executionLevel, variableLevels[executionLevel.DimensionId]))
