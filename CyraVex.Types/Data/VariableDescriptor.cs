@@ -354,7 +354,7 @@ namespace CyraVex.Types.Data {
       }
 
       // Sum (0) is the default and is not written.
-      if ((int)Aggregation!=0) {
+      if (Aggregation != VariableAggregation.Sum) {
         xml.WriteAttributeString(VARIABLE_AGGREGATION, ((int)this.Aggregation).ToString());
       }
 
