@@ -807,8 +807,8 @@ namespace DalnoVo.Controls
                 SelectItem(this.items[0], false, true);
 
             // workaround
-            int index1 = selected.Count > 0 ? items.IndexOf(selected[0]) : -1;
-            int index2 = index1;
+            int selectedIndex = selected.Count > 0 ? items.IndexOf(selected[0]) : -1;
+            int firstIndex = selectedIndex;
 
             // start is the first item that was placed in the previous layout, so scrolling
             // continues from where it last was instead of jumping back to item zero.
@@ -856,21 +856,21 @@ namespace DalnoVo.Controls
                 tabHeight = (MaximumSize.IsEmpty ? int.MaxValue : MaximumSize.Height);
 
             // caso in cui non posso impostare la tabella in automatico
-            if (index2 == -1 || index2 == 0 || tabHeight == int.MaxValue)
-                index2 = 0;
-            else if (index2 == start)
-                index2 = start;
+            if (firstIndex == -1 || firstIndex == 0 || tabHeight == int.MaxValue)
+                firstIndex = 0;
+            else if (firstIndex == start)
+                firstIndex = start;
 
-            else if (start < index2)
+            else if (start < firstIndex)
             {
                 int index = this.CalculateIndex(start, tabWidth, tabHeight, false, false);
-                if (index < index2)
-                    index2 = this.CalculateIndex(index2, tabWidth, tabHeight, true, false);
+                if (index < firstIndex)
+                    firstIndex = this.CalculateIndex(firstIndex, tabWidth, tabHeight, true, false);
                 else
-                    index2 = this.CalculateIndex(index, tabWidth, tabHeight, true, false);
+                    firstIndex = this.CalculateIndex(index, tabWidth, tabHeight, true, false);
             }
-            else if (CalculateIndex(index2, tabWidth, tabHeight, false, false) == this.items.Count - 1)
-                index2 = CalculateIndex(index2 - 1, tabWidth, tabHeight, true, false);
+            else if (CalculateIndex(firstIndex, tabWidth, tabHeight, false, false) == this.items.Count - 1)
+                firstIndex = CalculateIndex(firstIndex - 1, tabWidth, tabHeight, true, false);
 
             // segna tutti gli items come vuoti
             for (int i = 0; i < this.items.Count; i++)
@@ -878,15 +878,15 @@ namespace DalnoVo.Controls
 
             // This pass, with apply set, is the only one that writes Bounds. The value it returns
             // here is discarded, and start is reused only as a guard that an item exists.
-            start = this.CalculateIndex(index2, tabWidth, tabHeight, false, true);
+            start = this.CalculateIndex(firstIndex, tabWidth, tabHeight, false, true);
             if (start != -1)
             {
                 // scambia coordinate y (workaround per selezionare sempre la prima fila)
                 int index = this.items[start].Bounds.Y;
 
-                if (index1 != -1 && this.items[index1].Bounds.Y != index)
+                if (selectedIndex != -1 && this.items[selectedIndex].Bounds.Y != index)
                 {
-                    int temp = this.items[index1].Bounds.Y;
+                    int temp = this.items[selectedIndex].Bounds.Y;
 
                     for (int i = 0; i < this.items.Count; i++)
                     {
