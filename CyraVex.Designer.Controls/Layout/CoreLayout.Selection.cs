@@ -76,15 +76,15 @@ namespace CyraVex.Designer.Controls.Layout
 			}
 
 			//
-			public static void PaintSelection(Graphics g, Rectangle rect, bool flag, TransformType transform)
+			public static void PaintSelection(Graphics g, Rectangle rect, bool itemActive, TransformType transform)
 			{
-				PaintSelection(g, rect, flag ? Selected : Default, transform, true);
+				PaintSelection(g, rect, itemActive ? Selected : Default, transform, true);
 			}
 
 			//
-			public static void PaintSelection(Graphics g, Rectangle rect, bool flag, TransformType transform, bool focus)
+			public static void PaintSelection(Graphics g, Rectangle rect, bool itemActive, TransformType transform, bool focus)
 			{
-				PaintSelection(g, rect, flag ? Selected : Default, transform, focus);
+				PaintSelection(g, rect, itemActive ? Selected : Default, transform, focus);
 			}
 
 			internal static void PaintSelection(Graphics g, Rectangle rect, Bitmap bitmap, TransformType transform, bool focus)
@@ -132,7 +132,7 @@ namespace CyraVex.Designer.Controls.Layout
 			/// Corners are tested before edge midpoints, and both before thin edge strips. Inside
 			/// the item, Move wins when it is allowed.
 			/// </summary>
-			internal static TransformType GetCurrent(int x, int y, Rectangle rect, bool flag, TransformType transform)
+			internal static TransformType GetCurrent(int x, int y, Rectangle rect, bool itemActive, TransformType transform)
 			{
 				if (transform != TransformType.None)
 				{

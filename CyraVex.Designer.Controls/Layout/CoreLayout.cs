@@ -874,7 +874,7 @@ namespace CyraVex.Designer.Controls.Layout
 		/// <summary>
 		/// Runs on undo and redo. Add/remove items are replayed step by step into the list named by
 		/// step.Source, with Insert for ToAdd and Remove for ToRemove, then every element gets a
-		/// property change because flag is true.
+		/// property change because everyElement is true.
 		/// </summary>
 		protected virtual void UndoStateChanged(UndoManager.UndoEventArgs e)
 		{
@@ -1087,14 +1087,14 @@ namespace CyraVex.Designer.Controls.Layout
 		}
 
 		/// <summary>
-		/// When flag is true every element is notified whatever its selection; otherwise only
+		/// When everyElement is true every element is notified whatever its selection; otherwise only
 		/// selected elements are.
 		/// </summary>
-		private void DoPropertyChange(PropertyChangeArgs e, bool flag)
+		private void DoPropertyChange(PropertyChangeArgs e, bool everyElement)
 		{
 			for (int i = 0; i < this.items.Count; i++)
 			{
-				if (flag || this.items[i].Selected)
+				if (everyElement || this.items[i].Selected)
 				{
 					this.items[i].OnPropertyChange(e);
 				}
@@ -1482,12 +1482,12 @@ namespace CyraVex.Designer.Controls.Layout
 					{
 						if (this.linksEnabled && (this.dragLink != null))
 						{
-							bool flag = true;
+							bool allowed = true;
 							if (this.OnDragLinkFrom != null)
 							{
-								flag = this.OnDragLinkFrom(context.Item);
+								allowed = this.OnDragLinkFrom(context.Item);
 							}
-							if (flag)
+							if (allowed)
 							{
 								this.dragLink.Element = context.Item;
 								this.RefreshGraphics();
@@ -1502,16 +1502,16 @@ namespace CyraVex.Designer.Controls.Layout
 					{
 						//
 						// on link test
-						bool flag = false;
+						bool onLink = false;
 						for (int i = 0; i < this.links.Count; ++i)
 						{
 							if (this.links[i].Contains(p))
 							{
-								flag = true;
+								onLink = true;
 								break;
 							}
 						}
-						if (flag)
+						if (onLink)
 						{
 							if (this.dragLink == null || this.dragLink.Element == null || this.dragLink.Selection == TransformType.None )
 							{
@@ -1693,13 +1693,13 @@ namespace CyraVex.Designer.Controls.Layout
 						Cursor cursor = Cursors.Cross;
 						if (item != this.dragLinkTo)
 						{
-							bool flag = true;
+							bool allowed = true;
 							//
 							if (this.OnDragLinkTo != null)
 							{
-								flag = this.OnDragLinkTo(this.dragLinkFrom, item);
+								allowed = this.OnDragLinkTo(this.dragLinkFrom, item);
 							}
-							if (flag)
+							if (allowed)
 							{
 								this.dragLinkTo = item;
 							}
@@ -1746,7 +1746,7 @@ namespace CyraVex.Designer.Controls.Layout
 			{
 				Point p = this.ToBase(e.Location);
 				//
-				bool flag = false;
+				bool redraw = false;
 				//
 				if (!this.dragUndo)
 				{
@@ -1763,7 +1763,7 @@ namespace CyraVex.Designer.Controls.Layout
 						{
 							this.ToDisplay(this.items[i]);
 						}
-						flag = true;
+						redraw = true;
 					}
 				}
 
@@ -1781,7 +1781,7 @@ namespace CyraVex.Designer.Controls.Layout
 				{
 					this.dragLink.Element = null;
 					this.dragLink.Selected = false;
-					flag = true;
+					redraw = true;
 				}
 				// draw a rectangle
 				if (this.dragRect != null)
@@ -1819,7 +1819,7 @@ namespace CyraVex.Designer.Controls.Layout
 					}
 					//
 					this.dragRect = null;
-					flag = true;
+					redraw = true;
 				}
 				if (this.dragLinkFrom != null || this.dragLinkTo != null )
 				{
@@ -1839,12 +1839,12 @@ namespace CyraVex.Designer.Controls.Layout
 					}
 					this.dragLinkFrom = null;
 					this.dragLinkTo = null;
-					flag = true;
+					redraw = true;
 				}
 				//
 				this.SelectToGrid();
 				//
-				if (flag)
+				if (redraw)
 				{
 					// redraw
 					this.RefreshGraphics();
@@ -2228,84 +2228,84 @@ namespace CyraVex.Designer.Controls.Layout
 			}
 		}
 
-		protected virtual void DoClickState(string key, bool flag)
+		protected virtual void DoClickState(string key, bool enabled)
 		{
 			switch (key)
 			{
 				case EventKeys.Undo:
-					this.bUndo.Enabled = flag;
+					this.bUndo.Enabled = enabled;
 					break;
 				case EventKeys.Redo:
-					this.bRedo.Enabled = flag;
+					this.bRedo.Enabled = enabled;
 					break;
 				case EventKeys.Group:
-					this.bGroup.Enabled = flag;
+					this.bGroup.Enabled = enabled;
 					break;
 				case EventKeys.UnGroup:
-					this.bUnGroup.Enabled = flag;
+					this.bUnGroup.Enabled = enabled;
 					break;
 				case EventKeys.IndexToFront:
-					this.bIndexToFront.Enabled = flag;
+					this.bIndexToFront.Enabled = enabled;
 					break;
 				case EventKeys.IndexToBack:
-					this.bIndexToBack.Enabled = flag;
+					this.bIndexToBack.Enabled = enabled;
 					break;
 				case EventKeys.IndexFront:
-					this.bIndexFront.Enabled = flag;
+					this.bIndexFront.Enabled = enabled;
 					break;
 				case EventKeys.IndexBack:
-					this.bIndexBack.Enabled = flag;
+					this.bIndexBack.Enabled = enabled;
 					break;
 				case EventKeys.DisplayGrid:
-					this.bDisplayGrid.Enabled = flag;
+					this.bDisplayGrid.Enabled = enabled;
 					break;
 				case EventKeys.SnapToGrid:
-					this.bSnapToGrid.Enabled = flag;
+					this.bSnapToGrid.Enabled = enabled;
 					break;
 				case EventKeys.MoveUp:
-					this.bMoveUp.Enabled = flag;
+					this.bMoveUp.Enabled = enabled;
 					break;
 				case EventKeys.MoveDown:
-					this.bMoveDown.Enabled = flag;
+					this.bMoveDown.Enabled = enabled;
 					break;
 				case EventKeys.MoveLeft:
-					this.bMoveLeft.Enabled = flag;
+					this.bMoveLeft.Enabled = enabled;
 					break;
 				case EventKeys.MoveRight:
-					this.bMoveRight.Enabled = flag;
+					this.bMoveRight.Enabled = enabled;
 					break;
 				case EventKeys.AlignToLeft:
-					this.bAlignToLeft.Enabled = flag;
+					this.bAlignToLeft.Enabled = enabled;
 					break;
 				case EventKeys.AlignToCenter:
-					this.bAlignToCenter.Enabled = flag;
+					this.bAlignToCenter.Enabled = enabled;
 					break;
 				case EventKeys.AlignToRight:
-					this.bAlignToRight.Enabled = flag;
+					this.bAlignToRight.Enabled = enabled;
 					break;
 				case EventKeys.AlignToTop:
-					this.bAlignToTop.Enabled = flag;
+					this.bAlignToTop.Enabled = enabled;
 					break;
 				case EventKeys.AlignToMiddle:
-					this.bAlignToMiddle.Enabled = flag;
+					this.bAlignToMiddle.Enabled = enabled;
 					break;
 				case EventKeys.AlignToBottom:
-					this.bAlignToBottom.Enabled = flag;
+					this.bAlignToBottom.Enabled = enabled;
 					break;
 				case EventKeys.DisplayTabIndex:
-					this.bDisplayTabIndex.Enabled = flag;
+					this.bDisplayTabIndex.Enabled = enabled;
 					break;
 				case EventKeys.AutoSize:
-					this.bAutoSize.Enabled = flag;
+					this.bAutoSize.Enabled = enabled;
 					break;
 				case EventKeys.ZoomIn:
-					this.bZoomIn.Enabled = flag;
+					this.bZoomIn.Enabled = enabled;
 					break;
 				case EventKeys.ZoomDefault:
-					this.bZoomDefault.Enabled = flag;
+					this.bZoomDefault.Enabled = enabled;
 					break;
 				case EventKeys.ZoomOut:
-					this.bZoomOut.Enabled = flag;
+					this.bZoomOut.Enabled = enabled;
 					break;
 			}
 		}
@@ -3103,17 +3103,17 @@ namespace CyraVex.Designer.Controls.Layout
 				{
 					// Ungroup is enabled only when every selected item shares one group that is
 					// not empty; Group is then the inverse.
-					bool flag = !String.IsNullOrEmpty(items[0].Group);
+					bool sameGroup = !String.IsNullOrEmpty(items[0].Group);
 					for (int i = 1; i < items.Count; i++)
 					{
 						if (items[i - 1].Group != items[i].Group)
 						{
-							flag = false;
+							sameGroup = false;
 							break;
 						}
 					}
 
-					this.DoClickState(ActionType.UnGroup.ToString(), flag);
+					this.DoClickState(ActionType.UnGroup.ToString(), sameGroup);
 					this.DoClickState(ActionType.Group.ToString(), !bUnGroup.Enabled);
 				}
 				else
@@ -3897,14 +3897,14 @@ namespace CyraVex.Designer.Controls.Layout
 		#endregion
 		#region Selection & Focus
 
-		protected virtual void SelectionPaint(Graphics g, Rectangle rect, bool flag, TransformType transform, bool focus)
+		protected virtual void SelectionPaint(Graphics g, Rectangle rect, bool itemActive, TransformType transform, bool focus)
 		{
-			CoreLayout.Selection.PaintSelection(g, rect, flag, transform, focus);
+			CoreLayout.Selection.PaintSelection(g, rect, itemActive, transform, focus);
 		}
 
-		protected virtual TransformType SelectionGetCurrent(int x, int y, Rectangle rect, bool flag, TransformType transform)
+		protected virtual TransformType SelectionGetCurrent(int x, int y, Rectangle rect, bool itemActive, TransformType transform)
 		{
-			return CoreLayout.Selection.GetCurrent(x, y, rect, flag, transform);
+			return CoreLayout.Selection.GetCurrent(x, y, rect, itemActive, transform);
 		}
 		#endregion
 		#endregion

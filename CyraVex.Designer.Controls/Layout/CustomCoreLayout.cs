@@ -21,14 +21,14 @@ namespace CyraVex.Designer.Controls.Layout
         public CustomCoreLayout()
         { }
 
-        protected override void SelectionPaint(Graphics g, Rectangle rect, bool flag, TransformType transform, bool focus)
+        protected override void SelectionPaint(Graphics g, Rectangle rect, bool itemActive, TransformType transform, bool focus)
         {
-            CustomSelection.PaintSelection(g, rect, flag, transform, focus);
+            CustomSelection.PaintSelection(g, rect, itemActive, transform, focus);
         }
 
-        protected override TransformType SelectionGetCurrent(int x, int y, Rectangle rect, bool flag, TransformType transform)
+        protected override TransformType SelectionGetCurrent(int x, int y, Rectangle rect, bool itemActive, TransformType transform)
         {
-            return CustomSelection.GetCurrent(x, y, rect, flag, transform);
+            return CustomSelection.GetCurrent(x, y, rect, itemActive, transform);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -303,11 +303,11 @@ namespace CyraVex.Designer.Controls.Layout
                 g.Dispose();
             }
 
-            public static void PaintSelection(Graphics g, Rectangle rect, bool flag, TransformType transform, bool focus)
+            public static void PaintSelection(Graphics g, Rectangle rect, bool itemActive, TransformType transform, bool focus)
             {
-                CoreLayout.Selection.PaintSelection(g, rect, flag, transform, focus);
+                CoreLayout.Selection.PaintSelection(g, rect, itemActive, transform, focus);
 
-                if (flag)
+                if (itemActive)
                 {
                     // The icon centre sits 12 pixels right of the left edge for rectangles wider
                     // than 24, else on the edge, and 2 pixels up and left; e.g. rect at (100, 50)
@@ -316,13 +316,13 @@ namespace CyraVex.Designer.Controls.Layout
                 }
             }
 
-            internal static TransformType GetCurrent(int x, int y, Rectangle rect, bool flag, TransformType transform)
+            internal static TransformType GetCurrent(int x, int y, Rectangle rect, bool itemActive, TransformType transform)
             {
-                if (flag)
+                if (itemActive)
                     if ((transform & TransformType.Move) == TransformType.Move)
                         if (new Rectangle(rect.X + (rect.Width > 24 ? 12 : 0) - Bitmap.Width / 2 - 2, rect.Y - Bitmap.Height / 2 - 2, Bitmap.Width, Bitmap.Height).Contains(x, y)) return TransformType.Move;
 
-                return CoreLayout.Selection.GetCurrent(x, y, rect, flag, transform);
+                return CoreLayout.Selection.GetCurrent(x, y, rect, itemActive, transform);
             }
         }
     }

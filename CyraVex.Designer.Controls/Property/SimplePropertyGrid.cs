@@ -208,12 +208,12 @@ namespace CyraVex.Designer.Controls.Property
 					}
 					TryExpand();
 
-					// The flag is cleared while the combo is moved. This stops its
+					// reactToSelection is cleared while the combo is moved. This stops its
 					// SelectedIndexChanged handler from setting the selection again, and it
 					// suppresses OnSelectedObjectsChanged.
-					if(flag)
+					if(reactToSelection)
 					{
-						flag = false;
+						reactToSelection = false;
 						if (propertyCombo != null)
 						{
 							// A value that is not in the combo list leaves the combo marked empty
@@ -233,7 +233,7 @@ namespace CyraVex.Designer.Controls.Property
 								propertyCombo.Empty = true;
 							}
 						}
-						flag = true;
+						reactToSelection = true;
 					}
 					SimpleDescriptor.PropertyChangeHistory.Clear();
 				}
@@ -280,9 +280,9 @@ namespace CyraVex.Designer.Controls.Property
 				}
 				TryExpand();
 
-				if (flag)
+				if (reactToSelection)
 				{
-					flag = false;
+					reactToSelection = false;
 					if (propertyCombo != null && value != null)
 					{
 						if (value.Length == 1)
@@ -307,7 +307,7 @@ namespace CyraVex.Designer.Controls.Property
 							propertyCombo.Empty = true;
 						}
 					}
-					flag = true;
+					reactToSelection = true;
 				}
 				SimpleDescriptor.PropertyChangeHistory.Clear();
 			}
@@ -318,8 +318,8 @@ namespace CyraVex.Designer.Controls.Property
 			get { return (propertyCombo != null) ? propertyCombo.SelectedItem : null; }
 			set
 			{
-				// This only moves the combo. The cleared flag keeps the grid selection unchanged.
-				flag = false;
+				// This only moves the combo. Clearing reactToSelection keeps the grid selection unchanged.
+				reactToSelection = false;
 				if (propertyCombo != null && value != null)
 				{
 					int i = (value != null) ? propertyCombo.Items.IndexOf(value) : -1;
@@ -332,7 +332,7 @@ namespace CyraVex.Designer.Controls.Property
 						propertyCombo.Empty = true;
 					}
 				}
-				flag = true;
+				reactToSelection = true;
 			}
 		}
 
@@ -363,14 +363,14 @@ namespace CyraVex.Designer.Controls.Property
 			this.propertyCombo.SelectedIndexChanged += propertyCombo_SelectedIndexChanged;
 		}
 
-		private bool flag = true;
+		private bool reactToSelection = true;
 		/// <summary>
-		/// While the flag is false, selection changes made by this class itself raise no
+		/// While reactToSelection is false, selection changes made by this class itself raise no
 		/// SelectedObjectsChanged event.
 		/// </summary>
 		protected override void OnSelectedObjectsChanged(EventArgs e)
 		{
-			if (flag)
+			if (reactToSelection)
 			{
 				base.OnSelectedObjectsChanged(e);
 			}
@@ -378,7 +378,7 @@ namespace CyraVex.Designer.Controls.Property
 
 		private void propertyCombo_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (flag)
+			if (reactToSelection)
 			{
 				SelectedObject = propertyCombo.SelectedItem;
 				if (ComboObjectChanged != null)
@@ -395,9 +395,9 @@ namespace CyraVex.Designer.Controls.Property
 			{
 				// The combo entry is refreshed to show the edited value without feeding back into
 				// the selection.
-				flag = false;
+				reactToSelection = false;
 				propertyCombo.RefreshSelected();
-				flag = true;
+				reactToSelection = true;
 			}
 			SimpleDescriptor.PropertyChangeHistory.Clear();
 		}

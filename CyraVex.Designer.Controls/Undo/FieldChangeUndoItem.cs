@@ -116,34 +116,34 @@ namespace CyraVex.Designer.Controls.Undo
 		{
 			// Name can be a dotted path such as "a.b", walked one field at a time.
 			string[] split = Name.Split('.');
-			StructField[] obj = new StructField[split.Length];
+			StructField[] path = new StructField[split.Length];
 			Object attachedInstance = Item;
 			Type type = attachedInstance.GetType();
 
 			for (int i = 0; i < split.Length; i++)
 			{
-				obj[i] = new StructField();
+				path[i] = new StructField();
 				// Public and non-public instance fields are both found; a missing name leaves
 				// Reflect null, which fails on the next line.
-				obj[i].Reflect = type.GetField(split[i], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-				obj[i].Item = attachedInstance;
+				path[i].Reflect = type.GetField(split[i], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+				path[i].Item = attachedInstance;
 				// For a struct field this returns a boxed copy, so a change to it has to be
 				// written back through every parent.
-				attachedInstance = obj[i].Reflect.GetValue(attachedInstance);
-				type = obj[i].Reflect.FieldType;
+				attachedInstance = path[i].Reflect.GetValue(attachedInstance);
+				type = path[i].Reflect.FieldType;
 			}
 
 			// Swaps values: the current value is saved into Value so that the next call restores
 			// it, which lets Redo reuse Undo.
 			object value = Value;
-			Value = obj[obj.Length - 1].Reflect.GetValue(obj[obj.Length - 1].Item);
+			Value = path[path.Length - 1].Reflect.GetValue(path[path.Length - 1].Item);
 
 			// Writes from the innermost field outward, setting each boxed copy into its parent, so
 			// changes to nested structs reach the root object.
-			for (int i = obj.Length - 1; 0 <= i; i--)
+			for (int i = path.Length - 1; 0 <= i; i--)
 			{
-				obj[i].Reflect.SetValue(obj[i].Item, value);
-				value = obj[i].Item;
+				path[i].Reflect.SetValue(path[i].Item, value);
+				value = path[i].Item;
 			}
 		}
 

@@ -117,32 +117,32 @@ namespace CyraVex.Designer.Controls.Undo
 			// Name can be a dotted property path; each level has to be a public property, and a
 			// missing one leaves Reflect null.
 			string[]  split = Name.Split('.');
-			StructProperty[] obj = new StructProperty[split.Length];
+			StructProperty[] path = new StructProperty[split.Length];
 			Object attachedInstance = Item;
 			Type type = attachedInstance.GetType();
 
 			for (int i = 0; i < split.Length; i++) 
 			{
-				obj[i] = new StructProperty();
-				obj[i].Reflect = type.GetProperty(split[i]);
-				obj[i].Item = attachedInstance;
+				path[i] = new StructProperty();
+				path[i].Reflect = type.GetProperty(split[i]);
+				path[i].Item = attachedInstance;
 				// A struct-typed property returns a copy, so the leaf change is written back
 				// through each parent below.
-				attachedInstance = obj[i].Reflect.GetValue(attachedInstance, null);
-				type = obj[i].Reflect.PropertyType;
+				attachedInstance = path[i].Reflect.GetValue(attachedInstance, null);
+				type = path[i].Reflect.PropertyType;
 			}
 
 			// Swaps the stored and current values, so repeated calls toggle between them and Redo
 			// can simply call Undo.
 			object value = Value;
-			Value = obj[obj.Length - 1].Reflect.GetValue(obj[obj.Length - 1].Item, null);
+			Value = path[path.Length - 1].Reflect.GetValue(path[path.Length - 1].Item, null);
 
 			// Walks from the leaf outward, setting each copy into its parent; a parent without a
 			// setter throws here.
-			for (int i = obj.Length - 1; 0 <= i; i--)
+			for (int i = path.Length - 1; 0 <= i; i--)
 			{
-				obj[i].Reflect.SetValue(obj[i].Item, value, null);
-				value = obj[i].Item;
+				path[i].Reflect.SetValue(path[i].Item, value, null);
+				value = path[i].Item;
 			}
 		}
 
