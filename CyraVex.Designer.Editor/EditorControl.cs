@@ -242,10 +242,10 @@ namespace CyraVex.Designer.Editor
         }
 
         /// <summary>
-        /// flag == false keeps the undo history. Undo and Redo rebuild the list through this
+        /// clearHistory == false keeps the undo history. Undo and Redo rebuild the list through this
         /// overload, and without it they would erase the history they are restoring from.
         /// </summary>
-        private void Clear(Boolean flag)
+        private void Clear(Boolean clearHistory)
         {
             array.Clear();
 
@@ -257,7 +257,7 @@ namespace CyraVex.Designer.Editor
             dragStopIndex = -1;
             info = null;
 
-            if (flag)
+            if (clearHistory)
             {
                 back.Clear();
                 backIndex = 0;
@@ -1861,17 +1861,17 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private void form_Deactivate(Object sender, EventArgs e)
         {
-            Boolean flag = MouseButtons == MouseButtons.None;
+            Boolean resetDrag = MouseButtons == MouseButtons.None;
 
             if (popUp != null)
             {
-                flag &= !new Rectangle(0, 0, popUp.Left, popUp.Top).Contains(popUp.PointToClient(MousePosition));
+                resetDrag &= !new Rectangle(0, 0, popUp.Left, popUp.Top).Contains(popUp.PointToClient(MousePosition));
                 popUp.Visible = false;
                 popUp.Dispose();
                 popUp = null;
             }
 
-            if (flag)
+            if (resetDrag)
             {
                 Point location = PointToClient(MousePosition);
                 if (new Rectangle(0, 0, Width, Height).Contains(location))
@@ -2038,16 +2038,16 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         public FromSourceInfo FromSource(String buffer)
         {
-            FromSourceInfo flag = FromSourceInfo.Ok;
+            FromSourceInfo result = FromSourceInfo.Ok;
 
             if (String.IsNullOrEmpty(buffer))
                 Init();
             else
             {
                 EditorSource source = new EditorSource();
-                flag = (FromSourceInfo)source.FromSource(buffer);
+                result = (FromSourceInfo)source.FromSource(buffer);
 
-                if ((flag & FromSourceInfo.Error) == FromSourceInfo.Error || source.Items.Count == 0)
+                if ((result & FromSourceInfo.Error) == FromSourceInfo.Error || source.Items.Count == 0)
                     Init();
                 else
                 {
@@ -2067,7 +2067,7 @@ namespace CyraVex.Designer.Editor
                                 if (statement == null)
                                 {
                                     statement = context.CreateEmptyStatement(((EditorSource.VariableSource)s).DataType);
-                                    flag |= FromSourceInfo.VariableToConstant;
+                                    result |= FromSourceInfo.VariableToConstant;
                                 }
                                 break;
                             case EditorContext.Type.Function: statement = context.Functions.GetStatement(((EditorSource.FunctionSource)s).Id); break;
@@ -2076,19 +2076,19 @@ namespace CyraVex.Designer.Editor
 
                         if (statement == null)
                         {
-                            flag |= FromSourceInfo.EditorError;
+                            result |= FromSourceInfo.EditorError;
                             break;
                         }
 
                         array.Add(CreateItem(statement));
                     }
 
-                    if ((flag & FromSourceInfo.Error) == FromSourceInfo.Error)
+                    if ((result & FromSourceInfo.Error) == FromSourceInfo.Error)
                         Init();
                     else
                     {
                         if (GetDataType(array) != context.ReturnType)
-                            flag |= FromSourceInfo.ResultTypeDifferent;
+                            result |= FromSourceInfo.ResultTypeDifferent;
                     }
                 }
             }
@@ -2096,14 +2096,14 @@ namespace CyraVex.Designer.Editor
             // When both warnings apply, the result-type message takes priority over the variable
             // message.
             info = null;
-            if ((flag & FromSourceInfo.ResultTypeDifferent) == FromSourceInfo.ResultTypeDifferent)
+            if ((result & FromSourceInfo.ResultTypeDifferent) == FromSourceInfo.ResultTypeDifferent)
                 info = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Info.Load.ResultTypeDifferent");
-            else if ((flag & FromSourceInfo.VariableToConstant) == FromSourceInfo.VariableToConstant)
+            else if ((result & FromSourceInfo.VariableToConstant) == FromSourceInfo.VariableToConstant)
                 info = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Info.Load.VariableToConstant");
 
             Refresh();
 
-            return flag;
+            return result;
         }
 
         #endregion
