@@ -673,17 +673,17 @@ namespace DalnoVo.Controls
                     return;
 
                 // event
-                bool flag = true;
+                bool proceed = true;
 
                 // notifica se richiesto
                 if (notify && OnSelectingTab != null)
                 {
                     SelectingTabEventArgs e = new SelectingTabEventArgs(item);
                     OnSelectingTab(e);
-                    flag = !e.Cancel;
+                    proceed = !e.Cancel;
                 }
 
-                if (flag)
+                if (proceed)
                 {
                     // rimuove tutti i tab attualmente selezionati o seleziona il tab
                     if (!this.multiSelect || !multi)
@@ -1704,9 +1704,9 @@ namespace DalnoVo.Controls
         /// Passing false repaints without recomputing layout. Use it only when the Bounds are known
         /// to still be valid, such as after hover changes.
         /// </summary>
-        public void Refresh(bool flag)
+        public void Refresh(bool recalculate)
         {
-            this.calc = flag;
+            this.calc = recalculate;
             this.Refresh();
         }
 
@@ -1876,16 +1876,16 @@ namespace DalnoVo.Controls
             if (item != null && this.allowClose && item.Closeable && 
                 item == this.highlightClose && this.highlightCloseFlag)
             {
-                bool flag = true;
+                bool close = true;
 
                 if (this.OnClosingTab != null)
                 {
                     ClosingTabEventArgs ce = new ClosingTabEventArgs(item);
                     this.OnClosingTab(ce);
-                    flag = !ce.Cancel;
+                    close = !ce.Cancel;
                 }
 
-                if (flag)
+                if (close)
                 {
                     int index = items.IndexOf(item);
                     if (index != -1)
@@ -1987,7 +1987,7 @@ namespace DalnoVo.Controls
 
             if (index != -1)
             {
-                bool flag = true;
+                bool allowed = true;
 
                 // The host can veto each hovered position. A vetoed position shows no marker and
                 // no Move effect, so it cannot be dropped on.
@@ -1995,10 +1995,10 @@ namespace DalnoVo.Controls
                 {
                     DraggingTabEventArgs e = new DraggingTabEventArgs(dragItem, index);
                     this.OnDraggingTab(e);
-                    flag = !e.Cancel;
+                    allowed = !e.Cancel;
                 }
 
-                if (!flag)
+                if (!allowed)
                     index = -1;
             }
 
