@@ -43,9 +43,9 @@ namespace DalnoVo.Controls.Grid
 		/// </summary>
 		internal class EmptyDateTimePicker : DateTimePicker
 		{
-			DateTimePickerFormat f;
-			string cf;
-			bool flag;
+			DateTimePickerFormat savedFormat;
+			string savedCustomFormat;
+			bool isEmpty;
 
 			public EmptyDateTimePicker()
 			{
@@ -61,7 +61,7 @@ namespace DalnoVo.Controls.Grid
 				{
 					// While empty the base control still holds a date; this hides it and reports
 					// null.
-					if (flag)
+					if (isEmpty)
 					{
 						return null;
 					}
@@ -77,11 +77,11 @@ namespace DalnoVo.Controls.Grid
 						DateTime v = (DateTime)value;
 						// Leaving the empty state restores the format saved when it was entered,
 						// before the date is applied.
-						if (flag)
+						if (isEmpty)
 						{
-							Format = this.f;
-							CustomFormat = this.cf;
-							flag = false;
+							Format = this.savedFormat;
+							CustomFormat = this.savedCustomFormat;
+							isEmpty = false;
 						}
 						base.Value = v;
 					}
@@ -89,11 +89,11 @@ namespace DalnoVo.Controls.Grid
 					{
 						// Only the first switch to empty saves the format; otherwise a repeated
 						// null would save the blank custom format over the real one.
-						if (flag == false)
+						if (isEmpty == false)
 						{
-							f = Format;
-							cf = CustomFormat;
-							flag = true;
+							savedFormat = Format;
+							savedCustomFormat = CustomFormat;
+							isEmpty = true;
 						}
 						Format = DateTimePickerFormat.Custom;
 						// A single space makes the control draw no date; an empty custom format
@@ -119,11 +119,11 @@ namespace DalnoVo.Controls.Grid
 			{
 				// Closing the calendar shows the date again, so the control does not stay blank
 				// after a pick that did not change the date (such as today's).
-				if (flag == true)
+				if (isEmpty == true)
 				{
-					Format = this.f;
-					CustomFormat = this.cf;
-					flag = false;
+					Format = this.savedFormat;
+					CustomFormat = this.savedCustomFormat;
+					isEmpty = false;
 				}
 				base.OnCloseUp(e);
 			}

@@ -24,9 +24,9 @@ namespace DalnoVo.Controls.Grid
 		/// </summary>
 		internal class EmptyDateTimePicker : DateTimePicker
 		{
-			DateTimePickerFormat f;
-			string cf;
-			bool flag;
+			DateTimePickerFormat savedFormat;
+			string savedCustomFormat;
+			bool isEmpty;
 
 			public EmptyDateTimePicker()
 			{
@@ -39,18 +39,18 @@ namespace DalnoVo.Controls.Grid
 				get
 				{
 					// Returns null while the control shows the blank format.
-					return (flag == true) ? null : (object)base.Value;
+					return (isEmpty == true) ? null : (object)base.Value;
 				}
 				set
 				{
 					if (value != null)
 					{
 						var v = (DateTime)value;
-						if (flag == true)
+						if (isEmpty == true)
 						{
-							Format = this.f;
-							CustomFormat = this.cf;
-							flag = false;
+							Format = this.savedFormat;
+							CustomFormat = this.savedCustomFormat;
+							isEmpty = false;
 						}
 						base.Value = v;
 					}
@@ -58,11 +58,11 @@ namespace DalnoVo.Controls.Grid
 					{
 						// Only the first switch to empty saves the format, so repeated nulls do
 						// not overwrite it with the blank format.
-						if (flag == false)
+						if (isEmpty == false)
 						{
-							f = Format;
-							cf = CustomFormat;
-							flag = true;
+							savedFormat = Format;
+							savedCustomFormat = CustomFormat;
+							isEmpty = true;
 						}
 						Format = DateTimePickerFormat.Custom;
 						// A single space hides the date text while the base control keeps a date.
@@ -75,11 +75,11 @@ namespace DalnoVo.Controls.Grid
 			{
 				// A closed calendar leaves the empty state so the chosen date becomes
 				// visible.
-				if (flag == true)
+				if (isEmpty == true)
 				{
-					Format = f;
-					CustomFormat = cf;
-					flag = false;
+					Format = savedFormat;
+					CustomFormat = savedCustomFormat;
+					isEmpty = false;
 				}
 				base.OnCloseUp(e);
 			}

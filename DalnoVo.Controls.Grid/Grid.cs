@@ -2709,23 +2709,23 @@ namespace DalnoVo.Controls.Grid {
 		}
 
 		public class ColumnInfo {
-			private List<GridColumn> array = new List<GridColumn>();
+			private List<GridColumn> columns = new List<GridColumn>();
 
 			public int Count {
-				get { return this.array.Count; }
+				get { return this.columns.Count; }
 			}
 
 			public GridColumn this[int index] {
 				get {
-					return -1 < index && index < this.array.Count ?
-						this.array[index] : null;
+					return -1 < index && index < this.columns.Count ?
+						this.columns[index] : null;
 				}
 			}
 
 			public GridColumn this[string name] {
 				get {
-					for(int i = 0; i < this.array.Count; i++) {
-						GridColumn col = this.array[i];
+					for(int i = 0; i < this.columns.Count; i++) {
+						GridColumn col = this.columns[i];
 						if(col.Name == name) {
 							return col;
 						}
@@ -2735,7 +2735,7 @@ namespace DalnoVo.Controls.Grid {
 			}
 
 			internal void Add(GridColumn c) {
-				this.array.Add(c);
+				this.columns.Add(c);
 			}
 		}
 
