@@ -35,7 +35,7 @@ namespace CyraVex.Designer.Controls.Undo
 		private ToolStripButton bUndo;
 		private ToolStripButton bRedo;
 
-		private List<UndoItem> array;
+		private List<UndoItem> items;
 		/// <summary>
 		/// Index of the last applied item; -1 means nothing is left to undo.
 		/// </summary>
@@ -46,7 +46,7 @@ namespace CyraVex.Designer.Controls.Undo
 		/// </summary>
 		public UndoManager()
 		{
-			array = new List<UndoItem>();
+			items = new List<UndoItem>();
 			index = -1;
 		}
 
@@ -55,11 +55,11 @@ namespace CyraVex.Designer.Controls.Undo
 		/// </summary>
 		public void Clear()
 		{
-			lock (array)
+			lock (items)
 			{
 				// Index is not reset here, so after Clear it can point past the end; Undo's range
 				// check then does nothing, while the next AddItem resets it.
-				array.Clear();
+				items.Clear();
 			}
 		}
 
@@ -69,21 +69,21 @@ namespace CyraVex.Designer.Controls.Undo
 		/// <param name="item">항목</param>
 		public void AddItem(UndoItem item)
 		{
-			lock (array)
+			lock (items)
 			{
 				// Adding after an undo discards the redo tail. With 5 items and index 2, items 3
 				// and 4 are removed.
-				if (0 < array.Count && array.Count - 1 != index)
+				if (0 < items.Count && items.Count - 1 != index)
 				{
-					array.RemoveRange(index + 1, array.Count - (index + 1));
+					items.RemoveRange(index + 1, items.Count - (index + 1));
 				}
 
-				array.Add(item);
-				index = array.Count - 1;
+				items.Add(item);
+				index = items.Count - 1;
 				// RegisterUndo and RegisterRedo have to be called before the first AddItem,
 				// because the buttons are used without a null check.
 				bUndo.Enabled = true;
-				bRedo.Enabled = index + 1 < array.Count;
+				bRedo.Enabled = index + 1 < items.Count;
 			}
 
 			// Raised outside the lock, so handlers may call back into this manager.
@@ -98,11 +98,11 @@ namespace CyraVex.Designer.Controls.Undo
 		/// </summary>
 		public void Undo()
 		{
-			lock (array)
+			lock (items)
 			{
-				if (-1 < index && index < array.Count)
+				if (-1 < index && index < items.Count)
 				{
-					UndoItem item = array[index];
+					UndoItem item = items[index];
 
 					// Steps run in reverse insertion order.
 					for (int i = item.Steps.Count - 1; i >= 0; --i)
@@ -112,7 +112,7 @@ namespace CyraVex.Designer.Controls.Undo
 
 					--index;
 					bUndo.Enabled = -1 < index;
-					bRedo.Enabled = index + 1 < array.Count;
+					bRedo.Enabled = index + 1 < items.Count;
 
 					if (StateChanged != null)
 					{
@@ -140,13 +140,13 @@ namespace CyraVex.Designer.Controls.Undo
 		/// </summary>
 		public void Redo()
 		{
-			lock (array)
+			lock (items)
 			{
 				// The first check is always true once index is at least -1; only the upper bound
 				// matters.
-				if (-1 < index + 1 && index + 1 < array.Count)
+				if (-1 < index + 1 && index + 1 < items.Count)
 				{
-					UndoItem item = array[index + 1];
+					UndoItem item = items[index + 1];
 
 					for (int i = 0; i < item.Steps.Count; ++i)
 					{
@@ -155,7 +155,7 @@ namespace CyraVex.Designer.Controls.Undo
 
 					++index;
 					bUndo.Enabled = -1 < index;
-					bRedo.Enabled = index + 1 < array.Count;
+					bRedo.Enabled = index + 1 < items.Count;
 
 					if (StateChanged != null)
 					{
@@ -197,7 +197,7 @@ namespace CyraVex.Designer.Controls.Undo
 		{
 			b.Click += new EventHandler(b_Click);
 			bRedo = b;
-			bRedo.Enabled = index + 1 < array.Count;
+			bRedo.Enabled = index + 1 < items.Count;
 		}
 
 		private void b_Click(object sender, EventArgs e)

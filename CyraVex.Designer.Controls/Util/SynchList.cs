@@ -13,7 +13,7 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			get
 			{
-				return array.Count;
+				return items.Count;
 			}
 		}
 
@@ -29,18 +29,18 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			get
 			{
-				return array[index];
+				return items[index];
 			}
 			set
 			{
-				array[index] = value;
+				items[index] = value;
 			}
 		}
 
 		/// <summary>
 		/// Массив (список)
 		/// </summary>
-		List<T> array = new List<T>();
+		List<T> items = new List<T>();
 
 		/// <summary>
 		/// Конструктор
@@ -56,9 +56,9 @@ namespace CyraVex.Designer.Controls.Util
 		/// <param name="item">Элемент</param>
 		public void Add(T item)
 		{
-			array.Add(item);
+			items.Add(item);
 			if(OnItemAdded != null)
-				OnItemAdded(array.Count - 1, item);
+				OnItemAdded(items.Count - 1, item);
 		}
 
 		/// <summary>
@@ -70,7 +70,7 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			// The event fires only after the list has changed, so handlers see the new item
 			// already at the index given.
-			array.Insert(index, item);
+			items.Insert(index, item);
 			if (OnItemAdded != null)
 				OnItemAdded(index, item);
 		}
@@ -82,7 +82,7 @@ namespace CyraVex.Designer.Controls.Util
 		/// <returns>Индекс</returns>
 		public int IndexOf(T item)
 		{
-			return array.IndexOf(item);
+			return items.IndexOf(item);
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace CyraVex.Designer.Controls.Util
 		/// <returns>Наличие элемента</returns>
 		public bool Contains(T item)
 		{
-			return array.Contains(item);
+			return items.Contains(item);
 		}
 
 		/// <summary>
@@ -102,7 +102,7 @@ namespace CyraVex.Designer.Controls.Util
 		/// <returns>Удален ли элемент</returns>
 		public bool Remove(T item)
 		{
-			int index = array.IndexOf(item);
+			int index = items.IndexOf(item);
 			if (index != -1)
 			{
 				RemoveAt(index);
@@ -119,8 +119,8 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			// The item is read before removal so the event can pass it; an index out of range
 			// throws here before the list changes or any event fires.
-			T item = array[index];
-			array.RemoveAt(index);
+			T item = items[index];
+			items.RemoveAt(index);
 			if (OnItemRemoved != null)
 				OnItemRemoved(index, item);
 		}
@@ -132,7 +132,7 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			// Removing one item at a time raises OnItemRemoved for every item, always at index 0;
 			// a bulk clear would raise nothing.
-			while (array.Count > 0)
+			while (items.Count > 0)
 				RemoveAt(0);
 		}
 
@@ -143,7 +143,7 @@ namespace CyraVex.Designer.Controls.Util
 		/// <param name="index">Начальный индекс</param>
 		public void CopyTo(T[] array, int index)
 		{
-			this.array.CopyTo(array, index);
+			this.items.CopyTo(array, index);
 		}
 
 		/// <summary>
@@ -152,7 +152,7 @@ namespace CyraVex.Designer.Controls.Util
 		/// <returns>Массив</returns>
 		public T[] ToArray()
 		{
-			return array.ToArray();
+			return items.ToArray();
 		}
 
 		/// <summary>
@@ -172,7 +172,7 @@ namespace CyraVex.Designer.Controls.Util
 		/// <returns>Удалось ли перетащить</returns>
 		public bool Move(T item, int index)
 		{
-			int pos = array.IndexOf(item);
+			int pos = items.IndexOf(item);
 			if (pos != -1)
 			{
 				MoveAt(pos, index);
@@ -190,9 +190,9 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			// Indices out of range or equal do nothing and raise no events; index is the final
 			// position after the item has been taken out.
-			if (0 <= itemIndex && itemIndex <= array.Count - 1 && 0 <= index && index <= array.Count - 1 && itemIndex != index)
+			if (0 <= itemIndex && itemIndex <= items.Count - 1 && 0 <= index && index <= items.Count - 1 && itemIndex != index)
 			{
-				T item = array[itemIndex];
+				T item = items[itemIndex];
 				// A move is reported as a removal followed by an add, so listeners see two events
 				// and never a separate move event.
 				RemoveAt(itemIndex);
@@ -216,7 +216,7 @@ namespace CyraVex.Designer.Controls.Util
 
 		System.Collections.Generic.IEnumerator<T> IEnumerable<T>.GetEnumerator()
 		{
-			return array.GetEnumerator();
+			return items.GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
@@ -228,7 +228,7 @@ namespace CyraVex.Designer.Controls.Util
 		{
 			// Reversing raises no events, so listeners tracking positions fall out of step with
 			// the list.
-			array.Reverse();
+			items.Reverse();
 		}
 	}
 }
