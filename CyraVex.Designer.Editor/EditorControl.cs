@@ -160,14 +160,14 @@ namespace CyraVex.Designer.Editor
         /// A new read-only wrapper is built on every call. It is a live view of the list, not a
         /// snapshot.
         /// </summary>
-        public ReadOnlyCollection<EditorItem> Items { get { return new ReadOnlyCollection<EditorItem>(array); } }
+        public ReadOnlyCollection<EditorItem> Items { get { return new ReadOnlyCollection<EditorItem>(items); } }
         public EditorItem Current { get { return current; } }
 
         public event CurrentChanged OnCurrentChanged;
 
         private EditorContext context;
         private EditorEventType eventType;
-        private List<EditorItem> array;
+        private List<EditorItem> items;
         private EditorItem current;
         
         private Form popUp;
@@ -205,7 +205,7 @@ namespace CyraVex.Designer.Editor
             SetStyle(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.ResizeRedraw | ControlStyles.Selectable | ControlStyles.UserMouse | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 
             context = new EditorContext();
-            array = new List<EditorItem>();
+            items = new List<EditorItem>();
 
             help = new ToolTip();
             help.ToolTipIcon = ToolTipIcon.Info;
@@ -247,7 +247,7 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private void Clear(Boolean clearHistory)
         {
-            array.Clear();
+            items.Clear();
 
             current = null;
 
@@ -288,7 +288,7 @@ namespace CyraVex.Designer.Editor
                 if (statement == null)
                     statement = context.CreateEmptyStatement(context.ReturnType);
 
-                array.Add(CreateItem(statement));
+                items.Add(CreateItem(statement));
             }
         }
 
@@ -363,7 +363,7 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private EditorItem GetItem(Point p)
         {
-            foreach (EditorItem item in array)
+            foreach (EditorItem item in items)
             {
                 if (item.Rectangle.Contains(p))
                     return item;
@@ -374,7 +374,7 @@ namespace CyraVex.Designer.Editor
 
         private void ClearDrawing()
         {
-            foreach (EditorItem item in array)
+            foreach (EditorItem item in items)
                 item.Drawing = Drawing.None;
         }
 
@@ -418,7 +418,7 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private Int32 GetFunctionIndex(EditorItem current, EditorItem function)
         {
-            Int32 current_index = array.IndexOf(function);
+            Int32 current_index = items.IndexOf(function);
             if (current_index != -1)
             {
                 current_index += 2;
@@ -426,9 +426,9 @@ namespace CyraVex.Designer.Editor
                 Int32 index = 0;
                 Int32 level = 0;
             
-                while (current_index < array.Count)
+                while (current_index < items.Count)
                 {
-                    EditorItem item = array[current_index];
+                    EditorItem item = items[current_index];
                     if (item.Statement.Type == EditorContext.Type.None)
                     {
                         if (item.Statement is EditorContext.CodeStatement)
@@ -472,7 +472,7 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private EditorItem GetParent(EditorItem current)
         {
-            Int32 current_index = array.IndexOf(current);
+            Int32 current_index = items.IndexOf(current);
             if (current_index != -1)
             {
                 if (current.Statement.Type == EditorContext.Type.None)
@@ -493,7 +493,7 @@ namespace CyraVex.Designer.Editor
             
                 while (current_index >= 0)
                 {
-                    EditorItem item = array[current_index];
+                    EditorItem item = items[current_index];
                     if (item.Statement.Type == EditorContext.Type.None)
                     {
                         if (item.Statement is EditorContext.CodeStatement)
@@ -545,16 +545,16 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private EditorItem GetFunctionStop(EditorItem function)
         {
-            Int32 current_index = array.IndexOf(function);
+            Int32 current_index = items.IndexOf(function);
             if (current_index != -1)
             {
                 current_index += 2;
                 
                 Int32 level = 0;
                 
-                while (current_index < array.Count)
+                while (current_index < items.Count)
                 {
-                    EditorItem item = array[current_index];
+                    EditorItem item = items[current_index];
                     if (item.Statement.Type == EditorContext.Type.None)
                     {
                         if (item.Statement is EditorContext.CodeStatement)
@@ -584,7 +584,7 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         private EditorItem GetBracketStart(EditorItem bracket)
         {
-            Int32 current_index = array.IndexOf(bracket);
+            Int32 current_index = items.IndexOf(bracket);
             if (current_index != -1)
             {
                 current_index--;
@@ -593,7 +593,7 @@ namespace CyraVex.Designer.Editor
                 
                 while (current_index >= 0)
                 {
-                    EditorItem item = array[current_index];
+                    EditorItem item = items[current_index];
                     if (item.Statement.Type == EditorContext.Type.Bracket)
                     {
                         EditorContext.BracketStatement statement = (EditorContext.BracketStatement)item.Statement;
@@ -617,16 +617,16 @@ namespace CyraVex.Designer.Editor
 
         private EditorItem GetBracketStop(EditorItem bracket)
         {
-            Int32 current_index = array.IndexOf(bracket);
+            Int32 current_index = items.IndexOf(bracket);
             if (current_index != -1)
             {
                 current_index++;
                 
                 Int32 level = 0;
                 
-                while (current_index < array.Count)
+                while (current_index < items.Count)
                 {
-                    EditorItem item = array[current_index];
+                    EditorItem item = items[current_index];
                     if (item.Statement.Type == EditorContext.Type.Bracket)
                     {
                         EditorContext.BracketStatement statement = (EditorContext.BracketStatement)item.Statement;
@@ -657,19 +657,19 @@ namespace CyraVex.Designer.Editor
             EditorContext.BracketStatement statement = (EditorContext.BracketStatement)bracket.Statement;
             if (statement.BracketType == EditorContext.BracketType.Start)
             {
-                Int32 index = array.IndexOf(bracket);
+                Int32 index = items.IndexOf(bracket);
                 if (index != -1)
                 {
                     index++;
 
                     EditorItem stop = GetBracketStop(bracket);
-                    while (index < array.Count)
+                    while (index < items.Count)
                     {
-                        if (array[index] == stop)
+                        if (items[index] == stop)
                             break;
 
-                        if (array[index].Statement.DataType != EditorContext.DataType.None)
-                            return array[index].Statement.DataType;
+                        if (items[index].Statement.DataType != EditorContext.DataType.None)
+                            return items[index].Statement.DataType;
 
                         index++;
                     }
@@ -692,7 +692,7 @@ namespace CyraVex.Designer.Editor
 
         private EditorItem GetRight(EditorItem item)
         {
-            if (array.IndexOf(item) != -1)
+            if (items.IndexOf(item) != -1)
             {
                 if (item.Statement.Type == EditorContext.Type.Function)
                     return GetFunctionStop(item);
@@ -716,9 +716,9 @@ namespace CyraVex.Designer.Editor
             item = GetLeft(item);
             if (item != null)
             {
-                Int32 index = array.IndexOf(item);
+                Int32 index = items.IndexOf(item);
                 if (index != -1 && index != 0)
-                    return array[index - 1];
+                    return items[index - 1];
             }
 
             return null;
@@ -729,9 +729,9 @@ namespace CyraVex.Designer.Editor
             item = GetRight(item);
             if (item != null)
             {
-                Int32 index = array.IndexOf(item);
-                if (index != -1 && index != array.Count - 1)
-                    return array[index + 1];
+                Int32 index = items.IndexOf(item);
+                if (index != -1 && index != items.Count - 1)
+                    return items[index + 1];
             }
 
             return null;
@@ -755,11 +755,11 @@ namespace CyraVex.Designer.Editor
                 Int32 left = Int32.MaxValue;
                 Int32 right = Int32.MinValue;
 
-                if (array.Count > 0)
+                if (items.Count > 0)
                 {
-                    for (Int32 i = 0; i < array.Count; i++)
+                    for (Int32 i = 0; i < items.Count; i++)
                     {
-                        EditorItem item = array[i];
+                        EditorItem item = items[i];
                         if (item.Rectangle.IntersectsWith(rs) || item.Rectangle.IntersectsWith(rd))
                         {
                             left = Math.Min(left, i);
@@ -769,13 +769,13 @@ namespace CyraVex.Designer.Editor
 
                     if (right != Int32.MinValue)
                     {
-                        EditorItem item = array[array.Count - 1];
+                        EditorItem item = items[items.Count - 1];
                         if (rs.Y > item.Rectangle.Bottom || rd.Y > item.Rectangle.Bottom)
-                            right = array.Count - 1;
+                            right = items.Count - 1;
                         else
                         {
                             if (rs.Y > item.Rectangle.Top && rs.X > item.Rectangle.Right || rd.Y > item.Rectangle.Top && rd.X > item.Rectangle.Right)
-                                right = array.Count - 1;
+                                right = items.Count - 1;
                         }
                     }
                 }
@@ -787,7 +787,7 @@ namespace CyraVex.Designer.Editor
 
                     for (Int32 index = left; index <= right; index++)
                     {
-                        EditorItem item = array[index];
+                        EditorItem item = items[index];
                         switch (item.Statement.Type)
                         {
                             case EditorContext.Type.None:
@@ -796,18 +796,18 @@ namespace CyraVex.Designer.Editor
                                     EditorItem parent = GetParent(item);
                                     if (parent != null)
                                     {
-                                        l = Math.Min(l, array.IndexOf(parent));
+                                        l = Math.Min(l, items.IndexOf(parent));
                                         if (parent.Statement.Type == EditorContext.Type.Function)
                                         {
                                             parent = GetFunctionStop(parent);
                                             if (item != null)
-                                                r = Math.Max(r, array.IndexOf(parent));
+                                                r = Math.Max(r, items.IndexOf(parent));
                                         }
                                         else if (parent.Statement.Type == EditorContext.Type.Bracket)
                                         {
                                             parent = GetBracketStop(item);
                                             if (item != null)
-                                                r = Math.Max(r, array.IndexOf(parent));
+                                                r = Math.Max(r, items.IndexOf(parent));
                                         }
                                     }
                                 }
@@ -817,7 +817,7 @@ namespace CyraVex.Designer.Editor
                                 {
                                     EditorItem function = GetFunctionStop(item);
                                     if (item != null)
-                                        r = Math.Max(r, array.IndexOf(function));
+                                        r = Math.Max(r, items.IndexOf(function));
                                 }
                                 break;
 
@@ -828,13 +828,13 @@ namespace CyraVex.Designer.Editor
                                     {
                                         EditorItem bracket = GetBracketStop(item);
                                         if (item != null)
-                                            r = Math.Max(r, array.IndexOf(bracket));
+                                            r = Math.Max(r, items.IndexOf(bracket));
                                     }
                                     else if (statement.BracketType == EditorContext.BracketType.Stop)
                                     {
                                         EditorItem bracket = GetBracketStart(item);
                                         if (item != null)
-                                            l = Math.Min(l, array.IndexOf(bracket));
+                                            l = Math.Min(l, items.IndexOf(bracket));
                                     }
                                 }
                                 break;
@@ -880,9 +880,9 @@ namespace CyraVex.Designer.Editor
                 Int32 y = r.Y - (scroll.Value) * (LINE_HEIGHT + LINE_PADDING);
 
                 EditorItem item;
-                for (Int32 index = 0; index < array.Count; x += item.Rectangle.Width + space_width, index++)
+                for (Int32 index = 0; index < items.Count; x += item.Rectangle.Width + space_width, index++)
                 {
-                    item = array[index];
+                    item = items[index];
 
                     space_size = g.MeasureString(item.Statement.Name, FONT, Int32.MaxValue, FORMAT_TEXT);
                     Int32 name_width = (Int32)(Math.Ceiling(space_size.Width));
@@ -1140,9 +1140,9 @@ namespace CyraVex.Designer.Editor
         private void DoUndo()
         {
             List<EditorItem> l = new List<EditorItem>();
-            for (Int32 i = 0; i < array.Count; i++)
+            for (Int32 i = 0; i < items.Count; i++)
             {
-                l.Add(array[i].Copy());
+                l.Add(items[i].Copy());
             }
 
             while (backIndex < back.Count)
@@ -1176,7 +1176,7 @@ namespace CyraVex.Designer.Editor
                 List<EditorItem> l = back[index - 1];
                 for (Int32 i = 0; i < l.Count; i++)
                 {
-                    array.Add(l[i].Copy());
+                    items.Add(l[i].Copy());
                 }
                 backIndex = index - 1;
                 Refresh();
@@ -1198,7 +1198,7 @@ namespace CyraVex.Designer.Editor
                 List<EditorItem> l = back[index];
                 for (Int32 i = 0; i < l.Count; i++)
                 {
-                    array.Add(l[i].Copy());
+                    items.Add(l[i].Copy());
                 }
 
                 if (index == back.Count - 1 && backFlag)
@@ -1291,7 +1291,7 @@ namespace CyraVex.Designer.Editor
                     popUp = form;
                 }
             }
-            else if (-1 < dragStartIndex && dragStartIndex < array.Count && -1 < dragStopIndex && dragStopIndex < array.Count)
+            else if (-1 < dragStartIndex && dragStartIndex < items.Count && -1 < dragStopIndex && dragStopIndex < items.Count)
             {
                 EditorPopUpSelection.SelectionCommand cmd = EditorPopUpSelection.SelectionCommand.None;
 
@@ -1300,16 +1300,16 @@ namespace CyraVex.Designer.Editor
                 // exactly one end is an operator, so removing the range leaves values and
                 // operators still alternating. Paste also requires the clipboard to have the same
                 // type as the range.
-                if (array[dragStartIndex].Statement.Type != EditorContext.Type.Operator && array[dragStopIndex].Statement.Type != EditorContext.Type.Operator)
+                if (items[dragStartIndex].Statement.Type != EditorContext.Type.Operator && items[dragStopIndex].Statement.Type != EditorContext.Type.Operator)
                 {
                     cmd |= EditorPopUpSelection.SelectionCommand.Copy | EditorPopUpSelection.SelectionCommand.Bracket;
                     List<EditorItem> l = GetClipboard();
-                    if (l != null && GetDataType(l) == array[dragStartIndex].Statement.DataType)
+                    if (l != null && GetDataType(l) == items[dragStartIndex].Statement.DataType)
                         cmd |= EditorPopUpSelection.SelectionCommand.Paste;
                 }
-                if (array[dragStartIndex].Statement.Type != EditorContext.Type.Operator && array[dragStopIndex].Statement.Type == EditorContext.Type.Operator)
+                if (items[dragStartIndex].Statement.Type != EditorContext.Type.Operator && items[dragStopIndex].Statement.Type == EditorContext.Type.Operator)
                     cmd |= EditorPopUpSelection.SelectionCommand.Delete;
-                if (array[dragStartIndex].Statement.Type == EditorContext.Type.Operator && array[dragStopIndex].Statement.Type != EditorContext.Type.Operator)
+                if (items[dragStartIndex].Statement.Type == EditorContext.Type.Operator && items[dragStopIndex].Statement.Type != EditorContext.Type.Operator)
                     cmd |= EditorPopUpSelection.SelectionCommand.Delete;
 
                 EditorPopUpSelection form = new EditorPopUpSelection();
@@ -1345,11 +1345,11 @@ namespace CyraVex.Designer.Editor
                 {
                     DoUndo();
 
-                    Int32 index = array.IndexOf(item);
+                    Int32 index = items.IndexOf(item);
                     if (index != -1)
                     {
-                        array.RemoveAt(index);
-                        array.Insert(index, CreateItem(popUp.Statement));
+                        items.RemoveAt(index);
+                        items.Insert(index, CreateItem(popUp.Statement));
                     }
                 }
             }
@@ -1362,23 +1362,23 @@ namespace CyraVex.Designer.Editor
                 {
                     DoUndo();
                     
-                    Int32 index = array.IndexOf(item);
+                    Int32 index = items.IndexOf(item);
                     if (index != -1)
                     {
                         if (item.Statement.Type == EditorContext.Type.Function)
                         {
-                            Int32 functionStop = array.IndexOf(GetFunctionStop(item));
+                            Int32 functionStop = items.IndexOf(GetFunctionStop(item));
                             if (functionStop != -1)
                             {
                                 functionStop -= index;
                                 for (Int32 i = functionStop; i >= 0; i--)
                                 {
-                                    array.RemoveAt(index);
+                                    items.RemoveAt(index);
                                 }
                             }
                         }
                         else
-                            array.RemoveAt(index);
+                            items.RemoveAt(index);
                     }
                     
                     // A new function is inserted as: function, FunctionStart, one empty value or
@@ -1405,10 +1405,10 @@ namespace CyraVex.Designer.Editor
                         }
 
                         l.Add(CreateItem(context.CreateCodeStatement(EditorContext.CodeType.FunctionStop)));
-                        array.InsertRange(index, l);
+                        items.InsertRange(index, l);
                     }
                     else
-                        array.Insert(index, CreateItem(popUp.Statement));
+                        items.Insert(index, CreateItem(popUp.Statement));
                 }
             }
 
@@ -1439,14 +1439,14 @@ namespace CyraVex.Designer.Editor
                 }
                 if (command == EditorPopUpValue.ValueCommand.RemoveLeft)
                 {
-                    Int32 left = array.IndexOf(GetLeft(current));
-                    Int32 right = array.IndexOf(GetRight(current));
+                    Int32 left = items.IndexOf(GetLeft(current));
+                    Int32 right = items.IndexOf(GetRight(current));
 
                     if (left != -1 && right != -1)
                     {
                         left--;
                         for (Int32 i = left; i <= right; i++)
-                            array[i].Drawing = Drawing.Strikeout;
+                            items[i].Drawing = Drawing.Strikeout;
                     }
                 }
                 if (command == EditorPopUpValue.ValueCommand.AddRight)
@@ -1457,14 +1457,14 @@ namespace CyraVex.Designer.Editor
                 }
                 if (command == EditorPopUpValue.ValueCommand.RemoveRight)
                 {
-                    Int32 left = array.IndexOf(GetLeft(current));
-                    Int32 right = array.IndexOf(GetRight(current));
+                    Int32 left = items.IndexOf(GetLeft(current));
+                    Int32 right = items.IndexOf(GetRight(current));
 
                     if (left != -1 && right != -1)
                     {
                         right++;
                         for (Int32 i = left; i <= right; i++)
-                            array[i].Drawing = Drawing.Strikeout;
+                            items[i].Drawing = Drawing.Strikeout;
                     }
                 }
             }
@@ -1484,11 +1484,11 @@ namespace CyraVex.Designer.Editor
                 {
                     DoUndo();
 
-                    Int32 left = array.IndexOf(GetLeft(current));
+                    Int32 left = items.IndexOf(GetLeft(current));
                     if (left != -1)
                     {
-                        array.Insert(left, CreateItem(context.GetDefaultOperator(this.current.Statement.DataType)));
-                        array.Insert(left, CreateItem(context.CreateEmptyStatement(this.current.Statement.DataType)));
+                        items.Insert(left, CreateItem(context.GetDefaultOperator(this.current.Statement.DataType)));
+                        items.Insert(left, CreateItem(context.CreateEmptyStatement(this.current.Statement.DataType)));
                     }
                 }
                 // Removes the group plus the operator before it. The count is right - (left - 1) +
@@ -1497,40 +1497,40 @@ namespace CyraVex.Designer.Editor
                 {
                     DoUndo();
 
-                    Int32 left = array.IndexOf(GetLeft(current));
-                    Int32 right = array.IndexOf(GetRight(current));
+                    Int32 left = items.IndexOf(GetLeft(current));
+                    Int32 right = items.IndexOf(GetRight(current));
 
                     if (left != -1 && right != -1)
                     {
                         left--;
                         right -= left;
                         for (Int32 i = right; i >= 0; i--)
-                            array.RemoveAt(left);
+                            items.RemoveAt(left);
                     }
                 }
                 if (command == EditorPopUpValue.ValueCommand.AddRight)
                 {
                     DoUndo();
 
-                    Int32 right = array.IndexOf(GetRight(current));
+                    Int32 right = items.IndexOf(GetRight(current));
                     if (right != -1)
                     {
-                        array.Insert(right + 1, CreateItem(context.GetDefaultOperator(this.current.Statement.DataType)));
-                        array.Insert(right + 2, CreateItem(context.CreateEmptyStatement(this.current.Statement.DataType)));
+                        items.Insert(right + 1, CreateItem(context.GetDefaultOperator(this.current.Statement.DataType)));
+                        items.Insert(right + 2, CreateItem(context.CreateEmptyStatement(this.current.Statement.DataType)));
                     }
                 }
                 if (command == EditorPopUpValue.ValueCommand.RemoveRight)
                 {
                     DoUndo();
 
-                    Int32 left = array.IndexOf(GetLeft(current));
-                    Int32 right = array.IndexOf(GetRight(current));
+                    Int32 left = items.IndexOf(GetLeft(current));
+                    Int32 right = items.IndexOf(GetRight(current));
                     if (left != -1 && right != -1)
                     {
                         right++;
                         right -= left;
                         for (Int32 i = right; i >= 0; i--)
-                            array.RemoveAt(left);
+                            items.RemoveAt(left);
                     }
                 }
                 // The closing bracket is inserted first so that the left index still points at the
@@ -1539,12 +1539,12 @@ namespace CyraVex.Designer.Editor
                 {
                     DoUndo();
 
-                    Int32 left = array.IndexOf(GetLeft(current));
-                    Int32 right = array.IndexOf(GetRight(current));
+                    Int32 left = items.IndexOf(GetLeft(current));
+                    Int32 right = items.IndexOf(GetRight(current));
                     if (left != -1 && right != -1)
                     {
-                        array.Insert(right + 1, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Stop)));
-                        array.Insert(left, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Start)));
+                        items.Insert(right + 1, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Stop)));
+                        items.Insert(left, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Start)));
                     }
                 }
             }
@@ -1619,26 +1619,26 @@ namespace CyraVex.Designer.Editor
                     switch (((EditorContext.BracketStatement)current.Statement).BracketType)
                     {
                         case EditorContext.BracketType.Start:
-                            bracket_start = array.IndexOf(current);
-                            bracket_stop = array.IndexOf(GetBracketStop(current));
+                            bracket_start = items.IndexOf(current);
+                            bracket_stop = items.IndexOf(GetBracketStop(current));
                             break;
 
                         case EditorContext.BracketType.Stop:
-                            bracket_start = array.IndexOf(GetBracketStart(current));
-                            bracket_stop = array.IndexOf(current);
+                            bracket_start = items.IndexOf(GetBracketStart(current));
+                            bracket_stop = items.IndexOf(current);
                             break;
                     }
                     if (bracket_start != -1 && bracket_stop != -1)
                     {
-                        array.RemoveAt(bracket_stop);
-                        array.RemoveAt(bracket_start);
+                        items.RemoveAt(bracket_stop);
+                        items.RemoveAt(bracket_start);
                     }
                 }
                 else if (command == EditorPopUpBracket.BracketCommand.AddLeft)
                 {
                     DoUndo();
 
-                    Int32 left = array.IndexOf(current);
+                    Int32 left = items.IndexOf(current);
                     if (left != -1)
                     {
                         // New operands take the type of the bracketed group. An empty group falls
@@ -1646,13 +1646,13 @@ namespace CyraVex.Designer.Editor
                         EditorContext.DataType type = GetBracketDataType(current);
                         if (type != EditorContext.DataType.None)
                         {
-                            array.Insert(left, CreateItem(context.GetDefaultOperator(type)));
-                            array.Insert(left, CreateItem(context.CreateEmptyStatement(type)));
+                            items.Insert(left, CreateItem(context.GetDefaultOperator(type)));
+                            items.Insert(left, CreateItem(context.CreateEmptyStatement(type)));
                         }
                         else
                         {
-                            array.Insert(left, CreateItem(context.GetDefaultOperator(context.ReturnType)));
-                            array.Insert(left, CreateItem(context.CreateEmptyStatement(context.ReturnType)));
+                            items.Insert(left, CreateItem(context.GetDefaultOperator(context.ReturnType)));
+                            items.Insert(left, CreateItem(context.CreateEmptyStatement(context.ReturnType)));
                         }
                     }
                 }
@@ -1660,19 +1660,19 @@ namespace CyraVex.Designer.Editor
                 {
                     DoUndo();
 
-                    Int32 right = array.IndexOf(current);
+                    Int32 right = items.IndexOf(current);
                     if (right != -1)
                     {
                         EditorContext.DataType type = GetBracketDataType(current);
                         if (type != EditorContext.DataType.None)
                         {
-                            array.Insert(right + 1, CreateItem(context.GetDefaultOperator(type)));
-                            array.Insert(right + 2, CreateItem(context.CreateEmptyStatement(type)));
+                            items.Insert(right + 1, CreateItem(context.GetDefaultOperator(type)));
+                            items.Insert(right + 2, CreateItem(context.CreateEmptyStatement(type)));
                         }
                         else
                         {
-                            array.Insert(right + 1, CreateItem(context.GetDefaultOperator(context.ReturnType)));
-                            array.Insert(right + 2, CreateItem(context.CreateEmptyStatement(context.ReturnType)));
+                            items.Insert(right + 1, CreateItem(context.GetDefaultOperator(context.ReturnType)));
+                            items.Insert(right + 2, CreateItem(context.CreateEmptyStatement(context.ReturnType)));
                         }
                     }
                 }
@@ -1702,13 +1702,13 @@ namespace CyraVex.Designer.Editor
                     if (l != -1 && r != -1)
                     {
                         for (Int32 index = l; index <= r; index++)
-                            array[index].Drawing = Drawing.Strikeout;
+                            items[index].Drawing = Drawing.Strikeout;
                     }
                 }
                 else if (command == EditorPopUpSelection.SelectionCommand.Bracket)
                 {
-                    EditorItem left = array[range.X];
-                    EditorItem right = array[range.Y];
+                    EditorItem left = items[range.X];
+                    EditorItem right = items[range.Y];
 
                     if (left != null && right != null)
                     {
@@ -1736,7 +1736,7 @@ namespace CyraVex.Designer.Editor
                         List<EditorItem> cl = new List<EditorItem>();
 
                         for (Int32 i = l; i <= r; i++)
-                            cl.Add(array[i].Copy());
+                            cl.Add(items[i].Copy());
 
                         SetClipboard(cl);
                     }
@@ -1758,7 +1758,7 @@ namespace CyraVex.Designer.Editor
                         {
                             i -= index;
                             for (Int32 j = i; j >= 0; j--)
-                                array.RemoveAt(index);
+                                items.RemoveAt(index);
                         }
 
                         for (Int32 j = 0; j < l.Count; j++)
@@ -1772,7 +1772,7 @@ namespace CyraVex.Designer.Editor
                                     info = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Info.Paste.VariableToConstant");
                                 }
                             }
-                            array.Insert(range.X + j, item);
+                            items.Insert(range.X + j, item);
                         }
                     }
                 }
@@ -1787,7 +1787,7 @@ namespace CyraVex.Designer.Editor
                     {
                         right -= left;
                         for (Int32 i = right; i >= 0; i--)
-                            array.RemoveAt(left);
+                            items.RemoveAt(left);
                     }
                 }
                 else if (command == EditorPopUpSelection.SelectionCommand.Bracket)
@@ -1801,8 +1801,8 @@ namespace CyraVex.Designer.Editor
 
                     if (left != -1 && right != -1)
                     {
-                        array.Insert(right + 1, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Stop)));
-                        array.Insert(left, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Start)));
+                        items.Insert(right + 1, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Stop)));
+                        items.Insert(left, CreateItem(context.CreateBracketStatement(EditorContext.BracketType.Start)));
                     }
                 }
             }
@@ -1927,19 +1927,19 @@ namespace CyraVex.Designer.Editor
         /// </summary>
         public String ToSource()
         {
-            if (array.Count == 0)
+            if (items.Count == 0)
                 return String.Empty;
-            else if (array.Count == 1)
+            else if (items.Count == 1)
             {
                 switch (context.ReturnType)
                 {
-                    case EditorContext.DataType.String: if (array[0].Statement.Id == "VSE") return String.Empty; break;
-                    case EditorContext.DataType.Double: if (array[0].Statement.Id == "VDE") return String.Empty; break;
-                    case EditorContext.DataType.Boolean: if (array[0].Statement.Id == "VBT") return String.Empty; break;
+                    case EditorContext.DataType.String: if (items[0].Statement.Id == "VSE") return String.Empty; break;
+                    case EditorContext.DataType.Double: if (items[0].Statement.Id == "VDE") return String.Empty; break;
+                    case EditorContext.DataType.Boolean: if (items[0].Statement.Id == "VBT") return String.Empty; break;
                 }
 
                 EditorContext.Statement s = context.CreateEmptyStatement(context.ReturnType);
-                if (s != null && s.Id == array[0].Statement.Id && s.Type == array[0].Statement.Type && s.DataType == array[0].Statement.DataType && s.Name == array[0].Statement.Name && s.Code == array[0].Statement.Code)
+                if (s != null && s.Id == items[0].Statement.Id && s.Type == items[0].Statement.Type && s.DataType == items[0].Statement.DataType && s.Name == items[0].Statement.Name && s.Code == items[0].Statement.Code)
                     return String.Empty;
             }
 
@@ -1948,12 +1948,12 @@ namespace CyraVex.Designer.Editor
             StringBuilder buffer = new StringBuilder(4 * 1024);
             buffer.Append(context.ReturnVariable).Append(context.ResultEqualSign);
             // The index is advanced by ToSource, which skips a whole function in one step.
-            for (Int32 index = 0; index < array.Count; )
-                buffer.Append(ToSource(array[index], ref index));
+            for (Int32 index = 0; index < items.Count; )
+                buffer.Append(ToSource(items[index], ref index));
             buffer.Append(context.ResultLineEnd);
             source.Formula = buffer.ToString();
 
-            foreach (EditorItem item in array)
+            foreach (EditorItem item in items)
             {
                 EditorSource.Source s = null;
                 switch (item.Statement.Type)
@@ -1999,11 +1999,11 @@ namespace CyraVex.Designer.Editor
         {
             List<EditorItem> arguments = new List<EditorItem>();
 
-            Int32 functionStop = array.IndexOf(GetFunctionStop(item));
+            Int32 functionStop = items.IndexOf(GetFunctionStop(item));
             if (functionStop != -1)
             {
                 for (Int32 i = index + 1; i <= functionStop; i++)
-                    arguments.Add(array[i]);
+                    arguments.Add(items[i]);
             }
 
             String[] args = new String[((EditorContext.FunctionStatement)item.Statement).Args.Length];
@@ -2080,14 +2080,14 @@ namespace CyraVex.Designer.Editor
                             break;
                         }
 
-                        array.Add(CreateItem(statement));
+                        items.Add(CreateItem(statement));
                     }
 
                     if ((result & FromSourceInfo.Error) == FromSourceInfo.Error)
                         Init();
                     else
                     {
-                        if (GetDataType(array) != context.ReturnType)
+                        if (GetDataType(items) != context.ReturnType)
                             result |= FromSourceInfo.ResultTypeDifferent;
                     }
                 }
