@@ -74,8 +74,7 @@ namespace CyraVex.Designer.Editor
 
             internal EditorItem Copy()
             {
-                EditorItem item = new EditorItem((EditorContext.Statement)statement.Clone());
-                return item;
+                return new EditorItem((EditorContext.Statement)statement.Clone());
             }
         }
 
