@@ -389,8 +389,8 @@ namespace DalnoVo.Controls
 		{
 			// The gradient rectangle is made very wide so the colour hardly changes across a
 			// single corner.
-			using (var brush2 = new LinearGradientBrush(new Rectangle(x, y, 4000, tabSize), Color.White, color, -20f, true))
-				canvas.FillPolygon(brush2, new Point[] { new Point(x, y + tabSize), new Point(x + tabSize, y), new Point(x + tabSize, y + tabSize) });
+			using (var brush = new LinearGradientBrush(new Rectangle(x, y, 4000, tabSize), Color.White, color, -20f, true))
+				canvas.FillPolygon(brush, new Point[] { new Point(x, y + tabSize), new Point(x + tabSize, y), new Point(x + tabSize, y + tabSize) });
 			canvas.DrawLine(Pens.Black, x + tabSize, y + 1, x, y + 1 + tabSize);
 		}
 
@@ -486,8 +486,8 @@ namespace DalnoVo.Controls
 			int width = tab.width;
 			Rectangle brushRect = new Rectangle(x + tabSizeHalf, y + 1, width, tabSize - 1);
 			Color selColor = tab.SelectedColor.IsEmpty ? activeColor : tab.SelectedColor;
-			using (var brush2 = new LinearGradientBrush(brushRect, Color.White, Enabled ? selColor : Color.White, -20f, true))
-				canvas.FillRectangle(brush2, brushRect);
+			using (var brush = new LinearGradientBrush(brushRect, Color.White, Enabled ? selColor : Color.White, -20f, true))
+				canvas.FillRectangle(brush, brushRect);
 			// The area under the slant is cleared first. The triangle is then drawn half a tab
 			// further left, so it overlaps the right end of the previous tab.
 			canvas.FillRectangle(backgroundBrush, x, y, tabSizeHalf, tabSize);
