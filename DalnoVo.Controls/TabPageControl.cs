@@ -34,7 +34,7 @@ namespace DalnoVo.Controls
 		bool showCloseButton = true;
 		bool showNavigateButton = true;
 		bool showCloseButtonOnPages;
-		bool doubleDuffer;
+		bool doubleBuffer;
 		bool rotateTab;
 		bool enforceClosingPage;
 		bool swapTabsUsingMouse;
@@ -90,10 +90,10 @@ namespace DalnoVo.Controls
 
 		public bool DoubleBuffer
 		{
-			get { return doubleDuffer; }
+			get { return doubleBuffer; }
 			set
 			{
-				doubleDuffer = value;
+				doubleBuffer = value;
 				if (value)
 					SetStyle(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 				else
@@ -470,9 +470,9 @@ namespace DalnoVo.Controls
 				canvas.FillRectangle(disableTab, x + tabSizeHalf, y + 2, width, tabSize - 2);
 			if (!Enabled)
 			{
-				var whiteTransparntBrush = new SolidBrush(Color.FromArgb(128, Color.White));
-				canvas.FillRectangle(whiteTransparntBrush, x + tabSizeHalf, y + 1, width + 1, Height - 1);
-				whiteTransparntBrush.Dispose();
+				var whiteTransparentBrush = new SolidBrush(Color.FromArgb(128, Color.White));
+				canvas.FillRectangle(whiteTransparentBrush, x + tabSizeHalf, y + 1, width + 1, Height - 1);
+				whiteTransparentBrush.Dispose();
 			}
 		}
 

@@ -394,8 +394,8 @@ namespace DalnoVo.Controls
                 TryChangeAnswerEnum anslewer = TryChangeAnswerEnum.Allow;
                 // Ctrl only counts when multi-select is on. Without it, every assignment behaves
                 // as a plain single selection.
-                bool controlPresed = ((Control.ModifierKeys&Keys.Control)==Keys.Control)&&multiSelect;
-                if(!controlPresed && Control.ModifierKeys==Keys.Shift && multiSelect)
+                bool controlPressed = ((Control.ModifierKeys&Keys.Control)==Keys.Control)&&multiSelect;
+                if(!controlPressed && Control.ModifierKeys==Keys.Shift && multiSelect)
                 {
                     // Shift range selection works only among siblings. Across parents the click
                     // falls back to a Ctrl-style toggle of the target alone.
@@ -403,9 +403,9 @@ namespace DalnoVo.Controls
                         ShiftSelect(currentNode, value);
                     // Shift is then handled as Ctrl, so the target is toggled into the selection
                     // below.
-                    controlPresed = true;    // ciagla mulsi selekcja
+                    controlPressed = true;    // ciagla mulsi selekcja
                 }
-                if(controlPresed)   // jesli mozna zaznaczyc wiele elementow
+                if(controlPressed)   // jesli mozna zaznaczyc wiele elementow
                 {
                     if (currentNode != null && value != null)
                     {
@@ -457,7 +457,7 @@ namespace DalnoVo.Controls
                     if(internalEnforceState)
                         if ((TryChangeSelected != null ? TryChangeSelected(this, currentNode) : anslewer) == TryChangeAnswerEnum.Allow)
                         {
-                            if (controlPresed)
+                            if (controlPressed)
                             {
                                 if (currentNode != null)
                                 {
@@ -1099,10 +1099,10 @@ namespace DalnoVo.Controls
             int y;
             // With multi-select, Ctrl plus an arrow key moves the focus without changing the
             // selection. The Ctrl bit is removed so the switch matches plain keys.
-            bool controleyko = (keyData & Keys.Control) == Keys.Control && multiSelect;
-            Keys kdat = controleyko ? keyData ^ Keys.Control : keyData;
+            bool controlPressed = (keyData & Keys.Control) == Keys.Control && multiSelect;
+            Keys key = controlPressed ? keyData ^ Keys.Control : keyData;
 
-            switch(kdat)
+            switch(key)
             {
                 case Keys.Up:
                     // The first key press only brings a scrolled-away current node into view and
@@ -1118,7 +1118,7 @@ namespace DalnoVo.Controls
                             // row 0.
                             if(currentNode==visibledNodes[0] && scrollVertical.Value>0)
                                 scrollVertical.Value--;
-                            internalEnforceState = !controleyko;
+                            internalEnforceState = !controlPressed;
                             CurrentNode=navigated;
                             Refresh();
                         }
@@ -1131,7 +1131,7 @@ namespace DalnoVo.Controls
                     navigated=currentNode==null?showRoot?root:root.Child:currentNode.NextVisibleNode;
                     if(navigated!=null)
                     {
-                        internalEnforceState = !controleyko;
+                        internalEnforceState = !controlPressed;
                         CurrentNode=navigated;
                         Refresh();
                     }
@@ -1152,7 +1152,7 @@ namespace DalnoVo.Controls
                             }
                             if(navigated!=null)
                             {
-                                internalEnforceState = !controleyko;
+                                internalEnforceState = !controlPressed;
                                 CurrentNode=navigated;
                             }
                         }
@@ -1171,7 +1171,7 @@ namespace DalnoVo.Controls
                             navigated=currentNode.internalParent;
                             if(navigated!=null && (showRoot || navigated!=root))
                             {
-                                internalEnforceState = !controleyko;
+                                internalEnforceState = !controlPressed;
                                 CurrentNode=navigated;
                             }
                         }
@@ -1183,14 +1183,14 @@ namespace DalnoVo.Controls
                     }
                     break;
                 case Keys.Space:
-                    if(controleyko && currentNode!=null)
+                    if(controlPressed && currentNode!=null)
                     {
                         CurrentNode=currentNode;
                         Refresh();
                     }
                     // Space is consumed only in multi-select with Ctrl, where it toggles the
                     // current node. Otherwise it goes on as a normal key.
-                    return controleyko;       // akceptacja spacji w multiselekcie
+                    return controlPressed;       // akceptacja spacji w multiselekcie
                 case Keys.PageUp:
                     if(EnforceVisible(currentNode))
                         break;
@@ -1203,13 +1203,13 @@ namespace DalnoVo.Controls
                             y=0;
                         scrollVertical.Value=y;
                         PrepareView();
-                        internalEnforceState = !controleyko;
+                        internalEnforceState = !controlPressed;
                         CurrentNode=visibledNodes[0];
                         Refresh();
                     }
                     else
                     {
-                        internalEnforceState = !controleyko;
+                        internalEnforceState = !controlPressed;
                         CurrentNode=visibledNodes[0];
                         Refresh();
                     }
@@ -1231,13 +1231,13 @@ namespace DalnoVo.Controls
                             scrollVertical.Value=y;
                             PrepareView();
                         }
-                        internalEnforceState = !controleyko;
+                        internalEnforceState = !controlPressed;
                         CurrentNode=visibledNodes[visibledMax-1];
                         Refresh();
                     }
                     else if(visibledCount>=0)
                     {
-                        internalEnforceState = !controleyko;
+                        internalEnforceState = !controlPressed;
                         CurrentNode=visibledNodes[visibledCount];
                         Refresh();
                     }
