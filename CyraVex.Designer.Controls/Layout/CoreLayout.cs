@@ -1207,13 +1207,13 @@ namespace CyraVex.Designer.Controls.Layout
 			if (this.propertyGrid != null)
 			{
 				// Links join the grid selection only when LinksPropertyEnabled is set.
-				List<Object> targrt = new List<object>(this.items.Count);
+				List<Object> target = new List<object>(this.items.Count);
 				//
 				for (int i = 0; i < this.items.Count; ++i)
 				{
 					if (this.items[i].Selected)
 					{
-						targrt.Add(this.items[i]);
+						target.Add(this.items[i]);
 					}
 				}
 				if (this.linksPropertyEnabled)
@@ -1222,12 +1222,12 @@ namespace CyraVex.Designer.Controls.Layout
 					{
 						if (this.links[i].Selected)
 						{
-							targrt.Add(this.links[i]);
+							target.Add(this.links[i]);
 						}
 					}
 				}
 				//
-				SelectToGrid(targrt.ToArray());
+				SelectToGrid(target.ToArray());
 			}
 		}
 
@@ -2198,7 +2198,7 @@ namespace CyraVex.Designer.Controls.Layout
 					//
 					break;
 				case EventKeys.AlignToMiddle:
-					this.DoAlignToModdle();
+					this.DoAlignToMiddle();
 					//
 					break;
 				case EventKeys.AlignToBottom:
@@ -2772,7 +2772,7 @@ namespace CyraVex.Designer.Controls.Layout
 				this.RefreshGraphics();
 			}
 		}
-		private void DoAlignToModdle()
+		private void DoAlignToMiddle()
 		{
 			IElement item = this.GetActive();
 			if (item != null)
