@@ -1541,12 +1541,12 @@ namespace DalnoVo.Controls
         {
             if(internalDragDrop && AllowDrop)
             {
-                TreeItem sore = e.Data.GetData(e.Data.GetFormats()[0]) as TreeItem;
+                TreeItem source = e.Data.GetData(e.Data.GetFormats()[0]) as TreeItem;
                 // With cross-drop turned off, an item whose top ancestor is not this tree's root
                 // is refused.
                 if (!allowInternalCrossDrop)
                 {
-                    TreeItem top = sore;
+                    TreeItem top = source;
                     while (top != null && top.internalParent != null)
                         top = top.internalParent;
                     if (top != root)
@@ -1623,7 +1623,7 @@ namespace DalnoVo.Controls
                 }
                 else
                 {
-                    e.Effect = ((sore!=null) && (sore != currentNode)) ? DragDropEffects.Move : DragDropEffects.None;
+                    e.Effect = ((source!=null) && (source != currentNode)) ? DragDropEffects.Move : DragDropEffects.None;
                     if(draggedNode!=null)
                     {
                         draggedNode=null;
@@ -1632,10 +1632,10 @@ namespace DalnoVo.Controls
                 }
                 if(refreshneeded)
                     Refresh();
-                if (sore != null && InternalDragOver != null)
+                if (source != null && InternalDragOver != null)
                 {
                     // Over empty space below the rows, the handler gets the root as the target.
-                    if (!InternalDragOver(draggedNode ?? root, sore))
+                    if (!InternalDragOver(draggedNode ?? root, source))
                         e.Effect = DragDropEffects.None;
                 }
             }
@@ -1734,20 +1734,20 @@ namespace DalnoVo.Controls
                     if(draggedNode==null)
                         return;
                 }
-                InternalDropResult method, dropedMethod,copymethod;
-                TreeItem sore;
-                sore = e.Data.GetData(e.Data.GetFormats()[0]) as TreeItem;
-                if(sore!=null)
+                InternalDropResult method, droppedMethod,copymethod;
+                TreeItem source;
+                source = e.Data.GetData(e.Data.GetFormats()[0]) as TreeItem;
+                if(source!=null)
                 {
-                    method = InternalDrop!=null?InternalDrop(draggedNode,sore):draggedMethod;
+                    method = InternalDrop!=null?InternalDrop(draggedNode,source):draggedMethod;
                     copymethod =  method & InternalDropResult.Copy;
-                    dropedMethod = method & InternalDropResult.CopyWithoutChildren;
+                    droppedMethod = method & InternalDropResult.CopyWithoutChildren;
                     method &= InternalDropResult.OperationMask;
                     if(startFromRoot && method!=InternalDropResult.Cancel)
                          method = InternalDropResult.AddLast;
                     if(method!=InternalDropResult.Cancel)
                     {
-                        List<TreeItem> list = sore.CollectSelected();
+                        List<TreeItem> list = source.CollectSelected();
                         int index, max, step;
                         switch(method)
                         {
@@ -1767,8 +1767,8 @@ namespace DalnoVo.Controls
                         }
                         while(index!=max)
                         {
-                            TreeItem sorek = list[index];
-                            TreeItem target = copymethod==InternalDropResult.Copy?(TreeItem)sorek.Clone():sorek;
+                            TreeItem sourceItem = list[index];
+                            TreeItem target = copymethod==InternalDropResult.Copy?(TreeItem)sourceItem.Clone():sourceItem;
 
                             // An item is never dropped onto itself or into its own subtree. That
                             // would cut the branch out of the tree.
@@ -1777,8 +1777,8 @@ namespace DalnoVo.Controls
                                 MergeTrees(draggedNode, target, method);
                                 // The children are copied after the copy is placed, and only for a
                                 // copy that includes children.
-                                if(copymethod==InternalDropResult.Copy && dropedMethod!=InternalDropResult.CopyWithoutChildren)
-                                    CloneSubTree(sorek, target);
+                                if(copymethod==InternalDropResult.Copy && droppedMethod!=InternalDropResult.CopyWithoutChildren)
+                                    CloneSubTree(sourceItem, target);
                             }
                             index += step;
                         }
@@ -1976,10 +1976,10 @@ namespace DalnoVo.Controls
         {
             int imgsize=Images==null?0:Images.ImageSize.Width+1;
             int finalsize=0;
-            int maxwide=0;
+            int maxWidth=0;
             int level=1;
             TreeItem item=Root,old=null;
-            int item2x;
+            int itemRight;
 
             if(item!=null && !showRoot)
                 item=item.Child;
@@ -2001,19 +2001,19 @@ namespace DalnoVo.Controls
                             else
                                 break;
                 }
-                var rival = item as RichTreeItem;
-                var fon = rival == null || rival.Font == null ? Font : rival.Font;
-                var img = rival == null ? null : rival.Image;
-                item2x = TextRenderer.MeasureText(item.ToString(), fon).Width;
-                item2x += level * indent + InlineOffset;
-                item2x += img == null ? imgsize : img.Width;
-                if(item2x>maxwide)
-                    maxwide=item2x;
+                var rich = item as RichTreeItem;
+                var fon = rich == null || rich.Font == null ? Font : rich.Font;
+                var img = rich == null ? null : rich.Image;
+                itemRight = TextRenderer.MeasureText(item.ToString(), fon).Width;
+                itemRight += level * indent + InlineOffset;
+                itemRight += img == null ? imgsize : img.Width;
+                if(itemRight>maxWidth)
+                    maxWidth=itemRight;
                 old=item;
                 item=item.NextVisibleNode;
                 finalsize++;
             }
-            return new Size(maxwide+scrollVertical.Width,finalsize*rowSize+scrollHorizontal.Height);
+            return new Size(maxWidth+scrollVertical.Width,finalsize*rowSize+scrollHorizontal.Height);
         }
     }
 }

@@ -137,7 +137,7 @@ namespace DalnoVo.Controls {
 			if (wasExpanded)
 				this.Expanded = false;
 			if (this.ChildItems.Count > 1) {
-				ListViewItem[] items = this.ChildItems.ToAray();
+				ListViewItem[] items = this.ChildItems.ToArray();
 				Array.Sort(items, comparer);
 				Dictionary<ListViewItem, ListViewGroup> collection = new Dictionary<ListViewItem, ListViewGroup>();
 				foreach (ListViewItem item in items)
@@ -274,7 +274,7 @@ namespace DalnoVo.Controls {
 			public void RemoveAt(int index) {
 				Remove(l[index]);
 			}
-			public ListViewItem[] ToAray() {
+			public ListViewItem[] ToArray() {
 				return l.ToArray();
 			}
 			bool IList.IsFixedSize {
