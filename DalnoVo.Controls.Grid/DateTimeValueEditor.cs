@@ -105,7 +105,7 @@ namespace DalnoVo.Controls.Grid
 			set { baseType = value; }
 		}
 
-		public DateTime Minumim
+		public DateTime Minimum
 		{
 			// These bounds also limit dates set through Value; a date outside them is rejected by
 			// the base control.

@@ -645,7 +645,7 @@ namespace DalnoVo.Controls.Grid {
 				// Maximum is padded by LargeChange - 1 because a scroll bar's reachable Value is
 				// Maximum - LargeChange + 1; this lets the last visible column become the first
 				// shown.
-				this.hScrollBar.Maximum = Math.Max(0, GetVisibleCoulmnCount() - 1 + this.hScrollBar.LargeChange - 1);
+				this.hScrollBar.Maximum = Math.Max(0, GetVisibleColumnCount() - 1 + this.hScrollBar.LargeChange - 1);
 				// With fixed columns enabled the bar cannot scroll below the visible fixed
 				// columns, as those are drawn before the scrolled ones.
 				this.hScrollBar.Minimum = this.fixedEnabled ? Math.Max(GetFixedVisibleColumnCount(), 0) : 0;
@@ -750,7 +750,7 @@ namespace DalnoVo.Controls.Grid {
 				else if(r.X > this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0)) {
 					int w = this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0) - r.X;
 					int s = hv;
-					for(int i = GetVisibleColumnIndex(s); w < 0 && i < GetVisibleCoulmnCount() && i + 1 < this.columns.Count; ) {
+					for(int i = GetVisibleColumnIndex(s); w < 0 && i < GetVisibleColumnCount() && i + 1 < this.columns.Count; ) {
 						i++;
 						GridColumn col = this.columns[i];
 						if(col.Visible) {
@@ -758,7 +758,7 @@ namespace DalnoVo.Controls.Grid {
 							s++;
 						}
 					}
-					hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleCoulmnCount() - 1, s));
+					hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleColumnCount() - 1, s));
 				}
 				if(r.Y < this.surface.Y + (this.rowHeader ? this.rowHeaderHeight : 0)) {
 					int h = r.Y - (this.surface.Y + (this.rowHeader ? this.rowHeaderHeight : 0));
@@ -785,7 +785,7 @@ namespace DalnoVo.Controls.Grid {
 				if(r.Right > this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0)) {
 					int w = this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0) - r.Right;
 					int s = hv;
-					for(int i = GetVisibleColumnIndex(s); w < 0 && s < x && i < GetVisibleCoulmnCount() && i + 1 < this.columns.Count; ) {
+					for(int i = GetVisibleColumnIndex(s); w < 0 && s < x && i < GetVisibleColumnCount() && i + 1 < this.columns.Count; ) {
 						i++;
 						GridColumn col = this.columns[i];
 						if(col.Visible) {
@@ -797,7 +797,7 @@ namespace DalnoVo.Controls.Grid {
 					// of the fixed area, so a cell wider than the view is not scrolled past its
 					// start.
 					if(r.X > this.surface.X + (this.rowNumbers ? this.rowNumbersWidth : 0) + (this.fixedEnabled ? SumFixedColumnWidth() : 0)) {
-						hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleCoulmnCount() - 1, s));
+						hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleColumnCount() - 1, s));
 					}
 				}
 				if(r.Bottom > this.surface.Bottom - (this.hScrollBar.Visible ? this.hScrollBar.Height : 0)) {
@@ -921,7 +921,7 @@ namespace DalnoVo.Controls.Grid {
 			return l.ToArray();
 		}
 
-		private int GetVisibleCoulmnCount() {
+		private int GetVisibleColumnCount() {
 			int l = 0;
 			if(this.columns != null) {
 				for(int c = 0; c < this.columns.Count; c++) {
