@@ -3261,7 +3261,7 @@ namespace CyraVex.Designer.Controls.Layout
 			}
 		}
 
-		#region Draw Background&Forgound
+		#region Draw Background&Foreground
 		internal void DrawDefaultBackground(GraphicsArgs ga)
 		{
 			Graphics g = ga.Context.Graphics;
