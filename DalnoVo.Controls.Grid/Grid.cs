@@ -16,7 +16,7 @@ namespace DalnoVo.Controls.Grid {
 		private SelectMode selectionMode = SelectMode.Normal;	//0701011000
 		private EditMode editionMode = EditMode.None;	//0701010000
 		private bool filterVisible = false;				//0701041000
-		private int filterHight = 20;					//0701040000
+		private int filterHeight = 20;					//0701040000
 		private bool fixedEnabled = true;				//0701030100
 
 		private IDataModel dataModel;					//0701010000
@@ -99,8 +99,8 @@ namespace DalnoVo.Controls.Grid {
 		}
 
 		public int FilterHight {
-			get { return this.filterHight; }
-			set { this.filterHight = value; }
+			get { return this.filterHeight; }
+			set { this.filterHeight = value; }
 		}
 
 		public bool FixedEnabled {
@@ -141,7 +141,7 @@ namespace DalnoVo.Controls.Grid {
 
 		public int NoScrollHeight {//0702040101
 			// Total height without scrolling: filter strip, header, all rows and one border pixel.
-			get { return this.surface.Y + (this.filterVisible ? this.filterHight : 0) + (this.rowHeader ? this.rowHeaderHeight : 0) + (this.dataModel != null ? this.dataModel.GetRowCount() * this.rowHeight : 0) + 1; }
+			get { return this.surface.Y + (this.filterVisible ? this.filterHeight : 0) + (this.rowHeader ? this.rowHeaderHeight : 0) + (this.dataModel != null ? this.dataModel.GetRowCount() * this.rowHeight : 0) + 1; }
 		}
 
 		public ColumnSelectionInfo SelectedColumnInfo {
@@ -572,7 +572,7 @@ namespace DalnoVo.Controls.Grid {
 		/// the current model size; an empty model clears them.
 		/// </summary>
 		private void RefreshLayout() {
-			this.surface = new Rectangle(0, this.filterVisible ? this.filterHight : 0, Width, Height - (this.filterVisible ? this.filterHight : 0));
+			this.surface = new Rectangle(0, this.filterVisible ? this.filterHeight : 0, Width, Height - (this.filterVisible ? this.filterHeight : 0));
 
 			if(this.dataModel != null) {
 				int cc = this.dataModel.GetColumnCount();
@@ -698,7 +698,7 @@ namespace DalnoVo.Controls.Grid {
 					if(col.Visible) {
 						if(col.Filter != null) {
 							col.Filter.Control.Visible = true;
-							col.Filter.Control.Bounds = new Rectangle(x, this.surface.Y - this.filterHight, col.Width, this.filterHight);
+							col.Filter.Control.Bounds = new Rectangle(x, this.surface.Y - this.filterHeight, col.Width, this.filterHeight);
 						}
 						x += col.Width;
 					}
