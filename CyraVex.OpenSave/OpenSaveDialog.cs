@@ -761,9 +761,9 @@ namespace CyraVex.OpenSave {
 			// groups
 			this.cbFileType.Items.Add(new DefaultFileTypeGroup());
 			this.cbFileType.SelectedIndex = 0;
-			System.Array a = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
-			for (int i = 0; i < a.Length; i++) {
-				CyraVexDocument.DocumentType t = (CyraVexDocument.DocumentType)a.GetValue(i);
+			System.Array types = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
+			for (int i = 0; i < types.Length; i++) {
+				CyraVexDocument.DocumentType t = (CyraVexDocument.DocumentType)types.GetValue(i);
 				// The key is the numeric enum value as text; CreateItem uses the same key outside
 				// LargeIcon view.
 				this.iType.Images.Add(((int)t).ToString(), GetDocumentIcon(t));
@@ -980,14 +980,14 @@ namespace CyraVex.OpenSave {
 		private void RefreshList() { RefreshList(false); }
 		/// <summary>
 		/// Rebuilds the list items from doc through the selected type filter without going to the
-		/// server. With flag true in Details view, the previous selection and the top visible item
+		/// server. With keepSelection true in Details view, the previous selection and the top visible item
 		/// are restored. The same document objects come back because doc is not reloaded.
 		/// </summary>
-		private void RefreshList(bool flag) {
+		private void RefreshList(bool keepSelection) {
 			ListViewItem topItem = this.displaySpace.View == View.Details ? this.displaySpace.TopItem : null;
 			HashSet<CyraVexDocument> select = null;
 
-			if(flag && topItem != null) {
+			if(keepSelection && topItem != null) {
 				select = new HashSet<CyraVexDocument>();
 				foreach(var sel in this.displaySpace.SelectedItems) {
 					CyraVexDocument d = ((ListViewItem)sel).Tag as CyraVexDocument; 
@@ -1014,7 +1014,7 @@ namespace CyraVex.OpenSave {
 			}
 			this.displaySpace.EndUpdate();
 
-			if(flag && topItem != null) {
+			if(keepSelection && topItem != null) {
 				if(select != null) {
 					for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 						CyraVexDocument d = this.displaySpace.Items[i].Tag as CyraVexDocument;
@@ -1080,9 +1080,9 @@ namespace CyraVex.OpenSave {
 				} else {
 					result.Text = "0 KB";
 				}
-				bool b = false;
-				bool.TryParse(d.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.IsData], out b);
-				if(b) result.Text += "*";
+				bool isData = false;
+				bool.TryParse(d.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.IsData], out isData);
+				if(isData) result.Text += "*";
 			} else {
 				result.Text = string.Empty;
 			}
@@ -1487,7 +1487,7 @@ namespace CyraVex.OpenSave {
 		/// no folder is selected.
 		/// </summary>
 		private void bOk_Click(object sender, EventArgs e) {
-			bool p = true;
+			bool proceed = true;
 			if(Mode == DialogMode.Save) {
 				// change current directory when a folder is selected
 				if(this.displaySpace.SelectedItems.Count != 0 && this.displaySpace.SelectedItems[0] != null) {
@@ -1495,12 +1495,12 @@ namespace CyraVex.OpenSave {
 					if(doc.Type == CyraVexDocument.DocumentType.Folder) {
 						// change directory
 						DisplayList(doc.Id, doc.Name);
-						p = false;
+						proceed = false;
 					}
 				}
 				bOk.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Save");
 			}
-			if(p) OnDialogOk();
+			if(proceed) OnDialogOk();
 		}
 
 		private void bCancel_Click(object sender, EventArgs e) {
@@ -1843,29 +1843,29 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		private void OnPaste() {
 			if(this.copy != null) {
-				CyraVexDocument[] a = this.copy;
+				CyraVexDocument[] pasted = this.copy;
 				if(this.client != null) {
 					Int32 pid = ((FolderComboBoxItem)this.cbFileTree.SelectedItem).Id;
-					bool r = true;
+					bool showPasted = true;
 					if(this.displaySpace.SelectedItems != null && this.displaySpace.SelectedItems.Count == 1) {
 						CyraVexDocument d = (CyraVexDocument)this.displaySpace.SelectedItems[0].Tag;
 						if(d != null && d.Type == CyraVexDocument.DocumentType.Folder) {
 							pid = d.Id;
-							r = false;
+							showPasted = false;
 						}
 					}
-					for(int i = 0; i < a.Length; i++) {
-						if(a[i].Id != pid) {
-							a[i].ParentId = pid;
+					for(int i = 0; i < pasted.Length; i++) {
+						if(pasted[i].Id != pid) {
+							pasted[i].ParentId = pid;
 							try {
-								int result = a[i].Save(false, false, false);
+								int result = pasted[i].Save(false, false, false);
 								if(result != 0) throw new SystemException("Error saving document. Error code " + result + ".");
 								// Removed from the held list, and added back only when pasted into
 								// the folder on display.
-								this.doc.Remove(a[i]);
-								if(r) {
-									CreateItem(a[i]).Selected = true;
-									this.doc.Add(a[i]);
+								this.doc.Remove(pasted[i]);
+								if(showPasted) {
+									CreateItem(pasted[i]).Selected = true;
+									this.doc.Add(pasted[i]);
 								}
 							} catch(Exception e) {
 								this.DisplayError(e);
@@ -1885,14 +1885,14 @@ namespace CyraVex.OpenSave {
 		/// deleted.
 		/// </summary>
 		private void OnDelete() {
-			bool d = false;
+			bool anySelected = false;
 			for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 				if(this.displaySpace.Items[i].Selected == true) {
-					d = true;
+					anySelected = true;
 					break;
 				}
 			}
-			if(d && displayMode != OpenSaveDisplay.Selection && DisplayLocalizedBox("Message.Warning", "Message.Delete.Text", MessageBoxIcon.Information, MessageBoxButtons.OKCancel) == DialogResult.OK && this.client != null) {
+			if(anySelected && displayMode != OpenSaveDisplay.Selection && DisplayLocalizedBox("Message.Warning", "Message.Delete.Text", MessageBoxIcon.Information, MessageBoxButtons.OKCancel) == DialogResult.OK && this.client != null) {
 				for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 					if(this.displaySpace.Items[i].Selected == true) {
 						CyraVexDocument doc = (CyraVexDocument)this.displaySpace.Items[i].Tag;
@@ -1922,11 +1922,11 @@ namespace CyraVex.OpenSave {
 		private void OnLock() {
 			for(int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 				CyraVexDocument doc = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-				bool o = true;
+				bool proceed = true;
 				if(doc.ReadOnly == true) {
-					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Lock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) o = false;
+					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Lock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) proceed = false;
 				}
-				if(o == true) {
+				if(proceed == true) {
 					try {
 						int result = doc.Lock();
 						if(result != 0) throw new SystemException("Error locking document. Error code " + result + ".");
@@ -1942,11 +1942,11 @@ namespace CyraVex.OpenSave {
 		private void OnUnLock() {
 			for(int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 				CyraVexDocument doc = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-				bool o = true;
+				bool proceed = true;
 				if(doc.ReadOnly == true) {
-					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.UnLock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) o = false;
+					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.UnLock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) proceed = false;
 				}
-				if(o == true) {
+				if(proceed == true) {
 					try {
 						int result = doc.UnLock();
 						if(result != 0) throw new SystemException("Error unlocking document. Error code " + result + ".");
@@ -2053,12 +2053,12 @@ namespace CyraVex.OpenSave {
 					try {
 						int result = doc.Save(true, true, false);
 						if(result != 0) throw new SystemException("Error saving document. Error code " + result + ".");
-						bool l = true;
+						bool isNew = true;
 						// An overwritten document is already in doc; only a new id is added.
 						for(int i = 0; i < this.doc.Count; i++) {
-							if(this.doc[i].Id == doc.Id) l = false;
+							if(this.doc[i].Id == doc.Id) isNew = false;
 						}
-						if(l) this.doc.Add(doc);
+						if(isNew) this.doc.Add(doc);
 						DisplayLocalizedBox("Message.Information", "Message.ImportSuccess.Text", MessageBoxIcon.Information, MessageBoxButtons.OK);
 					} catch(Exception e) {
 						DisplayError(e);
@@ -2386,16 +2386,16 @@ namespace CyraVex.OpenSave {
 		/// <summary>
 		/// Shows the open file dialog box.
 		/// </summary>
-		public DialogResult ShowOpenDialog(bool flag) {
-			// flag true installs one filter per DocumentType value, folder type included, after a
+		public DialogResult ShowOpenDialog(bool allTypes) {
+			// allTypes true installs one filter per DocumentType value, folder type included, after a
 			// combined entry.
-			if(flag) {
-				System.Array ar = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
-				CyraVexDocument.DocumentType[] p = new CyraVexDocument.DocumentType[ar.Length];
-				for(int i = 0; i < ar.Length; i++) {
-					p[i] = (CyraVexDocument.DocumentType)ar.GetValue(i);
+			if(allTypes) {
+				System.Array values = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
+				CyraVexDocument.DocumentType[] types = new CyraVexDocument.DocumentType[values.Length];
+				for(int i = 0; i < values.Length; i++) {
+					types[i] = (CyraVexDocument.DocumentType)values.GetValue(i);
 				}
-				SetFileGroups(p);
+				SetFileGroups(types);
 			}
 			return ShowOpenDialog(null);
 		}
@@ -2627,11 +2627,11 @@ namespace CyraVex.OpenSave {
 			return CyraVex.Resources.Text.Get("Document.Type." + type);
 		}
 		/// <summary>
-		/// flag true reads the Document.Select.* text used by the filters; false reads the
+		/// forFilter true reads the Document.Select.* text used by the filters; false reads the
 		/// Document.Type.* text.
 		/// </summary>
-		public static String GetDocumentName(CyraVexDocument.DocumentType type, bool flag) {
-			if(flag) {
+		public static String GetDocumentName(CyraVexDocument.DocumentType type, bool forFilter) {
+			if(forFilter) {
 				return CyraVex.Resources.Text.Get("Document.Select." + type);
 			} else {
 				return GetDocumentName(type);
