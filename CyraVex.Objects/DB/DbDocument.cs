@@ -1156,7 +1156,7 @@ namespace CyraVex.Objects.DB
             System.Data.Common.DbDataReader dbDataReader = null;
             try
             {
-                byte[] ret = null;
+                byte[] content = null;
                 document.History = new List<CyraVexDocument.DocumentHistory>();
 
                 dbCommon.Open();
@@ -1173,14 +1173,14 @@ namespace CyraVex.Objects.DB
                         long size = dbDataReader.GetBytes(0, 0, null, 0, int.MaxValue);
                         if (size > 0)
                         {
-                            ret = new byte[size];
-                            dbDataReader.GetBytes(0, 0, ret, 0, ret.Length);
+                            content = new byte[size];
+                            dbDataReader.GetBytes(0, 0, content, 0, content.Length);
                         }
                     }
                 }
-                if (ret != null)
+                if (content != null)
                 {
-                    document.Content = ret;
+                    document.Content = content;
                     int errorCode = Save(connection, document, false, true, false);
                     if (errorCode != 0) return errorCode;
                 }
@@ -1207,7 +1207,7 @@ namespace CyraVex.Objects.DB
             System.Data.Common.DbDataReader dbDataReader = null;
             try
             {
-                byte[] ret = null;
+                byte[] content = null;
                 document.History = new List<CyraVexDocument.DocumentHistory>();
 
                 dbCommon.Open();
@@ -1224,9 +1224,9 @@ namespace CyraVex.Objects.DB
                         long size = dbDataReader.GetBytes(0, 0, null, 0, int.MaxValue);
                         if (size > 0)
                         {
-                            ret = new byte[size];
-                            dbDataReader.GetBytes(0, 0, ret, 0, ret.Length);
-                            document.Content = ret;
+                            content = new byte[size];
+                            dbDataReader.GetBytes(0, 0, content, 0, content.Length);
+                            document.Content = content;
                             document.Id = 0;
                             document.IdStr = string.Empty;
                             document.Name += "-"
