@@ -493,7 +493,7 @@ namespace CyraVex.Client.Manager
 
 		private static string ToHexString(byte[] buffer)
 		{
-			StringBuilder s = new StringBuilder((int)buffer.Length * 2);
+			StringBuilder s = new StringBuilder(buffer.Length * 2);
 			foreach (var c in buffer) {
 				if (c < 16) {
 					s.Append('0');
