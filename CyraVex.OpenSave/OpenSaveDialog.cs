@@ -450,11 +450,11 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		public ReadOnlyCollection<IFileTypeGroup> FileGroups {
 			get {
-				List<IFileTypeGroup> g = new List<IFileTypeGroup>();
+				List<IFileTypeGroup> groups = new List<IFileTypeGroup>();
 				for (int i = 0; i < this.cbFileType.Items.Count; i++) {
-					g.Add((IFileTypeGroup)this.cbFileType.Items[i]);
+					groups.Add((IFileTypeGroup)this.cbFileType.Items[i]);
 				}
-				return new ReadOnlyCollection<IFileTypeGroup>(g);
+				return new ReadOnlyCollection<IFileTypeGroup>(groups);
 			}
 			// Replaces the filters and selects the first one. When a folder is shown, this
 			// refreshes the list through cbFileType_SelectedIndexChanged.
@@ -495,12 +495,12 @@ namespace CyraVex.OpenSave {
 					doc.ParentId = this.cbFileTree.SelectedItem != null ? ((FolderComboBoxItem)this.cbFileTree.SelectedItem).Id : -1;
 					return new CyraVexDocument[] { doc };
 				} else if (this.displaySpace.SelectedItems.Count != 0) {
-					List<CyraVexDocument> d = new List<CyraVexDocument>();
+					List<CyraVexDocument> documents = new List<CyraVexDocument>();
 					for (int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
-						CyraVexDocument p = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-						if (p.Type != CyraVexDocument.DocumentType.Folder || this.folderSelect) d.Add(p);
+						CyraVexDocument document = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
+						if (document.Type != CyraVexDocument.DocumentType.Folder || this.folderSelect) documents.Add(document);
 					}
-					if (d.Count != 0) return d.ToArray();
+					if (documents.Count != 0) return documents.ToArray();
 				}
 				return null;
 			}
@@ -1323,11 +1323,11 @@ namespace CyraVex.OpenSave {
 			// With AllowDrag, every selection change starts a drag of all selected documents as a
 			// CyraVexDocument array. DoDragDrop returns only when that drag ends.
 			if(this.AllowDrag && this.displaySpace.SelectedItems.Count > 0) {
-				List<CyraVexDocument> d = new List<CyraVexDocument>();
+				List<CyraVexDocument> documents = new List<CyraVexDocument>();
 				for(int s = 0; s < displaySpace.SelectedItems.Count; s++) {
-					d.Add((CyraVexDocument)this.displaySpace.SelectedItems[s].Tag);
+					documents.Add((CyraVexDocument)this.displaySpace.SelectedItems[s].Tag);
 				}
-				DoDragDrop(d.ToArray(), DragDropEffects.All);
+				DoDragDrop(documents.ToArray(), DragDropEffects.All);
 			}
 		}
 
@@ -1819,16 +1819,16 @@ namespace CyraVex.OpenSave {
 		/// nothing, every selected item is taken, folders included.
 		/// </summary>
 		private void OnCut() {
-			CyraVexDocument[] a = SelectedItems;
-			if(a != null) {
-				this.copy = a;
+			CyraVexDocument[] selected = SelectedItems;
+			if(selected != null) {
+				this.copy = selected;
 			} else {
 				if(this.displaySpace.SelectedItems != null) {
-					List<CyraVexDocument> s = new List<CyraVexDocument>();
+					List<CyraVexDocument> documents = new List<CyraVexDocument>();
 					foreach(ListViewItem item in this.displaySpace.SelectedItems) {
-						s.Add((CyraVexDocument)item.Tag);
+						documents.Add((CyraVexDocument)item.Tag);
 					}
-					this.copy = s.ToArray();
+					this.copy = documents.ToArray();
 				}
 			}
 			ChoiceSet();
@@ -2088,10 +2088,10 @@ namespace CyraVex.OpenSave {
 				save.DefaultExt = CyraVexDocument.GetExtension(selection.Type);
 				save.Filter = GetDocumentName(selection.Type, true) + " (*." + save.DefaultExt + ")|*." + save.DefaultExt + "|" + CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "File.Save.Xml") + " (*.xml)|*.xml";
 				if(save.ShowDialog() == DialogResult.OK) {
-					FileStream e = new FileStream(save.FileName, FileMode.Create, FileAccess.Write);
-					e.Write(selection.Content, 0, selection.Content.Length);
-					e.Flush();
-					e.Close();
+					FileStream stream = new FileStream(save.FileName, FileMode.Create, FileAccess.Write);
+					stream.Write(selection.Content, 0, selection.Content.Length);
+					stream.Flush();
+					stream.Close();
 					DisplayLocalizedBox("Message.Information", "Message.ExportSuccess.Text", MessageBoxIcon.Information, MessageBoxButtons.OK);
 				}
 			} catch(Exception e) {
@@ -2129,13 +2129,13 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		public void SetFileGroups(CyraVexDocument.DocumentType[] types, bool commonType, bool dataOnly) {
 			this.cbFileType.Items.Clear();
-			FileTypeGroup[] g = new FileTypeGroup[types.Length];
+			FileTypeGroup[] groups = new FileTypeGroup[types.Length];
 			for (int i = 0; i < types.Length; i++) {
-				g[i] = new FileTypeGroup(types[i], dataOnly);
+				groups[i] = new FileTypeGroup(types[i], dataOnly);
 			}
-			if(commonType) this.cbFileType.Items.Add(new FileTypeGroupRef("Document.OpenSave.Filter", g));
-			for (int i = 0; i < g.Length; i++) {
-				this.cbFileType.Items.Add(g[i]);
+			if(commonType) this.cbFileType.Items.Add(new FileTypeGroupRef("Document.OpenSave.Filter", groups));
+			for (int i = 0; i < groups.Length; i++) {
+				this.cbFileType.Items.Add(groups[i]);
 			}
 			if(this.cbFileType.Items.Count > 0) {
 				this.cbFileType.SelectedIndex = 0;
@@ -2220,11 +2220,11 @@ namespace CyraVex.OpenSave {
 		/// <returns>Selected array</returns>
 		public CyraVexDocument[] GetCurrentSelection() {
 			if(this.displaySpace.SelectedItems.Count > 0) {
-				CyraVexDocument[] p = new CyraVexDocument[displaySpace.SelectedItems.Count];
+				CyraVexDocument[] selection = new CyraVexDocument[displaySpace.SelectedItems.Count];
 				for(int x = 0; x < this.displaySpace.SelectedItems.Count; x++) {
-					p[x] = (CyraVexDocument)this.displaySpace.SelectedItems[x].Tag;
+					selection[x] = (CyraVexDocument)this.displaySpace.SelectedItems[x].Tag;
 				}
-				return p;
+				return selection;
 			}
 			return null;
 		}
@@ -2341,12 +2341,12 @@ namespace CyraVex.OpenSave {
 						return;
 					}
 				} else if(LoadContent) {
-					CyraVexDocument[] d = SelectedItems;
-					if(d != null) {
+					CyraVexDocument[] selected = SelectedItems;
+					if(selected != null) {
 						try {
-							for(int i = 0; i < d.Length; i++) {
-								if(!d[i].HasLoadedContent()) {
-									int cl = d[i].LoadContent();
+							for(int i = 0; i < selected.Length; i++) {
+								if(!selected[i].HasLoadedContent()) {
+									int cl = selected[i].LoadContent();
 									if(cl != 0) throw new SystemException("Error loading document content. Error code " + cl + ".");
 								}
 							}
