@@ -13,17 +13,17 @@ namespace CyraVex.DB
         /// </summary>
         public static string CreateTemporaryTableName(CyraVexConnection connection, string suffix)
         {
-            var sb1 = new StringBuilder(64);
+            var name = new StringBuilder(64);
 
-            sb1.Append("#Temp");
-            sb1.Append(Guid.NewGuid().ToString("N"));
+            name.Append("#Temp");
+            name.Append(Guid.NewGuid().ToString("N"));
 
             if (!string.IsNullOrEmpty(suffix))
             {
-                sb1.Append(suffix);
+                name.Append(suffix);
             }
 
-            return sb1.ToString();
+            return name.ToString();
         }
     }
 }
