@@ -286,13 +286,13 @@ namespace CyraVex.Client.Manager
 			}
 			DbDataReader dr = null;
 			DbCommand c = null;
-			bool hasUsers = false;
+			bool noUsers = false;
 			try {
 				c = connection.CreateCommand();
 				c.CommandText = command;
 				dr = c.ExecuteReader();
 				if (dr.Read() && dr.GetInt32(0) == 0) {
-					hasUsers = true;
+					noUsers = true;
 				}
 			} finally {
 				if (c != null) {
@@ -303,7 +303,7 @@ namespace CyraVex.Client.Manager
 					dr.Dispose();
 				}
 			}
-			if (hasUsers) {
+			if (noUsers) {
 				string userParameter = null;
 				switch (ifc.ConfigurationInfo.Database.Type) {
 					case ConfigurationInfo.DatabaseType.SqlServer:
