@@ -246,7 +246,7 @@ namespace CyraVex.Client.Manager
 				if (dr.Read()) {
 					ifc.UserInfo = new UserInfo();
 					ifc.UserInfo.Id = dr.GetInt32(0);
-					ifc.UserInfo.Admin = dr.GetInt32(1) == 0;
+					ifc.UserInfo.Admin = dr.GetInt32(1) == (int)User.UserType.Administrator;
 					ifc.UserInfo.Name = dr.GetString(2);
 					ifc.UserInfo.FullName = !dr.IsDBNull(3) ? dr.GetString(3) : dr.GetString(2);
 					if (!dr.IsDBNull(5) && dr.GetDateTime(5) < dr.GetDateTime(6)) {
