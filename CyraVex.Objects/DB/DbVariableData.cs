@@ -62,14 +62,14 @@ namespace CyraVex.Objects.DB
 
 			DbCommon db = DbFactory.GetInstance(connection);
 			DbDataReader dr = null;
-			DataTable d = null;
+			DataTable data = null;
 
 			try
 			{
 				db.Open();
 				dr = db.CreateCommand(string.Format(SelectAllData, variableIdStr)).ExecuteReader();
-				d = new DataTable(variableIdStr);
-				d.Load(dr);
+				data = new DataTable(variableIdStr);
+				data.Load(dr);
 			}
 			catch (DbException ex)
 			{
@@ -81,7 +81,7 @@ namespace CyraVex.Objects.DB
 				db.Close();
 			}
 
-			return d;
+			return data;
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ namespace CyraVex.Objects.DB
 			DbCommon db = DbFactory.GetInstance(connection);
 			DbCommand cmd = null;
 			DbDataReader dr = null;
-			DataTable d = null;
+			DataTable data = null;
 			try
 			{
 				db.Open();
@@ -127,8 +127,8 @@ namespace CyraVex.Objects.DB
 
 				cmd.CommandText = string.Format(SelectExplicitColumnsData, variableIdStr, string.Join(",", columnNames));
 				dr = cmd.ExecuteReader();
-				d = new DataTable(variableIdStr);
-				d.Load(dr);
+				data = new DataTable(variableIdStr);
+				data.Load(dr);
 			}
 			finally
 			{
@@ -136,7 +136,7 @@ namespace CyraVex.Objects.DB
 				db.Close();
 			}
 
-			return d;
+			return data;
 		}
 	}
 }
