@@ -74,9 +74,9 @@ namespace CyraVex.DB.Common
         {
             // The indexer may throw on an unknown name, depending on the provider.
             // WebParameterCollection returns null, which gives null here.
-            var p = parameters[paramName];
+            var parameter = parameters[paramName];
 
-            return p == null ? null : p.Value;
+            return parameter == null ? null : parameter.Value;
         }
 
         public abstract DbCommand CreateCommand(string query);
