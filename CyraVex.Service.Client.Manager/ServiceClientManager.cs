@@ -237,7 +237,7 @@ namespace CyraVex.Service.Client.Manager {
                 }
             } catch {
             } finally {
-                // Every socket opened at 147 is closed here, whether the connect failed, the PING
+                // Every socket opened in Search is closed here, whether the connect failed, the PING
                 // failed or the search had already ended.
                 if (state.Socket != null) {
                     state.Socket.Close();
@@ -248,7 +248,7 @@ namespace CyraVex.Service.Client.Manager {
             if (this.GetAsyncFlag()) {
                 // The read and write of the count are two separate locks, so two callbacks
                 // finishing together can both read the same value and one increment is lost. The
-                // search still ends through the no-progress check at 159.
+                // search still ends through the no-progress check of Search's polling loop.
                 this.SetAsyncCount(this.GetAsyncCount() + 1);
 
                 // 執行步驟
