@@ -127,11 +127,11 @@ namespace CyraVex.Service.Client.Manager {
                                     // includes 127.0.0.1. The first machine found is therefore
                                     // reported with Index 2, and Count is -1 because the total is
                                     // not known yet.
-                                    SearchEventArgs e2 = new SearchEventArgs(SearchEventType.Search, deEntry.Name, addresses.Count, -1);
+                                    SearchEventArgs args = new SearchEventArgs(SearchEventType.Search, deEntry.Name, addresses.Count, -1);
 
-                                    targetStep(this, e2);
+                                    targetStep(this, args);
 
-                                    if (e2.Cancel) {
+                                    if (args.Cancel) {
                                         this.SetAsyncFlag(false);
                                     }
                                 }
@@ -220,11 +220,11 @@ namespace CyraVex.Service.Client.Manager {
                             Transfer.ReadString(ns);
 
                             if (state.TargetStep != null) {
-                                SearchEventArgs e2 = new SearchEventArgs(SearchEventType.Success, state.Address, -1, -1);
+                                SearchEventArgs args = new SearchEventArgs(SearchEventType.Success, state.Address, -1, -1);
 
-                                state.TargetStep(this, e2);
+                                state.TargetStep(this, args);
 
-                                if (e2.Cancel) {
+                                if (args.Cancel) {
                                     this.SetAsyncFlag(false);
                                 }
                             }
@@ -256,11 +256,11 @@ namespace CyraVex.Service.Client.Manager {
                     // Index is the number of callbacks counted so far and Count is the total
                     // number of addresses. For example, with 8 addresses the third finished host
                     // reports Index 3 and Count 8, which is enough to drive a progress bar.
-                    SearchEventArgs e2 = new SearchEventArgs(SearchEventType.Connect, state.Address, this.GetAsyncCount(), state.AsyncCount);
+                    SearchEventArgs args = new SearchEventArgs(SearchEventType.Connect, state.Address, this.GetAsyncCount(), state.AsyncCount);
 
-                    state.TargetStep(this, e2);
+                    state.TargetStep(this, args);
 
-                    if (e2.Cancel) {
+                    if (args.Cancel) {
                         this.SetAsyncFlag(false);
                     }
                 }
