@@ -8,7 +8,7 @@ namespace ReportingPlus.Editor
 {
     internal static class Program
     {
-        static Form f;
+        static Form mainWindow;
 
         /// <summary>
         /// The main entry point for the application.
@@ -31,7 +31,7 @@ namespace ReportingPlus.Editor
 
             Designer designer = new Designer(args);
 
-            f = designer;
+            mainWindow = designer;
             Application.Run(designer);
 
             // Runs only after the designer window closes and the message loop returns.
@@ -66,9 +66,9 @@ namespace ReportingPlus.Editor
             System.Windows.Forms.Application.UseWaitCursor = false;
             using (CyraVex.Forms.Exceptions.ExceptionDialog dlg = new CyraVex.Forms.Exceptions.ExceptionDialog(e))
             {
-                // f is null if the failure happens before the designer exists, so the dialog is
+                // mainWindow is null if the failure happens before the designer exists, so the dialog is
                 // shown without an owner.
-                dlg.ShowDialog(f);
+                dlg.ShowDialog(mainWindow);
             }
         }
     }
