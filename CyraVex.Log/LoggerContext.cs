@@ -541,15 +541,15 @@ namespace CyraVex.Log
 
 		private string GetConfigFileName(string path)
 		{
-			string s = path;
+			string fileName = path;
 
-			if (!s.EndsWith(FILE_SEPARATOR))
+			if (!fileName.EndsWith(FILE_SEPARATOR))
 			{
-				s += FILE_SEPARATOR;
+				fileName += FILE_SEPARATOR;
 			}
 
-			s += CONFIG_FILE;
-			return s;
+			fileName += CONFIG_FILE;
+			return fileName;
 		}
 
 		public static Config GetConfig()
