@@ -296,7 +296,7 @@ namespace CyraVex.Objects.DB
                     // document.
                     dbCommon.CreateCommand(
                         String.Format("INSERT INTO DocumentRights" +
-                        " SELECT id UserId, {1} DocumentId, 0 Rights FROM s_user WHERE id <> {0} AND type = 1", connection.UserInfo.Id, document.Id)).ExecuteNonQuery(); ;
+                        " SELECT id UserId, {1} DocumentId, 0 Rights FROM s_user WHERE id <> {0} AND type = 1", connection.UserInfo.Id, document.Id)).ExecuteNonQuery();
                 }
                 catch (Exception e)
                 {
