@@ -816,7 +816,7 @@ namespace CyraVex.Objects
 
             }
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -917,7 +917,7 @@ namespace CyraVex.Objects
             if (connection != null)
                 return DbDocument.CreateInstance(connection).Save(connection, this, saveThumbnail, saveContent, saveMetaData);
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -929,7 +929,7 @@ namespace CyraVex.Objects
             if (connection != null)
                 return DbDocument.CreateInstance(connection).Delete(connection, this);
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -955,7 +955,7 @@ namespace CyraVex.Objects
                 return result;
             }
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -979,7 +979,7 @@ namespace CyraVex.Objects
                 return result;
             }
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -992,7 +992,7 @@ namespace CyraVex.Objects
             if (connection != null)
                 return DbDocument.CreateInstance(connection).RollbackHistory(connection, this, history);
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -1040,7 +1040,7 @@ namespace CyraVex.Objects
             if (connection != null)
                 return DbDocument.CreateInstance(connection).GetRecoveryPoint(connection, this, history);
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -1054,7 +1054,7 @@ namespace CyraVex.Objects
             if (connection != null)
                 return DbDocument.CreateInstance(connection).SetRecoveryPoint(connection, this, version, description);
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -1068,7 +1068,7 @@ namespace CyraVex.Objects
             if (connection != null)
                 return DbDocument.CreateInstance(connection).CreateRoot(connection, this, GetCorrectIdStr(idStr), GetCorrectName(name));
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -1084,10 +1084,10 @@ namespace CyraVex.Objects
                 if (id != 0)
                     return DbDocument.CreateInstance(connection).Lock(this);
                 else
-                    return 4;
+                    return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             }
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -1101,10 +1101,10 @@ namespace CyraVex.Objects
                 if (id != 0)
                     return DbDocument.CreateInstance(connection).UnLock(this);
                 else
-                    return 4;
+                    return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             }
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>
@@ -1118,10 +1118,10 @@ namespace CyraVex.Objects
                 if (id != 0)
                     return DbDocument.CreateInstance(connection).UpdateLock(this);
                 else
-                    return 4;
+                    return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             }
             else
-                return 4096;
+                return CyraVex.DB.DbCode.ERR_NO_CONNECTION;
         }
 
         /// <summary>

@@ -198,7 +198,7 @@ namespace CyraVex.Objects.DB
         internal virtual int Load(CyraVexDocument document, string idStr, bool loadDefaultField,
             bool loadThumbnail, bool loadContent, bool loadMetaData)
         {
-            if(string.IsNullOrEmpty(idStr))return 5;
+            if(string.IsNullOrEmpty(idStr))return CyraVex.DB.DbCode.ERR_NO_IDSTR_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             try
             {
@@ -285,7 +285,7 @@ namespace CyraVex.Objects.DB
                 }
                 else
                 {
-                    return 16;
+                    return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                 }
             }
             catch (System.Data.Common.DbException exception)
@@ -520,7 +520,7 @@ namespace CyraVex.Objects.DB
                     }
                     else
                     {
-                        return 16;
+                        return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                     }
                     dbDataReader.Close();
                 }
@@ -694,7 +694,7 @@ namespace CyraVex.Objects.DB
         #region Delete
         internal virtual int Delete(CyraVexConnection connection, CyraVexDocument document)
         {
-            if (document.IdStr == null) return 5;
+            if (document.IdStr == null) return CyraVex.DB.DbCode.ERR_NO_IDSTR_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             bool isTransactionCompleted = false;
             try
@@ -753,7 +753,7 @@ namespace CyraVex.Objects.DB
                     }
                     else
                     {
-                        return 16;
+                        return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                     }
                     dbDataReader.Close();
                 }
@@ -775,7 +775,7 @@ namespace CyraVex.Objects.DB
                     }
                     else
                     {
-                        return 16;
+                        return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                     }
                     dbDataReader.Close();
                 }
@@ -861,7 +861,7 @@ namespace CyraVex.Objects.DB
 
         protected virtual int Lock(DbCommon dbCommon, CyraVexDocument document)
         {
-            if (string.IsNullOrEmpty(document.IdStr)) return 5;
+            if (string.IsNullOrEmpty(document.IdStr)) return CyraVex.DB.DbCode.ERR_NO_IDSTR_DEFINED;
             try
             {
                 DateTime date = DateTime.Now;
@@ -871,7 +871,7 @@ namespace CyraVex.Objects.DB
                 dbCommand.Parameters.Add(dbCommon.CreateParameter("lockTime", DbType.DATETIME, date));
                 if (dbCommand.ExecuteNonQuery() != 1)
                 {
-                    return 16;
+                    return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                 }
                 document.LockUser = connection.UserInfo.Name;
                 document.LockTime = date;
@@ -885,7 +885,7 @@ namespace CyraVex.Objects.DB
         }
         internal virtual int UnLock(CyraVexDocument document)
         {
-            if (string.IsNullOrEmpty(document.IdStr)) return 5;
+            if (string.IsNullOrEmpty(document.IdStr)) return CyraVex.DB.DbCode.ERR_NO_IDSTR_DEFINED;
             DbCommon dbCommon=DbFactory.GetInstance(connection);
             try
             {
@@ -909,7 +909,7 @@ namespace CyraVex.Objects.DB
                 dbCommand.Parameters.Add(dbCommon.CreateParameter("lockTime", DbType.DATETIME, DBNull.Value));
                 if (dbCommand.ExecuteNonQuery() != 1)
                 {
-                    return 16;
+                    return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                 }
                 document.LockUser = null;
                 document.LockTime = DateTime.MinValue;
@@ -924,7 +924,7 @@ namespace CyraVex.Objects.DB
 
         internal virtual int UpdateLock(CyraVexDocument document)
         {
-            if (string.IsNullOrEmpty(document.IdStr)) return 5;
+            if (string.IsNullOrEmpty(document.IdStr)) return CyraVex.DB.DbCode.ERR_NO_IDSTR_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             try
             {
@@ -956,7 +956,7 @@ namespace CyraVex.Objects.DB
                 }
                 else
                 {
-                    return 16;
+                    return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                 }
             }
             catch (System.Data.Common.DbException exception)
@@ -1060,7 +1060,7 @@ namespace CyraVex.Objects.DB
         #region Path
         internal virtual int LoadPath(CyraVexConnection connection, CyraVexDocument document)
         {
-            if (document.Id <= 0) return 4;
+            if (document.Id <= 0) return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             System.Data.Common.DbDataReader dbDataReader = null;
             try
@@ -1108,7 +1108,7 @@ namespace CyraVex.Objects.DB
         #region RecoveryPoint
         internal virtual int LoadHistory(CyraVexConnection connection, CyraVexDocument document)
         {
-            if (document.Id <= 0) return 4;
+            if (document.Id <= 0) return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             System.Data.Common.DbDataReader dbDataReader = null;
             try
@@ -1151,7 +1151,7 @@ namespace CyraVex.Objects.DB
         internal virtual int RollbackHistory(CyraVexConnection connection, CyraVexDocument document,
            CyraVexDocument.DocumentHistory history)
         {
-            if (document.Id <= 0) return 4;
+            if (document.Id <= 0) return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             System.Data.Common.DbDataReader dbDataReader = null;
             try
@@ -1202,7 +1202,7 @@ namespace CyraVex.Objects.DB
         internal virtual int GetRecoveryPoint(CyraVexConnection connection, CyraVexDocument document,
            CyraVexDocument.DocumentHistory history)
         {
-            if (document.Id <= 0) return 4;
+            if (document.Id <= 0) return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             System.Data.Common.DbDataReader dbDataReader = null;
             try
@@ -1255,7 +1255,7 @@ namespace CyraVex.Objects.DB
         internal virtual int SetRecoveryPoint(CyraVexConnection connection, CyraVexDocument document,
             string version, string desc)
         {
-            if (document.Id <= 0) return 4;
+            if (document.Id <= 0) return CyraVex.DB.DbCode.ERR_NO_ID_DEFINED;
             DbCommon dbCommon = DbFactory.GetInstance(connection);
             try
             {

@@ -122,7 +122,7 @@ namespace CyraVex.Objects.DB
                     else
                     {
                         // The reader is left open on this return; the finally block closes it.
-                        return 16;
+                        return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                     }
 
                     reader.Close();
