@@ -114,8 +114,7 @@ namespace ReportingPlus.Editor
             plugIn.Init(this);
             foreach (CyraVexDocument.DocumentType type in plugIn.Type)
             {
-                CyraVexDocument.DocumentType t = type;
-                newMenu.DropDownItems.Add(TypeName(type), null, delegate { CreateLayout(plugIn, t); });
+                newMenu.DropDownItems.Add(TypeName(type), null, delegate { CreateLayout(plugIn, type); });
             }
         }
 
