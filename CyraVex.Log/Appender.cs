@@ -58,10 +58,10 @@ namespace CyraVex.Log
 			}
 			else
 			{
-				AppenderLog[] v = new AppenderLog[this.logArray.Length + 1];
-				this.logArray.CopyTo(v, 0);
-				v[v.Length - 1] = log;
-				this.logArray = v;
+				AppenderLog[] logs = new AppenderLog[this.logArray.Length + 1];
+				this.logArray.CopyTo(logs, 0);
+				logs[logs.Length - 1] = log;
+				this.logArray = logs;
 			}
 		}
 
