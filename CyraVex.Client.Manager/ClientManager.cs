@@ -246,7 +246,7 @@ namespace CyraVex.Client.Manager
 				if (dr.Read()) {
 					ifc.UserInfo = new UserInfo();
 					ifc.UserInfo.Id = dr.GetInt32(0);
-					ifc.UserInfo.Admin = dr.GetInt32(1) == 0;
+					ifc.UserInfo.Admin = dr.GetInt32(1) == (int)User.UserType.Administrator;
 					ifc.UserInfo.Name = dr.GetString(2);
 					ifc.UserInfo.FullName = !dr.IsDBNull(3) ? dr.GetString(3) : dr.GetString(2);
 					if (!dr.IsDBNull(5) && dr.GetDateTime(5) < dr.GetDateTime(6)) {
@@ -286,13 +286,13 @@ namespace CyraVex.Client.Manager
 			}
 			DbDataReader dr = null;
 			DbCommand c = null;
-			bool hasUsers = false;
+			bool noUsers = false;
 			try {
 				c = connection.CreateCommand();
 				c.CommandText = command;
 				dr = c.ExecuteReader();
 				if (dr.Read() && dr.GetInt32(0) == 0) {
-					hasUsers = true;
+					noUsers = true;
 				}
 			} finally {
 				if (c != null) {
@@ -303,7 +303,7 @@ namespace CyraVex.Client.Manager
 					dr.Dispose();
 				}
 			}
-			if (hasUsers) {
+			if (noUsers) {
 				string userParameter = null;
 				switch (ifc.ConfigurationInfo.Database.Type) {
 					case ConfigurationInfo.DatabaseType.SqlServer:
@@ -493,7 +493,7 @@ namespace CyraVex.Client.Manager
 
 		private static string ToHexString(byte[] buffer)
 		{
-			StringBuilder s = new StringBuilder((int)buffer.Length * 2);
+			StringBuilder s = new StringBuilder(buffer.Length * 2);
 			foreach (var c in buffer) {
 				if (c < 16) {
 					s.Append('0');

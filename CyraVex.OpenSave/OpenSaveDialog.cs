@@ -450,11 +450,11 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		public ReadOnlyCollection<IFileTypeGroup> FileGroups {
 			get {
-				List<IFileTypeGroup> g = new List<IFileTypeGroup>();
+				List<IFileTypeGroup> groups = new List<IFileTypeGroup>();
 				for (int i = 0; i < this.cbFileType.Items.Count; i++) {
-					g.Add((IFileTypeGroup)this.cbFileType.Items[i]);
+					groups.Add((IFileTypeGroup)this.cbFileType.Items[i]);
 				}
-				return new ReadOnlyCollection<IFileTypeGroup>(g);
+				return new ReadOnlyCollection<IFileTypeGroup>(groups);
 			}
 			// Replaces the filters and selects the first one. When a folder is shown, this
 			// refreshes the list through cbFileType_SelectedIndexChanged.
@@ -495,12 +495,12 @@ namespace CyraVex.OpenSave {
 					doc.ParentId = this.cbFileTree.SelectedItem != null ? ((FolderComboBoxItem)this.cbFileTree.SelectedItem).Id : -1;
 					return new CyraVexDocument[] { doc };
 				} else if (this.displaySpace.SelectedItems.Count != 0) {
-					List<CyraVexDocument> d = new List<CyraVexDocument>();
+					List<CyraVexDocument> documents = new List<CyraVexDocument>();
 					for (int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
-						CyraVexDocument p = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-						if (p.Type != CyraVexDocument.DocumentType.Folder || this.folderSelect) d.Add(p);
+						CyraVexDocument document = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
+						if (document.Type != CyraVexDocument.DocumentType.Folder || this.folderSelect) documents.Add(document);
 					}
-					if (d.Count != 0) return d.ToArray();
+					if (documents.Count != 0) return documents.ToArray();
 				}
 				return null;
 			}
@@ -761,9 +761,9 @@ namespace CyraVex.OpenSave {
 			// groups
 			this.cbFileType.Items.Add(new DefaultFileTypeGroup());
 			this.cbFileType.SelectedIndex = 0;
-			System.Array a = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
-			for (int i = 0; i < a.Length; i++) {
-				CyraVexDocument.DocumentType t = (CyraVexDocument.DocumentType)a.GetValue(i);
+			System.Array types = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
+			for (int i = 0; i < types.Length; i++) {
+				CyraVexDocument.DocumentType t = (CyraVexDocument.DocumentType)types.GetValue(i);
 				// The key is the numeric enum value as text; CreateItem uses the same key outside
 				// LargeIcon view.
 				this.iType.Images.Add(((int)t).ToString(), GetDocumentIcon(t));
@@ -980,14 +980,14 @@ namespace CyraVex.OpenSave {
 		private void RefreshList() { RefreshList(false); }
 		/// <summary>
 		/// Rebuilds the list items from doc through the selected type filter without going to the
-		/// server. With flag true in Details view, the previous selection and the top visible item
+		/// server. With keepSelection true in Details view, the previous selection and the top visible item
 		/// are restored. The same document objects come back because doc is not reloaded.
 		/// </summary>
-		private void RefreshList(bool flag) {
+		private void RefreshList(bool keepSelection) {
 			ListViewItem topItem = this.displaySpace.View == View.Details ? this.displaySpace.TopItem : null;
 			HashSet<CyraVexDocument> select = null;
 
-			if(flag && topItem != null) {
+			if(keepSelection && topItem != null) {
 				select = new HashSet<CyraVexDocument>();
 				foreach(var sel in this.displaySpace.SelectedItems) {
 					CyraVexDocument d = ((ListViewItem)sel).Tag as CyraVexDocument; 
@@ -1014,7 +1014,7 @@ namespace CyraVex.OpenSave {
 			}
 			this.displaySpace.EndUpdate();
 
-			if(flag && topItem != null) {
+			if(keepSelection && topItem != null) {
 				if(select != null) {
 					for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 						CyraVexDocument d = this.displaySpace.Items[i].Tag as CyraVexDocument;
@@ -1080,9 +1080,9 @@ namespace CyraVex.OpenSave {
 				} else {
 					result.Text = "0 KB";
 				}
-				bool b = false;
-				bool.TryParse(d.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.IsData], out b);
-				if(b) result.Text += "*";
+				bool isData = false;
+				bool.TryParse(d.Parameters[CyraVexDocument.DocumentParameters.DocumentParametersType.IsData], out isData);
+				if(isData) result.Text += "*";
 			} else {
 				result.Text = string.Empty;
 			}
@@ -1323,11 +1323,11 @@ namespace CyraVex.OpenSave {
 			// With AllowDrag, every selection change starts a drag of all selected documents as a
 			// CyraVexDocument array. DoDragDrop returns only when that drag ends.
 			if(this.AllowDrag && this.displaySpace.SelectedItems.Count > 0) {
-				List<CyraVexDocument> d = new List<CyraVexDocument>();
+				List<CyraVexDocument> documents = new List<CyraVexDocument>();
 				for(int s = 0; s < displaySpace.SelectedItems.Count; s++) {
-					d.Add((CyraVexDocument)this.displaySpace.SelectedItems[s].Tag);
+					documents.Add((CyraVexDocument)this.displaySpace.SelectedItems[s].Tag);
 				}
-				DoDragDrop(d.ToArray(), DragDropEffects.All);
+				DoDragDrop(documents.ToArray(), DragDropEffects.All);
 			}
 		}
 
@@ -1487,7 +1487,7 @@ namespace CyraVex.OpenSave {
 		/// no folder is selected.
 		/// </summary>
 		private void bOk_Click(object sender, EventArgs e) {
-			bool p = true;
+			bool proceed = true;
 			if(Mode == DialogMode.Save) {
 				// change current directory when a folder is selected
 				if(this.displaySpace.SelectedItems.Count != 0 && this.displaySpace.SelectedItems[0] != null) {
@@ -1495,12 +1495,12 @@ namespace CyraVex.OpenSave {
 					if(doc.Type == CyraVexDocument.DocumentType.Folder) {
 						// change directory
 						DisplayList(doc.Id, doc.Name);
-						p = false;
+						proceed = false;
 					}
 				}
 				bOk.Text = CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Save");
 			}
-			if(p) OnDialogOk();
+			if(proceed) OnDialogOk();
 		}
 
 		private void bCancel_Click(object sender, EventArgs e) {
@@ -1819,16 +1819,16 @@ namespace CyraVex.OpenSave {
 		/// nothing, every selected item is taken, folders included.
 		/// </summary>
 		private void OnCut() {
-			CyraVexDocument[] a = SelectedItems;
-			if(a != null) {
-				this.copy = a;
+			CyraVexDocument[] selected = SelectedItems;
+			if(selected != null) {
+				this.copy = selected;
 			} else {
 				if(this.displaySpace.SelectedItems != null) {
-					List<CyraVexDocument> s = new List<CyraVexDocument>();
+					List<CyraVexDocument> documents = new List<CyraVexDocument>();
 					foreach(ListViewItem item in this.displaySpace.SelectedItems) {
-						s.Add((CyraVexDocument)item.Tag);
+						documents.Add((CyraVexDocument)item.Tag);
 					}
-					this.copy = s.ToArray();
+					this.copy = documents.ToArray();
 				}
 			}
 			ChoiceSet();
@@ -1843,29 +1843,29 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		private void OnPaste() {
 			if(this.copy != null) {
-				CyraVexDocument[] a = this.copy;
+				CyraVexDocument[] pasted = this.copy;
 				if(this.client != null) {
 					Int32 pid = ((FolderComboBoxItem)this.cbFileTree.SelectedItem).Id;
-					bool r = true;
+					bool showPasted = true;
 					if(this.displaySpace.SelectedItems != null && this.displaySpace.SelectedItems.Count == 1) {
 						CyraVexDocument d = (CyraVexDocument)this.displaySpace.SelectedItems[0].Tag;
 						if(d != null && d.Type == CyraVexDocument.DocumentType.Folder) {
 							pid = d.Id;
-							r = false;
+							showPasted = false;
 						}
 					}
-					for(int i = 0; i < a.Length; i++) {
-						if(a[i].Id != pid) {
-							a[i].ParentId = pid;
+					for(int i = 0; i < pasted.Length; i++) {
+						if(pasted[i].Id != pid) {
+							pasted[i].ParentId = pid;
 							try {
-								int result = a[i].Save(false, false, false);
+								int result = pasted[i].Save(false, false, false);
 								if(result != 0) throw new SystemException("Error saving document. Error code " + result + ".");
 								// Removed from the held list, and added back only when pasted into
 								// the folder on display.
-								this.doc.Remove(a[i]);
-								if(r) {
-									CreateItem(a[i]).Selected = true;
-									this.doc.Add(a[i]);
+								this.doc.Remove(pasted[i]);
+								if(showPasted) {
+									CreateItem(pasted[i]).Selected = true;
+									this.doc.Add(pasted[i]);
 								}
 							} catch(Exception e) {
 								this.DisplayError(e);
@@ -1885,14 +1885,14 @@ namespace CyraVex.OpenSave {
 		/// deleted.
 		/// </summary>
 		private void OnDelete() {
-			bool d = false;
+			bool anySelected = false;
 			for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 				if(this.displaySpace.Items[i].Selected == true) {
-					d = true;
+					anySelected = true;
 					break;
 				}
 			}
-			if(d && displayMode != OpenSaveDisplay.Selection && DisplayLocalizedBox("Message.Warning", "Message.Delete.Text", MessageBoxIcon.Information, MessageBoxButtons.OKCancel) == DialogResult.OK && this.client != null) {
+			if(anySelected && displayMode != OpenSaveDisplay.Selection && DisplayLocalizedBox("Message.Warning", "Message.Delete.Text", MessageBoxIcon.Information, MessageBoxButtons.OKCancel) == DialogResult.OK && this.client != null) {
 				for(int i = 0; i < this.displaySpace.Items.Count; i++) {
 					if(this.displaySpace.Items[i].Selected == true) {
 						CyraVexDocument doc = (CyraVexDocument)this.displaySpace.Items[i].Tag;
@@ -1922,11 +1922,11 @@ namespace CyraVex.OpenSave {
 		private void OnLock() {
 			for(int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 				CyraVexDocument doc = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-				bool o = true;
+				bool proceed = true;
 				if(doc.ReadOnly == true) {
-					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Lock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) o = false;
+					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Lock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) proceed = false;
 				}
-				if(o == true) {
+				if(proceed == true) {
 					try {
 						int result = doc.Lock();
 						if(result != 0) throw new SystemException("Error locking document. Error code " + result + ".");
@@ -1942,11 +1942,11 @@ namespace CyraVex.OpenSave {
 		private void OnUnLock() {
 			for(int i = 0; i < this.displaySpace.SelectedItems.Count; i++) {
 				CyraVexDocument doc = (CyraVexDocument)this.displaySpace.SelectedItems[i].Tag;
-				bool o = true;
+				bool proceed = true;
 				if(doc.ReadOnly == true) {
-					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.UnLock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) o = false;
+					if(MessageBox.Show(this, String.Format(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.UnLock.Override"), doc.LockUser, doc.LockTime.ToString("yyyy-MM-dd HH:mm")), CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Message.Warning"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes) proceed = false;
 				}
-				if(o == true) {
+				if(proceed == true) {
 					try {
 						int result = doc.UnLock();
 						if(result != 0) throw new SystemException("Error unlocking document. Error code " + result + ".");
@@ -2053,12 +2053,12 @@ namespace CyraVex.OpenSave {
 					try {
 						int result = doc.Save(true, true, false);
 						if(result != 0) throw new SystemException("Error saving document. Error code " + result + ".");
-						bool l = true;
+						bool isNew = true;
 						// An overwritten document is already in doc; only a new id is added.
 						for(int i = 0; i < this.doc.Count; i++) {
-							if(this.doc[i].Id == doc.Id) l = false;
+							if(this.doc[i].Id == doc.Id) isNew = false;
 						}
-						if(l) this.doc.Add(doc);
+						if(isNew) this.doc.Add(doc);
 						DisplayLocalizedBox("Message.Information", "Message.ImportSuccess.Text", MessageBoxIcon.Information, MessageBoxButtons.OK);
 					} catch(Exception e) {
 						DisplayError(e);
@@ -2088,10 +2088,10 @@ namespace CyraVex.OpenSave {
 				save.DefaultExt = CyraVexDocument.GetExtension(selection.Type);
 				save.Filter = GetDocumentName(selection.Type, true) + " (*." + save.DefaultExt + ")|*." + save.DefaultExt + "|" + CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "File.Save.Xml") + " (*.xml)|*.xml";
 				if(save.ShowDialog() == DialogResult.OK) {
-					FileStream e = new FileStream(save.FileName, FileMode.Create, FileAccess.Write);
-					e.Write(selection.Content, 0, selection.Content.Length);
-					e.Flush();
-					e.Close();
+					FileStream stream = new FileStream(save.FileName, FileMode.Create, FileAccess.Write);
+					stream.Write(selection.Content, 0, selection.Content.Length);
+					stream.Flush();
+					stream.Close();
 					DisplayLocalizedBox("Message.Information", "Message.ExportSuccess.Text", MessageBoxIcon.Information, MessageBoxButtons.OK);
 				}
 			} catch(Exception e) {
@@ -2129,13 +2129,13 @@ namespace CyraVex.OpenSave {
 		/// </summary>
 		public void SetFileGroups(CyraVexDocument.DocumentType[] types, bool commonType, bool dataOnly) {
 			this.cbFileType.Items.Clear();
-			FileTypeGroup[] g = new FileTypeGroup[types.Length];
+			FileTypeGroup[] groups = new FileTypeGroup[types.Length];
 			for (int i = 0; i < types.Length; i++) {
-				g[i] = new FileTypeGroup(types[i], dataOnly);
+				groups[i] = new FileTypeGroup(types[i], dataOnly);
 			}
-			if(commonType) this.cbFileType.Items.Add(new FileTypeGroupRef("Document.OpenSave.Filter", g));
-			for (int i = 0; i < g.Length; i++) {
-				this.cbFileType.Items.Add(g[i]);
+			if(commonType) this.cbFileType.Items.Add(new FileTypeGroupRef("Document.OpenSave.Filter", groups));
+			for (int i = 0; i < groups.Length; i++) {
+				this.cbFileType.Items.Add(groups[i]);
 			}
 			if(this.cbFileType.Items.Count > 0) {
 				this.cbFileType.SelectedIndex = 0;
@@ -2220,11 +2220,11 @@ namespace CyraVex.OpenSave {
 		/// <returns>Selected array</returns>
 		public CyraVexDocument[] GetCurrentSelection() {
 			if(this.displaySpace.SelectedItems.Count > 0) {
-				CyraVexDocument[] p = new CyraVexDocument[displaySpace.SelectedItems.Count];
+				CyraVexDocument[] selection = new CyraVexDocument[displaySpace.SelectedItems.Count];
 				for(int x = 0; x < this.displaySpace.SelectedItems.Count; x++) {
-					p[x] = (CyraVexDocument)this.displaySpace.SelectedItems[x].Tag;
+					selection[x] = (CyraVexDocument)this.displaySpace.SelectedItems[x].Tag;
 				}
-				return p;
+				return selection;
 			}
 			return null;
 		}
@@ -2341,12 +2341,12 @@ namespace CyraVex.OpenSave {
 						return;
 					}
 				} else if(LoadContent) {
-					CyraVexDocument[] d = SelectedItems;
-					if(d != null) {
+					CyraVexDocument[] selected = SelectedItems;
+					if(selected != null) {
 						try {
-							for(int i = 0; i < d.Length; i++) {
-								if(!d[i].HasLoadedContent()) {
-									int cl = d[i].LoadContent();
+							for(int i = 0; i < selected.Length; i++) {
+								if(!selected[i].HasLoadedContent()) {
+									int cl = selected[i].LoadContent();
 									if(cl != 0) throw new SystemException("Error loading document content. Error code " + cl + ".");
 								}
 							}
@@ -2386,16 +2386,16 @@ namespace CyraVex.OpenSave {
 		/// <summary>
 		/// Shows the open file dialog box.
 		/// </summary>
-		public DialogResult ShowOpenDialog(bool flag) {
-			// flag true installs one filter per DocumentType value, folder type included, after a
+		public DialogResult ShowOpenDialog(bool allTypes) {
+			// allTypes true installs one filter per DocumentType value, folder type included, after a
 			// combined entry.
-			if(flag) {
-				System.Array ar = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
-				CyraVexDocument.DocumentType[] p = new CyraVexDocument.DocumentType[ar.Length];
-				for(int i = 0; i < ar.Length; i++) {
-					p[i] = (CyraVexDocument.DocumentType)ar.GetValue(i);
+			if(allTypes) {
+				System.Array values = Enum.GetValues(typeof(CyraVexDocument.DocumentType));
+				CyraVexDocument.DocumentType[] types = new CyraVexDocument.DocumentType[values.Length];
+				for(int i = 0; i < values.Length; i++) {
+					types[i] = (CyraVexDocument.DocumentType)values.GetValue(i);
 				}
-				SetFileGroups(p);
+				SetFileGroups(types);
 			}
 			return ShowOpenDialog(null);
 		}
@@ -2627,11 +2627,11 @@ namespace CyraVex.OpenSave {
 			return CyraVex.Resources.Text.Get("Document.Type." + type);
 		}
 		/// <summary>
-		/// flag true reads the Document.Select.* text used by the filters; false reads the
+		/// forFilter true reads the Document.Select.* text used by the filters; false reads the
 		/// Document.Type.* text.
 		/// </summary>
-		public static String GetDocumentName(CyraVexDocument.DocumentType type, bool flag) {
-			if(flag) {
+		public static String GetDocumentName(CyraVexDocument.DocumentType type, bool forFilter) {
+			if(forFilter) {
 				return CyraVex.Resources.Text.Get("Document.Select." + type);
 			} else {
 				return GetDocumentName(type);

@@ -167,13 +167,13 @@ namespace CyraVex.Rdl.Viewer {
 		/// Returns whether the popup changed anything since the last call, and clears that flag.
 		/// </summary>
 		public bool AcceptChanges() {
-			bool r = false;
+			bool changed = false;
 			if (dimPopup != null) {
-				r = dimPopup.Content.HasChanged;
+				changed = dimPopup.Content.HasChanged;
 				dimPopup.Content.HasChanged = false;
 			}
 			actualChanges = Brushes.Black;
-			return r;
+			return changed;
 		} //AcceptChanges
 
 		/// <summary>
@@ -181,14 +181,14 @@ namespace CyraVex.Rdl.Viewer {
 		/// a "Name: value" pair.
 		/// </summary>
 		public string GetSelectedValues() {
-			string r = actualValue == null ? string.Empty : actualValue; 
-			if (r == allString) 
-				r = string.Empty;
-			if (r == nothingString)
-				r = string.Empty;
-			return string.IsNullOrEmpty(r)
+			string selected = actualValue == null ? string.Empty : actualValue; 
+			if (selected == allString) 
+				selected = string.Empty;
+			if (selected == nothingString)
+				selected = string.Empty;
+			return string.IsNullOrEmpty(selected)
 				? string.Empty
-				: dimension.Text + ": " + r;
+				: dimension.Text + ": " + selected;
 		} //GetSelectedValues
 		#endregion
 
@@ -685,12 +685,12 @@ namespace CyraVex.Rdl.Viewer {
 			// Row 0 is the mask/header row, so it maps to -1, and list rows map to 0 and up.
 			int i = e.Y / rowSize - 1;
 			if (i < 0) {
-				int i2 = e.X - (Width - MaskRightSize.Width);
-				if (i2 >= 0) {
-					i2 = e.X - (Width - MaskRightSize.Width);
-					if (i2 >= 0) {
+				int maskX = e.X - (Width - MaskRightSize.Width);
+				if (maskX >= 0) {
+					maskX = e.X - (Width - MaskRightSize.Width);
+					if (maskX >= 0) {
 						// Left cell gives state 0 (ticked), right cell gives state 1 (unticked).
-						ApplyMask(i2 < BITMAP_SIZE ? 0 : 1);
+						ApplyMask(maskX < BITMAP_SIZE ? 0 : 1);
 						Refresh();
 					} //if
 				} //if

@@ -127,11 +127,11 @@ namespace CyraVex.Service.Client.Manager {
                                     // includes 127.0.0.1. The first machine found is therefore
                                     // reported with Index 2, and Count is -1 because the total is
                                     // not known yet.
-                                    SearchEventArgs e2 = new SearchEventArgs(SearchEventType.Search, deEntry.Name, addresses.Count, -1);
+                                    SearchEventArgs args = new SearchEventArgs(SearchEventType.Search, deEntry.Name, addresses.Count, -1);
 
-                                    targetStep(this, e2);
+                                    targetStep(this, args);
 
-                                    if (e2.Cancel) {
+                                    if (args.Cancel) {
                                         this.SetAsyncFlag(false);
                                     }
                                 }
@@ -220,11 +220,11 @@ namespace CyraVex.Service.Client.Manager {
                             Transfer.ReadString(ns);
 
                             if (state.TargetStep != null) {
-                                SearchEventArgs e2 = new SearchEventArgs(SearchEventType.Success, state.Address, -1, -1);
+                                SearchEventArgs args = new SearchEventArgs(SearchEventType.Success, state.Address, -1, -1);
 
-                                state.TargetStep(this, e2);
+                                state.TargetStep(this, args);
 
-                                if (e2.Cancel) {
+                                if (args.Cancel) {
                                     this.SetAsyncFlag(false);
                                 }
                             }
@@ -237,7 +237,7 @@ namespace CyraVex.Service.Client.Manager {
                 }
             } catch {
             } finally {
-                // Every socket opened at 147 is closed here, whether the connect failed, the PING
+                // Every socket opened in Search is closed here, whether the connect failed, the PING
                 // failed or the search had already ended.
                 if (state.Socket != null) {
                     state.Socket.Close();
@@ -248,7 +248,7 @@ namespace CyraVex.Service.Client.Manager {
             if (this.GetAsyncFlag()) {
                 // The read and write of the count are two separate locks, so two callbacks
                 // finishing together can both read the same value and one increment is lost. The
-                // search still ends through the no-progress check at 159.
+                // search still ends through the no-progress check of Search's polling loop.
                 this.SetAsyncCount(this.GetAsyncCount() + 1);
 
                 // 執行步驟
@@ -256,11 +256,11 @@ namespace CyraVex.Service.Client.Manager {
                     // Index is the number of callbacks counted so far and Count is the total
                     // number of addresses. For example, with 8 addresses the third finished host
                     // reports Index 3 and Count 8, which is enough to drive a progress bar.
-                    SearchEventArgs e2 = new SearchEventArgs(SearchEventType.Connect, state.Address, this.GetAsyncCount(), state.AsyncCount);
+                    SearchEventArgs args = new SearchEventArgs(SearchEventType.Connect, state.Address, this.GetAsyncCount(), state.AsyncCount);
 
-                    state.TargetStep(this, e2);
+                    state.TargetStep(this, args);
 
-                    if (e2.Cancel) {
+                    if (args.Cancel) {
                         this.SetAsyncFlag(false);
                     }
                 }

@@ -16,7 +16,7 @@ namespace DalnoVo.Controls.Grid {
 		private SelectMode selectionMode = SelectMode.Normal;	//0701011000
 		private EditMode editionMode = EditMode.None;	//0701010000
 		private bool filterVisible = false;				//0701041000
-		private int filterHight = 20;					//0701040000
+		private int filterHeight = 20;					//0701040000
 		private bool fixedEnabled = true;				//0701030100
 
 		private IDataModel dataModel;					//0701010000
@@ -99,8 +99,8 @@ namespace DalnoVo.Controls.Grid {
 		}
 
 		public int FilterHight {
-			get { return this.filterHight; }
-			set { this.filterHight = value; }
+			get { return this.filterHeight; }
+			set { this.filterHeight = value; }
 		}
 
 		public bool FixedEnabled {
@@ -141,7 +141,7 @@ namespace DalnoVo.Controls.Grid {
 
 		public int NoScrollHeight {//0702040101
 			// Total height without scrolling: filter strip, header, all rows and one border pixel.
-			get { return this.surface.Y + (this.filterVisible ? this.filterHight : 0) + (this.rowHeader ? this.rowHeaderHeight : 0) + (this.dataModel != null ? this.dataModel.GetRowCount() * this.rowHeight : 0) + 1; }
+			get { return this.surface.Y + (this.filterVisible ? this.filterHeight : 0) + (this.rowHeader ? this.rowHeaderHeight : 0) + (this.dataModel != null ? this.dataModel.GetRowCount() * this.rowHeight : 0) + 1; }
 		}
 
 		public ColumnSelectionInfo SelectedColumnInfo {
@@ -572,7 +572,7 @@ namespace DalnoVo.Controls.Grid {
 		/// the current model size; an empty model clears them.
 		/// </summary>
 		private void RefreshLayout() {
-			this.surface = new Rectangle(0, this.filterVisible ? this.filterHight : 0, Width, Height - (this.filterVisible ? this.filterHight : 0));
+			this.surface = new Rectangle(0, this.filterVisible ? this.filterHeight : 0, Width, Height - (this.filterVisible ? this.filterHeight : 0));
 
 			if(this.dataModel != null) {
 				int cc = this.dataModel.GetColumnCount();
@@ -645,7 +645,7 @@ namespace DalnoVo.Controls.Grid {
 				// Maximum is padded by LargeChange - 1 because a scroll bar's reachable Value is
 				// Maximum - LargeChange + 1; this lets the last visible column become the first
 				// shown.
-				this.hScrollBar.Maximum = Math.Max(0, GetVisibleCoulmnCount() - 1 + this.hScrollBar.LargeChange - 1);
+				this.hScrollBar.Maximum = Math.Max(0, GetVisibleColumnCount() - 1 + this.hScrollBar.LargeChange - 1);
 				// With fixed columns enabled the bar cannot scroll below the visible fixed
 				// columns, as those are drawn before the scrolled ones.
 				this.hScrollBar.Minimum = this.fixedEnabled ? Math.Max(GetFixedVisibleColumnCount(), 0) : 0;
@@ -698,7 +698,7 @@ namespace DalnoVo.Controls.Grid {
 					if(col.Visible) {
 						if(col.Filter != null) {
 							col.Filter.Control.Visible = true;
-							col.Filter.Control.Bounds = new Rectangle(x, this.surface.Y - this.filterHight, col.Width, this.filterHight);
+							col.Filter.Control.Bounds = new Rectangle(x, this.surface.Y - this.filterHeight, col.Width, this.filterHeight);
 						}
 						x += col.Width;
 					}
@@ -750,7 +750,7 @@ namespace DalnoVo.Controls.Grid {
 				else if(r.X > this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0)) {
 					int w = this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0) - r.X;
 					int s = hv;
-					for(int i = GetVisibleColumnIndex(s); w < 0 && i < GetVisibleCoulmnCount() && i + 1 < this.columns.Count; ) {
+					for(int i = GetVisibleColumnIndex(s); w < 0 && i < GetVisibleColumnCount() && i + 1 < this.columns.Count; ) {
 						i++;
 						GridColumn col = this.columns[i];
 						if(col.Visible) {
@@ -758,7 +758,7 @@ namespace DalnoVo.Controls.Grid {
 							s++;
 						}
 					}
-					hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleCoulmnCount() - 1, s));
+					hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleColumnCount() - 1, s));
 				}
 				if(r.Y < this.surface.Y + (this.rowHeader ? this.rowHeaderHeight : 0)) {
 					int h = r.Y - (this.surface.Y + (this.rowHeader ? this.rowHeaderHeight : 0));
@@ -785,7 +785,7 @@ namespace DalnoVo.Controls.Grid {
 				if(r.Right > this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0)) {
 					int w = this.surface.Right - (this.vScrollBar.Visible ? this.vScrollBar.Width : 0) - r.Right;
 					int s = hv;
-					for(int i = GetVisibleColumnIndex(s); w < 0 && s < x && i < GetVisibleCoulmnCount() && i + 1 < this.columns.Count; ) {
+					for(int i = GetVisibleColumnIndex(s); w < 0 && s < x && i < GetVisibleColumnCount() && i + 1 < this.columns.Count; ) {
 						i++;
 						GridColumn col = this.columns[i];
 						if(col.Visible) {
@@ -797,7 +797,7 @@ namespace DalnoVo.Controls.Grid {
 					// of the fixed area, so a cell wider than the view is not scrolled past its
 					// start.
 					if(r.X > this.surface.X + (this.rowNumbers ? this.rowNumbersWidth : 0) + (this.fixedEnabled ? SumFixedColumnWidth() : 0)) {
-						hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleCoulmnCount() - 1, s));
+						hv = Math.Max(this.hScrollBar.Minimum, Math.Min(GetVisibleColumnCount() - 1, s));
 					}
 				}
 				if(r.Bottom > this.surface.Bottom - (this.hScrollBar.Visible ? this.hScrollBar.Height : 0)) {
@@ -921,7 +921,7 @@ namespace DalnoVo.Controls.Grid {
 			return l.ToArray();
 		}
 
-		private int GetVisibleCoulmnCount() {
+		private int GetVisibleColumnCount() {
 			int l = 0;
 			if(this.columns != null) {
 				for(int c = 0; c < this.columns.Count; c++) {
@@ -2709,23 +2709,23 @@ namespace DalnoVo.Controls.Grid {
 		}
 
 		public class ColumnInfo {
-			private List<GridColumn> array = new List<GridColumn>();
+			private List<GridColumn> columns = new List<GridColumn>();
 
 			public int Count {
-				get { return this.array.Count; }
+				get { return this.columns.Count; }
 			}
 
 			public GridColumn this[int index] {
 				get {
-					return -1 < index && index < this.array.Count ?
-						this.array[index] : null;
+					return -1 < index && index < this.columns.Count ?
+						this.columns[index] : null;
 				}
 			}
 
 			public GridColumn this[string name] {
 				get {
-					for(int i = 0; i < this.array.Count; i++) {
-						GridColumn col = this.array[i];
+					for(int i = 0; i < this.columns.Count; i++) {
+						GridColumn col = this.columns[i];
 						if(col.Name == name) {
 							return col;
 						}
@@ -2735,7 +2735,7 @@ namespace DalnoVo.Controls.Grid {
 			}
 
 			internal void Add(GridColumn c) {
-				this.array.Add(c);
+				this.columns.Add(c);
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace DalnoVo.Controls
 		bool showCloseButton = true;
 		bool showNavigateButton = true;
 		bool showCloseButtonOnPages;
-		bool doubleDuffer;
+		bool doubleBuffer;
 		bool rotateTab;
 		bool enforceClosingPage;
 		bool swapTabsUsingMouse;
@@ -90,10 +90,10 @@ namespace DalnoVo.Controls
 
 		public bool DoubleBuffer
 		{
-			get { return doubleDuffer; }
+			get { return doubleBuffer; }
 			set
 			{
-				doubleDuffer = value;
+				doubleBuffer = value;
 				if (value)
 					SetStyle(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 				else
@@ -389,8 +389,8 @@ namespace DalnoVo.Controls
 		{
 			// The gradient rectangle is made very wide so the colour hardly changes across a
 			// single corner.
-			using (var brush2 = new LinearGradientBrush(new Rectangle(x, y, 4000, tabSize), Color.White, color, -20f, true))
-				canvas.FillPolygon(brush2, new Point[] { new Point(x, y + tabSize), new Point(x + tabSize, y), new Point(x + tabSize, y + tabSize) });
+			using (var brush = new LinearGradientBrush(new Rectangle(x, y, 4000, tabSize), Color.White, color, -20f, true))
+				canvas.FillPolygon(brush, new Point[] { new Point(x, y + tabSize), new Point(x + tabSize, y), new Point(x + tabSize, y + tabSize) });
 			canvas.DrawLine(Pens.Black, x + tabSize, y + 1, x, y + 1 + tabSize);
 		}
 
@@ -470,9 +470,9 @@ namespace DalnoVo.Controls
 				canvas.FillRectangle(disableTab, x + tabSizeHalf, y + 2, width, tabSize - 2);
 			if (!Enabled)
 			{
-				var whiteTransparntBrush = new SolidBrush(Color.FromArgb(128, Color.White));
-				canvas.FillRectangle(whiteTransparntBrush, x + tabSizeHalf, y + 1, width + 1, Height - 1);
-				whiteTransparntBrush.Dispose();
+				var whiteTransparentBrush = new SolidBrush(Color.FromArgb(128, Color.White));
+				canvas.FillRectangle(whiteTransparentBrush, x + tabSizeHalf, y + 1, width + 1, Height - 1);
+				whiteTransparentBrush.Dispose();
 			}
 		}
 
@@ -486,8 +486,8 @@ namespace DalnoVo.Controls
 			int width = tab.width;
 			Rectangle brushRect = new Rectangle(x + tabSizeHalf, y + 1, width, tabSize - 1);
 			Color selColor = tab.SelectedColor.IsEmpty ? activeColor : tab.SelectedColor;
-			using (var brush2 = new LinearGradientBrush(brushRect, Color.White, Enabled ? selColor : Color.White, -20f, true))
-				canvas.FillRectangle(brush2, brushRect);
+			using (var brush = new LinearGradientBrush(brushRect, Color.White, Enabled ? selColor : Color.White, -20f, true))
+				canvas.FillRectangle(brush, brushRect);
 			// The area under the slant is cleared first. The triangle is then drawn half a tab
 			// further left, so it overlaps the right end of the previous tab.
 			canvas.FillRectangle(backgroundBrush, x, y, tabSizeHalf, tabSize);

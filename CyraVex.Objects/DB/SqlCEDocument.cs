@@ -122,7 +122,7 @@ namespace CyraVex.Objects.DB
                     else
                     {
                         // The reader is left open on this return; the finally block closes it.
-                        return 16;
+                        return CyraVex.DB.DbCode.ERR_NO_RECORD_FOUND;
                     }
 
                     reader.Close();
@@ -296,7 +296,7 @@ namespace CyraVex.Objects.DB
                     // document.
                     dbCommon.CreateCommand(
                         String.Format("INSERT INTO DocumentRights" +
-                        " SELECT id UserId, {1} DocumentId, 0 Rights FROM s_user WHERE id <> {0} AND type = 1", connection.UserInfo.Id, document.Id)).ExecuteNonQuery(); ;
+                        " SELECT id UserId, {1} DocumentId, 0 Rights FROM s_user WHERE id <> {0} AND type = 1", connection.UserInfo.Id, document.Id)).ExecuteNonQuery();
                 }
                 catch (Exception e)
                 {

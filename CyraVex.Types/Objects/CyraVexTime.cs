@@ -1945,20 +1945,20 @@ namespace CyraVex.Types.Objects
             {
                 xml.WriteStartElement("Minutely");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Minutely.Type));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Minutely.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Minutely.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Hourly)
             {
                 xml.WriteStartElement("Hourly");
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Hourly.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Hourly.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Daily)
             {
                 xml.WriteStartElement("Daily");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Daily.Type));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Daily.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Daily.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Weekly)
@@ -1987,41 +1987,41 @@ namespace CyraVex.Types.Objects
             {
                 xml.WriteStartElement("Monthly");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Monthly.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.Monthly.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.Monthly.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.Monthly.DayType));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.Monthly.Ordinal));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Monthly.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Monthly.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Quarterly)
             {
                 xml.WriteStartElement("Quarterly");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Quarterly.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.Quarterly.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.Quarterly.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.Quarterly.DayType));
-                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString((int)Cycle.Quarterly.MonthNumber));
+                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString(Cycle.Quarterly.MonthNumber));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.Quarterly.Ordinal));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.Quarterly.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.Quarterly.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.HalfAnually)
             {
                 xml.WriteStartElement("HalfAnually");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.HalfAnually.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.HalfAnually.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.HalfAnually.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.HalfAnually.DayType));
-                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString((int)Cycle.HalfAnually.MonthNumber));
+                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString(Cycle.HalfAnually.MonthNumber));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.HalfAnually.Ordinal));
-                xml.WriteAttributeString("Period", XmlUtil.ToString((int)Cycle.HalfAnually.Period));
+                xml.WriteAttributeString("Period", XmlUtil.ToString(Cycle.HalfAnually.Period));
                 xml.WriteEndElement();
             }
             else if (Cycle.Type == CycleType.Yearly)
             {
                 xml.WriteStartElement("Yearly");
                 xml.WriteAttributeString("Type", XmlUtil.ToString((int)Cycle.Yearly.Type));
-                xml.WriteAttributeString("DayNumber", XmlUtil.ToString((int)Cycle.Yearly.DayNumber));
+                xml.WriteAttributeString("DayNumber", XmlUtil.ToString(Cycle.Yearly.DayNumber));
                 xml.WriteAttributeString("DayType", XmlUtil.ToString((int)Cycle.Yearly.DayType));
-                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString((int)Cycle.Yearly.MonthNumber));
+                xml.WriteAttributeString("MonthNumber", XmlUtil.ToString(Cycle.Yearly.MonthNumber));
                 xml.WriteAttributeString("Ordinal", XmlUtil.ToString((int)Cycle.Yearly.Ordinal));
                 xml.WriteEndElement();
             }
@@ -2129,20 +2129,20 @@ namespace CyraVex.Types.Objects
                 TimeType bt = XmlUtil.ToInt32(xml.GetAttribute("Type"), (int)TimeType.Today) == (int)TimeType.Constant ?
                     TimeType.Constant : TimeType.Today;
                 DateTime dt = XmlUtil.ToDateTime(xml.GetAttribute("BaseTime"), DateTime.Now);
-                PeriodPriority pp = (PeriodPriority)XmlUtil.ToInt32(xml.GetAttribute("Priority"), 0);
+                PeriodPriority stopPriority = (PeriodPriority)XmlUtil.ToInt32(xml.GetAttribute("Priority"), 0);
                 //Adjust
                 XmlUtil.ReadTo(xml, "Adjust");
-                CyraVexTimeAdjust a = new CyraVexTimeAdjust();
-                a.Year = XmlUtil.ToInt32(xml.GetAttribute("Year"), 0);
-                a.Month = XmlUtil.ToInt32(xml.GetAttribute("Month"), 0);
-                a.Day = XmlUtil.ToInt32(xml.GetAttribute("Day"), 0);
+                CyraVexTimeAdjust stopAdjust = new CyraVexTimeAdjust();
+                stopAdjust.Year = XmlUtil.ToInt32(xml.GetAttribute("Year"), 0);
+                stopAdjust.Month = XmlUtil.ToInt32(xml.GetAttribute("Month"), 0);
+                stopAdjust.Day = XmlUtil.ToInt32(xml.GetAttribute("Day"), 0);
                 //Align
                 XmlUtil.ReadTo(xml, "Align");
-                CyraVexTimeAlign a1 = new CyraVexTimeAlign();
-                a1.Year = XmlUtil.ToBool(xml.GetAttribute("Year"), false);
-                a1.HalfYear = XmlUtil.ToBool(xml.GetAttribute("HalfYear"), false);
-                a1.Quarter = XmlUtil.ToBool(xml.GetAttribute("Quarter"), false);
-                a1.Month = XmlUtil.ToBool(xml.GetAttribute("Month"), false);
+                CyraVexTimeAlign stopAlign = new CyraVexTimeAlign();
+                stopAlign.Year = XmlUtil.ToBool(xml.GetAttribute("Year"), false);
+                stopAlign.HalfYear = XmlUtil.ToBool(xml.GetAttribute("HalfYear"), false);
+                stopAlign.Quarter = XmlUtil.ToBool(xml.GetAttribute("Quarter"), false);
+                stopAlign.Month = XmlUtil.ToBool(xml.GetAttribute("Month"), false);
                 TimeStart.Adjust = adjust;
                 TimeStart.Align = align;
                 TimeStart.BaseTime = baseTime;
@@ -2150,9 +2150,9 @@ namespace CyraVex.Types.Objects
                 TimeStart.Type = today ? TimeType.Today : TimeType.Constant;
 
                 TimeStop.Count = count;
-                TimeStop.Adjust = a;
-                TimeStop.Align = a1;
-                TimeStop.Priority = pp;
+                TimeStop.Adjust = stopAdjust;
+                TimeStop.Align = stopAlign;
+                TimeStop.Priority = stopPriority;
                 TimeStop.Type = t;
             }
             else

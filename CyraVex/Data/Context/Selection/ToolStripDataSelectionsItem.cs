@@ -107,32 +107,32 @@ namespace CyraVex.Data.Context.Selection
     }
 
     public ToolStripDataSelectionsItem()
-      : base((Control) new System.Windows.Forms.ToolStrip())
+      : base(new System.Windows.Forms.ToolStrip())
     {
       this.combo = new ToolStripComboItem();
       this.combo.Combo.DropDownStyle = ComboBoxStyle.DropDownList;
       this.combo.OnDropDown += new ToolStripComboItem.DropDown(this.combo_OnDropDown);
       this.edit = new ToolStripButton();
       this.edit.DisplayStyle = ToolStripItemDisplayStyle.Image;
-      this.edit.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Edit.ico").ToBitmap();
+      this.edit.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Edit.ico").ToBitmap();
       this.edit.Visible = false;
       this.drop = new ToolStripDropDownButton();
-      this.drop.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
+      this.drop.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
       this.content = new ToolStripMenuItem();
-      this.content.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddDocument.ico").ToBitmap();
-      this.drop.DropDownItems.Add((ToolStripItem) this.content);
+      this.content.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddDocument.ico").ToBitmap();
+      this.drop.DropDownItems.Add(this.content);
       this.profile = new ToolStripMenuItem();
-      this.profile.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddProfile.ico").ToBitmap();
-      this.drop.DropDownItems.Add((ToolStripItem) this.profile);
+      this.profile.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "AddProfile.ico").ToBitmap();
+      this.drop.DropDownItems.Add(this.profile);
       this.add = new ToolStripButton();
       this.add.DisplayStyle = ToolStripItemDisplayStyle.Image;
-      this.add.Image = (Image) Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
+      this.add.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Add.ico").ToBitmap();
       System.Windows.Forms.ToolStrip control = (System.Windows.Forms.ToolStrip) this.Control;
-      control.Renderer = (ToolStripRenderer) new ToolStripDataSelectionsItem.InternalToolStripRenderer();
+      control.Renderer = new ToolStripDataSelectionsItem.InternalToolStripRenderer();
       control.GripStyle = ToolStripGripStyle.Hidden;
-      control.Items.Add((ToolStripItem) this.combo);
-      control.Items.Add((ToolStripItem) this.edit);
-      control.Items.Add((ToolStripItem) this.drop);
+      control.Items.Add(this.combo);
+      control.Items.Add(this.edit);
+      control.Items.Add(this.drop);
       this.edit.Click += new EventHandler(this.edit_Click);
       this.content.Click += new EventHandler(this.content_Click);
       this.profile.Click += new EventHandler(this.profile_Click);
@@ -153,16 +153,16 @@ namespace CyraVex.Data.Context.Selection
       switch (type)
       {
         case ToolStripDataSelectionsItem.ModeType.Designer:
-          if (!control.Items.Contains((ToolStripItem) this.add))
+          if (!control.Items.Contains(this.add))
             break;
-          control.Items.Remove((ToolStripItem) this.add);
-          control.Items.Add((ToolStripItem) this.drop);
+          control.Items.Remove(this.add);
+          control.Items.Add(this.drop);
           break;
         case ToolStripDataSelectionsItem.ModeType.Explorer:
-          if (!control.Items.Contains((ToolStripItem) this.drop))
+          if (!control.Items.Contains(this.drop))
             break;
-          control.Items.Remove((ToolStripItem) this.drop);
-          control.Items.Add((ToolStripItem) this.add);
+          control.Items.Remove(this.drop);
+          control.Items.Add(this.add);
           break;
       }
     }
@@ -172,11 +172,11 @@ namespace CyraVex.Data.Context.Selection
     /// document is set. Outside Designer, the add button is hidden once the selections carry
     /// RuntimeReadOnly.
     /// </summary>
-    private void SetDocument(CyraVexDataSpace selection)
+    private void SetDocument(CyraVexDataSpace document)
     {
-      this.SetComboSelection(selection != null ? selection.Selection : (DataSelection) null, ToolStripDataSelectionsItem.SelectionType.Document);
+      this.SetComboSelection(document != null ? document.Selection : null, ToolStripDataSelectionsItem.SelectionType.Document);
       this.add.Visible = this.Mode == ToolStripDataSelectionsItem.ModeType.Designer || (this.GetAttribute() & DataSelections.Attribute.RuntimeReadOnly) == 0;
-      this.Enabled = selection != null;
+      this.Enabled = document != null;
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ namespace CyraVex.Data.Context.Selection
       this.combo.Combo.Items.Clear();
       if (selection != null)
       {
-        this.combo.Combo.Items.Add((object) new ToolStripDataSelectionsItem.ComboItem(selection, type));
+        this.combo.Combo.Items.Add(new ToolStripDataSelectionsItem.ComboItem(selection, type));
         this.combo.Combo.SelectedIndex = 0;
       }
       this.edit.Enabled = this.mode == ToolStripDataSelectionsItem.ModeType.Designer || type == ToolStripDataSelectionsItem.SelectionType.Profile;
@@ -198,7 +198,7 @@ namespace CyraVex.Data.Context.Selection
     private DataSelection GetComboSelection()
     {
       if (this.combo.Combo.SelectedItem == null)
-        return (DataSelection) null;
+        return null;
       return ((ToolStripDataSelectionsItem.ComboItem) this.combo.Combo.SelectedItem).Selection;
     }
 
@@ -221,20 +221,20 @@ namespace CyraVex.Data.Context.Selection
     private void CreateForm()
     {
       this.form = new PanelForm();
-      EditorStripItem editorStripItem1 = new EditorStripItem();
-      editorStripItem1.Tag = (object) ToolStripDataSelectionsItem.SelectionType.Document;
-      editorStripItem1.Image = ToolStripDataSelectionsItem.IMAGE_ICON_DOCUMENT;
-      editorStripItem1.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Title");
-      editorStripItem1.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Text");
-      editorStripItem1.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) == DataSelections.Attribute.RuntimeFixed || this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Document;
-      this.form.Strip.Items.Add(editorStripItem1);
-      EditorStripItem editorStripItem2 = new EditorStripItem();
-      editorStripItem2.Tag = (object) ToolStripDataSelectionsItem.SelectionType.Profile;
-      editorStripItem2.Image = ToolStripDataSelectionsItem.IMAGE_ICON_PROFILE;
-      editorStripItem2.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Title");
-      editorStripItem2.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Text");
-      editorStripItem2.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) != DataSelections.Attribute.RuntimeFixed && this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Profile;
-      this.form.Strip.Items.Add(editorStripItem2);
+      EditorStripItem documentItem = new EditorStripItem();
+      documentItem.Tag = ToolStripDataSelectionsItem.SelectionType.Document;
+      documentItem.Image = ToolStripDataSelectionsItem.IMAGE_ICON_DOCUMENT;
+      documentItem.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Title");
+      documentItem.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Document.ToolTip.Text");
+      documentItem.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) == DataSelections.Attribute.RuntimeFixed || this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Document;
+      this.form.Strip.Items.Add(documentItem);
+      EditorStripItem profileItem = new EditorStripItem();
+      profileItem.Tag = ToolStripDataSelectionsItem.SelectionType.Profile;
+      profileItem.Image = ToolStripDataSelectionsItem.IMAGE_ICON_PROFILE;
+      profileItem.ToolTipTitle = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Title");
+      profileItem.ToolTipText = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Profile.ToolTip.Text");
+      profileItem.Selected = (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) != DataSelections.Attribute.RuntimeFixed && this.GetComboType() == ToolStripDataSelectionsItem.SelectionType.Profile;
+      this.form.Strip.Items.Add(profileItem);
       this.form.Strip.Visible = this.Mode == ToolStripDataSelectionsItem.ModeType.Designer || (this.GetAttribute() & DataSelections.Attribute.RuntimeFixed) != DataSelections.Attribute.RuntimeFixed;
       this.form.Strip.OnItemSelect += new EditorStrip.ItemSelect(this.Strip_OnItemSelect);
       this.form.Select.OnItemAction += new EditorSelect.ItemAction(this.Select_OnItemAction);
@@ -263,12 +263,12 @@ namespace CyraVex.Data.Context.Selection
       if (this.form == null)
         return;
       this.form.Visible = false;
-      this.form = (PanelForm) null;
+      this.form = null;
     }
 
     private void DisplaySelection(ToolStripDataSelectionsItem.SelectionType type)
     {
-      DataSelection[] selection = (DataSelection[]) null;
+      DataSelection[] selection = null;
       switch (type)
       {
         case ToolStripDataSelectionsItem.SelectionType.Document:
@@ -276,7 +276,7 @@ namespace CyraVex.Data.Context.Selection
           {
             // Copies the collection into an array so the panel list doesn't hold the document's
             // live collection.
-            selection = new List<DataSelection>((IEnumerable<DataSelection>) this.document.Selections).ToArray();
+            selection = new List<DataSelection>(this.document.Selections).ToArray();
             break;
           }
           break;
@@ -303,8 +303,8 @@ namespace CyraVex.Data.Context.Selection
       this.form.Select.Items.Clear();
       if (selection == null)
         return;
-      foreach (DataSelection selection1 in selection)
-        this.form.Select.Items.Add((EditorSelectItem) this.CreateItem(selection1, type));
+      foreach (DataSelection entry in selection)
+        this.form.Select.Items.Add(this.CreateItem(entry, type));
     }
 
     /// <summary>
@@ -324,10 +324,10 @@ namespace CyraVex.Data.Context.Selection
           {
             switch (selectItemAction.Key)
             {
-              case "DEFAULT":
+              case ACTION_DEFAULT:
                 selectItemAction.Image = selectionSelectItem.Selection.Id != this.document.Selection.Id ? ToolStripDataSelectionsItem.IMAGE_ACTION_CIRCLE : ToolStripDataSelectionsItem.IMAGE_ACTION_OK;
                 break;
-              case "DELETE":
+              case ACTION_DELETE:
                 selectItemAction.Enabled = selectionSelectItem.Selection.Id != this.document.Selection.Id;
                 break;
             }
@@ -342,7 +342,7 @@ namespace CyraVex.Data.Context.Selection
     /// </summary>
     private void DisplaySelected(ToolStripDataSelectionsItem.SelectionType type)
     {
-      int num = -1;
+      int selectedIndex = -1;
       DataSelection comboSelection = this.GetComboSelection();
       if (comboSelection != null)
       {
@@ -351,12 +351,12 @@ namespace CyraVex.Data.Context.Selection
           ToolStripDataSelectionsItem.SelectionSelectItem selectionSelectItem = (ToolStripDataSelectionsItem.SelectionSelectItem) this.form.Select.Items[index];
           if (selectionSelectItem.Selection.Id == comboSelection.Id && selectionSelectItem.Type == type)
           {
-            num = index;
+            selectedIndex = index;
             break;
           }
         }
       }
-      this.form.Select.SelectedIndex = num;
+      this.form.Select.SelectedIndex = selectedIndex;
     }
 
     /// <summary>
@@ -387,14 +387,14 @@ namespace CyraVex.Data.Context.Selection
     private void ActionEdit(ToolStripDataSelectionsItem.SelectionSelectItem item)
     {
       DataSelection selection = item.Selection;
-      DataSelection selection2;
-      if ((selection2 = this.Edit(selection, item.Type, this.SelectionEdit)) == null)
+      DataSelection edited;
+      if ((edited = this.Edit(selection, item.Type, this.SelectionEdit)) == null)
         return;
       DataSelection comboSelection = this.GetComboSelection();
       if (selection != null && comboSelection != null && selection.Id == comboSelection.Id)
       {
-        this.SetComboSelection(selection2, item.Type);
-        this.FireSelected(selection2);
+        this.SetComboSelection(edited, item.Type);
+        this.FireSelected(edited);
       }
       else
       {
@@ -411,30 +411,30 @@ namespace CyraVex.Data.Context.Selection
     {
       if (!this.Delete(item.Selection, item.Type))
         return;
-      this.form.Select.Items.Remove((EditorSelectItem) item);
+      this.form.Select.Items.Remove(item);
       if (item.Type != ToolStripDataSelectionsItem.SelectionType.Document)
         return;
       this.FireChange();
     }
 
     /// <summary>
-    /// Reorders after a drag in the panel. oIndex is the old row position and nIndex the new one.
+    /// Reorders after a drag in the panel. oldIndex is the old row position and newIndex the new one.
     /// </summary>
-    private void ActionChange(ToolStripDataSelectionsItem.SelectionSelectItem item, int index1, int index2)
+    private void ActionChange(ToolStripDataSelectionsItem.SelectionSelectItem item, int oldIndex, int newIndex)
     {
       if (item.Type == ToolStripDataSelectionsItem.SelectionType.Document)
       {
         // Both indexes must lie in range before the move, or nothing is moved, but the change
         // event is still raised.
-        if (-1 < index1 && -1 < index2 && (index1 < this.document.Selections.Count && index2 < this.document.Selections.Count))
+        if (-1 < oldIndex && -1 < newIndex && (oldIndex < this.document.Selections.Count && newIndex < this.document.Selections.Count))
         {
           // The default is tracked by object rather than by index, because the move shifts
           // positions. For example, with the default at 2, moving item 0 to 3 leaves the default
           // at 1, and IndexOf recomputes it.
           DataSelection selection = this.document.Selection;
-          DataSelection dataSelection = this.document.Selections[index1];
-          this.document.Selections.RemoveAt(index1);
-          this.document.Selections.Insert(index2, dataSelection);
+          DataSelection dataSelection = this.document.Selections[oldIndex];
+          this.document.Selections.RemoveAt(oldIndex);
+          this.document.Selections.Insert(newIndex, dataSelection);
           this.document.Selections.DefaultIndex = this.document.Selections.IndexOf(selection);
         }
         this.FireChange();
@@ -456,14 +456,14 @@ namespace CyraVex.Data.Context.Selection
     {
       if (this.OnSelectionsChanged == null)
         return;
-      this.OnSelectionsChanged((object) this, new ToolStripDataSelectionsItem.SelectionsEventArgs(this.document.Selections));
+      this.OnSelectionsChanged(this, new ToolStripDataSelectionsItem.SelectionsEventArgs(this.document.Selections));
     }
 
     private void FireSelected(DataSelection selection)
     {
       if (this.OnSelectionSelected == null)
         return;
-      this.OnSelectionSelected((object) this, new ToolStripDataSelectionsItem.SelectionEventArgs(selection));
+      this.OnSelectionSelected(this, new ToolStripDataSelectionsItem.SelectionEventArgs(selection));
     }
 
     private void Select(ToolStripDataSelectionsItem.SelectionSelectItem item)
@@ -478,10 +478,10 @@ namespace CyraVex.Data.Context.Selection
     /// </summary>
     private DataSelection Edit(DataSelection selection, ToolStripDataSelectionsItem.SelectionType type, ToolStripDataSelectionsItem.SelectionEditType edit)
     {
-      DataSelection selection1 = this.EditSelection(selection, edit);
-      if (selection1 != null)
-        this.UpdateSelection(selection, selection1, type);
-      return selection1;
+      DataSelection edited = this.EditSelection(selection, edit);
+      if (edited != null)
+        this.UpdateSelection(selection, edited, type);
+      return edited;
     }
 
     /// <summary>
@@ -507,7 +507,7 @@ namespace CyraVex.Data.Context.Selection
           if (selectionArray != null)
           {
             List<DataSelection> dataSelectionList = new List<DataSelection>();
-            dataSelectionList.AddRange((IEnumerable<DataSelection>) selectionArray);
+            dataSelectionList.AddRange(selectionArray);
             for (int index = 0; index < dataSelectionList.Count; ++index)
             {
               if (dataSelectionList[index].Id == selection.Id)
@@ -543,17 +543,17 @@ namespace CyraVex.Data.Context.Selection
         selectionSelectItem.Action = new EditorSelectItemAction[type == ToolStripDataSelectionsItem.SelectionType.Document ? 3 : 2];
         selectionSelectItem.Action[0] = new EditorSelectItemAction();
         selectionSelectItem.Action[0].Image = ToolStripDataSelectionsItem.IMAGE_ACTION_DELETE;
-        selectionSelectItem.Action[0].Key = "DELETE";
+        selectionSelectItem.Action[0].Key = ACTION_DELETE;
         selectionSelectItem.Action[0].Tooltip = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Action.Delete.Tooltip");
         selectionSelectItem.Action[1] = new EditorSelectItemAction();
         selectionSelectItem.Action[1].Image = ToolStripDataSelectionsItem.IMAGE_ACTION_EDIT;
-        selectionSelectItem.Action[1].Key = "EDIT";
+        selectionSelectItem.Action[1].Key = ACTION_EDIT;
         selectionSelectItem.Action[1].Tooltip = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Action.Edit.Tooltip");
         if (type == ToolStripDataSelectionsItem.SelectionType.Document)
         {
           selectionSelectItem.Action[2] = new EditorSelectItemAction();
           selectionSelectItem.Action[2].Image = ToolStripDataSelectionsItem.IMAGE_ACTION_CIRCLE;
-          selectionSelectItem.Action[2].Key = "DEFAULT";
+          selectionSelectItem.Action[2].Key = ACTION_DEFAULT;
           selectionSelectItem.Action[2].Tooltip = Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "ToolStripDataSelectionsItem.PopUp.Strip.Action.Default.Tooltip");
         }
       }
@@ -574,7 +574,7 @@ namespace CyraVex.Data.Context.Selection
             string id = selection.Id;
             contextSelectionDialog.ShowNamePanel = true;
             contextSelectionDialog.Init(this.Client, this.Document.IdStr, selection);
-            if (((Form) contextSelectionDialog).ShowDialog() == DialogResult.OK)
+            if (contextSelectionDialog.ShowDialog() == DialogResult.OK)
             {
               // Restores the original Id on the returned object, so UpdateSelection and the combo
               // comparison still find the entry.
@@ -597,7 +597,7 @@ namespace CyraVex.Data.Context.Selection
             break;
           }
       }
-      return (DataSelection) null;
+      return null;
     }
 
     /// <summary>
@@ -609,17 +609,17 @@ namespace CyraVex.Data.Context.Selection
     private DataSelection GetCurrentSelection(ToolStripDataSelectionsItem.SelectionType type)
     {
       DataSelection selection = new DataSelection();
-      bool flag = true;
+      bool editable = true;
       if (this.mode == ToolStripDataSelectionsItem.ModeType.Explorer)
       {
         ToolStripDataSelectionsItem.SelectionNeededEventArgs eventArgs = new ToolStripDataSelectionsItem.SelectionNeededEventArgs();
         if (this.OnSelectionNeeded != null)
-          this.OnSelectionNeeded((object) this, eventArgs);
+          this.OnSelectionNeeded(this, eventArgs);
         if (eventArgs.Selection != null)
           selection = (DataSelection) eventArgs.Selection.Clone();
-        flag = eventArgs.Editable;
+        editable = eventArgs.Editable;
       }
-      return this.Edit(selection, type, flag ? this.SelectionEdit : ToolStripDataSelectionsItem.SelectionEditType.Simple);
+      return this.Edit(selection, type, editable ? this.SelectionEdit : ToolStripDataSelectionsItem.SelectionEditType.Simple);
     }
 
     /// <summary>
@@ -634,7 +634,7 @@ namespace CyraVex.Data.Context.Selection
         if (businessObject != null)
           return businessObject.GetSelection(this.document.IdStr);
       }
-      return (DataSelection[]) null;
+      return null;
     }
 
     /// <summary>
@@ -647,7 +647,7 @@ namespace CyraVex.Data.Context.Selection
         dataSelectionList.Add(selectionSelectItem.Selection);
       if (dataSelectionList.Count > 0)
         return dataSelectionList.ToArray();
-      return (DataSelection[]) null;
+      return null;
     }
 
     private void SetProfileSelection(DataSelection[] selection)
@@ -661,37 +661,37 @@ namespace CyraVex.Data.Context.Selection
     }
 
     /// <summary>
-    /// Replaces the entry whose Id matches selection1 with selection2. For profiles the whole array
+    /// Replaces the entry whose Id matches original with edited. For profiles the whole array
     /// is read, patched and written back.
     /// </summary>
-    private void UpdateSelection(DataSelection selection1, DataSelection selection2, ToolStripDataSelectionsItem.SelectionType type)
+    private void UpdateSelection(DataSelection original, DataSelection edited, ToolStripDataSelectionsItem.SelectionType type)
     {
       switch (type)
       {
         case ToolStripDataSelectionsItem.SelectionType.Document:
           for (int index = 0; index < this.document.Selections.Count; ++index)
           {
-            if (this.document.Selections[index].Id == selection1.Id)
+            if (this.document.Selections[index].Id == original.Id)
             {
-              this.document.Selections[index] = selection2;
+              this.document.Selections[index] = edited;
               break;
             }
           }
           break;
         case ToolStripDataSelectionsItem.SelectionType.Profile:
-          DataSelection[] selection3 = this.GetProfileSelection();
-          if (selection3 != null)
+          DataSelection[] profileSelection = this.GetProfileSelection();
+          if (profileSelection != null)
           {
-            for (int index = 0; index < selection3.Length; ++index)
+            for (int index = 0; index < profileSelection.Length; ++index)
             {
-              if (selection3[index].Id == selection1.Id)
+              if (profileSelection[index].Id == original.Id)
               {
-                selection3[index] = selection2;
+                profileSelection[index] = edited;
                 break;
               }
             }
           }
-          this.SetProfileSelection(selection3);
+          this.SetProfileSelection(profileSelection);
           break;
       }
     }
@@ -733,16 +733,16 @@ namespace CyraVex.Data.Context.Selection
     {
       switch (action.Key)
       {
-        case "DEFAULT":
+        case ACTION_DEFAULT:
           this.ActionDefault((ToolStripDataSelectionsItem.SelectionSelectItem) item);
           break;
-        case "EDIT":
+        case ACTION_EDIT:
           // The panel is closed before the modal edit dialog opens, so the two don't compete for
           // focus. The panel is rebuilt next time.
           this.CloseForm();
           this.ActionEdit((ToolStripDataSelectionsItem.SelectionSelectItem) item);
           break;
-        case "DELETE":
+        case ACTION_DELETE:
           this.ActionDelete((ToolStripDataSelectionsItem.SelectionSelectItem) item);
           break;
       }
@@ -770,11 +770,11 @@ namespace CyraVex.Data.Context.Selection
     private void edit_Click(object sender, EventArgs e)
     {
       ToolStripDataSelectionsItem.SelectionType comboType = this.GetComboType();
-      DataSelection selection2 = this.Edit(this.GetComboSelection(), comboType, this.SelectionEdit);
-      if (selection2 == null)
+      DataSelection edited = this.Edit(this.GetComboSelection(), comboType, this.SelectionEdit);
+      if (edited == null)
         return;
-      this.SetComboSelection(selection2, comboType);
-      this.FireSelected(selection2);
+      this.SetComboSelection(edited, comboType);
+      this.FireSelected(edited);
     }
 
     /// <summary>
@@ -805,7 +805,7 @@ namespace CyraVex.Data.Context.Selection
       List<DataSelection> dataSelectionList = new List<DataSelection>();
       DataSelection[] profileSelection = this.GetProfileSelection();
       if (profileSelection != null)
-        dataSelectionList.AddRange((IEnumerable<DataSelection>) profileSelection);
+        dataSelectionList.AddRange(profileSelection);
       dataSelectionList.Add(currentSelection);
       this.SetProfileSelection(dataSelectionList.ToArray());
     }
