@@ -51,7 +51,7 @@ namespace CyraVex.Client.Manager
 			}
 			ServiceClientManager scm = null;
 			try {
-				scm = new ServiceClientManager((CyraVexClient)null);
+				scm = new ServiceClientManager(null);
 				return ((CertificateClient)scm.GetServiceBusinessObject(typeof(CertificateClient))).RegistrationClientGet(!string.IsNullOrEmpty(address) ? address : scm.Address);
 			} finally {
 				if (scm != null) scm.Destroy();
@@ -62,7 +62,7 @@ namespace CyraVex.Client.Manager
 		{
 			ServiceClientManager scm = null;
 			try {
-				scm = new ServiceClientManager((CyraVexClient)null);
+				scm = new ServiceClientManager(null);
 				return ((CertificateClient)scm.GetServiceBusinessObject(typeof(CertificateClient))).LicenseTypeGet(!string.IsNullOrEmpty(address) ? address : scm.Address);
 			} finally {
 				if (scm != null) scm.Destroy();

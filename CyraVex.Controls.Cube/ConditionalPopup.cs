@@ -75,7 +75,7 @@ namespace CyraVex.Controls.Cube
         return;
       }
       this.lastClose = DateTime.UtcNow.ToOADate();
-      ToolStripControlHost item = new ToolStripControlHost((Control) (this.control = new ConditionalPopupControl(column)));
+      ToolStripControlHost item = new ToolStripControlHost(this.control = new ConditionalPopupControl(column));
       item.AutoSize = false;
       item.Margin = Padding.Empty;
       item.Padding = Padding.Empty;

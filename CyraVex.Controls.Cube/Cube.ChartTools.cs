@@ -111,12 +111,12 @@ namespace CyraVex.Controls.Cube
                 switch (l)
                 {
                     case 0:
-                        min = ((AxisProperties)renderer.XAxis).Settings.StartValue;
-                        max = ((AxisProperties)renderer.XAxis).Settings.StopValue;
+                        min = renderer.XAxis.Settings.StartValue;
+                        max = renderer.XAxis.Settings.StopValue;
                         break;
                     case 1:
-                        min = ((AxisProperties)renderer.YAxis).Settings.StartValue;
-                        max = ((AxisProperties)renderer.YAxis).Settings.StopValue;
+                        min = renderer.YAxis.Settings.StartValue;
+                        max = renderer.YAxis.Settings.StopValue;
                         break;
                     case 2:
                         min = renderer.RAxis.Settings.StartValue;
@@ -307,13 +307,13 @@ namespace CyraVex.Controls.Cube
                                 float relativeX = (chartMouseActualX - item.Rect.X)/item.Rect.Width;
                                 float relativeY = (chartMouseActualY - item.Rect.Y)/item.Rect.Height;
                                 double xVal =
-                                    ((AxisProperties) renderer.XAxis).Settings.StartValue +
-                                    (((AxisProperties) renderer.XAxis).Settings.StopValue -
-                                     ((AxisProperties) renderer.XAxis).Settings.StartValue)*relativeX;
+                                    renderer.XAxis.Settings.StartValue +
+                                    (renderer.XAxis.Settings.StopValue -
+                                     renderer.XAxis.Settings.StartValue)*relativeX;
                                 double yVal =
-                                    ((AxisProperties) renderer.YAxis).Settings.StartValue +
-                                    (((AxisProperties) renderer.YAxis).Settings.StopValue -
-                                     ((AxisProperties) renderer.YAxis).Settings.StartValue)*(1 - relativeY);
+                                    renderer.YAxis.Settings.StartValue +
+                                    (renderer.YAxis.Settings.StopValue -
+                                     renderer.YAxis.Settings.StartValue)*(1 - relativeY);
                                 if (BubbleCrossClick != null)
                                     BubbleCrossClick(this, new BubbleCrossEventArgs(xVal, yVal));
                             }
@@ -635,7 +635,7 @@ namespace CyraVex.Controls.Cube
             if (ds != null)
             {
                 string prevCaption = null;
-                for (int cnt = 0, length = 0; cnt < ((ColumnSpace)ds).LoadedRows; cnt++)
+                for (int cnt = 0, length = 0; cnt < ds.LoadedRows; cnt++)
                 {
                     string caption = ds.Caption[cnt];
                     if (prevCaption != caption)
@@ -729,10 +729,10 @@ namespace CyraVex.Controls.Cube
         {
             if (renderer != null)
             {
-                ((AxisProperties)renderer.XAxis).MinValue = float.MinValue;
-                ((AxisProperties)renderer.XAxis).MaxValue = float.MinValue;
-                ((AxisProperties)renderer.YAxis).MinValue = float.MinValue;
-                ((AxisProperties)renderer.YAxis).MaxValue = float.MinValue;
+                renderer.XAxis.MinValue = float.MinValue;
+                renderer.XAxis.MaxValue = float.MinValue;
+                renderer.YAxis.MinValue = float.MinValue;
+                renderer.YAxis.MaxValue = float.MinValue;
             }
         }
 

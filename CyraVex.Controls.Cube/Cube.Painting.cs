@@ -717,7 +717,7 @@ namespace CyraVex.Controls.Cube
 				return;
 			}
 			string descriptionAndProgress = column.Dictionary.GetDescriptionAndProgress(ref number);
-			int segmentCount = ((List<MultiDictionaryItem>)column.Dictionary).Count - 1;
+			int segmentCount = column.Dictionary.Count - 1;
 			if (segmentCount > 0)
 			{
 				float segmentWidth = rect.Width / (float)segmentCount;
@@ -933,7 +933,7 @@ namespace CyraVex.Controls.Cube
 			}
 			// Calculated values are drawn in tomato only when the data space's calculation counter
 			// equals LastCalculationCounter.
-			this.cellForeBrushCalculated = ((this.currentMeasure != null && ((ColumnSpace)this.currentMeasure).DataSpace.CalculationCounter == this.LastCalculationCounter) ? Brushes.Tomato : Brushes.Black);
+			this.cellForeBrushCalculated = ((this.currentMeasure != null && currentMeasure.DataSpace.CalculationCounter == this.LastCalculationCounter) ? Brushes.Tomato : Brushes.Black);
 			this.selectionCounter = 0;
 			float right;
 			float bottom;

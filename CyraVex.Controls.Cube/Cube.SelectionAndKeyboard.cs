@@ -1069,13 +1069,13 @@ namespace CyraVex.Controls.Cube
             {
                 // When the requested dimension is reached through a parent, rows of
                 // resultDimension whose reference lands in the collected set are returned instead.
-                for (int i = 0; i < ((ColumnSpace)resultDimension).LoadedColumns; i++)
+                for (int i = 0; i < resultDimension.LoadedColumns; i++)
                 {
-                    if (((ColumnSpace)resultDimension).Columns[i].ReferenceSpace == dimension)
+                    if (resultDimension.Columns[i].ReferenceSpace == dimension)
                     {
-                        int[] references = ((ColumnSpace)resultDimension).Columns[i].integerData;
-                        List<string> result = new List<string>(((ColumnSpace)resultDimension).LoadedRows);
-                        for (int j = 1; j < ((ColumnSpace)resultDimension).LoadedRows; j++)
+                        int[] references = resultDimension.Columns[i].integerData;
+                        List<string> result = new List<string>(resultDimension.LoadedRows);
+                        for (int j = 1; j < resultDimension.LoadedRows; j++)
                         {
                             if (mentioned.Contains(references[j]))
                             {
@@ -1137,9 +1137,9 @@ namespace CyraVex.Controls.Cube
 			for (int i = 0; i < cubeData.LoadedDimensions; i++)
 			{
 				var dimension = cubeData.Dimensions[i];
-				if (((ColumnSpace)dimension).Text == dimensionName)
+				if (dimension.Text == dimensionName)
 				{
-					for (int j = 0; j < ((ColumnSpace)currentMeasure).LoadedColumns; j++)
+					for (int j = 0; j < currentMeasure.LoadedColumns; j++)
 					{
 						if (currentMeasure.Columns[j].ReferenceSpace == dimension)
 						{

@@ -424,7 +424,7 @@ namespace CyraVex.Controls.Cube {
 		private void DrawBubbleCross(Graphics canvas) {
 			if (renderer==null) return;
 			if (renderer.ChartType!=BasicChart.ChartTypeEnum.Bubble) return;
-			if (((AxisProperties)renderer.YAxis).MinValue!=float.MinValue) {
+			if (renderer.YAxis.MinValue!=float.MinValue) {
 				// Items[0] is used as the plot area; a red frame marks that the Y axis has a
 				// minimum set, which is read as the bubble view being zoomed.
 				RendererEventItem Element=eventManager.Items[0];

@@ -128,18 +128,18 @@ namespace CyraVex.Controls.ExpressionEditor
 		private void LoadImageResources()
 		{
 			Icon = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Designer.ico");
-			btnClose.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Cancel.ico").ToBitmap();
-			btnSaveClose.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "OK.ico").ToBitmap();
-			btnCompile.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Compile.ico").ToBitmap();
-			btnFind.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Find.ico").ToBitmap();
-			btnReplace.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Replace.ico").ToBitmap();
-			btnShowLineNumbers.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "LineNumbers.ico").ToBitmap();
-			tsmiClose.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Cancel.ico").ToBitmap();
-			tsmiSaveAndClose.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "OK.ico").ToBitmap();
-			tsmiCompile.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Compile.ico").ToBitmap();
-			tsmiFind.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Find.ico").ToBitmap();
-			tsmiReplace.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Replace.ico").ToBitmap();
-			tsmiShowLineNumbers.Image = (Image)Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "LineNumbers.ico").ToBitmap();
+			btnClose.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Cancel.ico").ToBitmap();
+			btnSaveClose.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "OK.ico").ToBitmap();
+			btnCompile.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Compile.ico").ToBitmap();
+			btnFind.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Find.ico").ToBitmap();
+			btnReplace.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Replace.ico").ToBitmap();
+			btnShowLineNumbers.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "LineNumbers.ico").ToBitmap();
+			tsmiClose.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Cancel.ico").ToBitmap();
+			tsmiSaveAndClose.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "OK.ico").ToBitmap();
+			tsmiCompile.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Compile.ico").ToBitmap();
+			tsmiFind.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Find.ico").ToBitmap();
+			tsmiReplace.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Replace.ico").ToBitmap();
+			tsmiShowLineNumbers.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "LineNumbers.ico").ToBitmap();
 
 		}
 

@@ -586,18 +586,18 @@ namespace CyraVex.Controls.ExpressionEditor
 			this.tsmiChangeEditor2});
 
 			this.tsmiCut.Click += new System.EventHandler(this.tsmiCut_Click);
-			this.tsmiCut.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
+			this.tsmiCut.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X);
 
 			this.tsmiCopy.Click += new System.EventHandler(this.tsmiCopy_Click);
-			this.tsmiCopy.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C)));
+			this.tsmiCopy.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C);
 
 			this.tsmiPaste.Click += new System.EventHandler(this.tsmiPaste_Click);
-			this.tsmiPaste.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.V)));
+			this.tsmiPaste.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.V);
 
 			this.tsmiSelectAll.Click += new System.EventHandler(this.tsmiSelectAll_Click);
-			this.tsmiSelectAll.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.A)));
+			this.tsmiSelectAll.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.A);
 
-			this.tsmiSaveAndClose.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
+			this.tsmiSaveAndClose.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S);
 			this.tsmiSaveAndClose.Click += new System.EventHandler(this.btnSaveClose_Click);
 
 			this.tsmiClose.Click += new System.EventHandler(this.tsmiClose_Click);
@@ -605,10 +605,10 @@ namespace CyraVex.Controls.ExpressionEditor
 			this.tsmiCompile.ShortcutKeys = System.Windows.Forms.Keys.F6;
 			this.tsmiCompile.Click += new System.EventHandler(this.btnCompile_Click);
 
-			this.tsmiFind.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.F)));
+			this.tsmiFind.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.F);
 			this.tsmiFind.Click += new System.EventHandler(this.tsmiFind_Click);
 
-			this.tsmiReplace.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.H)));
+			this.tsmiReplace.ShortcutKeys = (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.H);
 			this.tsmiReplace.Click += new System.EventHandler(this.tsmiReplace_Click);
 
 			this.tsmiLookUpList.Click += new System.EventHandler(this.lookUpListToolStripMenuItem_Click);

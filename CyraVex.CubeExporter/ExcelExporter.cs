@@ -470,11 +470,11 @@ namespace CyraVex.CubeExporter {
 									sValue = column.Aggregate(currentMeasure.Index, begin, end, aggregation);
 								} else if (cubeColumn.Calculation == null) {
 									sValue = column.SuperAggregate(currentMeasure.Index, begin, end, cubeColumn.Aggregation, 
-										((CyraVex.DataEngine.ColumnSpace)currentMeasure).Columns[cubeDocument.HorizontalColumn[vColumnScroll]],
+                                        currentMeasure.Columns[cubeDocument.HorizontalColumn[vColumnScroll]],
 										aggregation, vColumnScroll);
 								} else {
 									sValue = cubeColumn.SuperAggregate(currentMeasure.Index, begin, end, 
-										((CyraVex.DataEngine.ColumnSpace)currentMeasure).Columns[cubeDocument.HorizontalColumn[vColumnScroll]],
+                                        currentMeasure.Columns[cubeDocument.HorizontalColumn[vColumnScroll]],
 										aggregation);
 								}
 								

@@ -579,7 +579,7 @@ namespace CyraVex.DataEngine
         {
           // Mode 2 applies to date dimensions from different spaces: the nearest id in the target
           // space is used. Mode 1 translates through the path between groups.
-          lmsModus[i] = (object)lmsDS == (object)currentDS ? (byte)0 : (byte)2;
+          lmsModus[i] = lmsDS == currentDS ? (byte)0 : (byte)2;
         }
         else
         {

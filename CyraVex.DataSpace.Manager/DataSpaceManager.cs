@@ -1016,7 +1016,7 @@ namespace CyraVex.DataSpace.Manager
                         {
                             for (int c = 0; c < dataSpace.Measures[i].DimensionCount; c++)                                
                             {
-                                DimensionSpace refSpace = ((ColumnSpace)dataSpace.Measures[i]).Columns[c].ReferenceSpace as DimensionSpace;
+                                DimensionSpace refSpace = dataSpace.Measures[i].Columns[c].ReferenceSpace as DimensionSpace;
                                 if(refSpace != null)
                                 {
                                     if (!hGroupIdStr.Contains(refSpace.GroupIdStr))
@@ -1085,7 +1085,7 @@ namespace CyraVex.DataSpace.Manager
                     {
                         for (int c = 0; c < dataSpace.Measures[i].DimensionCount; c++)
                         {
-                            DimensionSpace refSpace = ((ColumnSpace)dataSpace.Measures[i]).Columns[c].ReferenceSpace as DimensionSpace;
+                            DimensionSpace refSpace = dataSpace.Measures[i].Columns[c].ReferenceSpace as DimensionSpace;
                             if (refSpace != null)
                             {
                                 if (hGroupIdStr.Contains(refSpace.GroupIdStr))
@@ -1233,7 +1233,7 @@ namespace CyraVex.DataSpace.Manager
                     for (int i = 0; i < measure.DimensionCount; i++)
                     {
                         // get dimension
-                        DimensionSpace dimensionSpace = ((ColumnSpace)measure).Columns[i].ReferenceSpace as DimensionSpace;
+                        DimensionSpace dimensionSpace = measure.Columns[i].ReferenceSpace as DimensionSpace;
                         if (dimensionSpace != null)
                         {
                             // format descriptions

@@ -872,7 +872,7 @@ namespace CyraVex.Designer.Editor
 
                 space_width = (Int32)(Math.Ceiling(space_size.Width));
 
-                Int32 center = (Int32)(Math.Ceiling((Double)space_width * 0.5));
+                Int32 center = (Int32)(Math.Ceiling(space_width * 0.5));
                 Int32 x = r.X + center + 1;
                 // Scrolling moves whole lines. Example: with scroll.Value 2, y starts at 1 - 2 *
                 // (23 + 1) = -47, so the first two lines are drawn above the visible area.

@@ -104,7 +104,7 @@ public class ErrorList : System.Windows.Forms.Control, ILocalizable
       ToolStripMenuItem subItem = new ToolStripMenuItem()
       {
         Image = Graphic.GetLocalImage(Assembly.GetExecutingAssembly(), "jump.png"),
-        Tag = (Int32)(-1),
+        Tag = -1,
         Font = new Font(this.Font, FontStyle.Bold )
       };
       menu.Items.Add(subItem);
@@ -123,7 +123,7 @@ public class ErrorList : System.Windows.Forms.Control, ILocalizable
 
       subItem = new ToolStripMenuItem()
       {
-        Tag = (Int32)(-2)
+        Tag = -2
       };
       // Index 6, the last item, is addressed by position in Localize.
       menu.Items.Add(subItem);

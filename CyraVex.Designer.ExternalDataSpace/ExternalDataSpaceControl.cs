@@ -350,7 +350,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                     destinationFieldCollection = (destinationElement.Link as ExternalSource).Parent.Fields;
 
                 if (sourceField != null && destinationFieldCollection != null)
-                    if (((ExternalSpace)space).Fields.RemoveFromStructure(sourceField))
+                    if (space.Fields.RemoveFromStructure(sourceField))
                     {
                         // Compute node level to insert
                         int level = 0;
@@ -1143,14 +1143,14 @@ namespace CyraVex.Designer.ExternalDataSpace
                 {
                     // Column dictionaries are keyed by "C" followed by the field id, so the copy
                     // gets its own dictionary under the new id.
-                    ExternalDictionary dictionary = ((ExternalSpace)space).Parent.MultiDictionary.GetDictionary(COLUMN_DICTIONARY, "C" + field.Id.ToString());
+                    ExternalDictionary dictionary = space.Parent.MultiDictionary.GetDictionary(COLUMN_DICTIONARY, "C" + field.Id.ToString());
                     if (dictionary != null)
                     {
                         child.HasDictionary = true;
                         ExternalDictionary newDictionary = new ExternalDictionary(COLUMN_DICTIONARY, "C" + child.Id.ToString());
                         foreach (KeyValuePair<string, string> kv in dictionary.KeyValues)
                             newDictionary.KeyValues.Add(kv.Key, kv.Value);
-                        ((ExternalSpace)space).Parent.MultiDictionary.Add(newDictionary);
+                        space.Parent.MultiDictionary.Add(newDictionary);
                     }
                 }
                 if (!string.IsNullOrEmpty(child.Formula) && Parent is ExternalDataSpaceLayout layout)
@@ -1247,9 +1247,9 @@ namespace CyraVex.Designer.ExternalDataSpace
                     field.ConvertToDimension = newField.ConvertToDimension;
                     field.Type = newField.Type;
                     newField.IsValid = false;
-                    ((ExternalSpace)space).Fields.RemoveFromStructure(newField);
+                    space.Fields.RemoveFromStructure(newField);
                     UpdateSpace(null);
-                    CurrentNode = FindByExternal(field) as TreeElement;
+                    CurrentNode = FindByExternal(field);
                     Refresh();
                 }
                 repairDialog.Dispose();
@@ -1580,7 +1580,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 return;
 
             // Updating the referecnes
-            bool firstLevelAddRow = (space.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) == 0 || ((ExternalSpace)space).GetDynamicMacros().Count > 0;
+            bool firstLevelAddRow = (space.Settings & (int)ExternalMeasureSpace.MeasureSpaceSettings.IS_DYNAMIC_SPACE) == 0 || space.GetDynamicMacros().Count > 0;
 
             ExternalDataSpaceLayout designerLayout = Parent as ExternalDataSpaceLayout;
             int slaveSpaceId = space.Id;
@@ -1692,14 +1692,14 @@ namespace CyraVex.Designer.ExternalDataSpace
             dimensionCount = 0;
             uniqueNames.Clear();
             errorList.Remove(space.Id);
-            RecursiveErrorListLoad(space, ((ExternalSpace)space).Fields, null, null);
+            RecursiveErrorListLoad(space, space.Fields, null, null);
 
-            for (int s = 0; s < ((ExternalSpace)space).Sources.Count; s++)
+            for (int s = 0; s < space.Sources.Count; s++)
             {
-                ExternalSource source = ((ExternalSpace)space).Sources[s];
+                ExternalSource source = space.Sources[s];
                 // The description label always uses the type of the first source but the text of
                 // the current one, so with several sources the last one's text is kept.
-                sourceDescription = LocalText.GetLocal(myAssembly, "Type" + ((int)((ExternalSpace)space).Sources[0].Type).ToString()) + source.ToString();
+                sourceDescription = LocalText.GetLocal(myAssembly, "Type" + ((int)space.Sources[0].Type).ToString()) + source.ToString();
                 if (source.SourceError != null)
                     errorList.Add(space.Id, source.Id, 0, space.Name, LocalText.GetLocal(myAssembly, "dimval6"), source.SourceError);
 
@@ -1849,7 +1849,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 // AddNewField places the field at a default location; it is taken out and put back
                 // at the index that matches its new tree row, so tree order and collection order
                 // stay the same. The index counts the earlier siblings of the new row.
-                if (((ExternalSpace)space).Fields.RemoveFromStructure(root))
+                if (space.Fields.RemoveFromStructure(root))
                 {
                     int level = 0;
                     TreeItem auxItem = element;
@@ -1907,7 +1907,7 @@ namespace CyraVex.Designer.ExternalDataSpace
         void UpdateSpace(ExternalSource source)
         {
             if (source == null)
-                source = ((ExternalSpace)space).Sources[0];
+                source = space.Sources[0];
 
             errorList.Remove((int)ERROR_LIST_STATUS.CONNECTION, source.Id);
 
@@ -1999,7 +1999,7 @@ namespace CyraVex.Designer.ExternalDataSpace
             ContextMenuStrip.Items.Clear();
             ContextMenuStrip.Items.Add(new ToolStripMenuItem());
             if (space.Sources.Count > 0)
-                sourceDescription = LocalText.GetLocal(myAssembly, "Type" + ((int)((ExternalSpace)space).Sources[0].Type).ToString()) + ((ExternalSpace)space).Sources[0].ToString();
+                sourceDescription = LocalText.GetLocal(myAssembly, "Type" + ((int)space.Sources[0].Type).ToString()) + space.Sources[0].ToString();
         }
 
         #endregion
@@ -2085,7 +2085,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                     moveChilds = true;
                 }
 
-                ((ExternalSpace)space).Fields.RemoveFromStructure(contextField);
+                space.Fields.RemoveFromStructure(contextField);
                 if (Parent is ExternalDataSpaceLayout parent2 && parent2.CalculationInfoModel.GetElement(contextField.Id, false) != null)
                     parent2.RecalculateModel();
 

@@ -907,7 +907,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				// finds the position in the document
 				for(spaceIndex=0; spaceIndex < document.Spaces.Count; spaceIndex++)
 				{
-					if((object)document.Spaces[spaceIndex] == (object)measure.Space)
+					if(document.Spaces[spaceIndex] == measure.Space)
 					{
 						break;
 					}
@@ -937,7 +937,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 				// finds the position in the document
 				for(dimensionIndex = 0; dimensionIndex < document.Dimensions.Count; dimensionIndex++)
 				{
-					if((object)document.Dimensions[dimensionIndex] == (object)dimension.Dimension)
+					if(document.Dimensions[dimensionIndex] == dimension.Dimension)
 					{
 						break;
 					}
@@ -1525,7 +1525,7 @@ namespace CyraVex.Designer.ExternalDataSpace
 			{
 				CyraVex.Controls.ExpressionEditor.CodeEditor dialog;
 				dialog = new CyraVex.Controls.ExpressionEditor.CodeEditor(document.Code);
-				if(dialog.ShowDialog((IWin32Window)this) == DialogResult.OK)
+				if(dialog.ShowDialog(this) == DialogResult.OK)
 				{
 					string newCode = dialog.Formula;
 					string currentCode = document.Code;

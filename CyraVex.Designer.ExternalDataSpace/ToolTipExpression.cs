@@ -84,7 +84,7 @@ namespace CyraVex.Designer.ExternalDataSpace
         {
             var field = item != null ? item.Link as ExternalField : null;
             // When bit 2 of Settings is set, the specification is shown instead of the formula.
-            var formula = field != null ? (field.Settings & (int)ExternalField.FieldSettings.FIELD)>0 ? ((ExternalElement)field).Specification :field.Formula : null;
+            var formula = field != null ? (field.Settings & (int)ExternalField.FieldSettings.FIELD)>0 ? field.Specification :field.Formula : null;
             if (string.IsNullOrEmpty(formula))
             {
                 // The popup is hidden only if it was showing a formula, so repeated calls for

@@ -177,8 +177,8 @@ namespace CyraVex.Designer.RDLReport
         /// </summary>
         private void LoadImageResources()
         {
-            btnNavigationGoToBookmark.Image = (System.Drawing.Image)CyraVex.Resources.Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.Expression.ico").ToBitmap();
-            btnNavigationGoToHyperlink.Image = (System.Drawing.Image)CyraVex.Resources.Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.Expression.ico").ToBitmap();
+            btnNavigationGoToBookmark.Image = CyraVex.Resources.Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.Expression.ico").ToBitmap();
+            btnNavigationGoToHyperlink.Image = CyraVex.Resources.Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.Expression.ico").ToBitmap();
         }
 
         /// <summary>

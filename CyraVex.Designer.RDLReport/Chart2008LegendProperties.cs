@@ -392,7 +392,7 @@ namespace CyraVex.Designer.RDLReport
                 StylePropertiesTabsEn.WithoutGradient |
                 StylePropertiesTabsEn.WithoutMargins |
                 StylePropertiesTabsEn.WithoutExpressionColors,
-				this.reportLayout, ((DataRegion)this.originalChart).DataSetName);
+				this.reportLayout, originalChart.DataSetName);
 			// The dialog result is ignored; the chart is re-rendered either way.
 			dlg.ShowDialog();
 			this.RenderChart();
@@ -413,7 +413,7 @@ namespace CyraVex.Designer.RDLReport
 				StylePropertiesTabsEn.WithoutMargins |
 				StylePropertiesTabsEn.WithoutAligning |
                 StylePropertiesTabsEn.WithoutExpressionColors,
-				this.reportLayout, ((DataRegion)this.originalChart).DataSetName);
+				this.reportLayout, originalChart.DataSetName);
 			dlg.ShowDialog();
 			this.RenderChart();
 		}

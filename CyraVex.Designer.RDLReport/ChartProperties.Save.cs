@@ -18,7 +18,7 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		private string SelectedChartTypeKey
 		{
-			get { return lvGeneralChartType.SelectedItems.Count > 0 ? (string)lvGeneralChartType.SelectedItems[0].ImageKey : ChartTypeToKey(Chart.Type, Chart.Subtype); }
+			get { return lvGeneralChartType.SelectedItems.Count > 0 ? lvGeneralChartType.SelectedItems[0].ImageKey : ChartTypeToKey(Chart.Type, Chart.Subtype); }
 		}
 
 		private void SaveChartProperties()

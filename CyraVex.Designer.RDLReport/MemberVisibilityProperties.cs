@@ -163,7 +163,7 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		private void LoadImageResources()
 		{
-			this.btnVisibilityExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(
+			this.btnVisibilityExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(
 				Assembly.GetExecutingAssembly(),
 				"Design.Report.Expression.ico").ToBitmap();
 		}

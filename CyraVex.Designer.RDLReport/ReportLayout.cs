@@ -265,7 +265,7 @@ namespace CyraVex.Designer.RDLReport
 
 			this.btnViewRDL = new ToolStripMenuItem();
 			this.btnViewRDL.Click += new EventHandler(this.btnViewRDL_Click);
-			this.btnViewRDL.ShortcutKeys = ((Keys)((Keys.Control | Keys.F12)));
+			this.btnViewRDL.ShortcutKeys = (Keys.Control | Keys.F12);
 			// The RDL view and unit change items are hidden and are reached only through their
 			// shortcut keys, Ctrl+F12 and Ctrl+F8.
 			this.btnViewRDL.Visible = false;
@@ -273,7 +273,7 @@ namespace CyraVex.Designer.RDLReport
 
 			this.btnChangeUnits = new ToolStripMenuItem();
 			this.btnChangeUnits.Click += new EventHandler(this.BtnChangeUnits_Click);
-			this.btnChangeUnits.ShortcutKeys = ((Keys)((Keys.Control | Keys.F8)));
+			this.btnChangeUnits.ShortcutKeys = (Keys.Control | Keys.F8);
 			this.btnChangeUnits.Visible = false;
 			this.CustomStrip.Items.Add(this.btnChangeUnits);
 
@@ -948,7 +948,7 @@ namespace CyraVex.Designer.RDLReport
 		/// </summary>
 		public void ConvertToRDL2008()
 		{
-			CyraVex.Objects.CyraVexDocument doc = new CyraVex.Objects.CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+			CyraVex.Objects.CyraVexDocument doc = new CyraVex.Objects.CyraVexDocument(null);
 			if (this.loopBack.Document != null)
 			{
 				string extension = CyraVex.Objects.CyraVexDocument.GetExtension(CyraVex.Objects.CyraVexDocument.DocumentType.RDLReportTemplate);
@@ -1085,7 +1085,7 @@ namespace CyraVex.Designer.RDLReport
 					count++;
 				// Each selected element's Item is cast to StyleItem; an element of another item
 				// type throws here.
-				styles.Add(((Document.Template.RDLReport.StyleItem)item.Item).Style);
+				styles.Add(item.Item.Style);
 			}
 
 			CyraVex.Document.Template.RDLReport.Style commonStyle = StyleProperties.GetCommonStyle(styles);
@@ -1757,7 +1757,7 @@ namespace CyraVex.Designer.RDLReport
 			List<Document.Template.RDLReport.Style> styles = new List<CyraVex.Document.Template.RDLReport.Style>();
 			foreach (BaseElement item in items)
 			{
-				styles.Add(((Document.Template.RDLReport.StyleItem)item.Item).Style);
+				styles.Add(item.Item.Style);
 			}
 
 			if (items.Count > 0)
@@ -1788,7 +1788,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.TextAlign = CyraVex.Document.Template.RDLReport.TextAlignEnum.General.ToString();
+                item.Item.Style.TextAlign = CyraVex.Document.Template.RDLReport.TextAlignEnum.General.ToString();
 				changed = true;
 			}
 			if (changed)
@@ -1810,7 +1810,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.TextAlign = CyraVex.Document.Template.RDLReport.TextAlignEnum.Center.ToString();
+                item.Item.Style.TextAlign = CyraVex.Document.Template.RDLReport.TextAlignEnum.Center.ToString();
 				changed = true;
 			}
 			if (changed)
@@ -1832,7 +1832,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.TextAlign = CyraVex.Document.Template.RDLReport.TextAlignEnum.Right.ToString();
+                item.Item.Style.TextAlign = CyraVex.Document.Template.RDLReport.TextAlignEnum.Right.ToString();
 				changed = true;
 			}
 			if (changed)
@@ -1852,7 +1852,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.FontWeight = (this.btnBold.Checked ? CyraVex.Document.Template.RDLReport.FontWeightEnum.Bold.ToString() : CyraVex.Document.Template.RDLReport.FontWeightEnum.Normal.ToString());
+                item.Item.Style.FontWeight = (this.btnBold.Checked ? CyraVex.Document.Template.RDLReport.FontWeightEnum.Bold.ToString() : CyraVex.Document.Template.RDLReport.FontWeightEnum.Normal.ToString());
 				changed = true;
 			}
 			if (changed)
@@ -1872,7 +1872,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.FontStyle = (this.btnItalic.Checked ? CyraVex.Document.Template.RDLReport.FontStyleEnum.Italic.ToString() : CyraVex.Document.Template.RDLReport.FontStyleEnum.Normal.ToString());
+                item.Item.Style.FontStyle = (this.btnItalic.Checked ? CyraVex.Document.Template.RDLReport.FontStyleEnum.Italic.ToString() : CyraVex.Document.Template.RDLReport.FontStyleEnum.Normal.ToString());
 				changed = true;
 			}
 			if (changed)
@@ -1895,7 +1895,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.TextDecoration = (this.btnUnderline.Checked ? CyraVex.Document.Template.RDLReport.TextDecorationEnum.Underline.ToString() : CyraVex.Document.Template.RDLReport.TextDecorationEnum.None.ToString());
+                item.Item.Style.TextDecoration = (this.btnUnderline.Checked ? CyraVex.Document.Template.RDLReport.TextDecorationEnum.Underline.ToString() : CyraVex.Document.Template.RDLReport.TextDecorationEnum.None.ToString());
 				changed = true;
 			}
 			if (changed)
@@ -1916,7 +1916,7 @@ namespace CyraVex.Designer.RDLReport
 
 			foreach (BaseElement item in items)
 			{
-				((Document.Template.RDLReport.StyleItem)item.Item).Style.TextDecoration = (this.btnLineThrough.Checked ? CyraVex.Document.Template.RDLReport.TextDecorationEnum.LineThrough.ToString() : CyraVex.Document.Template.RDLReport.TextDecorationEnum.None.ToString());
+                item.Item.Style.TextDecoration = (this.btnLineThrough.Checked ? CyraVex.Document.Template.RDLReport.TextDecorationEnum.LineThrough.ToString() : CyraVex.Document.Template.RDLReport.TextDecorationEnum.None.ToString());
 				changed = true;
 			}
 			if (changed)
@@ -1937,7 +1937,7 @@ namespace CyraVex.Designer.RDLReport
 
 				foreach (BaseElement item in items)
 				{
-					((Document.Template.RDLReport.StyleItem)item.Item).Style.BackgroundColor = new CyraVex.Document.Template.RDLReport.ReportColor(colorDialog.Color);
+                    item.Item.Style.BackgroundColor = new CyraVex.Document.Template.RDLReport.ReportColor(colorDialog.Color);
 					changed = true;
 				}
 				if (changed)
@@ -1961,7 +1961,7 @@ namespace CyraVex.Designer.RDLReport
 
 				foreach (BaseElement item in items)
 				{
-					((Document.Template.RDLReport.StyleItem)item.Item).Style.Color = new CyraVex.Document.Template.RDLReport.ReportColor(colorDialog.Color);
+                    item.Item.Style.Color = new CyraVex.Document.Template.RDLReport.ReportColor(colorDialog.Color);
 					changed = true;
 				}
 				if (changed)
@@ -2034,7 +2034,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				if (!internalSetText)
 				{
-					((Document.Template.RDLReport.StyleItem)item.Item).Style.FontFamily = this.cbFontName.Text;
+                    item.Item.Style.FontFamily = this.cbFontName.Text;
 					changed = true;
 				}
 			}
@@ -2055,7 +2055,7 @@ namespace CyraVex.Designer.RDLReport
 			{
 				if (!internalSetText)
 				{
-					((Document.Template.RDLReport.StyleItem)item.Item).Style.FontSize = this.Document.ConvertTexts2Values(item.DataSetName, this.cbFontSize.Text);
+                    item.Item.Style.FontSize = this.Document.ConvertTexts2Values(item.DataSetName, this.cbFontSize.Text);
 					changed = true;
 				}
 			}

@@ -147,11 +147,11 @@ namespace CyraVex.Designer.RDLReport
 				{
 					if (refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.DimensionSpace)
 					{
-						baseReferenceColumns.Add(((CyraVex.Document.Template.DataSpace.ReferenceBaseColumn) refCol).Reference);
+						baseReferenceColumns.Add(refCol.Reference);
 					}
 					else if (!refCol.IsBaseReference && refCol.RefObjectType == CyraVex.Document.Template.DataSpace.DataSpaceObjectTypeEnum.DimensionSpace)
 					{
-						otherReferenceColumns.Add(((CyraVex.Document.Template.DataSpace.ReferenceBaseColumn) refCol).Reference);
+						otherReferenceColumns.Add(refCol.Reference);
 					}
 				}
 			}

@@ -264,8 +264,8 @@ namespace CyraVex.Designer.RDLReport
 				e.Graphics.FillRectangle(System.Drawing.Brushes.White, rect);
 				TextBoxElement element = this.TextBoxes[e.Index];
 				element.Bounds = rect;
-				Brush backBrush = new SolidBrush(((StyleItem) element.Item).Style.BackgroundColor.Color);
-				Brush foreBrush = new SolidBrush(((StyleItem) element.Item).Style.Color.Color);
+				Brush backBrush = new SolidBrush(element.Item.Style.BackgroundColor.Color);
+				Brush foreBrush = new SolidBrush(element.Item.Style.Color.Color);
 				e.Graphics.FillRectangle(backBrush, rect);
 				e.Graphics.DrawString(this.lbStyles.Items[e.Index].ToString(), e.Font, foreBrush, rect);
 				backBrush.Dispose();
@@ -400,7 +400,7 @@ namespace CyraVex.Designer.RDLReport
 				TextBoxElement element = this.TextBoxes[this.lbStyles.SelectedIndex];
 				element.Bounds = rect;
 				
-				GraphicContext graphicContext = new GraphicContext(e.Graphics, ((StyleItem)element.Item).Style.BackgroundColor.Color);
+				GraphicContext graphicContext = new GraphicContext(e.Graphics, element.Item.Style.BackgroundColor.Color);
 
 				element.PaintBackgroundNoDesignFrame(graphicContext, element.Bounds);
 				element.PaintStyleBorder(graphicContext, element.Bounds);

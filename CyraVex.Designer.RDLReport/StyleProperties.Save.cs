@@ -20,41 +20,41 @@ namespace CyraVex.Designer.RDLReport
             // The same style icon serves as the form icon and as the picture on the color buttons.
             Icon = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico");
 
-            btnFontColor.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnBorderColorDefault.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnBorderColorTop.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnBorderColorRight.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnBorderColorBottom.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnBorderColorLeft.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnFillColor.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
-            btnFillEndColor.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnFontColor.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnBorderColorDefault.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnBorderColorTop.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnBorderColorRight.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnBorderColorBottom.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnBorderColorLeft.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnFillColor.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
+            btnFillEndColor.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Style.ico").ToBitmap();
             // Every button that opens the expression editor shows the expression icon, so they all
             // look alike across the tabs.
-            btnBorderColorExpressionDefault.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnBorderColorExpressionTop.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnBorderColorExpressionRight.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnBorderColorExpressionBottom.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnBorderColorExpressionLeft.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFontColorExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFillColorExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFillEndColorExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnEmbededImage.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Image.ico").ToBitmap();
-            btnEmbededImageExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly,  "Design.Report.Expression.ico").ToBitmap();
-            btnExternalImageExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnDatabaseImage.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Image.ico").ToBitmap();
-            btnDatabaseImageExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFontStyleExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnWeightExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFontDecorationExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnHorizontalAlignExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnSizeExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFontFamilyExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnFormatCodeExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            btnLanguageExpression.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            cmdBottomMarginFx.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            cmdLeftMarginFx.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            cmdRightMarginFx.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
-            cmdTopMarginFx.Image = (Image)CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnBorderColorExpressionDefault.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnBorderColorExpressionTop.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnBorderColorExpressionRight.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnBorderColorExpressionBottom.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnBorderColorExpressionLeft.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFontColorExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFillColorExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFillEndColorExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnEmbededImage.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Image.ico").ToBitmap();
+            btnEmbededImageExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnExternalImageExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnDatabaseImage.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Image.ico").ToBitmap();
+            btnDatabaseImageExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFontStyleExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnWeightExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFontDecorationExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnHorizontalAlignExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnSizeExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFontFamilyExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnFormatCodeExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            btnLanguageExpression.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            cmdBottomMarginFx.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            cmdLeftMarginFx.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            cmdRightMarginFx.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
+            cmdTopMarginFx.Image = CyraVex.Resources.Graphic.GetLocalIcon16(objAssembly, "Design.Report.Expression.ico").ToBitmap();
         }
         /// <summary>
         /// Captions come from resources in this assembly. A colon is added to field labels but not

@@ -529,7 +529,7 @@ namespace CyraVex.Designer.RDLReport
         private void btnEditStyleList_Click(object sender, System.EventArgs e)
         {
             // Passing null opens the style list with no style to add.
-            StyleListEditor editor = new StyleListEditor(this.reportLayout, (Style)null);
+            StyleListEditor editor = new StyleListEditor(this.reportLayout, null);
             editor.ShowDialog();
         }
 
@@ -582,7 +582,7 @@ namespace CyraVex.Designer.RDLReport
         {
             // The number format dialog uses the language of the report's own style, not the
             // language picked in this dialog.
-            FormatProperties properties = new FormatProperties(((StyleItem)this.Report).Style.Language, this.cbFormatFormatCode.Text);
+            FormatProperties properties = new FormatProperties(Report.Style.Language, this.cbFormatFormatCode.Text);
             if (properties.ShowDialog() == DialogResult.OK)
             {
                 this.cbFormatFormatCode.Text = properties.Format;
@@ -595,7 +595,7 @@ namespace CyraVex.Designer.RDLReport
         /// </summary>
         private void btnPastStyle_Click(object sender, System.EventArgs e)
         {
-            StyleListEditor editor = new StyleListEditor(this.reportLayout, (Style)null);
+            StyleListEditor editor = new StyleListEditor(this.reportLayout, null);
             if (editor.ShowDialog() == DialogResult.OK)
             {
                 LoadData(editor.SelectedStyle);

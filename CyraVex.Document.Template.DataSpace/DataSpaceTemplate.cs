@@ -983,7 +983,7 @@ namespace CyraVex.Document.Template.DataSpace
             {
                 // Reference comparison, so an equal-valued but distinct measure space is still
                 // included.
-                if ((object)m != (object)omit)
+                if (m != omit)
                 {
                     yield return m.Text;
                 }
@@ -1010,7 +1010,7 @@ namespace CyraVex.Document.Template.DataSpace
         {
             foreach (DimensionSpaceDef m in this.dimensionSpaces)
             {
-                if ((object)m != (object)omit)
+                if (m != omit)
                 {
                     yield return m.Text;
                 }
@@ -1154,7 +1154,7 @@ namespace CyraVex.Document.Template.DataSpace
             {
                 // Only formulas in other measure spaces count; references within the same measure
                 // space do not block deletion.
-                if ((object)m != (object)measureSpace)
+                if (m != measureSpace)
                 {
                     foreach (DataColumn d in m.DataColumns)
                     {
@@ -1358,7 +1358,7 @@ namespace CyraVex.Document.Template.DataSpace
             {
                 throw new ArgumentOutOfRangeException("parentDimension", String.Format("Dimension {0} doesn't exist.", parentDimension.ToString()));
             }
-            if ((object)childDimension == (object)parentDimension)
+            if (childDimension == parentDimension)
             {
                 throw new InvalidOperationException("Can't add relation between dimension and itself.");
             }
@@ -1608,7 +1608,7 @@ namespace CyraVex.Document.Template.DataSpace
             {
                 throw new ArgumentOutOfRangeException("parentMeasureSpace", String.Format("MeasureSpace {0} doesn't exist.", parentMeasureSpace.ToString()));
             }
-            if ((object)childMeasureSpace == (object)parentMeasureSpace)
+            if (childMeasureSpace == parentMeasureSpace)
             {
                 throw new InvalidOperationException("Can't add realation from MeasureSpace to itself.");
             }
@@ -2296,7 +2296,7 @@ namespace CyraVex.Document.Template.DataSpace
                         if (c.RefObjectType == DataSpaceObjectTypeEnum.DimensionSpace)
                         {
                             DimensionSpaceDef d = c.RefObject as DimensionSpaceDef;
-                            if (d != null && (object)d != (object)baseDim && this.IsTimeDimension(d, TimeDimensionTypeEnum.AnyTimeDimension))
+                            if (d != null && d != baseDim && this.IsTimeDimension(d, TimeDimensionTypeEnum.AnyTimeDimension))
                             {
                                 // Time dimensions other than the base are never base references.
                                 c.IsBaseReference = false;

@@ -122,7 +122,7 @@ namespace CyraVex.Document.Template.ExternalFormatedDocument
                     {
                         // The match is by reference, so only the same field instance counts, not
                         // an equal one.
-                        if ((object)level.Field == (object)field)
+                        if (level.Field == field)
                         {
                             level_type = level.Placement;
                             break;

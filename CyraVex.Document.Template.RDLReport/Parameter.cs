@@ -146,7 +146,7 @@ namespace CyraVex.Document.Template.RDLReport
 
             // Each parameter is cloned, so editing the copy never changes the original's items.
             foreach (Parameter p in this)
-                parameters.Add((Parameter)(p.Clone() as Parameter));
+                parameters.Add(p.Clone() as Parameter);
 
             return parameters;
         }

@@ -716,36 +716,36 @@ namespace CyraVex.OpenSave {
 			ILocalizable local = this as ILocalizable;
 
 			// icons
-			this.bFileUp.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.FolderUp.ico").ToBitmap();
-			this.bHome.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Home.ico").ToBitmap();
-			this.bDocumentCut.Image = (Bitmap)Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Cut.ico").ToBitmap();
-			this.bDocumentPaste.Image = (Bitmap)Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Paste.ico").ToBitmap();
-			this.bDocumentDelete.Image = (Bitmap)Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Delete.ico").ToBitmap();
-			this.bDocumentCreateFolder.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.NewFolder.ico").ToBitmap();
-			this.bDisplayOptions.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.DisplayOptions.ico").ToBitmap();
-			this.bSearch.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Search.ico").ToBitmap();
-			this.bSearchOk.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.SearchStart.ico").ToBitmap();
-			this.bSearchClose.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.StripClose.ico").ToBitmap();
-			this.cStripOpen.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Open.ico").ToBitmap();
-			this.cStripGoTo.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.GoTo.ico").ToBitmap();
-			this.cStripCut.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Cut.ico").ToBitmap();
-			this.cStripPaste.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Paste.ico").ToBitmap();
-			this.cStripDelete.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Delete.ico").ToBitmap();
-			this.cStripRename.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Rename.ico").ToBitmap();
-			this.cStripLock.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Lock.ico").ToBitmap();
-			this.cStripUnLock.Image = (Bitmap)Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.UnLock.ico").ToBitmap();
-			this.cStripHistory.Image = (Bitmap)Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.History.ico").ToBitmap();
-			this.bDisplayOptionsList.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Status.ViewList.ico").ToBitmap();
-			this.bDisplayOptionsDetails.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Status.ViewDetail.ico").ToBitmap();
-			this.bDisplayOptionsLargeIcon.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Status.ViewThumbnail.ico").ToBitmap();
-			this.bOptions.Image = (Bitmap)Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Options.ico").ToBitmap();
-			this.bOptionsImport.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Import.ico").ToBitmap();
+			this.bFileUp.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.FolderUp.ico").ToBitmap();
+			this.bHome.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Home.ico").ToBitmap();
+			this.bDocumentCut.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Cut.ico").ToBitmap();
+			this.bDocumentPaste.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Paste.ico").ToBitmap();
+			this.bDocumentDelete.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Delete.ico").ToBitmap();
+			this.bDocumentCreateFolder.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.NewFolder.ico").ToBitmap();
+			this.bDisplayOptions.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.DisplayOptions.ico").ToBitmap();
+			this.bSearch.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Search.ico").ToBitmap();
+			this.bSearchOk.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.SearchStart.ico").ToBitmap();
+			this.bSearchClose.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.StripClose.ico").ToBitmap();
+			this.cStripOpen.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Open.ico").ToBitmap();
+			this.cStripGoTo.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.GoTo.ico").ToBitmap();
+			this.cStripCut.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Cut.ico").ToBitmap();
+			this.cStripPaste.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Paste.ico").ToBitmap();
+			this.cStripDelete.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Delete.ico").ToBitmap();
+			this.cStripRename.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Rename.ico").ToBitmap();
+			this.cStripLock.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Lock.ico").ToBitmap();
+			this.cStripUnLock.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.UnLock.ico").ToBitmap();
+			this.cStripHistory.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.History.ico").ToBitmap();
+			this.bDisplayOptionsList.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Status.ViewList.ico").ToBitmap();
+			this.bDisplayOptionsDetails.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Status.ViewDetail.ico").ToBitmap();
+			this.bDisplayOptionsLargeIcon.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Status.ViewThumbnail.ico").ToBitmap();
+			this.bOptions.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Options.ico").ToBitmap();
+			this.bOptionsImport.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Import.ico").ToBitmap();
 			// This first import entry has no Tag and imports with the type taken from the file.
 			// The typed entries added below carry their DocumentType as Tag, and only those are
 			// renamed by Localize.
 			this.bOptionsImport.DropDownItems.Add(CyraVex.Resources.Text.GetLocal(Assembly.GetExecutingAssembly(), "Options.Import.FromExport"));
 			this.bOptionsImport.DropDownItems.Add(new ToolStripSeparator());
-			this.bOptionsExport.Image = (Bitmap) Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Export.ico").ToBitmap();
+			this.bOptionsExport.Image = Graphic.GetLocalIcon(Assembly.GetExecutingAssembly(), "Action.Export.ico").ToBitmap();
 
 			// type icons
 			this.iType = new ImageList();

@@ -231,7 +231,7 @@ namespace CyraVex.Rdl.Viewer
 				// Ten rounds are taken as enough to converge.
 				for (int m = 0; m < 10; m++)
 				{
-					scale = (((Element) evalReport.BodyContainer).Width * scale + 
+					scale = (evalReport.BodyContainer.Width * scale + 
 						(printableDocument.DefaultPageSettings.Margins.Left + printableDocument.DefaultPageSettings.Margins.Right) 
 						* PRINTER_SCALE * (i - scaleValues.Length + 1)) / 
 						(printableDocument.DefaultPageSettings.Bounds.Width * scale * PRINTER_SCALE * (i - scaleValues.Length + 1));

@@ -1757,7 +1757,7 @@ namespace DalnoVo.Controls.Grid {
 			Graphics g = e.Graphics;
 			if(g != null) {
 				if(e.Info.Clip.Width > 0 && e.Info.Clip.Height > 0) {
-					Brush brush = e.Info.Selected ? (Brush)e.Scheme.DrawForeHeaderSelectBrush : (Brush)e.Scheme.DrawForeHeaderBrush;
+					Brush brush = e.Info.Selected ? e.Scheme.DrawForeHeaderSelectBrush : e.Scheme.DrawForeHeaderBrush;
 					Font font = e.Scheme.DrawForeHeaderFont;
 					string value = e.Info.Value != null ? e.Info.Value.ToString() : string.Empty;
 					StringFormat format = new StringFormat();
@@ -1822,7 +1822,7 @@ namespace DalnoVo.Controls.Grid {
 			Graphics g = e.Graphics;
 			if(g != null) {
 				if(e.Info.Clip.Width > 0 && e.Info.Clip.Height > 0) {
-					Brush brush = e.Info.Selected ? (Brush)e.Scheme.DrawForeRowNumberSelectBrush : (Brush)e.Scheme.DrawForeRowNumberBrush;//080301
+					Brush brush = e.Info.Selected ? e.Scheme.DrawForeRowNumberSelectBrush : e.Scheme.DrawForeRowNumberBrush;//080301
 					Font font = e.Scheme.DrawForeRowNumbersFont;
 					string value = e.Info.Value != null ? e.Info.Value.ToString() : string.Empty;
 					StringFormat format = new StringFormat();

@@ -35,7 +35,7 @@ namespace DecisionEngine
             Name = PropertyName.Substring((this.Path != null ? Path.Length : 0));
             Index = index;
             Settings = column.Flags;
-            GetContractSettings(column.Name, ((ColumnSpace)measure).DataSpace.Descriptions);
+            GetContractSettings(column.Name, measure.DataSpace.Descriptions);
             // The low two bits give the type; when they are zero the next two bits are used. 2
             // maps to String, 3 to MultiDictionary, anything else to Date or Number.
             int columnType = (int)column.Type & 3;

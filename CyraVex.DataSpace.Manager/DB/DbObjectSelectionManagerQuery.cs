@@ -339,7 +339,7 @@ ORDER BY vg.DimensionId";
             // ograniczenie na wskazane obiekty
             if (formula.DirectObjects != null)
             {
-                CyraVex.DataEngine.DataSpace dspace = ((ColumnSpace)dimension).DataSpace;
+                CyraVex.DataEngine.DataSpace dspace = dimension.DataSpace;
                 foreach (string s in formula.DirectObjects)
                 {
                     if (!String.IsNullOrEmpty(s))

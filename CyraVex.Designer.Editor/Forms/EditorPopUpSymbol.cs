@@ -162,7 +162,7 @@ namespace CyraVex.Designer.Editor.Forms
                 {
                     // This compares references, not values. An equal but separate statement object
                     // will not be matched.
-                    if (this.select.Items[i].Tag == (object)this.statement)
+                    if (this.select.Items[i].Tag == statement)
                     {
                         this.select.SelectedIndex = i;
                         break;

@@ -1979,7 +1979,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			// An item with ZIndex 0 takes a copy of this container's style before it is attached.
 			if(el.Item != null && el.Item.ZIndex == 0)
 			{
-				StyleElement.CopyStyle(((StyleItem)el.Item).Style, ((StyleItem)Item).Style);
+				StyleElement.CopyStyle(el.Item.Style, Item.Style);
 			}
 
 			el.Context = Context ;
@@ -3519,7 +3519,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				{
 					isChart = true;
 				}
-				styles.Add(((StyleItem)ri).Style);
+				styles.Add(ri.Style);
 			}
 			if (selectedItems.Count > 0)
 			{
@@ -3628,7 +3628,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				foreach (var ri in GetParentSelectedItems())
 				{
-					StyleElement.CopyBorderStyle(((StyleItem)ri).Style, sle.SelectedStyle);
+					StyleElement.CopyBorderStyle(ri.Style, sle.SelectedStyle);
 				}
 				UpdatePropertyGrid();
 				ReportLayout.SetStreamChanged();
@@ -3642,7 +3642,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				foreach (var ri in GetSelectedItems())
 				{
-					StyleElement.CopyBorderStyle(((StyleItem)ri).Style, sle.SelectedStyle);
+					StyleElement.CopyBorderStyle(ri.Style, sle.SelectedStyle);
 				}
 				UpdatePropertyGrid();
 				ReportLayout.SetStreamChanged();
@@ -3655,7 +3655,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			if (selectedItems.Count == 1)
 			{
 				Style copyStyle = new Style();
-				StyleElement.CopyStyle(copyStyle, ((StyleItem)selectedItems[0]).Style);
+				StyleElement.CopyStyle(copyStyle, selectedItems[0].Style);
 				StyleListEditor sle = new StyleListEditor(ReportLayout, copyStyle);
 				sle.ShowDialog();
 			}
@@ -3669,7 +3669,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				var selectedItems = GetSelectedItems();
 				foreach (var ri in selectedItems)
 				{
-					StyleElement.CopyFillStyle(((StyleItem)ri).Style, sle.SelectedStyle);
+					StyleElement.CopyFillStyle(ri.Style, sle.SelectedStyle);
 				}
 				ForceRefreshImages(selectedItems);
 				UpdatePropertyGrid();
@@ -3683,7 +3683,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			if (selectedItems.Count == 1)
 			{
 				Style copyStyle = new Style();
-				StyleElement.CopyStyle(copyStyle, ((StyleItem)selectedItems[0]).Style);
+				StyleElement.CopyStyle(copyStyle, selectedItems[0].Style);
 				StyleListEditor sle = new StyleListEditor(ReportLayout, copyStyle);
 				sle.ShowDialog();
 			}
@@ -3696,7 +3696,7 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				foreach (var ri in GetParentSelectedItems())
 				{
-					StyleElement.CopyFillStyle(((StyleItem)ri).Style, sle.SelectedStyle);
+					StyleElement.CopyFillStyle(ri.Style, sle.SelectedStyle);
 				}
 				UpdatePropertyGrid();
 				ReportLayout.SetStreamChanged();

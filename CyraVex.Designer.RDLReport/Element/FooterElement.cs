@@ -127,7 +127,7 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             // Editing footer properties opens the report's own settings, taken from the first
             // layout item; if that item is not a ReportElement, nothing opens.
-            ReportElement rptEle = ((CyraVex.Designer.Controls.Layout.CoreLayout)base.ReportLayout).Items[0] as ReportElement;
+            ReportElement rptEle = ReportLayout.Items[0] as ReportElement;
             if (rptEle != null)
             {
                 rptEle.EditProperties();

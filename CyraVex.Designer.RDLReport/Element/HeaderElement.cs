@@ -93,7 +93,7 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 // The printable width is the page width less both side margins. For example, a
                 // page 8.5 wide with margins of 1 and 1 puts the marker at the pixel value of 6.5.
-                CyraVex.Document.Template.RDLReport.Report report = ((ReportLayout)ReportLayout).Document.Report;
+                CyraVex.Document.Template.RDLReport.Report report = ReportLayout.Document.Report;
 
                 // The marker's x position is measured from the graphics origin, not from this
                 // element's bounds.
@@ -152,7 +152,7 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             // Editing header properties opens the report's own settings, taken from the first
             // layout item; if that item is not a ReportElement, nothing opens.
-            ReportElement rptEle = ((CyraVex.Designer.Controls.Layout.CoreLayout)base.ReportLayout).Items[0] as ReportElement;
+            ReportElement rptEle = ReportLayout.Items[0] as ReportElement;
             if (rptEle != null)
             {
                 rptEle.EditProperties();

@@ -326,7 +326,7 @@ namespace CyraVex.Designer.RDLReport.Element
             { 
                 // Every selected item is cast to StyleItem, so the selection is expected to hold
                 // only styled items.
-                styles.Add(((StyleItem)i).Style);
+                styles.Add(i.Style);
             }
             // The dialog shows only the Border tab and edits only the default values, since a line
             // has no other style parts to edit.
@@ -337,7 +337,7 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 this.ReportLayout.SetStreamChanged();
                 this.ReportLayout.UpdateButtonsFromElements();
-                Control ctrl = (Control)this.ReportLayout;
+                Control ctrl = ReportLayout;
                 ctrl.Invalidate();
             }
             this.UpdatePropertyGrid();

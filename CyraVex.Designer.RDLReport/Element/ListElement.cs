@@ -38,12 +38,12 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				// Reads and writes go straight to the wrapped list, so the element holds no copy
 				// of these settings of its own.
-				return ((DataRegion)item).DataSetName;
+				return item.DataSetName;
 			}
 
 			set
 			{
-				((DataRegion)item).DataSetName = value;
+                item.DataSetName = value;
 
 				// The base is updated too, so that its copy of the data set name stays in step
 				// with the list.
@@ -95,12 +95,12 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((DataRegion)item).KeepTogether;
+				return item.KeepTogether;
 			}
 
 			set
 			{
-				((DataRegion)item).KeepTogether = value;
+                item.KeepTogether = value;
 			}
 		}
 		[Browsable(false)]
@@ -115,12 +115,12 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((DataRegion)item).NoRows;
+				return item.NoRows;
 			}
 
 			set
 			{
-				((DataRegion)item).NoRows = value;
+                item.NoRows = value;
 			}
 		}
 		[SimpleLocalize("CyraVex.Designer.RDLReport.Property.International.NumeralVariant", "CyraVex.Designer.RDLReport.Property.International.NumeralVariant.Description", "Property.Category.International")]
@@ -129,7 +129,7 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((StyleItem)item).Style.NumeralVariant;
+				return item.Style.NumeralVariant;
 			}
 
 			set
@@ -138,17 +138,17 @@ namespace CyraVex.Designer.RDLReport.Element
 				// 9 as 7, so the stored variant always stays within that range.
 				if (value < 1)
 				{
-					((StyleItem)item).Style.NumeralVariant = 1;
+                    item.Style.NumeralVariant = 1;
 					return;
 				}
 
 				if (value > 7)
 				{
-					((StyleItem)item).Style.NumeralVariant = 7;
+                    item.Style.NumeralVariant = 7;
 					return;
 				}
 
-				((StyleItem)item).Style.NumeralVariant = value;
+                item.Style.NumeralVariant = value;
 			}
 		}
 		[SimpleLocalize("CyraVex.Designer.RDLReport.Property.Layout.PageBreakAtEnd", "CyraVex.Designer.RDLReport.Property.Layout.PageBreakAtEnd.Description", "Property.Category.Layout")]
@@ -157,12 +157,12 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((DataRegion)item).PageBreakAtEnd;
+				return item.PageBreakAtEnd;
 			}
 
 			set
 			{
-				((DataRegion)item).PageBreakAtEnd = value;
+                item.PageBreakAtEnd = value;
 			}
 		}
 		[SimpleLocalize("CyraVex.Designer.RDLReport.Property.Layout.PageBreakAtStart", "CyraVex.Designer.RDLReport.Property.Layout.PageBreakAtStart.Description", "Property.Category.Layout")]
@@ -171,12 +171,12 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((DataRegion)item).PageBreakAtStart;
+				return item.PageBreakAtStart;
 			}
 
 			set
 			{
-				((DataRegion)item).PageBreakAtStart = value;
+                item.PageBreakAtStart = value;
 			}
 		}
 		[Browsable(false)]
@@ -197,12 +197,12 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((DataRegion)item).Sorting;
+				return item.Sorting;
 			}
 
 			set
 			{
-				((DataRegion)item).Sorting = value;
+                item.Sorting = value;
 			}
 		}
 

@@ -421,7 +421,7 @@ namespace CyraVex.Designer.RDLReport.Element
                     hasGroup2 = true;
                     // A group may be deleted only while its axis has more than one grouping, so an
                     // axis never loses its last one.
-                    hasGroup3 = ((List<ColumnGrouping>)this.item.ColumnGroupings).Count > 1;
+                    hasGroup3 = this.item.ColumnGroupings.Count > 1;
                     if (((List<ColumnGrouping>)this.item.ColumnGroupings)[SelectedCellIdx1].DynamicColumns != null)
                     {
                         hasSubMenu = true;
@@ -434,7 +434,7 @@ namespace CyraVex.Designer.RDLReport.Element
                     // Groups with dynamic headers come first. Moving down is offered only inside
                     // that leading run, which ends at the first grouping without dynamic content,
                     // so a group is never moved past a static header grouping.
-                    for (idx1 = 0; idx1 < ((List<ColumnGrouping>)this.item.ColumnGroupings).Count; idx1++)
+                    for (idx1 = 0; idx1 < this.item.ColumnGroupings.Count; idx1++)
                     {
                         if (((List<ColumnGrouping>)this.item.ColumnGroupings)[idx1].DynamicColumns == null)
                         {
@@ -447,7 +447,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 {
                     hasGroup1 = true;
                     hasGroup2 = true;
-                    hasGroup3 = ((List<RowGrouping>)this.item.RowGroupings).Count > 1;
+                    hasGroup3 = this.item.RowGroupings.Count > 1;
                     if (((List<RowGrouping>)this.item.RowGroupings)[SelectedCellIdx1].DynamicRows != null)
                     {
                         hasSubMenu = true;
@@ -455,7 +455,7 @@ namespace CyraVex.Designer.RDLReport.Element
                     }
                     hasGroupDirDown = SelectedCellIdx1 > 0;
                     int idx1;
-                    for (idx1 = 0; idx1 < ((List<RowGrouping>)this.item.RowGroupings).Count; idx1++)
+                    for (idx1 = 0; idx1 < this.item.RowGroupings.Count; idx1++)
                     {
                         if (((List<RowGrouping>)this.item.RowGroupings)[idx1].DynamicRows == null)
                         {
@@ -471,11 +471,11 @@ namespace CyraVex.Designer.RDLReport.Element
                     {
                         // A header may be deleted only when there is a single column (or row) and
                         // more than one grouping on that axis.
-                        hasHeader2 = ((List<MatrixColumn>)this.item.MatrixColumns).Count == 1 && ((List<ColumnGrouping>)this.item.ColumnGroupings).Count > 1;
+                        hasHeader2 = this.item.MatrixColumns.Count == 1 && this.item.ColumnGroupings.Count > 1;
                     }
                     else if (SelectedCellType == MatrixCellTypeEnum.RowHeader)
                     {
-                        hasHeader2 = ((List<MatrixRow>)this.item.MatrixRows).Count == 1 && ((List<RowGrouping>)this.item.RowGroupings).Count > 1;
+                        hasHeader2 = this.item.MatrixRows.Count == 1 && this.item.RowGroupings.Count > 1;
                     }
                 }
                 if (SelectedCellType == MatrixCellTypeEnum.Detail)
@@ -485,8 +485,8 @@ namespace CyraVex.Designer.RDLReport.Element
                     hasRow = true;
                     // Deleting a column needs more than one column, and deleting a row more than
                     // one row, so the detail grid never becomes empty.
-                    hasColumn = ((List<MatrixColumn>)this.item.MatrixColumns).Count > 1;
-                    hasMultipleRows = ((List<MatrixRow>)this.item.MatrixRows).Count > 1;
+                    hasColumn = this.item.MatrixColumns.Count > 1;
+                    hasMultipleRows = this.item.MatrixRows.Count > 1;
                 }
             }
             if (!(clickedElement is MatrixElement))
@@ -633,7 +633,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 subitem.Size = new Size(menuSizeX, menuSizeY);
                 subitem.Text = Text.GetLocal(Assembly.GetExecutingAssembly(), "CyraVex.Designer.RDLReport.Common.MoveColumnToTheRight");
                 subitem.Click += mi_MoveColumnToTheRight;
-                subitem.Enabled = ((selItems.Count == 1) & hasColumn) && SelectedCellIdx2 < ((List<MatrixColumn>)this.item.MatrixColumns).Count - 1;
+                subitem.Enabled = ((selItems.Count == 1) & hasColumn) && SelectedCellIdx2 < this.item.MatrixColumns.Count - 1;
                 subitem.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.Report.MoveColumnRight.ico").ToBitmap();
                 item.DropDownItems.Add(subitem);
 
@@ -1033,8 +1033,8 @@ namespace CyraVex.Designer.RDLReport.Element
                 if (SelectedCellIdx1 > 0)
                 {
                     ColumnGrouping group = ((List<ColumnGrouping>)item.ColumnGroupings)[SelectedCellIdx1];
-                    ((List<ColumnGrouping>)item.ColumnGroupings).RemoveAt(SelectedCellIdx1);
-                    ((List<ColumnGrouping>)item.ColumnGroupings).Insert(SelectedCellIdx1 - 1, group);
+                    item.ColumnGroupings.RemoveAt(SelectedCellIdx1);
+                    item.ColumnGroupings.Insert(SelectedCellIdx1 - 1, group);
                     CreateChildrens();
                     ReportLayout.Invalidate();
                 }
@@ -1044,8 +1044,8 @@ namespace CyraVex.Designer.RDLReport.Element
                 if (SelectedCellIdx1 > 0)
                 {
                     RowGrouping group = ((List<RowGrouping>)item.RowGroupings)[SelectedCellIdx1];
-                    ((List<RowGrouping>)item.RowGroupings).RemoveAt(SelectedCellIdx1);
-                    ((List<RowGrouping>)item.RowGroupings).Insert(SelectedCellIdx1 - 1, group);
+                    item.RowGroupings.RemoveAt(SelectedCellIdx1);
+                    item.RowGroupings.Insert(SelectedCellIdx1 - 1, group);
                     CreateChildrens();
                     ReportLayout.Invalidate();
                 }
@@ -1059,22 +1059,22 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             if ((SelectedCellType == MatrixCellTypeEnum.ColumnGrouping) || (SelectedCellType == MatrixCellTypeEnum.ColumnGroupingTotal))
             {
-                if (SelectedCellIdx1 < ((List<ColumnGrouping>)item.ColumnGroupings).Count - 1)
+                if (SelectedCellIdx1 < item.ColumnGroupings.Count - 1)
                 {
                     ColumnGrouping group = ((List<ColumnGrouping>)item.ColumnGroupings)[SelectedCellIdx1];
-                    ((List<ColumnGrouping>)item.ColumnGroupings).RemoveAt(SelectedCellIdx1);
-                    ((List<ColumnGrouping>)item.ColumnGroupings).Insert(SelectedCellIdx1 + 1, group);
+                    item.ColumnGroupings.RemoveAt(SelectedCellIdx1);
+                    item.ColumnGroupings.Insert(SelectedCellIdx1 + 1, group);
                     CreateChildrens();
                     ReportLayout.Invalidate();
                 }
             }
             else if ((SelectedCellType == MatrixCellTypeEnum.RowGrouping) || (SelectedCellType == MatrixCellTypeEnum.RowGroupingTotal))
             {
-                if (SelectedCellIdx1 < ((List<RowGrouping>)item.RowGroupings).Count - 1)
+                if (SelectedCellIdx1 < item.RowGroupings.Count - 1)
                 {
                     RowGrouping group = ((List<RowGrouping>)item.RowGroupings)[SelectedCellIdx1];
-                    ((List<RowGrouping>)item.RowGroupings).RemoveAt(SelectedCellIdx1);
-                    ((List<RowGrouping>)item.RowGroupings).Insert(SelectedCellIdx1 + 1, group);
+                    item.RowGroupings.RemoveAt(SelectedCellIdx1);
+                    item.RowGroupings.Insert(SelectedCellIdx1 + 1, group);
                     CreateChildrens();
                     ReportLayout.Invalidate();
                 }
@@ -1567,7 +1567,7 @@ namespace CyraVex.Designer.RDLReport.Element
         protected override void AfterSetName()
         {
 
-            if (Context != null && !string.IsNullOrEmpty(Name) && (item.MatrixColumns == null || ((List<MatrixColumn>)item.MatrixColumns).Count == 0))
+            if (Context != null && !string.IsNullOrEmpty(Name) && (item.MatrixColumns == null || item.MatrixColumns.Count == 0))
             {
                 MatrixWizard wizard = new MatrixWizard(((ReportTemplateElementContext)Context).Layout, this);
                 Rectangle bounds = Screen.GetBounds(wizard);
@@ -2300,11 +2300,11 @@ namespace CyraVex.Designer.RDLReport.Element
         /// </summary>
         private void CreateInitialMatrix()
         {
-            ((List<MatrixColumn>)item.MatrixColumns).Add(new MatrixColumn(InsertedColWidth));
-            ((List<RowGrouping>)item.RowGroupings).Add(new RowGrouping(InsertedColWidth));
+            item.MatrixColumns.Add(new MatrixColumn(InsertedColWidth));
+            item.RowGroupings.Add(new RowGrouping(InsertedColWidth));
             ((List<RowGrouping>)item.RowGroupings)[0].DynamicRows = new DynamicRows(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal()));
             ((List<RowGrouping>)item.RowGroupings)[0].DynamicRows.Grouping = new Grouping(ReportLayout.Document.CreateUniqueElementName(item.Name + "_RowGroup"));
-            ((List<ColumnGrouping>)item.ColumnGroupings).Add(new ColumnGrouping(InsertedRowHeight));
+            item.ColumnGroupings.Add(new ColumnGrouping(InsertedRowHeight));
 
             ((List<ColumnGrouping>)item.ColumnGroupings)[0].DynamicColumns = new DynamicColumns(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal()));
             ((List<ColumnGrouping>)item.ColumnGroupings)[0].DynamicColumns.Grouping = new Grouping(ReportLayout.Document.CreateUniqueElementName(item.Name + "_ColumnGroup"));
@@ -2312,9 +2312,9 @@ namespace CyraVex.Designer.RDLReport.Element
 
             item.Corner.ReportItem = CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal());
 
-            ((List<MatrixRow>)item.MatrixRows).Add(new MatrixRow(InsertedRowHeight));
+            item.MatrixRows.Add(new MatrixRow(InsertedRowHeight));
             ((List<MatrixRow>)item.MatrixRows)[0].MatrixCells = new MatrixCellCollection();
-            ((List<MatrixCell>)((List<MatrixRow>)item.MatrixRows)[0].MatrixCells).Add(new MatrixCell(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+            ((List<MatrixRow>)item.MatrixRows)[0].MatrixCells.Add(new MatrixCell(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
 
             // A dataset is assigned only when the document has exactly one, since there is no
             // choice to make then.
@@ -2366,17 +2366,17 @@ namespace CyraVex.Designer.RDLReport.Element
         /// </summary>
         private void DeleteColumn()
         {
-            ((List<MatrixColumn>)MatrixColumns).RemoveAt(SelectedCellIdx2);
+            MatrixColumns.RemoveAt(SelectedCellIdx2);
             foreach (ColumnGrouping columnGrouping in item.ColumnGroupings)
             {
                 if (columnGrouping.StaticColumns != null)
                 {
-                    ((List<StaticColumn>)columnGrouping.StaticColumns).RemoveAt(SelectedCellIdx2);
+                    columnGrouping.StaticColumns.RemoveAt(SelectedCellIdx2);
                 }
             }
             foreach (MatrixRow matrixRow in item.MatrixRows)
             {
-                ((List<MatrixCell>)matrixRow.MatrixCells).RemoveAt(SelectedCellIdx2);
+                matrixRow.MatrixCells.RemoveAt(SelectedCellIdx2);
             }
             UpdateMatrixSizeFromCells();
         }
@@ -2388,11 +2388,11 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             if ((SelectedCellType == MatrixCellTypeEnum.ColumnGrouping) || (SelectedCellType == MatrixCellTypeEnum.ColumnGroupingTotal))
             {
-                ((List<ColumnGrouping>)item.ColumnGroupings).RemoveAt(SelectedCellIdx1);
+                item.ColumnGroupings.RemoveAt(SelectedCellIdx1);
             }
             else if ((SelectedCellType == MatrixCellTypeEnum.RowGrouping) || (SelectedCellType == MatrixCellTypeEnum.RowGroupingTotal))
             {
-                ((List<RowGrouping>)item.RowGroupings).RemoveAt(SelectedCellIdx1);
+                item.RowGroupings.RemoveAt(SelectedCellIdx1);
             }
             UpdateMatrixSizeFromCells();
         }
@@ -2403,11 +2403,11 @@ namespace CyraVex.Designer.RDLReport.Element
         {
             if (SelectedCellType == MatrixCellTypeEnum.ColumnHeader)
             {
-                ((List<ColumnGrouping>)item.ColumnGroupings).RemoveAt(SelectedCellIdx1);
+                item.ColumnGroupings.RemoveAt(SelectedCellIdx1);
             }
             else if (SelectedCellType == MatrixCellTypeEnum.RowHeader)
             {
-                ((List<RowGrouping>)item.RowGroupings).RemoveAt(SelectedCellIdx1);
+                item.RowGroupings.RemoveAt(SelectedCellIdx1);
             }
             UpdateMatrixSizeFromCells();
         }
@@ -2427,12 +2427,12 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 row = SelectedCellIdx1;
             }
-            ((List<MatrixRow>)MatrixRows).RemoveAt(row);
+            MatrixRows.RemoveAt(row);
             foreach (RowGrouping rowGrouping in item.RowGroupings)
             {
                 if (rowGrouping.StaticRows != null)
                 {
-                    ((List<StaticRow>)rowGrouping.StaticRows).RemoveAt(row);
+                    rowGrouping.StaticRows.RemoveAt(row);
                 }
             }
             UpdateMatrixSizeFromCells();
@@ -2447,7 +2447,7 @@ namespace CyraVex.Designer.RDLReport.Element
             tb = ri as Textbox;
             if (tb != null)
             {
-                TextboxProperties tp = new TextboxProperties(tb, ReportLayout, ((DataRegion)item).DataSetName, this);
+                TextboxProperties tp = new TextboxProperties(tb, ReportLayout, item.DataSetName, this);
                 if (tp.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     ReportLayout.SetStreamChanged();
@@ -2494,7 +2494,7 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 columnGroup = true;
             }
-            TableGroupingSortingProperties tgsp = new TableGroupingSortingProperties(ReportLayout, ((DataRegion)item).DataSetName);
+            TableGroupingSortingProperties tgsp = new TableGroupingSortingProperties(ReportLayout, item.DataSetName);
             if (columnGroup)
             {
                 tgsp.ColumnGrouping = ((List<ColumnGrouping>)item.ColumnGroupings)[SelectedCellIdx1];
@@ -2502,7 +2502,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 // The previous grouping's dynamic header goes first in the toggle list, when it
                 // exists.
                 if ((SelectedCellIdx1 > 0)
-                 && (SelectedCellIdx1 - 1 < ((List<ColumnGrouping>)item.ColumnGroupings).Count)
+                 && (SelectedCellIdx1 - 1 < item.ColumnGroupings.Count)
                  && (((List<ColumnGrouping>)item.ColumnGroupings)[SelectedCellIdx1 - 1].DynamicColumns != null)
                  && (((List<ColumnGrouping>)item.ColumnGroupings)[SelectedCellIdx1 - 1].DynamicColumns.ReportItem != null)
                    )
@@ -2515,7 +2515,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 tgsp.RowGrouping = ((List<RowGrouping>)item.RowGroupings)[SelectedCellIdx1];
                 tgsp.VisibilityToggleItems = ReportLayout.Document.GetVisibilityToggleItems(null);
                 if ((SelectedCellIdx1 > 0)
-                 && (SelectedCellIdx1 - 1 < ((List<RowGrouping>)item.RowGroupings).Count)
+                 && (SelectedCellIdx1 - 1 < item.RowGroupings.Count)
                  && (((List<RowGrouping>)item.RowGroupings)[SelectedCellIdx1 - 1].DynamicRows != null)
                  && (((List<RowGrouping>)item.RowGroupings)[SelectedCellIdx1 - 1].DynamicRows.ReportItem != null)
                    )
@@ -2587,7 +2587,7 @@ namespace CyraVex.Designer.RDLReport.Element
         /// </summary>
         private void InsertColumnAtIndex(int InsertionIndex)
         {
-            ((List<MatrixColumn>)item.MatrixColumns).Insert(InsertionIndex, new MatrixColumn(InsertedColWidth));
+            item.MatrixColumns.Insert(InsertionIndex, new MatrixColumn(InsertedColWidth));
 
             StaticColumnCollection columns = null;
             // Headers go into the last grouping that has static columns.
@@ -2603,20 +2603,20 @@ namespace CyraVex.Designer.RDLReport.Element
             if (columns == null)
             {
                 columns = new StaticColumnCollection();
-                ((List<ColumnGrouping>)item.ColumnGroupings).Add(new ColumnGrouping(InsertedRowHeight));
-                ((List<ColumnGrouping>)item.ColumnGroupings)[((List<ColumnGrouping>)item.ColumnGroupings).Count - 1].StaticColumns = columns;
-                for (int idx = 0; idx < ((List<MatrixColumn>)item.MatrixColumns).Count; idx++)
+                item.ColumnGroupings.Add(new ColumnGrouping(InsertedRowHeight));
+                ((List<ColumnGrouping>)item.ColumnGroupings)[item.ColumnGroupings.Count - 1].StaticColumns = columns;
+                for (int idx = 0; idx < item.MatrixColumns.Count; idx++)
                 {
-                    ((List<StaticColumn>)columns).Add(new StaticColumn(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+                    columns.Add(new StaticColumn(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
                 }
             }
             else
             {
-                ((List<StaticColumn>)columns).Insert(InsertionIndex, new StaticColumn(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+                columns.Insert(InsertionIndex, new StaticColumn(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
             }
             foreach (MatrixRow matrixRow in item.MatrixRows)
             {
-                ((List<MatrixCell>)matrixRow.MatrixCells).Insert(InsertionIndex, new MatrixCell(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+                matrixRow.MatrixCells.Insert(InsertionIndex, new MatrixCell(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
             }
             UpdateMatrixSizeFromCells();
         }
@@ -2651,10 +2651,10 @@ namespace CyraVex.Designer.RDLReport.Element
                 columnGroup = true;
             }
             int idx = 0;
-            TableGroupingSortingProperties tgsp = new TableGroupingSortingProperties(ReportLayout, ((DataRegion)item).DataSetName);
+            TableGroupingSortingProperties tgsp = new TableGroupingSortingProperties(ReportLayout, item.DataSetName);
             if (columnGroup)
             {
-                for (int i = 0; i < ((List<ColumnGrouping>)item.ColumnGroupings).Count; i++)
+                for (int i = 0; i < item.ColumnGroupings.Count; i++)
                 {
                     if (((List<ColumnGrouping>)item.ColumnGroupings)[i].DynamicColumns != null)
                     {
@@ -2668,7 +2668,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 // The header of the grouping before the insert point is put first in the
                 // visibility toggle list, as the likely toggle item.
                 if ((idx > 0)
-                 && (idx - 1 < ((List<ColumnGrouping>)item.ColumnGroupings).Count)
+                 && (idx - 1 < item.ColumnGroupings.Count)
                  && (((List<ColumnGrouping>)item.ColumnGroupings)[idx - 1].DynamicColumns != null)
                  && (((List<ColumnGrouping>)item.ColumnGroupings)[idx - 1].DynamicColumns.ReportItem != null)
                    )
@@ -2678,7 +2678,7 @@ namespace CyraVex.Designer.RDLReport.Element
             }
             else
             {
-                for (int i = 0; i < ((List<RowGrouping>)item.RowGroupings).Count; i++)
+                for (int i = 0; i < item.RowGroupings.Count; i++)
                 {
                     if (((List<RowGrouping>)item.RowGroupings)[i].DynamicRows != null)
                     {
@@ -2690,7 +2690,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 tgsp.RowGrouping.DynamicRows.Grouping = new Grouping(ReportLayout.Document.CreateUniqueElementName(item.Name + "_RowGroup"));
                 tgsp.VisibilityToggleItems = ReportLayout.Document.GetVisibilityToggleItems(null);
                 if ((idx > 0)
-                 && (idx - 1 < ((List<RowGrouping>)item.RowGroupings).Count)
+                 && (idx - 1 < item.RowGroupings.Count)
                  && (((List<RowGrouping>)item.RowGroupings)[idx - 1].DynamicRows != null)
                  && (((List<RowGrouping>)item.RowGroupings)[idx - 1].DynamicRows.ReportItem != null)
                    )
@@ -2705,7 +2705,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 {
                     Textbox tb;
 
-                    ((List<ColumnGrouping>)item.ColumnGroupings).Insert(idx, tgsp.ColumnGrouping);
+                    item.ColumnGroupings.Insert(idx, tgsp.ColumnGrouping);
                     // An empty header text box takes the first group expression, so the new header
                     // shows what it groups by.
                     tb = ((List<ColumnGrouping>)item.ColumnGroupings)[idx].DynamicColumns.ReportItem as Textbox;
@@ -2721,7 +2721,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 {
                     Textbox tb;
 
-                    ((List<RowGrouping>)item.RowGroupings).Insert(idx, tgsp.RowGrouping);
+                    item.RowGroupings.Insert(idx, tgsp.RowGrouping);
                     tb = ((List<RowGrouping>)item.RowGroupings)[idx].DynamicRows.ReportItem as Textbox;
                     if (tb != null)
                     {
@@ -2758,11 +2758,11 @@ namespace CyraVex.Designer.RDLReport.Element
         /// </summary>
         private void InsertRowAtIndex(int idx)
         {
-            ((List<MatrixRow>)item.MatrixRows).Insert(idx, new MatrixRow(InsertedRowHeight));
+            item.MatrixRows.Insert(idx, new MatrixRow(InsertedRowHeight));
             ((List<MatrixRow>)item.MatrixRows)[idx].MatrixCells = new MatrixCellCollection();
-            for (int i = 0; i < ((List<MatrixColumn>)item.MatrixColumns).Count; i++)
+            for (int i = 0; i < item.MatrixColumns.Count; i++)
             {
-                ((List<MatrixCell>)((List<MatrixRow>)item.MatrixRows)[idx].MatrixCells).Add(new MatrixCell(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+                ((List<MatrixRow>)item.MatrixRows)[idx].MatrixCells.Add(new MatrixCell(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
             }
             StaticRowCollection rows = null;
             foreach (RowGrouping rowGrouping in item.RowGroupings)
@@ -2775,16 +2775,16 @@ namespace CyraVex.Designer.RDLReport.Element
             if (rows == null)
             {
                 rows = new StaticRowCollection();
-                ((List<RowGrouping>)item.RowGroupings).Add(new RowGrouping(InsertedColWidth));
-                ((List<RowGrouping>)item.RowGroupings)[((List<RowGrouping>)item.RowGroupings).Count - 1].StaticRows = rows;
-                for (int i = 0; i < ((List<MatrixRow>)item.MatrixRows).Count; i++)
+                item.RowGroupings.Add(new RowGrouping(InsertedColWidth));
+                ((List<RowGrouping>)item.RowGroupings)[item.RowGroupings.Count - 1].StaticRows = rows;
+                for (int i = 0; i < item.MatrixRows.Count; i++)
                 {
-                    ((List<StaticRow>)rows).Add(new StaticRow(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+                    rows.Add(new StaticRow(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
                 }
             }
             else
             {
-                ((List<StaticRow>)rows).Insert(idx, new StaticRow(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
+                rows.Insert(idx, new StaticRow(CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", CreateTextBoxStyleNormal())));
             }
             UpdateMatrixSizeFromCells();
         }
@@ -2825,22 +2825,22 @@ namespace CyraVex.Designer.RDLReport.Element
         private void MoveColumnAt(int DeletionIndex, int InsertionIndex)
         {
             MatrixColumn column = ((List<MatrixColumn>)MatrixColumns)[DeletionIndex];
-            ((List<MatrixColumn>)MatrixColumns).RemoveAt(DeletionIndex);
-            ((List<MatrixColumn>)MatrixColumns).Insert(InsertionIndex, column);
+            MatrixColumns.RemoveAt(DeletionIndex);
+            MatrixColumns.Insert(InsertionIndex, column);
             foreach (ColumnGrouping columnGrouping in item.ColumnGroupings)
             {
                 if (columnGrouping.StaticColumns != null)
                 {
                     StaticColumn staticColumn = ((List<StaticColumn>)columnGrouping.StaticColumns)[DeletionIndex];
-                    ((List<StaticColumn>)columnGrouping.StaticColumns).RemoveAt(DeletionIndex);
-                    ((List<StaticColumn>)columnGrouping.StaticColumns).Insert(InsertionIndex, staticColumn);
+                    columnGrouping.StaticColumns.RemoveAt(DeletionIndex);
+                    columnGrouping.StaticColumns.Insert(InsertionIndex, staticColumn);
                 }
             }
             foreach (MatrixRow matrixRow in item.MatrixRows)
             {
                 MatrixCell cell = ((List<MatrixCell>)matrixRow.MatrixCells)[DeletionIndex];
-                ((List<MatrixCell>)matrixRow.MatrixCells).RemoveAt(DeletionIndex);
-                ((List<MatrixCell>)matrixRow.MatrixCells).Insert(InsertionIndex, cell);
+                matrixRow.MatrixCells.RemoveAt(DeletionIndex);
+                matrixRow.MatrixCells.Insert(InsertionIndex, cell);
             }
             UpdateMatrixSizeFromCells();
         }
@@ -2891,8 +2891,8 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 rowGroupings.Add(rowGrouping);
             }
-            ((List<ColumnGrouping>)item.ColumnGroupings).Clear();
-            ((List<RowGrouping>)item.RowGroupings).Clear();
+            item.ColumnGroupings.Clear();
+            item.RowGroupings.Clear();
 
             foreach (ColumnGrouping columnGrouping in columnGroupings)
             {
@@ -2911,10 +2911,10 @@ namespace CyraVex.Designer.RDLReport.Element
                     rowGrouping.StaticRows = new StaticRowCollection();
                     foreach (StaticColumn column in columnGrouping.StaticColumns)
                     {
-                        ((List<StaticRow>)rowGrouping.StaticRows).Add(new StaticRow(column.ReportItem));
+                        rowGrouping.StaticRows.Add(new StaticRow(column.ReportItem));
                     }
                 }
-                ((List<RowGrouping>)item.RowGroupings).Add(rowGrouping);
+                item.RowGroupings.Add(rowGrouping);
             }
             foreach (RowGrouping rowGrouping in rowGroupings)
             {
@@ -2933,10 +2933,10 @@ namespace CyraVex.Designer.RDLReport.Element
                     columnGrouping.StaticColumns = new StaticColumnCollection();
                     foreach (StaticRow row in rowGrouping.StaticRows)
                     {
-                        ((List<StaticColumn>)columnGrouping.StaticColumns).Add(new StaticColumn(row.ReportItem));
+                        columnGrouping.StaticColumns.Add(new StaticColumn(row.ReportItem));
                     }
                 }
-                ((List<ColumnGrouping>)item.ColumnGroupings).Add(columnGrouping);
+                item.ColumnGroupings.Add(columnGrouping);
             }
 
             List<MatrixRow> cells = new List<MatrixRow>();
@@ -2949,27 +2949,27 @@ namespace CyraVex.Designer.RDLReport.Element
             {
                 matrixColumns.Add(matrixColumn);
             }
-            ((List<MatrixRow>)item.MatrixRows).Clear();
-            ((List<MatrixColumn>)item.MatrixColumns).Clear();
+            item.MatrixRows.Clear();
+            item.MatrixColumns.Clear();
             // The new row count equals the old cell count of the first row, and cell i of every
             // old row ends up in new row i. Example: 2 rows × 3 cells become 3 rows × 2 cells.
             // With no rows, nothing is rebuilt.
             if (cells.Count > 0)
             {
-                for (int i = 0; i < ((List<MatrixCell>)cells[0].MatrixCells).Count; i++)
+                for (int i = 0; i < cells[0].MatrixCells.Count; i++)
                 {
                     MatrixRow matrixRow = new MatrixRow(InsertedRowHeight);
                     foreach (MatrixRow cell in cells)
                     {
-                        ((List<MatrixCell>)matrixRow.MatrixCells).Add(((List<MatrixCell>)cell.MatrixCells)[i]);
+                        matrixRow.MatrixCells.Add(((List<MatrixCell>)cell.MatrixCells)[i]);
                     }
-                    ((List<MatrixRow>)item.MatrixRows).Add(matrixRow);
+                    item.MatrixRows.Add(matrixRow);
                 }
             }
             // One column per old row, each at the default width.
             for (int i = 0; i < cells.Count; i++)
             {
-                ((List<MatrixColumn>)item.MatrixColumns).Add(new MatrixColumn(InsertedColWidth));
+                item.MatrixColumns.Add(new MatrixColumn(InsertedColWidth));
             }
         }
         /// <summary>

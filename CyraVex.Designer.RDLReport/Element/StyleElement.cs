@@ -203,7 +203,7 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.BackgroundColor;
+				return item.Style.BackgroundColor;
 			}
 			set
 			{
@@ -212,11 +212,11 @@ namespace CyraVex.Designer.RDLReport.Element
 				// dialog keeps the current colour.
 				if(value.GetReportColorName() == CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(),"CyraVex.Designer.RDLReport.Common.<Expression...>"))
 				{
-					((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.BackgroundColor = EditColorExpression(((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.BackgroundColor);
+                    item.Style.BackgroundColor = EditColorExpression(item.Style.BackgroundColor);
 				}
 				else
 				{
-					((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.BackgroundColor=value;
+                    item.Style.BackgroundColor=value;
 				}
 			}
 		}
@@ -230,9 +230,9 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				// The wrapper is built lazily and only once a layout and a style exist. Until then
 				// this returns null, and a later call retries.
-				if(backgroundImage==null && this.Layout != null && ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style!=null)
+				if(backgroundImage==null && this.Layout != null && item.Style!=null)
 				{
-                    backgroundImage = new BackgroundImageType(((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.BackgroundImage, this.Layout.Document);
+                    backgroundImage = new BackgroundImageType(item.Style.BackgroundImage, this.Layout.Document);
 				}
 				return backgroundImage;
 			}
@@ -249,11 +249,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Calendar;
+				return item.Style.Calendar;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Calendar = value;
+                item.Style.Calendar = value;
 			}
 		}
 
@@ -267,17 +267,17 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Color;
+				return item.Style.Color;
 			}
 			set
 			{
 				if(value.GetReportColorName() == CyraVex.Resources.Text.GetLocal(System.Reflection.Assembly.GetExecutingAssembly(),"CyraVex.Designer.RDLReport.Common.<Expression...>"))
 				{
-					((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Color = EditColorExpression(((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Color);
+                    item.Style.Color = EditColorExpression(item.Style.Color);
 				}
 				else
 				{
-					((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Color=value;
+                    item.Style.Color=value;
 				}
 			}
 		}
@@ -289,12 +289,12 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Direction;
+				return item.Style.Direction;
 				
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Direction=value;
+                item.Style.Direction=value;
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Format;
+				return item.Style.Format;
 			}
 			set
 			{
@@ -318,24 +318,24 @@ namespace CyraVex.Designer.RDLReport.Element
 				{
 					EditExpression Dlg = new EditExpression();
 					Dlg.DataSetText = this.ReportLayout.Document.ConvertDataSetName2Text(this.DataSetName);
-					Dlg.InitialValue = this.ReportLayout.Document.ConvertValues2Texts(Dlg.DataSetText, string.IsNullOrEmpty(((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Format) ? "= " : ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Format);
+					Dlg.InitialValue = this.ReportLayout.Document.ConvertValues2Texts(Dlg.DataSetText, string.IsNullOrEmpty(item.Style.Format) ? "= " : item.Style.Format);
 					Dlg.Report = this.Report;
 					Dlg.ConstList = null;
 					if(Dlg.ShowDialog() == DialogResult.OK)
 					{
 						if(Dlg.Value.Trim() == "=")
 						{
-							((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Format = "";
+                            item.Style.Format = "";
 						}
 						else
 						{
-							((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Format = this.ReportLayout.Document.ConvertTexts2Values(Dlg.DataSetText, Dlg.Value);
+                            item.Style.Format = this.ReportLayout.Document.ConvertTexts2Values(Dlg.DataSetText, Dlg.Value);
 						}
 					}
 				}
 				else
 				{
-					((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Format=value;
+                    item.Style.Format=value;
 				}
 			}
 		}
@@ -347,11 +347,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Language;
+				return item.Style.Language;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.Language = value;
+                item.Style.Language = value;
 			}
 		}
 
@@ -361,11 +361,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.LineHeight;
+				return item.Style.LineHeight;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.LineHeight=value;
+                item.Style.LineHeight=value;
 			}
 		}
 
@@ -376,11 +376,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.NumeralLanguage;
+				return item.Style.NumeralLanguage;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.NumeralLanguage = value;
+                item.Style.NumeralLanguage = value;
 			}
 		}
 
@@ -393,11 +393,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.TextAlign;
+				return item.Style.TextAlign;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.TextAlign=value;
+                item.Style.TextAlign=value;
 			}
 		}
 		
@@ -410,11 +410,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item ).Style.TextDecoration;
+				return item.Style.TextDecoration;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item ).Style.TextDecoration=value;
+                item.Style.TextDecoration=value;
 			}
 		}
 
@@ -424,11 +424,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.UnicodeBiDi;
+				return item.Style.UnicodeBiDi;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.UnicodeBiDi=value;
+                item.Style.UnicodeBiDi=value;
 			}
 		}
 
@@ -441,11 +441,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item ).Style.VerticalAlign;
+				return item.Style.VerticalAlign;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item ).Style.VerticalAlign=value;
+                item.Style.VerticalAlign=value;
 			}
 		}
 	
@@ -455,11 +455,11 @@ namespace CyraVex.Designer.RDLReport.Element
 		{
 			get
 			{
-				return ((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.WritingMode;
+				return item.Style.WritingMode;
 			}
 			set
 			{
-				((CyraVex.Document.Template.RDLReport.StyleItem)this.item).Style.WritingMode=value;
+                item.Style.WritingMode=value;
 			}
 		}
 
@@ -487,7 +487,7 @@ namespace CyraVex.Designer.RDLReport.Element
             // The design frame is drawn in dark gray so an item without its own border still shows
             // its outline on the surface; an embedded image takes precedence over the image value,
             // and the repeat mode falls back to no repeat when there is no background image.
-            BaseElement.DrawBorderAndBackground(context.Graphics, ((CyraVex.Document.Template.RDLReport.StyleItem)this.Item).Style,
+            BaseElement.DrawBorderAndBackground(context.Graphics, Item.Style,
                     image, (this.BackgroundImage != null) ? this.BackgroundImage.Repeat : BackgroundRepeatEn.NoRepeat, true,
                     rectangle, System.Drawing.Color.DarkGray, rectangle.Left, rectangle.Top);
         }
@@ -508,7 +508,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
 			// Same as the framed version but with a transparent frame colour, so only the item's
 			// own border and background appear. The plain image is used only when it is not null.
-			BaseElement.DrawBorderAndBackground(context.Graphics, ((CyraVex.Document.Template.RDLReport.StyleItem)this.Item).Style,
+			BaseElement.DrawBorderAndBackground(context.Graphics, Item.Style,
 				image, (this.BackgroundImage != null) ? this.BackgroundImage.Repeat : BackgroundRepeatEn.NoRepeat, true,
 				rectangle, System.Drawing.Color.Transparent, rectangle.Left, rectangle.Top);
 		}      

@@ -134,7 +134,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				TablixMember newMember = new TablixMember();
 				newMember.Group = new Grouping();
 
-				string newName = ((ReportItem)item).Name + "_ColumnGroup";
+				string newName = item.Name + "_ColumnGroup";
 				newName = ReportLayout.Document.CreateUniqueElementName(newName);
 				newMember.Group.Name = newName;
 
@@ -244,7 +244,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				TablixMember newMember = new TablixMember();
 				newMember.Group = new Grouping();
 
-				string newName = ((ReportItem)item).Name + "_ColumnGroup";
+				string newName = item.Name + "_ColumnGroup";
 				newName = ReportLayout.Document.CreateUniqueElementName(newName);
 				newMember.Group.Name = newName;
 
@@ -650,7 +650,7 @@ namespace CyraVex.Designer.RDLReport.Element
 					}
 
 					UpdatePropertyGrid();
-					((Control)ReportLayout).Invalidate();
+                    ReportLayout.Invalidate();
 					ReportLayout.SetStreamChanged();
 				}
 			}
@@ -704,7 +704,7 @@ namespace CyraVex.Designer.RDLReport.Element
 				TablixMember newMember = new TablixMember();
 				newMember.Group = new Grouping();
 
-				string newName = ((ReportItem)item).Name + "_RowGroup";
+				string newName = item.Name + "_RowGroup";
 				newName = ReportLayout.Document.CreateUniqueElementName(newName);
 				newMember.Group.Name = newName;
 

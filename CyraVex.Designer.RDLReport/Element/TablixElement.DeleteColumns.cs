@@ -370,7 +370,7 @@ namespace CyraVex.Designer.RDLReport.Element {
 							&& originMember.TablixHeader.CellContents.ReportItem != null) {
 							// The new header cell copies the style of the wrapped member's header
 							// item, or uses a default Style if there is none.
-							itemStyle = ((StyleItem)originMember.TablixHeader.CellContents.ReportItem).Style;
+							itemStyle = originMember.TablixHeader.CellContents.ReportItem.Style;
 						}
 						if(itemStyle == null) {
 							itemStyle = new Style();
@@ -443,7 +443,7 @@ namespace CyraVex.Designer.RDLReport.Element {
 								newCell.CellContents.RowSpan = originCell.CellContents.RowSpan;
 								newCell.CellContents.ReportItem = CreateTextBox(
 									ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName),
-									"", ((StyleItem)originCell.CellContents.ReportItem).Style);
+									"", originCell.CellContents.ReportItem.Style);
 							}
 
 							newRow.TablixCells.Add(newCell);
@@ -571,7 +571,7 @@ namespace CyraVex.Designer.RDLReport.Element {
 						Style itemStyle = null;
 						if(orfanMember.TablixHeader != null && orfanMember.TablixHeader.CellContents != null
 							&& orfanMember.TablixHeader.CellContents.ReportItem != null) {
-							itemStyle = ((StyleItem)orfanMember.TablixHeader.CellContents.ReportItem).Style;
+							itemStyle = orfanMember.TablixHeader.CellContents.ReportItem.Style;
 						}
 						if(itemStyle == null) {
 							itemStyle = new Style();

@@ -27,11 +27,11 @@ namespace CyraVex.Designer.RDLReport.Element
                     // The style is saved before the item is replaced and put back on the new item,
                     // so the cell keeps its formatting; the cast throws if the current item is not
                     // a StyleItem.
-                    Style selStyle = ((StyleItem)selContent.ReportItem).Style;
+                    Style selStyle = selContent.ReportItem.Style;
                     Image imageItem = new Image(this.ReportLayout.Document.CreateUniqueElementName(ImageElement.TypeName));
                     imageItem.Sizing = SizingEnum.Fit;
                     selContent.ReportItem = imageItem;
-                    ((StyleItem)selContent.ReportItem).Style = selStyle;
+                    selContent.ReportItem.Style = selStyle;
                     // The child elements are rebuilt because the cell's report item is now a
                     // different object.
                     this.CreateChildrens();
@@ -48,9 +48,9 @@ namespace CyraVex.Designer.RDLReport.Element
                 CellContents selContent = GetCellContentsForReportItem(this.SelectedCell);
                 if (selContent != null)
                 {
-                    Style selStyle = ((StyleItem)selContent.ReportItem).Style;
+                    Style selStyle = selContent.ReportItem.Style;
                     selContent.ReportItem = new Rectangle(this.ReportLayout.Document.CreateUniqueElementName(RectangleElement.TypeName));
-                    ((StyleItem)selContent.ReportItem).Style = selStyle;
+                    selContent.ReportItem.Style = selStyle;
                     this.CreateChildrens();
                     this.UpdatePropertyGrid();
                     this.ReportLayout.SetStreamChanged();
@@ -66,7 +66,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 if (selContent != null)
                 {
                     selContent.ReportItem = CreateTextBox(this.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "",
-                        ((StyleItem)selContent.ReportItem).Style);
+                        selContent.ReportItem.Style);
                     this.CreateChildrens();
                     this.UpdatePropertyGrid();
                     this.ReportLayout.SetStreamChanged();
@@ -345,7 +345,7 @@ namespace CyraVex.Designer.RDLReport.Element
                     tablixMember.TablixHeader.Size = srcMember.TablixHeader.Size;
                     tablixMember.TablixHeader.CellContents = new CellContents();
                     tablixMember.TablixHeader.CellContents.ReportItem = CreateTextBox(this.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "",
-                        ((StyleItem)srcMember.TablixHeader.CellContents.ReportItem).Style);
+                        srcMember.TablixHeader.CellContents.ReportItem.Style);
 
                 }
                 // Inserted before its children are built; a header-less source still yields an
@@ -490,7 +490,7 @@ namespace CyraVex.Designer.RDLReport.Element
 
                         if (src.TablixHeader != null && src.TablixHeader.CellContents != null && src.TablixHeader.CellContents.ReportItem != null)
                         {
-                            style = ((StyleItem)src.TablixHeader.CellContents.ReportItem).Style;
+                            style = src.TablixHeader.CellContents.ReportItem.Style;
                         }
 
                         if (style == null)
@@ -592,7 +592,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                                 newCell.CellContents.ColSpan = 1;
                                                 newCell.CellContents.RowSpan = 1;
                                                 newCell.CellContents.ReportItem = CreateTextBox(this.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "",
-                                                    ((StyleItem)cell.CellContents.ReportItem).Style);
+                                                    cell.CellContents.ReportItem.Style);
                                                 // Inserted before the cell that now sits at the
                                                 // target column, using the cell's list position
                                                 // rather than its column number.

@@ -74,7 +74,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                             newCell.CellContents = new CellContents();
                                             newCell.CellContents.ColSpan = 1;
                                             newCell.CellContents.RowSpan = 1;
-                                            newCell.CellContents.ReportItem = CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", ((StyleItem)cell.CellContents.ReportItem).Style);
+                                            newCell.CellContents.ReportItem = CreateTextBox(ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", cell.CellContents.ReportItem.Style);
                                             row.TablixCells.Insert(cellindex + 1, newCell);
                                             break;
                                         }
@@ -221,7 +221,7 @@ namespace CyraVex.Designer.RDLReport.Element
                         Style style = null;
                         if (m.TablixHeader != null && m.TablixHeader.CellContents != null && m.TablixHeader.CellContents.ReportItem != null)
                         {
-                            style = ((StyleItem)m.TablixHeader.CellContents.ReportItem).Style;
+                            style = m.TablixHeader.CellContents.ReportItem.Style;
                         }
                         if (style == null)
                         {

@@ -49,7 +49,7 @@ namespace CyraVex.Designer.RDLReport.Element
                                 // The text box copies the template cell's style and starts with
                                 // empty text. This cast assumes every cell's report item is a
                                 // StyleItem.
-                                newCell.CellContents.ReportItem = CreateTextBox(base.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", ((StyleItem)tablixCell.CellContents.ReportItem).Style);
+                                newCell.CellContents.ReportItem = CreateTextBox(base.ReportLayout.Document.CreateUniqueElementName(TextBoxElement.TypeName), "", tablixCell.CellContents.ReportItem.Style);
                             }
                             tablixRow.TablixCells.Add(newCell);
                         }

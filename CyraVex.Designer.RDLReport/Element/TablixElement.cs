@@ -40,7 +40,7 @@ namespace CyraVex.Designer.RDLReport.Element
                 if (changed)
                 {
                     UpdatePropertyGrid();
-                    ((System.Windows.Forms.Control)ReportLayout).Invalidate();
+                    ReportLayout.Invalidate();
                     ReportLayout.SetStreamChanged();
                 }
             }

@@ -302,7 +302,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
             {
                 for (int i = 0; i < parent.ReportItems.Count; i++)
                 {
-                    if (((ReportItem)parent.ReportItems[i]).Name == lastElementName)
+                    if (parent.ReportItems[i].Name == lastElementName)
                     {
                         parent.ReportItems.RemoveAt(i);
                         break;
@@ -775,7 +775,7 @@ namespace CyraVex.Designer.RDLReport.Wizard
             textbox.Height = new Unit(cellHeight);
             textbox.Value = value;
             //Update how it look in the Properties Window
-            StyleElement.CopyStyle(((StyleItem)textbox).Style, style);
+            StyleElement.CopyStyle(textbox.Style, style);
 
             return textbox;
         }

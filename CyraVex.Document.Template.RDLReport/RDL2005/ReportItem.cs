@@ -259,25 +259,25 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         public static ReportItem CreateFromXML(XmlNode node)
         {
             if (node == null)
-                return (ReportItem)null;
+                return null;
             if (node.Name == "Textbox")
-                return (ReportItem)new Textbox(node);
+                return new Textbox(node);
             if (node.Name == "Line")
-                return (ReportItem)new Line(node);
+                return new Line(node);
             if (node.Name == "Table")
-                return (ReportItem)new Table(node);
+                return new Table(node);
             if (node.Name == "Image")
-                return (ReportItem)new Image(node);
+                return new Image(node);
             if (node.Name == "List")
-                return (ReportItem)new List(node);
+                return new List(node);
             if (node.Name == "Matrix")
-                return (ReportItem)new Matrix(node);
+                return new Matrix(node);
             if (node.Name == "Chart")
-                return (ReportItem)new Chart(node);
+                return new Chart(node);
             if (node.Name == "Rectangle")
-                return (ReportItem)new Rectangle(node);
+                return new Rectangle(node);
             else
-                return (ReportItem)null;
+                return null;
         }
 
         public virtual void AddChildReportItems(MultiValuesDictionary dict)

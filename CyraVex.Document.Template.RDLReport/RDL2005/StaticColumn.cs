@@ -22,7 +22,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 if (this.reportItems.Count == 1)
                     return this.reportItems[0];
                 else
-                    return (ReportItem)null;
+                    return null;
             }
             set
             {

@@ -27,14 +27,14 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 if (this.reportItems.Count == 1)
                     return (Textbox)this.reportItems[0];
                 else
-                    return (Textbox)null;
+                    return null;
             }
             set
             {
                 if (this.reportItems.Count == 1)
-                    this.reportItems[0] = (ReportItem)value;
+                    this.reportItems[0] = value;
                 else
-                    this.reportItems.Add((ReportItem)value);
+                    this.reportItems.Add(value);
             }
         }
 
@@ -94,7 +94,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         public Subtotal(Textbox textBox)
             : this()
         {
-            this.reportItems.Add((ReportItem)textBox);
+            this.reportItems.Add(textBox);
         }
 
         public Subtotal(XmlNode node)

@@ -148,7 +148,7 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
 				}
 				else if (member.Name == "UserSort")
 				{
-					this.sort = new UserSort((XmlNode) member);
+					this.sort = new UserSort(member);
 				}
 				else if (member.Name == "CanShrink")
 				{

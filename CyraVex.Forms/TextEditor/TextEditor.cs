@@ -23,7 +23,7 @@ namespace CyraVex.Forms.TextEditor
 			InitializeComponent();
 
 			this.Icon = Graphic.GetLocalIcon16( Assembly.GetExecutingAssembly(), "Document.Notepad.ico" );
-			this.tbtnTextWrap.Image = (Image) Graphic.GetLocalIcon16( Assembly.GetExecutingAssembly(), "Design.WordWrap.ico" ).ToBitmap();
+			this.tbtnTextWrap.Image = Graphic.GetLocalIcon16(Assembly.GetExecutingAssembly(), "Design.WordWrap.ico").ToBitmap();
 			this.Text = caption;
 		}
 

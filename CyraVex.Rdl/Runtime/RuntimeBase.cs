@@ -517,13 +517,13 @@ namespace CyraVex.Rdl.Runtime
                 if (dt.Value != nullDouble.Value)
                 {
                     count++;
-                    v = (doubleType)(v + dt);
+                    v = v + dt;
                 }
             }
             // v was never changed, so it still holds -1e307, the Nothing value.
             if (count == 0)	// Microsoft returns null in this case
                 return v;
-            return (doubleType)(v / (doubleType)count);
+            return v / (doubleType)count;
         }
 
         public object Avg(ExpressionExecDelegate fn, Context ctxt)
