@@ -62,8 +62,8 @@ namespace CyraVex.Designer.RDLReport.Element
 			int distY;
 			int selIdx;
 			bool handled = false;
-			System.Windows.Forms.Keys keyCode_1 = e.KeyCode;
-			switch (keyCode_1)
+			System.Windows.Forms.Keys pressedKey = e.KeyCode;
+			switch (pressedKey)
 			{
 				case System.Windows.Forms.Keys.Up:
 					{
@@ -271,12 +271,12 @@ namespace CyraVex.Designer.RDLReport.Element
 							// A corner cell spanning several columns or rows adds up the following
 							// corner widths or heights. Because the cursor then moves on by one
 							// column, the cells that are covered must come next in the row.
-							int width_1 = widths[colIdx];
+							int width = widths[colIdx];
 							if (cell.CellContents.ColSpan > 1)
 							{
 								for (int span = 1; span < cell.CellContents.ColSpan; span = span + 1)
 								{
-									width_1 = width_1 + widths[colIdx + span];
+									width = width + widths[colIdx + span];
 								}
 							}
 							int height = heights[rowIdx];
@@ -290,7 +290,7 @@ namespace CyraVex.Designer.RDLReport.Element
 							BaseElement childElement = this.Childs[childIndex++];
 							if (childElement != null)
 							{
-								System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, top, width_1, height);
+								System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, top, width, height);
 								childElement.Bounds = r;
 							}
 						}
@@ -309,75 +309,75 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				int commonTop = 0;
 				int commonLeft = fullWidth;
-				int colIdx_1 = 0;
+				int colIdx = 0;
 				for (int memberNo = 0; memberNo < this.item.TablixColumnHierarchy.TablixMembers.Count; memberNo = memberNo + 1)
 				{
 					CyraVex.Document.Template.RDLReport.TablixMember member = this.item.TablixColumnHierarchy.TablixMembers[memberNo];
 					int spanCount = 1;
-					int size = this.UpdateChildrenSizesColumnHeader(member, commonTop, commonLeft, colIdx_1, columnWidths, ref spanCount, ref childIndex);
-					colIdx_1 = colIdx_1 + spanCount;
+					int size = this.UpdateChildrenSizesColumnHeader(member, commonTop, commonLeft, colIdx, columnWidths, ref spanCount, ref childIndex);
+					colIdx = colIdx + spanCount;
 					commonLeft = commonLeft + size;
 				}
 			}
 			if (this.item.TablixRowHierarchy != null && this.item.TablixRowHierarchy.TablixMembers != null && widths.Count > 0)
 			{
-				int commonTop_1 = fullHeight;
-				int commonLeft_1 = 0;
-				int rowIdx_1 = 0;
+				int commonTop = fullHeight;
+				int commonLeft = 0;
+				int rowIdx = 0;
 				for (int memberNo = 0; memberNo < this.item.TablixRowHierarchy.TablixMembers.Count; memberNo = memberNo + 1)
 				{
-					CyraVex.Document.Template.RDLReport.TablixMember member_1 = this.item.TablixRowHierarchy.TablixMembers[memberNo];
-					int spanCount_1 = 1;
-					int size_1 = this.UpdateChildrenSizesRowHeader(member_1, commonTop_1, commonLeft_1, rowIdx_1, rowHeights, ref spanCount_1, ref childIndex);
-					rowIdx_1 = rowIdx_1 + spanCount_1;
-					commonTop_1 = commonTop_1 + size_1;
+					CyraVex.Document.Template.RDLReport.TablixMember member = this.item.TablixRowHierarchy.TablixMembers[memberNo];
+					int spanCount = 1;
+					int size = this.UpdateChildrenSizesRowHeader(member, commonTop, commonLeft, rowIdx, rowHeights, ref spanCount, ref childIndex);
+					rowIdx = rowIdx + spanCount;
+					commonTop = commonTop + size;
 				}
 			}
 			if (this.item.TablixBody != null && this.item.TablixBody.TablixRows != null)
 			{
-				int top_1 = fullHeight;
-				int rowIdx_2 = 0;
+				int top = fullHeight;
+				int rowIdx = 0;
 				for (int rowNo = 0; rowNo < this.item.TablixBody.TablixRows.Count; rowNo = rowNo + 1)
 				{
-					CyraVex.Document.Template.RDLReport.TablixRow row_1 = this.item.TablixBody.TablixRows[rowNo];
-					int left_1 = fullWidth;
-					int colIdx_2 = 0;
-					for (int cellNo = 0; cellNo < row_1.TablixCells.Count; cellNo = cellNo + 1)
+					CyraVex.Document.Template.RDLReport.TablixRow row = this.item.TablixBody.TablixRows[rowNo];
+					int left = fullWidth;
+					int colIdx = 0;
+					for (int cellNo = 0; cellNo < row.TablixCells.Count; cellNo = cellNo + 1)
 					{
-						CyraVex.Document.Template.RDLReport.TablixCell cell_1 = row_1.TablixCells[cellNo];
-						if (cell_1.CellContents != null && cell_1.CellContents.ReportItem != null)
+						CyraVex.Document.Template.RDLReport.TablixCell cell = row.TablixCells[cellNo];
+						if (cell.CellContents != null && cell.CellContents.ReportItem != null)
 						{
 							// Body cells use the column widths and row heights of the body, not
 							// the corner sizes. The spans add up the neighbouring body widths and
 							// heights in the same way.
-							int width_2 = columnWidths[colIdx_2];
-							if (cell_1.CellContents.ColSpan > 1)
+							int width = columnWidths[colIdx];
+							if (cell.CellContents.ColSpan > 1)
 							{
-								for (int span = 1; span < cell_1.CellContents.ColSpan; span = span + 1)
+								for (int span = 1; span < cell.CellContents.ColSpan; span = span + 1)
 								{
-									width_2 = width_2 + columnWidths[colIdx_2 + span];
+									width = width + columnWidths[colIdx + span];
 								}
 							}
-							int height_1 = rowHeights[rowIdx_2];
-							if (cell_1.CellContents.RowSpan > 1)
+							int height = rowHeights[rowIdx];
+							if (cell.CellContents.RowSpan > 1)
 							{
-								for (int span = 1; span < cell_1.CellContents.RowSpan; span = span + 1)
+								for (int span = 1; span < cell.CellContents.RowSpan; span = span + 1)
 								{
-									height_1 = height_1 + rowHeights[rowIdx_2 + span];
+									height = height + rowHeights[rowIdx + span];
 								}
 							}
-							BaseElement childElement_1 = this.Childs[childIndex++];
-							if (childElement_1 != null)
+							BaseElement childElement = this.Childs[childIndex++];
+							if (childElement != null)
 							{
-								System.Drawing.Rectangle r_1 = new System.Drawing.Rectangle(left_1, top_1, width_2, height_1);
-								childElement_1.Bounds = r_1;
+								System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, top, width, height);
+								childElement.Bounds = r;
 							}
 						}
-						left_1 = left_1 + columnWidths[colIdx_2];
-						colIdx_2++;
+						left = left + columnWidths[colIdx];
+						colIdx++;
 					}
-					top_1 = top_1 + rowHeights[rowIdx_2];
-					rowIdx_2++;
+					top = top + rowHeights[rowIdx];
+					rowIdx++;
 				}
 			}
 		}
@@ -430,47 +430,47 @@ namespace CyraVex.Designer.RDLReport.Element
 			}
 			if (heightsOffset > -1)
 			{
-				System.Collections.Generic.List<int> groups_1 = new System.Collections.Generic.List<int>();
-				int oldFullSize_1 = 0;
+				System.Collections.Generic.List<int> groups = new System.Collections.Generic.List<int>();
+				int oldFullSize = 0;
 				for (int i = 0; i < numberOfHeights; i = i + 1)
 				{
-					groups_1.Add(oldHeights[heightsOffset + i]);
-					oldFullSize_1 = oldFullSize_1 + oldHeights[heightsOffset + i];
+					groups.Add(oldHeights[heightsOffset + i]);
+					oldFullSize = oldFullSize + oldHeights[heightsOffset + i];
 				}
-				UpdateGroupSize(groups_1, oldFullSize_1, deltaY);
+				UpdateGroupSize(groups, oldFullSize, deltaY);
 				for (int i = 0; i < numberOfHeights; i = i + 1)
 				{
-					newHeights[heightsOffset + i] = groups_1[i];
+					newHeights[heightsOffset + i] = groups[i];
 				}
 			}
 			if (columnWidthsOffset > -1)
 			{
-				System.Collections.Generic.List<int> groups_2 = new System.Collections.Generic.List<int>();
-				int oldFullSize_2 = 0;
+				System.Collections.Generic.List<int> groups = new System.Collections.Generic.List<int>();
+				int oldFullSize = 0;
 				for (int i = 0; i < numberOfWidths; i = i + 1)
 				{
-					groups_2.Add(oldColumnWidths[columnWidthsOffset + i]);
-					oldFullSize_2 = oldFullSize_2 + oldColumnWidths[columnWidthsOffset + i];
+					groups.Add(oldColumnWidths[columnWidthsOffset + i]);
+					oldFullSize = oldFullSize + oldColumnWidths[columnWidthsOffset + i];
 				}
-				UpdateGroupSize(groups_2, oldFullSize_2, deltaX);
+				UpdateGroupSize(groups, oldFullSize, deltaX);
 				for (int i = 0; i < numberOfWidths; i = i + 1)
 				{
-					newColumnWidths[columnWidthsOffset + i] = groups_2[i];
+					newColumnWidths[columnWidthsOffset + i] = groups[i];
 				}
 			}
 			if (rowHeightsOffset > -1)
 			{
-				System.Collections.Generic.List<int> groups_3 = new System.Collections.Generic.List<int>();
-				int oldFullSize_3 = 0;
+				System.Collections.Generic.List<int> groups = new System.Collections.Generic.List<int>();
+				int oldFullSize = 0;
 				for (int i = 0; i < numberOfHeights; i = i + 1)
 				{
-					groups_3.Add(oldRowHeights[rowHeightsOffset + i]);
-					oldFullSize_3 = oldFullSize_3 + oldRowHeights[rowHeightsOffset + i];
+					groups.Add(oldRowHeights[rowHeightsOffset + i]);
+					oldFullSize = oldFullSize + oldRowHeights[rowHeightsOffset + i];
 				}
-				UpdateGroupSize(groups_3, oldFullSize_3, deltaY);
+				UpdateGroupSize(groups, oldFullSize, deltaY);
 				for (int i = 0; i < numberOfHeights; i = i + 1)
 				{
-					newRowHeights[rowHeightsOffset + i] = groups_3[i];
+					newRowHeights[rowHeightsOffset + i] = groups[i];
 				}
 			}
 			this.UpdateItemSizes(newWidths, newHeights, newColumnWidths, newRowHeights, oldWidths, oldHeights, oldColumnWidths, oldRowHeights);
@@ -531,18 +531,18 @@ namespace CyraVex.Designer.RDLReport.Element
 				if (this.wizard == CyraVex.Designer.RDLReport.Element.TablixWizardType.TableWizard)
 				{
 					CyraVex.Designer.RDLReport.Wizard.TableWizard tableWizard = new CyraVex.Designer.RDLReport.Wizard.TableWizard(ctx.Layout, this);
-					System.Drawing.Rectangle bounds_1 = System.Windows.Forms.Screen.GetBounds(tableWizard);
+					System.Drawing.Rectangle bounds = System.Windows.Forms.Screen.GetBounds(tableWizard);
 					tableWizard.Top = 0;
-					tableWizard.Left = bounds_1.Width - tableWizard.Width;
+					tableWizard.Left = bounds.Width - tableWizard.Width;
 					tableWizard.ShowDialog();
 					return;
 				}
 				if (this.wizard == CyraVex.Designer.RDLReport.Element.TablixWizardType.ListWizard)
 				{
 					CyraVex.Designer.RDLReport.Wizard.ListWizard listWizard = new CyraVex.Designer.RDLReport.Wizard.ListWizard(ctx.Layout, this);
-					System.Drawing.Rectangle bounds_2 = System.Windows.Forms.Screen.GetBounds(listWizard);
+					System.Drawing.Rectangle bounds = System.Windows.Forms.Screen.GetBounds(listWizard);
 					listWizard.Top = 0;
-					listWizard.Left = bounds_2.Width - listWizard.Width;
+					listWizard.Left = bounds.Width - listWizard.Width;
 					listWizard.ShowDialog();
 				}
 			}
@@ -614,24 +614,24 @@ namespace CyraVex.Designer.RDLReport.Element
 			}
 			if (oldHeight != newHeight)
 			{
-				System.Collections.Generic.List<int> grp_1 = new System.Collections.Generic.List<int>();
+				System.Collections.Generic.List<int> grp = new System.Collections.Generic.List<int>();
 				for (int i = 0; i < oldHeights.Count; i = i + 1)
 				{
-					grp_1.Add(oldHeights[i]);
+					grp.Add(oldHeights[i]);
 				}
 				for (int i = 0; i < oldRowHeights.Count; i = i + 1)
 				{
-					grp_1.Add(oldRowHeights[i]);
+					grp.Add(oldRowHeights[i]);
 				}
-				this.UpdateGroupSize(grp_1, oldHeight, newHeight);
+				this.UpdateGroupSize(grp, oldHeight, newHeight);
 				for (int i = 0; i < oldHeights.Count; i = i + 1)
 				{
-					newHeights[i] = grp_1[i];
+					newHeights[i] = grp[i];
 				}
-				int offset_1 = oldHeights.Count;
+				int offset = oldHeights.Count;
 				for (int i = 0; i < oldRowHeights.Count; i = i + 1)
 				{
-					newRowHeights[i] = grp_1[i + offset_1];
+					newRowHeights[i] = grp[i + offset];
 				}
 			}
 			this.UpdateItemSizes(newWidths, newHeights, newColumnWidths, newRowHeights, oldWidths, oldHeights, oldColumnWidths, oldRowHeights);
@@ -697,15 +697,15 @@ namespace CyraVex.Designer.RDLReport.Element
 			{
 				for (int rowNo = 0; rowNo < this.item.TablixBody.TablixRows.Count; rowNo = rowNo + 1)
 				{
-					CyraVex.Document.Template.RDLReport.TablixRow row_1 = this.item.TablixBody.TablixRows[rowNo];
-					if (row_1 != null && row_1.TablixCells != null)
+					CyraVex.Document.Template.RDLReport.TablixRow row = this.item.TablixBody.TablixRows[rowNo];
+					if (row != null && row.TablixCells != null)
 					{
-						for (int cellNo = 0; cellNo < row_1.TablixCells.Count; cellNo = cellNo + 1)
+						for (int cellNo = 0; cellNo < row.TablixCells.Count; cellNo = cellNo + 1)
 						{
-							CyraVex.Document.Template.RDLReport.TablixCell cell_1 = row_1.TablixCells[cellNo];
-							if (cell_1 != null && cell_1.CellContents != null && cell_1.CellContents.ReportItem != null && cell_1.CellContents.ReportItem.Visibility != null)
+							CyraVex.Document.Template.RDLReport.TablixCell cell = row.TablixCells[cellNo];
+							if (cell != null && cell.CellContents != null && cell.CellContents.ReportItem != null && cell.CellContents.ReportItem.Visibility != null)
 							{
-								base.UpdateVisibilityToggleItemname(dict, cell_1.CellContents.ReportItem.Visibility);
+								base.UpdateVisibilityToggleItemname(dict, cell.CellContents.ReportItem.Visibility);
 							}
 						}
 					}
