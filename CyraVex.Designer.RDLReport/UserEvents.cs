@@ -1,6 +1,7 @@
 using CyraVex.Designer.RDLReport;
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using CyraVex.Client;
 using CyraVex.Objects;
@@ -48,6 +49,7 @@ namespace CyraVex.Designer.RDLReport
             if (client == null)
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new ClientBinder();
                 byte[] b = Convert.FromBase64String(serializedClient);
                 client = (CyraVexClient)bf.Deserialize(new MemoryStream(b));
             }
@@ -56,6 +58,27 @@ namespace CyraVex.Designer.RDLReport
             cache[DocumentIdStr] = doc.Content;
 
             return doc.Content;
+        }
+
+        /// <summary>
+        /// Lets the client string bring back only the types a serialized CyraVexClient holds
+        /// (the report viewer writes it with BinaryFormatter); any other type is refused.
+        /// </summary>
+        private sealed class ClientBinder : SerializationBinder
+        {
+            private static readonly Type[] clientTypes = { typeof(CyraVexClient), typeof(CyraVexConnection), typeof(ConnectionInfo), typeof(UserInfo),
+                typeof(ConfigurationInfo), typeof(ConfigurationInfo.ConnectionConf), typeof(ConfigurationInfo.DatabaseConf), typeof(ConfigurationInfo.SecurityConf),
+                typeof(ConfigurationInfo.LicenseConf), typeof(ConfigurationInfo.ConnectionType), typeof(ConfigurationInfo.DatabaseType) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type type in clientTypes)
+                {
+                    if (type.FullName == typeName)
+                        return type;
+                }
+                throw new SerializationException(typeName);
+            }
         }
 
         public static void ReleaseDocumentCache()
