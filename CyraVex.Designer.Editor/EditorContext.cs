@@ -75,13 +75,13 @@ namespace CyraVex.Designer.Editor
 		public SyntaxType Syntax
 		{
 			get { return syntax; }
-			// Init receives the new value explicitly because the field is only assigned
-			// afterwards. Setting this property rebuilds all collections and discards variables
-			// added by callers.
+			// The field is assigned first, because SetDefaultVariable, which Init reaches, reads
+			// it. Setting this property rebuilds all collections and discards variables added by
+			// callers.
 			set
 			{
-				Init( value );
 				syntax = value;
+				Init( value );
 			}
 		}
 

@@ -60,5 +60,15 @@ namespace ReportingPlus.Tests
             context.Variables.Add(second);
             Assert.True(context.Variables.Contains(second));
         }
+
+        [Fact]
+        public void SwitchingToSqlGivesTheSqlDefaultVariables()
+        {
+            EditorContext context = new EditorContext();
+            context.Syntax = EditorContext.SyntaxType.Sql;
+
+            Assert.Equal("( '' )", context.Variables.GetStatement("VSE").Code);
+            Assert.Null(context.Variables.GetStatement("VD"));
+        }
     }
 }
