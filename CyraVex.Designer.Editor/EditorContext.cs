@@ -494,6 +494,11 @@ namespace CyraVex.Designer.Editor
 					{
 						case DataType.String:
 							{
+								// Quotes inside text typed without enclosing quotes are doubled,
+								// so O'Brien becomes 'O''Brien'. A value already in quotes, such as
+								// the quoted name stored and shown again, is taken as it is.
+								if( !code.StartsWith( "'" ) && !code.EndsWith( "'" ) )
+									code = code.Replace( "'", "''" );
 								code = QuoteString( code, "'" );
 								return new Statement( string.Empty, code, code, Type.Constant, dataType );
 							}

@@ -70,5 +70,16 @@ namespace ReportingPlus.Tests
             Assert.Equal("( '' )", context.Variables.GetStatement("VSE").Code);
             Assert.Null(context.Variables.GetStatement("VD"));
         }
+
+        [Fact]
+        public void SqlTextConstantKeepsItsQuoteInsideTheLiteral()
+        {
+            EditorContext context = new EditorContext();
+            context.Syntax = EditorContext.SyntaxType.Sql;
+
+            EditorContext.Statement typed = context.CreateConstantStatement("O'Brien", EditorContext.DataType.String);
+            Assert.Equal("'O''Brien'", typed.Code);
+            Assert.Equal("'O''Brien'", context.CreateConstantStatement(typed.Name, EditorContext.DataType.String).Code);
+        }
     }
 }
