@@ -127,7 +127,8 @@ namespace CyraVex.UserSettings.Manager.DB
         }
 
         /// <summary>
-        /// StringDictionary stores keys in lower case, and Add throws if a key comes back twice.
+        /// StringDictionary stores keys in lower case, so names that differ only in case share one
+        /// key. As in the pattern overload, the first value read for a key is kept.
         /// </summary>
         internal virtual StringDictionary GetAllUserSettings(int userId, string docIdStr)
         {
@@ -144,7 +145,11 @@ namespace CyraVex.UserSettings.Manager.DB
                 dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    dict.Add(dr.GetString(0), dr.IsDBNull(1) ? string.Empty : dr.GetString(1));
+                    string key = dr.GetString(0);
+                    if (dict.ContainsKey(key) == false)
+                    {
+                        dict.Add(key, dr.IsDBNull(1) ? string.Empty : dr.GetString(1));
+                    }
                 }
                 return dict;
             }

@@ -8,6 +8,7 @@ using CyraVex.Document.Manager;
 using CyraVex.Objects;
 using CyraVex.OpenSave;
 using CyraVex.UserSettings.Manager;
+using CyraVex.UserSettings.Manager.DB;
 using Xunit;
 
 namespace ReportingPlus.Tests
@@ -120,6 +121,25 @@ namespace ReportingPlus.Tests
 
             Assert.True(settings.Set("Grid.Width", "320", false));
             Assert.Equal("320", settings.Get("Grid.Width", false));
+        }
+
+        [Fact]
+        public void AllSettingsAreReadWhenTwoNamesDifferOnlyInCase()
+        {
+            UserSettingsManager settings = (UserSettingsManager)client.GetBusinessObject(typeof(UserSettingsManager));
+            Assert.True(settings.Set("Grid.Width", "240", false));
+            Assert.True(settings.Set("grid.width", "320", false));
+
+            DBUserSettingsManager db = DBUserSettingsManager.CreateInstance(client.Connection);
+            db.Open();
+            try
+            {
+                Assert.Equal(1, db.GetAllUserSettings(client.Connection.UserInfo.Id, string.Empty).Count);
+            }
+            finally
+            {
+                db.Close();
+            }
         }
 
         [Fact]
