@@ -67,18 +67,20 @@ namespace CyraVex.CubeExporter {
 				maximalVertical + (showMeasureInColumn ? 1 : 0));
 
 			// Merges each horizontal dimension's title cell down over the header band; skipped
-			// when that band would have no rows.
+			// when that band would have no rows, and a band of one row is not merged (NPOI takes
+			// no region of a single cell).
 			if (maximalVertical+(showMeasureInColumn ? 0 : -1)>=0) {
 				IRow row = sheet.GetRow(0);
 				for (int i=0; i<=maximalHorizontal; i++) {
-					sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), i, i));
+					if (maximalVertical+(showMeasureInColumn ? 0 : -1)>0)
+						sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), i, i));
 					ICell cell = row.GetCell(i);
 					if (cell==null) {
 						cell = row.CreateCell(i);
 					}
 					cell.SetCellValue(cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]].ToString());
 				}
-				if (!showMeasureInColumn) {
+				if (!showMeasureInColumn && maximalVertical>1) {
 					sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), 
 						    maximalHorizontal+1, maximalHorizontal+1));
 				}

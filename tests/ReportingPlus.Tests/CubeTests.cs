@@ -127,6 +127,29 @@ namespace ReportingPlus.Tests
             });
         }
 
+        static NPOI.SS.UserModel.ISheet XlsExport(CubeDesigner designer)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "CubeTests.xls");
+            new CyraVex.CubeExporter.ExcelExporter().Export(designer.Cube, file);
+            using (FileStream stream = File.OpenRead(file))
+                return new NPOI.HSSF.UserModel.HSSFWorkbook(stream).GetSheetAt(0);
+        }
+
+        [Fact]
+        public void XlsExportWritesTheCubesCellsSummedByRegion()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty); // no dimension in the columns: one header row
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal("Region", sheet.GetRow(0).GetCell(0).StringCellValue);
+                Assert.Equal(new object[] { "North", 30.0 }, new object[] { sheet.GetRow(1).GetCell(0).StringCellValue, sheet.GetRow(1).GetCell(1).NumericCellValue });
+                Assert.Equal(new object[] { "South", 70.0 }, new object[] { sheet.GetRow(2).GetCell(0).StringCellValue, sheet.GetRow(2).GetCell(1).NumericCellValue });
+            });
+        }
+
         [Fact]
         public void UndoOfADimensionFilterBringsTheRowsBack()
         {
