@@ -403,7 +403,7 @@ namespace CyraVex.CubeExporter {
 				// the cell a format.
 				if (columnType == ColumnBase.ColumnType.type_Int32 && dimension == null)
 					externalType = ColumnBase.ExternalTypeEnum.typeDouble;
-				if (columnType == ColumnBase.ColumnType.type_Int32 || columnType == ColumnBase.ColumnType.type_Double)
+				if (columnType == ColumnBase.ColumnType.type_Decimal || columnType == ColumnBase.ColumnType.type_Double)
 					externalType = column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate 
 						? ColumnBase.ExternalTypeEnum.typeDate : ColumnBase.ExternalTypeEnum.typeDouble;
 				
@@ -463,7 +463,7 @@ namespace CyraVex.CubeExporter {
 							int vColumnScroll = this.vColumnScroll[rCounter] / -1024;
 							AggregateFunction aggregation = (AggregateFunction)(this.vColumnScroll[rCounter] & 255);
 							if (column.DataType == ColumnBase.ColumnType.type_Double ||
-							    column.DataType == ColumnBase.ColumnType.type_Int32) {
+							    column.DataType == ColumnBase.ColumnType.type_Decimal) {
 								double sValue;
 								// Aggregates below 0x10 are computed directly over the range;
 								// higher ones are computed across the header column of the

@@ -150,6 +150,41 @@ namespace ReportingPlus.Tests
             });
         }
 
+        /// <summary>Qty by Region and Product (both dimensions, in the rows) over a CSV file</summary>
+        static DataSpace RegionsAndProducts()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "CubeTests.products.csv");
+            File.WriteAllText(csv, "Region;Product;Qty\nNorth;Apple;10\nSouth;Pear;4\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace sales = new ExternalMeasureSpace { Name = "Sales" };
+            ExternalSource source = sales.Add(new ExternalSource { Type = ExternalSource.SourceType.Path, SourceConnection = csv, SourceDefinition = "1\t0\t2\t0\t\t." });
+            eds.Add(sales);
+            source.Update();
+            for (int i = 0; i < 2; i++)
+            {
+                ExternalDimensionSpace dimension = new ExternalDimensionSpace { Name = sales.Fields[i].ColumnName };
+                eds.Dimensions.Add(dimension);
+                sales.Fields[i].ConvertToDimension = dimension.Id = 100 + i;
+            }
+            return eds.GetDataSpace(true);
+        }
+
+        [Fact]
+        public void XlsExportWritesTheMembersOfADimensionMeasure()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(RegionsAndProducts(), System.Drawing.Size.Empty);
+                CubeDocument document = designer.CurrentDocument;
+                document.measureColumn[document.measureCount++] = document.horizontalColumn[1]; // Product, next to Qty
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal(new[] { "Apple", "Pear" }, new[] { sheet.GetRow(1).GetCell(2).StringCellValue, sheet.GetRow(2).GetCell(2).StringCellValue });
+            });
+        }
+
         [Fact]
         public void UndoOfADimensionFilterBringsTheRowsBack()
         {
