@@ -343,7 +343,7 @@ namespace CyraVex.CubeExporter {
 			double colWidthConst = 256d/6d;
 	        for(int i=0; i<=maximalHorizontal; i++)
 	        {
-				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.VerticalColumn[i]];
+				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]];
 		        sheet.SetColumnWidth((short)i, (int)(col.Width*colWidthConst));
 	        }
 

@@ -186,6 +186,26 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void XlsExportSizesEachRowHeaderColumnByItsDimension()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(RegionsAndProducts(), System.Drawing.Size.Empty);
+                CubeDocument document = designer.CurrentDocument;
+                document.verticalColumn[0] = document.horizontalColumn[0]; // Region to the columns, Product stays in the rows
+                document.horizontalColumn[0] = document.horizontalColumn[1];
+                document.verticalCount = document.horizontalCount = 1;
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+                document.cubeColumn[document.verticalColumn[0]].Width = 150;
+                document.cubeColumn[document.horizontalColumn[0]].Width = 60;
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal(2560, sheet.GetColumnWidth(0)); // Product's 60, at 256/6 of a character per unit
+            });
+        }
+
+        [Fact]
         public void UndoOfADimensionFilterBringsTheRowsBack()
         {
             Shown(delegate
