@@ -46,7 +46,7 @@ namespace CyraVex.Controls.Cube
 		private Point dragPoint;
 		private List<int> selectedElement;
 		private int startDragRow = -1;
-		private int dragRow;
+		private int dragRow = -1;
 		private int dragIndex = -1;
 		private StringFormat elementFormat, headerFormat;
 
@@ -394,7 +394,9 @@ namespace CyraVex.Controls.Cube
 
 		protected override void OnDragDrop(DragEventArgs e)
 		{
-			if (e.Data.GetDataPresent(typeof(DragCubeElement)))
+			// dragRow is -1 until the drag reaches a line and again once it leaves, so a drop off
+			// the lines changes nothing.
+			if (dragRow >= 0 && e.Data.GetDataPresent(typeof(DragCubeElement)))
 			{
 				DragCubeElement drag = e.Data.GetData(typeof(DragCubeElement)) as DragCubeElement;
 				// Turns the visible insert position into a position in the full list; dropping

@@ -206,6 +206,22 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void MiniModelerDropOffItsLinesAfterTheDragLeftAndCameBackChangesNothing()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(Sales(), new System.Drawing.Size(600, 400));
+                MiniModeler modeler = (MiniModeler)typeof(CubeDesigner).GetField("miniModeler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(designer);
+                Action<string, EventArgs> raise = (name, e) => typeof(MiniModeler).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(modeler, new object[] { e });
+
+                raise("OnDragLeave", EventArgs.Empty);
+                raise("OnDragDrop", new DragEventArgs(new DataObject(new DragCubeElement(modeler)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move)); // no line hit on the way back
+
+                Assert.Equal(1, designer.CurrentDocument.HorizontalCount);
+            });
+        }
+
+        [Fact]
         public void UndoOfADimensionFilterBringsTheRowsBack()
         {
             Shown(delegate
