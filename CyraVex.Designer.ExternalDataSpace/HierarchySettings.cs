@@ -310,9 +310,9 @@ namespace CyraVex.Designer.ExternalDataSpace
             TreeMeasureItem mi = treeMeasures.CurrentNode as TreeMeasureItem;
             if (mi != null)
             {
-                // Sources[0] is assumed present; listed input measures always have one, but output
-                // measures are listed without that check.
-                pgSource.SetObject(mi.Measure.Sources[0]);
+                // Listed input measures always have a source, but output measures are listed
+                // without that check; one with no sources leaves the grid empty.
+                pgSource.SetObject(mi.Measure.Sources.Count > 0 ? mi.Measure.Sources[0] : null);
                 propertyGrid.Refresh();
             }
 

@@ -179,6 +179,22 @@ namespace ReportingPlus.Tests
             Assert.Equal(new[] { "Region", "Amount" }, space.Fields.Select(f => f.ColumnName).ToArray());
         }
 
+        [Fact]
+        public void OutputHierarchyListsAndSelectsAMeasureWithNoSource()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace space = new ExternalMeasureSpace { Name = "Sales", Settings = 2 };
+            eds.Add(space);
+            DalnoVo.Controls.TreeControl tree = new DalnoVo.Controls.TreeControl();
+            tree.Root.AddLast(new TreeMeasureItem(space));
+            DialogResult result = DialogResult.None;
+            // The first listed measure is selected as the dialog opens.
+            Answer<HierarchySettings>(f => f.DialogResult = DialogResult.Abort,
+                () => result = HierarchySettings.Show(tree.Root, false, new System.Drawing.Rectangle(0, 0, 10, 10)));
+
+            Assert.Equal(DialogResult.Abort, result);
+        }
+
         static T Find<T>(Control parent, Func<T, bool> match) where T : Control
         {
             foreach (Control c in parent.Controls)
