@@ -326,8 +326,8 @@ namespace CyraVex.Designer.ExternalDataSpace
 			if (measure != null)
 			{
 				// Icone de Measure
-				ExternalSource source = measure.Measure.Sources[0];
-				// A null first source is drawn as a Query type.
+				ExternalSource source = measure.Measure.Sources.Count > 0 ? measure.Measure.Sources[0] : null;
+				// A missing first source is drawn as a Query type.
 				ExternalSource.SourceType type = source == null ? ExternalSource.SourceType.Internal : source.Type;
 				graphics.DrawImage(defaultImage, X, Y);
 				

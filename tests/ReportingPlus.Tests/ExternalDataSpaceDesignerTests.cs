@@ -195,6 +195,19 @@ namespace ReportingPlus.Tests
             Assert.Equal(DialogResult.Abort, result);
         }
 
+        [Fact]
+        public void MeasureSpaceSettingsDrawAMeasureWithNoSource()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            eds.Add(new ExternalMeasureSpace { Name = "Sales" });
+            using (MeasuresSettings settings = new MeasuresSettings(eds))
+            using (var bitmap = new System.Drawing.Bitmap(640, 380))
+            {
+                DalnoVo.Controls.TreeControl tree = Find<DalnoVo.Controls.TreeControl>(settings);
+                tree.DrawToBitmap(bitmap, tree.ClientRectangle);
+            }
+        }
+
         static T Find<T>(Control parent, Func<T, bool> match) where T : Control
         {
             foreach (Control c in parent.Controls)
