@@ -213,7 +213,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 ExternalMeasureSpace mSpace = te.Link as ExternalMeasureSpace;
                 if (mSpace != null)
                 {
-                    extSrc = mSpace.Sources[0];
+                    extSrc = mSpace.Sources.Count > 0 ? mSpace.Sources[0] : null;
                     // Bits 11–12 of Settings select the row icon; 0 means the icon depends only on
                     // IsMultiRow.
                     int btype = (mSpace.Settings >> 11) & 3;

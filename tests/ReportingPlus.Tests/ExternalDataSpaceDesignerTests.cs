@@ -208,6 +208,18 @@ namespace ReportingPlus.Tests
             }
         }
 
+        [Fact]
+        public void StructureTreeDrawsAMeasureWithNoSource()
+        {
+            using (StructureTreeControl tree = new StructureTreeControl { Size = new System.Drawing.Size(200, 100) })
+            using (var bitmap = new System.Drawing.Bitmap(200, 100))
+            {
+                tree.DefaultImage = new System.Drawing.Bitmap(30, 30);
+                tree.Root.AddLast(new TreeElement(new ExternalMeasureSpace { Name = "Sales" }));
+                tree.DrawToBitmap(bitmap, tree.ClientRectangle);
+            }
+        }
+
         static T Find<T>(Control parent, Func<T, bool> match) where T : Control
         {
             foreach (Control c in parent.Controls)
