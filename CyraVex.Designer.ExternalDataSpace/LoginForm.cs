@@ -416,9 +416,10 @@ namespace CyraVex.Designer.ExternalDataSpace
 
                 }
             }
-            // Login mode is guessed from token count: the Windows templates split into fewer than
-            // 15 tokens, the server-login ones into more.
-            radioWindows.Checked = (tokens.Length < 15);
+            // SQL Server's login mode is guessed from token count: its Windows template splits into
+            // fewer than 15 tokens, the server-login one into more. Both Oracle templates split into
+            // more; OS authentication is the one whose user is '/'.
+            radioWindows.Checked = cmbSourceType.SelectedIndex == 0 ? (tokens.Length < 15) : (txtUserName.Text == "/");
         }
         /// <summary>
         /// Returns the new connection string on OK, or null on cancel. Saved settings are applied

@@ -220,6 +220,17 @@ namespace ReportingPlus.Tests
             }
         }
 
+        [Fact]
+        public void LoginFormGivesBackAnOracleStringWithOsAuthenticationUnchanged()
+        {
+            string oracle = "Data Source=(DESCRIPTION=(ADDRESS_LIST=(ADDRESS=(PROTOCOL=TCP)(HOST=db01)(PORT=1521)))(CONNECT_DATA=(SERVICE_NAME=orcl)));User Id=/;";
+            string result = null;
+            using (var login = new CyraVex.Designer.ExternalDataSpace.LoginForm())
+                Answer<CyraVex.Designer.ExternalDataSpace.LoginForm>(f => f.DialogResult = DialogResult.OK, () => result = login.SetConnection(oracle));
+
+            Assert.Equal(oracle, result);
+        }
+
         static T Find<T>(Control parent, Func<T, bool> match) where T : Control
         {
             foreach (Control c in parent.Controls)
