@@ -127,8 +127,9 @@ namespace CyraVex.Designer.ExternalDataSpace
             if (CurrentNode != null && GoToElement != null)
             {
                 TreeElement treeElement = CurrentNode as TreeElement;
+                // A measure is reached by its first source's row; one with no sources by its own id.
                 if (treeElement != null)
-                    GoToElement(treeElement.Link is ExternalMeasureSpace ? ((ExternalMeasureSpace) treeElement.Link).Sources[0].Id : treeElement.Link.Id);
+                    GoToElement(treeElement.Link is ExternalMeasureSpace && ((ExternalMeasureSpace) treeElement.Link).Sources.Count > 0 ? ((ExternalMeasureSpace) treeElement.Link).Sources[0].Id : treeElement.Link.Id);
             }
         }
 

@@ -221,6 +221,23 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void StructureTreeGoesToAMeasureWithNoSourceByItsId()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace space = new ExternalMeasureSpace { Name = "Sales" };
+            eds.Add(space);
+            int target = -1;
+            using (StructureTreeControl tree = new StructureTreeControl())
+            {
+                tree.GoToElement += id => target = id;
+                tree.Root.AddLast(new TreeElement(space));
+                tree.CurrentNode = tree.Root.Child;
+            }
+
+            Assert.Equal(space.Id, target);
+        }
+
+        [Fact]
         public void LoginFormGivesBackAnOracleStringWithOsAuthenticationUnchanged()
         {
             string oracle = "Data Source=(DESCRIPTION=(ADDRESS_LIST=(ADDRESS=(PROTOCOL=TCP)(HOST=db01)(PORT=1521)))(CONNECT_DATA=(SERVICE_NAME=orcl)));User Id=/;";
