@@ -156,7 +156,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else if (rbLegendPosition7.Checked)
 			{
-				Chart.Legend.Position = CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomLeft;
+				Chart.Legend.Position = CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomRight;
 			}
 			else if (rbLegendPosition8.Checked)
 			{
@@ -164,7 +164,7 @@ namespace CyraVex.Designer.RDLReport
 			}
 			else if (rbLegendPosition9.Checked)
 			{
-				Chart.Legend.Position = CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomRight;
+				Chart.Legend.Position = CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomLeft;
 			}
 			else if (rbLegendPosition10.Checked)
 			{

@@ -119,6 +119,38 @@ namespace ReportingPlus.Tests
             }
         }
 
+        [Fact]
+        public void LegendButtonsInTheBottomCornersSaveThoseCorners()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
+            ReportDocumentLayout saved = new ReportDocumentLayout(null);
+            saved.Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(string.Format(ReportEngineTests.Rdl, "", "11in"))));
+            CyraVexDocument document = new CyraVexDocument((CyraVex.Client.CyraVexConnection)null);
+            saved.Save(document);
+            File.WriteAllBytes(file, document.Content);
+            using (Designer designer = new Designer(new string[0]))
+            {
+                designer.OpenFile(file);
+                ReportLayout layout = (ReportLayout)designer.ActiveSite.Layout;
+                layout.Document.Report.DataSets.ForEach(set => set.Text = set.Name);
+                ChartElement chart = (ChartElement)((BaseElement)layout.Items[0]).Childs[0].Childs.Find(e => e is ChartElement);
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                using (ChartProperties dialog = new ChartProperties(chart.Item, layout, layout.Document.Report))
+                {
+                    // The bottom row of the position buttons, from left to right.
+                    RadioButton[] buttons = ((GroupBox)typeof(ChartProperties).GetField("gbPosition", flags).GetValue(dialog)).Controls.OfType<RadioButton>().ToArray();
+                    RadioButton[] bottom = buttons.Where(b => b.Top == buttons.Max(m => m.Top)).OrderBy(b => b.Left).ToArray();
+                    bottom[0].Checked = true;
+                    typeof(ChartProperties).GetMethod("SaveChartProperties", flags).Invoke(dialog, null);
+                    Assert.Equal(CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomLeft, chart.Item.Legend.Position);
+                    bottom[2].Checked = true;
+                    typeof(ChartProperties).GetMethod("SaveChartProperties", flags).Invoke(dialog, null);
+                    Assert.Equal(CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomRight, chart.Item.Legend.Position);
+                }
+            }
+            File.Delete(file);
+        }
+
         static IEnumerable<GridItem> Items(GridItem item)
         {
             yield return item;
