@@ -261,8 +261,8 @@ namespace CyraVex.Designer.RDLReport
                     break;
             }
             cbLegendDisplayLegendInsidePlotArea.Checked = Chart.Legend.InsidePlotArea;
-            // The twelve radio buttons follow LegendPositionEnum order, from TopLeft as 1 to
-            // BottomRight as 12, going round top, left, right and then bottom.
+            // The twelve radio buttons go clockwise from top-left as 1 round to left-top as 12,
+            // the same order SaveChartProperties reads them in.
             switch (Chart.Legend.Position)
             {
                 case LegendPositionEnum.TopLeft:
@@ -275,31 +275,31 @@ namespace CyraVex.Designer.RDLReport
                     rbLegendPosition3.Checked = true;
                     break;
                 case LegendPositionEnum.LeftTop:
-                    rbLegendPosition4.Checked = true;
+                    rbLegendPosition12.Checked = true;
                     break;
                 case LegendPositionEnum.LeftCenter:
-                    rbLegendPosition5.Checked = true;
-                    break;
-                case LegendPositionEnum.LeftBottom:
-                    rbLegendPosition6.Checked = true;
-                    break;
-                case LegendPositionEnum.RightTop:
-                    rbLegendPosition7.Checked = true;
-                    break;
-                case LegendPositionEnum.RightCenter:
-                    rbLegendPosition8.Checked = true;
-                    break;
-                case LegendPositionEnum.RightBottom:
-                    rbLegendPosition9.Checked = true;
-                    break;
-                case LegendPositionEnum.BottomLeft:
-                    rbLegendPosition10.Checked = true;
-                    break;
-                case LegendPositionEnum.BottomCenter:
                     rbLegendPosition11.Checked = true;
                     break;
+                case LegendPositionEnum.LeftBottom:
+                    rbLegendPosition10.Checked = true;
+                    break;
+                case LegendPositionEnum.RightTop:
+                    rbLegendPosition4.Checked = true;
+                    break;
+                case LegendPositionEnum.RightCenter:
+                    rbLegendPosition5.Checked = true;
+                    break;
+                case LegendPositionEnum.RightBottom:
+                    rbLegendPosition6.Checked = true;
+                    break;
+                case LegendPositionEnum.BottomLeft:
+                    rbLegendPosition9.Checked = true;
+                    break;
+                case LegendPositionEnum.BottomCenter:
+                    rbLegendPosition8.Checked = true;
+                    break;
                 case LegendPositionEnum.BottomRight:
-                    rbLegendPosition12.Checked = true;
+                    rbLegendPosition7.Checked = true;
                     break;
             }
 

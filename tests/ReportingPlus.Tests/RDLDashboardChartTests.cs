@@ -120,7 +120,7 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
-        public void LegendButtonsInTheBottomCornersSaveThoseCorners()
+        public void LegendPositionButtonsSaveAndShowTheirOwnPlace()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + CyraVexDocument.GetExtension(CyraVexDocument.DocumentType.RDLReportTemplate));
             ReportDocumentLayout saved = new ReportDocumentLayout(null);
@@ -146,6 +146,14 @@ namespace ReportingPlus.Tests
                     bottom[2].Checked = true;
                     typeof(ChartProperties).GetMethod("SaveChartProperties", flags).Invoke(dialog, null);
                     Assert.Equal(CyraVex.Document.Template.RDLReport.LegendPositionEnum.BottomRight, chart.Item.Legend.Position);
+                }
+                // Opened and saved again without a change, each position stays where it was.
+                foreach (CyraVex.Document.Template.RDLReport.LegendPositionEnum position in Enum.GetValues(typeof(CyraVex.Document.Template.RDLReport.LegendPositionEnum)))
+                {
+                    chart.Item.Legend.Position = position;
+                    using (ChartProperties dialog = new ChartProperties(chart.Item, layout, layout.Document.Report))
+                        typeof(ChartProperties).GetMethod("SaveChartProperties", flags).Invoke(dialog, null);
+                    Assert.Equal(position, chart.Item.Legend.Position);
                 }
             }
             File.Delete(file);
