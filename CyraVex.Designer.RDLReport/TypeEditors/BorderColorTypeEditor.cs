@@ -48,8 +48,10 @@ namespace CyraVex.Designer.RDLReport.TypeEditors
             Color col = bc.Default.Color;
             object o = base.EditValue(context, provider, col);
             // Any picked colour becomes the default and resets all four side colours to
-            // Color.Empty, which drops per-side colours. A null result changes nothing.
-            if (o != null)
+            // Color.Empty, which drops per-side colours. A null result, or the old colour that
+            // the base editor hands back when the drop-down closes without a pick, changes
+            // nothing.
+            if (o != null && !col.Equals(o))
             {
                 bc.Default = new ReportColor((Color)o);
                 bc.Left = new ReportColor(Color.Empty);

@@ -60,6 +60,38 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void BorderColourDropDownClosedWithoutAPickKeepsTheSideColours()
+        {
+            Textbox textbox = new Textbox("Textbox1", "Sales");
+            textbox.Style.BorderColor.Default = new ReportColor(System.Drawing.Color.Black);
+            textbox.Style.BorderColor.Left = new ReportColor(System.Drawing.Color.Red);
+            CyraVex.Designer.RDLReport.Types.Border border = new CyraVex.Designer.RDLReport.Types.Border(textbox);
+
+            System.Drawing.Design.UITypeEditor editor = (System.Drawing.Design.UITypeEditor)System.ComponentModel.TypeDescriptor.GetProperties(border)["BorderColor"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+
+            editor.EditValue(new ClosedDropDown(border), new ClosedDropDown(border), border.BorderColor);
+
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), textbox.Style.BorderColor.Left.Color.ToArgb());
+        }
+
+        /// <summary>
+        /// A grid whose drop-down closes at once, as when the user clicks elsewhere.
+        /// </summary>
+        class ClosedDropDown : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
+        {
+            public ClosedDropDown(object instance) { Instance = instance; }
+            public object Instance { get; private set; }
+            public System.ComponentModel.IContainer Container { get { return null; } }
+            public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+            public object GetService(System.Type serviceType) { return serviceType == typeof(System.Windows.Forms.Design.IWindowsFormsEditorService) ? this : null; }
+            public void CloseDropDown() { }
+            public void DropDownControl(System.Windows.Forms.Control control) { }
+            public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.Form dialog) { return System.Windows.Forms.DialogResult.Cancel; }
+        }
+
+        [Fact]
         public void DataSetsComeFromTheMeasuresOfTheDataSpace()
         {
             DataSpace dataSpace = new DataSpace();
