@@ -34,5 +34,11 @@ namespace ReportingPlus.Tests
             Assert.Equal("default", model.StrategicFields[0].Text);
             Assert.Same(risk.Ranges[0], model.StrategicFields[0].GetRanges()[0]);
         }
+
+        [Fact]
+        public void ACriterionNameNoOtherSharesIsKept()
+        {
+            Assert.Equal("Size", new PortfolioUserProject().GetUniqueCriterionName("Size"));
+        }
     }
 }

@@ -62,7 +62,7 @@ namespace CyraVex.Document.Template.Portfolio
             // with list {"A","A_2"} gives "A_3".
             StringSplitter splitter = new StringSplitter(text, '_');
             int suffix = splitter.Suffix;
-            string result = splitter.Core;
+            string result = text;
             foreach (string s in list)
             {
                 StringSplitter listSplitter = new StringSplitter(s, '_');
@@ -76,11 +76,11 @@ namespace CyraVex.Document.Template.Portfolio
                         suffix = listSplitter.Suffix + 1;
                 }
             }
-            // The suffix is never negative here, so a suffix is always appended even when there is
-            // no clash, e.g. "A" with an empty list gives "A_0".
-            if (suffix >= 0)
+            // The suffix only changes when a same-core entry clashes; otherwise text comes back
+            // unchanged, e.g. "A" with an empty list gives "A".
+            if (suffix != splitter.Suffix)
             {
-                result = result + "_" + suffix.ToString(CultureInfo.InvariantCulture);
+                result = splitter.Core + "_" + suffix.ToString(CultureInfo.InvariantCulture);
             }
             return result;
         }
