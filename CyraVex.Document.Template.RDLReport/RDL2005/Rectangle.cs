@@ -87,10 +87,6 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         {
             writer.WriteStartElement(Rectangle.XmlName);
             base.Write(writer);
-            // A non-empty ToolTip is written as "Tooltip" here, and base.Write also writes it as
-            // "ToolTip", so it appears twice.
-            if (!string.IsNullOrEmpty(this.ToolTip))
-                writer.WriteElementString("Tooltip", this.ToolTip);
             if (this.reportItems != null)
                 this.reportItems.Write(writer);
             writer.WriteElementString("PageBreakAtStart", this.PageBreakAtStart.ToString().ToLower());

@@ -132,5 +132,17 @@ namespace ReportingPlus.Tests
 
             Assert.Equal(BorderStyleEnum.None, read.Body.ReportItems[0].Style.BorderStyle.GetBorderStyle(LocationEnum.Left));
         }
+
+        [Fact]
+        public void Rdl2005RectangleWritesItsToolTipOnce()
+        {
+            StringBuilder xml = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(xml))
+                new CyraVex.Document.Template.RDLReport.RDL2005.Rectangle("Frame") { ToolTip = "Totals" }.Write(writer);
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(xml.ToString());
+
+            Assert.Equal(new[] { "ToolTip" }, document.DocumentElement.ChildNodes.Cast<XmlNode>().Where(n => n.InnerText == "Totals").Select(n => n.Name).ToArray());
+        }
     }
 }
