@@ -30,9 +30,9 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
         private BooleanEnum usedInQuery = BooleanEnum.Auto;
         private bool multiValue;
         /// <summary>
-        /// Parameters start hidden unless the loaded XML says otherwise.
+        /// Parameters start shown unless the loaded XML says otherwise.
         /// </summary>
-        private bool hidden = true;
+        private bool hidden;
         private ValidValues validValues = null;
 
         #region Properties

@@ -144,5 +144,14 @@ namespace ReportingPlus.Tests
 
             Assert.Equal(new[] { "ToolTip" }, document.DocumentElement.ChildNodes.Cast<XmlNode>().Where(n => n.InnerText == "Totals").Select(n => n.Name).ToArray());
         }
+
+        [Fact]
+        public void Rdl2005ParameterLoadedWithoutHiddenIsShown()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<ReportParameter Name=\"Region\"><DataType>String</DataType><Prompt>Region</Prompt></ReportParameter>");
+
+            Assert.False(new CyraVex.Document.Template.RDLReport.RDL2005.ReportParameter(document.DocumentElement).Hidden);
+        }
     }
 }
