@@ -301,7 +301,7 @@ namespace CyraVex.Document.Template.RDLReport
 		string name;
 		DataTypeEnum dataType;
 		/// <summary>
-		/// Nullable, AllowBlank and Hidden default to true. UsedInQuery defaults to Auto.
+		/// Nullable and AllowBlank default to true, Hidden to false. UsedInQuery defaults to Auto.
 		/// </summary>
 		bool nullable = true;
 		DefaultValue defaultValue;
@@ -309,7 +309,7 @@ namespace CyraVex.Document.Template.RDLReport
 		string prompt;
 		BooleanEnum usedInQuery = BooleanEnum.Auto;
 		bool multiValue;
-		bool hidden = true;
+		bool hidden;
 		ValidValues validValues;
 		#endregion
 

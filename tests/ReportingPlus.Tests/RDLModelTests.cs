@@ -153,5 +153,14 @@ namespace ReportingPlus.Tests
 
             Assert.False(new CyraVex.Document.Template.RDLReport.RDL2005.ReportParameter(document.DocumentElement).Hidden);
         }
+
+        [Fact]
+        public void ParameterLoadedWithoutHiddenIsShown()
+        {
+            Report report = Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(
+                "<Report><ReportParameters><ReportParameter Name=\"Region\"><DataType>String</DataType></ReportParameter></ReportParameters></Report>")));
+
+            Assert.False(report.ReportParameters[0].Hidden);
+        }
     }
 }
