@@ -197,6 +197,10 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                     // text, including expressions or an empty element.
                     this.AllowBlank = Convert.ToBoolean(cNode.InnerText);
                 }
+                else if (cNode.Name == "Nullable")
+                {
+                    this.Nullable = Convert.ToBoolean(cNode.InnerText);
+                }
                 else if (cNode.Name == "Prompt")
                 {
                     this.Prompt = cNode.InnerText;
@@ -239,6 +243,10 @@ namespace CyraVex.Document.Template.RDLReport.RDL2005
                 this.DefaultValue.Write(writer);
             
             writer.WriteElementString("AllowBlank", this.AllowBlank.ToString().ToLower());
+
+            // The Nullable element is written only for single-value parameters.
+            if (!this.MultiValue)
+                writer.WriteElementString("Nullable", this.Nullable.ToString().ToLower());
 
             if (!string.IsNullOrEmpty(this.Prompt))
             {

@@ -162,5 +162,17 @@ namespace ReportingPlus.Tests
 
             Assert.False(report.ReportParameters[0].Hidden);
         }
+
+        [Fact]
+        public void Rdl2005ParameterKeepsItsNullable()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<ReportParameter Name=\"Region\"><DataType>String</DataType><Nullable>false</Nullable></ReportParameter>");
+            StringBuilder xml = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(xml))
+                new CyraVex.Document.Template.RDLReport.RDL2005.ReportParameter(document.DocumentElement).Write(writer);
+
+            Assert.Contains("<Nullable>false</Nullable>", xml.ToString());
+        }
     }
 }
