@@ -478,17 +478,17 @@ namespace CyraVex.Document.Template.RDLReport
             if (version == RDLVersion.Version.RDL2008)
             {
                 if (this.WritingMode == WritingModeEnum.LrTb)
-                    writer.WriteElementString("WritingMode", "lr-tb");
+                    writer.WriteElementString("WritingMode", "Horizontal");
                 else
-                    writer.WriteElementString("WritingMode", "tb-rl");
+                    writer.WriteElementString("WritingMode", "Vertical");
 
             }
             else
             {
                 if (this.WritingMode == WritingModeEnum.LrTb)
-                    writer.WriteElementString("WritingMode", "Horizontal");
+                    writer.WriteElementString("WritingMode", "lr-tb");
                 else
-                    writer.WriteElementString("WritingMode", "Vertical");
+                    writer.WriteElementString("WritingMode", "tb-rl");
             }
 
             if (!String.IsNullOrEmpty(this.Language))

@@ -174,5 +174,17 @@ namespace ReportingPlus.Tests
 
             Assert.Contains("<Nullable>false</Nullable>", xml.ToString());
         }
+
+        [Fact]
+        public void StyleWritesTheWritingModeSpellingOfEachVersion()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            Textbox textbox = new Textbox("Side", "Sales");
+            textbox.Style.WritingMode = WritingModeEnum.TbRl;
+            report.Body.ReportItems.Add(textbox);
+
+            Assert.Contains("<WritingMode>tb-rl</WritingMode>", report.GenerateXML(RDLVersion.Version.RDL2005));
+            Assert.Contains("<WritingMode>Vertical</WritingMode>", report.GenerateXML(RDLVersion.Version.RDL2008));
+        }
     }
 }
