@@ -67,18 +67,20 @@ namespace CyraVex.CubeExporter {
 				maximalVertical + (showMeasureInColumn ? 1 : 0));
 
 			// Merges each horizontal dimension's title cell down over the header band; skipped
-			// when that band would have no rows.
+			// when that band would have no rows, and a band of one row is not merged (NPOI takes
+			// no region of a single cell).
 			if (maximalVertical+(showMeasureInColumn ? 0 : -1)>=0) {
 				IRow row = sheet.GetRow(0);
 				for (int i=0; i<=maximalHorizontal; i++) {
-					sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), i, i));
+					if (maximalVertical+(showMeasureInColumn ? 0 : -1)>0)
+						sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), i, i));
 					ICell cell = row.GetCell(i);
 					if (cell==null) {
 						cell = row.CreateCell(i);
 					}
 					cell.SetCellValue(cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]].ToString());
 				}
-				if (!showMeasureInColumn) {
+				if (!showMeasureInColumn && maximalVertical>1) {
 					sheet.AddMergedRegion(new CellRangeAddress(0, maximalVertical+(showMeasureInColumn ? 0 : -1), 
 						    maximalHorizontal+1, maximalHorizontal+1));
 				}
@@ -341,7 +343,7 @@ namespace CyraVex.CubeExporter {
 			double colWidthConst = 256d/6d;
 	        for(int i=0; i<=maximalHorizontal; i++)
 	        {
-				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.VerticalColumn[i]];
+				CubeColumn col = cubeDocument.cubeColumn[cubeDocument.HorizontalColumn[i]];
 		        sheet.SetColumnWidth((short)i, (int)(col.Width*colWidthConst));
 	        }
 
@@ -401,7 +403,7 @@ namespace CyraVex.CubeExporter {
 				// the cell a format.
 				if (columnType == ColumnBase.ColumnType.type_Int32 && dimension == null)
 					externalType = ColumnBase.ExternalTypeEnum.typeDouble;
-				if (columnType == ColumnBase.ColumnType.type_Int32 || columnType == ColumnBase.ColumnType.type_Double)
+				if (columnType == ColumnBase.ColumnType.type_Decimal || columnType == ColumnBase.ColumnType.type_Double)
 					externalType = column.ExternalType == ColumnBase.ExternalTypeEnum.typeDate 
 						? ColumnBase.ExternalTypeEnum.typeDate : ColumnBase.ExternalTypeEnum.typeDouble;
 				
@@ -461,7 +463,7 @@ namespace CyraVex.CubeExporter {
 							int vColumnScroll = this.vColumnScroll[rCounter] / -1024;
 							AggregateFunction aggregation = (AggregateFunction)(this.vColumnScroll[rCounter] & 255);
 							if (column.DataType == ColumnBase.ColumnType.type_Double ||
-							    column.DataType == ColumnBase.ColumnType.type_Int32) {
+							    column.DataType == ColumnBase.ColumnType.type_Decimal) {
 								double sValue;
 								// Aggregates below 0x10 are computed directly over the range;
 								// higher ones are computed across the header column of the

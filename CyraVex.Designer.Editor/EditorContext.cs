@@ -75,13 +75,13 @@ namespace CyraVex.Designer.Editor
 		public SyntaxType Syntax
 		{
 			get { return syntax; }
-			// Init receives the new value explicitly because the field is only assigned
-			// afterwards. Setting this property rebuilds all collections and discards variables
-			// added by callers.
+			// The field is assigned first, because SetDefaultVariable, which Init reaches, reads
+			// it. Setting this property rebuilds all collections and discards variables added by
+			// callers.
 			set
 			{
-				Init( value );
 				syntax = value;
+				Init( value );
 			}
 		}
 
@@ -494,6 +494,11 @@ namespace CyraVex.Designer.Editor
 					{
 						case DataType.String:
 							{
+								// Quotes inside text typed without enclosing quotes are doubled,
+								// so O'Brien becomes 'O''Brien'. A value already in quotes, such as
+								// the quoted name stored and shown again, is taken as it is.
+								if( !code.StartsWith( "'" ) && !code.EndsWith( "'" ) )
+									code = code.Replace( "'", "''" );
 								code = QuoteString( code, "'" );
 								return new Statement( string.Empty, code, code, Type.Constant, dataType );
 							}

@@ -127,8 +127,9 @@ namespace CyraVex.Designer.ExternalDataSpace
             if (CurrentNode != null && GoToElement != null)
             {
                 TreeElement treeElement = CurrentNode as TreeElement;
+                // A measure is reached by its first source's row; one with no sources by its own id.
                 if (treeElement != null)
-                    GoToElement(treeElement.Link is ExternalMeasureSpace ? ((ExternalMeasureSpace) treeElement.Link).Sources[0].Id : treeElement.Link.Id);
+                    GoToElement(treeElement.Link is ExternalMeasureSpace && ((ExternalMeasureSpace) treeElement.Link).Sources.Count > 0 ? ((ExternalMeasureSpace) treeElement.Link).Sources[0].Id : treeElement.Link.Id);
             }
         }
 
@@ -213,7 +214,7 @@ namespace CyraVex.Designer.ExternalDataSpace
                 ExternalMeasureSpace mSpace = te.Link as ExternalMeasureSpace;
                 if (mSpace != null)
                 {
-                    extSrc = mSpace.Sources[0];
+                    extSrc = mSpace.Sources.Count > 0 ? mSpace.Sources[0] : null;
                     // Bits 11–12 of Settings select the row icon; 0 means the icon depends only on
                     // IsMultiRow.
                     int btype = (mSpace.Settings >> 11) & 3;

@@ -127,6 +127,100 @@ namespace ReportingPlus.Tests
             });
         }
 
+        static NPOI.SS.UserModel.ISheet XlsExport(CubeDesigner designer)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "CubeTests.xls");
+            new CyraVex.CubeExporter.ExcelExporter().Export(designer.Cube, file);
+            using (FileStream stream = File.OpenRead(file))
+                return new NPOI.HSSF.UserModel.HSSFWorkbook(stream).GetSheetAt(0);
+        }
+
+        [Fact]
+        public void XlsExportWritesTheCubesCellsSummedByRegion()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(Sales(), System.Drawing.Size.Empty); // no dimension in the columns: one header row
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal("Region", sheet.GetRow(0).GetCell(0).StringCellValue);
+                Assert.Equal(new object[] { "North", 30.0 }, new object[] { sheet.GetRow(1).GetCell(0).StringCellValue, sheet.GetRow(1).GetCell(1).NumericCellValue });
+                Assert.Equal(new object[] { "South", 70.0 }, new object[] { sheet.GetRow(2).GetCell(0).StringCellValue, sheet.GetRow(2).GetCell(1).NumericCellValue });
+            });
+        }
+
+        /// <summary>Qty by Region and Product (both dimensions, in the rows) over a CSV file</summary>
+        static DataSpace RegionsAndProducts()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "CubeTests.products.csv");
+            File.WriteAllText(csv, "Region;Product;Qty\nNorth;Apple;10\nSouth;Pear;4\n");
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace sales = new ExternalMeasureSpace { Name = "Sales" };
+            ExternalSource source = sales.Add(new ExternalSource { Type = ExternalSource.SourceType.Path, SourceConnection = csv, SourceDefinition = "1\t0\t2\t0\t\t." });
+            eds.Add(sales);
+            source.Update();
+            for (int i = 0; i < 2; i++)
+            {
+                ExternalDimensionSpace dimension = new ExternalDimensionSpace { Name = sales.Fields[i].ColumnName };
+                eds.Dimensions.Add(dimension);
+                sales.Fields[i].ConvertToDimension = dimension.Id = 100 + i;
+            }
+            return eds.GetDataSpace(true);
+        }
+
+        [Fact]
+        public void XlsExportWritesTheMembersOfADimensionMeasure()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(RegionsAndProducts(), System.Drawing.Size.Empty);
+                CubeDocument document = designer.CurrentDocument;
+                document.measureColumn[document.measureCount++] = document.horizontalColumn[1]; // Product, next to Qty
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal(new[] { "Apple", "Pear" }, new[] { sheet.GetRow(1).GetCell(2).StringCellValue, sheet.GetRow(2).GetCell(2).StringCellValue });
+            });
+        }
+
+        [Fact]
+        public void XlsExportSizesEachRowHeaderColumnByItsDimension()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(RegionsAndProducts(), System.Drawing.Size.Empty);
+                CubeDocument document = designer.CurrentDocument;
+                document.verticalColumn[0] = document.horizontalColumn[0]; // Region to the columns, Product stays in the rows
+                document.horizontalColumn[0] = document.horizontalColumn[1];
+                document.verticalCount = document.horizontalCount = 1;
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+                document.cubeColumn[document.verticalColumn[0]].Width = 150;
+                document.cubeColumn[document.horizontalColumn[0]].Width = 60;
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal(2560, sheet.GetColumnWidth(0)); // Product's 60, at 256/6 of a character per unit
+            });
+        }
+
+        [Fact]
+        public void MiniModelerDropOffItsLinesAfterTheDragLeftAndCameBackChangesNothing()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(Sales(), new System.Drawing.Size(600, 400));
+                MiniModeler modeler = (MiniModeler)typeof(CubeDesigner).GetField("miniModeler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(designer);
+                Action<string, EventArgs> raise = (name, e) => typeof(MiniModeler).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(modeler, new object[] { e });
+
+                raise("OnDragLeave", EventArgs.Empty);
+                raise("OnDragDrop", new DragEventArgs(new DataObject(new DragCubeElement(modeler)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move)); // no line hit on the way back
+
+                Assert.Equal(1, designer.CurrentDocument.HorizontalCount);
+            });
+        }
+
         [Fact]
         public void UndoOfADimensionFilterBringsTheRowsBack()
         {

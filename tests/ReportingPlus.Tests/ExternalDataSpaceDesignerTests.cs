@@ -179,6 +179,75 @@ namespace ReportingPlus.Tests
             Assert.Equal(new[] { "Region", "Amount" }, space.Fields.Select(f => f.ColumnName).ToArray());
         }
 
+        [Fact]
+        public void OutputHierarchyListsAndSelectsAMeasureWithNoSource()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace space = new ExternalMeasureSpace { Name = "Sales", Settings = 2 };
+            eds.Add(space);
+            DalnoVo.Controls.TreeControl tree = new DalnoVo.Controls.TreeControl();
+            tree.Root.AddLast(new TreeMeasureItem(space));
+            DialogResult result = DialogResult.None;
+            // The first listed measure is selected as the dialog opens.
+            Answer<HierarchySettings>(f => f.DialogResult = DialogResult.Abort,
+                () => result = HierarchySettings.Show(tree.Root, false, new System.Drawing.Rectangle(0, 0, 10, 10)));
+
+            Assert.Equal(DialogResult.Abort, result);
+        }
+
+        [Fact]
+        public void MeasureSpaceSettingsDrawAMeasureWithNoSource()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            eds.Add(new ExternalMeasureSpace { Name = "Sales" });
+            using (MeasuresSettings settings = new MeasuresSettings(eds))
+            using (var bitmap = new System.Drawing.Bitmap(640, 380))
+            {
+                DalnoVo.Controls.TreeControl tree = Find<DalnoVo.Controls.TreeControl>(settings);
+                tree.DrawToBitmap(bitmap, tree.ClientRectangle);
+            }
+        }
+
+        [Fact]
+        public void StructureTreeDrawsAMeasureWithNoSource()
+        {
+            using (StructureTreeControl tree = new StructureTreeControl { Size = new System.Drawing.Size(200, 100) })
+            using (var bitmap = new System.Drawing.Bitmap(200, 100))
+            {
+                tree.DefaultImage = new System.Drawing.Bitmap(30, 30);
+                tree.Root.AddLast(new TreeElement(new ExternalMeasureSpace { Name = "Sales" }));
+                tree.DrawToBitmap(bitmap, tree.ClientRectangle);
+            }
+        }
+
+        [Fact]
+        public void StructureTreeGoesToAMeasureWithNoSourceByItsId()
+        {
+            ExternalDataSpace eds = new ExternalDataSpace();
+            ExternalMeasureSpace space = new ExternalMeasureSpace { Name = "Sales" };
+            eds.Add(space);
+            int target = -1;
+            using (StructureTreeControl tree = new StructureTreeControl())
+            {
+                tree.GoToElement += id => target = id;
+                tree.Root.AddLast(new TreeElement(space));
+                tree.CurrentNode = tree.Root.Child;
+            }
+
+            Assert.Equal(space.Id, target);
+        }
+
+        [Fact]
+        public void LoginFormGivesBackAnOracleStringWithOsAuthenticationUnchanged()
+        {
+            string oracle = "Data Source=(DESCRIPTION=(ADDRESS_LIST=(ADDRESS=(PROTOCOL=TCP)(HOST=db01)(PORT=1521)))(CONNECT_DATA=(SERVICE_NAME=orcl)));User Id=/;";
+            string result = null;
+            using (var login = new CyraVex.Designer.ExternalDataSpace.LoginForm())
+                Answer<CyraVex.Designer.ExternalDataSpace.LoginForm>(f => f.DialogResult = DialogResult.OK, () => result = login.SetConnection(oracle));
+
+            Assert.Equal(oracle, result);
+        }
+
         static T Find<T>(Control parent, Func<T, bool> match) where T : Control
         {
             foreach (Control c in parent.Controls)

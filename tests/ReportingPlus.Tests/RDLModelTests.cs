@@ -132,5 +132,59 @@ namespace ReportingPlus.Tests
 
             Assert.Equal(BorderStyleEnum.None, read.Body.ReportItems[0].Style.BorderStyle.GetBorderStyle(LocationEnum.Left));
         }
+
+        [Fact]
+        public void Rdl2005RectangleWritesItsToolTipOnce()
+        {
+            StringBuilder xml = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(xml))
+                new CyraVex.Document.Template.RDLReport.RDL2005.Rectangle("Frame") { ToolTip = "Totals" }.Write(writer);
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(xml.ToString());
+
+            Assert.Equal(new[] { "ToolTip" }, document.DocumentElement.ChildNodes.Cast<XmlNode>().Where(n => n.InnerText == "Totals").Select(n => n.Name).ToArray());
+        }
+
+        [Fact]
+        public void Rdl2005ParameterLoadedWithoutHiddenIsShown()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<ReportParameter Name=\"Region\"><DataType>String</DataType><Prompt>Region</Prompt></ReportParameter>");
+
+            Assert.False(new CyraVex.Document.Template.RDLReport.RDL2005.ReportParameter(document.DocumentElement).Hidden);
+        }
+
+        [Fact]
+        public void ParameterLoadedWithoutHiddenIsShown()
+        {
+            Report report = Report.LoadFromStream(new MemoryStream(Encoding.UTF8.GetBytes(
+                "<Report><ReportParameters><ReportParameter Name=\"Region\"><DataType>String</DataType></ReportParameter></ReportParameters></Report>")));
+
+            Assert.False(report.ReportParameters[0].Hidden);
+        }
+
+        [Fact]
+        public void Rdl2005ParameterKeepsItsNullable()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<ReportParameter Name=\"Region\"><DataType>String</DataType><Nullable>false</Nullable></ReportParameter>");
+            StringBuilder xml = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(xml))
+                new CyraVex.Document.Template.RDLReport.RDL2005.ReportParameter(document.DocumentElement).Write(writer);
+
+            Assert.Contains("<Nullable>false</Nullable>", xml.ToString());
+        }
+
+        [Fact]
+        public void StyleWritesTheWritingModeSpellingOfEachVersion()
+        {
+            Report report = new Report(new Unit(300), new Unit(200));
+            Textbox textbox = new Textbox("Side", "Sales");
+            textbox.Style.WritingMode = WritingModeEnum.TbRl;
+            report.Body.ReportItems.Add(textbox);
+
+            Assert.Contains("<WritingMode>tb-rl</WritingMode>", report.GenerateXML(RDLVersion.Version.RDL2005));
+            Assert.Contains("<WritingMode>Vertical</WritingMode>", report.GenerateXML(RDLVersion.Version.RDL2008));
+        }
     }
 }
