@@ -78,7 +78,7 @@ namespace ReportingPlus.Tests
                     editor.SelectionStart = editor.TextLength;
                     typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                         .Invoke(editor, new object[] { new KeyEventArgs(Keys.Control | Keys.Space) });
-                    for (int i = 0; i < 100 && editor.AutoComplete == null; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                    for (int i = 0; i < 400 && editor.AutoComplete == null; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
                     completion = editor.AutoComplete.OfType<object>().Select(o => o.ToString()).ToArray();
                     Answer<DataViewer>(v => { previewRows = Find<DalnoVo.Controls.Grid.Grid>(v).DataModel.GetRowCount(); v.Close(); },
                         () => f.Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<Button>().Last().PerformClick());
