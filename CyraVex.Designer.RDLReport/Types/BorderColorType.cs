@@ -24,9 +24,9 @@ namespace CyraVex.Designer.RDLReport.Types
     public ReportColor Bottom
     {
       // Getters fall back to an empty color when the item has no Style, so the grid can still show
-      // a bare item. Setters have no such fallback and need Style to exist.
+      // a bare item. Setters give such an item a new Style first.
       get { return item.Style != null ? item.Style.BorderColor.Bottom : new ReportColor(); }
-      set { item.Style.BorderColor.Bottom = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderColor.Bottom = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderColor.Default", "CyraVex.Designer.RDLReport.Property.Display.BorderColor.Default.Description", "Property.Category.Display")]
@@ -34,7 +34,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public ReportColor Default
     {
       get { return item.Style != null ? item.Style.BorderColor.Default : new ReportColor(); }
-      set { item.Style.BorderColor.Default = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderColor.Default = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderColor.Left", "CyraVex.Designer.RDLReport.Property.Display.BorderColor.Left.Description", "Property.Category.Display")]
@@ -42,7 +42,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public ReportColor Left
     {
       get { return item.Style != null ? item.Style.BorderColor.Left : new ReportColor(); }
-      set { item.Style.BorderColor.Left = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderColor.Left = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderColor.Right", "CyraVex.Designer.RDLReport.Property.Display.BorderColor.Right.Description", "Property.Category.Display")]
@@ -50,7 +50,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public ReportColor Right
     {
       get { return item.Style != null ? item.Style.BorderColor.Right : new ReportColor(); }
-      set { item.Style.BorderColor.Right = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderColor.Right = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderColor.Top", "CyraVex.Designer.RDLReport.Property.Display.BorderColor.Top.Description", "Property.Category.Display")]
@@ -58,7 +58,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public ReportColor Top
     {
       get { return item.Style != null ? item.Style.BorderColor.Top : new ReportColor(); }
-      set { item.Style.BorderColor.Top = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderColor.Top = value; }
     }
 
     [Browsable(false)]

@@ -28,7 +28,7 @@ namespace CyraVex.Designer.RDLReport.Types
       // Each side reports Solid when the item has no Style, the same default named for Default
       // below.
       get { return item.Style != null ? item.Style.BorderStyle.Bottom : BorderStyleEnum.Solid; }
-      set { item.Style.BorderStyle.Bottom = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderStyle.Bottom = value; }
     }
 
     /// <summary>Border style for all sides, except for a side designated by other
@@ -40,7 +40,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public BorderStyleEnum Default
     {
       get { return item.Style != null ? item.Style.BorderStyle.Default : BorderStyleEnum.Solid; }
-      set { item.Style.BorderStyle.Default = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderStyle.Default = value; }
     }
 
     /// <summary>Border style for the left side
@@ -49,7 +49,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public BorderStyleEnum Left
     {
       get { return item.Style != null ? item.Style.BorderStyle.Left : BorderStyleEnum.Solid; }
-      set { item.Style.BorderStyle.Left = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderStyle.Left = value; }
     }
 
     /// <summary>Border style for the right side
@@ -58,7 +58,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public BorderStyleEnum Right
     {
       get { return item.Style != null ? item.Style.BorderStyle.Right : BorderStyleEnum.Solid; }
-      set { item.Style.BorderStyle.Right = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderStyle.Right = value; }
     }
 
     /// <summary>Border style for the top side
@@ -67,7 +67,7 @@ namespace CyraVex.Designer.RDLReport.Types
     public BorderStyleEnum Top
     {
       get { return item.Style != null ? item.Style.BorderStyle.Top : BorderStyleEnum.Solid; }
-      set { item.Style.BorderStyle.Top = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderStyle.Top = value; }
     }
 
     /// <summary>Cascade down of the common default value.

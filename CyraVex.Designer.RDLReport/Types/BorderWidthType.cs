@@ -21,37 +21,38 @@ namespace CyraVex.Designer.RDLReport.Types
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Bottom", "CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Bottom.Description", "Property.Category.Display")]
     public Unit Bottom
     {
-      // A default Unit stands in for each side when there is no Style. Setters still need one.
+      // A default Unit stands in for each side when there is no Style. Setters give the item a
+      // new Style first.
       get { return item.Style != null ? item.Style.BorderWidth.Bottom : new Unit(); }
-      set { item.Style.BorderWidth.Bottom = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderWidth.Bottom = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Default", "CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Default.Description", "Property.Category.Display")]
     public Unit Default
     {
       get { return item.Style != null ? item.Style.BorderWidth.Default : new Unit(); }
-      set { item.Style.BorderWidth.Default = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderWidth.Default = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Left", "CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Left.Description", "Property.Category.Display")]
     public Unit Left
     {
       get { return item.Style != null ? item.Style.BorderWidth.Left : new Unit(); }
-      set { item.Style.BorderWidth.Left = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderWidth.Left = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Right", "CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Right.Description", "Property.Category.Display")]
     public Unit Right
     {
       get { return item.Style != null ? item.Style.BorderWidth.Right : new Unit(); }
-      set { item.Style.BorderWidth.Right = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderWidth.Right = value; }
     }
 
     [SimpleLocalize("CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Top", "CyraVex.Designer.RDLReport.Property.Display.BorderWidth.Top.Description", "Property.Category.Display")]
     public Unit Top
     {
       get { return item.Style != null ? item.Style.BorderWidth.Top : new Unit(); }
-      set { item.Style.BorderWidth.Top = value; }
+      set { if (item.Style == null) item.Style = new Style(); item.Style.BorderWidth.Top = value; }
     }
 
     [Browsable(false)]

@@ -74,6 +74,18 @@ namespace ReportingPlus.Tests
             Assert.Equal(System.Drawing.Color.Red.ToArgb(), textbox.Style.BorderColor.Left.Color.ToArgb());
         }
 
+        [Fact]
+        public void BorderColourSetOnAnItemWithoutStyleGivesItOne()
+        {
+            Textbox textbox = new Textbox("Textbox1", "Sales");
+            textbox.Style = null;
+            CyraVex.Designer.RDLReport.Types.Border border = new CyraVex.Designer.RDLReport.Types.Border(textbox);
+
+            border.BorderColor.Left = new ReportColor(System.Drawing.Color.Red);
+
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), textbox.Style.BorderColor.Left.Color.ToArgb());
+        }
+
         /// <summary>
         /// A grid whose drop-down closes at once, as when the user clicks elsewhere.
         /// </summary>
