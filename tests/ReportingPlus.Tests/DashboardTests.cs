@@ -232,6 +232,38 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void TableStyleWithFewerGroupFormatsKeepsTheTargetsFormats()
+        {
+            DashboardDocument document = new DashboardDocument(null);
+            TableItem source = new TableItem(document.Factory);
+            source.GroupColumn.Formats = new[] { (CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat)document.Factory.GetSubItem("TableGroupColumnFormat", source), null };
+            source.GroupColumn.Formats[0].BackColor = Color.Blue;
+            TableItem target = new TableItem(document.Factory);
+            CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat[] formats = new CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat[3];
+            for (int i = 0; i < formats.Length; i++)
+            {
+                formats[i] = (CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat)document.Factory.GetSubItem("TableGroupColumnFormat", target);
+            }
+            target.GroupColumn.Formats = (CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat[])formats.Clone();
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                writer.WriteStartElement("Item");
+                source.WriteXml(writer, true);
+                writer.WriteEndElement();
+            }
+
+            using (XmlReader reader = XmlReader.Create(new StringReader(s.ToString())))
+            {
+                target.ReadXml(reader, true);
+            }
+
+            // Applying a style restyles the formats it has and keeps the value ranges of all three.
+            Assert.Equal(formats, target.GroupColumn.Formats);
+            Assert.Equal(Color.Blue.ToArgb(), formats[0].BackColor.ToArgb());
+        }
+
+        [Fact]
         public void ResponsiveRowMarksExactlyTheColumnsItsCellsSpan()
         {
             Row row = new Row(null);

@@ -188,7 +188,8 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 
 			Types.Util.XmlUtil.ReadTo(reader, "Formats");
 			// The Name check stops the loop from running when the reader did not land on a
-			// "Formats" element. That case, like an empty element, sets Formats to null.
+			// "Formats" element. That case, like an empty element, sets Formats to null on a full
+			// load and keeps them on a style-only load.
 			if (reader.Name == "Formats" && !reader.IsEmptyElement)
 			{
 				System.Collections.Generic.List<TableGroupColumnFormat> fs = new System.Collections.Generic.List<TableGroupColumnFormat>();
@@ -232,8 +233,16 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 						else
 						{
 							// An empty "Format" element keeps its slot as a null entry, so
-							// positions stay aligned with the saved list.
-							fs.Add(null);
+							// positions stay aligned with the saved list. A style-only load keeps
+							// the existing format there, as the entry holds no style.
+							if (!styleOnly)
+							{
+								fs.Add(null);
+							}
+							else if (this.Formats != null && fs.Count < this.Formats.Length)
+							{
+								fs.Add(this.Formats[fs.Count]);
+							}
 						}
 					}
 					else if (reader.Name == "Formats" && reader.NodeType == System.Xml.XmlNodeType.EndElement)
@@ -241,11 +250,19 @@ namespace CyraVex.Document.Template.Dashboard.Item.Table
 						break;
 					}
 				}
-				// Replaces the whole array, so the result's length follows the XML, not the
+				if (styleOnly && this.Formats != null)
+				{
+					// Formats not present in the XML keep their current settings.
+					for (int i = fs.Count; i < this.Formats.Length; i++)
+					{
+						fs.Add(this.Formats[i]);
+					}
+				}
+				// Replaces the whole array, so a full load's length follows the XML, not the
 				// previous array.
 				this.Formats = fs.ToArray();
 			}
-			else
+			else if (!styleOnly)
 			{
 				this.Formats = null;
 			}
