@@ -334,6 +334,8 @@ namespace CyraVex.Document.Template.Dashboard
                 catch (Exception ex)
                 {
                     Logger.Fatal(ex);
+                    if (progressType == null) progressType = new List<OperationErrorArgs>();
+                    progressType.Add(new OperationErrorArgs(OperationErrorArgs.ErrorType.LoadError, ex.Message, ex.StackTrace));
                 }
             }
 

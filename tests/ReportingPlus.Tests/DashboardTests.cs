@@ -264,6 +264,29 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void DashboardLoadThatFailsReturnsTheError()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-dashboard-" + System.Guid.NewGuid().ToString("N") + ".sdf");
+            CyraVex.Client.Manager.ClientManager.CreateRepository(repository);
+            try
+            {
+                CyraVex.Client.Manager.ClientManager manager = new CyraVex.Client.Manager.ClientManager(repository);
+                manager.TryToLogin(System.Linq.Enumerable.Single(manager.GetRegistration()), "admin", null);
+                // A document without a data space of its own cannot take the schema of the data given.
+                DashboardDocument document = new DashboardDocument(manager.CyraVexClient);
+
+                List<CyraVex.DataSpace.Manager.OperationErrorArgs> errors = document.Load(Sales(), CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+
+                Assert.NotNull(errors);
+                Assert.Equal(CyraVex.DataSpace.Manager.OperationErrorArgs.ErrorType.LoadError, Assert.Single(errors).Type);
+            }
+            finally
+            {
+                File.Delete(repository);
+            }
+        }
+
+        [Fact]
         public void ResponsiveRowMarksExactlyTheColumnsItsCellsSpan()
         {
             Row row = new Row(null);
