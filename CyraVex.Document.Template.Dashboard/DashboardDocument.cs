@@ -427,6 +427,8 @@ namespace CyraVex.Document.Template.Dashboard
                 catch (Exception ex)
                 {
                     Logger.Error(ex);
+                    if (progressType == null) progressType = new List<OperationErrorArgs>();
+                    progressType.Add(new OperationErrorArgs(OperationErrorArgs.ErrorType.OperationError, ex.Message, ex.StackTrace));
                 }
             }
             return progressType;

@@ -287,6 +287,28 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void DashboardSaveThatCannotReachTheDatabaseReturnsTheError()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "rp-dashboard-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string repository = Path.Combine(folder, "repository.sdf");
+            CyraVex.Client.Manager.ClientManager.CreateRepository(repository);
+            CyraVex.Client.Manager.ClientManager manager = new CyraVex.Client.Manager.ClientManager(repository);
+            manager.TryToLogin(System.Linq.Enumerable.Single(manager.GetRegistration()), "admin", null);
+            DashboardDocument document = new DashboardDocument(manager.CyraVexClient);
+            document.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVex.Objects.CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null);
+            document.Load(Sales(), CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+            // The database goes away before the save.
+            Directory.Delete(folder, true);
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+
+            List<CyraVex.DataSpace.Manager.OperationErrorArgs> errors = document.Save();
+
+            Assert.NotNull(errors);
+            Assert.Equal(CyraVex.DataSpace.Manager.OperationErrorArgs.ErrorType.OperationError, Assert.Single(errors).Type);
+        }
+
+        [Fact]
         public void ResponsiveRowMarksExactlyTheColumnsItsCellsSpan()
         {
             Row row = new Row(null);
