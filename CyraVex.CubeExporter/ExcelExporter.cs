@@ -173,7 +173,7 @@ namespace CyraVex.CubeExporter {
 			int[] beginHorizontalMerge = new int[16];
 			int[] endHorizontalMerge = new int[16];
 			for (int h=0; h<beginHorizontalMerge.Length; h++) {
-				beginHorizontalMerge[h] = maximalVertical+(showMeasureInColumn ? 1 : 2);
+				beginHorizontalMerge[h] = maximalHorizontal+(showMeasureInColumn ? 1 : 2);
 				endHorizontalMerge[h] = h;
 			}
 			for (int i=0; i<hScrollCount; i++) {

@@ -205,6 +205,55 @@ namespace ReportingPlus.Tests
             });
         }
 
+        /// <summary>One sale (Amount 10) in each of the given number of dimensions D0, D1, ..., each with the one member M</summary>
+        static DataSpace OneSale(int dimensions)
+        {
+            DataSpace dataSpace = new DataSpace();
+            MeasureSpace sales = new MeasureSpace(16) { Name = "Sales", Text = "Sales" };
+            ColumnBase[] keys = new ColumnBase[dimensions];
+            for (int i = 0; i < dimensions; i++)
+            {
+                DimensionSpace dimension = new DimensionSpace(8) { Name = "D" + i, Text = "D" + i };
+                dataSpace.AddDimension(dimension);
+                dimension.AddRow(1, "M");
+                keys[i] = new ColumnBase(ColumnBase.ColumnType.type_Int32 | ColumnBase.ColumnType.reference_Dimension | ColumnBase.ColumnType.dimensionFlag, 16) { Name = "D" + i, ReferenceSpace = dimension, ReferenceName = "D" + i, CoreText = "D" + i };
+            }
+            ColumnBase amount = new ColumnBase(ColumnBase.ColumnType.type_Double, 16) { Name = "Amount", CoreText = "Amount" };
+            dataSpace.AddMeasure(sales);
+            foreach (ColumnBase key in keys)
+                dataSpace.AddColumn(sales, key);
+            dataSpace.AddColumn(sales, amount);
+            sales.DimensionCount = dimensions;
+            sales.AssignDimensions();
+            sales.AddRows(1);
+            foreach (ColumnBase key in keys)
+                key.integerData[0] = 1;
+            amount.doubleData[0] = 10;
+            dataSpace.CompileFormula();
+            dataSpace.ApplyFilter();
+            return dataSpace;
+        }
+
+        [Fact]
+        public void XlsExportMergesOnlyTheRowHeaderTitlesWhenTheRowsHaveMoreLevelsThanTheColumns()
+        {
+            Shown(delegate
+            {
+                CubeDesigner designer = ShownDesigner(OneSale(5), System.Drawing.Size.Empty);
+                CubeDocument document = designer.CurrentDocument;
+                document.verticalColumn[0] = document.horizontalColumn[4]; // D0..D3 in the rows, D4 in the columns
+                document.horizontalCount = 4;
+                document.verticalCount = 1;
+                for (int i = 0; i < designer.Cube.NavigationTable.Length; i++)
+                    designer.Cube.NavigationTable[i] = -1; // every row level expanded
+                designer.Cube.Recalculate(document.horizontalCount, document.verticalCount, true);
+
+                NPOI.SS.UserModel.ISheet sheet = XlsExport(designer);
+
+                Assert.Equal(new[] { "A1:A2", "B1:B2", "C1:C2", "D1:D2" }, sheet.MergedRegions.Select(r => r.FormatAsString()).OrderBy(r => r).ToArray()); // each title over the column header row and the measure row
+            });
+        }
+
         [Fact]
         public void MiniModelerDropOffItsLinesAfterTheDragLeftAndCameBackChangesNothing()
         {
