@@ -118,7 +118,11 @@ namespace CyraVex.DataEngine
                     argument = colLink.Dictionary.GetValue((string)argument);
                 }
 
-				if (argument is string || Operator == CyraVex.DataEngine.FilterOperatorEnum.Contain)
+				// The text operators call string methods, so their argument is quoted whatever its type.
+				if (argument is string || Operator == CyraVex.DataEngine.FilterOperatorEnum.Contain
+					|| Operator == CyraVex.DataEngine.FilterOperatorEnum.NotContain
+					|| Operator == CyraVex.DataEngine.FilterOperatorEnum.StartsWith
+					|| Operator == CyraVex.DataEngine.FilterOperatorEnum.EndsWith)
 				{	
 					// The literal text "NULL" matches the stored empty form of the column type:
 					// string.Empty for string columns, double.NaN otherwise. It is then treated as

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using CyraVex.DataEngine;
 using Xunit;
 
@@ -108,6 +110,20 @@ namespace ReportingPlus.Tests
 
             Assert.Equal(1, measure.EnabledRows);
             Assert.Equal(1, measure.Index[0]);
+        }
+
+        [Fact]
+        public void StartsWithFilterOnANumberKeepsTheRowsWhoseTextStartsWithIt()
+        {
+            MeasureSpace measure;
+            ColumnBase amount;
+            DataSpace dataSpace = Sales(out measure, out amount);
+            amount.doubleData[0] = 53;
+            measure.ExternalFilter = new ExternalFilterClass { ColumnName = "C1", Operator = FilterOperatorEnum.StartsWith, Arguments = new object[] { 5.0 } };
+
+            dataSpace.ApplyFilter();
+
+            Assert.Equal(new[] { 0, 1 }, measure.Index.Take(measure.EnabledRows).OrderBy(i => i));
         }
 
         [Fact]
