@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Globalization;
+using CyraVex.Types.Util;
 
 namespace CyraVex.DataEngine
 {
@@ -238,9 +239,11 @@ namespace CyraVex.DataEngine
             for (int i = 0; i < Arguments.Length; i++) 
             { 
                 // Type and value attributes are numbered Type0/Value0, Type1/Value1 and so on.
-                // Reading stops at the first missing type and at index 10.
+                // Reading stops at the first missing type and at index 10. Values are written in the
+                // invariant culture, dates in the round-trip form.
                 xml.WriteAttributeString(XML_FILTER_TYPE+i, Arguments[i].GetType().Name);
-                xml.WriteAttributeString(XML_FILTER_VALUE+i, Arguments[i].ToString());
+                xml.WriteAttributeString(XML_FILTER_VALUE+i, Arguments[i] is DateTime
+                    ? XmlUtil.ToString((DateTime)Arguments[i]) : Convert.ToString(Arguments[i], CultureInfo.InvariantCulture));
             }
             if (InnerPredicate != null) 
             { 
@@ -287,13 +290,16 @@ namespace CyraVex.DataEngine
                             case "String":
                                 args.Add(val);
                                 break;
+                            // Values are read in the invariant form WriteToXml writes, else in the
+                            // current culture that files saved before it used.
                             case "DateTime":
-                                args.Add(DateTime.Parse(val));
+                                DateTime date;
+                                args.Add(DateTime.TryParseExact(val, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out date) ? date : DateTime.Parse(val));
                                 break;
-                           // Any type name other than String or DateTime is parsed as a double
-                           // using the current culture, as is DateTime.
+                           // Any type name other than String or DateTime is parsed as a double.
                            default:
-                                args.Add(Double.Parse(val));
+                                double number;
+                                args.Add(Double.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : Double.Parse(val));
                                 break;
                         }
                     }                    

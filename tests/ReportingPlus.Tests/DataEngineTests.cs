@@ -1,6 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Xml;
 using CyraVex.DataEngine;
 using Xunit;
 
@@ -124,6 +128,33 @@ namespace ReportingPlus.Tests
             dataSpace.ApplyFilter();
 
             Assert.Equal(new[] { 0, 1 }, measure.Index.Take(measure.EnabledRows).OrderBy(i => i));
+        }
+
+        [Fact]
+        public void FilterSavedUnderOneCultureIsReadBackUnderAnother()
+        {
+            ExternalFilterClass filter = new ExternalFilterClass { ColumnName = "C1", Arguments = new object[] { 1.5, new DateTime(2024, 3, 4, 10, 30, 0) } };
+            StringBuilder text = new StringBuilder();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            ExternalFilterClass copy;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+                using (XmlWriter xml = XmlWriter.Create(text))
+                    filter.WriteToXml(xml);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                using (XmlReader xml = XmlReader.Create(new StringReader(text.ToString())))
+                {
+                    xml.MoveToContent();
+                    copy = ExternalFilterClass.ReadFromXml(xml);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal(filter.Arguments, copy.Arguments);
         }
 
         [Fact]
