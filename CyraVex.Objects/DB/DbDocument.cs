@@ -700,9 +700,9 @@ namespace CyraVex.Objects.DB
             try
             {
                 dbCommon.Open();
+                dbCommon.BeginTransaction();
                 int errorCode = DeleteMetaData(dbCommon, document);
                 if (errorCode != 0) return errorCode;
-                dbCommon.BeginTransaction();
                 errorCode = DeleteContent(dbCommon, document);
                 if (errorCode != 0) return errorCode;
                 errorCode = DeleteDocument(dbCommon, document);

@@ -179,6 +179,30 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void AFailedDeleteKeepsTheDocumentsRelationsVariablesAndGroups()
+        {
+            CyraVexDocument document = SaveDocument(client.Connection, "Sales", new byte[] { 1 });
+            document.MetaData.AddDocumentRelation("other", CyraVexDocument.DocumentMetaData.DocumentRelationType.Inclusion);
+            document.MetaData.VariableRelations["variable"] = CyraVexDocument.DocumentMetaData.VariableRelationType.Saveable;
+            document.MetaData.GroupRelations["group"] = CyraVexDocument.DocumentMetaData.GroupRelationType.Context;
+            Assert.Equal(0, document.Save(false, true, true));
+            using (var connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + file))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "CREATE TRIGGER [KeepContent] BEFORE DELETE ON [DocumentContent] BEGIN SELECT RAISE(ABORT, 'content kept'); END";
+                command.ExecuteNonQuery();
+            }
+
+            Assert.NotEqual(0, document.Delete());
+
+            CyraVexDocument.DocumentMetaData kept = CyraVexDocument.GetDocument(client.Connection, document.IdStr, false, false, true).MetaData;
+            Assert.Single(kept.DocumentRelations);
+            Assert.Single(kept.VariableRelations);
+            Assert.Single(kept.GroupRelations);
+        }
+
+        [Fact]
         public void TheLoginFormOffersTheRepositoryFile()
         {
             using (LoginForm form = new LoginForm(file))
