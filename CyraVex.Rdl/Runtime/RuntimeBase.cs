@@ -968,9 +968,9 @@ namespace CyraVex.Rdl.Runtime
         /// <summary>
         /// Regex.Escape runs first so that regex characters in the pattern stay literal. It leaves
         /// % and _ alone, and they then become .*? and . respectively. After that, [ and ^ are
-        /// unescaped so that [abc] and [^abc] act as character classes. The regex is not anchored,
-        /// so a match anywhere in input counts: 'b' matches 'abc'. A null input makes Regex.IsMatch
-        /// throw ArgumentNullException.
+        /// unescaped so that [abc] and [^abc] act as character classes. The regex is anchored, so
+        /// the pattern must cover the whole input: 'b' does not match 'abc', '%b%' does. A null
+        /// input makes Regex.IsMatch throw ArgumentNullException.
         /// </summary>
         protected static bool IsSqlLikeMatch(string input, string pattern)
         {
@@ -979,7 +979,7 @@ namespace CyraVex.Rdl.Runtime
             pattern = Regex.Escape(pattern);
             pattern = pattern.Replace("%", ".*?").Replace("_", ".");
             pattern = pattern.Replace("\\[", "[").Replace("\\]", "]").Replace("\\^", "^");
-            return Regex.IsMatch(input, pattern);
+            return Regex.IsMatch(input, "^" + pattern + "$");
         }
 
         #endregion

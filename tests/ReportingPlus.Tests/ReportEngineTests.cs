@@ -204,6 +204,16 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void LikeFilterMatchesTheWholeValueOnly()
+        {
+            string filter = "<Filters><Filter><FilterExpression>=Fields!Area.Value</FilterExpression><Operator>Like</Operator><FilterValues><FilterValue>{0}</FilterValue></FilterValues></Filter></Filters>";
+
+            Assert.DoesNotContain("North", Texts(Load(Sales(0), string.Format(filter, "ort")).Evaluate().BodyContainer));
+            Assert.Equal(new[] { "Region", "Amount", "North", "10", "North", "2.5", "Sum North", "12.50" },
+                Texts(Load(Sales(0), string.Format(filter, "N%")).Evaluate().BodyContainer));
+        }
+
+        [Fact]
         public void GroupFooterTogglesOnlyItsOwnGroupsDetails()
         {
             string rdl = string.Format(Rdl, "", "11in").Replace("<Details><TableRows>", "<Details><Visibility><Hidden>true</Hidden><ToggleItem>g1</ToggleItem></Visibility><TableRows>");
