@@ -232,6 +232,83 @@ namespace ReportingPlus.Tests
         }
 
         [Fact]
+        public void TableStyleWithFewerGroupFormatsKeepsTheTargetsFormats()
+        {
+            DashboardDocument document = new DashboardDocument(null);
+            TableItem source = new TableItem(document.Factory);
+            source.GroupColumn.Formats = new[] { (CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat)document.Factory.GetSubItem("TableGroupColumnFormat", source), null };
+            source.GroupColumn.Formats[0].BackColor = Color.Blue;
+            TableItem target = new TableItem(document.Factory);
+            CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat[] formats = new CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat[3];
+            for (int i = 0; i < formats.Length; i++)
+            {
+                formats[i] = (CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat)document.Factory.GetSubItem("TableGroupColumnFormat", target);
+            }
+            target.GroupColumn.Formats = (CyraVex.Document.Template.Dashboard.Item.Table.TableGroupColumnFormat[])formats.Clone();
+            StringBuilder s = new StringBuilder();
+            using (XmlWriter writer = XmlWriter.Create(s))
+            {
+                writer.WriteStartElement("Item");
+                source.WriteXml(writer, true);
+                writer.WriteEndElement();
+            }
+
+            using (XmlReader reader = XmlReader.Create(new StringReader(s.ToString())))
+            {
+                target.ReadXml(reader, true);
+            }
+
+            // Applying a style restyles the formats it has and keeps the value ranges of all three.
+            Assert.Equal(formats, target.GroupColumn.Formats);
+            Assert.Equal(Color.Blue.ToArgb(), formats[0].BackColor.ToArgb());
+        }
+
+        [Fact]
+        public void DashboardLoadThatFailsReturnsTheError()
+        {
+            string repository = Path.Combine(Path.GetTempPath(), "rp-dashboard-" + System.Guid.NewGuid().ToString("N") + ".sdf");
+            CyraVex.Client.Manager.ClientManager.CreateRepository(repository);
+            try
+            {
+                CyraVex.Client.Manager.ClientManager manager = new CyraVex.Client.Manager.ClientManager(repository);
+                manager.TryToLogin(System.Linq.Enumerable.Single(manager.GetRegistration()), "admin", null);
+                // A document without a data space of its own cannot take the schema of the data given.
+                DashboardDocument document = new DashboardDocument(manager.CyraVexClient);
+
+                List<CyraVex.DataSpace.Manager.OperationErrorArgs> errors = document.Load(Sales(), CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+
+                Assert.NotNull(errors);
+                Assert.Equal(CyraVex.DataSpace.Manager.OperationErrorArgs.ErrorType.LoadError, Assert.Single(errors).Type);
+            }
+            finally
+            {
+                File.Delete(repository);
+            }
+        }
+
+        [Fact]
+        public void DashboardSaveThatCannotReachTheDatabaseReturnsTheError()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "rp-dashboard-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string repository = Path.Combine(folder, "repository.sdf");
+            CyraVex.Client.Manager.ClientManager.CreateRepository(repository);
+            CyraVex.Client.Manager.ClientManager manager = new CyraVex.Client.Manager.ClientManager(repository);
+            manager.TryToLogin(System.Linq.Enumerable.Single(manager.GetRegistration()), "admin", null);
+            DashboardDocument document = new DashboardDocument(manager.CyraVexClient);
+            document.DataSpace = new CyraVex.Types.Objects.CyraVexDataSpace(1, 0, "ds-1", (int)CyraVex.Objects.CyraVexDocument.DocumentType.DataSpaceTemplate, "Sales", null);
+            document.Load(Sales(), CyraVex.Resources.Text.CurrentLanguage, DashboardDocument.LoadType.None);
+            // The database goes away before the save.
+            Directory.Delete(folder, true);
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+
+            List<CyraVex.DataSpace.Manager.OperationErrorArgs> errors = document.Save();
+
+            Assert.NotNull(errors);
+            Assert.Equal(CyraVex.DataSpace.Manager.OperationErrorArgs.ErrorType.OperationError, Assert.Single(errors).Type);
+        }
+
+        [Fact]
         public void ResponsiveRowMarksExactlyTheColumnsItsCellsSpan()
         {
             Row row = new Row(null);
